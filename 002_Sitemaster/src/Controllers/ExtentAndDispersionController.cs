@@ -1,0 +1,18 @@
+using Sitemaster.Interfaces;
+
+namespace Sitemaster.Controllers
+{
+    public class ExtentAndDispersionController : BaseController
+    {
+        private readonly IUpdateScreen AFPUpdateScreen;
+
+        /// <summary>
+        /// Only keeps the screen callback; this screen has no logic yet.
+        /// </summary>
+        public ExtentAndDispersionController(IUpdateScreen _AFPUpdateScreen)
+        {
+            AFPUpdateScreen = _AFPUpdateScreen;
+        }
+    }
+
+}

@@ -1,0 +1,52 @@
+using System;
+using System.Linq;
+using SQLite;
+using Sitemaster.Models;
+using Sitemaster.Api.Models;
+using System.Net.Http;
+using SQLiteNetExtensions.Extensions;
+using Newtonsoft.Json;
+
+namespace Sitemaster.DataBase
+{
+    public class IRCommonDL : DBHelper
+    {
+        #region IRColumnMasters
+
+        public static string GetSystemPositionName(long? systemPositionId)
+        {
+            // Returned unchanged when no record qualifies.
+            string positionName = string.Empty;
+            var systemPosition = _connection.Table<SM_SS_SystemPositions>().Where(a => a.IrSysPosId == systemPositionId).ToList();
+            var latestSSId = HLVLLVDL.GetLatesttSiteSpecs(systemPosition.FirstOrDefault().ProjectId);
+            // Keeps only records at or below the latest file id for the newest site specification
+            // upload, then takes the last of those in table order.
+            var specletemplate = (from a in systemPosition where a.LVUploadId <= HLVLLVDL.GetLocalHighestLowestValuesLastestFileId(a.ProjectId, DateTime.MinValue, latestSSId) select a).LastOrDefault();
+            if (specletemplate != null)
+            {
+                var positionName1 = RCDL.GetReferenceCodeObject(specletemplate.PositionalGroup);
+                // This check runs first, so a record with No set and no sub-positions counts as a
+                // tank even when its group is SPGHU.
+                if (specletemplate.No != null && specletemplate.SubPosition1 == null && specletemplate.SubPosition2 == null && (specletemplate.SubPosition1Freetext == null || specletemplate.SubPosition1Freetext == 0))
+                {
+                    positionName = "Tank";
+                }
+                else if (positionName1.ReferenceCode == "SPGBT" && specletemplate.SubPosition1 == null && specletemplate.SubPosition2 == null && (specletemplate.SubPosition1Freetext == null || specletemplate.SubPosition1Freetext == 0))
+                {
+                    positionName = "Tank";
+                }
+                else if (positionName1.ReferenceCode == "SPGHU" && specletemplate.SubPosition1 == null && specletemplate.SubPosition2 == null && (specletemplate.SubPosition1Freetext == null || specletemplate.SubPosition1Freetext == 0))
+                {
+                    positionName = "Hull";
+                }
+                else
+                {
+                    // Any sub-position or non-zero freetext lands here, whatever the group.
+                    positionName = "Other Position";
+                }
+            }
+            return positionName;
+        }
+        #endregion
+    }
+}

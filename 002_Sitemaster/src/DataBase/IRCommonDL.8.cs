@@ -1,0 +1,251 @@
+using Sitemaster.Core;
+using Sitemaster.Models;
+using Sitemaster.Models.BusinessModel;
+using SQLite;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+namespace Sitemaster.DataBase
+{
+    public partial class IRCommonDL : DBHelper
+    {
+        /// <summary>
+        /// Returns the percentage still open for the record, from 100 down. The ceiling num comes
+        /// from progress already booked on an earlier stage of the same area. The records already
+        /// booked at this stage are then subtracted from that ceiling.
+        /// </summary>
+        public decimal GetPendingMax(InspectionRecordBO IR)
+        {
+            // result stays 100 only if no branch below assigns it. num starts at 100 so the
+            // non-spec stage-4 case keeps the full range.
+            decimal result = 100.0M;
+            decimal num = 100.0M;
+            var projectId = IR.ProjectId;
+            long? IRSysPosid = IR.SSISystemPositionId;
+            long? hullMapId = default(long?);
+            long? irLLVImageId = default(long?);
+            SM_SS_SystemPositions sM_SS_SystemPositions = new SM_SS_SystemPositions();
+            // Non-spec records use the position row flagged 1. All other records use the row whose
+            // flag is null or 0. Without this split, either row could be picked for the same
+            // position id.
+            if (IR.NonSpecCCSFlag.HasValue && IR.NonSpecCCSFlag.Value)
+            {
+                sM_SS_SystemPositions = DBHelper._connection.Table<SM_SS_SystemPositions>().Where((SM_SS_SystemPositions x) => x.IrSysPosId == (long?)IR.SSISystemPositionId && x.NonSpecCcsPosition == (long?)1L).FirstOrDefault();
+            }
+            else
+            {
+                sM_SS_SystemPositions = (from x in DBHelper._connection.Table<SM_SS_SystemPositions>()
+                                         where x.IrSysPosId == (long?)IR.SSISystemPositionId && (x.NonSpecCcsPosition == (long?)null || x.NonSpecCcsPosition == 0L)
+                                         select x).FirstOrDefault();
+            }
+            SM_SYS_ReferenceCodes referenceCodeObject = RCDL.GetReferenceCodeObject(sM_SS_SystemPositions.PositionalGroup);
+            // A numbered position with no sub-positions takes its area key from the hull map id
+            // when that is set and nonzero, otherwise from the LLV image id. Either way the value
+            // goes into irLLVImageId, so the query below matches it against each record's
+            // IRLLVImageId.
+            if (sM_SS_SystemPositions.No.HasValue && !sM_SS_SystemPositions.SubPosition1.HasValue && sM_SS_SystemPositions.SubPosition2 == null && !sM_SS_SystemPositions.SubPosition1Freetext.HasValue)
+            {
+                irLLVImageId = ((IR.HullMapId.HasValue && IR.HullMapId != 0L) ? IR.HullMapId : IR.IRLLVImageId);
+            }
+            else if (referenceCodeObject.ReferenceCode == "SPGHU")
+            {
+                if (!sM_SS_SystemPositions.SubPosition1.HasValue && sM_SS_SystemPositions.SubPosition2 == null && !sM_SS_SystemPositions.SubPosition1Freetext.HasValue)
+                {
+                    hullMapId = IR.HullMapId;
+                }
+            }
+            long? taskTypeCode = IR.TaskTypeCode;
+            // Candidate records share the project and system position and match the chosen area.
+            // When neither area id is set, records from any area match. Deleted, non-spec and
+            // not-yet-progressed records are excluded, so each later sum only counts progress that
+            // has actually been booked.
+            List<SM_IR_InspectionRecords> list = (from a in DBHelper._connection.Table<SM_IR_InspectionRecords>()
+                                                  where (a.ProjectId == projectId && a.SSISystemPositionId == IRSysPosid) && (a.HullMapId == hullMapId || a.IRLLVImageId == irLLVImageId || (hullMapId == null && irLLVImageId == null)) && a.IsDeleted == (bool?)false && (a.NonSpecCCSFlag == (bool?)null || a.NonSpecCCSFlag == (bool?)false) && a.WorkstepProgressed == true
+                                                  select a).ToList();
+            List<SM_IR_TaskTypeCodes> taskTypeCodes = DBHelper._connection.Table<SM_IR_TaskTypeCodes>().ToList();
+            List<SM_SYS_ReferenceCodes> list2 = (from a in DBHelper._connection.Table<SM_SYS_ReferenceCodes>()
+                                                 where a.ReferenceCategory == "TaskType" && a.IsDeleted == false
+                                                 select a).ToList();
+            // These are the ids of candidate records whose task type reference code contains
+            // "ACSR". They link to AC/DC rows through IRACID.
+            var acInspectionProgressList = (from ir in list.Join(from a in list2
+                                                                 where a.ReferenceCode.Contains("ACSR")
+                                                                 select a, (SM_IR_InspectionRecords ir) => ir.TaskTypeCode, (SM_SYS_ReferenceCodes referen) => (long?)referen.ReferenceCodeId, (SM_IR_InspectionRecords ir, SM_SYS_ReferenceCodes referen) => ir)
+                                            select ir.InspectionRecordsID).ToList();
+            // Deleted AC/DC rows are dropped so they never add to the DCSR total.
+            List<SM_IR_AC_DC> list3 = (from a in DBHelper._connection.Table<SM_IR_AC_DC>()
+                                       where acInspectionProgressList.Contains(a.IRACID) && a.IsDeleted == false
+                                       select a).ToList();
+            // A task type code missing from the table gives sequence 0, which falls through to the
+            // early return of 100.
+            int taskSequence = (from a in taskTypeCodes
+                                where a.ReferenceCodeId == IR.TaskTypeCode
+                                select a into a
+                                select a.TaskSequence).FirstOrDefault();
+            int prevTaskSequence = 0;
+            string text = (from a in DBHelper._connection.Table<SM_SYS_ReferenceCodes>()
+                           where a.ReferenceCodeId == (long?)taskTypeCode && a.IsDeleted == false
+                           select a).ToList().Select((SM_SYS_ReferenceCodes a) => a.ReferenceCode).FirstOrDefault();
+            // Convert.ToInt32 on a null position id yields 0. A value outside the int range throws
+            // OverflowException.
+            bool secondarySystems = checkIfSecondarySystems(Convert.ToInt32(IRSysPosid));
+            // Below stage 4, or on a secondary system, nothing constrains the value and the full
+            // 100 is returned.
+            if (taskSequence >= 4 && !secondarySystems)
+            {
+                SM_SS_SystemPositions sM_SS_SystemPositions2 = (from x in DBHelper._connection.Table<SM_SS_SystemPositions>()
+                                                                where x.IrSysPosId == (long?)IR.SSISystemPositionId && x.NonSpecCcsPosition == (long?)1L
+                                                                select x).FirstOrDefault();
+                // Stage 4 on a non-spec position keeps the full 100 available instead of deriving
+                // it from earlier stages.
+                if (taskSequence == 4 && sM_SS_SystemPositions2 != null && sM_SS_SystemPositions2.NonSpecCcsPosition == 1L)
+                {
+                    num = 100.0M;
+                }
+                else if (hullMapId.HasValue && hullMapId != 0L)
+                {
+                    // Max throws InvalidOperationException on an empty sequence, so this step
+                    // needs at least one record in list whose task type joins the filtered task
+                    // type codes.
+                    prevTaskSequence = (from z in (from ir in list.Join(taskTypeCodes.Where((SM_IR_TaskTypeCodes taskType) => hullMapId == 0L || hullMapId == taskType.ReferenceCodeId), (SM_IR_InspectionRecords ir) => ir.TaskTypeCode, (SM_IR_TaskTypeCodes taskType) => (long?)taskType.ReferenceCodeId, (SM_IR_InspectionRecords ir, SM_IR_TaskTypeCodes taskType) => new
+                                                   {
+                                                       TaskSequence = taskType.TaskSequence
+                                                   })
+                                        select ir).ToList()
+                                        select z.TaskSequence).Max();
+                    // Sum over decimal? skips null progress values and gives 0 for an empty
+                    // sequence.
+                    num = ((from z in (from ir in list.Where((SM_IR_InspectionRecords ir) => ir.TaskTypeCode == prevTaskSequence).Join(taskTypeCodes.Where((SM_IR_TaskTypeCodes taskType) => hullMapId == taskType.ReferenceCodeId), (SM_IR_InspectionRecords ir) => ir.TaskTypeCode, (SM_IR_TaskTypeCodes taskType) => (long?)taskType.ReferenceCodeId, (SM_IR_InspectionRecords ir, SM_IR_TaskTypeCodes taskType) => new
+                                                                                                                                                                                                              {
+                                                                                                                                                                                                                  InspectionProgress = ir.InspectionProgress
+                                                                                                                                                                                                              })
+                                                        select ir).ToList()
+                                             select (decimal?)z.InspectionProgress).Sum() ?? 0.0M);
+                }
+                else if (irLLVImageId.HasValue && irLLVImageId != 0L)
+                {
+                    prevTaskSequence = (from z in (from ir in list.Where((SM_IR_InspectionRecords ir) => ir.TaskTypeCode == prevTaskSequence).Join(taskTypeCodes.Where((SM_IR_TaskTypeCodes taskType) => irLLVImageId == taskType.ReferenceCodeId), (SM_IR_InspectionRecords ir) => ir.TaskTypeCode, (SM_IR_TaskTypeCodes taskType) => (long?)taskType.ReferenceCodeId, (SM_IR_InspectionRecords ir, SM_IR_TaskTypeCodes taskType) => new
+                                                   {
+                                                       TaskSequence = taskType.TaskSequence
+                                                   })
+                                        select ir).ToList()
+                                        select z.TaskSequence).Max();
+                    num = ((from z in (from ir in list.Where((SM_IR_InspectionRecords ir) => ir.TaskTypeCode == prevTaskSequence).Join(taskTypeCodes.Where((SM_IR_TaskTypeCodes taskType) => irLLVImageId == taskType.ReferenceCodeId), (SM_IR_InspectionRecords ir) => ir.TaskTypeCode, (SM_IR_TaskTypeCodes taskType) => (long?)taskType.ReferenceCodeId, (SM_IR_InspectionRecords ir, SM_IR_TaskTypeCodes taskType) => new
+                                                                                                                                                                                                                {
+                                                                                                                                                                                                                    InspectionProgress = ir.InspectionProgress
+                                                                                                                                                                                                                })
+                                                        select ir).ToList()
+                                             select (decimal?)z.InspectionProgress).Sum() ?? 0.0M);
+                }
+                else
+                {
+                    prevTaskSequence = (from z in (from ir in list.Where((SM_IR_InspectionRecords ir) => ir.TaskTypeCode == prevTaskSequence).Join(taskTypeCodes.Where((SM_IR_TaskTypeCodes taskType) => taskTypeCode == 0L || taskTypeCode == taskType.ReferenceCodeId), (SM_IR_InspectionRecords ir) => ir.TaskTypeCode, (SM_IR_TaskTypeCodes taskType) => (long?)taskType.ReferenceCodeId, (SM_IR_InspectionRecords ir, SM_IR_TaskTypeCodes taskType) => new
+                                                   {
+                                                       TaskSequence = taskType.TaskSequence
+                                                   })
+                                        select ir).ToList()
+                                        select z.TaskSequence).Max();
+                    num = ((from z in (from ir in list.Where((SM_IR_InspectionRecords ir) => ir.TaskTypeCode == prevTaskSequence).Join(taskTypeCodes.Where((SM_IR_TaskTypeCodes taskType) => taskTypeCode == taskType.ReferenceCodeId), (SM_IR_InspectionRecords ir) => ir.TaskTypeCode, (SM_IR_TaskTypeCodes taskType) => (long?)taskType.ReferenceCodeId, (SM_IR_InspectionRecords ir, SM_IR_TaskTypeCodes taskType) => new
+                                                                                                                                                                                                              {
+                                                                                                                                                                                                                  InspectionProgress = ir.InspectionProgress
+                                                                                                                                                                                                              })
+                                                        select ir).ToList()
+                                             select (decimal?)z.InspectionProgress).Sum() ?? 0.0M);
+                }
+            }
+            else
+            {
+                return 100.0M;
+            }
+            // A new record has id 0, so there is nothing of its own to exclude. The other records
+            // in the same area are summed and taken off num. For example, with num 100 and others
+            // at 30 and 20, the result is 50. Nothing clamps the result, so it can go below zero.
+            if (IR.InspectionRecordsID == 0L)
+            {
+                if (hullMapId.HasValue && hullMapId != 0L)
+                {
+                    decimal num3 = (from a in (from ir in list.Where((SM_IR_InspectionRecords x) => x.TaskTypeCode != prevTaskSequence && x.HullMapId == hullMapId)
+                                               select new
+                                               {
+                                                   ir.InspectionProgress
+                                               }).ToList()
+                                    select (decimal?)a.InspectionProgress).Sum() ?? 0.0M;
+                    result = num - num3;
+                }
+                else if (irLLVImageId.HasValue && irLLVImageId != 0L)
+                {
+                    decimal num3 = (from a in (from ir in list.Where((SM_IR_InspectionRecords x) => x.TaskTypeCode != prevTaskSequence && x.IRLLVImageId == irLLVImageId)
+                                               select new
+                                               {
+                                                   ir.InspectionProgress
+                                               }).ToList()
+                                    select (decimal?)a.InspectionProgress).Sum() ?? 0.0M;
+                    result = num - num3;
+                }
+                else
+                {
+                    // With no area id, records with task type code 4356, and records whose
+                    // IRLLVImageId equals irLLVImageId, are left out of the sum.
+                    decimal num3 = (from a in (from ir in list.Where((SM_IR_InspectionRecords x) => x.TaskTypeCode != prevTaskSequence && x.TaskTypeCode != 4356 && x.IRLLVImageId != irLLVImageId)
+                                               select new
+                                               {
+                                                   ir.InspectionProgress
+                                               }).ToList()
+                                    select (decimal?)a.InspectionProgress).Sum() ?? 0.0M;
+                    result = num - num3;
+                }
+            }
+            else if (IR.InspectionRecordsID != 0L && !text.Contains("DCSR"))
+            {
+                if (hullMapId.HasValue && hullMapId != 0L)
+                {
+                    decimal num3 = (from a in (from ir in list.Where((SM_IR_InspectionRecords x) => x.InspectionRecordsID != IR.InspectionRecordsID && x.TaskTypeCode == taskTypeCode && x.HullMapId == hullMapId)
+                                               select new
+                                               {
+                                                   ir.InspectionProgress
+                                               }).ToList()
+                                    select (decimal?)a.InspectionProgress).Sum() ?? 0.0M;
+                    result = num - num3;
+                }
+                else if (irLLVImageId.HasValue && irLLVImageId != 0L)
+                {
+                    decimal num3 = (from a in (from ir in list.Where((SM_IR_InspectionRecords x) => x.InspectionRecordsID != IR.InspectionRecordsID && x.TaskTypeCode == taskTypeCode && x.IRLLVImageId == irLLVImageId)
+                                               select new
+                                               {
+                                                   ir.InspectionProgress
+                                               }).ToList()
+                                    select (decimal?)a.InspectionProgress).Sum() ?? 0.0M;
+                    result = num - num3;
+                }
+                else
+                {
+                    decimal num3 = (from a in (from ir in list.Where((SM_IR_InspectionRecords x) => x.InspectionRecordsID != IR.InspectionRecordsID && x.TaskTypeCode == taskTypeCode)
+                                               select new
+                                               {
+                                                   ir.InspectionProgress
+                                               }).ToList()
+                                    select (decimal?)a.InspectionProgress).Sum() ?? 0.0M;
+                    result = num - num3;
+                }
+            }
+            else
+            {
+                // This branch handles an existing record whose task type code contains "DCSR".
+                // Each joined element carries the inspection record's progress, not the AC/DC
+                // row's. A record with several AC/DC rows is counted once per row, and the total
+                // is returned as is, without being subtracted from num.
+                result = (from a in (from acdc in list3.Join(from ir in list
+                                                             select ir, (SM_IR_AC_DC acdc) => acdc.IRACID, (SM_IR_InspectionRecords ir) => ir.InspectionRecordsID, (SM_IR_AC_DC acdc, SM_IR_InspectionRecords ir) => new
+                                                             {
+                                                                 ir.InspectionProgress
+                                                             })
+                                     select new
+                                     {
+                                         acdc.InspectionProgress
+                                     }).ToList()
+                          select (decimal?)a.InspectionProgress).Sum() ?? 0.0M;
+            }
+            return result;
+        }
+    }
+}
