@@ -2,7 +2,6 @@ using System;
 using AutoMapper;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.View;
 
 // ReSharper disable once CheckNamespace
 namespace AutoMapper

@@ -18,7 +18,7 @@ namespace AutoMapper
     /// directions unless a pair is listed only one way. Any Mapper.Map call for a pair not
     /// registered here fails at run time, so BootStrap has to run before the first such call.
     /// </summary>
-    public static class AutoMapperBootstrapper
+    public static partial class AutoMapperBootstrapper
     {
         /// <summary>
         /// Should run once at startup. Members marked Ignore are never written by the map: a
@@ -27,118 +27,121 @@ namespace AutoMapper
         /// </summary>
         public static void BootStrap()
         {
+            Mapper.Reset();
+            Mapper.Initialize(cfg =>
+            {
             #region IndexProjects
-            Mapper.CreateMap<SM_Mob_IndexProjects, IndexProjectsBO>();
-            Mapper.CreateMap<IndexProjectsBO, SM_Mob_IndexProjects>();
+            cfg.CreateMap<SM_Mob_IndexProjects, IndexProjectsBO>();
+            cfg.CreateMap<IndexProjectsBO, SM_Mob_IndexProjects>();
             #endregion             
             #region StepExtent
-            Mapper.CreateMap<SM_IR_Steps, StepExtentBO>();
-            Mapper.CreateMap<StepExtentBO, SM_IR_Steps>();
+            cfg.CreateMap<SM_IR_Steps, StepExtentBO>();
+            cfg.CreateMap<StepExtentBO, SM_IR_Steps>();
             #endregion
             #region Attendees
-            Mapper.CreateMap<SM_IR_Attendees, AttendeesBO>();
-            Mapper.CreateMap<AttendeesBO, SM_IR_Attendees>();
+            cfg.CreateMap<SM_IR_Attendees, AttendeesBO>();
+            cfg.CreateMap<AttendeesBO, SM_IR_Attendees>();
             #endregion
             #region InspectionFindings
-            Mapper.CreateMap<SM_IR_InspectionFindings, InspectionFindingsBO>();
-            Mapper.CreateMap<InspectionFindingsBO, SM_IR_InspectionFindings>();
+            cfg.CreateMap<SM_IR_InspectionFindings, InspectionFindingsBO>();
+            cfg.CreateMap<InspectionFindingsBO, SM_IR_InspectionFindings>();
             #endregion
             #region TaskMediaMapping
             // The linked media object is not carried: MediaLibrary on the working object and MLs
             // on the stored row both stay untouched.
-            Mapper.CreateMap<SM_ML_TaskMediaMapping, TaskMediaMappingBO>()
+            cfg.CreateMap<SM_ML_TaskMediaMapping, TaskMediaMappingBO>()
                 .ForMember(dest => dest.MediaLibrary, opt => opt.Ignore());
-            Mapper.CreateMap<TaskMediaMappingBO, SM_ML_TaskMediaMapping>()
+            cfg.CreateMap<TaskMediaMappingBO, SM_ML_TaskMediaMapping>()
                 .ForMember(dest => dest.MLs, opt => opt.Ignore());
             #endregion
             #region ShipPartImage
-            Mapper.CreateMap<SM_ML_ShipPartImages, ShipPartImageBO>();
-            Mapper.CreateMap<ShipPartImageBO, SM_ML_ShipPartImages>();
+            cfg.CreateMap<SM_ML_ShipPartImages, ShipPartImageBO>();
+            cfg.CreateMap<ShipPartImageBO, SM_ML_ShipPartImages>();
             #endregion
             #region InspectionAudio
-            Mapper.CreateMap<SM_IR_Audio, InspectionAudioBO>();
-            Mapper.CreateMap<InspectionAudioBO, SM_IR_Audio>();
+            cfg.CreateMap<SM_IR_Audio, InspectionAudioBO>();
+            cfg.CreateMap<InspectionAudioBO, SM_IR_Audio>();
             #endregion
             #region AdditionalOperations
-            Mapper.CreateMap<SM_IR_AdditionalOperations, AdditionalOperationsBO>();
-            Mapper.CreateMap<AdditionalOperationsBO, SM_IR_AdditionalOperations>();
+            cfg.CreateMap<SM_IR_AdditionalOperations, AdditionalOperationsBO>();
+            cfg.CreateMap<AdditionalOperationsBO, SM_IR_AdditionalOperations>();
             #endregion
             #region BELRANIXProductsInfo
             // The three child lists on a product entry are named differently on each side
             // (OtherExtent/OtherActualExtent, AdditionalCoatInfo/AdditionalCoats,
             // batchSummaryBOs/bSR_BatchSummaries). They are ignored both ways, so the additional
             // coats and batch summaries of a product are never copied by this map.
-            Mapper.CreateMap<SM_IR_ProductsInfo, BELRANIXProductsInfoBO>()
+            cfg.CreateMap<SM_IR_ProductsInfo, BELRANIXProductsInfoBO>()
                     .ForMember(dest => dest.OtherExtent, opt => opt.Ignore())
                     .ForMember(dest => dest.AdditionalCoatInfo, opt => opt.Ignore())
                     .ForMember(dest => dest.batchSummaryBOs, opt => opt.Ignore());
-            Mapper.CreateMap<BELRANIXProductsInfoBO, SM_IR_ProductsInfo>()
+            cfg.CreateMap<BELRANIXProductsInfoBO, SM_IR_ProductsInfo>()
                     .ForMember(dest => dest.OtherActualExtent, opt => opt.Ignore())
                     .ForMember(dest => dest.AdditionalCoats, opt => opt.Ignore())
                     .ForMember(dest => dest.bSR_BatchSummaries, opt => opt.Ignore());
             #endregion
             #region CoatingDefects
-            Mapper.CreateMap<SM_IR_CoatingDefects, CoatingDefectsBO>();
-            Mapper.CreateMap<CoatingDefectsBO, SM_IR_CoatingDefects>();
+            cfg.CreateMap<SM_IR_CoatingDefects, CoatingDefectsBO>();
+            cfg.CreateMap<CoatingDefectsBO, SM_IR_CoatingDefects>();
             #endregion
             #region AmbientConditions
-            Mapper.CreateMap<SM_IR_AC_AmbientConditions, AmbientConditionsBO>();
-            Mapper.CreateMap<AmbientConditionsBO, SM_IR_AC_AmbientConditions>();
+            cfg.CreateMap<SM_IR_AC_AmbientConditions, AmbientConditionsBO>();
+            cfg.CreateMap<AmbientConditionsBO, SM_IR_AC_AmbientConditions>();
             #endregion
             #region Measurements
-            Mapper.CreateMap<SM_IR_Measurements, MeasurementsBO>();
-            Mapper.CreateMap<MeasurementsBO, SM_IR_Measurements>();
+            cfg.CreateMap<SM_IR_Measurements, MeasurementsBO>();
+            cfg.CreateMap<MeasurementsBO, SM_IR_Measurements>();
             #endregion
             #region MeasurementFindings
-            Mapper.CreateMap<SM_IR_MeasurementFindings, MeasurementFindingsBO>();
-            Mapper.CreateMap<MeasurementFindingsBO, SM_IR_MeasurementFindings>();
+            cfg.CreateMap<SM_IR_MeasurementFindings, MeasurementFindingsBO>();
+            cfg.CreateMap<MeasurementFindingsBO, SM_IR_MeasurementFindings>();
             #endregion
             #region Steps
-            Mapper.CreateMap<SM_IR_Steps, StepExtentBO>();
-            Mapper.CreateMap<StepExtentBO, SM_IR_Steps>();
+            cfg.CreateMap<SM_IR_Steps, StepExtentBO>();
+            cfg.CreateMap<StepExtentBO, SM_IR_Steps>();
             #endregion
             #region HullMap SM_IR_HullMapImages
             // The system-position deleted and cancelled flags are named differently on each side
             // (SSSysPosIsDeleted/SSIsDeletedStatus, SSSysPosIsCancelled/SSIsCancelledStatus). This
             // registration skips them both ways.
-            Mapper.CreateMap<SM_IR_HullMapImages, HLVLLVHullMapBO>()
+            cfg.CreateMap<SM_IR_HullMapImages, HLVLLVHullMapBO>()
                     .ForMember(dest => dest.SSSysPosIsDeleted, opt => opt.Ignore())
                     .ForMember(dest => dest.SSSysPosIsCancelled, opt => opt.Ignore());
-            Mapper.CreateMap<HLVLLVHullMapBO, SM_IR_HullMapImages>()
+            cfg.CreateMap<HLVLLVHullMapBO, SM_IR_HullMapImages>()
                  .ForMember(dest => dest.SSIsDeletedStatus, opt => opt.Ignore())
                  .ForMember(dest => dest.SSIsCancelledStatus, opt => opt.Ignore());
             #endregion
             #region TankMapHLV
-            Mapper.CreateMap<SM_IR_TankMapHLV, TankMapHLVBO>();
-            Mapper.CreateMap<TankMapHLVBO, SM_IR_TankMapHLV>();
+            cfg.CreateMap<SM_IR_TankMapHLV, TankMapHLVBO>();
+            cfg.CreateMap<TankMapHLVBO, SM_IR_TankMapHLV>();
             #endregion
             #region BELRANIXTankData
             // The tank-data row and its images are separate pairs. Mapping a tank-data row does
             // not by itself convert image rows unless the member names and types line up with the
             // images pair below.
-            Mapper.CreateMap<SM_TankData_LLV, BELRANIXTankDataBO>();
-            Mapper.CreateMap<BELRANIXTankDataBO, SM_TankData_LLV>();
-            Mapper.CreateMap<SM_TankData_LLVImages, BELRANIXTankDataImagesBO>();
-            Mapper.CreateMap<BELRANIXTankDataImagesBO, SM_TankData_LLVImages>();
+            cfg.CreateMap<SM_TankData_LLV, BELRANIXTankDataBO>();
+            cfg.CreateMap<BELRANIXTankDataBO, SM_TankData_LLV>();
+            cfg.CreateMap<SM_TankData_LLVImages, BELRANIXTankDataImagesBO>();
+            cfg.CreateMap<BELRANIXTankDataImagesBO, SM_TankData_LLVImages>();
             #endregion
             #region MediaLibrary
-            Mapper.CreateMap<SM_ML_MediaLibrary, MediaLibraryBO>();
-            Mapper.CreateMap<MediaLibraryBO, SM_ML_MediaLibrary>();
+            cfg.CreateMap<SM_ML_MediaLibrary, MediaLibraryBO>();
+            cfg.CreateMap<MediaLibraryBO, SM_ML_MediaLibrary>();
             #endregion
             #region BatchSummary
-            Mapper.CreateMap<SM_BSR_BatchSummary, BatchSummaryBO>();
-            Mapper.CreateMap<BatchSummaryBO, SM_BSR_BatchSummary>();
+            cfg.CreateMap<SM_BSR_BatchSummary, BatchSummaryBO>();
+            cfg.CreateMap<BatchSummaryBO, SM_BSR_BatchSummary>();
             #endregion
             #region SurfacePrepMethod
-            Mapper.CreateMap<SM_IR_SurfacePreparation, BELRANIXSurfacePrepMethodBO>();
-            Mapper.CreateMap<BELRANIXSurfacePrepMethodBO, SM_IR_SurfacePreparation>();
+            cfg.CreateMap<SM_IR_SurfacePreparation, BELRANIXSurfacePrepMethodBO>();
+            cfg.CreateMap<BELRANIXSurfacePrepMethodBO, SM_IR_SurfacePreparation>();
             #endregion
             #region , BatchSummaries
             // None of the child collections of an inspection record are carried across in either
             // direction. Their element types differ between the two sides (SM_IR_* rows against
             // *BO objects), so a caller that needs findings, attendees, media, products and the
             // rest has to fill them itself.
-            Mapper.CreateMap<InspectionRecordBO, SM_IR_InspectionRecords>()
+            cfg.CreateMap<InspectionRecordBO, SM_IR_InspectionRecords>()
                 .ForMember(dest => dest.InspectionFindings, opt => opt.Ignore())
                 .ForMember(dest => dest.Attendees, opt => opt.Ignore())
                 .ForMember(dest => dest.TaskMediaMapping, opt => opt.Ignore())
@@ -157,7 +160,7 @@ namespace AutoMapper
             // AmbientConditions/AmbientCondition, AC_DCs/ApplyCoatsForDC,
             // bSR_BatchSummaries/batchSummaryBOs). Each must be ignored under its own side's name,
             // so a rename on either class needs a matching change here.
-            Mapper.CreateMap<SM_IR_InspectionRecords, InspectionRecordBO>()
+            cfg.CreateMap<SM_IR_InspectionRecords, InspectionRecordBO>()
                 .ForMember(dest => dest.InspectionFindings, opt => opt.Ignore())
                 .ForMember(dest => dest.Attendees, opt => opt.Ignore())
                 .ForMember(dest => dest.TaskMediaMapping, opt => opt.Ignore())
@@ -174,74 +177,74 @@ namespace AutoMapper
                 .ForMember(dest => dest.SurfacePrepMethodsInfo, opt => opt.Ignore());
             #endregion
             #region HullMapBO
-            Mapper.CreateMap<SM_IR_HullMapImages, HLVLLVHullMapBO>();
-            Mapper.CreateMap<HLVLLVHullMapBO, SM_IR_HullMapImages>();
+            cfg.CreateMap<SM_IR_HullMapImages, HLVLLVHullMapBO>();
+            cfg.CreateMap<HLVLLVHullMapBO, SM_IR_HullMapImages>();
             #endregion
             #region RecentEdits
-            Mapper.CreateMap<SM_SYS_RecentEdits, RecentEditsBO>();
-            Mapper.CreateMap<RecentEditsBO, SM_SYS_RecentEdits>();
+            cfg.CreateMap<SM_SYS_RecentEdits, RecentEditsBO>();
+            cfg.CreateMap<RecentEditsBO, SM_SYS_RecentEdits>();
             #endregion
             #region New Menu Mapper Lists
             #region Site Spec Menu
             // The site-spec menu and master-data maps from here down go from stored record to
             // working object only. Converting any of these working objects back to its stored type
             // needs its own registration.
-            Mapper.CreateMap<SM_SS_SiteSpecMenu, SiteSpecMenuBO>();
+            cfg.CreateMap<SM_SS_SiteSpecMenu, SiteSpecMenuBO>();
             #endregion Site Spec Menu
 
             #region SM_SS_SiteSpec_SS_MainCoatingSystems
-            Mapper.CreateMap<SM_SS_MainCoatingSystems, SSMainCoatingSystemsBO>();
+            cfg.CreateMap<SM_SS_MainCoatingSystems, SSMainCoatingSystemsBO>();
             #endregion SM_SS_SiteSpec_SS_MainCoatingSystems
             #region SM_SS_MainSystemCoats
-            Mapper.CreateMap<SM_SS_MainSystemCoats, SSMainSystemCoatsBO>();
+            cfg.CreateMap<SM_SS_MainSystemCoats, SSMainSystemCoatsBO>();
             #endregion SM_SS_MainSystemCoats
             #region SM_SS_MinorSystemCoats
-            Mapper.CreateMap<SM_SS_MinorSystemCoats, SSMinorSystemCoatsBO>();
+            cfg.CreateMap<SM_SS_MinorSystemCoats, SSMinorSystemCoatsBO>();
             #endregion SM_SS_MinorSystemCoats
 
             #region SM_SS_MinorSystems
-            Mapper.CreateMap<SM_SS_MinorSystems, SSMinorSystemsBO>();
+            cfg.CreateMap<SM_SS_MinorSystems, SSMinorSystemsBO>();
             #endregion SM_SS_MinorSystems
 
             #region SM_SS_QualityVerification
-            Mapper.CreateMap<SM_SS_QualityVerification, SSQualityVerificationBO>();
+            cfg.CreateMap<SM_SS_QualityVerification, SSQualityVerificationBO>();
             #endregion SM_SS_QualityVerification
 
             #region SM_SS_RecoatTimes
-            Mapper.CreateMap<SM_SS_RecoatTimes, SSRecoatTimesBO>();
+            cfg.CreateMap<SM_SS_RecoatTimes, SSRecoatTimesBO>();
             #endregion SM_SS_RecoatTimes
 
             #region SM_SS_SiteSpec
-            Mapper.CreateMap<SM_SS_SiteSpec, SSSiteSpecBO>();
+            cfg.CreateMap<SM_SS_SiteSpec, SSSiteSpecBO>();
             #endregion SM_SS_SiteSpec
 
             #region SM_SS_SiteSpecMain
-            Mapper.CreateMap<SM_SS_SiteSpecMain, SSSiteSpecMainBO>();
+            cfg.CreateMap<SM_SS_SiteSpecMain, SSSiteSpecMainBO>();
             #endregion SM_SS_SiteSpecMain
 
             #region SM_SS_SurfacePrepSteps
-            Mapper.CreateMap<SM_SS_SurfacePrepSteps, SSSurfacePrepStepsBO>();
+            cfg.CreateMap<SM_SS_SurfacePrepSteps, SSSurfacePrepStepsBO>();
             #endregion SM_SS_SurfacePrepSteps
 
             #region SM_SS_SurfacePrepStepsNotes
-            Mapper.CreateMap<SM_SS_SurfacePrepStepsNotes, SSSurfacePrepStepsNotesBO>();
+            cfg.CreateMap<SM_SS_SurfacePrepStepsNotes, SSSurfacePrepStepsNotesBO>();
             #endregion SM_SS_SurfacePrepStepsNotes
 
             #region SM_SS_SystemPositions
-            Mapper.CreateMap<SM_SS_SystemPositions, SystemPositionsBO>();
+            cfg.CreateMap<SM_SS_SystemPositions, SystemPositionsBO>();
             #endregion SM_SS_SystemPositions
 
             //Site Spec Master
             #region SM_CompanyMaster
-            Mapper.CreateMap<SM_CompanyMaster, SMCompanyMasterBO>();
+            cfg.CreateMap<SM_CompanyMaster, SMCompanyMasterBO>();
             #endregion SM_CompanyMaster
 
             #region SM_Mob_ProjectMemebers
-            Mapper.CreateMap<SM_Mob_ProjectMembers, SMMobProjectMembersBO>();
+            cfg.CreateMap<SM_Mob_ProjectMembers, SMMobProjectMembersBO>();
             #endregion SM_Mob_ProjectMemebers
 
             #region SM_SYS_ReferenceCodes
-            Mapper.CreateMap<SM_SYS_ReferenceCodes, ReferenceCodesBO>();
+            cfg.CreateMap<SM_SYS_ReferenceCodes, ReferenceCodesBO>();
             #endregion SM_SYS_ReferenceCodes
             #endregion New Menu Mapper Lists
             #region SiteSpecIssued
@@ -249,7 +252,7 @@ namespace AutoMapper
             // stored spec. Id, audit fields, issuance, approval and signature fields are all
             // skipped. Mapping onto an already loaded row therefore keeps its key and its issuance
             // data, while mapping into a new row leaves them at their defaults.
-            Mapper.CreateMap<SiteSpecIssuedBO, SM_SS_SiteSpec>()
+            cfg.CreateMap<SiteSpecIssuedBO, SM_SS_SiteSpec>()
                   .ForMember(dest => dest.SiteSpecMainId, opt => opt.Ignore())
                   .ForMember(dest => dest.JotSpecId, opt => opt.Ignore())
                   .ForMember(dest => dest.RevisionNo, opt=>opt.Ignore())
@@ -295,7 +298,7 @@ namespace AutoMapper
             // In this direction Id, Status, issue date and time, revision and ProjectId are not
             // taken from the stored spec. Callers that need them on the issued-spec object have to
             // set them themselves.
-            Mapper.CreateMap<SM_SS_SiteSpec, SiteSpecIssuedBO>()
+            cfg.CreateMap<SM_SS_SiteSpec, SiteSpecIssuedBO>()
                     .ForMember(dest => dest.Id, opt => opt.Ignore())
                      .ForMember(dest => dest.UpdatedBy, opt => opt.Ignore())
                    .ForMember(dest => dest.IssuedByMobile, opt => opt.Ignore())
@@ -316,16 +319,16 @@ namespace AutoMapper
             // The folder keys are not exchanged: id on the working object is not filled from the
             // row, and FolderId on the row is not filled from the working object. Mapping onto an
             // existing row keeps its FolderId.
-            Mapper.CreateMap<SM_ML_FolderSync, MediaFolderSyncBO>()
+            cfg.CreateMap<SM_ML_FolderSync, MediaFolderSyncBO>()
                   .ForMember(dest => dest.id, opt => opt.Ignore());
-            Mapper.CreateMap<MediaFolderSyncBO, SM_ML_FolderSync>()
+            cfg.CreateMap<MediaFolderSyncBO, SM_ML_FolderSync>()
                .ForMember(dest => dest.FolderId, opt => opt.Ignore());
             #endregion
             #region MobMediaLibrary
             // The ship-part images attached to a media item are not carried in either direction.
-            Mapper.CreateMap<SM_ML_MediaLibrary, MediaLibraryBO>()
+            cfg.CreateMap<SM_ML_MediaLibrary, MediaLibraryBO>()
                   .ForMember(dest => dest.ShipPartImage, opt => opt.Ignore());
-            Mapper.CreateMap<MediaLibraryBO, SM_ML_MediaLibrary>()
+            cfg.CreateMap<MediaLibraryBO, SM_ML_MediaLibrary>()
                   .ForMember(dest => dest.SM_ML_ShipPartImages, opt => opt.Ignore());
             #endregion
 
@@ -333,116 +336,117 @@ namespace AutoMapper
             // IRDCID is not taken from the working object, so mapping onto a loaded row keeps its
             // own value. In the other direction, InspectionRecordsID on the working object is not
             // filled from the row.
-            Mapper.CreateMap<AC_DCBO, SM_IR_AC_DC>()
+            cfg.CreateMap<AC_DCBO, SM_IR_AC_DC>()
                   .ForMember(dest => dest.IRDCID, opt => opt.Ignore());
-            Mapper.CreateMap<SM_IR_AC_DC, AC_DCBO>()
+            cfg.CreateMap<SM_IR_AC_DC, AC_DCBO>()
                   .ForMember(dest => dest.InspectionRecordsID, opt => opt.Ignore());
             #endregion
             #region SchemeMaster
-            Mapper.CreateMap<SM_SYS_SDMScheme, SDMSchemaBO>();
-            Mapper.CreateMap<SDMSchemaBO, SM_SYS_SDMScheme>();
+            cfg.CreateMap<SM_SYS_SDMScheme, SDMSchemaBO>();
+            cfg.CreateMap<SDMSchemaBO, SM_SYS_SDMScheme>();
 
             #endregion
 
             #region AC_Component
-            Mapper.CreateMap<SM_IR_AC_Component, BELRANIXComponentBO>();
-            Mapper.CreateMap<BELRANIXComponentBO, SM_IR_AC_Component>();
+            cfg.CreateMap<SM_IR_AC_Component, BELRANIXComponentBO>();
+            cfg.CreateMap<BELRANIXComponentBO, SM_IR_AC_Component>();
             #endregion
             #region BSR_BatchSummary
             // WebBatchId is never written when converting a batch summary back to its stored row.
             // Mapping onto an existing row keeps the value it already has.
-            Mapper.CreateMap<BatchSummaryBO, SM_BSR_BatchSummary>()
+            cfg.CreateMap<BatchSummaryBO, SM_BSR_BatchSummary>()
                   .ForMember(dest => dest.WebBatchId, opt => opt.Ignore());
-            Mapper.CreateMap<SM_BSR_BatchSummary, BatchSummaryBO>();
+            cfg.CreateMap<SM_BSR_BatchSummary, BatchSummaryBO>();
             #endregion
 
             #region MDProduct
-            Mapper.CreateMap<SM_MD_Products, MDProductBO>();
-            Mapper.CreateMap<MDProductBO, SM_MD_Products>();
+            cfg.CreateMap<SM_MD_Products, MDProductBO>();
+            cfg.CreateMap<MDProductBO, SM_MD_Products>();
             #endregion
             #region AdditionalCoats
-            Mapper.CreateMap<SM_IR_AdditionalCoats, BELRANIXAdditionalCoatsBO>();
-            Mapper.CreateMap<BELRANIXAdditionalCoatsBO, SM_IR_AdditionalCoats>();
+            cfg.CreateMap<SM_IR_AdditionalCoats, BELRANIXAdditionalCoatsBO>();
+            cfg.CreateMap<BELRANIXAdditionalCoatsBO, SM_IR_AdditionalCoats>();
             #endregion
             #region TechSpecIndex
-            Mapper.CreateMap<SM_CDI_ProjectVesselSchedule, CDIProjectVesselScheduleBO>();
-            Mapper.CreateMap<CDIProjectVesselScheduleBO, SM_CDI_ProjectVesselSchedule>();
+            cfg.CreateMap<SM_CDI_ProjectVesselSchedule, CDIProjectVesselScheduleBO>();
+            cfg.CreateMap<CDIProjectVesselScheduleBO, SM_CDI_ProjectVesselSchedule>();
             #endregion
             #region Documents
              
-            Mapper.CreateMap<SM_ML_Documents, DocumentsBO>();
+            cfg.CreateMap<SM_ML_Documents, DocumentsBO>();
 
 
             #endregion
             #region PDP
             // One-way only: PDP master rows can be read into PDPDataBO but not written back
             // through the mapper.
-            Mapper.CreateMap<SM_MISC_PDPMaster, PDPDataBO>();
+            cfg.CreateMap<SM_MISC_PDPMaster, PDPDataBO>();
             #endregion
             #region SM_CDI_MenuExtraTask
-            Mapper.CreateMap<SM_CDI_MenuExtraTask, MenuExtraTaskForTSMobileBO>();
-            Mapper.CreateMap<MenuExtraTaskForTSMobileBO, SM_CDI_MenuExtraTask>();
+            cfg.CreateMap<SM_CDI_MenuExtraTask, MenuExtraTaskForTSMobileBO>();
+            cfg.CreateMap<MenuExtraTaskForTSMobileBO, SM_CDI_MenuExtraTask>();
             #endregion
 
             #region TechServiceSpecific
-            Mapper.CreateMap<SM_CDI_ProjectTSSpecs, TechServiceSpecificMobileBO>();
-            Mapper.CreateMap<TechServiceSpecificMobileBO, SM_CDI_ProjectTSSpecs>();
+            cfg.CreateMap<SM_CDI_ProjectTSSpecs, TechServiceSpecificMobileBO>();
+            cfg.CreateMap<TechServiceSpecificMobileBO, SM_CDI_ProjectTSSpecs>();
             #endregion
             #region CDIHistoryOfLastAFApplication
 
             // History of the last AF application and its products are registered as separate
             // pairs, each both ways.
-            Mapper.CreateMap<SM_CDI_HistoryOfLastAFApplication, CDIHistoryOfLastAFApplicatioBO>();
-            Mapper.CreateMap<CDIHistoryOfLastAFApplicatioBO, SM_CDI_HistoryOfLastAFApplication>();
-            Mapper.CreateMap<SM_CDI_HistoryOfLastAFApplication_Product, CDIHistoryOfLastAFApplicatioProductBO>();
-            Mapper.CreateMap<CDIHistoryOfLastAFApplicatioProductBO, SM_CDI_HistoryOfLastAFApplication_Product>();
+            cfg.CreateMap<SM_CDI_HistoryOfLastAFApplication, CDIHistoryOfLastAFApplicatioBO>();
+            cfg.CreateMap<CDIHistoryOfLastAFApplicatioBO, SM_CDI_HistoryOfLastAFApplication>();
+            cfg.CreateMap<SM_CDI_HistoryOfLastAFApplication_Product, CDIHistoryOfLastAFApplicatioProductBO>();
+            cfg.CreateMap<CDIHistoryOfLastAFApplicatioProductBO, SM_CDI_HistoryOfLastAFApplication_Product>();
             #endregion
             #region SM_CDI_ProjectVessel
-            Mapper.CreateMap<SM_CDI_ProjectVessel, VesselDataBO>();
-            Mapper.CreateMap<VesselDataBO, SM_CDI_ProjectVessel>();
+            cfg.CreateMap<SM_CDI_ProjectVessel, VesselDataBO>();
+            cfg.CreateMap<VesselDataBO, SM_CDI_ProjectVessel>();
             #endregion
             #region CompetitorMasterData
-            Mapper.CreateMap<SM_INT_Competitor, CompetitorMasterDataBO>();
-            Mapper.CreateMap<CompetitorMasterDataBO, SM_INT_Competitor>();
-            Mapper.CreateMap<SM_INT_CompetitorName, CompetitorNameMobileBo >();
-            Mapper.CreateMap<CompetitorNameMobileBo , SM_INT_CompetitorName>();
+            cfg.CreateMap<SM_INT_Competitor, CompetitorMasterDataBO>();
+            cfg.CreateMap<CompetitorMasterDataBO, SM_INT_Competitor>();
+            cfg.CreateMap<SM_INT_CompetitorName, CompetitorNameMobileBo >();
+            cfg.CreateMap<CompetitorNameMobileBo , SM_INT_CompetitorName>();
             #endregion
             #region Documents SM_ML_Documents
             // Adds the reverse of the documents map registered above, so documents can be written
             // back.
-            Mapper.CreateMap<DocumentsBO, SM_ML_Documents>();
+            cfg.CreateMap<DocumentsBO, SM_ML_Documents>();
             #endregion
             #region SM_Mob_ProjectReminders
-            Mapper.CreateMap<SM_Mob_ProjectReminders, RemindersBO>();
-            Mapper.CreateMap<RemindersBO, SM_Mob_ProjectReminders>();
+            cfg.CreateMap<SM_Mob_ProjectReminders, RemindersBO>();
+            cfg.CreateMap<RemindersBO, SM_Mob_ProjectReminders>();
             // These two pairs convert between a single reminder row and a list of reminder
             // objects, separately from the one-to-one pair above.
-            Mapper.CreateMap<SM_Mob_ProjectReminders, List<RemindersBO>>();
-            Mapper.CreateMap<List<RemindersBO>, SM_Mob_ProjectReminders>();
+            cfg.CreateMap<SM_Mob_ProjectReminders, List<RemindersBO>>();
+            cfg.CreateMap<List<RemindersBO>, SM_Mob_ProjectReminders>();
             #endregion
             //reference code free text
             #region SM_SYS_FreeTextCntrl
-            Mapper.CreateMap<SM_SYS_FreeTextCntrl, ReferenceCodeFreeTextBO>();
-            Mapper.CreateMap<ReferenceCodeFreeTextBO, SM_SYS_FreeTextCntrl>();
+            cfg.CreateMap<SM_SYS_FreeTextCntrl, ReferenceCodeFreeTextBO>();
+            cfg.CreateMap<ReferenceCodeFreeTextBO, SM_SYS_FreeTextCntrl>();
             #endregion     
             #region PipeMasterTable
-            Mapper.CreateMap<SM_PM_PropertyMap_Master, PMPropertyMapMasterBO>();
-            Mapper.CreateMap<PMPropertyMapMasterBO, SM_PM_PropertyMap_Master>();
+            cfg.CreateMap<SM_PM_PropertyMap_Master, PMPropertyMapMasterBO>();
+            cfg.CreateMap<PMPropertyMapMasterBO, SM_PM_PropertyMap_Master>();
             #endregion
             #region PositionDetails
-            Mapper.CreateMap<SM_MISC_PDPPositionDetails, PDPPositionDetailsBO>();
-            Mapper.CreateMap<PDPPositionDetailsBO, SM_MISC_PDPPositionDetails>();
+            cfg.CreateMap<SM_MISC_PDPPositionDetails, PDPPositionDetailsBO>();
+            cfg.CreateMap<PDPPositionDetailsBO, SM_MISC_PDPPositionDetails>();
             #endregion 
             #region System Position
             // Adds the reverse of the system-positions map registered above, so system positions
             // can be written back.
-            Mapper.CreateMap<SystemPositionsBO, SM_SS_SystemPositions>();
+            cfg.CreateMap<SystemPositionsBO, SM_SS_SystemPositions>();
             #endregion
             #region Immersion.V.Temp
             // Products immersion-temperature rows map both ways to MDProductsImmersionTemperature.
-            Mapper.CreateMap<SM_MD_ProductsImmersionTemperature, MDProductsImmersionTemperature>();
-            Mapper.CreateMap<MDProductsImmersionTemperature, SM_MD_ProductsImmersionTemperature>();
+            cfg.CreateMap<SM_MD_ProductsImmersionTemperature, MDProductsImmersionTemperature>();
+            cfg.CreateMap<MDProductsImmersionTemperature, SM_MD_ProductsImmersionTemperature>();
             #endregion
+            });
         }
     }
 }

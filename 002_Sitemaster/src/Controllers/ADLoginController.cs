@@ -1,6 +1,5 @@
 using Microsoft.AppCenter.Analytics;
 using Microsoft.IdentityModel.Clients.ActiveDirectory;
-using Sitemaster.Utillity.Class;
 using System;
 using System.Net.Http;
 using System.Threading;

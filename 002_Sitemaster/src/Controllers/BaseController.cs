@@ -8,7 +8,6 @@ using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Network;
 using Sitemaster.Utility;
-using Sitemaster.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;

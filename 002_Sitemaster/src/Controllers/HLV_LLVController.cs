@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using static Sitemaster.Utility.AppConstants;
-using Sitemaster.Provider;
 
 
 namespace Sitemaster.Controllers

@@ -18,7 +18,6 @@ using System.Net.Http;
 using Plugin.Connectivity;
 using Sitemaster.Interfaces;
 #if PORTABLE
-using Sitemaster.Services;
 #else
 using System.Windows.Controls;
 #endif

@@ -1,5 +1,4 @@
 using SQLite;
-using Sitemaster.Base;
 using Sitemaster.DataBase;
 using Sitemaster.Interfaces;
 using Sitemaster.Models;
@@ -9,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Sitemaster.Resource;
-using Sitemaster.DataBase.BaseDL;
 
 namespace Sitemaster.Controllers
 {

@@ -1,18 +1,14 @@
 using Plugin.Connectivity;
-using Sitemaster.Base;
 using Sitemaster.Constants;
 using Sitemaster.DataBase;
-using Sitemaster.Extensions;
 using Sitemaster.Interfaces;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Resource;
-using Sitemaster.Utillity.Class;
 using Sitemaster.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Sitemaster.Sync.DataModification;
 using Sitemaster.Controllers.Sync;
 
 namespace Sitemaster.Controllers

@@ -1,4 +1,3 @@
-using Sitemaster.BusinessLayer;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Models.DBModels;

@@ -1,4 +1,3 @@
-using Sitemaster.Model;
 using SQLite;
 
 namespace Sitemaster.DataBase

@@ -7,9 +7,7 @@ using Sitemaster.Models.DBModels;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Utility;
 using Microsoft.AppCenter.Analytics;
-using Sitemaster.Diagnostics.Logging;
 
-using Sitemaster.Service.Interface;
 using System.Net.Http.Headers;
 using System.Net.Http;
 

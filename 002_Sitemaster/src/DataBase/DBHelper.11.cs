@@ -5,16 +5,13 @@ using SQLite;
 using Plugin.DeviceInfo;
 using Sitemaster.Models.DBModels;
 using Sitemaster.Constants;
-using Sitemaster.Helper.WindowsAzure;
 using Newtonsoft.Json;
 using MenuItem = Sitemaster.Models.DBModels.MenuItem;
-using Sitemaster.Helper.CommonMethods;
 using Sitemaster;
 using AutoMapper;
 using Newtonsoft.Json.Linq;
 using Sitemaster.Models;
 using Sitemaster.Controllers;
-using Sitemaster.Models.WebServiceModels.Sync;
 using Sitemaster.Interfaces;
 
 namespace Sitemaster.DataBase

@@ -7,9 +7,6 @@ using Sitemaster.Constants;
 using Sitemaster.Models.DBModels;
 using Sitemaster.Interfaces;
 using Sitemaster.Controllers;
-using Sitemaster.Models.DBModels.TemporaryModels;
-using Sitemaster.Utils;
-using Sitemaster.Services;
 
 namespace Sitemaster.DataBase
 {

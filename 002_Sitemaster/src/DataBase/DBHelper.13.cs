@@ -1,25 +1,15 @@
 using System;
 using SQLite;
-using Xamarin.Forms;
 using System.Collections.Generic;
 using Sitemaster.Constants;
 using System.Linq;
 using AutoMapper;
-using Microsoft.WindowsAzure.Storage.Table.Queryable;
 using Sitemaster.Models.DBModels;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Models.Request.Indexbo;
-using Sitemaster.Models.Response;
 using Plugin.DeviceInfo;
 using Plugin.Connectivity;
-using Sitemaster.Common;
-using Sitemaster.Models.Indexbo;
-using Sitemaster.Models.Media_and_Records;
-using Sitemaster.Models.Media_and_Records.ResponseBO;
-using Sitemaster.Models.MediaAndRecordsModel;
 using SQLiteNetExtensions.Extensions;
 using Sitemaster.Models;
-using Sitemaster.Models.Flags;
 using SQLitePCL;
 using Sitemaster;
 

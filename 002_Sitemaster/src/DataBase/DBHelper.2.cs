@@ -1,16 +1,10 @@
-using Sitemaster.DataBase.Encryption;
 using Sitemaster.Models;
 using Sitemaster.Models.DataBaseModel;
-using Sitemaster.Models.SyncModels;
 using Sitemaster.Models.DBModels;
 using SQLite;
 using SQLiteNetExtensions.Extensions;
 using System;
 using System.Linq;
-using Sitemaster.Core.Services;
-using SitemasterWeb.Services;
-using Sitemaster.Services;
-using Sitemaster.Core.Services.Project;
 
 namespace Sitemaster.DataBase
 {

@@ -1,15 +1,11 @@
 using AutoMapper;
 using Plugin.Connectivity;
-using Sitemaster.BusinessLogic;
 using Sitemaster.Constants;
-using Sitemaster.Controller;
 using Sitemaster.Models;
-using Sitemaster.Utils;
 using SQLite;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static Sitemaster.Controller.SITE_CreationController;
 
 namespace Sitemaster.DataBase
 {

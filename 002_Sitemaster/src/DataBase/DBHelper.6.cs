@@ -1,5 +1,4 @@
 using AutoMapper;
-using Sitemaster.Business_Logic.DataAccess_Layer;
 using Sitemaster.Constants;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;

@@ -5,22 +5,15 @@ using AutoMapper;
 using SQLite;
 using SQLiteNetExtensions.Extensions;
 using Sitemaster.Models;
-using Sitemaster.Services;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Services.BusinessService;
 using System.IO.Compression;
 using System.Net.Http;
 using Newtonsoft.Json;
 using Sitemaster.Interfaces;
 using Microsoft.WindowsAzure.Storage.Blob;
-using Sitemaster.Clients;
 using Sitemaster.Models.DBModels;
-using Sitemaster.DataBase.BusinessService;
-using Sitemaster.Utitlities;
 using Sitemaster.Constants;
 
-using Sitemaster.Interfaces.DBInterfaces;
-using Sitemaster.ViewModel;
 using Microsoft.AppCenter.Analytics;
 using Plugin.Connectivity;
 

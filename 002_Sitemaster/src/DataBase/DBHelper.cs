@@ -2,20 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Sitemaster.Models;
-using Sitemaster.Mobile.Interface.User;
-using Sitemaster.Mobile.Interface.Inspection;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Utilities;
-using Sitemaster.Service.Utilities.Helpers;
 using Sitemaster.Models.DBModels;
-using Sitemaster.Service.Utilities;
 using SQLite;
-using Sitemaster.Mobile.Interface.IR;
 using Newtonsoft.Json;
-using Sitemaster.Models.Views;
 using Sitemaster.Models.DataBaseModel;
-using Sitemaster.Mobile.Interface.BusinessConstants;
-using Sitemaster.Service.Utilities.Entities.DBModels;
 
 namespace Sitemaster.DataBase
 {

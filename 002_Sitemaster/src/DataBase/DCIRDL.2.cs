@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace Sitemaster.DataBase
 {
-    public class DCIRDL : DBHelper
+    public partial class DCIRDL : DBHelper
     {
 
         ///<summary>

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace Sitemaster.DataBase
 {
-    public class FIIRDL : DBHelper
+    public partial class FIIRDL : DBHelper
     {
         /// <summary>
         /// Fills DewPoint, DeltaTemp and sometimes RelHumidity on the same object it returns. With

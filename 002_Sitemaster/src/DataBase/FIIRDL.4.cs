@@ -11,7 +11,7 @@ namespace Sitemaster.DataBase
     /// Data access for the full-system application-check date. It works on the shared connection
     /// from DBHelper.
     /// </summary>
-    public class FIIRDL : DBHelper
+    public partial class FIIRDL : DBHelper
     {
 
         #region "FUNCTIONS"

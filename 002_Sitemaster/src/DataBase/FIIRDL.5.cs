@@ -4,15 +4,12 @@ using Newtonsoft.Json.Linq;
 using Plugin.DeviceInfo;
 using SQLite;
 using SQLiteNetExtensions.Extensions;
-using Sitemaster.Lib.Common;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Services;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
-using Sitemaster.ApplicationServices;
 
 
 

@@ -6,14 +6,13 @@ using System.Linq;
 using Sitemaster.Constants;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Models.Service.Platforms;
 using Sitemaster.Resource;
 using static Sitemaster.Constants.ResourceConstants;
 
 #endregion
 
 namespace Sitemaster.DataBase {
-	public class FIIRDL : DBHelper {
+	public partial class FIIRDL : DBHelper {
 		#region Final Inspection
 
 		/// <summary>

@@ -7,17 +7,10 @@ using Sitemaster.Resource;
 using Sitemaster.Constants;
 using Sitemaster.Models.BusinessModel;
 using AutoMapper;
-using Sitemaster.Service.CoreBusiness;
 using System.Dynamic;
 using Newtonsoft.Json;
-using Sitemaster.Helpers;
-using Sitemaster.Models.ModelSub;
 
-using Sitemaster.Service.Sync;
-using Sitemaster.Service.CoreBusiness.IServices;
-using Sitemaster.Service.CoreBusiness.Services;
 using Plugin.Connectivity;
-using Sitemaster.Data_Acess_Layer;
 
 namespace Sitemaster.DataBase
 {

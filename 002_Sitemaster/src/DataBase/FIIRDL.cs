@@ -11,7 +11,7 @@ namespace Sitemaster.DataBase
     /// <summary>
     /// IP P-DL(Inspection Point Progress Data Access)
     /// </summary>
-    public class FIIRDL : DBHelper
+    public partial class FIIRDL : DBHelper
     {
         /// <summary>
         /// Fetches the products for IP P.

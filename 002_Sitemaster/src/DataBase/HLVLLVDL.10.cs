@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Sitemaster.Models;
-using Xamarin.Forms;
 using SQLiteNetExtensions.Extensions;
 using SQLiteNetExtensions;
 using SQLiteNetExtensionsAsync;
-using Sitemaster.Services;
 using SQLite;
 using Plugin.Connectivity;
 

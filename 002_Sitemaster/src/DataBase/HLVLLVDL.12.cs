@@ -1,6 +1,5 @@
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Service;
 using System;
 using System.Collections.Generic;
 using System.Linq;

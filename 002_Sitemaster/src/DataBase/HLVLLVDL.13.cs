@@ -1,5 +1,4 @@
 using SQLite;
-using Sitemaster.Helper;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Models.DBModels;

@@ -1,16 +1,14 @@
 using AutoMapper;
 using SQLite;
 using SQLiteNetExtensions.Extensions;
-using Sitemaster.Manager;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Service;
 using System;
 using System.Linq;
 
 namespace Sitemaster.DataBase
 {
-    public class HLVLLVDL : DBHelper
+    public partial class HLVLLVDL : DBHelper
     {
         public TankPositionBO GetTankName(long projectId, long posGrpId, long systemId)
         {

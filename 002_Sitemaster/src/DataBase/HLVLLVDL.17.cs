@@ -4,7 +4,6 @@ using System.Linq;
 using SQLite;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Service.Constants;
 
 namespace Sitemaster.DataBase
 {

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Sitemaster.Models;
-using Sitemaster.Services;
 using SQLite;
 using SQLiteNetExtensions.Extensions;
 using Sitemaster.Models.BusinessModel;
@@ -13,7 +12,6 @@ using System.Data;
 using System.Threading.Tasks;
 using Plugin.DeviceInfo;
 using static Plugin.DeviceInfo.CrossDeviceInfo;
-using Sitemaster.ViewModels;
 
 #endregion
 
@@ -23,7 +21,7 @@ namespace Sitemaster.DataBase
 	/// Works out per-workstep progress for one project and position group, or for a single tank
 	/// position when IRSysPosId is non-zero.
 	/// </summary>
-	public class HLVLLVDL : DBHelper
+	public partial class HLVLLVDL : DBHelper
 	{
 		public async static Task<List<BELRANIXProgressBO>> RetrieveNoOfHLVLLVByCSS(long projectId, List<long?> positionList, long? posGroup, long IRSysPosId)
 		{

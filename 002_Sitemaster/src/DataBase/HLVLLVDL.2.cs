@@ -4,13 +4,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Models.DBModels;
-using Sitemaster.Services;
-using Sitemaster.Models.WebModels;
-using Sitemaster.Models.UIModels;
 
 namespace Sitemaster.DataBase
 {
-    public class HLVLLVDL : DBHelper
+    public partial class HLVLLVDL : DBHelper
     {
         /// <summary>
         /// Builds one legend entry per SM_TankData_LLV row of this position that has a matching

@@ -4,11 +4,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using SQLite;
 using SQLiteNetExtensions.Extensions;
-using Sitemaster.Services;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
-using Utilities;
-using Utilities.Resources;
 
 
 namespace Sitemaster.DataBase

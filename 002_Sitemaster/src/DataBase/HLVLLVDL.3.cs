@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Sitemaster.Models;
-using SQLite.Extensions;
 using SQLite;
 using System.Security.Cryptography;
 using System.Runtime.CompilerServices;

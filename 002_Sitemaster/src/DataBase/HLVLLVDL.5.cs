@@ -3,13 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Models.Helpers;
 using AutoMapper;
 using Sitemaster.Models.DBModels;
 
 namespace Sitemaster.DataBase
 {
-    public class HLVLLVDL : DBHelper
+    public partial class HLVLLVDL : DBHelper
     {
         /// <summary>
         /// Builds the tank map rows for one project, either for a position group or for an explicit

@@ -1,30 +1,19 @@
-using Acr.UserDialogs;
 using AutoMapper;
 using Newtonsoft.Json;
 using SQLite;
 using Sitemaster.DataBase;
 using SQLiteNetExtensions.Extensions;
 using Sitemaster.Models;
-using Sitemaster.Services.API;
-using Sitemaster.Services;
-using Sitemaster.UI.Pages;
-using Sitemaster.UI.Repositories;
-using Sitemaster.UI.Util;
-using Sitemaster.UI.Views;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Xamarin.Forms;
 using Color = Xamarin.Forms.Color;
-using AsyncAwaitBestPractices;
 using Plugin.DeviceInfo;
-using Sitemaster.UI.ViewModels;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Models.Response;
 
 namespace Sitemaster.DataBase
 {
-    public class HLVLLVDL : DBHelper
+    public partial class HLVLLVDL : DBHelper
     {
 
         public static List<SM_SS_SystemPositions> HLVOtherPosition(long projectId, long positionGroup)

@@ -4,7 +4,6 @@ using System.Linq;
 using Sitemaster.Models.BusinessModel;
 using AutoMapper;
 using Sitemaster.Models;
-using Sitemaster.ModelsWrapper;
 
 namespace Sitemaster.DataBase
 {
@@ -12,7 +11,7 @@ namespace Sitemaster.DataBase
     /// Builds ballast tank position tabs for a project, folding aft peak and fore peak positions
     /// into one combined tab.
     /// </summary>
-    public class HLVLLVDL : DBHelper
+    public partial class HLVLLVDL : DBHelper
     {
         public List<PositionalTabsBO> GetBallestTankSubPositon(long projectId)
         {

@@ -5,11 +5,10 @@ using Sitemaster.Models.BusinessModel;
 using System.Linq;
 using System.Collections.Generic;
 using Sitemaster.Models;
-using Sitemaster.WebServices.Models.UtilityModel;
 
 namespace Sitemaster.DataBase
 {
-    public class HLVLLVDL:DBHelper
+    public partial class HLVLLVDL:DBHelper
     {
         /// <summary>
         /// Sums a tank count per position for the given task stage. A whole tank counts 1, and a

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace Sitemaster.DataBase
 {
-    public class HLVLLVDL : DBHelper
+    public partial class HLVLLVDL : DBHelper
     {
         #region "Select Statements"
 

@@ -3,12 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using Sitemaster.Core.ViewModel;
-using Sitemaster.Core.ViewModel.Helpers;
 using Sitemaster.Models;
-using Sitemaster.Resources;
-using Sitemaster.Service;
-using static Sitemaster.DataBase.DBConstants;
 
 namespace Sitemaster.DataBase
 {

@@ -12,7 +12,7 @@ namespace Sitemaster.DataBase
     /// <summary>
     /// Data access for inspection records: recent-edit logging, sync marking and progress totals.
     /// </summary>
-    public class IRCommonDL : DBHelper
+    public partial class IRCommonDL : DBHelper
     {
         public void RecentEdit(SM_IR_InspectionRecords irData, bool sInsert, DateTime sREDate)
         {

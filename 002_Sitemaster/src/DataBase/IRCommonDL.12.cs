@@ -1,5 +1,4 @@
 using Sitemaster.Models;
-using Sitemaster.Service;
 using SQLite;
 using System;
 using System.Collections.Generic;

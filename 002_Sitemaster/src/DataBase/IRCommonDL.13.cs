@@ -4,7 +4,6 @@ using System.Linq;
 using SQLite;
 using Sitemaster.Models;
 using Sitemaster.Models.DBModels;
-using SitemasterPCL;
 using Newtonsoft.Json;
 using Plugin.Connectivity;
 using Sitemaster.Models.BusinessModel;

@@ -5,7 +5,7 @@ using SQLite;
 
 namespace Sitemaster.DataBase
 {
-    public class IRCommonDL : DBHelper
+    public partial class IRCommonDL : DBHelper
     {
         #region UpdateDCInspectionProgress
         /// <summary>

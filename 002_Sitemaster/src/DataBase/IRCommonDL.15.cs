@@ -10,12 +10,8 @@ using Sitemaster.Models;
 using Plugin.Connectivity;
 using Sitemaster.Models.DBModels;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Models.PostResultModels;
-using Sitemaster.Models.EntityModels;
-using static Sitemaster.Constants.Enums;
 
 using Sitemaster.Constants;
-using Sitemaster.DependencyIntefaces;
 namespace Sitemaster.DataBase
 {
     public partial class IRCommonDL : DBHelper

@@ -2,14 +2,13 @@ using System;
 using System.Linq;
 using SQLite;
 using Sitemaster.Models;
-using Sitemaster.Api.Models;
 using System.Net.Http;
 using SQLiteNetExtensions.Extensions;
 using Newtonsoft.Json;
 
 namespace Sitemaster.DataBase
 {
-    public class IRCommonDL : DBHelper
+    public partial class IRCommonDL : DBHelper
     {
         #region IRColumnMasters
 

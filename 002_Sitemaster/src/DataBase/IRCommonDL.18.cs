@@ -8,7 +8,7 @@ using Sitemaster.Models.DBModels;
 namespace Sitemaster.DataBase
 {
     #region Class IRCommonDL
-    public class IRCommonDL : DBHelper
+    public partial class IRCommonDL : DBHelper
     {
         #region Public Methods
 

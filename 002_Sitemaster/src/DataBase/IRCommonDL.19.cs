@@ -2,15 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http.Headers;
-using Sitemaster.Helpers;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Utility;
-using Sitemaster.Utility.Rest;
 
 namespace Sitemaster.DataBase
 {
-    public class IRCommonDL : DBHelper
+    public partial class IRCommonDL : DBHelper
     {
         public bool IsProductExistsInSiteSpec(long projectId, long productId, string color)
         {

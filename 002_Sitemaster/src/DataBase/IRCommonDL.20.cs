@@ -1,7 +1,5 @@
-using Sitemaster.CommonMethods;
 using Sitemaster.Models;
 using Sitemaster.Models.DBModels;
-using Sitemaster.ViewModels;
 using SQLite;
 using System;
 using System.Collections.Generic;

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using AutoMapper;
 using Sitemaster.Models.DBModels;
-using Sitemaster.Service.Utilities;
-using Sitemaster.Services;
 namespace Sitemaster.DataBase
 {
     // Inspection

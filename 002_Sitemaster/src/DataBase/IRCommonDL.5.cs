@@ -2,8 +2,6 @@ using AutoMapper;
 using Newtonsoft.Json;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Models.Request;
-using Sitemaster.Models.Response;
 using SQLite;
 using SQLiteNetExtensions.Extensions;
 using System;
@@ -13,7 +11,7 @@ using System.Net.Http;
 
 namespace Sitemaster.DataBase
 {
-    public class IRCommonDL : DBHelper
+    public partial class IRCommonDL : DBHelper
     {
 
         /// <summary>

@@ -1,15 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
-using Sitemaster.Helpers;
 using Sitemaster.Models;
-using TinyIoC;
-using Sitemaster.APIManagers.Services.Contracts;
-using Sitemaster.Client.Services;
 using Newtonsoft.Json;
 using SQLite;
 using SQLiteNetExtensions.Extensions;
-using Sitemaster.ViewModels;
 
 namespace Sitemaster.DataBase
 {
@@ -17,7 +12,7 @@ namespace Sitemaster.DataBase
     /// Each Save method replaces rather than merges: it deletes every row of its table for the
     /// given record id, then inserts the supplied list in their place.
     /// </summary>
-    public class IRCommonDL : DBHelper
+    public partial class IRCommonDL : DBHelper
     {
         /// <summary>
         /// Maps a task type to a screen key. The non-spec CCS flag overrides the task type: when it

@@ -6,7 +6,7 @@ using Sitemaster.Models;
 
 namespace Sitemaster.DataBase
 {
-    public class IRCommonDL : DBHelper
+    public partial class IRCommonDL : DBHelper
     {
         public void SaveImages(List<SM_ML_TaskMediaMapping> MediaFiles, long InspectionRecordId, int syncStatus = 0)
         {

@@ -1,4 +1,3 @@
-using Sitemaster.Core;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
 using SQLite;

@@ -1,16 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Sitemaster.Service.DataAccess;
 using SQLite;
 using Sitemaster.Models;
 using Sitemaster.Models.DBModels;
 using Plugin.Connectivity;
-using Sitemaster.UserSession;
-using Sitemaster.Service.Common;
 using Sitemaster.Constants;
 using AutoMapper;
-using Sitemaster.Service.DataAccess.DataWrapper;
 using Sitemaster.Models.BusinessModel;
 namespace Sitemaster.DataBase
 {

@@ -1,11 +1,10 @@
 using SQLite;
 using Sitemaster.Utility;
-using Sitemaster.Service;
 using Sitemaster.Models.DBModels;
 
 namespace Sitemaster.DataBase
 {
-    public class IRCommonDL : DBHelper
+    public partial class IRCommonDL : DBHelper
     {
         private Models.SM_Mob_UserDetails sM_Mob_UserDetails;
         public IRCommonDL()

@@ -6,7 +6,6 @@ using Sitemaster.Utility;
 using Sitemaster.Constants;
 using Sitemaster.Interfaces;
 using Sitemaster.Controllers;
-using Sitemaster.AzureCDN;
 using System.Threading.Tasks;
 using Sitemaster.Models.DBModels;
 

@@ -9,7 +9,6 @@ using Sitemaster.Models.DBModels;
 using Microsoft.WindowsAzure.Storage.File;
 using Microsoft.WindowsAzure.Storage.Blob;
 using Microsoft.WindowsAzure.Storage;
-using Sitemaster.Helpers;
 
 namespace Sitemaster.DataBase
 {

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using SQLite;
 using System.Linq;
-using Sitemaster.Client.Core;
 using Sitemaster.Models;
 using System.Security.Cryptography;
-using Sitemaster.Client.Core.Models;
 
 namespace Sitemaster.DataBase
 {

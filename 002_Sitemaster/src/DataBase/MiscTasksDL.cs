@@ -1,5 +1,4 @@
 using AutoMapper;
-using Sitemaster.Helpers;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Models.DBModels;

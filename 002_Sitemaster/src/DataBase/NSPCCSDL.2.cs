@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using SQLite;
 using SQLiteNetExtensions.Extensions;
-using Sitemaster.Entities;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Core.DataBase;
-using Sitemaster.Services;
 using Sitemaster.Models.DBModels;
 
 namespace Sitemaster.DataBase

@@ -2,11 +2,9 @@ using Sitemaster.Models;
 using Sitemaster.Constants;
 using AutoMapper;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Enumerations;
 using System.Collections.Generic;
 using System;
 using System.Linq;
-using Sitemaster.Helpers;
 
 namespace Sitemaster.DataBase
 {

@@ -2,13 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using Sitemaster.Models;
-using Sitemaster.Service;
 using SQLite;
-using Sitemaster.Service.UtilityService;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Service.CustomException;
 using Microsoft.AppCenter.Analytics;
-using Sitemaster.Service.Constants;
 using System.Linq;
 
 namespace Sitemaster.DataBase

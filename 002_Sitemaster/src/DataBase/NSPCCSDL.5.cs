@@ -10,14 +10,9 @@ using Newtonsoft.Json;
 using Microsoft.WindowsAzure.Storage.Blob;
 using Microsoft.WindowsAzure.Storage;
 using Microsoft.WindowsAzure.Storage.Auth;
-using Sitemaster.Models.CentralDBModels;
 using Sitemaster.Models.DBModels;
-using Sitemaster.Utils;
 using Sitemaster.Models.BusinessModel;
 using AutoMapper;
-using Sitemaster.Models.SyncModels;
-using Sitemaster.BusinessService;
-using Sitemaster.Constants.Localization.NSPC;
 using System.Net.Http.Headers;
 
 namespace Sitemaster.DataBase

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Models.DBModels;
-using Sitemaster.Models.APIModels;
-using Sitemaster.ViewService;
 using SQLite;
 
 namespace Sitemaster.DataBase

@@ -5,7 +5,6 @@ using Sitemaster.Models.BusinessModel;
 using SQLite;
 using Sitemaster.Constants;
 using Sitemaster.Models;
-using Sitemaster.ServiceClasses;
 
 namespace Sitemaster.DataBase
 {

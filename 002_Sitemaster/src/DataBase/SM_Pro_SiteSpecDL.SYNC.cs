@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using SQLite;
 using SQLiteNetExtensions.Extensions;
-using Sitemaster.Util;
-using Sitemaster.Application;
 
 namespace Sitemaster.DataBase
 {

@@ -1,7 +1,5 @@
 using Plugin.DeviceInfo;
 using Sitemaster.Constants;
-using Sitemaster.CustomAttribute;
-using Sitemaster.DataContract;
 using Sitemaster.Models;
 using System;
 using System.Collections.Generic;

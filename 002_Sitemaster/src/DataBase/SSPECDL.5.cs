@@ -1,7 +1,6 @@
 using AutoMapper;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Models.SiteSpec;
 using System;
 using System.Collections.Generic;
 using System.Linq;

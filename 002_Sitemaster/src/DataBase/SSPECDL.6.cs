@@ -4,10 +4,8 @@ using System.Linq;
 using Sitemaster.Models;
 using AutoMapper;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.ServiceConstants;
 using Sitemaster.Constants;
 using SQLite;
-using Sitemaster.Service.Models.SurfaceTreatment;
 using static Sitemaster.Models.SM_SS_SiteSpecMenu;
 
 namespace Sitemaster.DataBase

@@ -1,4 +1,3 @@
-using Sitemaster.DataBase.DTO;
 using Sitemaster.Models;
 using System.Collections.Generic;
 using System.Linq;

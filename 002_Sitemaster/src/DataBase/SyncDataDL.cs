@@ -3,17 +3,13 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Linq;
 using System.Threading.Tasks;
-using Sitemaster.Helpers;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Models.DBModels;
 using System.Collections.Generic;
 using Sitemaster.Constants;
-using Sitemaster.Models.HelperModels;
 using Newtonsoft.Json;
-using Sitemaster.ViewModels;
 using SQLiteNetExtensions.Extensions;
-using Sitemaster.Models.ViewModels;
 using AutoMapper;
 using SQLite;
 

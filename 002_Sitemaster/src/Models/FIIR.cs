@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Sitemaster.Models.BusinessModel;
 using Newtonsoft.Json;
-using Sitemaster.Helpers;
-using Sitemaster.Models.ModelSub;
 
 namespace Sitemaster.Models
 {

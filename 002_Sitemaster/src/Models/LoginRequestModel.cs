@@ -1,4 +1,3 @@
-using Sitemaster.Models.RequestModel;
 namespace Sitemaster.Models
 {
     /// <summary>

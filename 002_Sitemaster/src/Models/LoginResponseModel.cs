@@ -1,4 +1,3 @@
-using Sitemaster.Models.ResponseModel;
 
 namespace Sitemaster.Models
 {

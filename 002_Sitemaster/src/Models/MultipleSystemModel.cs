@@ -2,7 +2,6 @@ using Sitemaster.Models;
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using Sitemaster.Helpers;
 using Sitemaster.Constants;
 using Newtonsoft.Json;
 

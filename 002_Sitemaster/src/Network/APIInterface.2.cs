@@ -7,7 +7,6 @@ using Sitemaster.DataBase;
 using Sitemaster.Interfaces;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Resources;
 using Sitemaster.Utility;
 using System;
 using System.Collections.Generic;
@@ -17,7 +16,6 @@ using System.Net.Http.Headers;
 using System.Net.NetworkInformation;
 using System.Threading;
 using System.Threading.Tasks;
-using Validate;
 
 namespace Sitemaster.Network
 {

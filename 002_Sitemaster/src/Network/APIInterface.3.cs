@@ -8,19 +8,15 @@ using Sitemaster.Models;
 
 using System.Threading;
 using Sitemaster.Constants;
-using Sitemaster.Exceptions;
 using AutoMapper;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Models.DBModels;
 
 
 using Sitemaster.DataBase;
-using Sitemaster.ADAL;
 using Newtonsoft.Json;
-using Sitemaster.Framework.Constants;
 using System.Net.Http;
 using IPlugInConnectivity = Plugin.Connectivity.Abstractions.IConnectivity;
-using Sitemaster.Utilities;
 
 namespace Sitemaster.Network
 {

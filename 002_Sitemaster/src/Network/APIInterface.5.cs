@@ -15,12 +15,7 @@ using Sitemaster.DataBase;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Models.DBModels;
-using Sitemaster.Models.Resources;
-using Sitemaster.PopUps;
-using Sitemaster.Resources;
-using Sitemaster.Service;
 using Sitemaster.Utility;
-using Sitemaster.ViewModels;
 using SQLite;
 
 #endregion

@@ -3,7 +3,6 @@ using Newtonsoft.Json;
 using Sitemaster.Constants;
 using Sitemaster.Controllers;
 using Sitemaster.DataBase;
-using Sitemaster.Delegates;
 using Sitemaster.Interfaces;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;

@@ -29,8 +29,6 @@ namespace Sitemaster.Network
 		public static IUpdateScreen _updateScreen = null;
 
 		public static string SyncMessage;
-		public static string webAPIServer;
-		public static string webAPIServerPath;
 		/// <summary>
 		/// Syncs the Project details.
 		/// </summary>

@@ -1,8 +1,8 @@
-using Alvotec.Models;
+using Sitemaster.Models;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Alvotec.Controllers
+namespace Sitemaster.Controllers
 {
     public class RemindersController
     {

@@ -1,4 +1,4 @@
-namespace Alvotec.DataBase
+namespace Sitemaster.DataBase
 {
     using Models;
     using SQLite;
@@ -6,11 +6,9 @@ namespace Alvotec.DataBase
     using SQLiteNetExtensions.Extensions;
     using System;
     using System.Linq;
-    using ViewModel;
     using Microsoft.WindowsAzure.Storage;
     using Microsoft.WindowsAzure.Storage.Blob;
     using Plugin.Connectivity;
-    using Infrastructure;
 
     //#FIIR->Functions related to Field Intensified Inspection Records.
     public partial class FIIRDL : DBHelper

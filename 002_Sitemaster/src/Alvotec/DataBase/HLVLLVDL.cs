@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Alvotec.Models;
+using Sitemaster.Models;
 using SQLite;
-using Alvotec.Services;
-using Alvotec.Models.BusinessModel;
+using Sitemaster.Models.BusinessModel;
 
-namespace Alvotec.DataBase
+namespace Sitemaster.DataBase
 {
-    public class HLVLLVDL : DBHelper
+    public partial class HLVLLVDL : DBHelper
     {
         public List<PositionsLLVBO> GetAllPositionsByLlv(long posGrpId, long projectId)
         {

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SQLite;
-using Alvotec.Models;
+using Sitemaster.Models;
 
-namespace Alvotec.DataBase
+namespace Sitemaster.DataBase
 {
     public partial class IRCommonDL : DBHelper
     {
@@ -134,7 +134,7 @@ namespace Alvotec.DataBase
         /// <summary>
         /// The record must exist, and the id column chosen by isHull must have a value.
         /// </summary>
-        public Alvotec.Models.BusinessModel.MultizoneBO GetMultiZoneData(long id, bool isActive, bool isHull)
+        public Sitemaster.Models.BusinessModel.MultizoneBO GetMultiZoneData(long id, bool isActive, bool isHull)
         {
             var IRRecord = _connection.Table<SM_IR_InspectionRecords>().Where(w => w.InspectionRecordsID == id).FirstOrDefault();
             return new Models.BusinessModel.MultizoneBO()

@@ -1,12 +1,11 @@
 using AutoMapper;
-using Alvotec.Models;
-using Alvotec.Models.BusinessModel;
-using Alvotec.Services.RestServices;
+using Sitemaster.Models;
+using Sitemaster.Models.BusinessModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Alvotec.DataBase
+namespace Sitemaster.DataBase
 {
     public partial class IRCommonDL : DBHelper
     {

@@ -1,21 +1,17 @@
 using System;
 using System.Collections.Generic;
 using Plugin.DeviceInfo;
-using Alvotec.Abstracts;
-using Alvotec.Models;
-using Alvotec.Models.BusinessModel;
-using Alvotec.UserSupport;
+using Sitemaster.Models;
+using Sitemaster.Models.BusinessModel;
 using System.Linq;
 using Plugin.Connectivity;
 using Newtonsoft.Json;
-using Alvotec.Services.Utility;
-using Alvotec.MultipartRequestHelper.AzureUtility;
 using Newtonsoft.Json.Linq;
-using Alvotec.Resource;
+using Sitemaster.Resource;
 
-namespace Alvotec.DataBase
+namespace Sitemaster.DataBase
 {
-    public class IRCommonDL : DBHelper
+    public partial class IRCommonDL : DBHelper
     {
 
         #region CalculateInspTime

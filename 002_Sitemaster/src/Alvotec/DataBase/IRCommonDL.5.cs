@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using SQLite;
-using Alvotec.Models;
+using Sitemaster.Models;
 using System.Linq;
-using Alvotec.Models.BusinessModel;
+using Sitemaster.Models.BusinessModel;
 using AutoMapper;
 
 
-namespace Alvotec.DataBase
+namespace Sitemaster.DataBase
 {
     public partial class IRCommonDL : DBHelper
     {
@@ -128,7 +128,7 @@ namespace Alvotec.DataBase
             }
             catch (Exception ex)
             {
-                DBHelper.TraceErrorLog(ex, 0, "", Alvotec.Models.IncompleteSyncStatus.OtherError);
+                DBHelper.TraceErrorLog(ex, 0, "", Sitemaster.Models.IncompleteSyncStatus.OtherError);
                 throw ex;
             }
         }

@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
-using Alvotec.Models;
+using Sitemaster.Models;
 using SQLite;
 
-namespace Alvotec.DataBase
+namespace Sitemaster.DataBase
 {
     public partial class IRCommonDL : DBHelper
     {

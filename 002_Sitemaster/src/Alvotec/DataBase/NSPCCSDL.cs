@@ -1,13 +1,12 @@
-using Alvotec.Helpers;
-using Alvotec.Models;
-using Alvotec.Models.BusinessModel;
-using Alvotec.Models.DBModels;
+using Sitemaster.Models;
+using Sitemaster.Models.BusinessModel;
+using Sitemaster.Models.DBModels;
 using SQLite;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Alvotec.DataBase
+namespace Sitemaster.DataBase
 {
     public partial class NSPCCSDL : DBHelper
     {

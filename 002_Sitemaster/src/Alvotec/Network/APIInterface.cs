@@ -1,11 +1,11 @@
 using Newtonsoft.Json;
-using Alvotec.Constants;
-using Alvotec.Controllers;
-using Alvotec.DataBase;
-using Alvotec.Interfaces;
-using Alvotec.Models;
-using Alvotec.Models.BusinessModel;
-using Alvotec.Utility;
+using Sitemaster.Constants;
+using Sitemaster.Controllers;
+using Sitemaster.DataBase;
+using Sitemaster.Interfaces;
+using Sitemaster.Models;
+using Sitemaster.Models.BusinessModel;
+using Sitemaster.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +13,7 @@ using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace Alvotec.Network
+namespace Sitemaster.Network
 {
     public partial class APIInterface
     {

@@ -1,5 +1,4 @@
 using Sitemaster.Models.DBModels;
-using SQLite.Net.Attributes;
 using SQLiteNetExtensions.Attributes;
 using System;
 using System.Collections.Generic;

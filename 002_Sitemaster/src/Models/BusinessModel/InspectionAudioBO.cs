@@ -1,5 +1,4 @@
 using System;
-using Sitemaster.Models.ServiceModel;
 using System.ComponentModel;
 
 namespace Sitemaster.Models.BusinessModel

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using Sitemaster.DataBase;
 using System.Collections.ObjectModel;
 using Sitemaster.Utility;
-using Sitemaster.Resources;
  
 namespace Sitemaster.Models.BusinessModel
 {

@@ -1,5 +1,4 @@
 using System;
-using Sitemaster.Entities.Interfaces;
 
 namespace Sitemaster.Models.BusinessModel
 {

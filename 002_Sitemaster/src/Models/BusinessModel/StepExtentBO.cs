@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Plugin.Connectivity;
-using Sitemaster.Resources;
 using Sitemaster.Utility;
  
 namespace Sitemaster.Models.BusinessModel
