@@ -593,7 +593,7 @@ using Java.Interop;
 					JniArgumentValue* __args = stackalloc JniArgumentValue [1];
 					// Passing null clears or keeps the callback as the Java side decides; the
 					// wrapper passes whatever it is given.
-					__args [0] = new JniArgumentValue (progressCallback);
+					__args [0] = new JniArgumentValue ((progressCallback == null) ? IntPtr.Zero : ((global::Java.Lang.Object) progressCallback).Handle);
 					_members.InstanceMethods.InvokeVirtualVoidMethod ("setCallback.(Lcom/lanlaro/imagepicker/widget/ProgressWheel$ProgressCallback;)V", this, __args);
 				} finally {
 					// Only the managed wrapper is kept alive here; whether Java keeps a reference

@@ -1,0 +1,7 @@
+// Stand-in for Android.OS.Parcel.
+namespace Android.OS
+{
+    public sealed class Parcel : Java.Lang.Object
+    {
+    }
+}

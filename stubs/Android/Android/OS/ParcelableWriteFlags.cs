@@ -1,0 +1,9 @@
+// Stand-in for Android.OS.ParcelableWriteFlags.
+namespace Android.OS
+{
+    public enum ParcelableWriteFlags
+    {
+        None = 0,
+        ReturnValue = 1,
+    }
+}
