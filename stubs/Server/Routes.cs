@@ -1,0 +1,248 @@
+// Stand-in web API server: the routes, as the app's Network/APIInterface*.cs and controllers build them
+// (after the base address; see README for the list). Bodies and answers are the app's model types as JSON.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Routing;
+using Newtonsoft.Json.Linq;
+
+namespace Server
+{
+    public static class Routes
+    {
+        private delegate JToken Handler(HttpContext context, JObject user, JToken body);
+
+        public static void Map(WebApplication app, Store store)
+        {
+            var downloads = new Downloads(store);
+            var uploads = new Uploads(store);
+            var catalogue = downloads.Catalogue;
+
+            void Get(string pattern, Handler handler) => Add(app, store, pattern, "GET", handler);
+            void Post(string pattern, Handler handler) => Add(app, store, pattern, "POST", handler);
+            void Both(string pattern, Handler handler) => Add(app, store, pattern, "GET,POST", handler);
+            JToken Full(string api, JObject user, long projectId) => catalogue[api](user, projectId, DateTime.MinValue);
+
+            // Sign-in and index (APIInterface.SyncProjectDetails: {APIContants.MASTERDATAAPI}GetProjectDetails/{id}).
+            foreach (var prefix in new[] { "", "/{a}", "/{a}/{b}" })
+            {
+                Get(prefix + "/GetProjectDetails/{id:long}", (c, u, b) => downloads.ProjectDetails(u, Id(c), DateTime.MinValue));
+            }
+            Post("/SMMobile/SizeMobile/GetSizebyApi", (c, u, b) => Sizes(store, downloads, u, b));
+
+            // Master data (APIInterface.DownloadMasterDataAsync, .2 GetMasterData/GetCompetitorData, .5 SyncSystemData).
+            Get("/SMMobile/MasterData/GetAllTaskTypeCodes", (c, u, b) => store.Master("TaskTypeCodes"));
+            Get("/SMMobile/MasterData/GetAllTaskTypeCodesMinorSystems", (c, u, b) => store.Master("TaskTypeCodesMinorSystems"));
+            Get("/SMMobile/MasterData/GetReferenceCodeData", (c, u, b) => Full("SMMobile/MasterData/GetReferenceCodeData", u, 0));
+            Post("/SMMobile/MasterData/GetCompetitorMasterData", (c, u, b) => catalogue["SMMobile/MasterData/GetCompetitorMasterData"](u, 0, Http.Since(b, "LastSyncDateTime", "Item2")));
+            Get("/SMMobile/MasterData/GetCascadingData_IR", (c, u, b) => Full("SMMobile/MasterData/GetCascadingData_IR", u, 0));
+            Post("/SMMobile/MasterData/GetAllFactorySiteMasterData", (c, u, b) => Full("SMMobile/MasterData/GetAllFactorySiteMasterData", u, 0));
+            Get("/SMMobile/MasterData/GetAllSystemPositionCodeData", (c, u, b) => Full("SMMobile/MasterData/GetAllSystemPositionCodeData", u, 0));
+            Get("/SMMobile/MasterData/GetSupportTeamMembersData", (c, u, b) => Full("SMMobile/MasterData/GetSupportTeamMembersData/", u, 0));
+            Get("/SMMobile/MiscTasksMobile/GetSupportTeamMembersData", (c, u, b) => Full("SMMobile/MasterData/GetSupportTeamMembersData/", u, 0));
+            Both("/SMMobile/MasterData/GetAllProductMasterDataByProject/{id:long?}", (c, u, b) => Full("SMMobile/MasterData/GetAllProductMasterDataByProject", u, Id(c, b)));
+            Both("/SMMobile/MasterData/GetAllProductThinnerMasterDataByProject/{id:long?}", (c, u, b) => Full("SMMobile/MasterData/GetAllProductThinnerMasterDataByProject", u, Id(c, b)));
+            Post("/SMMobile/SiteSpecMobile/GetAllApplicationGuideTemperature", (c, u, b) =>
+                catalogue["SMMobile/SiteSpecMobile/GetAllApplicationGuideTemperature"](u, Id(c, b), Http.Since(b, "dateTime")));
+            Post("/SMMobile/SiteSpecMobile/GetFreeTextValueByReferenceCodeId", (c, u, b) =>
+            {
+                var ids = (Http.Find(b, "lstActiveMostItems") as JArray)?.Values<long>().ToList() ?? new List<long>();
+                return new JArray(store.Master("FreeTexts").Where(f => ids.Contains((long)f["Id"])));
+            });
+
+            // Site spec (APIInterface.2 GetSiteSpecMasterData, .5 GetSiteSpecProjectData, IssueSiteSpecSync, GetSiteSpecPDFForSync).
+            Get("/SMMobile/MiscTasksMobile/GetSiteSpecMasterData_Optimized/{id:long}", (c, u, b) => downloads.SiteSpec(u, Id(c), DateTime.MinValue, Downloads.SiteSpecSections.Append("SiteSpecMenuNew").ToArray()));
+            Get("/SMMobile/MiscTasksMobile/GetSiteSpecMasterDataByUser_Optimized/{id:long}", (c, u, b) => downloads.SiteSpec(u, Id(c), DateTime.MinValue, Downloads.SiteSpecSections.Append("SiteSpecMenuNew").ToArray()));
+            foreach (var api in new[] { "GetAllSiteSpecMain_MainCoatingSystemDetails", "GetAllSiteSpec_MinorCoat_ProductDetails", "GetAllSiteSpec_QualityVerification_RecoatTimeDetails",
+                "GetAllSurfacePrep_SystemPositionDetails", "GetSiteSpecDetailsByProjectID" })
+            {
+                string name = "SMMobile/SiteSpecMobile/" + api + "/";
+                Get("/" + name + "{id:long}", (c, u, b) => Full(name, u, Id(c)));
+            }
+            Post("/SMMobile/MiscTasksMobile/UpdateSiteSpecIssued", (c, u, b) =>
+            {
+                var issued = (b as JArray ?? Http.Find(b, "SiteSpecIssuedBO") as JArray ?? new JArray()).OfType<JObject>();
+                var menus = uploads.IssueSiteSpecs(u, issued);
+                var result = menus.Count > 0 ? Downloads.MenuBO((JObject)menus[0]) : new JObject();
+                result["SiteSpecificationDoc"] = menus;
+                return result;
+            });
+            Both("/SMMobile/SiteSpecMobile/GeneratePdfByProjectID/{id:long?}", (c, u, b) =>
+            {
+                long siteSpecId = Http.FindLong(b, "SiteSpecId") ?? 0;
+                var menus = downloads.SiteSpec(u, Id(c, b), DateTime.MinValue, "SiteSpecMenu")["SiteSpecMenu"];
+                var menu = menus.FirstOrDefault(m => siteSpecId == 0 || (long)m["SiteSpecId"] == siteSpecId);
+                return menu == null ? JValue.CreateNull() : downloads.SiteSpecPdf((JObject)menu);
+            });
+
+            // Hull map, tanks and positions (APIInterface.5 SyncSystemData; .2 SyncProjectSpecificMasterData).
+            Post("/SMMobile/BELRANIXMobile/GetHullMapImagesMobSync", (c, u, b) => catalogue["SMMobile/BELRANIXMobile/GetHullMapImagesMobSync/"](u, Id(c, b), Http.Since(b, "syncDateTime")));
+            Get("/SMMobile/BELRANIXMobile/GetTankDataForMobileHLV/{id:long}", (c, u, b) => Full("SMMobile/BELRANIXMobile/GetTankDataForMobileHLV/", u, Id(c)));
+            Post("/SMMobile/BELRANIXMobile/GetLLVTanksMobSync", (c, u, b) => downloads.TanksLLV(u, Id(c, b), Http.Since(b, "lstllvTank")));
+            Get("/SMMobile/MiscTasksMobile/GetAllProjectTanks_Optimized_Sync/{id:long}", (c, u, b) =>
+            {
+                var tanks = downloads.TanksLLV(u, Id(c), DateTime.MinValue);
+                tanks["TankHLVData"] = downloads.Section(u, Id(c), "TankHLV", DateTime.MinValue);
+                return tanks;
+            });
+            Post("/SMMobile/DownloadDataOnDemand/GetPropertyMapSketchImages/{id:long}", (c, u, b) =>
+            {
+                var hullMaps = (Http.Find(b, "HullMapId") as JArray)?.Values<long>().ToList() ?? new List<long>();
+                var images = downloads.Section(u, Id(c), "HullMapImages", DateTime.MinValue).Where(i => hullMaps.Count == 0 || hullMaps.Contains((long)i["HullMapId"]));
+                return new JObject { ["ProjectMediaImages"] = new JArray(images) };
+            });
+            Get("/SMMobile/DownloadDataOnDemand/GetArchivedTankBasedOnProjectId/{id:long}", (c, u, b) =>
+                new JObject { ["ArchivedTankIds"] = store.Project(u, Id(c))?["ArchivedTanks"] ?? new JObject() });
+            Get("/SMMobile/DownloadDataOnDemand/GetExistingTankBasedOnProjectId/{id:long}/{archived}", (c, u, b) => new JObject
+            {
+                ["ArchivedTankIds"] = store.Project(u, Id(c))?["ArchivedTanks"] ?? new JObject(),
+                ["TPData"] = new JArray(downloads.Section(u, Id(c), "TankHLV", DateTime.MinValue).Select(t => new JObject { ["TankId"] = t["TankId"], ["HullMapId"] = t["MapId"], ["LLVImageId"] = t["LLVId"] }))
+            });
+            Post("/SMMobile/MasterData/GetTankArchivedHullMapIds", (c, u, b) => new JObject
+            {
+                ["TankArchiveHullMapIds"] = new JArray(store.ProjectIds(u).SelectMany(id => ((JObject)store.Project(u, id)["ArchivedTanks"]).Properties().Select(p => long.Parse(p.Name))))
+            });
+            Post("/SMMobile/MasterData/GetHullMap_HLV_Table_Optimized_Sync", (c, u, b) =>
+            {
+                // Paged (PageInfo: SkipRecord, PageSize) over the HLV rows of the user's projects.
+                int skip = (int)(Http.FindLong(b, "SkipRecord") ?? 0), size = (int)(Http.FindLong(b, "PageSize") ?? 20);
+                var rows = store.ProjectIds(u).SelectMany(id => downloads.Section(u, id, "TankHLV", DateTime.MinValue)).Skip(skip).Take(size)
+                    .Select(r => { var copy = (JObject)r.DeepClone(); copy["Archived"] = 0; return copy; }).ToList();
+                return new JObject { ["TankData_HLV"] = new JArray(rows), ["LastHLVID"] = rows.Count > 0 ? rows.Max(r => (long)r["Id"]) : (Http.FindLong(b, "LastUpdateHLVId") ?? 0), ["LastSyncDate"] = DateTime.Now };
+            });
+
+            // Batches, phases, recent edits, CDI, PDP, project data, client toggle.
+            Post("/SMMobile/BSRMobile/GetBSRDetailsByProjectID", (c, u, b) =>
+            {
+                uploads.Rows(u, Id(c, b), Http.Find(b, "bsrData") as JArray, "BatchSummary", "WebBatchId");
+                return downloads.Batches(u, Id(c, b), Http.Since(b, "syncDateTime"));
+            });
+            Post("/SMMobile/MasterData/GetPhasesAndSubPhasesByProjectId", (c, u, b) =>
+            {
+                long projectId = Http.FindLong(b, "Item1", "projectId", "ProjectID") ?? 0;
+                uploads.Rows(u, projectId, b?.SelectTokens("..*").OfType<JArray>().FirstOrDefault(), "Phases", "FileProgressID");
+                return downloads.Section(u, projectId, "Phases", DateTime.MinValue);
+            });
+            Post("/SMMobile/MasterData/GetRecentEditDataByProjectId", (c, u, b) =>
+            {
+                var rows = b as JArray ?? new JArray();
+                var projectIds = rows.Select(r => (long?)r["ProjectId"] ?? 0).Where(id => id != 0).Distinct().ToList();
+                foreach (var projectId in projectIds)
+                {
+                    uploads.Rows(u, projectId, new JArray(rows.Where(r => (long?)r["ProjectId"] == projectId)), "RecentEdits", "HistoryId");
+                }
+                return new JArray((projectIds.Count > 0 ? projectIds : store.ProjectIds(u)).SelectMany(id => downloads.Section(u, id, "RecentEdits", DateTime.MinValue)));
+            });
+            Get("/SMMobile/CDIMobile/GetCDILiveInfo{id:long}", (c, u, b) => downloads.Cdi(u, Id(c), DateTime.MinValue));
+            Get("/SMMobile/CDIMobile/GetCDILiveInfo/{id:long}", (c, u, b) => downloads.Cdi(u, Id(c), DateTime.MinValue));
+            Post("/SMMobile/CDIMobile/SyncCDIDetails", (c, u, b) => uploads.Cdi(u, b as JObject ?? new JObject()));
+            Get("/SMMobile/MiscTasksMobile/GeneratePDPPdfByProjectID_Sync/{id:long}", (c, u, b) => downloads.Pdp(u, Id(c), DateTime.MinValue));
+            Both("/SMMobile/MiscTasksMobile/GetPDPDetailsByProjectId/{id:long?}", (c, u, b) => downloads.Pdp(u, Id(c, b), DateTime.MinValue));
+            Handler projectData = (c, u, b) =>
+            {
+                var project = store.Project(u, Id(c));
+                return new JObject
+                {
+                    ["Projects"] = project == null ? new JArray() : new JArray(project["Index"]),
+                    ["ProjectVersions"] = project == null ? new JArray() : new JArray(project["SiteSpec"]["SiteSpec"].Select(s => new JObject { ["ProjectId"] = s["ProjectId"], ["SiteSpecId"] = s["Id"], ["RevisionNo"] = s["RevisionNo"] }))
+                };
+            };
+            Get("/SMMobile/MiscTasksMobile/GetProjectData{id:long}", projectData);
+            Get("/SMMobile/MiscTasksMobile/GetProjectData/{id:long}", projectData);
+            Get("/SMMobile/ClientToggleMobile/Get/{id:long}", (c, u, b) => new JObject { ["ProjectId"] = Id(c), ["ProjectSwitchSelected"] = store.Project(u, Id(c))?["ClientToggle"] ?? false });
+
+            // Error logs (APIInterface.2 SyncErrorLogs; ApiRoutePathConstant.SyncErrorLog).
+            Post("/SMMobile/MiscTasksMobile/SaveErrorLog", (c, u, b) => uploads.ErrorLogs(u, b as JArray ?? new JArray()));
+            Post("/SMMobile/MasterData/SyncErrorLog", (c, u, b) => uploads.ErrorLogs(u, b as JArray ?? new JArray()));
+
+            // Media (APIInterface.6 SyncMedia; documents by MediaDL.2).
+            Post("/SMMobile/MediaMobile/SyncFolderStructureAndImageDetails", (c, u, b) =>
+            {
+                long projectId = Id(c, b);
+                uploads.Media(u, projectId, Http.Find(b, "imageDetails") as JObject);
+                return downloads.Media(u, projectId, Http.Since(b, "lastSyncDateTIme"), true);
+            });
+            Both("/SMMobile/MediaMobile/GetDocumentDetailsByProjectId_Sync/{id:long?}", (c, u, b) => downloads.Media(u, Id(c, b), Http.Since(b, "lastSyncDateTIme", "LastSyncDate"), false));
+
+            // Inspection records (APIInterface.cs, Alvotec/Network/APIInterface.cs; retries resend SyncInspectionBO).
+            Post("/SMMobile/BELRANIXMobile/GetIRWebDetails_Sync", (c, u, b) => downloads.InspectionRecords(u, new[] { Id(c, b) }, Http.Since(b, "lastSyncDate")));
+            Handler syncIndex = (c, u, b) =>
+            {
+                if (b is JArray keepers)
+                {
+                    return Keepers(store, downloads, u, keepers);
+                }
+                var saved = uploads.InspectionRecords(u, Http.Find(b, "InspectionRecords") as JArray ?? new JArray());
+                return new JObject { ["InspectionRecords"] = saved, ["LastSyncDate"] = DateTime.Now };
+            };
+            Post("/SMMobile/BELRANIXMobile/SyncIndexDetails_ByProject", syncIndex);
+            Post("/SMMobile/BELRANIXMobile/SynIndexDetails_ByProjectSecondarySystems", syncIndex);
+            Post("/{a}/{b}/GetInspectionRecords", (c, u, b) => downloads.InspectionRecords(u, store.ProjectIds(u), Http.Since(b, "LastSyncDate")));
+            Post("/{a}/{b}/_SyncMobileNWebInspectionRecords", (c, u, b) => uploads.InspectionRecords(u, b as JArray ?? new JArray()));
+        }
+
+        private static void Add(WebApplication app, Store store, string pattern, string methods, Handler handler)
+        {
+            app.MapMethods(pattern, methods.Split(','), async (HttpContext context) =>
+            {
+                JToken body;
+                try
+                {
+                    body = context.Request.Method == "POST" ? await Http.Body(context) : JValue.CreateNull();
+                }
+                catch (Newtonsoft.Json.JsonException ex)
+                {
+                    return Results.BadRequest(ex.Message);
+                }
+                var user = Http.User(context);
+                return Http.Json(store.Locked(() => handler(context, user, body)));
+            });
+        }
+
+        private static long Id(HttpContext context, JToken body = null)
+        {
+            var value = context.Request.RouteValues["id"];
+            return value != null && long.TryParse(value.ToString(), out long id) ? id : (Http.FindLong(body, "projectId", "ProjectId", "ProjectID", "Item1") ?? 0);
+        }
+
+        /// <summary>
+        /// SizeApiWebList: for each API the app names, how much it would download since the date it gives.
+        /// </summary>
+        private static JObject Sizes(Store store, Downloads downloads, JObject user, JToken body)
+        {
+            long projectId = Http.FindLong(body, "projectId") ?? 0;
+            var list = new JArray();
+            foreach (var entry in (Http.Find(body, "apiNamesNSyncdates") as JArray ?? new JArray()).OfType<JObject>())
+            {
+                string api = (string)entry["Key"];
+                var since = entry["Value"]?["LastSyncDate"] is JToken date && date.Type != JTokenType.Null ? Http.Date(date) : DateTime.MinValue;
+                var measure = downloads.Catalogue.TryGetValue(api ?? string.Empty, out var payload) ? Downloads.Measure(payload(user, projectId, since)) : (0, 0L);
+                list.Add(new JObject
+                {
+                    ["Name"] = api.TrimEnd('/').Split('/').Last(), ["projectId"] = projectId, ["ApiName"] = api,
+                    ["Size"] = new JObject { ["Size"] = measure.Item2, ["Count"] = measure.Item1 }, ["Syncdate"] = DateTime.Now
+                });
+            }
+            return new JObject { ["ListSizeApi"] = list, ["APIRegion"] = user["Region"] };
+        }
+
+        /// <summary>
+        /// SM_Mob_SyncDateTimeKeeper rows back: a table with nothing new since its date moves to now.
+        /// </summary>
+        private static JArray Keepers(Store store, Downloads downloads, JObject user, JArray keepers)
+        {
+            foreach (var keeper in keepers.OfType<JObject>())
+            {
+                string table = (string)keeper["TableName"] ?? string.Empty;
+                var since = keeper["LastSyncDateTime"] == null ? DateTime.MinValue : Http.Date(keeper["LastSyncDateTime"]);
+                if (downloads.Catalogue.TryGetValue(table, out var payload) && Downloads.Measure(payload(user, (long?)keeper["ProjectId"] ?? 0, since)).Count == 0)
+                {
+                    keeper["LastSyncDateTime"] = DateTime.Now;
+                }
+            }
+            return keepers;
+        }
+    }
+}
