@@ -1,0 +1,19 @@
+#!/usr/bin/env bash
+# Starts the stand-ins on 127.0.0.1 (Azurite for media, the server stand-in for the web API), points the
+# app at them, runs the device (stubs/AndroidHost), and stops the services when the device quits.
+# SITEMASTER_SIGNIN_USER names the user the sign-in stand-in signs in (default inspector@stand-in.test;
+# set it empty to have sign-in refused). Service logs are in the temporary folder it prints.
+set -euo pipefail
+source "$(dirname "$0")/services.sh"
+root="$(dirname "$stubs_dir")"
+
+work="$(mktemp -d)"
+trap 'stop_services; rm -rf "$work"' EXIT
+
+install_azurite
+start_azurite "$work/azurite"
+start_server "$work/server.log"
+export SITEMASTER_SIGNIN_USER="${SITEMASTER_SIGNIN_USER-inspector@stand-in.test}"
+echo "web API $SITEMASTER_WEBAPI, blobs $SITEMASTER_AZURITE_BLOB, logs in $work" >&2
+
+dotnet run --project "$root/stubs/AndroidHost"
