@@ -221,7 +221,8 @@ namespace Server
         }
 
         /// <summary>
-        /// InspectionRecordWebSyncBO: the records of the projects changed after since, and the ids of those deleted.
+        /// InspectionRecordWebSyncBO: the records of the projects changed after since (deleted ones with IsDeleted
+        /// set) and the ids of those deleted.
         /// </summary>
         public JObject InspectionRecords(JObject user, IEnumerable<long> projectIds, DateTime since)
         {
@@ -229,7 +230,7 @@ namespace Server
                 .Where(r => store.RecordChanged((long)r["WebInspectionRecordsID"]) > since).ToList();
             return new JObject
             {
-                ["InspectionRecords"] = new JArray(records.Where(r => !(bool?)r["IsDeleted"] ?? true)),
+                ["InspectionRecords"] = new JArray(records),
                 ["InspectionRecordDeletedIDList"] = new JArray(records.Where(r => (bool?)r["IsDeleted"] ?? false).Select(r => r["WebInspectionRecordsID"])),
                 ["LastSyncDate"] = DateTime.Now
             };
