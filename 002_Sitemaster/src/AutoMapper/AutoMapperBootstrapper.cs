@@ -383,8 +383,8 @@ namespace AutoMapper
             cfg.CreateMap<SM_MISC_PDPMaster, PDPDataBO>();
             #endregion
             #region SM_CDI_MenuExtraTask
-            cfg.CreateMap<SM_CDI_MenuExtraTask, MenuExtraTaskForTSMobileBO>();
-            cfg.CreateMap<MenuExtraTaskForTSMobileBO, SM_CDI_MenuExtraTask>();
+            cfg.CreateMap<SM_CDI_MenuExtraTask, MenuExtraTaskForTSMobileBO>().ForMember(dest => dest.MenuId, opt => opt.MapFrom(src => src.CI_MenuId));
+            cfg.CreateMap<MenuExtraTaskForTSMobileBO, SM_CDI_MenuExtraTask>().ForMember(dest => dest.CI_MenuId, opt => opt.MapFrom(src => src.MenuId));
             #endregion
 
             #region TechServiceSpecific

@@ -7,6 +7,7 @@ using System.Linq;
 using Sitemaster.Models;
 using Sitemaster.Constants;
 using Sitemaster.Utility;
+using PropertyConstants = Sitemaster.Constants.ModelPropertyConstants;
 
 namespace Sitemaster.Controllers
 {

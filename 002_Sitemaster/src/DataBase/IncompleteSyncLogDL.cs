@@ -91,7 +91,7 @@ namespace Sitemaster.DataBase
         {
             // Logs with status 1 stay active here, and GetLastError reads only those, so they
             // survive this cleanup.
-            var exitingLogs = _connection.Table<SM_Mobile_ErrorLogs>().Where(x => x.ProjectId == projectId && x.IsActive == true && x.status != 1).ToList();
+            var exitingLogs = _connection.Table<SM_Mobile_ErrorLogs>().Where(x => x.ProjectId == projectId && x.IsActive == true && x.status != IncompleteSyncStatus.DataConflict).ToList();
             if (exitingLogs != null && exitingLogs.Count() > 0)
             {
                 // Select sets IsActive on the loaded objects themselves, and UpdateAll then writes
@@ -108,7 +108,7 @@ namespace Sitemaster.DataBase
         {
             // The highest Error_Id counts as the latest. Returns null when the project has no such
             // log.
-            return _connection.Table<SM_Mobile_ErrorLogs>().Where(x => x.ProjectId == ProjectId && x.IsActive == true && x.status == 1).OrderByDescending(x => x.Error_Id).FirstOrDefault();
+            return _connection.Table<SM_Mobile_ErrorLogs>().Where(x => x.ProjectId == ProjectId && x.IsActive == true && x.status == IncompleteSyncStatus.DataConflict).OrderByDescending(x => x.Error_Id).FirstOrDefault();
         }
     }
 }

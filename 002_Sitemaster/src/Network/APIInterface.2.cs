@@ -102,7 +102,7 @@ namespace Sitemaster.Network
                         return false;
                     }
                 }
-                await updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "PROPERTY_MAP", "", true, false, false, false, false, null, false));
+                updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "PROPERTY_MAP", "", true, false, false, false, false, null, false));
 
                 if (SiteSpecMasterData != null && SiteSpecMasterData.SiteSpecMenu != null)
                 {
@@ -124,7 +124,7 @@ namespace Sitemaster.Network
                     // projectID, and is skipped when that id is zero or negative.
                     if (list != null && list.Count > 0 && list.FirstOrDefault().ProjectId > 0)
                     {
-                        await updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("DELETION_STEP", "OLD_DATA", "", false, false, false, false, false, null, false));
+                        updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("DELETION_STEP", "OLD_DATA", "", false, false, false, false, false, null, false));
                         _dbHelper.ArchiveSiteSpecMasterData(list.FirstOrDefault().ProjectId);
                         if (cancellationToken.IsCancellationRequested)
                         {
@@ -146,7 +146,7 @@ namespace Sitemaster.Network
                     {
                         //gets list of SiteSpecMenu
                         list = SiteSpecMasterData.SiteSpecMenu;
-                        await updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "HULLMAP_STEP", "", true, false, false, false, false, null, false));
+                        updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "HULLMAP_STEP", "", true, false, false, false, false, null, false));
                         if (list != null && list.Count > 0)
                         {
                             // Local site spec and hull map lists are read only when the server
@@ -198,7 +198,7 @@ namespace Sitemaster.Network
                 // Other failures here do not throw. The error is shown, the loading dialog hidden,
                 // IsSyncProgress cleared and false returned.
                 DBHelper.TraceErrorLog(ex, projectID, APIPath, IncompleteSyncStatus.OtherError, null);
-                await updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("", "", string.Format(ResourceConstants.SYNC_ERROR_MESSAGE_DURING, new object[] { ResourceConstants.PROPERTY_MAP }), false, false, false, false, false, null, false));
+                updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("", "", string.Format(ResourceConstants.SYNC_ERROR_MESSAGE_DURING, new object[] { ResourceConstants.PROPERTY_MAP }), false, false, false, false, false, null, false));
                 UIDialogs.Instance.LoadingDialogHide();
                 IsDataSynced = false;
                 DataFlowClass.IsSyncProgress = false;
@@ -262,7 +262,7 @@ namespace Sitemaster.Network
                     ProTanksArchHullMapId proTanksArchHullMapIdModel = new ProTanksArchHullMapId();
                     string request = JsonHelper.Serialize(proTanksArchHullMapIdModel);
 
-                    await updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("DELETION_STEP", "HLV_LLV", "", false, false, false, false, false, null, false));
+                    updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("DELETION_STEP", "HLV_LLV", "", false, false, false, false, false, null, false));
 
                     //GetTankArchivedHullMapIds
 
@@ -287,7 +287,7 @@ namespace Sitemaster.Network
 
                     }
 
-                    await updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "HLV_LLV", "", true, false, false, false, false, null, false));
+                    updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "HLV_LLV", "", true, false, false, false, false, null, false));
 
                     // HLV data is downloaded page by page to avoid api timeouts
                     PageInfo pageInfo = new PageInfo();
@@ -338,13 +338,13 @@ namespace Sitemaster.Network
                             pageInfo.PageSize = 20;
                             pageInfo.LastUpdateLLVId = 0;
 
-                            await updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "LLV", "", false, false, false, false, false, null, false));
+                            updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "LLV", "", false, false, false, false, false, null, false));
 
                             isHLVSyncCompleted = true;
                         }
                         else if (intRecordCount < 20 && isHLVSyncCompleted == true)
                         {
-                            await updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "LLV", "", false, false, false, false, false, null, false));
+                            updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "LLV", "", false, false, false, false, false, null, false));
                             pageInfo.SkipRecord = 0;
                             pageInfo.PageSize = 20;
                             await SyncLLVWithLastUpdateDateTimeFilter(pageInfo, webAPIServer + "/" + APIPath4, projectID, cancellationToken);
@@ -423,7 +423,7 @@ namespace Sitemaster.Network
             {
                 try
                 {
-                    await updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "DAILY_STATUS", "", true, false, false, false, false, null, false));
+                    updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "DAILY_STATUS", "", true, false, false, false, false, null, false));
 
                     if (cancellationToken.IsCancellationRequested)
                     {
@@ -454,7 +454,7 @@ namespace Sitemaster.Network
                 // goes on to the next step.
                 try
                 {
-                    await updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("", "", string.Format(ResourceConstants.DOWNLOAD_SYNC_DATA_MESSAGE, new object[] { ResourceConstants.TIPS_N_TIMESAVERS }), true, false, false, false, false, null, false));
+                    updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("", "", string.Format(ResourceConstants.DOWNLOAD_SYNC_DATA_MESSAGE, new object[] { ResourceConstants.TIPS_N_TIMESAVERS }), true, false, false, false, false, null, false));
                     List<MiscellaneousTask> lstOfMiscellaneousTask = DBHelper.GetDBHelper().GetAllGuidelinesAndTips();
                      
                     if (lstOfMiscellaneousTask != null && lstOfMiscellaneousTask.Count > 0)
@@ -494,7 +494,7 @@ namespace Sitemaster.Network
             {
                 try
                 {
-                    await updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "SMR_MASTER_TASK", "", true, false, false, false, false, null, false));
+                    updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "SMR_MASTER_TASK", "", true, false, false, false, false, null, false));
                     await CS_DownloadMaterialSpecificationsForProject(projectID, updateScreen);
                     if (cancellationToken.IsCancellationRequested)
                     {
@@ -519,7 +519,7 @@ namespace Sitemaster.Network
             {
                 try
                 {
-                    await updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "INSPECTION_RECORDS", "", true, false, false, false, false, null, false));
+                    updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "INSPECTION_RECORDS", "", true, false, false, false, false, null, false));
                     // A false result from image sync is only written to the media log, and the
                     // step continues.
                     bool flag = await Sitemaster.Network.APIInterface.SyncImages(projectID, updateScreen, cancellationToken, _client);
@@ -534,7 +534,7 @@ namespace Sitemaster.Network
                         DBHelper.TraceMediaErrorLog(new Exception("After returning from SyncMedia"), projectID);
                     }
 
-                    await updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("DELETION_STEP", "INSPECTION_RECORDS", "", false, false, false, false, false, null, false));
+                    updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("DELETION_STEP", "INSPECTION_RECORDS", "", false, false, false, false, false, null, false));
                     APIPath = "SMMobile/DownloadDataOnDemand/GetArchivedTankBasedOnProjectId/" + projectID;
 
                     string resultArchTank = await APIClient.GetResponseResult(APIClient.GET, webAPIServer + "/" + APIPath, null, cancellationToken, projectID, 1, _client);
@@ -591,7 +591,7 @@ namespace Sitemaster.Network
                         // "GetExistingTankBasedOnProjectId/42/True". The request further down ends
                         // in "/42/False".
                         APIPath = $"SMMobile/DownloadDataOnDemand/GetExistingTankBasedOnProjectId/{projectID}/" + true;
-                        await updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "INSPECTION_RECORDS", "", true, false, false, false, false, null, false));
+                        updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "INSPECTION_RECORDS", "", true, false, false, false, false, null, false));
 
                         string resultArchTank1 = await APIClient.GetResponseResult(APIClient.GET, webAPIServer + "/" + APIPath, null, cancellationToken, projectID, 1, _client);
                         TPInspectionResult objTPInfo1 = JsonHelper.Deserialize<TPInspectionResult>(resultArchTank1);
@@ -620,7 +620,7 @@ namespace Sitemaster.Network
                     }
 
                     APIPath = "SMMobile/DownloadDataOnDemand/GetExistingTankBasedOnProjectId/" + projectID + "/" + false;
-                    await updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "TANK_SKETCH", "", true, false, false, false, false, null, false));
+                    updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "TANK_SKETCH", "", true, false, false, false, false, null, false));
                     string resultArchTank2 = await APIClient.GetResponseResult(APIClient.GET, webAPIServer + "/" + APIPath, null, cancellationToken, projectID, 1, _client);
                     // This response is parsed as JS_TPInspectionResult and converted with
                     // ToNoGenerics. The two responses above are parsed as TPInspectionResult
@@ -649,7 +649,7 @@ namespace Sitemaster.Network
                                 lstExistingLLV.Add(tpInspections.LLVImageId);
                             }
 
-                            await updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("DELETION_STEP", "TANK_SKETCH", "", false, false, false, false, false, null, false));
+                            updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("DELETION_STEP", "TANK_SKETCH", "", false, false, false, false, false, null, false));
 
                             IsDataSynced = true;
                             // DeleteInactiveTanks runs only when the server reported at least one
@@ -670,7 +670,7 @@ namespace Sitemaster.Network
             {
                 APIPath2 = "SMMobile/MasterData/GetInspectionLogForProject";
 
-                await updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "INSPECTION_RECORDS_DETAIL", "", true, false, false, false, false, null, false));
+                updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "INSPECTION_RECORDS_DETAIL", "", true, false, false, false, false, null, false));
 
                 try
                 {
@@ -725,7 +725,7 @@ namespace Sitemaster.Network
 
             if (lstInspectionRecords != null && lstInspectionRecords.Count > 0)
             {
-                await updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("UPLOAD_STEP", "INSPECTION_RECORDS", "", true, false, false, false, false, null, false));
+                updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("UPLOAD_STEP", "INSPECTION_RECORDS", "", true, false, false, false, false, null, false));
 
                 // Remaining report-type-0 rows choose the endpoint: TRANSFER_CONTAINER when any
                 // exist, GET_ANDROID_SEND_INSPECTIONRECORD otherwise.
@@ -760,7 +760,7 @@ namespace Sitemaster.Network
             {
                 return false;
             }
-            await updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "CDI", "", true, false, false, false, false, null, false));
+            updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_PROJECT_DATA", "CDI", "", true, false, false, false, false, null, false));
 
             CDILiveBO cdiLiveResult = null;
             // A null result covers both a failed request, which is logged inside, and a response

@@ -10,6 +10,7 @@ using AutoMapper;
 using Newtonsoft.Json;
 using Plugin.Connectivity;
 using Sitemaster.Constants;
+using Sitemaster.Interfaces;
 using Sitemaster.Controllers;
 using Sitemaster.DataBase;
 using Sitemaster.Models;
@@ -44,7 +45,7 @@ namespace Sitemaster.Network
                 // The first three stages are mandatory. If the server size list has no positive
                 // entry for product master data, immersion temperatures or thinners, the method
                 // returns false and every later stage, including uploads, is skipped.
-                if (DataFlowClass.IsSyncProgress && SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiNames.GetAllProductMasterDataByProject && x.Size.Size > 0))
+                if (DataFlowClass.IsSyncProgress && SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiRoutePathConstant.GetAllProductMasterDataByProject && x.Size.Size > 0))
                 {
                     //Show a loader for SystemData
                     updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails(
@@ -61,7 +62,7 @@ namespace Sitemaster.Network
                     // Elapsed wall-clock time per stage is reported to SetProgress once the stage
                     // has saved.
                     DateTime startTime = DateTime.Now;
-                    apiPath = ApiNames.GetAllProductMasterDataByProject;
+                    apiPath = ApiRoutePathConstant.GetAllProductMasterDataByProject;
                     // Gathering All the Master Data
                     MasterDataBO masterDataResult =
                         await GetMasterData(apiPath, cancellationToken, projectID, 0, _client);
@@ -72,7 +73,7 @@ namespace Sitemaster.Network
                         DBHelper.GetDBHelper().SaveMDProductData(masterDataResult.MDProductList);
                         // Progress is reported only after the save, so a failed stage never counts
                         // as done.
-                        await SizeApiController.SetProgress(ApiNames.GetAllProductMasterDataByProject, projectID, DateTime.Now - startTime, true);
+                        await SizeApiController.SetProgress(ApiRoutePathConstant.GetAllProductMasterDataByProject, projectID, DateTime.Now - startTime, true);
                     }
                     else
                     {
@@ -96,7 +97,7 @@ namespace Sitemaster.Network
                 {
                     return isTaskSuccess;
                 }
-                if (DataFlowClass.IsSyncProgress && SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiNames.GetAllApplicationGuideTemperature && x.Size.Size > 0))
+                if (DataFlowClass.IsSyncProgress && SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiRoutePathConstant.GetAllSiteSpecProductImmersionTemperature && x.Size.Size > 0))
                 {
                     //Show a loader for System Data product Immersion Temperature
                     updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails(
@@ -111,7 +112,7 @@ namespace Sitemaster.Network
                         null));
 
                     DateTime startTime = DateTime.Now;
-                    apiPath = ApiNames.GetAllApplicationGuideTemperature;
+                    apiPath = ApiRoutePathConstant.GetAllSiteSpecProductImmersionTemperature;
                     // Gathering Product Immersion Temeratures
                     MD_MobProductsTemperatureBO result =
                         await FetchProductImmersionTemperatures(apiPath, projectID, cancellationToken, _client);
@@ -129,7 +130,7 @@ namespace Sitemaster.Network
                             ProjectId = projectID
                         };
                         DBHelper.GetDBHelper().SaveKeeperSyncDateTime(t3);
-                        await SizeApiController.SetProgress(ApiNames.GetAllApplicationGuideTemperature, projectID, DateTime.Now - startTime, true);
+                        await SizeApiController.SetProgress(ApiRoutePathConstant.GetAllSiteSpecProductImmersionTemperature, projectID, DateTime.Now - startTime, true);
                     }
                     else
                     {
@@ -150,7 +151,7 @@ namespace Sitemaster.Network
                 {
                     return isTaskSuccess;
                 }
-                if (DataFlowClass.IsSyncProgress && SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiNames.GetAllProductThinnerMasterDataByProject && x.Size.Size > 0))
+                if (DataFlowClass.IsSyncProgress && SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiRoutePathConstant.GetAllProductThinnerMasterDataByProject && x.Size.Size > 0))
                 {
                     //Show a loader for thinner data
                     updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails(
@@ -166,7 +167,7 @@ namespace Sitemaster.Network
                     DateTime startTime = DateTime.Now;
 
                     // Gathering All the Master Data
-                    apiPath = ApiNames.GetAllProductThinnerMasterDataByProject;
+                    apiPath = ApiRoutePathConstant.GetAllProductThinnerMasterDataByProject;
 
                     // The same master-data call with the thinner path fills MDProductThinnerList
                     // instead of MDProductList.
@@ -177,7 +178,7 @@ namespace Sitemaster.Network
                         // Saving Product Thinner
 
                         DBHelper.GetDBHelper().SaveMDProductThinnerData(masterDataResult.MDProductThinnerList);
-                        await SizeApiController.SetProgress(ApiNames.GetAllProductThinnerMasterDataByProject, projectID, DateTime.Now - startTime, true);
+                        await SizeApiController.SetProgress(ApiRoutePathConstant.GetAllProductThinnerMasterDataByProject, projectID, DateTime.Now - startTime, true);
                         
                     }
                     else
@@ -213,7 +214,7 @@ namespace Sitemaster.Network
                 // of ending the sync.
                 if (!DataFlowClass.IsSyncProgress)
                     return isTaskSuccess;
-                if (SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiNames.GetCDILiveInfo && x.Size.Size > 0))
+                if (SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiRoutePathConstant.GetCDIDetailsByProjectID && x.Size.Size > 0))
                 {
                     isCdiUpdated = true;
                     APIInterface.recenEdit = true;
@@ -229,7 +230,7 @@ namespace Sitemaster.Network
                        isConflictOnly: false,
                        objsyncResultBO: null));
 
-                    apiPath = ApiNames.GetCDILiveInfo;
+                    apiPath = ApiRoutePathConstant.GetCDIDetailsByProjectID;
                     var lastKey = apiPath;
                     //Gathering CDI Project Data
                     CDILiveBO cdiresult = await FetchCDIDetailsByProject(apiPath, projectID, cancellationToken, _client);
@@ -340,7 +341,7 @@ namespace Sitemaster.Network
                         DBHelper.TraceErrorLog(ex, projectID, apiPath, IncompleteSyncStatus.SyncError, null, "", "");
                         throw ex;
                     }
-                    await SizeApiController.SetProgress(ApiNames.GetCDILiveInfo, projectID, DateTime.Now - startTime, true);
+                    await SizeApiController.SetProgress(ApiRoutePathConstant.GetCDIDetailsByProjectID, projectID, DateTime.Now - startTime, true);
                 }
 
                 #endregion
@@ -350,11 +351,11 @@ namespace Sitemaster.Network
                 CDILiveBO cdiSyncweb = new CDILiveBO { projectId = projectID };
                 // Gated by the local size list, meaning there are pending local CDI changes, not
                 // by server data.
-                if (SizeApiController.sizeBOslocal.Exists(x => x.ApiName == ApiNames.SyncCDIDetails && x.Size.Size > 0))
+                if (SizeApiController.sizeBOslocal.Exists(x => x.ApiName == ApiRoutePathConstant.SyncCDIDetailsByProjectId && x.Size.Size > 0))
                 {
                     APIInterface.recenEdit = true;
                     var startTime = DateTime.Now;
-                    apiPath = ApiNames.SyncCDIDetails;
+                    apiPath = ApiRoutePathConstant.SyncCDIDetailsByProjectId;
                     updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails(
                            sender: ResourceConstants.SYNC_CDIPROJECTDATA,
                            header: string.Empty,
@@ -416,7 +417,7 @@ namespace Sitemaster.Network
                             //LiveData refresh after successfull UploadData
                             SM_Mob_SyncDateTimeKeeper t4 = new SM_Mob_SyncDateTimeKeeper()
                             {
-                                TableName = ApiNames.GetCDILiveInfo,
+                                TableName = ApiRoutePathConstant.GetCDIDetailsByProjectID,
                                 LastSyncDateTime = Convert.ToDateTime(tmp.LastSyncDate),
                                 ProjectId = projectID
                             };
@@ -437,7 +438,7 @@ namespace Sitemaster.Network
                     {
                         DBHelper.GetDBHelper().SetSyncRecordsAfterCDISave(projectID);
                     }
-                    await SizeApiController.SetProgress(ApiNames.SyncCDIDetails, projectID, DateTime.Now - startTime, true);
+                    await SizeApiController.SetProgress(ApiRoutePathConstant.SyncCDIDetailsByProjectId, projectID, DateTime.Now - startTime, true);
                 }
                 else if (isCdiUpdated)
                 {
@@ -497,10 +498,10 @@ namespace Sitemaster.Network
                 // Set whenever any site-spec table is saved this run, and it forces the PDF
                 // download below. The SDM data save does not set it.
                 bool isSitespecUploaded = false;
-                if (DataFlowClass.IsSyncProgress && SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiNames.GetAllSiteSpecMain_MainCoatingSystemDetails && x.Size.Size > 0))
+                if (DataFlowClass.IsSyncProgress && SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiRoutePathConstant.GetAllSiteSpecMain_MainCoatingSystemDetails && x.Size.Size > 0))
                 {
                     DateTime startTime = DateTime.Now;
-                    apiPath = ApiNames.GetAllSiteSpecMain_MainCoatingSystemDetails;
+                    apiPath = ApiRoutePathConstant.GetAllSiteSpecMain_MainCoatingSystemDetails;
                     var result = await GetSiteSpecProjectData(apiPath, projectID, cancellationToken,"", _client);
 
                     if (result != null)
@@ -573,7 +574,7 @@ namespace Sitemaster.Network
                             throw ex;
                         }
                     }
-                    await SizeApiController.SetProgress(ApiNames.GetAllSiteSpecMain_MainCoatingSystemDetails, projectID, DateTime.Now - startTime, true);
+                    await SizeApiController.SetProgress(ApiRoutePathConstant.GetAllSiteSpecMain_MainCoatingSystemDetails, projectID, DateTime.Now - startTime, true);
                 }
                 else
                 {
@@ -584,7 +585,7 @@ namespace Sitemaster.Network
                 #endregion
 
                 #region SITESPEC_MINOR_COATING
-                if (DataFlowClass.IsSyncProgress && SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiNames.GetAllSiteSpec_MinorCoat_ProductDetails && x.Size.Size > 0))
+                if (DataFlowClass.IsSyncProgress && SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiRoutePathConstant.GetAllSiteSpec_MinorCoat_ProductDetails && x.Size.Size > 0))
                 {
                     DateTime startTime = DateTime.Now;
                     updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails(
@@ -597,7 +598,7 @@ namespace Sitemaster.Network
                           isSummaryOnly: false,
                           isConflictOnly: false,
                           objsyncResultBO: null));
-                    apiPath = ApiNames.GetAllSiteSpec_MinorCoat_ProductDetails;
+                    apiPath = ApiRoutePathConstant.GetAllSiteSpec_MinorCoat_ProductDetails;
                     var result = await GetSiteSpecProjectData(apiPath, projectID, cancellationToken,"", _client);
                     if (result != null)
                     {
@@ -644,7 +645,7 @@ namespace Sitemaster.Network
                             throw ex;
                         }
                     }
-                    await SizeApiController.SetProgress(ApiNames.GetAllSiteSpec_MinorCoat_ProductDetails, projectID, DateTime.Now - startTime, true);
+                    await SizeApiController.SetProgress(ApiRoutePathConstant.GetAllSiteSpec_MinorCoat_ProductDetails, projectID, DateTime.Now - startTime, true);
                 }
                 else
                 {
@@ -657,7 +658,7 @@ namespace Sitemaster.Network
                 // Also forced when site specs were issued and uploaded earlier in this run, so the
                 // server's resulting QV, recoat, menu and spec rows come back even if the size
                 // list shows nothing.
-                if (DataFlowClass.IsSyncProgress && (SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiNames.GetAllSiteSpec_QualityVerification_RecoatTimeDetails && x.Size.Size > 0) || lstSiteSpecIssued.Any()))
+                if (DataFlowClass.IsSyncProgress && (SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiRoutePathConstant.GetAllSiteSpec_QualityVerification_RecoatTimeDetails && x.Size.Size > 0) || lstSiteSpecIssued.Any()))
                 {
                     DateTime startTime = DateTime.Now;
                     updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails(
@@ -670,7 +671,7 @@ namespace Sitemaster.Network
                            isSummaryOnly: false,
                            isConflictOnly: false,
                            objsyncResultBO: null));
-                    apiPath = ApiNames.GetAllSiteSpec_QualityVerification_RecoatTimeDetails;
+                    apiPath = ApiRoutePathConstant.GetAllSiteSpec_QualityVerification_RecoatTimeDetails;
                     string projectName = DBHelper.GetProjectName((int)projectID);
                     // Only this stage sends the project name; the other site-spec calls pass an
                     // empty string.
@@ -750,7 +751,7 @@ namespace Sitemaster.Network
                             throw ex;
                         }
                     }
-                    await SizeApiController.SetProgress(ApiNames.GetAllSiteSpec_QualityVerification_RecoatTimeDetails, projectID, DateTime.Now - startTime, true);
+                    await SizeApiController.SetProgress(ApiRoutePathConstant.GetAllSiteSpec_QualityVerification_RecoatTimeDetails, projectID, DateTime.Now - startTime, true);
                 }
                 else
                 {
@@ -764,7 +765,7 @@ namespace Sitemaster.Network
                 // surface-prep stage overwrites it. It is sent with the hull map request further
                 // down. If the surface-prep stage is skipped, DateTime.MinValue is sent instead.
                 DateTime lastSyncDate = DateTime.MinValue;
-                if (DataFlowClass.IsSyncProgress && (SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiNames.GetAllSurfacePrep_SystemPositionDetails && x.Size.Size > 0)))
+                if (DataFlowClass.IsSyncProgress && (SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiRoutePathConstant.GetAllSurfacePrep_SystemPositionDetails && x.Size.Size > 0)))
                 {
                     DateTime startTime = DateTime.Now;
                     updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails(
@@ -777,7 +778,7 @@ namespace Sitemaster.Network
                           isSummaryOnly: false,
                           isConflictOnly: false,
                           objsyncResultBO: null));
-                    apiPath = ApiNames.GetAllSurfacePrep_SystemPositionDetails;
+                    apiPath = ApiRoutePathConstant.GetAllSurfacePrep_SystemPositionDetails;
                     // Read the keeper before fetching, so lastSyncDate keeps the previous time
                     // rather than the one this stage is about to write.
                     SM_Mob_SyncDateTimeKeeper lastKeeper = DBHelper.GetDBHelper().GetKeeperSyncDateTime(projectID, apiPath);
@@ -853,7 +854,7 @@ namespace Sitemaster.Network
                             throw ex;
                         }
                     }
-                    await SizeApiController.SetProgress(ApiNames.GetAllSurfacePrep_SystemPositionDetails, projectID, DateTime.Now - startTime, true);
+                    await SizeApiController.SetProgress(ApiRoutePathConstant.GetAllSurfacePrep_SystemPositionDetails, projectID, DateTime.Now - startTime, true);
                 }
                 else
                 {
@@ -876,7 +877,7 @@ namespace Sitemaster.Network
                          isSummaryOnly: false,
                          isConflictOnly: false,
                          objsyncResultBO: null));
-                    apiPath = ApiNames.GetFreeTextValueByReferenceCodeId;
+                    apiPath = ApiRoutePathConstant.GetFreeTextValueByReferenceCodeId;
                     // The property name becomes the JSON field name, so renaming it changes the
                     // request body.
                     var data = new { lstActiveMostItems = lstActiveMItems };
@@ -913,12 +914,12 @@ namespace Sitemaster.Network
 
                 if (DataFlowClass.IsSyncProgress)
                 {
-                    apiPath = ApiNames.GetHullMapImagesMobSync;
+                    apiPath = ApiRoutePathConstant.GetHullImagesMobSync;
                     SM_Mob_SyncDateTimeKeeper mDateTime = DBHelper.GetDBHelper().GetKeeperSyncDateTime(projectID, apiPath);
                     // Runs when the keeper flag is true or still null, or when the server reports
                     // hull map data. A project already known to have no hull divisions is skipped
                     // unless the server reports a size.
-                    if (mDateTime.isHullDivisionAvailable!=false || SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiNames.GetHullMapImagesMobSync && x.Size.Size > 0))
+                    if (mDateTime.isHullDivisionAvailable!=false || SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiRoutePathConstant.GetHullImagesMobSync && x.Size.Size > 0))
                     {
                         updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails(
                             sender: ResourceConstants.SYNC_SITESPEC_MESSAGE,
@@ -990,8 +991,8 @@ namespace Sitemaster.Network
 
                 if (DataFlowClass.IsSyncProgress)
                 {
-                    apiPath = ApiNames.GetTankDataForMobileHLV;
-                    if (SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiNames.GetTankDataForMobileHLV && x.Size.Size > 0))
+                    apiPath = ApiRoutePathConstant.GetTankDataForHLV;
+                    if (SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiRoutePathConstant.GetTankDataForHLV && x.Size.Size > 0))
                     {
                         updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails(
                           sender: ResourceConstants.SYNC_SITESPEC_MESSAGE,
@@ -1080,17 +1081,17 @@ namespace Sitemaster.Network
 
                 // The PDF is downloaded when any site-spec table changed this run, or when the
                 // server reports a PDF size.
-                if (DataFlowClass.IsSyncProgress && (isSitespecUploaded || SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiNames.GeneratePdfByProjectID && x.Size.Size > 0)))
+                if (DataFlowClass.IsSyncProgress && (isSitespecUploaded || SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiRoutePathConstant.GetSSPDFSize && x.Size.Size > 0)))
                 {
                     DateTime startTime = DateTime.Now;
                     await DownloadSiteSpecPDF(projectID, updateScreen, cancellationToken, _client);
-                    await SizeApiController.SetProgress(ApiNames.GeneratePdfByProjectID, projectID, DateTime.Now - startTime, true);
+                    await SizeApiController.SetProgress(ApiRoutePathConstant.GetSSPDFSize, projectID, DateTime.Now - startTime, true);
 
                     //Save Date Time keeper for PDF as AF Date Time
-                    SM_Mob_SyncDateTimeKeeper tempDTHolder = DBHelper.GetDBHelper().GetKeeperSyncDateTime(projectID, ApiNames.GetAllSiteSpec_QualityVerification_RecoatTimeDetails);
+                    SM_Mob_SyncDateTimeKeeper tempDTHolder = DBHelper.GetDBHelper().GetKeeperSyncDateTime(projectID, ApiRoutePathConstant.GetAllSiteSpec_QualityVerification_RecoatTimeDetails);
                     SM_Mob_SyncDateTimeKeeper t3 = new SM_Mob_SyncDateTimeKeeper()
                     {
-                        TableName = ApiNames.GeneratePdfByProjectID,
+                        TableName = ApiRoutePathConstant.GetSSPDFSize,
                         LastSyncDateTime = tempDTHolder.LastSyncDateTime,
                         ProjectId = projectID
                     };
@@ -1113,8 +1114,8 @@ namespace Sitemaster.Network
 
                 if (DataFlowClass.IsSyncProgress)
                 {
-                    apiPath = ApiNames.GetLLVTanksMobSync;
-                    if (SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiNames.GetLLVTanksMobSync && x.Size.Size > 0))
+                    apiPath = ApiRoutePathConstant.GetTankDataForLLV;
+                    if (SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiRoutePathConstant.GetTankDataForLLV && x.Size.Size > 0))
                     {
                         DateTime startTime = DateTime.Now;
                         SM_Mob_SyncDateTimeKeeper lastKeeper = DBHelper.GetDBHelper().GetKeeperSyncDateTime(projectID, apiPath);
@@ -1126,7 +1127,7 @@ namespace Sitemaster.Network
                         if(!DataFlowClass.IsSyncProgress)
                             return isTaskSuccess;
 
-                        var tankllvResult= await APIClient.GetResponseResult(APIClient.POST, webAPIServer + webAPIServerPath + ApiNames.GetLLVTanksMobSync, sendObject, cancellationToken, projectID, 1, _client);
+                        var tankllvResult= await APIClient.GetResponseResult(APIClient.POST, webAPIServer + webAPIServerPath + ApiRoutePathConstant.GetTankDataForLLV, sendObject, cancellationToken, projectID, 1, _client);
 
                         BELRANIXTankInformationBO belranixTanksResult = JsonConvert.DeserializeObject<BELRANIXTankInformationBO>(tankllvResult);
                         // A null response is not raised as an error in this stage: the keeper is
@@ -1185,9 +1186,9 @@ namespace Sitemaster.Network
 
                 // Runs when either the server has batch summaries or the device has new ones to
                 // send.
-                if (DataFlowClass.IsSyncProgress && (SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiNames.GetBSRDetailsByProjectID && x.Size.Size > 0) || SizeApiController.sizeBOslocal.Exists(x => x.ApiName == ApiNames.GetBSRDetailsByProjectID && x.Size.Size > 0)))
+                if (DataFlowClass.IsSyncProgress && (SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == ApiRoutePathConstant.GetBSRDetailsByProjectID && x.Size.Size > 0) || SizeApiController.sizeBOslocal.Exists(x => x.ApiName == ApiRoutePathConstant.GetBSRDetailsByProjectID && x.Size.Size > 0)))
                 {
-                    apiPath = ApiNames.GetBSRDetailsByProjectID;
+                    apiPath = ApiRoutePathConstant.GetBSRDetailsByProjectID;
                     DateTime startTime = DateTime.Now;
                     updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails(
                           sender: Convert.ToString(ResourceConstants.SYNC_BSR_MESSAGE),
@@ -1247,7 +1248,7 @@ namespace Sitemaster.Network
                         DBHelper.TraceErrorLog(new Exception("bsrDataResult null: " + sendObject), projectID, apiPath, IncompleteSyncStatus.OtherError, null, "", "");
                         throw ex;
                     }
-                    await SizeApiController.SetProgress(ApiNames.GetBSRDetailsByProjectID, projectID, DateTime.Now - startTime, true);
+                    await SizeApiController.SetProgress(ApiRoutePathConstant.GetBSRDetailsByProjectID, projectID, DateTime.Now - startTime, true);
                 }
                 else
                 {

@@ -1,0 +1,7 @@
+namespace Sitemaster.Observer
+{
+    public interface IObserver
+    {
+        void Update();
+    }
+}
