@@ -30,6 +30,9 @@ namespace AutoMapper
             Mapper.Reset();
             Mapper.Initialize(cfg =>
             {
+            // AutoMapper 8 tries every extension method of Enumerable as a source member; on .NET 7+
+            // its private generic helpers (MaxFloat, ...) throw on MakeGenericMethod, so keep the public ones.
+            ((List<System.Reflection.MethodInfo>)((AutoMapper.Configuration.IProfileConfiguration)cfg).SourceExtensionMethods).RemoveAll(m => !m.IsPublic);
             #region IndexProjects
             cfg.CreateMap<SM_Mob_IndexProjects, IndexProjectsBO>();
             cfg.CreateMap<IndexProjectsBO, SM_Mob_IndexProjects>();

@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Sitemaster.Constants;
+using Sitemaster.DataBase;
+using Sitemaster.Models;
+using SQLite;
+using Xunit;
+
+namespace Sitemaster.Tests
+{
+    /// <summary>
+    /// App start (DataPath): a fresh database file gets every table, and the error log writes to it.
+    /// DBHelper keeps its connection in static fields, so these tests run one at a time.
+    /// </summary>
+    [Collection("Database")]
+    public class DatabaseTests : IDisposable
+    {
+        private readonly string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
+        private readonly SQLiteConnection connection;
+
+        public DatabaseTests()
+        {
+            connection = new SQLiteConnection(path, storeDateTimeAsTicks: true);
+            // Initialse keeps the first instance it made, so start from none.
+            DBHelper.dBHelper = null;
+            DBHelper.Initialse(connection);
+        }
+
+        public void Dispose()
+        {
+            connection.Close();
+            File.Delete(path);
+        }
+
+        [Fact]
+        public void FreshDatabaseGetsAllTables()
+        {
+            var tables = connection.QueryScalars<string>("SELECT name FROM sqlite_master WHERE type = 'table' AND name NOT LIKE 'sqlite_%'");
+
+            // 88 CreateTable calls; SM_INT_Competitor is created twice.
+            Assert.Equal(87, tables.Count);
+            Assert.Contains("SM_CDI_HistoryOfLastAFApplication_Product", tables);
+            Assert.Contains("SM_Mob_TermsOfUse", tables);
+        }
+
+        [Fact]
+        public void TraceErrorLogWritesTheErrorWithItsStatus()
+        {
+            DBHelper.TraceErrorLog(new Exception("outer", new Exception("inner")), 7, "SMMobile/MasterData/GetAllTaskTypeCodes", IncompleteSyncStatus.SyncError);
+
+            var log = connection.Table<SM_Mobile_ErrorLogs>().Single();
+            Assert.Equal(IncompleteSyncStatus.SyncError, log.status);
+            Assert.Equal(7, log.ProjectId);
+            Assert.Equal("inner", log.Error_Message);
+            Assert.True(log.IsActive);
+            Assert.NotNull(log.ErrorRefId);
+        }
+
+        [Fact]
+        public void DataConflictsOfAProjectGoToOneLog()
+        {
+            DBHelper.TraceErrorLog(new Exception("first"), 5, "", IncompleteSyncStatus.DataConflict, new List<long> { 11 }, "", "IR 11");
+            DBHelper.TraceErrorLog(new Exception("second"), 5, "", IncompleteSyncStatus.DataConflict, null, ResourceConstants.ConflictCDIVesselData);
+
+            var log = connection.Table<SM_Mobile_ErrorLogs>().Single();
+            Assert.Equal("first", log.Error_Message);
+            Assert.Null(log.ErrorRefId);
+            var record = connection.Table<SM_Mob_ConflictRecords>().Single();
+            Assert.Equal(log.Error_Id, record.Error_Id);
+            Assert.Equal(11, record.WebInspectionRecordId);
+            Assert.Equal(ResourceConstants.ConflictCDIVesselData, connection.Table<SM_Mob_ConflictModules>().Single(m => m.Error_Id == log.Error_Id).ModuleName);
+        }
+    }
+}
