@@ -144,6 +144,8 @@ namespace Sitemaster.Constants
         public const string NotificationCommentPosition = "Please enter a notification comment for position";
         public const string RecommendedImmersionTDSAGValidation = "The recommended immersion date is earlier than allowed by the technical data sheet / application guide:";
         public const string SecotherFreetext = "Please describe the other method.";
+        public const string ReworkDiscriptionValiation = "Please enter the rework description.";
+        public const string FIReWrkOtherFreeText = "Please describe the other method for step ";
 
         // Ambient condition messages: "{IRAmbientMsg} {reading number} {detail}"
         public const string IRAmbientMsg = "Ambient reading";
