@@ -1,0 +1,10 @@
+// Stand-in for java.lang.IllegalStateException.
+namespace Java.Lang
+{
+    public class IllegalStateException : RuntimeException
+    {
+        public IllegalStateException(string message) : base(message)
+        {
+        }
+    }
+}

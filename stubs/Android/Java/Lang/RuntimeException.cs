@@ -1,0 +1,10 @@
+// Stand-in for java.lang.RuntimeException.
+namespace Java.Lang
+{
+    public class RuntimeException : Exception
+    {
+        public RuntimeException(string message) : base(message)
+        {
+        }
+    }
+}

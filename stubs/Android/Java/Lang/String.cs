@@ -1,0 +1,61 @@
+// Stand-in for java.lang.String.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Java.Lang
+{
+    public sealed class String : Object, ICharSequence
+    {
+        readonly string value;
+
+        public String(string value)
+        {
+            this.value = value ?? "";
+        }
+
+        internal override object BoxedValue
+        {
+            get { return value; }
+        }
+
+        public char CharAt(int index)
+        {
+            return value[index];
+        }
+
+        public int Length()
+        {
+            return value.Length;
+        }
+
+        public ICharSequence SubSequenceFormatted(int start, int end)
+        {
+            return new String(value.Substring(start, end - start));
+        }
+
+        public IEnumerator<char> GetEnumerator()
+        {
+            return value.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return value.GetEnumerator();
+        }
+
+        public override string ToString()
+        {
+            return value;
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is String other && other.value == value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
+        }
+    }
+}

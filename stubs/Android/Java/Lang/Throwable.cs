@@ -1,0 +1,14 @@
+// Stand-in for java.lang.Throwable: in Mono.Android a .NET exception.
+namespace Java.Lang
+{
+    public class Throwable : System.Exception
+    {
+        public Throwable()
+        {
+        }
+
+        public Throwable(string message) : base(message)
+        {
+        }
+    }
+}
