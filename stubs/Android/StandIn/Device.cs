@@ -28,6 +28,9 @@ namespace StandIn
 
         public static int VersionCode { get; private set; } = 1;
 
+        /// <summary>The authorities of the FileProviders the manifest declares.</summary>
+        public static List<string> Providers { get; } = new List<string>();
+
         /// <summary>The activities of the app's task, bottom first.</summary>
         public static List<Activity> Stack { get; } = new List<Activity>();
 
@@ -78,6 +81,11 @@ namespace StandIn
             VersionName = (string)root.Attribute(android + "versionName") ?? VersionName;
             int.TryParse((string)root.Attribute(android + "versionCode"), out int code);
             VersionCode = code > 0 ? code : VersionCode;
+            foreach (var provider in root.Descendants("provider"))
+            {
+                string authorities = ((string)provider.Attribute(android + "authorities") ?? "").Replace("${applicationId}", PackageName);
+                Providers.AddRange(authorities.Split(';'));
+            }
         }
 
         /// <summary>Creates an object of the app through its parameterless constructor, or the (IntPtr, JniHandleOwnership)

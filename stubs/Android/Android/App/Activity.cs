@@ -220,7 +220,7 @@ namespace Android.App
             OnCreate(state);
         }
 
-        internal void PerformStart()
+        internal virtual void PerformStart()
         {
             State = "started";
             OnStart();
@@ -246,7 +246,7 @@ namespace Android.App
             }
         }
 
-        internal void PerformStop()
+        internal virtual void PerformStop()
         {
             PerformPause();
             if (State == "paused" || State == "started")

@@ -247,6 +247,8 @@ namespace Android.Views
                 return v == null ? all : (int)AppResources.Dimension(table.Resolve(v));
             }
             var lp = new ViewGroup.MarginLayoutParams(Size("layout_width"), Size("layout_height"));
+            string gravity = (string)element.Attribute(AndroidNs + "layout_gravity");
+            lp.XmlGravity = gravity == null ? 0 : gravity.Contains("end") || gravity.Contains("right") ? 0x800005 : gravity.Contains("start") || gravity.Contains("left") ? 0x800003 : 0;
             int margin = Margin("layout_margin", 0);
             lp.SetMargins(Margin("layout_marginLeft", Margin("layout_marginStart", margin)), Margin("layout_marginTop", margin),
                 Margin("layout_marginRight", Margin("layout_marginEnd", margin)), Margin("layout_marginBottom", margin));

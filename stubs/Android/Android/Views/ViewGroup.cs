@@ -219,7 +219,11 @@ namespace Android.Views
             {
                 Width = source.Width;
                 Height = source.Height;
+                XmlGravity = source.XmlGravity;
             }
+
+            /// <summary>The layout_gravity of the layout file, for the parents that read it (drawers).</summary>
+            internal int XmlGravity { get; set; }
 
             public int Width { get; set; }
 

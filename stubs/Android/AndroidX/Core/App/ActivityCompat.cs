@@ -1,0 +1,16 @@
+// Stand-in for androidx.core.app.ActivityCompat.
+namespace AndroidX.Core.App
+{
+    public class ActivityCompat : AndroidX.Core.Content.ContextCompat
+    {
+        public static void FinishAffinity(Android.App.Activity activity)
+        {
+            activity.FinishAffinity();
+        }
+
+        public static void RequestPermissions(Android.App.Activity activity, string[] permissions, int requestCode)
+        {
+            activity.RequestPermissions(permissions, requestCode);
+        }
+    }
+}

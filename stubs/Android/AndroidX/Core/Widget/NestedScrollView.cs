@@ -1,0 +1,23 @@
+// Stand-in for androidx.core.widget.NestedScrollView: one child and a scroll position.
+using Android.Content;
+using Android.Util;
+using Android.Widget;
+
+namespace AndroidX.Core.Widget
+{
+    public class NestedScrollView : FrameLayout
+    {
+        public NestedScrollView(Context context) : base(context)
+        {
+        }
+
+        public NestedScrollView(Context context, IAttributeSet attrs) : base(context, attrs)
+        {
+        }
+
+        public void SmoothScrollTo(int x, int y)
+        {
+            ScrollTo(x, y);
+        }
+    }
+}
