@@ -1,16 +1,14 @@
-// Stand-in for the framework's android.app Fragment, DialogFragment and FragmentManager (the app uses them only
-// to show a dialog fragment over an activity).
+// Stand-in for the framework's android.app DialogFragment and FragmentManager (the app uses them only to show a
+// dialog fragment over an activity). The framework Fragment between them is left out: no code names it, and beside
+// the global using of Android.App it would make AndroidX's Fragment ambiguous.
 using Android.OS;
 
 namespace Android.App
 {
-    public class Fragment : Java.Lang.Object
+    public class DialogFragment : Java.Lang.Object
     {
-        public Activity Activity { get; internal set; }
-    }
+        public Activity Activity { get; private set; }
 
-    public class DialogFragment : Fragment
-    {
         public Dialog Dialog { get; private set; }
 
         public virtual Dialog OnCreateDialog(Bundle savedInstanceState)

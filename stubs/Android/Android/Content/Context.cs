@@ -38,6 +38,11 @@ namespace Android.Content
             get { return this; }
         }
 
+        public virtual Res.AssetManager Assets
+        {
+            get { return Res.AssetManager.Instance; }
+        }
+
         public virtual ContentResolver ContentResolver
         {
             get { return ContentResolver.Instance; }

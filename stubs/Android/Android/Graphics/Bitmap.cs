@@ -42,6 +42,11 @@ namespace Android.Graphics
             return new Bitmap(width, height, config);
         }
 
+        public static Bitmap CreateBitmap(Bitmap src)
+        {
+            return CreateBitmap(src, 0, 0, src.Width, src.Height);
+        }
+
         public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height)
         {
             return CreateBitmap(source, x, y, width, height, null, false);

@@ -89,6 +89,8 @@ namespace Android.Graphics
 
             public bool InMutable { get; set; }
 
+            public bool InPurgeable { get; set; }
+
             public Bitmap.Config InPreferredConfig { get; set; }
 
             public int OutWidth { get; set; }

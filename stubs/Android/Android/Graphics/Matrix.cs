@@ -27,6 +27,11 @@ namespace Android.Graphics
             return true;
         }
 
+        public bool PostScale(float sx, float sy, float px, float py)
+        {
+            return PostScale(sx, sy);
+        }
+
         public bool PreScale(float sx, float sy)
         {
             return PostScale(sx, sy);

@@ -97,9 +97,20 @@ namespace Android.Views
 
         public int PaddingBottom { get; private set; }
 
-        public int ScrollX { get; private set; }
+        int scrollX;
+        int scrollY;
 
-        public int ScrollY { get; private set; }
+        public int ScrollX
+        {
+            get { return scrollX; }
+            set { ScrollTo(value, scrollY); }
+        }
+
+        public int ScrollY
+        {
+            get { return scrollY; }
+            set { ScrollTo(scrollX, value); }
+        }
 
         public float TranslationX { get; set; }
 
@@ -477,9 +488,9 @@ namespace Android.Views
 
         public void ScrollTo(int x, int y)
         {
-            int oldX = ScrollX, oldY = ScrollY;
-            ScrollX = x;
-            ScrollY = y;
+            int oldX = scrollX, oldY = scrollY;
+            scrollX = x;
+            scrollY = y;
             if (oldX != x || oldY != y)
             {
                 ScrollChange?.Invoke(this, new ScrollChangeEventArgs(this, x, y, oldX, oldY));

@@ -64,6 +64,11 @@ namespace Java.IO
             return false;
         }
 
+        public bool SetReadable(bool readable)
+        {
+            return Exists();
+        }
+
         public bool SetReadable(bool readable, bool ownerOnly)
         {
             return Exists();

@@ -1,9 +1,19 @@
 // Stand-in for Mono.Android's Java.Lang.Object: the conversions between .NET values and Java objects
-// (an int put in a Tag comes back through (int)tag, as with java.lang.Integer).
+// (an int put in a Tag comes back through (int)tag, as with java.lang.Integer), its class, and Dispose(bool).
 namespace Java.Lang
 {
     public partial class Object
     {
+        /// <summary>The Java class of the object (its .NET type on the stand-in).</summary>
+        public Class Class
+        {
+            get { return new Class(GetType()); }
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+        }
+
         /// <summary>The .NET value a boxed Java value (Integer, String ...) carries; null for other objects.</summary>
         internal virtual object BoxedValue
         {
