@@ -105,7 +105,7 @@ namespace StandIn
             for (int i = 0; i < name.Length; i++)
             {
                 char c = name[i];
-                bool boundary = i > 0 && (char.IsUpper(c) || (char.IsDigit(c) && !char.IsDigit(name[i - 1])));
+                bool boundary = i > 0 && char.IsUpper(c);
                 if (boundary)
                 {
                     sb.Append('_');
