@@ -12,7 +12,7 @@ using Alvotec.Models;
 using Alvotec.Utility;
 using System.Linq;
 
-namespace Alvotec.Droid
+namespace Sitemaster.Droid
 {
     /// <summary>
     /// Extension and helper methods that shrink, rotate, thumbnail and store photos as JPEG files,

@@ -15,10 +15,10 @@ using Alvotec.Models.BusinessModel;
 using Alvotec.ServiceProxies;
 using Alvotec.Utility;
 using Alvotec.Repositories;
-using Alvotec.Droid.UI.Views;
-using Alvotec.Droid.Utils;
+using Sitemaster.Droid.UI.Views;
+using Sitemaster.Droid.Utils;
 
-namespace Alvotec.Droid
+namespace Sitemaster.Droid
 {
     using Android.App;
     using Android.Content;
@@ -41,7 +41,7 @@ namespace Alvotec.Droid
     using Alvotec.Models.BusinessModel;
     using System.Timers;
     using Alvotec.ServiceProxies;
-    using Alvotec.Droid.UI.Fragments;
+    using Sitemaster.Droid.UI.Fragments;
 
     // This Fragment used to show horizontal list
     

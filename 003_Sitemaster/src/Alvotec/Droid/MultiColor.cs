@@ -2,7 +2,7 @@ using Android.Content;
 using Android.Graphics;
 using Android.Views;
 
-namespace Alvotec.Droid
+namespace Sitemaster.Droid
 {
     public class MultiColor : View
     {

@@ -7,13 +7,13 @@ using SQLite;
 using Alvotec.Background;
 using Alvotec.Localization;
 using Alvotec.Helpers;
-using Alvotec.Droid.Callbacks;
+using Sitemaster.Droid.Callbacks;
 using System;
 using System.Collections.Generic;
 using Alvotec.Models.BusinessModel;
 using Alvotec.Models;
 using Alvotec.Classes;
-using Alvotec.Droid.Receivers;
+using Sitemaster.Droid.Receivers;
 using Alvotec.Syncing;
 using Alvotec.Constants;
 using Android.Widget;
@@ -26,7 +26,7 @@ using Android.Provider;
 using Alvotec.CustomViews.Circularimageview;
 using Newtonsoft.Json;
 
-namespace Alvotec.Droid
+namespace Sitemaster.Droid
 {
     [Android.App.ActivityAttribute(Label = "SecondarySystemDataAdapter")]
     public class SecondarySystemDataAdapter : RecyclerView.Adapter

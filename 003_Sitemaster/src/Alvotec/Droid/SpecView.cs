@@ -20,7 +20,7 @@ using System.Linq;
 using System.Timers;
 using AlertDialog = Android.App.AlertDialog;
 using Java.Net;
-using Alvotec.Droid.UI.Adaptors;
+using Sitemaster.Droid.UI.Adaptors;
 using Alvotec.Utility;
 using Environment = Android.OS.Environment;
 using Google.Android.Material.Navigation;
@@ -32,22 +32,22 @@ using Orientation = Android.Widget.Orientation;
 using static System.Net.Mime.MediaTypeNames;
 using SwipeMenuDemo.SwipeToMore;
 using Application = Android.App.Application;
-using Alvotec.Droid.UI;
+using Sitemaster.Droid.UI;
 using Alvotec.Models;
 using Alvotec.Controllers;
 using Alvotec.Models.BusinessModel;
-using Alvotec.Droid.UI.Fragments;
-using Alvotec.Droid.Utils;
+using Sitemaster.Droid.UI.Fragments;
+using Sitemaster.Droid.Utils;
 using Alvotec.Service.Constants;
-using Alvotec.Droid.UI.Adapters;
+using Sitemaster.Droid.UI.Adapters;
 using Alvotec.Constants;
 using Alvotec.Interfaces;
 using File = Java.IO.File;
 using Alvotec.Database;
 using Alvotec.Service.Util;
-using Alvotec.Droid.UI.Views;
+using Sitemaster.Droid.UI.Views;
 
-namespace Alvotec.Droid
+namespace Sitemaster.Droid
 {
     /// <summary>
     /// Activity that lists a project's site specs and jot specs. It also serves as the row type for

@@ -23,7 +23,7 @@ using Android.Graphics;
 using Android.Provider;
 using static Android.Provider.ContactsContract;
 
-namespace Alvotec.Droid
+namespace Sitemaster.Droid
 {
     [Android.App.ActivityAttribute(Label = "DataListAdapter")]
     public class SpecViewAdapter : RecyclerView.Adapter

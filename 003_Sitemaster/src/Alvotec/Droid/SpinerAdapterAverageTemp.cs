@@ -19,7 +19,7 @@ using System.Collections.Generic;
 using Android.App;
 using Android.Content;
 
-namespace Alvotec.Droid
+namespace Sitemaster.Droid
 {
     /// <summary>
     /// Spinner adapter that shows the Value of each reference code. The list is kept by reference,

@@ -19,7 +19,7 @@ using System.Collections.Generic;
 using Android.App;
 using Android.Content;
 
-namespace Alvotec.Droid
+namespace Sitemaster.Droid
 {
     /// <summary>
     /// Same as the average-temperature spinner, but each row also shows an icon. imagesID runs

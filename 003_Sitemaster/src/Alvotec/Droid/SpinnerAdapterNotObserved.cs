@@ -20,7 +20,7 @@ using System.Collections.Generic;
 using Android.App;
 using Android.Content;
 
-namespace Alvotec.Droid
+namespace Sitemaster.Droid
 {
     /// <summary>
     /// Plain text spinner over reference code Values. Unlike the other spinners, it does not hide

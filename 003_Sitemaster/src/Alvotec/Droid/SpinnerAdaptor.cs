@@ -10,7 +10,7 @@ using Alvotec.Constants;
 using Alvotec.Models;
 using static Android.Widget.Filter;
 
-namespace Alvotec.Droid
+namespace Sitemaster.Droid
 {
     /// <summary>
     /// Filterable spinner over reference codes. The input list is copied, so later changes by the

@@ -16,7 +16,7 @@ using SQLite;
 using System;
 using System.Collections.Generic;
 
-namespace Alvotec.Droid
+namespace Sitemaster.Droid
 {
     [Android.App.ActivityAttribute(Label = "SpinnerDropDownDetailsAdapter")]
     public class SpinnerDropDownDetailsAdapter : BaseAdapter

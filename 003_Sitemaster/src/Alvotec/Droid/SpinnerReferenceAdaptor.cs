@@ -16,7 +16,7 @@ using System;
 using System.Collections.Generic;
 using Android.App;
 
-namespace Alvotec.Droid
+namespace Sitemaster.Droid
 {
     /// <summary>
     /// Spinner over ReferenceCodesBO Values. The input list is copied into an owned list.

@@ -18,7 +18,7 @@ using File = Java.IO.File;
 using Color = Android.Graphics.Color;
 using Android.Media;
 
-namespace Alvotec.Droid
+namespace Sitemaster.Droid
 {
     using System.Collections.Generic;
     using AndroidX.RecyclerView.Widget;

@@ -10,10 +10,10 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Java.Lang;
-using Alvotec.Droid.Utils;
+using Sitemaster.Droid.Utils;
 using Alvotec.Models.BusinessModel;
 
-namespace Alvotec.Droid
+namespace Sitemaster.Droid
 {
     using Android.App;
     using Android.Content;

@@ -2,7 +2,7 @@ using Android.Content;
 using Android.Graphics;
 using Android.Views;
 
-namespace Alvotec.Droid.Utils
+namespace Sitemaster.Droid.Utils
 {
     public class MultiView : View
     {

@@ -6,10 +6,10 @@ using Org.Xmlpull.V1;
 using Alvotec.Models.BusinessModel;
 using Alvotec.Controllers;
 using Alvotec.Utility;
-using Alvotec.Droid.UI.Fragments;
+using Sitemaster.Droid.UI.Fragments;
 using System.Text.RegularExpressions;
 
-namespace Alvotec.Droid.UI.Row
+namespace Sitemaster.Droid.UI.Row
 {
     public abstract class BaseRow : BaseFragment, IErrorMessage
     {

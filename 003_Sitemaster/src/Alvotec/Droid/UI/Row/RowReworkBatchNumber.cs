@@ -13,7 +13,7 @@ using Alvotec.Interfaces;
 using Alvotec.Models;
 using Alvotec.Models.BusinessModel;
 
-namespace Alvotec.Droid.UI.Row
+namespace Sitemaster.Droid.UI.Row
 {
     [Activity(Label = "RowBatchNumber")]
     public class RowReworkBatchNumber : RowBase, IUpdateScreen

@@ -5,7 +5,7 @@ using Android.Views;
 using Android.Runtime;
 using Alvotec.Utility;
 
-namespace Alvotec.Droid.UI.Views
+namespace Sitemaster.Droid.UI.Views
 {
     /// <summary>
     /// Pager sized to its tallest pictogram page; the stored height only ever grows, so switching

@@ -7,7 +7,7 @@ using Android.Views;
 using Android.Widget;
 using Alvotec.Utility;
 
-namespace Alvotec.Droid.UI.Views
+namespace Sitemaster.Droid.UI.Views
 {
     /// <summary>
     /// Shows the shared customIndicator layout either as an AlertDialog or as a full-screen
