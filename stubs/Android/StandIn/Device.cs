@@ -111,6 +111,10 @@ namespace StandIn
         /// <summary>Starts the launcher as the home screen does (action MAIN, category LAUNCHER).</summary>
         public static void LaunchApp()
         {
+            if (Launcher == null)
+            {
+                throw new InvalidOperationException("the app has no [Activity(MainLauncher = true)] class");
+            }
             var intent = new Intent(Application, Launcher).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher).SetFlags(ActivityFlags.NewTask);
             StartActivity(Application, intent, -1);
         }
