@@ -8,6 +8,14 @@ namespace Android.Content
 {
     public abstract class Context : Java.Lang.Object
     {
+        protected Context()
+        {
+        }
+
+        protected Context(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+
         public const string ActivityService = "activity";
         public const string InputMethodService = "input_method";
         public const string LayoutInflaterService = "layout_inflater";

@@ -73,5 +73,14 @@ namespace Android.Net
         {
             return text.GetHashCode();
         }
+
+        public int DescribeContents()
+        {
+            return 0;
+        }
+
+        public void WriteToParcel(Android.OS.Parcel dest, Android.OS.ParcelableWriteFlags flags)
+        {
+        }
     }
 }

@@ -146,5 +146,14 @@ namespace Android.OS
         {
             return Get<Bundle>(key, null);
         }
+
+        public int DescribeContents()
+        {
+            return 0;
+        }
+
+        public void WriteToParcel(Android.OS.Parcel dest, Android.OS.ParcelableWriteFlags flags)
+        {
+        }
     }
 }

@@ -20,18 +20,6 @@ namespace Android.Util
         public float Ydpi { get; set; }
     }
 
-    /// <summary>The attributes of a view's XML element.</summary>
-    public interface IAttributeSet : IDisposable
-    {
-        int AttributeCount { get; }
-
-        string GetAttributeName(int index);
-
-        string GetAttributeValue(int index);
-
-        string GetAttributeValue(string namespaceUri, string name);
-    }
-
     public enum ComplexUnitType
     {
         Px = 0,

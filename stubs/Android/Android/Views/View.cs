@@ -24,6 +24,10 @@ namespace Android.Views
         IOnClickListener clickListener;
         IOnTouchListener touchListener;
 
+        protected View(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+
         public View(Context context)
         {
             Context = context;
@@ -511,7 +515,7 @@ namespace Android.Views
         {
         }
 
-        public interface IOnClickListener : IDisposable
+        public interface IOnClickListener : Android.Runtime.IJavaObject, Java.Interop.IJavaPeerable
         {
             void OnClick(View v);
         }

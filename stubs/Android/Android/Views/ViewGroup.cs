@@ -10,6 +10,10 @@ namespace Android.Views
     {
         readonly List<View> children = new List<View>();
 
+        protected ViewGroup(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+
         protected ViewGroup(Context context) : base(context)
         {
         }

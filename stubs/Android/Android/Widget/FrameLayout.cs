@@ -1,5 +1,4 @@
-// Stand-in for android.widget.FrameLayout and RelativeLayout: children stacked in one frame (RelativeLayout keeps
-// the rules of each child, it does not place them).
+// Stand-in for android.widget.FrameLayout: children stacked in one frame; and the RelativeLayout rules.
 using System.Collections.Generic;
 using Android.Content;
 using Android.Util;
@@ -42,54 +41,6 @@ namespace Android.Widget
             }
 
             public GravityFlags Gravity { get; set; }
-        }
-    }
-
-    public class RelativeLayout : ViewGroup
-    {
-        public RelativeLayout(Context context) : base(context)
-        {
-        }
-
-        public RelativeLayout(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-
-        public RelativeLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
-        {
-        }
-
-        internal override ViewGroup.LayoutParams ConvertParams(ViewGroup.LayoutParams p)
-        {
-            return p as LayoutParams ?? new LayoutParams(p);
-        }
-
-        public new class LayoutParams : MarginLayoutParams
-        {
-            readonly Dictionary<LayoutRules, int> rules = new Dictionary<LayoutRules, int>();
-
-            public LayoutParams(int width, int height) : base(width, height)
-            {
-            }
-
-            public LayoutParams(ViewGroup.LayoutParams p) : base(p)
-            {
-            }
-
-            public void AddRule(LayoutRules verb)
-            {
-                rules[verb] = -1;
-            }
-
-            public void AddRule(LayoutRules verb, int subject)
-            {
-                rules[verb] = subject;
-            }
-
-            public void RemoveRule(LayoutRules verb)
-            {
-                rules.Remove(verb);
-            }
         }
     }
 

@@ -1,4 +1,5 @@
 // Stand-in for android.widget.ImageView and ImageButton: hold the image (resource, bitmap or uri) they show.
+using System;
 using Android.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
@@ -8,6 +9,10 @@ namespace Android.Widget
 {
     public class ImageView : Android.Views.View
     {
+        protected ImageView(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+
         public ImageView(Context context) : base(context)
         {
         }

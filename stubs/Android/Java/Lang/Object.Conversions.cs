@@ -1,5 +1,5 @@
 // Stand-in for Mono.Android's Java.Lang.Object: the conversions between .NET values and Java objects
-// (an int put in a Tag comes back through (int)tag, as with java.lang.Integer), its class, and Dispose(bool).
+// (an int put in a Tag comes back through (int)tag, as with java.lang.Integer), and its class.
 namespace Java.Lang
 {
     public partial class Object
@@ -8,10 +8,6 @@ namespace Java.Lang
         public Class Class
         {
             get { return new Class(GetType()); }
-        }
-
-        protected virtual void Dispose(bool disposing)
-        {
         }
 
         /// <summary>The .NET value a boxed Java value (Integer, String ...) carries; null for other objects.</summary>

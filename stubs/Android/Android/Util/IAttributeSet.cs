@@ -1,0 +1,17 @@
+// Stand-in for Android.Util.IAttributeSet: the XML attributes a view is inflated with.
+using Android.Runtime;
+using Java.Interop;
+
+namespace Android.Util
+{
+    public interface IAttributeSet : IJavaObject, IJavaPeerable
+    {
+        int AttributeCount { get; }
+
+        string GetAttributeName(int index);
+
+        string GetAttributeValue(int index);
+
+        string GetAttributeValue(string namespaceUri, string name);
+    }
+}
