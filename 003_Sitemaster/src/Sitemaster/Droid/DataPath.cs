@@ -1,7 +1,6 @@
 using Android.App;
 using Android.Graphics;
 using Android.Runtime;
-using Java.Lang.Reflect;
 using System;
 using System.Globalization;
 using System.IO;

@@ -9,6 +9,10 @@ namespace Android.App
         {
         }
 
+        protected Application(System.IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+
         /// <summary>The application context (the device's Application object).</summary>
         public static Context Context
         {
