@@ -6,5 +6,12 @@ namespace Android.Util
 {
     public interface IAttributeSet : IJavaObject, IJavaPeerable
     {
+        int AttributeCount { get; }
+
+        string GetAttributeName(int index);
+
+        string GetAttributeValue(int index);
+
+        string GetAttributeValue(string namespaceUri, string name);
     }
 }
