@@ -122,7 +122,7 @@ namespace Sitemaster.DataBase {
 							} else if (item.MethodId == RCDL.GetReferenceCodeByCode("SPMTH3").ReferenceCodeId && string.IsNullOrWhiteSpace(item.OthersFreeText)) {
 								response.Add(new ErrorMessage() {
 									Text = FIReWrkOtherFreeText + SPSteptIndex, TabTypeText = AppResources.ReworkME, InspectionType = "FINAL", Id = SurfaceprepMethodsinfo.IndexOf(item),
-									ModelProperty = nameof(BELRANIXSurfacePrepMethodBO.MethodId_Free_Text)
+									ModelProperty = "MethodId_Free_Text"
 								});
 							}
 
@@ -138,7 +138,7 @@ namespace Sitemaster.DataBase {
 							if (item.InspectionDate == null) {
 								response.Add(new ErrorMessage() {
 									Text = MiscSPSelectInspectionDate + SPSteptIndex, TabTypeText = AppResources.ReworkME, InspectionType = "FINAL",
-									Id = SurfaceprepMethodsinfo.IndexOf(item), ModelProperty = nameof(BELRANIXSurfacePrepMethodBO.InspectionDate_SPStep)
+									Id = SurfaceprepMethodsinfo.IndexOf(item), ModelProperty = "InspectionDate_SPStep"
 								});
 							}
 						}

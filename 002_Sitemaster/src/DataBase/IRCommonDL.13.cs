@@ -193,6 +193,7 @@ namespace Sitemaster.DataBase
                 // Mapping runs after all child lists are filled so that they reach the business
                 // object.
                 resultIRBO = Mapper.Map<SM_IR_InspectionRecords, InspectionRecordBO>(resultIR);
+                MapChildren(resultIR, resultIRBO);
 
                 // "MZoneEdit" loads zones and attaches them to the first product. "MPosEdit" loads
                 // positions only for DCSR, FWCSR and FISNP task types. Any other value, including

@@ -64,6 +64,7 @@ namespace Sitemaster.DataBase
         private void SaveIRDetails(InspectionRecordBO irBoData, long inspectionRecordId)
         {
             SM_IR_InspectionRecords irData = Mapper.Map<InspectionRecordBO, SM_IR_InspectionRecords>(irBoData);
+            MapChildren(irBoData, irData);
             List<SM_IR_Attendees> attendees = irData.Attendees;
             List<SM_IR_InspectionFindings> findings = irData.InspectionFindings;
             List<SM_IR_Steps> extentDatas = irData.StepExtentInfo;

@@ -312,7 +312,7 @@ namespace Sitemaster.DataBase
             // non-null list still runs the delete.
             if (audioFiles != null)
             {
-                _connection.Table<SM_IR_Audio>().Delete(x => x.InspectionAudioID == inspectionRecordDeleteID);
+                _connection.Table<SM_IR_Audio>().Delete(x => x.InspectionRecordId == inspectionRecordDeleteID);
             }
         }
         #endregion
