@@ -23,11 +23,11 @@ namespace Sitemaster.DataBase
             int noOfCoatsApplied;
 
             //get the latest SSId
-            long latestSSId = HLVLLVDL.GetLatesttSiteSpecs(projectId);
+            List<long> latestSSId = HLVLLVDL.GetLatesttSiteSpecs(projectId);
             List<Models.SM_SS_SystemPositions> siteSpecSystemPosition = _connection.Table<Models.SM_SS_SystemPositions>().Where(c => c.IrSysPosId == irSysPosId && c.IsDeleted == false).ToList();
             // Expects a non-deleted position for irSysPosId under the latest site spec, so
             // siteSpecId ends up equal to latestSSId.
-            siteSpecId = siteSpecSystemPosition.FirstOrDefault(x => x.SiteSpecId == latestSSId).SiteSpecId;
+            siteSpecId = siteSpecSystemPosition.FirstOrDefault(x => latestSSId.Contains(x.SiteSpecId)).SiteSpecId;
             List<Models.SM_SS_MainSystemCoats> ssMainSystemCoat = _connection.Table<Models.SM_SS_MainSystemCoats>().Where(x => x.SiteSpecId == siteSpecId && x.IsDeleted == false).ToList();
 
             // create a Type list to get the 'Reference code' form the refereces table.

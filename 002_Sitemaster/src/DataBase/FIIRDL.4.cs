@@ -76,11 +76,8 @@ namespace Sitemaster.DataBase
                             List<InspectionDateList> InspectionDateList1 = new List<InspectionDateList>();
 
                             // Linq to obj is throwing error while using the various DB fields- so we fetch the values in a temp obj
-                            InspectionDateList1 = Temp_SM_IR_InspectionRecords.Where(a => a.HasMap == rowMap
-                                                          && a.IRActivityTypeCodeId == Convert.ToInt64(ActionOnRequestEnum.ApplicationCheck)
-                                                          && (a.FinalizedRecordMarkingId == null || a.FinalizedRecordMarkingId == 0)
-                                                          && (a.ChildActivityTypeCodeId == lastACReferenceTaskTypeCode ||
-                                                          a.ChildActivityTypeCodeId == Convert.ToInt64(ActionOnRequestEnum.AskForPermission)))
+                            InspectionDateList1 = Temp_SM_IR_InspectionRecords.Where(a => (a.HullMapId == rowMap || a.IRLLVImageId == rowMap)
+                                                          && a.TaskTypeCode == lastACReferenceTaskTypeCode)
                                                     .Select(ir => new InspectionDateList
                                                     {
                                                         InspectionDate = ir.InspectionDate == null ? DateTime.Today.Date : ir.InspectionDate.Value.Date.AddHours(Convert.ToDouble((ir.StartTime == null ? 0 : ir.StartTime.Value.Hours) + (ir.Duration == null ? 0 : ir.Duration.Value.Hours))).AddMinutes(Convert.ToDouble((ir.StartTime == null ? 0 : ir.StartTime.Value.Minutes) + (ir.Duration == null ? 0 : ir.Duration.Value.Minutes))),
@@ -92,10 +89,7 @@ namespace Sitemaster.DataBase
                     }
                     else
                     {
-                        InspectionDateList = Temp_SM_IR_InspectionRecords.Where(a => a.IRActivityTypeCodeId == Convert.ToInt64(ActionOnRequestEnum.ApplicationCheck)
-                                                                            && (a.FinalizedRecordMarkingId == null || a.FinalizedRecordMarkingId == 0)
-                                                                            && (a.ChildActivityTypeCodeId == lastACReferenceTaskTypeCode ||
-                                                                            a.ChildActivityTypeCodeId == Convert.ToInt64(ActionOnRequestEnum.AskForPermission)))
+                        InspectionDateList = Temp_SM_IR_InspectionRecords.Where(a => a.TaskTypeCode == lastACReferenceTaskTypeCode)
                                                                 .Select(ir => new InspectionDateList
                                                                 {
                                                                     InspectionDate = ir.InspectionDate == null ? DateTime.Today.Date : ir.InspectionDate.Value.Date.AddHours(Convert.ToDouble((ir.StartTime == null ? 0 : ir.StartTime.Value.Hours) + (ir.Duration == null ? 0 : ir.Duration.Value.Hours))).AddMinutes(Convert.ToDouble((ir.StartTime == null ? 0 : ir.StartTime.Value.Minutes) + (ir.Duration == null ? 0 : ir.Duration.Value.Minutes))),
@@ -122,11 +116,8 @@ namespace Sitemaster.DataBase
                             List<InspectionDateList> InspectionDateList1 = new List<InspectionDateList>();
 
                             // Linq to obj is throwing error while using the various DB fields- so we fetch the values in a temp obj
-                            InspectionDateList1 = Temp_SM_IR_InspectionRecords.Where(a => a.HasMap == rowMap
-                                                    && a.IRActivityTypeCodeId == Convert.ToInt64(ActionOnRequestEnum.ApplicationCheck)
-                                                    && (a.FinalizedRecordMarkingId == null || a.FinalizedRecordMarkingId == 0)
-                                                    && (a.ChildActivityTypeCodeId == lastACReferenceTaskTypeCode ||
-                                                       a.ChildActivityTypeCodeId == Convert.ToInt64(ActionOnRequestEnum.AskForPermission))
+                            InspectionDateList1 = Temp_SM_IR_InspectionRecords.Where(a => (a.HullMapId == rowMap || a.IRLLVImageId == rowMap)
+                                                    && a.TaskTypeCode == lastACReferenceTaskTypeCode
                                                     && a.CreatedDate >= createDate)
                                             .Select(ir => new InspectionDateList
                                             {
@@ -139,10 +130,7 @@ namespace Sitemaster.DataBase
                     }
                     else
                     {
-                        InspectionDateList = Temp_SM_IR_InspectionRecords.Where(a => a.IRActivityTypeCodeId == Convert.ToInt64(ActionOnRequestEnum.ApplicationCheck)
-                                                                                && (a.FinalizedRecordMarkingId == null || a.FinalizedRecordMarkingId == 0)
-                                                                                && (a.ChildActivityTypeCodeId == lastACReferenceTaskTypeCode ||
-                                                                                a.ChildActivityTypeCodeId == Convert.ToInt64(ActionOnRequestEnum.AskForPermission))
+                        InspectionDateList = Temp_SM_IR_InspectionRecords.Where(a => a.TaskTypeCode == lastACReferenceTaskTypeCode
                                                                                 && a.CreatedDate >= createDate)
                                                                     .Select(ir => new InspectionDateList
                                                                     {

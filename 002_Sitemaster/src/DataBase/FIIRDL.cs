@@ -102,7 +102,7 @@ namespace Sitemaster.DataBase
 
                           {
                               MasterProductId = a.md.ProductId,
-                              Productid = a.a.ss.MasterProductId,
+                              Productid = a.a.ss.MasterProductId ?? 0,
                               BELRANIXStatus = ((prevTaskSequence == referen.TaskSequence) && (prevCoatInspectionProgress >= 100) && (currentFIInspectonProgress < 100)) ? "Open" : "Closed",
                               SNo = a.a.ss.SNo,
                               SystemPosition = a.a.a.sp.Description,

@@ -97,14 +97,14 @@ namespace Sitemaster.DataBase
                 // Position names are matched exactly. Any other name leaves the total at 0.
                 if (position.Equals("Hull"))
                 {
-                    irCommonList = irCommonList.Where(x => x.HullPlateNo == inspectionRecord.HullPlateNo).ToList();
+                    irCommonList = irCommonList.Where(x => x.HullMapId == inspectionRecord.HullMapId).ToList();
                     // Sum skips null progress values and gives 0 when nothing matches. For
                     // example, 30 + null + 45 gives 75.
                     percentComplete = irCommonList.Select(x => x.InspectionProgress).Sum();
                 }
                 else if (position.Equals("Tank"))
                 {
-                    irCommonList = irCommonList.Where(x => x.TankNo == inspectionRecord.TankNo).ToList();
+                    irCommonList = irCommonList.Where(x => x.TankID == inspectionRecord.TankID).ToList();
                     percentComplete = irCommonList.Select(x => x.InspectionProgress).Sum();
                 }
                 else if (position.Equals("Other Position"))

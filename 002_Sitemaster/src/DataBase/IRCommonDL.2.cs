@@ -226,7 +226,7 @@ namespace Sitemaster.DataBase
                     // Batch ids are found by batch number among this record's saved batch
                     // summaries. With no match the id is 0, and with duplicate numbers the first
                     // match wins.
-                    long _batchId = _batchNumber.Where(x => x.BatchNumber == batchNumberACcomponent[i].BatchNumber).Select(x => x.BatchId).FirstOrDefault();
+                    long _batchId = _batchNumber.Where(x => x.BatchCode == batchNumberACcomponent[i].BatchCode).Select(x => x.BatchId).FirstOrDefault();
                     batchNumberACcomponent[i].BatchId = _batchId;
                 }
                 // Existing components for this product info are deleted before the inserts, so the

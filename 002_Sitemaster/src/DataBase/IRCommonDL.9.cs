@@ -140,11 +140,9 @@ namespace Sitemaster.DataBase
                     templist = _connection.Table<SM_IR_InspectionRecords>().ToList().Where(x => x.GroupingID == groupingID).ToList()
                      .Select(r => new MultizoneBO
                      {
-                         inspectionid = (long)r.InspectionRecordsID,
-                         Zone_ProductName = isHull?((SM_IR_Products)DBHelper.Find(r.HullProductsIds ?? 0,new SM_IR_Products())).ProductName : ((SM_IR_Products)DBHelper.Find(r.DeckProductIds ?? 0, new SM_IR_Products())).ProductName,
-                         Zone_Method = ((SM_SYS_InspectionMethod)DBHelper.Find(r.InspectionMethodCode ?? 0, new SM_SYS_InspectionMethod())).Description,
-                         Zone_StructureType = ((SM_SYS_StructureType)DBHelper.Find(r.StructureTypeCode ?? 0, new SM_SYS_StructureType())).Name,
-                         Zone_TaskType = ((SM_SYS_ReferenceCodes)DBHelper.Find(r.TaskTypeCode ?? 0, new SM_SYS_ReferenceCodes())).ReferenceDataDescription 
+                         InspectionRecordId = (long)r.InspectionRecordsID,
+                         ZoneId = isHull ? r.HullMapId.GetValueOrDefault() : r.IRLLVImageId.GetValueOrDefault(),
+                         InspectionProgress = r.InspectionProgress
                      }).ToList();
                 }
             return templist;

@@ -135,6 +135,7 @@ namespace Sitemaster.DataBase
         public static string FWC_DEFECT_GROUP = "SDM05";
         public static string NOT_OBSERVED_TYPE = "SDC09";
         public static string NO_FOULING_TYPE = "IRFT1";
+        public static string SRPSR = "SRPSR";
         //Id reference
         public static long NODEFECT_FOULING_TYPE = 437;
         public static string EXENT_VALUE_100 = "IX100";

@@ -12,6 +12,7 @@ namespace Sitemaster.Models
     /// </summary>
     public class SM_IR_InspectionRecords
     {
+        public long? ParentIRId { get; set; }
         /// <summary>
         /// A field, not a property, so SQLite-net maps no column for it and audios are not stored
         /// with the record.

@@ -8,6 +8,7 @@ namespace Sitemaster.Models
 {
     public class SM_IR_ProductsInfo
     {
+        public long? ProductCoatType { get; set; }
         [PrimaryKey, AutoIncrement]
         public long ProductsInfoId { get; set; }
         /// <summary>

@@ -6,6 +6,7 @@ namespace Sitemaster.Models
 {
     public class SM_SS_MainSystemCoats
     {
+        public int? StageApplied { get; set; }
         /// <summary>
         /// The caller supplies Id, not SQLite. A row left with Id 0 clashes with any other such
         /// row.

@@ -7,6 +7,9 @@ namespace Sitemaster.Models
 {
     public class SM_SS_Products
     {
+        public int? SNo { get; set; }
+        public string ComponentCount { get; set; }
+        public string Colour { get; set; }
         /// <summary>
         /// Id has no AutoIncrement, so each product row must carry its key when inserted.
         /// </summary>

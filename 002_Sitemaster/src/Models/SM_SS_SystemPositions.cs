@@ -6,6 +6,11 @@ namespace Sitemaster.Models
 {
     public class SM_SS_SystemPositions
     {
+        public string PositionName { get; set; }
+        public long? LVUploadId { get; set; }
+        public string Description { get; set; }
+        public long? SystemPosId { get; set; }
+        public bool? IsSingleUnit { get; set; }
         /// <summary>
         /// SQLite-net assigns this on insert. ProjectId, SiteSpecId and IrSysPosId are plain
         /// columns, not declared foreign keys.

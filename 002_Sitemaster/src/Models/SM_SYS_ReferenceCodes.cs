@@ -5,6 +5,8 @@ namespace Sitemaster.Models
 {
     public class SM_SYS_ReferenceCodes
     {
+        public int? TaskSequence { get; set; }
+        public string BreadCrumbs1 { get; set; }
         /// <summary>
         /// This is not auto-increment; ids come with the data, and a duplicate Insert fails.
         /// </summary>

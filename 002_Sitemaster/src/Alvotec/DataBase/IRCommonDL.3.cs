@@ -12,7 +12,7 @@ namespace Sitemaster.DataBase
         public static DateTime? GetPreviousInspectionsDate(InspectionRecordBO inspectionRecord, string task)
         {
             var taskTypes = _connection.Table<SM_IR_TaskTypeCodes>().ToList();
-            var taskSeq = taskTypes.Where(T => T.TaskTypeCode == inspectionRecord.PreviousTaskTypeCode && T.ProjectId == inspectionRecord.ProjectId)
+            var taskSeq = taskTypes.Where(T => T.ReferenceCodeId == inspectionRecord.PreviousTaskTypeCode)
                     .Select(T => T.TaskSequence).FirstOrDefault();
             
             var recordList = _connection.Table<SM_IR_InspectionRecords>().Where(IR => IR.TaskTypeCode == inspectionRecord.PreviousTaskTypeCode && IR.ProjectId == inspectionRecord.ProjectId && IR.IsDeleted == false  ).ToList();
@@ -95,7 +95,7 @@ namespace Sitemaster.DataBase
                     // The resolved code must exist among the reference codes, or this line throws.
                     var refId = _connection.Table<SM_SYS_ReferenceCodes>().Where(x => x.ReferenceCode == task).FirstOrDefault().ReferenceCodeId;
 
-                    var TaskSeq = taskTypes.Where(x => x.TaskTypeCode == refId && x.ProjectId == inspectionRecord.ProjectId).FirstOrDefault().TaskSequence;
+                    var TaskSeq = taskTypes.Where(x => x.ReferenceCodeId == refId).FirstOrDefault().TaskSequence;
 
 
                     positionIds = inspectionRecord.MultiPositionList.Select(x => x.IrSysPosId).ToList();

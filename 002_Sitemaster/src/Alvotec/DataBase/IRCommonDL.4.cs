@@ -97,7 +97,7 @@ namespace Sitemaster.DataBase
             List<SM_SS_SystemPositions> lstSystemPositions = (from x in _connection.Table<SM_SS_SystemPositions>() where x.ProjectId == projectId select x).ToList();
             List<SM_IR_InspectionRecords> lstinspectionRecordsCompleted = ((from IR in lstinspectionRecords join spos in lstSystemPositions on IR.SSISystemPositionId equals spos.IrSysPosId select IR).ToList());
             // This sub-phase is done by either of two task types.
-            IEnumerable<SM_IR_InspectionRecords> FWCSubPhases = lstinspectionRecordsCompleted.Where(IR => IR.TaskType == fwctaskType || IR.TaskType == afPtaskType);
+            IEnumerable<SM_IR_InspectionRecords> FWCSubPhases = lstinspectionRecordsCompleted.Where(IR => IR.TaskTypeCode == fwctaskType || IR.TaskTypeCode == afPtaskType);
             List<SM_IR_InspectionRecords> FwCSubPhase = FWCSubPhases.ToList();
             projectPhase = (from x in _connection.Table<SM_ProjectPhase>() where x.PhaseID == phaseTypeId && x.SubPhaseID == subPhaseTypeWCId && x.ProjectID == projectId select x).FirstOrDefault();
             // Status is written both ways, so re-running clears a sub-phase whose matching records
@@ -112,7 +112,7 @@ namespace Sitemaster.DataBase
                 projectPhase.Status = false;
                 _connection.Update(projectPhase);
             }
-            IEnumerable<SM_IR_InspectionRecords> spSubPhases = lstinspectionRecordsCompleted.Where(IR => IR.TaskType == spTaskType);
+            IEnumerable<SM_IR_InspectionRecords> spSubPhases = lstinspectionRecordsCompleted.Where(IR => IR.TaskTypeCode == spTaskType);
             List<SM_IR_InspectionRecords> spSubPhase = spSubPhases.ToList();
             projectPhase = (from x in _connection.Table<SM_ProjectPhase>() where x.PhaseID == phaseTypeId && x.SubPhaseID == subPhaseTypeSPId && x.ProjectID == projectId select x).FirstOrDefault();
             if (spSubPhase.Count > 0)
@@ -125,7 +125,7 @@ namespace Sitemaster.DataBase
                 projectPhase.Status = false;
                 _connection.Update(projectPhase);
             }
-            IEnumerable<SM_IR_InspectionRecords> acSubPhases = lstinspectionRecordsCompleted.Where(IR => IR.TaskType == acTaskType);
+            IEnumerable<SM_IR_InspectionRecords> acSubPhases = lstinspectionRecordsCompleted.Where(IR => IR.TaskTypeCode == acTaskType);
             List<SM_IR_InspectionRecords> acSubPhase = acSubPhases.ToList();
             projectPhase = (from x in _connection.Table<SM_ProjectPhase>() where x.PhaseID == phaseTypeId && x.SubPhaseID == subPhaseTypeACId && x.ProjectID == projectId select x).FirstOrDefault();
             if (acSubPhase.Count > 0)

@@ -12,6 +12,14 @@ namespace Sitemaster.Models.BusinessModel
     /// </summary>
     public class BELRANIXProductsInfoBO : INotifyPropertyChanged
     {
+        public long MasterProductId { get; set; }
+        public string BELRANIXStatus { get; set; }
+        public string SystemPosition { get; set; }
+        public long? SystemPosId { get; set; }
+        public long IrSysPostionId { get; set; }
+        public string BreadCrumbs1 { get; set; }
+        public string CoatingDescription { get; set; }
+        public bool? IsSingleUnit { get; set; }
         /// <summary>
         /// Lower-case public twin of ProductsInfoId. Assigning it directly changes the value
         /// without raising PropertyChanged; productid and productName behave the same way.

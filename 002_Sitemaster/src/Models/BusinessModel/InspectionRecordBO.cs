@@ -15,6 +15,11 @@ namespace Sitemaster.Models.BusinessModel
     /// </summary>
     public class InspectionRecordBO : INotifyPropertyChanged
     {
+        public bool IsMultiPositionEdit { get; set; }
+        public bool DFTMeasured { get; set; }
+        public decimal? DFTMin { get; set; }
+        public decimal? DFTMax { get; set; }
+        public decimal? DFTAvg { get; set; }
         /*Local Changes properties*/
         #region Local Changes properties
         public long InspectionRecordsID { get; set; }

@@ -10,6 +10,7 @@ namespace Sitemaster.Models.BusinessModel
     /// </summary>
     public class MultiPositionBO
     {
+        public bool IsMultiPositionEdit { get; set; }
         public long IrSysPosId { get; set; }
         public bool IsActive { get; set; }
         /// <summary>

@@ -5,6 +5,8 @@ namespace Sitemaster.Models.DBModels
 {
     public class SM_BSR_BatchSummary
     {
+        public long? TankID { get; set; }
+        public long? InspectionRecordId { get; set; }
         /// <summary>
         /// BatchId is assigned locally on insert. WebBatchId is a separate nullable id.
         /// </summary>
