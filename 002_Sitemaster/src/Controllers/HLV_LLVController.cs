@@ -207,7 +207,7 @@ namespace Sitemaster.Controllers
             {
                 // Needs DataFlowClass.HullMapId to be set, at least one log entry, and a
                 // TaskTypeCode on the first entry. If any is missing, this throws.
-                var tasksequence = AFPDL.GetIRLog(DataFlowClass.ProjectId, DataFlowClass.HullMapId.Value,
+                var tasksequence = IRCommonDL.GetLLVIRLog(DataFlowClass.ProjectId, DataFlowClass.HullMapId.Value,
                                                        DataFlowClass.SystemId, true)[0].TaskTypeCode.Value;
                 return (long)tasksequence;
             }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Sitemaster.Models;
@@ -29,6 +30,25 @@ namespace Sitemaster.DataBase
                 product.InspectionRecordId = inspectionRecordId;
             }
             return products;
+        }
+
+        /// <summary>
+        /// Other coating defects and the repairs for them, for the defects drop-down.
+        /// </summary>
+        public List<SM_SYS_ReferenceCodes> GetReferenceList()
+        {
+            var categories = RCDL.COATING_DEFECT_OTHERS.Split(';').ToList();
+            return _connection.Table<SM_SYS_ReferenceCodes>().Where(x => x.IsDeleted == false && categories.Contains(x.ReferenceCategory)).OrderBy(x => x.ReferenceSortOrder).ToList();
+        }
+
+        /// <summary>
+        /// Litres the zone should take for the inspected share: area times progress over each
+        /// product's practical spreading rate (RecommVolume, m²/l).
+        /// </summary>
+        public static decimal GetDCPaintUsedDetails(List<BELRANIXProductsInfoBO> products, decimal zoneArea, decimal inspectionProgress, long inspectionRecordId)
+        {
+            decimal expected = products.Where(x => x.CoatType != "SC" && x.RecommVolume.GetValueOrDefault() > 0).Sum(x => zoneArea * inspectionProgress / 100 / x.RecommVolume.Value);
+            return Math.Round(expected, 2);
         }
     }
 }

@@ -211,12 +211,13 @@ namespace Sitemaster.DataBase
         }
 
         /// <summary>
-        /// Batch codes already used in the project for a product.
+        /// Batch codes stored in the project for one component of a product family and colour.
         /// </summary>
-        public List<string> GetBatchCodes(long projectId, long productId)
+        public List<string> GetBatchCodes(string brandFamilyDetail, string colour, long compNo, long projectId)
         {
-            return _connection.Table<SM_BSR_BatchSummary>().Where(x => x.ProjectId == projectId && x.ProductId == productId).ToList()
-                .Where(x => !string.IsNullOrEmpty(x.BatchCode)).Select(x => x.BatchCode).Distinct().ToList();
+            long productId = ACIRDL.GetTopProductData(brandFamilyDetail);
+            return _connection.Table<SM_BSR_BatchSummary>().Where(x => x.ProjectId == projectId && x.ProductId == productId && x.CompNo == compNo && x.IsDeleted != true).ToList()
+                .Where(x => string.Equals(x.Colour, colour, StringComparison.OrdinalIgnoreCase) && !string.IsNullOrEmpty(x.BatchCode)).Select(x => x.BatchCode).Distinct().ToList();
         }
 
         #endregion
@@ -344,6 +345,57 @@ namespace Sitemaster.DataBase
                 inspectionRecord.ProductInfo = new ObservableCollection<BELRANIXProductsInfoBO>(productData);
             }
             return inspectionRecord;
+        }
+
+        /// <summary>
+        /// Choices for the next empty level of a product pick (type, family, market name, colour).
+        /// Colours end with "Other" for a free colour.
+        /// </summary>
+        public static List<string> GetSecondarySystemProductDetails(ProductDetailsFetch productDetails)
+        {
+            var products = _connection.Table<SM_MD_Products>().Where(x => x.IsDeleted != true).ToList();
+            if (string.IsNullOrEmpty(productDetails.BasicProductType))
+            {
+                return products.Select(x => x.BasicProductType).Where(x => !string.IsNullOrEmpty(x)).Distinct().OrderBy(x => x).ToList();
+            }
+            products = products.Where(x => x.BasicProductType == productDetails.BasicProductType).ToList();
+            if (string.IsNullOrEmpty(productDetails.BrandFamily))
+            {
+                return products.Select(x => x.BrandFamily).Where(x => !string.IsNullOrEmpty(x)).Distinct().OrderBy(x => x).ToList();
+            }
+            products = products.Where(x => x.BrandFamily == productDetails.BrandFamily).ToList();
+            if (string.IsNullOrEmpty(productDetails.BrandFamilyDetail))
+            {
+                return products.Select(x => x.BrandFamilyDetail).Where(x => !string.IsNullOrEmpty(x)).Distinct().OrderBy(x => x).ToList();
+            }
+            var colours = products.Where(x => x.BrandFamilyDetail == productDetails.BrandFamilyDetail).Select(x => x.Colour).Where(x => !string.IsNullOrEmpty(x)).Distinct().OrderBy(x => x).ToList();
+            colours.Add("Other");
+            return colours;
+        }
+
+        /// <summary>
+        /// The picked product as a new product line, numbered after maxProductSequenceId.
+        /// </summary>
+        public static BELRANIXProductsInfoBO FetchProductDetails(ProductDetailsFetch productDetails, long projectId, long maxProductSequenceId)
+        {
+            var family = _connection.Table<SM_MD_Products>().Where(x => x.BrandFamilyDetail == productDetails.BrandFamilyDetail && x.IsDeleted != true).ToList();
+            var product = family.FirstOrDefault(x => string.Equals(x.Colour, productDetails.Colour, StringComparison.OrdinalIgnoreCase)) ?? family.FirstOrDefault();
+            if (product == null)
+            {
+                return null;
+            }
+            return new BELRANIXProductsInfoBO
+            {
+                Productid = product.ProductId,
+                ProductSequenceID = maxProductSequenceId + 1,
+                BasicProductType = product.BasicProductType,
+                BrandFamilyDetail = product.BrandFamilyDetail,
+                Colour = productDetails.Colour,
+                ProductName = product.BrandFamilyDetail + " " + productDetails.Colour,
+                VolumeSolids = product.VolumeSolids,
+                ComponentCount = product.Component,
+                isSinglePackProduct = product.IsSinglePackProduct.GetValueOrDefault()
+            };
         }
 
         #endregion

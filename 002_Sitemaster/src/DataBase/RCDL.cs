@@ -82,6 +82,11 @@ namespace Sitemaster.DataBase
             return (_connection.Table<SM_SS_SystemPositions>().Where(a => a.IrSysPosId == IRSysPosId && a.MainCoatingSystemId != null && a.IsDeleted == false).ToList().Select(a => a.PositionalGroup).FirstOrDefault());
 
         }
+        public static long GetReferenceCodeId(string ReferenceCode)
+        {
+            return GetReferenceCodeByCode(ReferenceCode).ReferenceCodeId;
+        }
+
         public static SM_SYS_ReferenceCodes GetReferenceCodeByCode(string ReferenceCode)
         {
             // If several non-deleted rows share a code regardless of case, the first one returned

@@ -177,7 +177,7 @@ namespace Sitemaster.Droid.UI.Row
                     var pdfBytes = siteSpecPDF.SiteSpecPdfByteContent;
                 }
 
-                bool IsImmersionPosition = CommonDL.GetImmersionPosition(this.sM_IR_InspectionRecords.SSISystemPositionId ?? 0);
+                bool IsImmersionPosition = FIIRDL.GetImmersionPosition(this.sM_IR_InspectionRecords.SSISystemPositionId ?? 0);
 
                 // AFP positions, and CCS positions in immersion, show the dry-dock history popup
                 // instead of the spec PDF; non-immersion CCS with a non-spec flag shows neither
