@@ -220,7 +220,7 @@ namespace Sitemaster.Controllers
 
         public List<TankMapHLVBO> GetTankMapHLV(long projectId, long PositionGroupId, List<long?> positionId = null)
         {
-            return hLVLLVDL.GetTankMapHLV(projectId, PositionGroupId, positionId);
+            return HLVLLVDL.GetTankMapHLV(projectId, PositionGroupId, positionId);
         }
 
         /// <summary>
@@ -230,7 +230,7 @@ namespace Sitemaster.Controllers
         /// <returns></returns>
         public List<SM_SYS_ReferenceCodes> GetNextInspectionList(List<HLVLLVHullMapBO> hLVLLVHullMaps, List<MultizoneBO> multizones)
         {
-            return hLVLLVDL.GetNextInspectionList(hLVLLVHullMaps, multizones);
+            return HLVLLVDL.GetNextInspectionList(hLVLLVHullMaps, multizones);
         }
 
         /// <summary>
@@ -240,12 +240,12 @@ namespace Sitemaster.Controllers
         /// <returns></returns>
         public List<SM_SYS_ReferenceCodes> GetNextInspectionListTanks(List<BELRANIXTankLLVBO> lLVTanks, List<MultizoneBO> multizones)
         {
-            return hLVLLVDL.GetNextInspectionListTanks(lLVTanks, multizones);
+            return HLVLLVDL.GetNextInspectionListTanks(lLVTanks, multizones);
         }
 
         public List<HLVLLVHullMapBO> GetCheckBoxEnabledStatus(List<HLVLLVHullMapBO> hLVLLVHullMaps, List<MultizoneBO> multizones)
         {
-            return hLVLLVDL.GetCheckBoxEnabledStatus(hLVLLVHullMaps, multizones);
+            return HLVLLVDL.GetCheckBoxEnabledStatus(hLVLLVHullMaps, multizones);
         }
 
         public List<SystemWorkstepProgressBoxesBO> GetSystemWorksteps(long projectId, long positionalGroupId, long IrSysPosId = 0)
@@ -254,6 +254,14 @@ namespace Sitemaster.Controllers
         }
 
         public List<PositionalGroupTabsBO> GetPosGroupTabNames(long projectId)
+        {
+            return hLVLLVDL.GetPosGroupTabNames(projectId);
+        }
+
+        /// <summary>
+        /// The positional groups of the project's site spec positions.
+        /// </summary>
+        public List<PositionalGroupTabsBO> GetSitespecPosGroupNames(long projectId)
         {
             return hLVLLVDL.GetPosGroupTabNames(projectId);
         }
@@ -380,7 +388,7 @@ namespace Sitemaster.Controllers
         /// Hands back the data-layer task without awaiting it, so callers must await it to get the
         /// progress list.
         /// </summary>
-        public Task<List<BELRANIXProgressBO>> CalculateProgressforTanksHLVLLV(long projectId, long posGroup, List<long?> positionList, long IRSysPosId)
+        public Task<List<BELRANIXProgressBO>> CalculateProgressforTanksHLVLLV(long projectId, long posGroup, List<long?> positionList, long IRSysPosId = 0)
         {
             return HLVLLVDL.CalculateProgressforTanksHLVLLV(projectId, posGroup, positionList, IRSysPosId);
         }

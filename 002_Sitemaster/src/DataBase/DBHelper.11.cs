@@ -6,7 +6,6 @@ using Plugin.DeviceInfo;
 using Sitemaster.Models.DBModels;
 using Sitemaster.Constants;
 using Newtonsoft.Json;
-using MenuItem = Sitemaster.Models.DBModels.MenuItem;
 using Sitemaster;
 using AutoMapper;
 using Newtonsoft.Json.Linq;

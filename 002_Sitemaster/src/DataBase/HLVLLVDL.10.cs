@@ -4,7 +4,6 @@ using System.Linq;
 using Sitemaster.Models;
 using SQLiteNetExtensions.Extensions;
 using SQLiteNetExtensions;
-using SQLiteNetExtensionsAsync;
 using SQLite;
 using Plugin.Connectivity;
 

@@ -8,7 +8,7 @@ namespace Sitemaster.DataBase
 {
     public partial class HLVLLVDL : DBHelper
     {
-        SSPECDL objSSPECDL;
+        SSPECDL objSSPECDL = new SSPECDL();
 
         public List<SystemWorkstepProgressBoxesBO> GetSystemWorksteps(long ProjectId, long PositionalGroupId, long IrSysPosId = 0)
         {
@@ -76,7 +76,7 @@ namespace Sitemaster.DataBase
 
                 bool isSurfacePrep = isSurfacePrepExists(sys.IrSysPosId, sys.ProjectId);
 
-                var ssDetails = objSSPECDL.GetSiteSpecMenuDetails(ProjectId).Where(x => x.SiteSpecMenuId == sys.SiteSpecId).FirstOrDefault();
+                var ssDetails = objSSPECDL.GetSiteSpecMenuDetails(ProjectId).Where(x => x.SiteSpecId == sys.SiteSpecId).FirstOrDefault();
                 if (ssDetails != null)
                 {
                     if (ssDetails.ReviewStatus.Trim().ToUpper() == "Issued".ToUpper()) {

@@ -37,8 +37,8 @@ namespace Sitemaster.DataBase
                     if (refCode.Equals("SPGBT"))
                     {
                         var aftForeList = GetAftPeak_ForePeak(projectId);
-                        var AfterPeakPnt = aftForeList.Where(x => x.isAft == true).Select(x => x.Position).ToList();
-                        var ForePeakPnt = aftForeList.Where(x => x.isFore == true).Select(x => x.Position).ToList();
+                        var AfterPeakPnt = aftForeList.Where(x => x.IsAPT == true).Select(x => x.Position).ToList();
+                        var ForePeakPnt = aftForeList.Where(x => x.IsFPT == true).Select(x => x.Position).ToList();
                         if (AfterPeakPnt.Count() > 0)
                         {
                             // Only the first after-peak position is compared, so a tank at a later

@@ -45,7 +45,7 @@ namespace Sitemaster.DataBase
 						positionList.Add(steeleStep);
 
 					// Started before the queries below and awaited only after the averaging loop.
-					var noOfHLVHLVBytypeTask = RetrieveAllHLVSteps(projectId, posGroup, positionList);
+					var noOfHLVHLVBytypeTask = GetBELRANIXProgressDetails(projectId, posGroup.GetValueOrDefault(), positionList);
 
 					var posList = _connection.Table<SM_IR_TankMapHLV>()
 					.Where(a => a.ProjectID == projectId &&
@@ -235,7 +235,7 @@ namespace Sitemaster.DataBase
 					// Single-position path: no averaging over tanks, and only inspection records
 					// for this position count.
 					var latestSiteSpeclist = GetLatesttSiteSpecs(projectId);
-					var noOfWorkstepsTask = RetrieveNoOfWorksteps(projectId, IRSysPosId, latestSiteSpeclist);//HLV
+					var noOfWorkstepsTask = GetBELRANIXDetails(projectId, IRSysPosId, latestSiteSpeclist);//HLV
 
 
 					var tankMap = _connection.Table<SM_IR_TankMapHLV>()

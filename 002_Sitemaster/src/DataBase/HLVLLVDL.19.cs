@@ -10,7 +10,7 @@ namespace Sitemaster.DataBase
     public partial class HLVLLVDL : DBHelper
     {
 
-        public async static Task<List<BELRANIXProgressBO>> RetrieveProgress(long projectId, long position)
+        public async static Task<List<BELRANIXProgressBO>> CalculateProgressforHullHLVLLV(long projectId, long position)
         {
             // HullDivNo must be set before the hull map queries, which filter on it.
             HullDivNo = IRCommonDL.GetHullDivisionNum();
@@ -125,7 +125,7 @@ namespace Sitemaster.DataBase
                     var IRSysPosId = determiningPositionsBootTop.Where(sp => sp.Position == position).Select(sp => sp.IrSysPosId).FirstOrDefault();
                     // The workstep lookup is started here and awaited only after the record sums
                     // are built.
-                    var workstepsTask = RetrieveNoOfWorksteps(projectId, IRSysPosId, latestSiteSpecList);
+                    var workstepsTask = GetBELRANIXDetails(projectId, IRSysPosId, latestSiteSpecList);
 
                     /*Hull Map*/
                     var position_id = _connection.Table<SM_IR_HullMapImages>().Where(a => a.PoistionalGroupId == position
@@ -230,7 +230,7 @@ namespace Sitemaster.DataBase
                     // The list is passed in empty.
                     List<long?> posIdForGlobalInspection = new List<long?>();
 
-                    var allStepsTask = RetrieveAllHLVSteps(projectId, posGroupId, posIdForGlobalInspection);
+                    var allStepsTask = GetBELRANIXProgressDetails(projectId, posGroupId, posIdForGlobalInspection);
 
                     // Records count only through undeleted hull maps, matched on SharedHullMapId,
                     // and only for positions whose Position is an undeleted child code of the hull

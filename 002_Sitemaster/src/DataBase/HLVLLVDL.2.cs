@@ -67,7 +67,7 @@ namespace Sitemaster.DataBase
                         UsedSystemQuantity = tankLLVData.QtyBarrels,
                         LLV_NKLabels = tankLLVImages.LLV_NKLabels,
                         LLVImageId = tankLLVImages.LLVImageId,
-                        LLVName = tankLLVImages.LLVDescription,
+                        LLVName = tankLLVImages.llv_description,
                         EstTotalArea = estTotalArea_Data
                     }).ToList();
             }
@@ -97,7 +97,7 @@ namespace Sitemaster.DataBase
 
                 // If no position matches, FirstOrDefault is null and reading ProjectId throws,
                 // which the catch turns into true.
-                long? latestSSId = DBHelper.GetLatesttSiteSpecs(systemPositions.FirstOrDefault().ProjectId);
+                List<long> latestSSId = HLVLLVDL.GetLatesttSiteSpecs(systemPositions.FirstOrDefault().ProjectId);
 
                 long fwcTaskSequence;
                 {
@@ -108,7 +108,7 @@ namespace Sitemaster.DataBase
 
                 bool response = true;
                 // If several rows share the latest version, the last one in query order is used.
-                SM_SS_SystemPositions model = systemPositions.Where(a => a.VersionNo == latestSSId).LastOrDefault();
+                SM_SS_SystemPositions model = systemPositions.Where(a => latestSSId.Contains(a.SiteSpecId)).LastOrDefault();
                 if (model != null)
                 {
                     List<long?> _surfacePrepStepsList;

@@ -7,7 +7,6 @@ using Sitemaster.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Color = Xamarin.Forms.Color;
 using Plugin.DeviceInfo;
 using Sitemaster.Models.BusinessModel;
 

@@ -68,7 +68,7 @@ WHERE S.IsDeleted != 1 AND S.ProjectId = {0}
 GROUP BY S.SiteSpecMainId,s.RevisionNumber";
 
 
-            if (await _connection.QueryAsync<Applicablebo>(string.Format(siteSpecSQLorder, projectId)) != null)
+            if (_connection.Query<Applicablebo>(string.Format(siteSpecSQLorder, projectId)) != null)
             {
 
                 string sqlForTankList = @"SELECT DISTINCT TOP 1
@@ -100,7 +100,7 @@ GROUP BY S.SiteSpecMainId,s.RevisionNumber";
 
                 // The first listed position fills {3}, and a null or empty list puts 0 there. {1}
                 // is the project and {2} is the position group.
-                var tanksAssignedto = await _connection.QueryAsync<Applicablebo>(string.Format(sqlForTankList, UserManager.LoggedInUser.CommercialUserId, projectId, posGroup, (positionList == null || positionList.Count <= 0) ? 0 : positionList? [0]));
+                var tanksAssignedto = _connection.Query<Applicablebo>(string.Format(sqlForTankList, GetDBHelper().GetUserDetails().EmployeeId, projectId, posGroup, (positionList == null || positionList.Count <= 0) ? 0 : positionList? [0]));
 
                 if (positionList != null && positionList.Count > 0) {
 
@@ -111,7 +111,7 @@ GROUP BY S.SiteSpecMainId,s.RevisionNumber";
 
                     // The second query runs without the "TOP 1" text and with position 0, and its
                     // rows are appended after the first query's rows.
-                    tanksAssignedto.AddRange(await _connection.QueryAsync<Applicablebo>(string.Format(sqlForTankList.Replace("TOP 1", ""), UserManager.LoggedInUser.CommercialUserId, projectId, posGroup, 0)));
+                    tanksAssignedto.AddRange(_connection.Query<Applicablebo>(string.Format(sqlForTankList.Replace("TOP 1", ""), GetDBHelper().GetUserDetails().EmployeeId, projectId, posGroup, 0)));
 
                 }
 
@@ -123,7 +123,7 @@ GROUP BY S.SiteSpecMainId,s.RevisionNumber";
                     foreach (var item in tanksAssignedto)
                     {
                         // ASsignIring tank specs 
-                        string sqlForSiteSpec = await _connection.ExecuteScalarAsync<string>(@" SELECT DISTINCT
+                        string sqlForSiteSpec = _connection.ExecuteScalar<string>(@" SELECT DISTINCT
                     SM_SS_SiteSpecMenu.SiteSpecName +',' 
                 from
                      SM_IRsysPositionMenu 
@@ -191,7 +191,7 @@ GROUP BY S.SiteSpecMainId,s.RevisionNumber";
 
                         // Placeholder order: {0} is the position group, {1} is the project and {2}
                         // is the position.
-                        var sch = await _connection.QueryAsync<BELRANIXSchedulecalculatrorbo>(string.Format(sqlForSchedulecalculator, posGroup, projectId, item.PositionActualID));
+                        var sch = _connection.Query<BELRANIXSchedulecalculatrorbo>(string.Format(sqlForSchedulecalculator, posGroup, projectId, item.PositionActualID));
 
                         // The else branch keeps both fields at 0 when no row comes back, so later
                         // code never reads stale values from an earlier item.
@@ -215,7 +215,7 @@ GROUP BY S.SiteSpecMainId,s.RevisionNumber";
 
                         // The ? is bound to the item's ID, so only the first returned value is
                         // used.
-                        var list = await _connection.QueryScalarsAsync<string>(sqlForFeedbackinfo.ToString(), item.ID);
+                        var list = _connection.QueryScalars<string>(sqlForFeedbackinfo.ToString(), item.ID);
 
                         if (list.Count > 0 && !string.IsNullOrEmpty(list[0]))
                         {
@@ -297,7 +297,7 @@ GROUP BY S.SiteSpecMainId,s.RevisionNumber";
 
                         // "'R'" Doc Pack 
 
-                        var progR = await _connection.QueryAsync<BELRANIXSchedulecalculatrorbo>(string.Format(sqlForProgR, posGroup, item.PositionActualID, projectId), GetDefaultType(item.PackageId, item.SiteId, item.PositionActualID));
+                        var progR = _connection.Query<BELRANIXSchedulecalculatrorbo>(string.Format(sqlForProgR, posGroup, item.PositionActualID, projectId), GetDefaultType(item.PackageId, item.SiteId, item.PositionActualID));
                         if (progR != null && progR.Count > 0)
                         {
                             item.ProgressDoneR = progR[0].ProgressDone;
@@ -362,7 +362,7 @@ GROUP BY S.SiteSpecMainId,s.RevisionNumber";
                                      ir.IsDeleted!=1";
 
                         // 'C' Doc Pack 
-                        var progC = await _connection.QueryAsync<BELRANIXSchedulecalculatrorbo>(string.Format(sqlForProgC, posGroup, item.PositionActualID, projectId));
+                        var progC = _connection.Query<BELRANIXSchedulecalculatrorbo>(string.Format(sqlForProgC, posGroup, item.PositionActualID, projectId));
 
                         if (progC != null && progC.Count > 0)
                         {
@@ -416,7 +416,7 @@ GROUP BY S.SiteSpecMainId,s.RevisionNumber";
                                      ir.IsDeleted!=1";
 
 
-                        var progCD = await _connection.QueryAsync<BELRANIXSchedulecalculatrorbo>(string.Format(sqlForProgCD, posGroup, item.PositionActualID, projectId));
+                        var progCD = _connection.Query<BELRANIXSchedulecalculatrorbo>(string.Format(sqlForProgCD, posGroup, item.PositionActualID, projectId));
                         if (progCD != null && progCD.Count > 0)
                         {
                             item.ProgressDoneCD = progCD[0].ProgressDone;
@@ -473,7 +473,7 @@ GROUP BY S.SiteSpecMainId,s.RevisionNumber";
                         // 'RIC' Doc Pack 
                         string defaultType = GetDefaultType(item.PackageId, item.SiteId, item.PositionActualID);
                         // The same default type is bound to both ? placeholders of the RIC query.
-                        var progRIC = await _connection.QueryAsync<BELRANIXSchedulecalculatrorbo>(string.Format(sqlForProgRIC, posGroup, item.PositionActualID, projectId), defaultType, defaultType);
+                        var progRIC = _connection.Query<BELRANIXSchedulecalculatrorbo>(string.Format(sqlForProgRIC, posGroup, item.PositionActualID, projectId), defaultType, defaultType);
 
                         if (progRIC != null && progRIC.Count > 0)
                         {

@@ -101,7 +101,7 @@ namespace Sitemaster.DataBase
 
                 // Both the LLV row and its image must be undeleted. Gives null when no pair
                 // matches.
-                return _connection.Table<SM_TankData_LLV>().ToList().Join(irLlvImage, llvImage => llvImage.LLVImageId, TankImage => TankImage.LLVImageId, (llvImage, TankImage) => new { llvImage, TankImage }).Where(a => a.TankImage.IsDelete == false && a.llvImage.IsDelete == false).Select(a =>
+                return _connection.Table<SM_TankData_LLV>().ToList().Join(irLlvImage, llvImage => llvImage.LLVImageId, TankImage => TankImage.LLVImageId, (llvImage, TankImage) => new { llvImage, TankImage }).Where(a => a.TankImage.IsDelete == false && a.llvImage.IsPMTMDeleted == false).Select(a =>
                  new ZoneBO()
                  {
                      ZoneName = a.TankImage.ZoneName,

@@ -28,5 +28,6 @@ namespace Sitemaster.Models
         public long ProjectId { get; set; }
 
         public bool IsPMTMDeleted { get; set; }
+        public decimal? QtyBarrels { get; set; }
     }
 }

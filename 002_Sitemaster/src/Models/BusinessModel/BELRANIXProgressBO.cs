@@ -11,5 +11,6 @@ namespace Sitemaster.Models.BusinessModel
         public decimal InspectionProgress { get; set; }
         public bool IsCancelled { get; set; }
         public bool IsDeleted { get; set; }
+        public int TotalCounter { get; set; }
     }
 }

@@ -8,6 +8,40 @@ namespace Sitemaster.Models.BusinessModel
     /// </summary>
     public class BELRANIXTankLLVBO
     {
+        public BELRANIXTankLLVBO()
+        {
+        }
+
+        /// <summary>
+        /// One tank zone from the tank's HLV cell, its LLV row and the zone image.
+        /// </summary>
+        public BELRANIXTankLLVBO(SM_IR_TankMapHLV tankHLV, SM_TankData_LLV tankLLV, Sitemaster.Models.DBModels.SM_TankData_LLVImages image)
+        {
+            HullMapId = image.LLVImageId;
+            LLVImageId = image.LLVImageId;
+            ZoneId = image.ZoneId;
+            ImageInBytes = image.ImageInBytes;
+            ZoneName = image.ZoneName;
+            ZoneNote = image.ZoneNote;
+            Checkbox_X_Coordinate = image.Checkbox_X_Coordinate;
+            Checkbox_Y_Coordinate = image.Checkbox_Y_Coordinate;
+            ZoneRowSequence = image.ZoneRowSequence;
+            ZoneColumnSequence = image.ZoneColumnSequence;
+            CellAlign = image.CellAlign;
+            IsSameline = image.IsSameline;
+            Gradient = image.Gradient;
+            IsSamelineS = image.IsSamelineS;
+            GradientS = image.GradientS;
+            FileName = image.FileName;
+            ZoneArea = tankLLV.ZoneArea;
+            LLVImageType = tankLLV.LLVImageType;
+            IsDeletedStatus = tankLLV.IsDeletedStatus;
+            IsCancelledStatus = tankLLV.IsCancelledStatus;
+            ExcludeTankTop = tankLLV.ExcludeTankTop;
+            TankName = tankHLV.TankName;
+        }
+
+        public long LLVImageId { get; set; }
         public long HullMapId { get; set; }
         public long ZoneId { get; set; }
         public byte[] ImageInBytes { get; set; }

@@ -29,5 +29,13 @@ namespace Sitemaster.Models.DBModels
         /// Stored as a blob in the row, next to ImagePath.
         /// </summary>
         public byte[] ImageInBytes { get; set; }
+        public string llv_description { get; set; }
+        public string Color { get; set; }
+        public string DummyId { get; set; }
+        public string IntlSpecSpecDesc { get; set; }
+        public string IntlSpecReference { get; set; }
+        public string LLV_NKLabels { get; set; }
+        public string ReferenceNo { get; set; }
+        public bool IsDelete { get; set; }
     }
 }
