@@ -103,18 +103,16 @@ namespace Sitemaster.DataBase
                 }
                 else if (hullMapId.HasValue && hullMapId != 0L)
                 {
-                    // Max throws InvalidOperationException on an empty sequence, so this step
-                    // needs at least one record in list whose task type joins the filtered task
-                    // type codes.
-                    prevTaskSequence = (from z in (from ir in list.Join(taskTypeCodes.Where((SM_IR_TaskTypeCodes taskType) => hullMapId == 0L || hullMapId == taskType.ReferenceCodeId), (SM_IR_InspectionRecords ir) => ir.TaskTypeCode, (SM_IR_TaskTypeCodes taskType) => (long?)taskType.ReferenceCodeId, (SM_IR_InspectionRecords ir, SM_IR_TaskTypeCodes taskType) => new
+                    // The latest earlier stage that has records here; 0 when there is none.
+                    prevTaskSequence = (from z in (from ir in list.Join(taskTypeCodes.Where((SM_IR_TaskTypeCodes taskType) => taskType.TaskSequence < taskSequence), (SM_IR_InspectionRecords ir) => ir.TaskTypeCode, (SM_IR_TaskTypeCodes taskType) => (long?)taskType.ReferenceCodeId, (SM_IR_InspectionRecords ir, SM_IR_TaskTypeCodes taskType) => new
                                                    {
                                                        TaskSequence = taskType.TaskSequence
                                                    })
                                         select ir).ToList()
-                                        select z.TaskSequence).Max();
+                                        select z.TaskSequence).DefaultIfEmpty().Max();
                     // Sum over decimal? skips null progress values and gives 0 for an empty
                     // sequence.
-                    num = ((from z in (from ir in list.Where((SM_IR_InspectionRecords ir) => ir.TaskTypeCode == prevTaskSequence).Join(taskTypeCodes.Where((SM_IR_TaskTypeCodes taskType) => hullMapId == taskType.ReferenceCodeId), (SM_IR_InspectionRecords ir) => ir.TaskTypeCode, (SM_IR_TaskTypeCodes taskType) => (long?)taskType.ReferenceCodeId, (SM_IR_InspectionRecords ir, SM_IR_TaskTypeCodes taskType) => new
+                    num = ((from z in (from ir in list.Join(taskTypeCodes.Where((SM_IR_TaskTypeCodes taskType) => taskType.TaskSequence == prevTaskSequence), (SM_IR_InspectionRecords ir) => ir.TaskTypeCode, (SM_IR_TaskTypeCodes taskType) => (long?)taskType.ReferenceCodeId, (SM_IR_InspectionRecords ir, SM_IR_TaskTypeCodes taskType) => new
                                                                                                                                                                                                               {
                                                                                                                                                                                                                   InspectionProgress = ir.InspectionProgress
                                                                                                                                                                                                               })
@@ -123,13 +121,13 @@ namespace Sitemaster.DataBase
                 }
                 else if (irLLVImageId.HasValue && irLLVImageId != 0L)
                 {
-                    prevTaskSequence = (from z in (from ir in list.Where((SM_IR_InspectionRecords ir) => ir.TaskTypeCode == prevTaskSequence).Join(taskTypeCodes.Where((SM_IR_TaskTypeCodes taskType) => irLLVImageId == taskType.ReferenceCodeId), (SM_IR_InspectionRecords ir) => ir.TaskTypeCode, (SM_IR_TaskTypeCodes taskType) => (long?)taskType.ReferenceCodeId, (SM_IR_InspectionRecords ir, SM_IR_TaskTypeCodes taskType) => new
+                    prevTaskSequence = (from z in (from ir in list.Join(taskTypeCodes.Where((SM_IR_TaskTypeCodes taskType) => taskType.TaskSequence < taskSequence), (SM_IR_InspectionRecords ir) => ir.TaskTypeCode, (SM_IR_TaskTypeCodes taskType) => (long?)taskType.ReferenceCodeId, (SM_IR_InspectionRecords ir, SM_IR_TaskTypeCodes taskType) => new
                                                    {
                                                        TaskSequence = taskType.TaskSequence
                                                    })
                                         select ir).ToList()
-                                        select z.TaskSequence).Max();
-                    num = ((from z in (from ir in list.Where((SM_IR_InspectionRecords ir) => ir.TaskTypeCode == prevTaskSequence).Join(taskTypeCodes.Where((SM_IR_TaskTypeCodes taskType) => irLLVImageId == taskType.ReferenceCodeId), (SM_IR_InspectionRecords ir) => ir.TaskTypeCode, (SM_IR_TaskTypeCodes taskType) => (long?)taskType.ReferenceCodeId, (SM_IR_InspectionRecords ir, SM_IR_TaskTypeCodes taskType) => new
+                                        select z.TaskSequence).DefaultIfEmpty().Max();
+                    num = ((from z in (from ir in list.Join(taskTypeCodes.Where((SM_IR_TaskTypeCodes taskType) => taskType.TaskSequence == prevTaskSequence), (SM_IR_InspectionRecords ir) => ir.TaskTypeCode, (SM_IR_TaskTypeCodes taskType) => (long?)taskType.ReferenceCodeId, (SM_IR_InspectionRecords ir, SM_IR_TaskTypeCodes taskType) => new
                                                                                                                                                                                                                 {
                                                                                                                                                                                                                     InspectionProgress = ir.InspectionProgress
                                                                                                                                                                                                                 })
@@ -138,13 +136,13 @@ namespace Sitemaster.DataBase
                 }
                 else
                 {
-                    prevTaskSequence = (from z in (from ir in list.Where((SM_IR_InspectionRecords ir) => ir.TaskTypeCode == prevTaskSequence).Join(taskTypeCodes.Where((SM_IR_TaskTypeCodes taskType) => taskTypeCode == 0L || taskTypeCode == taskType.ReferenceCodeId), (SM_IR_InspectionRecords ir) => ir.TaskTypeCode, (SM_IR_TaskTypeCodes taskType) => (long?)taskType.ReferenceCodeId, (SM_IR_InspectionRecords ir, SM_IR_TaskTypeCodes taskType) => new
+                    prevTaskSequence = (from z in (from ir in list.Join(taskTypeCodes.Where((SM_IR_TaskTypeCodes taskType) => taskType.TaskSequence < taskSequence), (SM_IR_InspectionRecords ir) => ir.TaskTypeCode, (SM_IR_TaskTypeCodes taskType) => (long?)taskType.ReferenceCodeId, (SM_IR_InspectionRecords ir, SM_IR_TaskTypeCodes taskType) => new
                                                    {
                                                        TaskSequence = taskType.TaskSequence
                                                    })
                                         select ir).ToList()
-                                        select z.TaskSequence).Max();
-                    num = ((from z in (from ir in list.Where((SM_IR_InspectionRecords ir) => ir.TaskTypeCode == prevTaskSequence).Join(taskTypeCodes.Where((SM_IR_TaskTypeCodes taskType) => taskTypeCode == taskType.ReferenceCodeId), (SM_IR_InspectionRecords ir) => ir.TaskTypeCode, (SM_IR_TaskTypeCodes taskType) => (long?)taskType.ReferenceCodeId, (SM_IR_InspectionRecords ir, SM_IR_TaskTypeCodes taskType) => new
+                                        select z.TaskSequence).DefaultIfEmpty().Max();
+                    num = ((from z in (from ir in list.Join(taskTypeCodes.Where((SM_IR_TaskTypeCodes taskType) => taskType.TaskSequence == prevTaskSequence), (SM_IR_InspectionRecords ir) => ir.TaskTypeCode, (SM_IR_TaskTypeCodes taskType) => (long?)taskType.ReferenceCodeId, (SM_IR_InspectionRecords ir, SM_IR_TaskTypeCodes taskType) => new
                                                                                                                                                                                                               {
                                                                                                                                                                                                                   InspectionProgress = ir.InspectionProgress
                                                                                                                                                                                                               })
@@ -157,13 +155,13 @@ namespace Sitemaster.DataBase
                 return 100.0M;
             }
             // A new record has id 0, so there is nothing of its own to exclude. The other records
-            // in the same area are summed and taken off num. For example, with num 100 and others
+            // of this task type in the same area are summed and taken off num. For example, with num 100 and others
             // at 30 and 20, the result is 50. Nothing clamps the result, so it can go below zero.
             if (IR.InspectionRecordsID == 0L)
             {
                 if (hullMapId.HasValue && hullMapId != 0L)
                 {
-                    decimal num3 = (from a in (from ir in list.Where((SM_IR_InspectionRecords x) => x.TaskTypeCode != prevTaskSequence && x.HullMapId == hullMapId)
+                    decimal num3 = (from a in (from ir in list.Where((SM_IR_InspectionRecords x) => x.TaskTypeCode == taskTypeCode && x.HullMapId == hullMapId)
                                                select new
                                                {
                                                    ir.InspectionProgress
@@ -173,7 +171,7 @@ namespace Sitemaster.DataBase
                 }
                 else if (irLLVImageId.HasValue && irLLVImageId != 0L)
                 {
-                    decimal num3 = (from a in (from ir in list.Where((SM_IR_InspectionRecords x) => x.TaskTypeCode != prevTaskSequence && x.IRLLVImageId == irLLVImageId)
+                    decimal num3 = (from a in (from ir in list.Where((SM_IR_InspectionRecords x) => x.TaskTypeCode == taskTypeCode && x.IRLLVImageId == irLLVImageId)
                                                select new
                                                {
                                                    ir.InspectionProgress
@@ -185,7 +183,7 @@ namespace Sitemaster.DataBase
                 {
                     // With no area id, records with task type code 4356, and records whose
                     // IRLLVImageId equals irLLVImageId, are left out of the sum.
-                    decimal num3 = (from a in (from ir in list.Where((SM_IR_InspectionRecords x) => x.TaskTypeCode != prevTaskSequence && x.TaskTypeCode != 4356 && x.IRLLVImageId != irLLVImageId)
+                    decimal num3 = (from a in (from ir in list.Where((SM_IR_InspectionRecords x) => x.TaskTypeCode == taskTypeCode && x.TaskTypeCode != 4356 && x.IRLLVImageId != irLLVImageId)
                                                select new
                                                {
                                                    ir.InspectionProgress
