@@ -7,6 +7,7 @@ using System.Linq;
 using Sitemaster.Models;
 using Sitemaster.Constants;
 using Sitemaster.Utility;
+using PropertyConstants = Sitemaster.Constants.ModelPropertyConstants;
 
 namespace Sitemaster.Controllers
 {
@@ -145,13 +146,13 @@ namespace Sitemaster.Controllers
             {
                 if (sM_IR_InspectionRecords.CoreAssessment == null)
                 {
-                    ExceptionList.Add(new ErrorMessage() { Text = "IRCoreAssessment", TabTypeText = Resource.AppResources.Assessment, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = ModelPropertyConstants.CoreAssessment });
+                    ExceptionList.Add(new ErrorMessage() { Text = "IRCoreAssessment", TabTypeText = Resource.AppResources.Assessment, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = PropertyConstants.CoreAssessment });
                 }
                 if (sM_IR_InspectionRecords.CoreAssessment != null)
                 {
                     if (sM_IR_InspectionRecords.ContractorAction == null)
                     {
-                        ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRActionTakenContract, TabTypeText = Resource.AppResources.Assessment, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = ModelPropertyConstants.ContractorAction });
+                        ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRActionTakenContract, TabTypeText = Resource.AppResources.Assessment, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = PropertyConstants.ContractorAction });
                     }
                 }
             }
@@ -175,14 +176,14 @@ namespace Sitemaster.Controllers
         {
             if (sM_IR_InspectionRecords.InspectionProgress == null)
             {
-                ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRInspProgresss, TabTypeText = Resource.AppResources.Brief, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = ModelPropertyConstants.InspectionProgress });
+                ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRInspProgresss, TabTypeText = Resource.AppResources.Brief, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = PropertyConstants.InspectionProgress });
             }
             decimal pendingProgress = iRCommonDL.GetPendingMax(sM_IR_InspectionRecords);// Getting PrimaryIr progress
             // Progress above the pending maximum is an error only when the workstep progressed; a
             // null progress makes this comparison false.
             if (sM_IR_InspectionRecords.InspectionProgress > pendingProgress && sM_IR_InspectionRecords.WorkstepProgressed == true)
             {
-                ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRInspecProgGreater + " " + pendingProgress.ToString() + " % ", TabTypeText = Resource.AppResources.Brief, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = ModelPropertyConstants.InspectionProgress });
+                ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRInspecProgGreater + " " + pendingProgress.ToString() + " % ", TabTypeText = Resource.AppResources.Brief, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = PropertyConstants.InspectionProgress });
             }
             decimal nextPrimaryProgress = iRCommonDL.GetNextInspectionProgress(sM_IR_InspectionRecords);// getting NextIr progress
             decimal totalProgress = IRCommonDL.GetTotalInspectionProgressDetails(sM_IR_InspectionRecords);//getting total Progress
@@ -194,7 +195,7 @@ namespace Sitemaster.Controllers
             if (nextPrimaryProgress != 0)
             {
                 if (nextPrimaryProgress > prog)
-                    ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.SurfacePrep_NextIR, TabTypeText = Resource.AppResources.Brief, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = ModelPropertyConstants.InspectionProgress });
+                    ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.SurfacePrep_NextIR, TabTypeText = Resource.AppResources.Brief, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = PropertyConstants.InspectionProgress });
             }
         }
 
@@ -211,14 +212,14 @@ namespace Sitemaster.Controllers
                     // the form can point at that step.
                     if (string.IsNullOrEmpty(step.ActualStandartQuality) || string.IsNullOrWhiteSpace(step.ActualStandartQuality))
                     {
-                        ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRActualPref, TabTypeText = Resource.AppResources.Method, InspectionType = InspectionType.SURF_PREP, Id = sM_IR_InspectionRecords.StepExtentInfo.IndexOf(step), ModelProperty = ModelPropertyConstants.ActualStandartQuality });
+                        ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRActualPref, TabTypeText = Resource.AppResources.Method, InspectionType = InspectionType.SURF_PREP, Id = sM_IR_InspectionRecords.StepExtentInfo.IndexOf(step), ModelProperty = PropertyConstants.ActualStandartQuality });
                     }
                     // ActualExtent is required only when no OtherExtent is given.
                     if (step.OtherExtent == null)
                     {
                         if (step.ActualExtent == null)
                         {
-                            ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRSurfPreExtent, TabTypeText = Resource.AppResources.Method, InspectionType = InspectionType.SURF_PREP, Id = sM_IR_InspectionRecords.StepExtentInfo.IndexOf(step), ModelProperty = ModelPropertyConstants.ActualExtent });
+                            ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRSurfPreExtent, TabTypeText = Resource.AppResources.Method, InspectionType = InspectionType.SURF_PREP, Id = sM_IR_InspectionRecords.StepExtentInfo.IndexOf(step), ModelProperty = PropertyConstants.ActualExtent });
                         }
                     }
                 }
@@ -227,7 +228,7 @@ namespace Sitemaster.Controllers
             {
                 // A null step list gives one error for the whole list; an empty list passes with
                 // no error.
-                ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRSurfPreExtent, TabTypeText = Resource.AppResources.Method, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = ModelPropertyConstants.StepExtentInfo });
+                ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRSurfPreExtent, TabTypeText = Resource.AppResources.Method, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = PropertyConstants.StepExtentInfo });
             }
         }
 
@@ -243,14 +244,14 @@ namespace Sitemaster.Controllers
                     {
                         if (ops.OthersFreeText == null || ops.OthersFreeText == string.Empty)
                         {
-                            ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IROtherAdditionalOper, TabTypeText = Resource.AppResources.Additional_Operation_Carried_Out, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = ModelPropertyConstants.OthersFreeText });
+                            ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IROtherAdditionalOper, TabTypeText = Resource.AppResources.Additional_Operation_Carried_Out, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = PropertyConstants.OthersFreeText });
                         }
                     }
                     // The 100-character limit applies to every operation's free text, not only the
                     // Others one.
                     if (ops.OthersFreeText != null && ops.OthersFreeText.Length > 100)
                     {
-                        ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRAddOperation, TabTypeText = Resource.AppResources.Additional_Operation_Carried_Out, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = ModelPropertyConstants.OthersFreeText });
+                        ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRAddOperation, TabTypeText = Resource.AppResources.Additional_Operation_Carried_Out, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = PropertyConstants.OthersFreeText });
                     }
 
                 }
@@ -267,7 +268,7 @@ namespace Sitemaster.Controllers
                         // Solubole salt validatio
                         if (findings.SolubleSaltVal == null)
                         {
-                            ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRMesSolubleSalt, TabTypeText = Resource.AppResources.Measurements_Tests, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = ModelPropertyConstants.SolubleSaltVal });
+                            ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRMesSolubleSalt, TabTypeText = Resource.AppResources.Measurements_Tests, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = PropertyConstants.SolubleSaltVal });
                         }
                     }
                     // For the visual profile, -1 counts the same as null; free text is required
@@ -277,13 +278,13 @@ namespace Sitemaster.Controllers
                         // visual surface profile
                         if (findings.SurfaceProfileVal == null || findings.SurfaceProfileVal == -1)
                         {
-                            ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRMesSurpProfAssessmentComparator, TabTypeText = Resource.AppResources.Measurements_Tests, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = ModelPropertyConstants.SurfaceProfileVal });
+                            ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRMesSurpProfAssessmentComparator, TabTypeText = Resource.AppResources.Measurements_Tests, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = PropertyConstants.SurfaceProfileVal });
                         }
                         else if (findings.SurfaceProfileVal == RCDL.GetReferenceCodeByCode(RCDL.SM_M_SurfaceProfile_Others).ReferenceCodeId)
                         {
                             if (findings.SurfaceProfileValFreeText == string.Empty || findings.SurfaceProfileValFreeText == null)
                             {
-                                ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRMesSurpProfAssessment, TabTypeText = Resource.AppResources.Measurements_Tests, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = ModelPropertyConstants.SurfaceProfileValOtherFreeText });
+                                ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRMesSurpProfAssessment, TabTypeText = Resource.AppResources.Measurements_Tests, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = PropertyConstants.SurfaceProfileValOtherFreeText });
                             }
                         }
                     }
@@ -291,12 +292,12 @@ namespace Sitemaster.Controllers
                     {
                         if (findings.SurfaceProfileDeviceVal == null || findings.SurfaceProfileDeviceVal == string.Empty)
                         {
-                            ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRMesDevice, TabTypeText = Resource.AppResources.Measurements_Tests, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = ModelPropertyConstants.SurfaceProfileDeviceVal });
+                            ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRMesDevice, TabTypeText = Resource.AppResources.Measurements_Tests, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = PropertyConstants.SurfaceProfileDeviceVal });
                         }
                         // Only a null free-text reading is rejected here; an empty string passes.
                         if (findings.SurfaceProfileDeviceValFreeText == null)
                         {
-                            ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRMesSurfProf, TabTypeText = Resource.AppResources.Measurements_Tests, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = ModelPropertyConstants.SurfaceProfileDeviceValFreeText });
+                            ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRMesSurfProf, TabTypeText = Resource.AppResources.Measurements_Tests, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = PropertyConstants.SurfaceProfileDeviceValFreeText });
                         }
                     }
                     if (findings.MeasurementsId == RCDL.GetReferenceCodeByCode(RCDL.SP_M_Dust_level).ReferenceCodeId)
@@ -305,14 +306,14 @@ namespace Sitemaster.Controllers
                         // dressing radius below.
                         if (findings.DustLevelVal == null || findings.DustLevelVal == 0 || findings.DustLevelVal == -1)
                         {
-                            ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRMessDust, TabTypeText = Resource.AppResources.Measurements_Tests, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = ModelPropertyConstants.DustLevelVal });
+                            ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRMessDust, TabTypeText = Resource.AppResources.Measurements_Tests, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = PropertyConstants.DustLevelVal });
                         }
                     }
                     if (findings.MeasurementsId == RCDL.GetReferenceCodeByCode(RCDL.SP_M_Steel_Dressing).ReferenceCodeId)
                     {
                         if (findings.RadiusVal == null || findings.RadiusVal == 0 || findings.RadiusVal == -1)
                         {
-                            ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRMesDress, TabTypeText = Resource.AppResources.Measurements_Tests, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = ModelPropertyConstants.RadiusVal });
+                            ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRMesDress, TabTypeText = Resource.AppResources.Measurements_Tests, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = PropertyConstants.RadiusVal });
                         }
                     }
                 }
@@ -326,12 +327,12 @@ namespace Sitemaster.Controllers
                     // IsNullOrEmpty lets whitespace-only text through for the Others measurement.
                     if (measurements.TestId == othersMeasureId && String.IsNullOrEmpty(measurements.OthersFreeText))
                     {
-                        ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IROtherMeasurementDetails, TabTypeText = Resource.AppResources.Measurements_Tests, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = ModelPropertyConstants.SurfaceProfileValFreeText });
+                        ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IROtherMeasurementDetails, TabTypeText = Resource.AppResources.Measurements_Tests, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = PropertyConstants.SurfaceProfileValFreeText });
                     }
 
                     if (measurements.OthersFreeText != null && measurements.OthersFreeText.Length > 100)
                     {
-                        ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IROtherMeasurement, TabTypeText = Resource.AppResources.Measurements_Tests, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = ModelPropertyConstants.SurfaceProfileValFreeText });
+                        ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IROtherMeasurement, TabTypeText = Resource.AppResources.Measurements_Tests, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = PropertyConstants.SurfaceProfileValFreeText });
                     }
                 }
             }
@@ -420,7 +421,7 @@ namespace Sitemaster.Controllers
                             {
                                 if (sM_IR_InspectionRecords.ContractorAction != baseInspectionRecord.ContractorAction)
                                 {
-                                    ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRActionTaken_NoProgress, TabTypeText = Resource.AppResources.Assessment, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = ModelPropertyConstants.ContractorAction });
+                                    ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRActionTaken_NoProgress, TabTypeText = Resource.AppResources.Assessment, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = PropertyConstants.ContractorAction });
                                     // Stops at the first zone that fails, so a multizone record
                                     // gets this message once.
                                     return;
@@ -441,7 +442,7 @@ namespace Sitemaster.Controllers
                         {
                             if (sM_IR_InspectionRecords.ContractorAction != baseInspectionRecord.ContractorAction)
                             {
-                                ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRActionTaken_NoProgress, TabTypeText = Resource.AppResources.Assessment, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = ModelPropertyConstants.ContractorAction });
+                                ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRActionTaken_NoProgress, TabTypeText = Resource.AppResources.Assessment, InspectionType = InspectionType.SURF_PREP, Id = -1, ModelProperty = PropertyConstants.ContractorAction });
                             }
                         }
                     }
