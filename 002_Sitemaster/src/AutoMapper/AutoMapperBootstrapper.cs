@@ -30,6 +30,9 @@ namespace AutoMapper
             Mapper.Reset();
             Mapper.Initialize(cfg =>
             {
+            // AutoMapper 8 tries every extension method of Enumerable as a source member; on .NET 7+
+            // its private generic helpers (MaxFloat, ...) throw on MakeGenericMethod, so keep the public ones.
+            ((List<System.Reflection.MethodInfo>)((AutoMapper.Configuration.IProfileConfiguration)cfg).SourceExtensionMethods).RemoveAll(m => !m.IsPublic);
             #region IndexProjects
             cfg.CreateMap<SM_Mob_IndexProjects, IndexProjectsBO>();
             cfg.CreateMap<IndexProjectsBO, SM_Mob_IndexProjects>();
@@ -383,8 +386,8 @@ namespace AutoMapper
             cfg.CreateMap<SM_MISC_PDPMaster, PDPDataBO>();
             #endregion
             #region SM_CDI_MenuExtraTask
-            cfg.CreateMap<SM_CDI_MenuExtraTask, MenuExtraTaskForTSMobileBO>();
-            cfg.CreateMap<MenuExtraTaskForTSMobileBO, SM_CDI_MenuExtraTask>();
+            cfg.CreateMap<SM_CDI_MenuExtraTask, MenuExtraTaskForTSMobileBO>().ForMember(dest => dest.MenuId, opt => opt.MapFrom(src => src.CI_MenuId));
+            cfg.CreateMap<MenuExtraTaskForTSMobileBO, SM_CDI_MenuExtraTask>().ForMember(dest => dest.CI_MenuId, opt => opt.MapFrom(src => src.MenuId));
             #endregion
 
             #region TechServiceSpecific
