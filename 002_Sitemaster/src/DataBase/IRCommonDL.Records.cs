@@ -256,6 +256,14 @@ namespace Sitemaster.DataBase
         }
 
         /// <summary>
+        /// Progress booked for a task type on a position.
+        /// </summary>
+        public static decimal GetProgressedPercentageforOtherPositions(long irSysPosId, long taskTypeCode, long projectId)
+        {
+            return _connection.Table<SM_IR_InspectionRecords>().Where(x => x.ProjectId == projectId && x.SSISystemPositionId == irSysPosId && x.TaskTypeCode == taskTypeCode && x.IsDeleted == false && x.WorkstepProgressed == true).ToList().Sum(x => x.InspectionProgress) ?? 0;
+        }
+
+        /// <summary>
         /// Progress booked by the previous step in the same zone.
         /// </summary>
         public static decimal GetSurfacePreparationInspectionProcessDetails(InspectionRecordBO IR)

@@ -91,7 +91,7 @@ namespace Sitemaster.Controllers.Sync
             var start = sM_IR_InspectionRecords.DateStartTimeSort;
             if (previousEnd.HasValue && start < previousEnd.Value)
             {
-                ExceptionList.Add(new ErrorMessage { Text = "IRStartTimeBeforePrevious", TabTypeText = AppResources.Timing, InspectionType = taskType, Id = -1, ModelProperty = ModelPropertyConstants.StartTime });
+                ExceptionList.Add(new ErrorMessage { Text = ResourceConstants.IRStartTimeBeforePrevious, TabTypeText = AppResources.Timing, InspectionType = taskType, Id = -1, ModelProperty = ModelPropertyConstants.StartTime });
             }
         }
 
