@@ -91,13 +91,14 @@ namespace Sitemaster.DataBase
         }
 
         /// <summary>
-        /// The positional groups that hold positions of the project, one tab each, in reference
-        /// sort order.
+        /// The positional groups that hold positions of the project's latest site specs, one tab
+        /// each, in reference sort order.
         /// </summary>
         public List<PositionalGroupTabsBO> GetPosGroupTabNames(long projectId)
         {
+            var latestSiteSpecs = GetLatesttSiteSpecs(projectId);
             var groups = _connection.Table<SM_SS_SystemPositions>().Where(x => x.ProjectId == projectId && (x.MainCoatingSystemId != null || x.MinorCoatingSystemId != null || x.NonSpecAfpPosition == true)).ToList()
-                .Select(x => x.PositionalGroup).Distinct().ToList();
+                .Where(x => latestSiteSpecs.Contains(x.SiteSpecId)).Select(x => x.PositionalGroup).Distinct().ToList();
             return groups.Where(x => GetDBHelper().GetReferenceCodesId(x) != null)
                 .Select(x => new PositionalGroupTabsBO { PositionalGroup = x })
                 .OrderBy(x => x.SortOrder).ToList();

@@ -60,10 +60,10 @@ namespace Sitemaster.DataBase
 
 
             // If no active "SPBTP" reference code exists, FirstOrDefault yields 0, so only
-            // positions whose EquipmentCategoryId is 0 will match.
+            // positions whose Position is 0 will match.
             long refCodeBootTop = _connection.Table<SM_SYS_ReferenceCodes>().Where(c => c.IsDeleted == false && c.ReferenceCode == "SPBTP").Select(Refcodes => Refcodes.ReferenceCodeId).FirstOrDefault();
 
-            List<SM_SS_SystemPositions> lstSPBootTop = lstSystemPosition.Where(x => x.EquipmentCategoryId == refCodeBootTop).ToList();
+            List<SM_SS_SystemPositions> lstSPBootTop = lstSystemPosition.Where(x => x.Position == refCodeBootTop).ToList();
             // Only the first boot-top position in the list decides the result.
             if (lstSPBootTop.Count > 0)
             {

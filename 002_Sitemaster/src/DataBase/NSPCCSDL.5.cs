@@ -71,7 +71,7 @@ namespace Sitemaster.DataBase
             {
                 // Compares the name against the group's other positions ignoring case. A row is
                 // inserted only when nothing matches; otherwise freeTextRefCodeID stays 0.
-                var freetextExists = GetOtherPositionByScopeId(systemPositionObj.PositionalGroup).Where(item => item.DisplayText.ToUpper() == systemPositionObj.SSSubPosition1FreeTextName.ToUpper()).Select(item => item).ToList();
+                var freetextExists = GetOtherPositionByScopeId(systemPositionObj.PositionalGroup).Where(item => item.Value.ToUpper() == systemPositionObj.SSSubPosition1FreeTextName.ToUpper()).Select(item => item).ToList();
                 if (freetextExists.Count() == 0)
                 {
                     SM_SYS_FreeTextCntrl freetextObj = new SM_SYS_FreeTextCntrl { ReferenceCategory = "SubPosition1", ReferenceSubCategory = "SubPosition1", Value = systemPositionObj.SSSubPosition1FreeTextName, ReferenceSortOrder = 2, CreateId = refCode.ToString(), CreateDate = DateTime.UtcNow, IsDeleted = false, Description = "freetext" };
@@ -157,7 +157,7 @@ namespace Sitemaster.DataBase
             }
             if (systemPositionObj.SSSubPosition1FreeTextName != null)
             {
-                var freetextExists = GetOtherPositionByScopeId(systemPositionObj.PositionalGroup).Where(item => item.DisplayText.ToUpper() == systemPositionObj.SSSubPosition1FreeTextName.ToUpper()).Select(item => item).ToList();
+                var freetextExists = GetOtherPositionByScopeId(systemPositionObj.PositionalGroup).Where(item => item.Value.ToUpper() == systemPositionObj.SSSubPosition1FreeTextName.ToUpper()).Select(item => item).ToList();
                 if (freetextExists.Count() == 0)
                 {
                     SM_SYS_FreeTextCntrl freetextObj = new SM_SYS_FreeTextCntrl { ReferenceCategory = "SubPosition1", ReferenceSubCategory = "SubPosition1", Value = systemPositionObj.SSSubPosition1FreeTextName, ReferenceSortOrder = 2, CreateId = refCode.ToString(), CreateDate = DateTime.UtcNow, IsDeleted = false, Description = "freetext" };

@@ -84,13 +84,13 @@ namespace Sitemaster.DataBase
                                       inspRecords = IP_ra,
                                       SP = it,
                                       SubPosition1FreeText = SubPositionFreeText == null ? "" : SubPositionFreeText.ReferenceCode,
-                                      SubPosition1 = referenceCode_SubPosition1 == null ? "" : referenceCode_SubPosition1.ReferenceCodeCtrlFullText.Trim(),
-                                      Position = referenceCode_Position == null ? "" : referenceCode_Position.ReferenceCodeCtrlFullText.Trim(),
+                                      SubPosition1 = referenceCode_SubPosition1 == null ? "" : referenceCode_SubPosition1.Value.Trim(),
+                                      Position = referenceCode_Position == null ? "" : referenceCode_Position.Value.Trim(),
                                       latestSiteSpecId = latestSiteSpecArray[1] == null ? 0 : Convert.ToInt64(latestSiteSpecArray[1]),
-                                      PositionalGrp = referenceCode_PositionalGrp == null ? "" : referenceCode_PositionalGrp.ReferenceCodeCtrlFullText.Trim(),
+                                      PositionalGrp = referenceCode_PositionalGrp == null ? "" : referenceCode_PositionalGrp.Value.Trim(),
                                       TankImageName = tmImages == null ? "" : tmImages.ReferenceNo,
                                       tmappings = _tm.DefaultIfEmpty()
-                                  }).OrderByDescending(x => x.inspRecords.CreateDate).ToList();
+                                  }).OrderByDescending(x => x.inspRecords.CreatedDate).ToList();
 
             List<MiscCCSListBO> arrMiscCCSInfoVm = new List<MiscCCSListBO>();
          
@@ -112,7 +112,7 @@ namespace Sitemaster.DataBase
                 {
                     var _statusCode = lstReferenceCodeCCSReportStatus;
                     objMiscCCSListBO.StatusCode = _statusCode.ReferenceCodeId;
-                    objMiscCCSListBO.Status_Display = _statusCode.ReferenceCodeCtrlFullText.Trim();
+                    objMiscCCSListBO.Status_Display = _statusCode.Value.Trim();
                     objMiscCCSListBO.StatusId = ml.inspRecords.SentStatusCodeId;
                 }
                 else

@@ -68,6 +68,8 @@ namespace Sitemaster.Models
         public bool? SplitCase { get; set; }
         public bool IsDelete { get; set; }
         public string ServerImagePath { get; set; }
+        public decimal? RotationAngle { get; set; }
+        public string LargePlansPicPath { get; set; }
 
         //Changes for Task 123391 : Record Zone Status - Must Photograph/Close-up Photo
         public byte[] ImageInBytes { get; set; }

@@ -81,7 +81,7 @@ namespace Sitemaster.DataBase
                                      {
                                          // Records from older site specifications never mark a
                                          // zone as found.
-                                         criteria = lstLatestSiteSpecIds.Contains(x.a.IR.SiteSpecId);
+                                         criteria = lstLatestSiteSpecIds.Contains(x.a.IR.SiteSpecId.GetValueOrDefault());
                                      }
                                      return criteria;
                                  }).Select(a => new ZoneBO

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 namespace Sitemaster.Models.BusinessModel
 {
     /// <summary>
@@ -31,5 +32,12 @@ namespace Sitemaster.Models.BusinessModel
         public Boolean IsOtherPosition { get; set; }
         public String TankName { get; set; }
         public Int64? CCSReportStatus { get; set; }
+        public Boolean IsBootTop { get; set; }
+        public Int64? StatusId { get; set; }
+        public Int64? StatusCode { get; set; }
+        public String Status_Display { get; set; }
+        public Int64 latestSiteSpecId { get; set; }
+        public String tm_Image_Values { get; set; }
+        public List<IR.TankImages> tmappings { get; set; }
     }
 }
