@@ -23,8 +23,8 @@ namespace AutoMapper
                 // has identical stamps. Members not listed here map by matching name.
                 cfg.CreateMap<SiteSpecIssuedBO, SM_SS_SiteSpec>()
                     .ForMember(dest => dest.Id,
-                        opt => opt.MapFrom(src => src.SSID))
-                    .ForMember(dest => dest.Created,
+                        opt => opt.MapFrom(src => src.Id))
+                    .ForMember(dest => dest.CreatedDate,
                         opt => opt.MapFrom(src => src.ClientCurrentDateTimeUTC))
                     .ForMember(dest => dest.UpdatedBy,
                         opt => opt.MapFrom(src => src.UpdatedBy))
@@ -34,7 +34,7 @@ namespace AutoMapper
                         opt => opt.MapFrom(src => src.CustomerApproval))
                     .ForMember(dest => dest.CustomerRepName,
                         opt => opt.MapFrom(src => src.CustomerRepName))
-                    .ForMember(dest => dest.Updated,
+                    .ForMember(dest => dest.UpdatedDate,
                         opt => opt.MapFrom(src => src.ClientCurrentDateTimeUTC))
                     .ForMember(dest => dest.IssuedDate,
                         opt => opt.MapFrom(src => src.issueDate))
@@ -72,15 +72,15 @@ namespace AutoMapper
                 // SSID comes from Id and SignatureFlag from Signature. The reverse method uses the
                 // same pairs, so these values survive a round trip between the row and the BO.
                 cfg.CreateMap<SM_SS_SiteSpec, SiteSpecIssuedBO>()
-                    .ForMember(dest => dest.SSID,
+                    .ForMember(dest => dest.Id,
                         opt => opt.MapFrom(src => src.Id))
-                    .ForMember(dest => dest.RevisionNo,
+                    .ForMember(dest => dest.Revision,
                         opt => opt.MapFrom(src => src.RevisionNo))
                     .ForMember(dest => dest.Status,
                         opt => opt.MapFrom(src => src.Status))
-                    .ForMember(dest => dest.UpdatedDate,
+                    .ForMember(dest => dest.LastUpdatedDate,
                         opt => opt.MapFrom(src => src.UpdatedDate))
-                    .ForMember(dest => dest.ProjectID,
+                    .ForMember(dest => dest.ProjectId,
                         opt => opt.MapFrom(src => src.ProjectId))
                     .ForMember(dest => dest.UpdatedBy,
                         opt => opt.MapFrom(src => src.UpdatedBy))
@@ -90,15 +90,15 @@ namespace AutoMapper
                         opt => opt.MapFrom(src => src.CustomerApproval))
                     .ForMember(dest => dest.CustomerRepName,
                         opt => opt.MapFrom(src => src.CustomerRepName))
-                    .ForMember(dest => dest.UpdatedDate,
+                    .ForMember(dest => dest.LastUpdatedDate,
                         opt => opt.MapFrom(src => src.UpdatedDate))
-                    .ForMember(dest => dest.IssuedDate,
+                    .ForMember(dest => dest.issueDate,
                         opt => opt.MapFrom(src => src.IssuedDate))
                     .ForMember(dest => dest.CustomerRepNameFreeText,
                         opt => opt.MapFrom(src => src.CustomerRepNameFreeText))
                     .ForMember(dest => dest.IssuedByUserRole,
                         opt => opt.MapFrom(src => src.IssuedByUserRole))
-                    .ForMember(dest => dest.IssuedTime,
+                    .ForMember(dest => dest.issueTime,
                         opt => opt.MapFrom(src => src.IssuedTime))
                     .ForMember(dest => dest.IssuedBy,
                         opt => opt.MapFrom(src => src.IssuedBy))

@@ -81,7 +81,7 @@ namespace Sitemaster.DataBase
 
         public SM_Mob_ProjectMembers GetCurrentUserDetails(long projectId)
         {
-            var employeeId = DBHelper.GetUserDetails().EmployeeId;
+            var employeeId = DBHelper.GetDBHelper().GetUserDetails().EmployeeId;
              var projectMember = _connection.Table<SM_Mob_ProjectMembers>().Where( x => x.EmployeeId == employeeId && x.ProjectId == projectId).FirstOrDefault();
             // Null when the current user is not a member of this project.
             if (projectMember != null)

@@ -83,7 +83,7 @@ namespace Sitemaster.DataBase
             }
 
             var roles = RCDL.GetReferenceCodeByRole();
-            var tempUsers = members.Where(a => roles.Any(b => b.EmployeeId == a.EmployeeId)).ToList();
+            var tempUsers = members.Where(a => roles.Any(b => b.ReferenceCodeId == a.PersonRoleId)).ToList();
             foreach (var user in tempUsers)
             {
                 // Members matched by reference-code role are added only if no entry already has

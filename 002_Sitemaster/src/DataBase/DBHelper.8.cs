@@ -33,7 +33,7 @@ namespace Sitemaster.DataBase
             }
             catch (Exception ex)
             {
-                this.TraceErrorLog(ex, objResult.FirstOrDefault().ProjectID, "", IncompleteSyncStatus.SyncError);
+                TraceErrorLog(ex, objResult.FirstOrDefault().ProjectID, "", IncompleteSyncStatus.SyncError);
                 throw ex;
             }
         }

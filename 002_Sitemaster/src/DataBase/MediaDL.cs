@@ -55,10 +55,10 @@ namespace Sitemaster.DataBase
                 var siteSpec = HLVLLVDL.GetLatesttSiteSpecs(projectId);
 
                 //Filter Only applicable mainCoats & minorCoats
-                mainCoats = mainCoats.Where(a => siteSpec.Any(s => s.Id == a.SiteSpecMainId)).ToList();
+                mainCoats = mainCoats.Where(a => siteSpec.Contains(a.SiteSpecId)).ToList();
                 // Coating systems from older site specs no longer match, so such positions get
                 // SystemNo 0 in the join below.
-                minorCoats = minorCoats.Where(a => siteSpec.Any(s => s.Id == a.SiteSpecMainId)).ToList();
+                minorCoats = minorCoats.Where(a => siteSpec.Contains(a.SiteSpecId)).ToList();
 
                 // When no undeleted FOTPO reference code exists, folderTypeCodeId stays 0.
                 if (folderTypeCode != null)

@@ -12,6 +12,7 @@ using Newtonsoft.Json;
 using SQLiteNetExtensions.Extensions;
 using AutoMapper;
 using SQLite;
+using Sitemaster.Interfaces;
 
 namespace Sitemaster.DataBase
 {
@@ -20,7 +21,7 @@ namespace Sitemaster.DataBase
         /// <summary>
         /// Get Latest Inspection Records (IR) record for Batch and Single IR Screen
         /// </summary>
-        public async Task<List<Models.BusinessModel.InspectionRecordBO>> GetLatestIRForSync(int ProjectId, bool updateScreen = false)
+        public async Task<List<Models.BusinessModel.InspectionRecordBO>> GetMobileInspectionRecords(long ProjectId, IUpdateScreen updateScreen = null, bool CalledFRMsizeAPI = false)
         {
             try
             {
@@ -66,7 +67,7 @@ namespace Sitemaster.DataBase
                             {
                                 // A missing name part becomes an empty string. For example, a user
                                 // with no names matches a member with no names as " ".
-                                var members = projectMemberList.Where(x => x.FirstName?.ToLower() + ' ' + x.LastName?.ToLower() == sM_Mob_UserDetails.FirstName?.ToLower() + ' ' + sM_Mob_UserDetails.LastName?.ToLower()).FirstOrDefault();
+                                var members = projectMemberList.Where(x => x.FirstName?.ToLower() + ' ' + x.LastName?.ToLower() == sM_Mob_UserDetails.FullName?.ToLower()).FirstOrDefault();
                                 if (members != null)
                                 {
                                     foreach (var attendee in attndcollection)

@@ -15,7 +15,7 @@ namespace Sitemaster.Models
         [ForeignKey(typeof(SM_SS_SiteSpec))]
         public long SiteSpecId { get; set; }
         public int SystemNo { get; set; }
-        public long? SelnoVikSystemId { get; set; }
+        public long? JotSpecSystemId { get; set; }
         /// <summary>
         /// Non-nullable, so an unset area is stored as 0.
         /// </summary>

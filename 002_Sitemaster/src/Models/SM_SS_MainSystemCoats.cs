@@ -15,7 +15,7 @@ namespace Sitemaster.Models
         [ForeignKey(typeof(SM_SS_SiteSpec))]
         public long SiteSpecId { get; set; }
         public long? IRCoatsId { get; set; }
-        public long? SelnoVikSystemId { get; set; }
+        public long? JotSpecSystemId { get; set; }
         [ForeignKey(typeof(SM_SS_MainCoatingSystems))]
         public long MainCoatingSystemId { get; set; }
         public int MainSeqNo { get; set; }

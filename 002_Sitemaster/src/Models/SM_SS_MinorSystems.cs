@@ -12,10 +12,10 @@ namespace Sitemaster.Models
         public long SiteSpecId { get; set; }
         public int SystemNo { get; set; }
         /// <summary>
-        /// This is int?, while SM_SS_MainCoatingSystems uses long? SelnoVikSystemId. Values moving
+        /// This is int?, while SM_SS_MainCoatingSystems uses long? JotSpecSystemId. Values moving
         /// between them need a cast.
         /// </summary>
-        public int? SelnoVikSystemNo { get; set; }
+        public int? JotSpecSystemNo { get; set; }
         public string Notes { get; set; }
         public bool IsDeleted { get; set; }
         public long CreatedBy { get; set; }

@@ -14,7 +14,7 @@ namespace Sitemaster.Models
         /// </summary>
         [ForeignKey(typeof(SM_SS_SiteSpecMain))]
         public long SiteSpecMainId { get; set; }
-        public long? SelnoVikId { get; set; }
+        public long? JotSpecId { get; set; }
         public long? OtherCustomerRepName { get; set; }
         /// <summary>
         /// Non-nullable int, so a spec without a set revision is stored as 0.
@@ -65,5 +65,6 @@ namespace Sitemaster.Models
         public string LeadCAOther { get; set; }
         public bool? IssuedByMobile { get; set; }
         public string CustomerRepNameFreeText { get; set; }
+        public bool IsParentSyncCompeted { get; set; }
     }
 }

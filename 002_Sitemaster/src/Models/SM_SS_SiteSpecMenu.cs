@@ -13,7 +13,7 @@ namespace Sitemaster.Models
         [PrimaryKey]
         public long SiteSpecId { get; set; }
         public int SiteSpecMainId { get; set; }
-        public int SelnoVikId { get; set; }
+        public int JotSpecId { get; set; }
         public int CurrentNumber { get; set; }
         public int TotalNumber { get; set; }
         public int RevisionNumber { get; set; }
@@ -25,13 +25,13 @@ namespace Sitemaster.Models
         /// Both PDFs are blob columns of this row, so every full-row read loads them.
         /// </summary>
         public byte[] SiteSpecPdfByteContent { get; set; }
-        public byte[] SelnoVikPdfByteContent { get; set; }
-        public string SelnoVikPdfFile { get; set; }
-        public string SelnoVikFileName { get; set; }
+        public byte[] JotSpecPdfByteContent { get; set; }
+        public string JotSpecPdfFile { get; set; }
+        public string JotSpecFileName { get; set; }
         public string DownloadSiteSpecFileName { get; set; }
-        public string DownloadSelnoVikFileName { get; set; }
+        public string DownloadJotSpecFileName { get; set; }
 
-        public string SelnoVikFullName { get; set; }
+        public string JotSpecFullName { get; set; }
         public string SiteSpecPdfFile { get; set; }
         public bool IssuedByMobile { get; set; }
         public bool IsDeleted { get; set; }

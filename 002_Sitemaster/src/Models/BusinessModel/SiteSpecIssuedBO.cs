@@ -27,5 +27,12 @@ namespace Sitemaster.Models.BusinessModel
 
         public long? Revision { get; set; }
         public string Status { get; set; }
+        public bool? CustomerCompleteFlag { get; set; }
+        public string CustomerEmailAddress { get; set; }
+        public bool? DeletedFlag { get; set; }
+        public DateTime? IssuedDateTimeUTC { get; set; }
+        public long? NextProcessGroupID { get; set; }
+        public long? StatusId { get; set; }
+        public Guid? SiteSpecGuid { get; set; }
     }
 }
