@@ -218,7 +218,7 @@ namespace Sitemaster.DataBase
                     // user may see the dialog twice.
                     if (objVessel.LengthOverall != vesselDetailsWeb.LengthOverall || objVessel.Draught != vesselDetailsWeb.Draught)
                     {
-                        CDIService objCDIService = new CDIService();
+                        HLVLLVDL objCDIService = new HLVLLVDL();
                         objCDIService.CheckConflictsIR(recentProjectid);
                         TraceErrorLog(new Exception("Save Vessel Data - Length Overall and Draught Value overridden from web " + recentProjectid), recentProjectid, string.Empty, IncompleteSyncStatus.DataConflict, projectIds, "", "");
                         if (updateScreen != null)

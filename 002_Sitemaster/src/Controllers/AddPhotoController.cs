@@ -1,0 +1,13 @@
+namespace Sitemaster.Controllers
+{
+    /// <summary>
+    /// The photo part of MediaLibraryController (GetAddPhotosDetails, SaveAddPhotosDetails) for
+    /// screens that have no IUpdateScreen to hand.
+    /// </summary>
+    public class AddPhotoController : MediaLibraryController
+    {
+        public AddPhotoController() : base(null)
+        {
+        }
+    }
+}
