@@ -1,12 +1,13 @@
 namespace Sitemaster.Models
 {
     /// <summary>
-    /// Dashboard border of a phase: none, some or all of its sub-phases done.
+    /// Progress of a dashboard phase, stored as int in parentStatus. The values match
+    /// Utility.ProductionStatus, which the screens compare it with.
     /// </summary>
     public enum BorderStatus
     {
-        Pending,
-        InProgress,
-        Success
+        Pending = 0,
+        InProgress = 1,
+        Success = 2
     }
 }
