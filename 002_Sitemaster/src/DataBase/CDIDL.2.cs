@@ -11,7 +11,7 @@ namespace Sitemaster.DataBase
         /// <summary>
         /// Save all variables with changes
         /// </summary>
-        public void SaveCDIData(CDILiveBO cDILiveBO)
+        public void SaveCDI(CDILiveBO cDILiveBO)
         {
             try
             {

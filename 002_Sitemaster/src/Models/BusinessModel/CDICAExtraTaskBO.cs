@@ -34,5 +34,6 @@ namespace Sitemaster.Models.BusinessModel
         /// Will be TRUE only if any technical service value has changed
         /// </summary>
         public Boolean TSHasChanged { get; set; }
+        public String ExtentofTSworkRequiredText { get; set; }
     }
 }

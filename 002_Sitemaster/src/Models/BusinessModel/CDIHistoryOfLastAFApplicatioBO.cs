@@ -296,6 +296,14 @@ namespace Sitemaster.Models.BusinessModel
         public List<DropdownDetailsBO> lstLastAFSupplierList { get; set; }
         public List<DropdownDetailsBO> lstDockingNewBuildingList { get; set; }
         public List<DropdownDetailsBO> lstYearsOfLastBlast { get; set; }
+        public Nullable<Int64> FBSecondAFCoat { get; set; }
+        public List<DropdownDetailsBO> lstFBSecondCoatDetails { get; set; }
+        public Nullable<Int64> SBSecondAFCoat { get; set; }
+        public List<DropdownDetailsBO> lstSBSecondCoatDetails { get; set; }
+        public Nullable<Int64> BTSecondAFCoat { get; set; }
+        public List<DropdownDetailsBO> lstBTSecondCoatDetails { get; set; }
+        public Nullable<decimal> SpecifiedOperationalTemp { get; set; }
+        public string yearOfLastFullBlast { get; set; }
 
         public Nullable<DateTime> MobileUpdatedDate { get; set; }
 
