@@ -16,7 +16,7 @@ namespace Sitemaster.Controllers
         public static string clientId = "<client-id>";
         public static string commonAuthority = "https://login.microsoftonline.com/<tenant-id>/"; // Used for common authority
 
-        private const string graphResourceUri = "https://customer.example/<resource-app-id>";
+        public const string graphResourceUri = "https://customer.example/<resource-app-id>";
 
         public static Uri returnUri = new System.Uri("https://customer.example/sitemastermobileapp");
 
