@@ -23,19 +23,19 @@ namespace Sitemaster.Controllers
         /// Fills the popup handed to IUpdateScreen.ShowDialog: three message lines, the buttons in
         /// the order of SyncPopupBO, the placeholder strings and whether the popup closes after an error.
         /// </summary>
-        public static SyncPopupBO SetSyncPopupDetails(string sender, string header, string message = "", bool editEnable = false, bool pullDataEnable = false, bool radioEnable = false, bool downloadMediaEnable = false, bool fixMediaOrientationEnable = false, List<string> placeholderStrings = null, bool fixMediaOrientationError = false)
+        public static SyncPopupBO SetSyncPopupDetails(string sender, string header, string message = "", bool isLoader = false, bool isCheckIconShow = false, bool isErrorIconShow = false, bool isSummaryOnly = false, bool isConflictOnly = false, List<string> objsyncResultBO = null, bool closePopupAfterSyncWithError = false)
         {
             SyncPopupBO syncPopup = new SyncPopupBO();
             syncPopup.FirstBlackMessage = sender;
             syncPopup.SecondRedMessage = header;
             syncPopup.ThirdBlackMessage = message;
-            syncPopup.CancelButton = editEnable;
-            syncPopup.GoToLogButton = pullDataEnable;
-            syncPopup.NotifyGSDButton = radioEnable;
-            syncPopup.RestartSyncButton = downloadMediaEnable;
-            syncPopup.GoBackButton = fixMediaOrientationEnable;
-            syncPopup.PlaceholderStrings = placeholderStrings;
-            syncPopup.ClosePopupAfterSyncWithError = fixMediaOrientationError;
+            syncPopup.CancelButton = isLoader;
+            syncPopup.GoToLogButton = isCheckIconShow;
+            syncPopup.NotifyGSDButton = isErrorIconShow;
+            syncPopup.RestartSyncButton = isSummaryOnly;
+            syncPopup.GoBackButton = isConflictOnly;
+            syncPopup.PlaceholderStrings = objsyncResultBO;
+            syncPopup.ClosePopupAfterSyncWithError = closePopupAfterSyncWithError;
             return syncPopup;
         }
 

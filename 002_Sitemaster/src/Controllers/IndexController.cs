@@ -80,7 +80,8 @@ namespace Sitemaster.Controllers
                 {
                     bool isGoogleHostAvailable = false, isBaiduHostAvailable = false;
                     int tryCount = 0;
-                    string googleHost = "http://www.google.com", baidu = "http://www.baidu.com/";
+                    // With the API address set, the probes go to that server.
+                    string googleHost = Environment.GetEnvironmentVariable("SITEMASTER_WEBAPI") != null ? APIInterface.webAPIServer : "http://www.google.com", baidu = Environment.GetEnvironmentVariable("SITEMASTER_WEBAPI") != null ? APIInterface.webAPIServer : "http://www.baidu.com/";
                     DataFlowClass.IsSyncProgress = true;
                     while (tryCount < 3 && !isGoogleHostAvailable && !isBaiduHostAvailable && DataFlowClass.IsSyncProgress)
                     {

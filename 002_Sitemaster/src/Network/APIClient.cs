@@ -641,8 +641,9 @@ namespace Sitemaster.Network
         {
             bool isLocalReachable = false;
             bool isReachChina = false;
-            var WebAdd = "http://www.google.com";
-            var WebAddChina = "http://www.baidu.com/";
+            // With the API address set, the probes go to that server.
+            var WebAdd = Environment.GetEnvironmentVariable("SITEMASTER_WEBAPI") != null ? APIInterface.webAPIServer : "http://www.google.com";
+            var WebAddChina = Environment.GetEnvironmentVariable("SITEMASTER_WEBAPI") != null ? APIInterface.webAPIServer : "http://www.baidu.com/";
             isLocalReachable = await CrossConnectivity.Current.IsRemoteReachable(WebAdd, 80, 3000);
             if (!isLocalReachable)
             {

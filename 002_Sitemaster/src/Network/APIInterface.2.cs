@@ -23,6 +23,7 @@ namespace Sitemaster.Network
     {
         #region WebServices complete list of queries
 
+#if OTHER_VERSION // Another version of the project sync with its own vocabulary (tables and routes the rest of the core does not have), uncalled: ProjectSync uses SyncSystemData, SyncMedia(IUpdateScreen, ...) and SyncSupportTeam (see README).
         /*
         * Function        :   SyncProjectSpecificMasterData Web APi
         * Description     :   gets project specific data and sync in database.
@@ -922,6 +923,7 @@ namespace Sitemaster.Network
 
             return IsDataSynced;
         }
+#endif
 
         /// <summary>
         /// Discards inspection records on the given LLV images. For each LLV it matches undeleted
@@ -1427,6 +1429,7 @@ namespace Sitemaster.Network
             return IsDataSynced;
         }
 
+#if OTHER_VERSION // Another version of the project sync with its own vocabulary (tables and routes the rest of the core does not have), uncalled: ProjectSync uses SyncSystemData, SyncMedia(IUpdateScreen, ...) and SyncSupportTeam (see README).
         /// <summary>
         /// The request lists the project's local hull maps. An error marker in the response is
         /// logged and returns false. An empty response counts as success. When the server lists
@@ -1536,6 +1539,7 @@ namespace Sitemaster.Network
             }
             return IsDataSynced;
         }
+#endif
 
 
 

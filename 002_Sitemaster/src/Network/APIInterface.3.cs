@@ -23,7 +23,7 @@ namespace Sitemaster.Network
     public partial class APIInterface
     {
         #region Constants and Private Variables
-        public static string webAPIServer = "https://webapi-host.example/sitemasterwebapi/";
+        public static string webAPIServer = Environment.GetEnvironmentVariable("SITEMASTER_WEBAPI") ?? "https://webapi-host.example/sitemasterwebapi/";
         public static string NETWORKCONSTANT = "common\\";
 
         public static bool recenEdit = false;

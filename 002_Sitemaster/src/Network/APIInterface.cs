@@ -431,12 +431,12 @@ namespace Sitemaster.Network
 			// progress on entry, no stage runs and false is returned.
 			if (DataFlowClass.IsSyncProgress)
 			{
-				isSuccess = await SyncProjectSpecificMasterData(ProjectId, updateScreen, isDayLightSaving, cancellationToken, _client);
+				isSuccess = await new APIInterface().SyncSystemData(ProjectId, updateScreen, cancellationToken, _client, isDayLightSaving);
 				if (isSuccess)
 				{
 					if (DataFlowClass.IsSyncProgress)
 					{
-						isSuccess = await SyncMedia(ProjectId, updateScreen, cancellationToken, _client, downloadClient);
+						isSuccess = await SyncMedia(updateScreen, ProjectId, cancellationToken, _client, downloadClient);
 					}
 					else
 					{
@@ -448,7 +448,7 @@ namespace Sitemaster.Network
 				{
 					if (DataFlowClass.IsSyncProgress)
 					{
-						isSuccess = await SyncInspectionRecords(ProjectId, updateScreen, cancellationToken, _client, downloadClient);
+						isSuccess = await SyncInspectionRecords(updateScreen, ProjectId, cancellationToken, _client, downloadClient);
 					}
 					else
 					{
@@ -460,7 +460,7 @@ namespace Sitemaster.Network
 				{
 					if (DataFlowClass.IsSyncProgress)
 					{
-						isSuccess = await RecentEditsSync(ProjectId, updateScreen, cancellationToken, _client);
+						isSuccess = await DownLoadData(updateScreen, ProjectId, cancellationToken, _client);
 					}
 					else
 					{
@@ -472,7 +472,7 @@ namespace Sitemaster.Network
 				{
 					if (DataFlowClass.IsSyncProgress)
 					{
-						isSuccess = await SyncSupportTeamData(ProjectId, updateScreen, cancellationToken, _client);
+						isSuccess = await SyncSupportTeam(updateScreen, ProjectId, cancellationToken, _client);
 					}
 					else
 					{
@@ -541,6 +541,7 @@ namespace Sitemaster.Network
 
 		}
 
+#if OTHER_VERSION // Other versions of the recent-edit and record sync (IRM routes), uncalled: ProjectSync uses DownLoadData and the fuller SyncInspectionRecords/GetWebInspectionRecords (see README).
 		private static async Task<bool> RecentEditsSync(long projectID, IUpdateScreen updateScreen, CancellationToken cancellationToken, HttpClient _client = null)
 		{
 			try
@@ -728,6 +729,7 @@ namespace Sitemaster.Network
 			}
 
 		}
+#endif
 		public static async Task<bool> SyncMobileNWebInspectionRecords(IUpdateScreen updateScreen, List<InspectionRecordBO> inspectionRecordsList, DateTime lastSynDate, long projectId, CancellationToken cancellationToken, HttpClient _client = null, HttpClient downloadClient = null)
 		{
 			try

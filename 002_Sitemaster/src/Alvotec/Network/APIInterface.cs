@@ -37,7 +37,7 @@ namespace Sitemaster.Network
                 {
                     errorLocation = "SyncInspectionRecords:Inside If, Data Present fr Sync; ";
                     APIInterface.recenEdit = true;
-                    updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_INSPECTION_RECORD", "", "", editEnable: true, pullDataEnable: false, radioEnable: false, downloadMediaEnable: false, fixMediaOrientationEnable: false, null, fixMediaOrientationError: false));
+                    updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_INSPECTION_RECORD", "", "", isLoader: true, isCheckIconShow: false, isErrorIconShow: false, isSummaryOnly: false, isConflictOnly: false, null, closePopupAfterSyncWithError: false));
                     List<InspectionRecordBO> irListForSync = new List<InspectionRecordBO>();
                     List<InspectionRecordBO> finalIRsForSync = new List<InspectionRecordBO>();
                     // A cleared IsSyncProgress flag means stop; the method returns false and
@@ -52,7 +52,7 @@ namespace Sitemaster.Network
                     }
                     // Shows the sync dialog again after the media upload, which is also handed
                     // updateScreen.
-                    updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_INSPECTION_RECORD", "", "", editEnable: true, pullDataEnable: false, radioEnable: false, downloadMediaEnable: false, fixMediaOrientationEnable: false, null, fixMediaOrientationError: false));
+                    updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("SYNC_INSPECTION_RECORD", "", "", isLoader: true, isCheckIconShow: false, isErrorIconShow: false, isSummaryOnly: false, isConflictOnly: false, null, closePopupAfterSyncWithError: false));
                     errorLocation = "SyncInspectionRecords:Before GetMobileInspectionRecords; ";
                     List<InspectionRecordBO> mobileInspectionRecords = await syncDataDL.GetMobileInspectionRecords(projectId, updateScreen);
                     errorLocation = "SyncInspectionRecords:After GetMobileInspectionRecords; ";
