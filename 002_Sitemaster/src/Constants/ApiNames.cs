@@ -6,7 +6,7 @@ namespace Sitemaster.Constants
     /// <summary>
     /// Sync endpoint paths and section keys shared by the sync code.
     /// </summary>
-    public class ApiNames
+    public partial class ApiNames
     {
         /// <summary>
         /// const values are copied into calling code when it compiles, unlike the static fields
