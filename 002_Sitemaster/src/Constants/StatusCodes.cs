@@ -1,23 +1,15 @@
 namespace Sitemaster.Constants
 {
     /// <summary>
-    /// The results of BaseController.CheckLastLogin that the login screen acts on.
+    /// Results of BaseController.CheckLastLogin. Success: online and no stored login, so the
+    /// user signs in. SessionTimeOut: offline inside the offline window, so the stored login is
+    /// used. WipedOut: offline and no stored login. 50002 (online with a stored login) has no
+    /// name here.
     /// </summary>
     public static class StatusCodes
     {
-        /// <summary>
-        /// Online, and a last login is stored.
-        /// </summary>
-        public const int Success = 50002;
-
-        /// <summary>
-        /// Offline, and the last online login is still inside the offline window.
-        /// </summary>
+        public const int Success = 50001;
         public const int SessionTimeOut = 50003;
-
-        /// <summary>
-        /// Offline, and no user is stored.
-        /// </summary>
         public const int WipedOut = 50004;
     }
 }
