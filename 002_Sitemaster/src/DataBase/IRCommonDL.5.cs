@@ -88,8 +88,8 @@ namespace Sitemaster.DataBase
                     // A record counts as complete only when both the general check and the
                     // multizone check pass. On success the incoming CompleteStatus is kept as it
                     // is, unlike on insert, where it is set to true.
-                    var temCompleteStatus = CompleteStatusGeneral(Mapper.Map<InspectionRecordBO>(irData));
-                    validateCompleteStatusMultizoneDC = ValidateCompleteStatusDCForMultiZone(Mapper.Map<InspectionRecordBO>(irData));
+                    var temCompleteStatus = CompleteStatusGeneral(ToInspectionRecordBO(irData));
+                    validateCompleteStatusMultizoneDC = ValidateCompleteStatusDCForMultiZone(ToInspectionRecordBO(irData));
                     if (!temCompleteStatus || !validateCompleteStatusMultizoneDC)
                     {
                         irData.CompleteStatus = false;
@@ -104,8 +104,8 @@ namespace Sitemaster.DataBase
                 }
                 if (referenceCode.StartsWith("ACSR", StringComparison.CurrentCultureIgnoreCase))
                 {
-                    var temCompleteStatus = CompleteStatusGeneral(Mapper.Map<InspectionRecordBO>(irData));
-                    var validateCompleteStatusMultizoneAC = ValidateCompleteStatusACForMultiZone(Mapper.Map<InspectionRecordBO>(irData));
+                    var temCompleteStatus = CompleteStatusGeneral(ToInspectionRecordBO(irData));
+                    var validateCompleteStatusMultizoneAC = ValidateCompleteStatusACForMultiZone(ToInspectionRecordBO(irData));
                     if (!temCompleteStatus || !validateCompleteStatusMultizoneAC)
                     {
                         irData.CompleteStatus = false;
@@ -279,8 +279,8 @@ namespace Sitemaster.DataBase
 
                 if (referenceCode.StartsWith("DCSR", StringComparison.CurrentCultureIgnoreCase))
                 {
-                    var temCompleteStatus = CompleteStatusGeneral(Mapper.Map<InspectionRecordBO>(irData));
-                    var validateCompleteStatusMultizoneDC = ValidateCompleteStatusDCForMultiZone(Mapper.Map<InspectionRecordBO>(irData));
+                    var temCompleteStatus = CompleteStatusGeneral(ToInspectionRecordBO(irData));
+                    var validateCompleteStatusMultizoneDC = ValidateCompleteStatusDCForMultiZone(ToInspectionRecordBO(irData));
                     if (!temCompleteStatus || !validateCompleteStatusMultizoneDC)
                     {
                         irData.CompleteStatus = false;
@@ -294,8 +294,8 @@ namespace Sitemaster.DataBase
                 }
                 if (referenceCode.StartsWith("ACSR", StringComparison.CurrentCultureIgnoreCase))
                 {
-                    var temCompleteStatus = CompleteStatusGeneral(Mapper.Map<InspectionRecordBO>(irData));
-                    var validateCompleteStatusMultizoneAC = ValidateCompleteStatusACForMultiZone(Mapper.Map<InspectionRecordBO>(irData));
+                    var temCompleteStatus = CompleteStatusGeneral(ToInspectionRecordBO(irData));
+                    var validateCompleteStatusMultizoneAC = ValidateCompleteStatusACForMultiZone(ToInspectionRecordBO(irData));
                     if (!temCompleteStatus || !validateCompleteStatusMultizoneAC)
                     {
                         irData.CompleteStatus = false;

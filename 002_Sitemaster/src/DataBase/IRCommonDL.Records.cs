@@ -21,8 +21,14 @@ namespace Sitemaster.DataBase
         /// </summary>
         public long SaveInspectionRecord(InspectionRecordBO irBoData)
         {
+            // A new record is stored as not deleted; the record queries filter on IsDeleted.
+            if (irBoData.InspectionRecordsID == 0)
+            {
+                irBoData.IsDeleted = false;
+            }
             AddPendingDetailsInIR(ref irBoData);
             SM_IR_InspectionRecords irData = Mapper.Map<InspectionRecordBO, SM_IR_InspectionRecords>(irBoData);
+            MapChildren(irBoData, irData);
             long inspectionRecordId = SaveUpdateInspectionRecord(irData);
             if (inspectionRecordId == 0)
             {
@@ -60,6 +66,18 @@ namespace Sitemaster.DataBase
             target.MeasurementsInfo = Mapper.Map<List<SM_IR_Measurements>>(source.MeasurementsInfo);
             target.MeasurementFindingsInfo = Mapper.Map<List<SM_IR_MeasurementFindings>>(source.MeasurementFindingsInfo);
             target.SurfacePrepMethodsInfo = Mapper.Map<List<SM_IR_SurfacePreparation>>(source.SurfacePrepMethodsInfo);
+            target.ProductsInfo = Mapper.Map<List<SM_IR_ProductsInfo>>(source.ProductInfo);
+            target.bSR_BatchSummaries = Mapper.Map<List<SM_BSR_BatchSummary>>(source.batchSummaryBOs);
+        }
+
+        /// <summary>
+        /// The record as a business object with its child lists, for the completeness checks.
+        /// </summary>
+        private static InspectionRecordBO ToInspectionRecordBO(SM_IR_InspectionRecords record)
+        {
+            var recordBO = Mapper.Map<InspectionRecordBO>(record);
+            MapChildren(record, recordBO);
+            return recordBO;
         }
 
         private static void MapChildren(SM_IR_InspectionRecords source, InspectionRecordBO target)
@@ -130,6 +148,19 @@ namespace Sitemaster.DataBase
             }
             _connection.Insert(batchSummary);
             return _connection.ExecuteScalar<long>("SELECT last_insert_rowid()");
+        }
+
+        /// <summary>
+        /// Replaces the components stored for a product line.
+        /// </summary>
+        public void SaveComponentsInfo(List<SM_IR_AC_Component> components, long productsInfoId)
+        {
+            _connection.Table<SM_IR_AC_Component>().Delete(x => x.ProductInfoId == productsInfoId);
+            foreach (var component in components)
+            {
+                component.ProductInfoId = productsInfoId;
+                _connection.Insert(component);
+            }
         }
 
         #endregion
