@@ -176,8 +176,6 @@ namespace Sitemaster.Constants
         public const string MiscSPSelectProductExtent = "Please enter the extent for product ";
         public const string MiscSPSelectProductInspectionDate = "Please enter the inspection date for product ";
         public const string MiscSPSelectProductVolume = "Please enter the volume for product ";
-        public const string FIReWrkOtherFreeText = "Please describe the other method for rework step ";
-        public const string ReworkDiscriptionValiation = "Please enter the rework description.";
         public const string IRStartTimeBeforePrevious = "The inspection cannot start before the previous work step ended.";
     }
 }
