@@ -431,12 +431,12 @@ namespace Sitemaster.Network
 			// progress on entry, no stage runs and false is returned.
 			if (DataFlowClass.IsSyncProgress)
 			{
-				isSuccess = await SyncProjectSpecificMasterData(ProjectId, updateScreen, isDayLightSaving, cancellationToken, _client);
+				isSuccess = await new APIInterface().SyncSystemData(ProjectId, updateScreen, cancellationToken, _client, isDayLightSaving);
 				if (isSuccess)
 				{
 					if (DataFlowClass.IsSyncProgress)
 					{
-						isSuccess = await SyncMedia(ProjectId, updateScreen, cancellationToken, _client, downloadClient);
+						isSuccess = await SyncMedia(updateScreen, ProjectId, cancellationToken, _client, downloadClient);
 					}
 					else
 					{
@@ -448,7 +448,7 @@ namespace Sitemaster.Network
 				{
 					if (DataFlowClass.IsSyncProgress)
 					{
-						isSuccess = await SyncInspectionRecords(ProjectId, updateScreen, cancellationToken, _client, downloadClient);
+						isSuccess = await SyncInspectionRecords(updateScreen, ProjectId, cancellationToken, _client, downloadClient);
 					}
 					else
 					{
@@ -460,7 +460,7 @@ namespace Sitemaster.Network
 				{
 					if (DataFlowClass.IsSyncProgress)
 					{
-						isSuccess = await RecentEditsSync(ProjectId, updateScreen, cancellationToken, _client);
+						isSuccess = await DownLoadData(updateScreen, ProjectId, cancellationToken, _client);
 					}
 					else
 					{
@@ -472,7 +472,7 @@ namespace Sitemaster.Network
 				{
 					if (DataFlowClass.IsSyncProgress)
 					{
-						isSuccess = await SyncSupportTeamData(ProjectId, updateScreen, cancellationToken, _client);
+						isSuccess = await SyncSupportTeam(updateScreen, ProjectId, cancellationToken, _client);
 					}
 					else
 					{
@@ -507,6 +507,7 @@ namespace Sitemaster.Network
 			return isSuccess;
 		}
 
+#if OTHER_VERSION // Another version of the document step (client toggle), uncalled: ProjectSync uses SyncDocuments of APIInterface.Sync.cs, which downloads the documents (see README).
 		public static async Task<bool> SyncDocuments(long ProjectId, IUpdateScreen updateScreen, CancellationToken cancellationToken, HttpClient _client = null)
 		{
 			var toggleFromWeb = false;
@@ -540,7 +541,9 @@ namespace Sitemaster.Network
 			return IsSyncSuccess;
 
 		}
+#endif
 
+#if OTHER_VERSION // Other versions of the recent-edit and record sync (IRM routes), uncalled: ProjectSync uses DownLoadData and the fuller SyncInspectionRecords/GetWebInspectionRecords (see README).
 		private static async Task<bool> RecentEditsSync(long projectID, IUpdateScreen updateScreen, CancellationToken cancellationToken, HttpClient _client = null)
 		{
 			try
@@ -728,6 +731,7 @@ namespace Sitemaster.Network
 			}
 
 		}
+#endif
 		public static async Task<bool> SyncMobileNWebInspectionRecords(IUpdateScreen updateScreen, List<InspectionRecordBO> inspectionRecordsList, DateTime lastSynDate, long projectId, CancellationToken cancellationToken, HttpClient _client = null, HttpClient downloadClient = null)
 		{
 			try
