@@ -131,20 +131,6 @@ namespace Sitemaster.DataBase
         }
 
         /// <summary>
-        /// Copies the project's current name into the CDI project row.
-        /// </summary>
-        public static void UpdateProjectName(long projectId)
-        {
-            var project = _connection.Table<SM_Mob_IndexProjects>().Where(x => x.ProjectId == projectId).FirstOrDefault();
-            var cdiProject = _connection.Table<SM_CDI_Project>().Where(x => x.ProjectId == projectId).FirstOrDefault();
-            if (project != null && cdiProject != null)
-            {
-                cdiProject.ProjectNameForSSPDFReSync = project.ProjectName;
-                _connection.Update(cdiProject);
-            }
-        }
-
-        /// <summary>
         /// Saves the AF products of the edited history (HistoryAF_Id set to the history row);
         /// products no longer in the list are marked deleted.
         /// </summary>
