@@ -1344,7 +1344,7 @@ namespace Sitemaster.Controllers
                                 if (!DataFlowClass.IsSyncProgress)
                                     return false;
 
-                                isSyncSuccess = await APIInterface.DownloadMasterDataAsync(null, updateScreen, projectId, cancellationToken, client: client);
+                                isSyncSuccess = await APIInterface.DownloadMasterDataAsync(null, updateScreen, projectId, cancellationToken, _client: client);
                             }
                             else
                             {

@@ -1,5 +1,6 @@
 using System.Linq;
 using Sitemaster.Models;
+using Sitemaster.Models.DBModels;
 
 namespace Sitemaster.DataBase
 {

@@ -78,35 +78,6 @@ namespace Sitemaster.DataBase
         }
 
         /// <summary>
-        /// Saves the media library rows from the server, matched by their web id.
-        /// </summary>
-        public bool SaveMediaLibrary(List<SM_ML_MediaLibrary> mediaLibraryList)
-        {
-            try
-            {
-                foreach (SM_ML_MediaLibrary media in mediaLibraryList)
-                {
-                    SM_ML_MediaLibrary existing = _connection.Table<SM_ML_MediaLibrary>().Where(x => (x.WebMediaObjectId == media.WebMediaObjectId && x.WebMediaObjectId != 0) || x.MediaObjectId == media.MediaObjectId).FirstOrDefault();
-                    if (existing == null)
-                    {
-                        _connection.Insert(media);
-                    }
-                    else
-                    {
-                        media.MediaObjectId = existing.MediaObjectId;
-                        _connection.Update(media);
-                    }
-                }
-                return true;
-            }
-            catch (Exception ex)
-            {
-                TraceErrorLog(ex, 0, "", IncompleteSyncStatus.OtherError);
-                return false;
-            }
-        }
-
-        /// <summary>
         /// Uploads the project's new images to the storage and keeps each one's address, so the
         /// media sync can tell the server where it is. False when an image could not be uploaded.
         /// </summary>

@@ -1105,9 +1105,9 @@ namespace Sitemaster.Network
                 sSiteSpecMenu = new SM_SS_SiteSpecMenu();
             }
 
-            if (string.IsNullOrEmpty(sSiteSpecMenu.CustomSiteSpecification_PDFName))
+            if (string.IsNullOrEmpty(sSiteSpecMenu.JotSpecFileName))
             {
-                if (string.IsNullOrEmpty(sSiteSpecMenu.SiteSpecification_PDFName))
+                if (string.IsNullOrEmpty(sSiteSpecMenu.SiteSpecFileName))
                     return null;
             }
 

@@ -43,7 +43,7 @@ namespace Sitemaster.Network
                     var requestObj = new hq<long, string, List<SM_ProjectPhase>>(projectID, "EN", projectphases);
                     requestModal = Newtonsoft.Json.JsonConvert.SerializeObject(requestObj);
                     var response = await APIClient.GetResponseResult(APIClient.POST, $"{webAPIServer}{webAPIServerPath}{url}",
-                        requestModal, cancellationToken, projectID, client: _client);
+                        requestModal, cancellationToken, projectID, _client: _client);
                     if (response != null)
                     {
                         // A parse or save failure here is logged and shown but does not abort the
@@ -69,7 +69,7 @@ namespace Sitemaster.Network
                     }
                     // Progress is recorded whether or not the step succeeded. The elapsed time is
                     // measured from the start of this method.
-                    await Controllers.SizeApiController.SetProgress(url, projectID, DateTime.Now - dateTimeNow, true, client: _client);
+                    await Controllers.SizeApiController.SetProgress(url, projectID, DateTime.Now - dateTimeNow, true, _client: _client);
                     url = null;
                 }
                 #endregion
@@ -93,7 +93,7 @@ namespace Sitemaster.Network
                     requestModal = Newtonsoft.Json.JsonConvert.SerializeObject(webRecentEdits);
                     var path = $"{webAPIServer}{webAPIServerPath}{url}";
                     var response = await APIClient.GetResponseResult(APIClient.POST, path, requestModal, cancellationToken, projectID,
-                        client: _client);
+                        _client: _client);
                     if (response != null)
                     {
                         // This has no inner try, unlike the phase step. A bad response goes to the
@@ -106,7 +106,7 @@ namespace Sitemaster.Network
                         if (!isSuccess)
                         {
                             response = await APIClient.GetResponseResult(APIClient.POST, path, requestModal, cancellationToken,
-                                projectID, client: _client);
+                                projectID, _client: _client);
                             if (response != null)
                             {
                                 webRecentedits = Newtonsoft.Json.JsonConvert.DeserializeObject<List<WebRecentEditsBO>>(response);

@@ -32,7 +32,7 @@ namespace Sitemaster.Network
         /// sync has been stopped, returns true when every stage finishes, and throws when a fetch
         /// fails.
         /// </summary>
-        public async Task<bool> SyncSystemData(long projectID, IUpdateScreen updateScreen, System.Threading.CancellationToken? cancellationToken, HttpClient _client, bool isDayLightSaving)
+        public async Task<bool> SyncSystemData(long projectID, IUpdateScreen updateScreen, System.Threading.CancellationToken cancellationToken, HttpClient _client, bool isDayLightSaving)
         {
             bool isTaskSuccess = false;
             string apiPath = string.Empty;

@@ -117,7 +117,7 @@ namespace Sitemaster.Network
 
 											if (folderSyncImages != null)
 											{
-												var isSuccesFolderSync = mediaDl?.SaveMediaFolderSync(Mapper.Map<List<SM_ML_FolderSync>>(folderSyncImages.FolderStructure));
+												mediaDl?.SaveMediaFolderSync(Mapper.Map<List<SM_ML_FolderSync>>(folderSyncImages.FolderStructure));
 
 
 												var images = Mapper.Map<List<SM_ML_ShipPartImages>>(folderSyncImages.ImageDetails);

@@ -80,8 +80,8 @@ namespace Sitemaster.Network
                         throw new Exception(string.Format(ResourceConstants.SYNC_ERROR_MESSAGE_DURING, ResourceConstants.Documents));
                     }
                     List<SM_ML_MediaLibrary> documentMediaLibrary = Mapper.Map<List<SM_ML_MediaLibrary>>(masterData.FolderstructureAndImageDetails.DocumentMediaLibrary ?? new List<MediaLibraryBO>());
-                    new MediaDL().SaveMediaLibrary(documentMediaLibrary);
                     DBHelper.GetDBHelper().SaveProjectDocuments(Mapper.Map<List<SM_ML_Documents>>(masterData.FolderstructureAndImageDetails.DocumentDetails ?? new List<DocumentsBO>()), documentMediaLibrary);
+                    DBHelper.GetDBHelper().SaveMediaLibraryDocumentData(documentMediaLibrary);
                     DBHelper.GetDBHelper().SaveKeeperSyncDateTime(new SM_Mob_SyncDateTimeKeeper { TableName = apiPath, LastSyncDateTime = masterData.LastSyncDate, ProjectId = ProjectId });
                     await SizeApiController.SetProgress(apiPath, ProjectId, DateTime.Now - start, true, 0, 0, null, _client);
                 }

@@ -155,8 +155,8 @@ namespace Sitemaster.Network
                     // or stopped sync is attempted again next time.
                     if (isSynced)
                     {
-                        await SizeApiController.SetProgress("SMMobile/BELRANIXMobile/SyncIndexDetails_ByProject", projectId, DateTime.Now - syncStartTime, isCompleted: true, 0, 0, null, _client);
-                        await SizeApiController.SetProgress("SMMobile/BELRANIXMobile/GetIRWebDetails_Sync", projectId, DateTime.Now - syncStartTime, isCompleted: true, 0, 0, null, _client);
+                        await SizeApiController.SetProgress("SMMobile/BELRANIXMobile/SyncIndexDetails_ByProject", projectId, DateTime.Now - syncStartTime, remove: true, 0, 0, null, _client);
+                        await SizeApiController.SetProgress("SMMobile/BELRANIXMobile/GetIRWebDetails_Sync", projectId, DateTime.Now - syncStartTime, remove: true, 0, 0, null, _client);
                     }
                 }
                 else

@@ -16,6 +16,6 @@ namespace Sitemaster.Models.BusinessModel
         public string InnerException { get; set; }
         public DateTime TimeStamp { get; set; }
         public IncompleteSyncStatus status { get; set; }
-        public long ErrorRefId { get; set; }
+        public int? ErrorRefId { get; set; }
     }
 }

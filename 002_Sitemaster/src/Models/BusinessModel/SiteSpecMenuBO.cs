@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Sitemaster.Models.BusinessModel
 {
@@ -39,5 +40,6 @@ namespace Sitemaster.Models.BusinessModel
         public int SequenceNumber { get; set; }
 
         public bool ReSyncFile { get; set; }
+        public List<SiteSpecMenuBO> SiteSpecificationDoc { get; set; }
     }
 }
