@@ -95,7 +95,7 @@ namespace Sitemaster.DataBase
                 DateTime start = DateTime.Now;
                 try
                 {
-                    image.ImagePath = await ImageManager.UploadImageData(ImageManager.MediaContainer, projectId + "/" + image.ImageId + "_" + image.FileName, image.ImageData);
+                    image.ImagePath = await ImageManager.UploadImageData(ImageManager.MediaContainer(region), projectId + "/" + image.ImageId + "_" + image.FileName, image.ImageData);
                     _connection.Update(image);
                 }
                 catch (Exception ex)

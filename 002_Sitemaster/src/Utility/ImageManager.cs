@@ -6,21 +6,31 @@ using Microsoft.WindowsAzure.Storage.Blob;
 namespace Sitemaster.Utility
 {
     /// <summary>
-    /// Media and document files in the blob storage named by the setting SITEMASTER_AZURE_STORAGE
-    /// (a storage connection string; the local storage emulator when unset).
+    /// Media and document files in the blob storage whose blob endpoint the setting
+    /// SITEMASTER_AZURITE_BLOB names (the local storage emulator when unset), under the emulator's
+    /// development account.
     /// </summary>
     public static class ImageManager
     {
-        public const string StorageSetting = "SITEMASTER_AZURE_STORAGE";
+        public const string EndpointSetting = "SITEMASTER_AZURITE_BLOB";
 
-        /// <summary>
-        /// The container the device uploads its ship part images to.
-        /// </summary>
-        public const string MediaContainer = "shippartimages";
+        // The storage emulator's published development account.
+        private const string Account = "devstoreaccount1";
+        private const string AccountKey = "Eby8vdM02xNOcqFlqUwJPLlmEtlCDXJ1OUzFT50uSRZ6IFsuFq2UVErCz4I6tq/K1SZFPTOtr/KBHBeksoGMGw==";
 
         private static CloudStorageAccount GetStorageAccount()
         {
-            return CloudStorageAccount.Parse(Environment.GetEnvironmentVariable(StorageSetting) ?? "UseDevelopmentStorage=true");
+            string endpoint = Environment.GetEnvironmentVariable(EndpointSetting);
+            endpoint = string.IsNullOrEmpty(endpoint) ? "http://127.0.0.1:10000/" + Account : endpoint.TrimEnd('/');
+            return CloudStorageAccount.Parse("DefaultEndpointsProtocol=http;AccountName=" + Account + ";AccountKey=" + AccountKey + ";BlobEndpoint=" + endpoint + ";");
+        }
+
+        /// <summary>
+        /// The container of a region's media files.
+        /// </summary>
+        public static string MediaContainer(string region)
+        {
+            return "sitemaster-" + (string.IsNullOrEmpty(region) ? "eu" : region.ToLowerInvariant());
         }
 
         private static CloudBlockBlob GetBlob(string path)
