@@ -771,6 +771,12 @@ namespace Sitemaster.Network
 				// An empty or null response body counts as a failed upload.
 				if (!string.IsNullOrEmpty(response))
 				{
+					// The server answers with the records as it now holds them; they are kept on the device.
+					List<InspectionRecordBO> syncedRecords = JsonConvert.DeserializeObject<List<InspectionRecordBO>>(response);
+					if (syncedRecords != null && syncedRecords.Count > 0)
+					{
+						await new SyncDataDL().SaveWebInspectionRecordData(syncedRecords, updateScreen);
+					}
 					return true;
 				}
 				else
