@@ -53,7 +53,7 @@ namespace Sitemaster.DataBase
                     int count = 0;
                     // Sorted by TaskSequence descending, so the first entry holds the highest
                     // sequence; the check further down relies on this order.
-                    var records = inspectionRecords.Where(ir => ir.ProjectId == projectId && ir.SSISystemPositionId == IRSysPosId && ir.LLVImageId == item.LLVImageId)
+                    var records = inspectionRecords.Where(ir => ir.ProjectId == projectId && ir.SSISystemPositionId == IRSysPosId && ir.IRLLVImageId == item.LLVImageId)
                                    .Join(taskTypeCodes, ir => ir.TaskTypeCode, taskTypeCode => taskTypeCode.ReferenceCodeId, (ir, taskTypeCode) => new { ir, taskTypeCode })
                                    .Join(references.Where(a => a.IsDeleted == false), a => a.taskTypeCode.ReferenceCodeId, Ref => Ref.ReferenceCodeId, (a, Ref) => new { a, Ref })
                                    .OrderByDescending(a => a.a.taskTypeCode.TaskSequence)
@@ -123,7 +123,7 @@ namespace Sitemaster.DataBase
 
                         // Highest sequence among Dry Coat task types recorded on this image. With
                         // none, FirstOrDefault yields 0, which is why the count is checked below.
-                        var latestDCTaskSequenceList = (from a in inspectionRecords.Where(ir => ir.ProjectId == projectId && ir.SSISystemPositionId == IRSysPosId && ir.LLVImageId == item.LLVImageId).ToList().
+                        var latestDCTaskSequenceList = (from a in inspectionRecords.Where(ir => ir.ProjectId == projectId && ir.SSISystemPositionId == IRSysPosId && ir.IRLLVImageId == item.LLVImageId).ToList().
                                                             Join(references.Where(a => a.IsDeleted == false && a.ReferenceSubCategory == "Dry Coat"), ir => ir.TaskTypeCode, Ref => Ref.ReferenceCodeId, (ir, Ref) => new { ir, Ref })
                                                         join taskType in taskTypeCodes.ToList() on a.Ref.ReferenceCodeId equals taskType.ReferenceCodeId
                                                         select new

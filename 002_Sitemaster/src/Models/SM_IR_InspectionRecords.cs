@@ -13,6 +13,10 @@ namespace Sitemaster.Models
     public class SM_IR_InspectionRecords
     {
         public long? ParentIRId { get; set; }
+        public bool? InspectionComplete { get; set; }
+        public bool? IsBootTopSkipped { get; set; }
+        public DateTime? InspectionPassedOn { get; set; }
+        public long? SentStatusCodeId { get; set; }
         /// <summary>
         /// A field, not a property, so SQLite-net maps no column for it and audios are not stored
         /// with the record.

@@ -25,7 +25,7 @@ namespace Sitemaster.DataBase
             && (x.NonSpecCCSFlag == null || x.NonSpecCCSFlag == false) && x.WorkstepProgressed == true).ToList();
             // Drops any position referenced by a live, non-CCS inspection record whose workstep
             // has progressed. Both lists are in memory, so this is a nested scan.
-            positions = positions.Where(x => !irList.Any(i => i.SystemPosition == x.Id)).Distinct().ToList();
+            positions = positions.Where(x => !irList.Any(i => i.SSISystemPositionId == x.IrSysPosId)).Distinct().ToList();
 
             List<SM_SS_SiteSpecMenu> siteSpecList = _connection.Table<SM_SS_SiteSpecMenu>().Where(a => a.ProjectId == projectId).ToList();
 

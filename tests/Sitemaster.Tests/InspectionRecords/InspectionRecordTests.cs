@@ -1,0 +1,212 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using Sitemaster.Controllers;
+using Sitemaster.Controllers.Sync;
+using Sitemaster.DataBase;
+using Sitemaster.Interfaces;
+using Sitemaster.Models;
+using Sitemaster.Models.BusinessModel;
+using Sitemaster.Utility;
+using Xunit;
+
+namespace Sitemaster.Tests.InspectionRecords
+{
+    /// <summary>
+    /// Records created, checked, edited and deleted through the record controllers, as the record
+    /// screens drive them.
+    /// </summary>
+    [Collection("Database")]
+    public class InspectionRecordTests : IDisposable
+    {
+        private readonly IRFixture database = new IRFixture();
+
+        public void Dispose()
+        {
+            database.Dispose();
+        }
+
+        private class Screen : IUpdateScreen
+        {
+            public void PopulateData(object data) { }
+            public void ShowError(object data) { }
+            public void ShowDialog(object data) { }
+            public void ShowSuccess(object data) { }
+            public void NavigateToScreen() { }
+        }
+
+        private static readonly Screen screen = new Screen();
+
+        /// <summary>
+        /// A new controller for the record kind, with the fields its screen requires filled.
+        /// </summary>
+        private static BaseIRController NewRecord(string kind)
+        {
+            switch (kind)
+            {
+                case "SurfacePrep":
+                    IRFixture.Select(IRFixture.MainPosition, "SRPSR");
+                    var sp = new SurfacePrepController(screen, 0);
+                    sp.sM_IR_InspectionRecords.InspectionProgress = 40;
+                    sp.sM_IR_InspectionRecords.CoreAssessment = IRFixture.Code("SCO01", "CoreAssessment");
+                    sp.sM_IR_InspectionRecords.ContractorAction = IRFixture.Code("SCA01", "ContractorAction");
+                    sp.sM_IR_InspectionRecords.StepExtentInfo = new List<StepExtentBO> { new StepExtentBO { ActualStandartQuality = "Sa 2.5", ActualExtent = IRFixture.Code(Sitemaster.DataBase.RCDL.EXENT_VALUE_100) } };
+                    return sp;
+                case "CoatApply":
+                    IRFixture.Select(IRFixture.MainPosition, "ACSR1");
+                    var ac = new CoatApplyController(screen, "COAT_1_APPLY", 0);
+                    ac.sM_IR_InspectionRecords.InspectionProgress = 30;
+                    ac.sM_IR_InspectionRecords.CoreAssessment = IRFixture.Code("ACA01", "CoreAssessment");
+                    ac.sM_IR_InspectionRecords.ContractorAction = IRFixture.Code("ACT01", "ContractorAction");
+                    return ac;
+                case "CoatDry":
+                    // A dry coat checks a coat that has been applied.
+                    var apply = NewRecord("CoatApply");
+                    apply.sM_IR_InspectionRecords.InspectionDate = DateTime.Today.AddDays(-1);
+                    Save(apply);
+                    IRFixture.Select(IRFixture.MainPosition, "DCSR1");
+                    var dc = new CoatDryController(screen, 0);
+                    dc.sM_IR_InspectionRecords.InspectionProgress = 20;
+                    dc.sM_IR_InspectionRecords.CoreAssessment = IRFixture.Code("DCA01", "CoreAssessment");
+                    dc.sM_IR_InspectionRecords.ContractorAction = IRFixture.Code("DCT01", "ContractorAction");
+                    return dc;
+                case "FinalInspection":
+                    IRFixture.Select(IRFixture.MainPosition, "FISNP");
+                    var fi = new FinalInspectionController(screen, 0);
+                    fi.sM_IR_InspectionRecords.InspectionProgress = 10;
+                    return fi;
+                case "FWC":
+                    IRFixture.Select(IRFixture.SurveyPosition, "FWCSR");
+                    var fwc = new FWCController(screen, 0);
+                    fwc.sM_IR_InspectionRecords.CoreAssessment = IRFixture.Code("FWA01", "CoreAssessment");
+                    fwc.sM_IR_InspectionRecords.ContractorAction = IRFixture.Code("COA01", "ContractorAction");
+                    return fwc;
+                case "AFP":
+                    IRFixture.Select(IRFixture.SurveyPosition, "AFPSR");
+                    return new AFPController(screen, 0);
+                case "CCS":
+                    IRFixture.Select(IRFixture.SurveyPosition, "CCSSR");
+                    return new CCSController(screen, 0);
+                case "SecondarySystem_SP_A":
+                    IRFixture.Select(IRFixture.SecondaryPosition, "SRPSR");
+                    return new SecondarySystem_SP_AController(screen, 0);
+                default:
+                    IRFixture.Select(IRFixture.SecondaryPosition, "FISNP");
+                    var ssfi = new SecondarySystem_FI_Controller(screen, 0);
+                    ssfi.sM_IR_InspectionRecords.InspectionDate = DateTime.Today;
+                    ssfi.sM_IR_InspectionRecords.CoreAssessment = IRFixture.Code("FIA01", "CoreAssessment");
+                    return ssfi;
+            }
+        }
+
+        /// <summary>
+        /// Saves as the screen does; a rejected or failed save fails the test with the reasons
+        /// the app gave (validation errors, or the error it logged).
+        /// </summary>
+        private static void Save(BaseIRController controller)
+        {
+            int logged = DBHelper._connection.Table<SM_Mobile_ErrorLogs>().Count();
+            try
+            {
+                controller.ValidateAndSave();
+            }
+            catch (IRValidationException error)
+            {
+                Assert.Fail(string.Join("; ", error.ErrorMessages.Select(x => x.Text)));
+            }
+            var errors = DBHelper._connection.Table<SM_Mobile_ErrorLogs>().ToList().Skip(logged).ToList();
+            Assert.True(errors.Count == 0, string.Join("\n", errors.Select(x => x.Error_Message + " " + x.StackTrace)));
+            Assert.True(controller.sM_IR_InspectionRecords.InspectionRecordsID > 0);
+        }
+
+        [Theory]
+        [InlineData("SurfacePrep")]
+        [InlineData("CoatApply")]
+        [InlineData("CoatDry")]
+        [InlineData("FinalInspection")]
+        [InlineData("FWC")]
+        [InlineData("AFP")]
+        [InlineData("CCS")]
+        [InlineData("SecondarySystem_SP_A")]
+        [InlineData("SecondarySystem_FI")]
+        public void NewRecordIsStoredAndReadBack(string kind)
+        {
+            var controller = NewRecord(kind);
+            controller.sM_IR_InspectionRecords.NotificationComment = kind + " notes";
+
+            Save(controller);
+
+            long id = controller.sM_IR_InspectionRecords.InspectionRecordsID;
+            var reader = NewRecord(kind);
+            reader.GetRecordDetail(id, "");
+            Assert.Equal(kind + " notes", reader.sM_IR_InspectionRecords.NotificationComment);
+            Assert.Equal(IRFixture.ProjectId, reader.sM_IR_InspectionRecords.ProjectId);
+            Assert.Equal(controller.sM_IR_InspectionRecords.InspectionProgress, reader.sM_IR_InspectionRecords.InspectionProgress);
+            Assert.Equal(controller.sM_IR_InspectionRecords.Attendees?.Count ?? 0, reader.sM_IR_InspectionRecords.Attendees.Count);
+        }
+
+        [Fact]
+        public void FinalInspectionWithoutAttendeeIsNotStored()
+        {
+            var controller = NewRecord("FinalInspection");
+            controller.sM_IR_InspectionRecords.Attendees.Clear();
+            int before = DBHelper._connection.Table<SM_IR_InspectionRecords>().Count();
+
+            var error = Assert.Throws<IRValidationException>(() => controller.ValidateAndSave());
+
+            Assert.Contains(error.ErrorMessages, x => x.Text == "Select_Attendees");
+            Assert.Same(error.ErrorMessages, controller.ExceptionList);
+            Assert.Equal(before, DBHelper._connection.Table<SM_IR_InspectionRecords>().Count());
+        }
+
+        [Fact]
+        public void StartBeforeThePreviousStepEndedIsRejected()
+        {
+            var prep = NewRecord("SurfacePrep");
+            prep.sM_IR_InspectionRecords.InspectionDate = DateTime.Today;
+            prep.sM_IR_InspectionRecords.StartTime = new TimeSpan(10, 0, 0);
+            prep.sM_IR_InspectionRecords.Duration = new TimeSpan(2, 0, 0);
+            Save(prep);
+            var apply = NewRecord("CoatApply");
+            apply.sM_IR_InspectionRecords.InspectionDate = DateTime.Today;
+            apply.sM_IR_InspectionRecords.StartTime = new TimeSpan(11, 0, 0);
+
+            var error = Assert.Throws<IRValidationException>(() => apply.ValidateAndSave());
+
+            Assert.Contains(error.ErrorMessages, x => x.Text == Sitemaster.Constants.ResourceConstants.IRStartTimeBeforePrevious && x.ModelProperty == "StartTime");
+        }
+
+        [Fact]
+        public void EditedRecordIsSavedAgain()
+        {
+            var controller = NewRecord("SurfacePrep");
+            Save(controller);
+            long id = controller.sM_IR_InspectionRecords.InspectionRecordsID;
+
+            var editor = new SurfacePrepController(screen, id);
+            editor.sM_IR_InspectionRecords.NotificationComment = "edited";
+            Save(editor);
+
+            var reader = new SurfacePrepController(screen, id);
+            Assert.Equal("edited", reader.sM_IR_InspectionRecords.NotificationComment);
+            Assert.Equal(1, DBHelper._connection.Table<SM_IR_InspectionRecords>().Count(x => x.InspectionRecordsID == id));
+        }
+
+        [Fact]
+        public void DeletedRecordLeavesTheZoneLog()
+        {
+            var controller = NewRecord("SurfacePrep");
+            Save(controller);
+            long id = controller.sM_IR_InspectionRecords.InspectionRecordsID;
+            var irCommonDL = new IRCommonDL();
+            var record = IRCommonDL.GetLLVIRLog(IRFixture.ProjectId, 0, IRFixture.MainPosition, true).Single(x => x.InspectionRecordsID == id);
+
+            Assert.True(irCommonDL.checkIRcanbeDeleted(record));
+            irCommonDL.DeleteIR(record, 0);
+
+            Assert.DoesNotContain(IRCommonDL.GetLLVIRLog(IRFixture.ProjectId, 0, IRFixture.MainPosition, true), x => x.InspectionRecordsID == id);
+            Assert.True(DBHelper._connection.Table<SM_IR_Attendees>().Where(x => x.InspectionRecordsID == id).ToList().All(x => x.isDelete == true));
+        }
+    }
+}
