@@ -6,8 +6,8 @@ using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
 using Java.Lang;
-using Alvotec.Constants;
-using Alvotec.Models;
+using Sitemaster.Constants;
+using Sitemaster.Models;
 using static Android.Widget.Filter;
 
 namespace Sitemaster.Droid

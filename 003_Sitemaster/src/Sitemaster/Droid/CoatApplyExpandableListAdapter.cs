@@ -8,11 +8,9 @@ using Android.Views.InputMethods;
 using Android.Widget;
 using Java.Lang;
 using Sitemaster.Controllers;
-using Android.Support.V4.Content.Res;
 using Android.Content.Res;
 using Sitemaster.Droid.UI.Row;
 using Sitemaster.Utility;
-using Android.Support.V4.Widget;
 
 namespace Sitemaster.Droid
 {

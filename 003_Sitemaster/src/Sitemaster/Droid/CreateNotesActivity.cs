@@ -10,8 +10,6 @@ namespace Sitemaster.Droid
     using Android.Widget;
     using Models.BusinessModel;
     using Utility;
-    using static Android.App.ActionBar;
-    using Android.Locations;
     using Plugin.CurrentActivity;
 
     /// <summary>

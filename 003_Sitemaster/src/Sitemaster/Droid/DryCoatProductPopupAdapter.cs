@@ -1,5 +1,4 @@
 using Android.App;
-using Android.Support.V4.Widget;
 using Android.Views;
 using Android.Widget;
 using System;

@@ -3,7 +3,6 @@ using Android.Views;
 using Android.Widget;
 using Sitemaster.Models;
 using Sitemaster.Constants;
-using Sitemaster.Utilities.Helpers;
 using System.Collections.Generic;
 using System.Linq;
 using Sitemaster.Models.BusinessModel;

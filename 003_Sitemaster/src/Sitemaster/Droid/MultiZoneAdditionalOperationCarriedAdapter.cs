@@ -8,7 +8,6 @@ using Android.Widget;
 using Sitemaster.Controllers;
 using Sitemaster.DataBase;
 using Sitemaster.Droid.UI.Row;
-using Sitemaster.Droid.UI.Screens;
 using Sitemaster.Interfaces;
 using Sitemaster.Models.BusinessModel;
 

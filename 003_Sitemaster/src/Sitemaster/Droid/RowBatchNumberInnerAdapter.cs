@@ -17,13 +17,9 @@ using Sitemaster.Droid.UI.Views;
 using Sitemaster.Interfaces;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Models.UI;
 
 using static Android.Views.ViewGroup;
-using static Java.Util.Jar.Attributes;
 using static System.Net.Mime.MediaTypeNames;
-using static Xamarin.Google.Android.Material.Tabs.TabLayout;
-using Calendar = Java.Util.Calendar;
 
 namespace Sitemaster.Droid
 {

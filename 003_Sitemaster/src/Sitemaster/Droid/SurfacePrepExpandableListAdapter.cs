@@ -8,7 +8,6 @@ using Android.Views.InputMethods;
 using Android.Widget;
 using Java.Lang;
 using Sitemaster.Controllers;
-using Android.Support.V4.Content.Res;
 using Android.Content.Res;
 using Sitemaster.Droid.UI.Row;
 using Sitemaster.Utility;

@@ -1,4 +1,3 @@
-using AndroidX.Core.Content.Res;
 
 using Android.Content;
 using Android.Content.Res;

@@ -2,10 +2,9 @@ using Android.Views;
 using System;
 using System.Linq;
 using Android.Content;
-using Org.Xmlpull.V1;
-using Alvotec.Models.BusinessModel;
-using Alvotec.Controllers;
-using Alvotec.Utility;
+using Sitemaster.Models.BusinessModel;
+using Sitemaster.Controllers;
+using Sitemaster.Utility;
 using Sitemaster.Droid.UI.Fragments;
 using System.Text.RegularExpressions;
 

@@ -7,11 +7,11 @@ using Android.Runtime;
 using Android.Views;
 using Android.Views.InputMethods;
 using AndroidX.RecyclerView.Widget;
-using Alvotec.Controllers;
-using Alvotec.DataBase;
-using Alvotec.Interfaces;
-using Alvotec.Models;
-using Alvotec.Models.BusinessModel;
+using Sitemaster.Controllers;
+using Sitemaster.DataBase;
+using Sitemaster.Interfaces;
+using Sitemaster.Models;
+using Sitemaster.Models.BusinessModel;
 
 namespace Sitemaster.Droid.UI.Row
 {

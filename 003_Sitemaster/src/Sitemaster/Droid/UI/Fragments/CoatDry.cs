@@ -15,7 +15,6 @@ using Google.Android.Material.Tabs;
 
 using Sitemaster.Controllers;
 using Sitemaster.Droid.UI.Row;
-using Sitemaster.Helper;
 using Sitemaster.Interfaces;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Utility;
@@ -24,11 +23,7 @@ using System;
 using System.Collections.Generic;
 
 using static Android.Views.View;
-using static Android.Webkit.WebStorage;
-using static Sitemaster.DataBase.IR_SpecificationDL;
-using static Sitemaster.DataBase.M_Tank_DataDL;
 
-using ActionBar = AndroidX.AppCompat.App.ActionBar;
 
 namespace Sitemaster.Droid.UI.Fragments
 {

@@ -13,12 +13,10 @@ using Sitemaster.Utility;
 using Sitemaster.Controllers;
 using Sitemaster.Droid.UI.Row;
 using Sitemaster.Controllers.Sync;
-using static Java.Util.Jar.Attributes;
 using AndroidX.ViewPager.Widget;
 using Android.Widget;
 using Android.Views.InputMethods;
 using AndroidX.Core.View;
-using Sitemaster.Resources.StringResources;
 
 namespace Sitemaster.Droid.UI.Fragments
 {

@@ -5,17 +5,14 @@ using System.Linq;
 using Android.Content;
 using Android.Graphics;
 using Android.OS;
-using Android.Renderscripts;
 using Android.Text;
 using Android.Util;
 using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
 using AndroidX.AppCompat.App;
-using Java.Sql;
 using Sitemaster.Controllers;
 using Sitemaster.DataBase;
-using Sitemaster.Global;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
 

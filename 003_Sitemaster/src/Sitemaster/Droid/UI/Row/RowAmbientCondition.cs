@@ -12,14 +12,11 @@ using AndroidX.Core.Content;
 using AutoMapper;
 using Sitemaster.Controllers;
 using Sitemaster.Controllers.Sync;
-using Sitemaster.Droid.InspectionRecords.AmbientConditions;
-using Sitemaster.Droid.UI.AmbientConditions;
 using Sitemaster.Droid.Utils;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Utility;
 
-using static Sitemaster.Models.CustomDataModel;
 
 namespace Sitemaster.Droid.UI.Row
 {

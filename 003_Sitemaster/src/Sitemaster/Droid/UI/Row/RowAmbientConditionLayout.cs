@@ -14,7 +14,6 @@ using Android.Widget;
 using AndroidX.Core.Content;
 using Sitemaster.Controllers;
 using Sitemaster.DataBase;
-using Sitemaster.Droid.UI.Controls;
 using Sitemaster.Droid.UI.Views;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;

@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Timers;
-using static Android.App.ActionBar;
 
 namespace Sitemaster.Droid.UI.Row
 {

@@ -22,8 +22,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Net.Mail;
 using System.Threading.Tasks;
-using static Android.Icu.Text.Transliterator;
-using static Android.Provider.Settings;
 
 namespace Sitemaster.Droid.UI.Row
 {

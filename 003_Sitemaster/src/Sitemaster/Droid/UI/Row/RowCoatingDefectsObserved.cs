@@ -10,7 +10,6 @@ using Newtonsoft.Json;
 using Sitemaster.DataBase;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.WebService.Services;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
