@@ -56,15 +56,16 @@ namespace Sitemaster.Controllers.Sync
         }
 
         /// <summary>
-        /// Checks every record type shares; errors go to ExceptionList.
+        /// Checks every record type shares; errors go to ExceptionList. A timeline marked not
+        /// applicable waives the date and start time, as in the completeness check.
         /// </summary>
-        public virtual void ValidateAndSave(string taskType)
+        public void ValidateAndSave(string taskType)
         {
-            if (!sM_IR_InspectionRecords.InspectionDate.HasValue)
+            if (!sM_IR_InspectionRecords.NATimeline && !sM_IR_InspectionRecords.InspectionDate.HasValue)
             {
                 ExceptionList.Add(new ErrorMessage { Text = "IRInspDate", TabTypeText = AppResources.Timing, InspectionType = taskType, Id = -1, ModelProperty = ModelPropertyConstants.InspectionDate });
             }
-            if (!sM_IR_InspectionRecords.StartTime.HasValue)
+            if (!sM_IR_InspectionRecords.NATimeline && !sM_IR_InspectionRecords.StartTime.HasValue)
             {
                 ExceptionList.Add(new ErrorMessage { Text = "IRStartTime", TabTypeText = AppResources.Timing, InspectionType = taskType, Id = -1, ModelProperty = ModelPropertyConstants.StartTime });
             }
