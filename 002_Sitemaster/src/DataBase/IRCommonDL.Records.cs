@@ -387,10 +387,10 @@ namespace Sitemaster.DataBase
         }
 
         /// <summary>
-        /// Choices for the next empty level of a product pick (type, family, market name, colour).
-        /// Colours end with "Other" for a free colour.
+        /// Choices for the next empty level of a product pick: type, family, market name, then
+        /// colour.
         /// </summary>
-        public static List<string> GetSecondarySystemProductDetails(ProductDetailsFetch productDetails)
+        public static List<string> GetProductDetails(ProductDetailsFetch productDetails)
         {
             var products = _connection.Table<SM_MD_Products>().Where(x => x.IsDeleted != true).ToList();
             if (string.IsNullOrEmpty(productDetails.BasicProductType))
@@ -407,9 +407,49 @@ namespace Sitemaster.DataBase
             {
                 return products.Select(x => x.BrandFamilyDetail).Where(x => !string.IsNullOrEmpty(x)).Distinct().OrderBy(x => x).ToList();
             }
-            var colours = products.Where(x => x.BrandFamilyDetail == productDetails.BrandFamilyDetail).Select(x => x.Colour).Where(x => !string.IsNullOrEmpty(x)).Distinct().OrderBy(x => x).ToList();
-            colours.Add("Other");
-            return colours;
+            return products.Where(x => x.BrandFamilyDetail == productDetails.BrandFamilyDetail).Select(x => x.Colour).Where(x => !string.IsNullOrEmpty(x)).Distinct().OrderBy(x => x).ToList();
+        }
+
+        /// <summary>
+        /// Product pick for a secondary system; colours end with "Other" for a free colour.
+        /// </summary>
+        public static List<string> GetSecondarySystemProductDetails(ProductDetailsFetch productDetails)
+        {
+            var choices = GetProductDetails(productDetails);
+            if (!string.IsNullOrEmpty(productDetails.BasicProductType) && !string.IsNullOrEmpty(productDetails.BrandFamily) && !string.IsNullOrEmpty(productDetails.BrandFamilyDetail))
+            {
+                choices.Add("Other");
+            }
+            return choices;
+        }
+
+        /// <summary>
+        /// Master product of the picked family and market name.
+        /// </summary>
+        public static long GetProductIdForCDI(ProductDetailsFetch productDetails)
+        {
+            return _connection.Table<SM_MD_Products>().Where(x => x.BrandFamily == productDetails.BrandFamily && x.BrandFamilyDetail == productDetails.BrandFamilyDetail && x.IsDeleted != true).ToList().Select(x => x.ProductId).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// Choices for the next empty level of a competitor product pick: family, then name.
+        /// </summary>
+        public static List<string> GetCompetitorDetails(CompetitorDetailsFetch competitorDetails)
+        {
+            var products = _connection.Table<SM_INT_Competitor>().Where(x => x.IsDeleted == false && x.CompetitorNameId == competitorDetails.competitorNameId && x.FunctionalArea == competitorDetails.FunctionalArea).ToList();
+            if (string.IsNullOrEmpty(competitorDetails.ProductFamily))
+            {
+                return products.Select(x => x.ProductFamily).Where(x => !string.IsNullOrEmpty(x)).Distinct().OrderBy(x => x).ToList();
+            }
+            return products.Where(x => x.ProductFamily == competitorDetails.ProductFamily).Select(x => x.ProductName).Where(x => !string.IsNullOrEmpty(x)).Distinct().OrderBy(x => x).ToList();
+        }
+
+        /// <summary>
+        /// Competitor product of the picked family and name.
+        /// </summary>
+        public static long GetCompetitorIdForCDI(CompetitorDetailsFetch competitorDetails)
+        {
+            return _connection.Table<SM_INT_Competitor>().Where(x => x.IsDeleted == false && x.CompetitorNameId == competitorDetails.competitorNameId && x.ProductFamily == competitorDetails.ProductFamily && x.ProductName == competitorDetails.ProductName).ToList().Select(x => x.CompetitorId).FirstOrDefault();
         }
 
         /// <summary>
