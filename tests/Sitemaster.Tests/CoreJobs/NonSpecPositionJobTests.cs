@@ -1,0 +1,44 @@
+using Sitemaster.Controllers;
+using Sitemaster.Models;
+using Sitemaster.Models.BusinessModel;
+using Xunit;
+using static Sitemaster.Tests.CoreJobs.SyncedProjectFixture;
+
+namespace Sitemaster.Tests.CoreJobs
+{
+    /// <summary>
+    /// Adding a non-spec position with its zone.
+    /// </summary>
+    [Collection("Database")]
+    public class NonSpecPositionJobTests : IClassFixture<SyncedProjectFixture>
+    {
+        private readonly SyncedProjectFixture fixture;
+        private readonly NSPCCSController controller = new NSPCCSController(new RecordingScreen());
+
+        public NonSpecPositionJobTests(SyncedProjectFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        [Fact]
+        public void AddsANonSpecPositionAndZone()
+        {
+            // The zone with a record is taken; the free one is offered.
+            var zone = Assert.Single(controller.FilterZoneByPositionalGroup(HullGroup, ProjectId));
+            Assert.Equal(EmptyZone, zone.SharedHullMapID);
+            var position = new SystemPositionsBO { ProjectId = ProjectId, PositionalGroup = HullGroup, Position = SideBottom, Zones = new List<long> { zone.SharedHullMapID.Value } };
+
+            Assert.Empty(controller.SavePositionData(position, ProjectId, false));
+
+            var saved = Assert.Single(fixture.Connection.Table<SM_SS_SystemPositions>().Where(x => x.NonSpecCcsPosition == 1).ToList());
+            Assert.Equal(SideBottom, saved.Position);
+            Assert.Equal(HullGroup, saved.PositionalGroup);
+        }
+
+        [Fact]
+        public void APositionWithoutGroupIsRefused()
+        {
+            Assert.Equal(new[] { "PositionalGroup" }, controller.SavePositionData(new SystemPositionsBO { ProjectId = ProjectId }, ProjectId, false));
+        }
+    }
+}
