@@ -16,9 +16,11 @@ namespace Sitemaster.DataBase
     {
         public List<DocumentsBO> GetProjectDocuments(long projectId)
         {
+            // sqlite-net cannot run the enum lookup inside the query, so it is read first.
+            string documents = StringEnum.GetStringValue(Constants.MediaType.Documents);
             List<long?> docList = _connection.Table<SM_ML_MediaLibrary>()
                 .Where(p => p.ProjectId == projectId && p.IsDeleted == false &&
-                (p.MediaType == StringEnum.GetStringValue(Constants.MediaType.Documents))).Select(x=>x.DocumentId).ToList();
+                (p.MediaType == documents)).Select(x=>x.DocumentId).ToList();
 
             // Sorting by UpdateDate happens in memory after mapping. A document linked by several
             // library rows appears once.
@@ -42,8 +44,9 @@ namespace Sitemaster.DataBase
 
         public List<DocumentsBO> GetPDPProjectDocuments(long projectId)
         {
+            string documents = StringEnum.GetStringValue(Constants.MediaType.Documents);
             var List = _connection.Table<SM_ML_MediaLibrary>().Where(p => p.ProjectId == projectId && p.IsDeleted == false &&
-            (p.MediaType == StringEnum.GetStringValue(Constants.MediaType.Documents))).ToList();
+            (p.MediaType == documents)).ToList();
 
             var DocumentList = _connection.Table<SM_ML_Documents>().Where(p => p.DocumentPath != null && p.DocumentPath != string.Empty).ToList();
 
