@@ -117,7 +117,8 @@ namespace Sitemaster.Tests
             Assert.Contains(screen.Popups, x => x.FirstBlackMessage == "SYNC_INDEX_MESSAGE");
 
             // A record saved on the device goes up with the next sync.
-            connection.Insert(new SM_IR_InspectionRecords { ProjectId = ProjectId, TaskTypeCode = 1000, RecordName = "Job test record", Sync = 0, CreatedDate = DateTime.Now, UpdatedDate = DateTime.Now });
+            long position = connection.Table<SM_SS_SystemPositions>().Where(x => x.ProjectId == ProjectId).First().IrSysPosId;
+            connection.Insert(new SM_IR_InspectionRecords { ProjectId = ProjectId, SSISystemPositionId = position, TaskTypeCode = 1000, RecordName = "Job test record", Sync = 0, CreatedDate = DateTime.Now, UpdatedDate = DateTime.Now });
             await Sync();
 
             using (var client = new HttpClient())
