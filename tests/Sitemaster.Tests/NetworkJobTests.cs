@@ -67,6 +67,8 @@ namespace Sitemaster.Tests
 
         private async Task Sync()
         {
+            // The project the user has opened, as the app keeps it.
+            DataFlowClass.ProjectId = ProjectId;
             DataFlowClass.IsSyncComplete = false;
             new IndexController(screen, CancellationToken.None).SyncVessel(ProjectId, false);
             await screen.WaitFor(() => DataFlowClass.IsSyncComplete);
@@ -135,8 +137,8 @@ namespace Sitemaster.Tests
         public async Task SyncWithTheServerStoppedMidwayLogsTheIncompleteSync()
         {
             await LogIn();
-            // The server goes away once the sync has started downloading the project.
-            screen.OnPopup = popup => { if (popup.FirstBlackMessage == "SYNC_INDEX_MESSAGE") server.Stop(); };
+            // The server goes away once the sync has reached the system data.
+            screen.OnPopup = popup => { if (popup.FirstBlackMessage == "SYNC_SYSTEMDATA_MESSAGE") server.Stop(); };
             await Sync();
 
             var last = screen.Popups.Last();
