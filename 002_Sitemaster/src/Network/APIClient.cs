@@ -188,7 +188,7 @@ namespace Sitemaster.Network
                             { "Random Number", RandomNumber.ToString() },
                             { "Project ID", projectId.ToString() },
                             { "TS Nation", tsNationID.ToString() },
-                            { "User ID", userDetails.EmployeeId.ToString() },
+                            { "User ID", userDetails != null ? userDetails.EmployeeId.ToString() : string.Empty },
                             { "Device Model", CrossDeviceInfo.Current.Manufacturer.ToString() + " - " + CrossDeviceInfo.Current.Model.ToString() },
                             { "Device OS", CrossDeviceInfo.Current.Platform.ToString() + " - " + CrossDeviceInfo.Current.Version},
                             { "Timestamp", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")},
@@ -225,7 +225,7 @@ namespace Sitemaster.Network
                             { "Random Number", RandomNumber.ToString() },
                             { "Project ID", projectId.ToString() },
                             { "TS Nation", tsNationID.ToString() },
-                            { "User ID", userDetails.EmployeeId.ToString() },
+                            { "User ID", userDetails != null ? userDetails.EmployeeId.ToString() : string.Empty },
                             { "Device Model", CrossDeviceInfo.Current.Manufacturer.ToString() + " - " + CrossDeviceInfo.Current.Model.ToString() },
                             { "Device OS", CrossDeviceInfo.Current.Platform.ToString() + " - " + CrossDeviceInfo.Current.Version},
                             { "Timestamp", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")},
@@ -641,8 +641,9 @@ namespace Sitemaster.Network
         {
             bool isLocalReachable = false;
             bool isReachChina = false;
-            var WebAdd = "http://www.google.com";
-            var WebAddChina = "http://www.baidu.com/";
+            // With the API address set, the probes go to that server.
+            var WebAdd = Environment.GetEnvironmentVariable("SITEMASTER_WEBAPI") != null ? APIInterface.webAPIServer : "http://www.google.com";
+            var WebAddChina = Environment.GetEnvironmentVariable("SITEMASTER_WEBAPI") != null ? APIInterface.webAPIServer : "http://www.baidu.com/";
             isLocalReachable = await CrossConnectivity.Current.IsRemoteReachable(WebAdd, 80, 3000);
             if (!isLocalReachable)
             {
