@@ -55,9 +55,9 @@ namespace Sitemaster.Droid
                 convertView = LayoutInflater.From(parent.Context).
                     Inflate(Resource.Layout.notobservedreason_dropdownitems, parent, false);
                 TextView textValue = convertView.FindViewById<TextView>(Resource.Id.dropdowntextview);
-                convertView.Tag = new Alvotec.Droid.ViewHolder() { TextValue = textValue };
+                convertView.Tag = new ViewHolder() { TextValue = textValue };
             }
-            (convertView.Tag as Alvotec.Droid.ViewHolder).TextValue.Text = _mlstdropdownDetailsBOs[position].Value;
+            (convertView.Tag as ViewHolder).TextValue.Text = _mlstdropdownDetailsBOs[position].Value;
             return convertView;
         }
     }

@@ -1,4 +1,5 @@
 using Android.Content;
+using Android.Views;
 using Android.Widget;
 using Java.Lang;
 using Sitemaster.Models.BusinessModel;
