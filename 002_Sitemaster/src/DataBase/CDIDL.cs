@@ -5,8 +5,8 @@ namespace Sitemaster.DataBase
     public partial class CDIDL : DBHelper
     {
         /// <summary>
-        /// Static, so every CDIDL instance shares this one flag; starts false.
+        /// Read through the CDIDL instance that saved (CDILiveActivity); starts false.
         /// </summary>
-        public static bool isErrorMessage = false;
+        public bool isErrorMessage = false;
     }
 }

@@ -116,6 +116,12 @@ namespace Sitemaster.Models.BusinessModel
         public List<string> OptionalRequirements { get; set; }
         public List<string> OptionalFreeText { get; set; }
         public List<string> RecomFreeText { get; set; }
+        public Nullable<long> RecommExtent { get; set; }
+        public Nullable<decimal> OtherRecommExtent { get; set; }
+        public string SpecifiedExtent { get; set; }
+        public Nullable<decimal> OtherSSExtent { get; set; }
+        public Nullable<long> ReferenceCode { get; set; }
+        public List<RefStdBO> RefStdValues { get; set; }
     }
 
 }
