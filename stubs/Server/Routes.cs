@@ -218,6 +218,11 @@ namespace Server
             {
                 string api = (string)entry["Key"];
                 var since = entry["Value"]?["LastSyncDate"] is JToken date && date.Type != JTokenType.Null ? Http.Date(date) : DateTime.MinValue;
+                // SyncSystemData's first three steps are required: their routes send the whole list each time.
+                if (api != null && (api.EndsWith("GetAllProductMasterDataByProject") || api.EndsWith("GetAllProductThinnerMasterDataByProject") || api.EndsWith("GetAllApplicationGuideTemperature")))
+                {
+                    since = DateTime.MinValue;
+                }
                 var measure = downloads.Catalogue.TryGetValue(api ?? string.Empty, out var payload) ? Downloads.Measure(payload(user, projectId, since)) : (0, 0L);
                 list.Add(new JObject
                 {

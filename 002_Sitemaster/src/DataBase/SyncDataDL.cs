@@ -154,6 +154,13 @@ namespace Sitemaster.DataBase
 
                 // Mapping to BO 
                 List<Models.BusinessModel.InspectionRecordBO> mappedIRCollection = AutoMapper.Mapper.Map<List<Models.SM_IR_InspectionRecords>, List<Models.BusinessModel.InspectionRecordBO>>(IRList);
+                // The record map leaves child rows out; the ones read below go across here.
+                for (int i = 0; i < IRList.Count; i++)
+                {
+                    mappedIRCollection[i].TaskMediaMapping = new System.Collections.ObjectModel.ObservableCollection<TaskMediaMappingBO>(AutoMapper.Mapper.Map<List<TaskMediaMappingBO>>(IRList[i].TaskMediaMapping ?? new List<SM_ML_TaskMediaMapping>()));
+                    mappedIRCollection[i].ProductInfo = new System.Collections.ObjectModel.ObservableCollection<BELRANIXProductsInfoBO>(AutoMapper.Mapper.Map<List<BELRANIXProductsInfoBO>>(IRList[i].ProductsInfo ?? new List<SM_IR_ProductsInfo>()));
+                    mappedIRCollection[i].ApplyCoatsForDC = AutoMapper.Mapper.Map<List<AC_DCBO>>(IRList[i].AC_DCs ?? new List<SM_IR_AC_DC>());
+                }
 
                 foreach (var IR in mappedIRCollection)
                 {
