@@ -74,6 +74,8 @@ namespace Android.Views
         {
             bool OnDown(MotionEvent e);
 
+            void OnLongPress(MotionEvent e);
+
             bool OnSingleTapUp(MotionEvent e);
         }
 
@@ -89,6 +91,10 @@ namespace Android.Views
             public virtual bool OnDown(MotionEvent e)
             {
                 return false;
+            }
+
+            public virtual void OnLongPress(MotionEvent e)
+            {
             }
 
             public virtual bool OnSingleTapUp(MotionEvent e)
