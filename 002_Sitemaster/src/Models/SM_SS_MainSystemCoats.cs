@@ -6,6 +6,7 @@ namespace Sitemaster.Models
 {
     public class SM_SS_MainSystemCoats
     {
+        public int? StageApplied { get; set; }
         /// <summary>
         /// The caller supplies Id, not SQLite. A row left with Id 0 clashes with any other such
         /// row.
@@ -15,7 +16,7 @@ namespace Sitemaster.Models
         [ForeignKey(typeof(SM_SS_SiteSpec))]
         public long SiteSpecId { get; set; }
         public long? IRCoatsId { get; set; }
-        public long? SelnoVikSystemId { get; set; }
+        public long? JotSpecSystemId { get; set; }
         [ForeignKey(typeof(SM_SS_MainCoatingSystems))]
         public long MainCoatingSystemId { get; set; }
         public int MainSeqNo { get; set; }
