@@ -202,13 +202,13 @@ namespace Sitemaster.Droid
                 if (pdfData == null)
                 {
                     var viewDialog = new DialogViews(this);
-                    viewDialog.ShowPdfDownloadError(Constants.Utility.GetLocalizedString(this, "NoFileDownload"));
+                    viewDialog.ShowPdfDownloadError(Utility.GetLocalizedString(this, "NoFileDownload"));
                     return;
                 }
                 if (pdfData.Length == 0)
                 {
                     var viewDialog = new DialogViews(this);
-                    viewDialog.ShowPdfDownloadError(Constants.Utility.GetLocalizedString(this, "NoFileDownload"));
+                    viewDialog.ShowPdfDownloadError(Utility.GetLocalizedString(this, "NoFileDownload"));
                     return;
                 }
                 // The suffix is only the millisecond component (0–999) of the current UTC time.
@@ -231,13 +231,13 @@ namespace Sitemaster.Droid
                 if (pdfData == null)
                 {
                     var viewDialog = new DialogViews(this);
-                    viewDialog.ShowPdfDownloadError(Constants.Utility.GetLocalizedString(this, "NoFileDownload"));
+                    viewDialog.ShowPdfDownloadError(Utility.GetLocalizedString(this, "NoFileDownload"));
                     return;
                 }
                 if (pdfData.Length == 0)
                 {
                     var viewDialog = new DialogViews(this);
-                    viewDialog.ShowPdfDownloadError(Constants.Utility.GetLocalizedString(this, "NoFileDownload"));
+                    viewDialog.ShowPdfDownloadError(Utility.GetLocalizedString(this, "NoFileDownload"));
                     return;
                 }
                 fileName = $"{specFileName}_{DateTime.UtcNow.Millisecond.ToString()}.pdf";
@@ -321,7 +321,7 @@ namespace Sitemaster.Droid
             {
                 Console.WriteLine("pp" + e.Message);
                 var viewDialog = new DialogViews(this);
-                viewDialog.ShowError(Constants.Utility.GetLocalizedString(this, "StoragePermission"), false);
+                viewDialog.ShowError(Utility.GetLocalizedString(this, "StoragePermission"), false);
             }
         }
         /// <summary>
@@ -373,7 +373,7 @@ namespace Sitemaster.Droid
                     catch (Exception)
                     {
                         var viewDialog1 = new DialogViews(this);
-                        viewDialog1.ShowError(Constants.Utility.GetLocalizedString(this, "SomethingWrong"), false);
+                        viewDialog1.ShowError(Utility.GetLocalizedString(this, "SomethingWrong"), false);
                     }
                 }
                 else
@@ -391,7 +391,7 @@ namespace Sitemaster.Droid
                     catch (Exception)
                     {
                         var viewDialog1 = new DialogViews(this);
-                        viewDialog1.ShowError(Constants.Utility.GetLocalizedString(this, "SomethingWrong"), false);
+                        viewDialog1.ShowError(Utility.GetLocalizedString(this, "SomethingWrong"), false);
                     }
                 }
             }
@@ -788,7 +788,7 @@ namespace Sitemaster.Droid
                     if (data)
                     {
                         var viewDialog = new DialogViews(this);
-                        viewDialog.ShowError(Constants.Utility.GetLocalizedString(this, "Issue_SiteSpec_TSStart"), false);
+                        viewDialog.ShowError(Utility.GetLocalizedString(this, "Issue_SiteSpec_TSStart"), false);
                     }
                     else
                     {

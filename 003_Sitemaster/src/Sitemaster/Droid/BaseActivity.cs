@@ -21,7 +21,6 @@ using AndroidX.DrawerLayout.Widget;
 using AndroidX.AppCompat.App;
 using Android.Content.PM;
 using Sitemaster.Controllers;
-using Sitemaster.Droid.Static;
 using Sitemaster.Droid.UI.Fragments;
 using Sitemaster.Droid.UI.Views;
 using Sitemaster.Droid.Utils;
@@ -30,7 +29,6 @@ using Sitemaster.Models.BusinessModel;
 using Sitemaster.Utility;
 using Environment = Android.OS.Environment;
 using Google.Android.Material.Navigation;
-using Sitemaster.Models.DataModel;
 using System.Text.RegularExpressions;
 using System.Collections.ObjectModel;
 

@@ -8,20 +8,16 @@ using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Sitemaster.Models;
 using Sitemaster.Constants;
-using Sitemaster.Utilities.Helpers;
 using DataTable = System.Data.DataTable;
 using System;
-using Sitemaster.Database.Models;
 using AndroidX.DrawerLayout.Widget;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using Plugin.Connectivity;
 using Plugin.CurrentActivity;
 using Newtonsoft.Json;
-using Sitemaster.Config;
 using Android.Runtime;
 using Color = Android.Graphics.Color;
-using Sitemaster.UI.Adapters;
 
 namespace Sitemaster.Droid
 {

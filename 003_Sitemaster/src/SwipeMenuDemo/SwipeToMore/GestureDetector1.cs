@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Util;
 using Android.Views;
 using AndroidX.RecyclerView.Widget;
-using static Android.Icu.Text.CaseMap;
 
 namespace SwipeMenuDemo.SwipeToMore
 {

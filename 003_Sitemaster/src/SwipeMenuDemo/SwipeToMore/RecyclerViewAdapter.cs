@@ -6,9 +6,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
-using static Android.App.Assist.AssistStructure;
 using Sitemaster.Models;
-using Sitemaster.Common.ServiceConstants;
 using Sitemaster.Droid;
 using System;
 

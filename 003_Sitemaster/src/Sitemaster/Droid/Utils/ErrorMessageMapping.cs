@@ -1,6 +1,5 @@
 using Android.Views;
 using Android.Widget;
-using Sitemaster.Droid.Resources;
 using Row = Sitemaster.Droid.UI.Row;
 using Fragments = Sitemaster.Droid.UI.Fragments;
 using Sitemaster.Models.Common;

@@ -5,7 +5,7 @@ using Android.Content;
 using Android.Graphics;
 using Android.Views;
 using Android.Widget;
-using Alvotec.Utility;
+using Sitemaster.Utility;
 
 namespace Sitemaster.Droid.UI.Views
 {

@@ -238,7 +238,7 @@ namespace Sitemaster.Droid.UI.Row
                 }
                 else
                 {
-                    new DialogViews(activity).ShowError(Sitemaster.UI.Droid.Utility.GetLocalizedString(activity, "Ambient"), false);
+                    new DialogViews(activity).ShowError(Utility.GetLocalizedString(activity, "Ambient"), false);
                 }
             };
 
@@ -260,7 +260,7 @@ namespace Sitemaster.Droid.UI.Row
                     }
                     else
                     {
-                        new DialogViews(activity).ShowError(Sitemaster.UI.Droid.Utility.GetLocalizedString(activity, "Ambient"), false);
+                        new DialogViews(activity).ShowError(Utility.GetLocalizedString(activity, "Ambient"), false);
                     }
                 }
                 else

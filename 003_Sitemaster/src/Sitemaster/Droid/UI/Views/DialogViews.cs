@@ -58,12 +58,90 @@ namespace Sitemaster.Droid.UI.Views
         /// </summary>
         public void ShowPoorConnection(string messageKey)
         {
-            int messageId = activity.Resources.GetIdentifier(messageKey, "string", activity.PackageName);
             new AlertDialog.Builder(activity)
-                .SetMessage(messageId != 0 ? activity.GetString(messageId) : messageKey)
+                .SetMessage(Utility.GetLocalizedString(activity, messageKey))
                 .SetCancelable(false)
                 .SetPositiveButton(activity.GetString(Resource.String.dialog_try_again), (sender, e) => dialogUpdate?.OnButtonClicked(TRY_AGAIN_CLICKED))
                 .SetNegativeButton(activity.GetString(Resource.String.dialog_work_offline), (sender, e) => dialogUpdate?.OnButtonClicked(OFFLINE_CLICKED))
+                .Show();
+        }
+
+        /// <summary>
+        /// Asks whether to leave without saving: OK reports OK_CLICKED, Cancel keeps the screen.
+        /// A title resource id above zero gives the dialog a title.
+        /// </summary>
+        public void ShowAlert(string message, int titleId)
+        {
+            var builder = new AlertDialog.Builder(activity).SetMessage(message);
+            if (titleId > 0)
+            {
+                builder.SetTitle(activity.GetString(titleId));
+            }
+            ShowWithCancel(builder);
+        }
+
+        /// <summary>
+        /// Tells the user that the project's LOA or draught has changed; OK reports OK_CLICKED.
+        /// </summary>
+        public void ShowLoaDraughtAlert(long projectId)
+        {
+            var dashBoardController = new DashBoardController(null);
+            dashBoardController.GetProjectData(projectId);
+            string projectName = dashBoardController.sM_Mob_IndexProjects?.ProjectName;
+            new AlertDialog.Builder(activity)
+                .SetMessage(string.Format(activity.GetString(Resource.String.loa_draught_changed), projectName))
+                .SetCancelable(false)
+                .SetPositiveButton(activity.GetString(Resource.String.dialog_ok), (sender, e) => dialogUpdate?.OnButtonClicked(OK_CLICKED))
+                .Show();
+        }
+
+        /// <summary>
+        /// An information message with an OK button.
+        /// </summary>
+        public void ShowCDIInfoPopup(string message)
+        {
+            ShowMessage(null, message);
+        }
+
+        /// <summary>
+        /// Asks before a call is started: OK reports OK_CLICKED, Cancel does nothing.
+        /// </summary>
+        public void ShowCDIProccedSkypeCall(string message)
+        {
+            ShowWithCancel(new AlertDialog.Builder(activity).SetMessage(message));
+        }
+
+        /// <summary>
+        /// Why a long press on a zone can't go on: a title and a message with an OK button.
+        /// </summary>
+        public void ShowLongPressError(string title, string message)
+        {
+            ShowMessage(title, message);
+        }
+
+        /// <summary>
+        /// A document could not be had: the message with an OK button.
+        /// </summary>
+        public void ShowPdfDownloadError(string message)
+        {
+            ShowMessage(null, message);
+        }
+
+        private void ShowMessage(string title, string message)
+        {
+            var builder = new AlertDialog.Builder(activity).SetMessage(message);
+            if (title != null)
+            {
+                builder.SetTitle(title);
+            }
+            builder.SetPositiveButton(activity.GetString(Resource.String.dialog_ok), (sender, e) => dialogUpdate?.OnButtonClicked(OK_CLICKED))
+                .Show();
+        }
+
+        private void ShowWithCancel(AlertDialog.Builder builder)
+        {
+            builder.SetPositiveButton(activity.GetString(Resource.String.dialog_ok), (sender, e) => dialogUpdate?.OnButtonClicked(OK_CLICKED))
+                .SetNegativeButton(activity.GetString(Resource.String.dialog_cancel), (sender, e) => { })
                 .Show();
         }
     }
