@@ -237,7 +237,7 @@ namespace Sitemaster.Droid.UI.Row
                 }
                 else
                 {
-                    new DialogViews(activity).ShowError(Sitemaster.UI.Droid.Utility.GetLocalizedString(activity, "Ambient"), false);
+                    new DialogViews(activity).ShowError(Utility.GetLocalizedString(activity, "Ambient"), false);
                 }
             };
 
@@ -259,7 +259,7 @@ namespace Sitemaster.Droid.UI.Row
                     }
                     else
                     {
-                        new DialogViews(activity).ShowError(Sitemaster.UI.Droid.Utility.GetLocalizedString(activity, "Ambient"), false);
+                        new DialogViews(activity).ShowError(Utility.GetLocalizedString(activity, "Ambient"), false);
                     }
                 }
                 else
