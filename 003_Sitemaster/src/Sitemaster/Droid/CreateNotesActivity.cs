@@ -9,7 +9,6 @@ namespace Sitemaster.Droid
     using Android.Views.InputMethods;
     using Android.Widget;
     using Models.BusinessModel;
-    using Utility;
     using Plugin.CurrentActivity;
 
     /// <summary>
