@@ -11,7 +11,7 @@ namespace Sitemaster.Models.BusinessModel
     /// raise PropertyChanged. The plain FlatBottom, SideBottom and BootTop coat ids, the audit
     /// fields, the names and the dropdown lists raise nothing.
     /// </summary>
-    public class CDIHistoryOfLastAFApplicatioBO : INotifyPropertyChanged
+    public partial class CDIHistoryOfLastAFApplicatioBO : INotifyPropertyChanged
     {
         public Int64 HistoryofLastAFId { get; set; }
         public Int64 ProjectId { get; set; }

@@ -34,6 +34,11 @@ namespace Android.Views
             Id = NoId;
         }
 
+        public static View Inflate(Context context, int resource, ViewGroup root)
+        {
+            return LayoutInflater.From(context).Inflate(resource, root);
+        }
+
         public View(Context context, IAttributeSet attrs) : this(context)
         {
         }

@@ -9,7 +9,6 @@ using Plugin.CurrentActivity;
 using Sitemaster.Controllers;
 using Sitemaster.DataBase;
 using Sitemaster.Droid.UI.Row;
-using Sitemaster.Droid.Utility;
 using Sitemaster.Droid.Utils;
 using Sitemaster.Models;
 using Sitemaster.Models.Common;
@@ -28,6 +27,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Activity = Android.App.Activity;
+using FragmentManager = AndroidX.Fragment.App.FragmentManager;
 
 namespace Sitemaster.Droid.UI.Fragments
 {

@@ -341,7 +341,7 @@ namespace Sitemaster.Droid.UI.Fragments
                 {
                     EditType = SetEditType(((BaseController)coatApplyController).sM_IR_InspectionRecords);
                 }
-                ((BaseController)coatApplyController).GetRecordDetail(((BaseController)coatApplyController).sM_IR_InspectionRecords.InspectionRecordsID,
+                coatApplyController.GetRecordDetail(((BaseController)coatApplyController).sM_IR_InspectionRecords.InspectionRecordsID,
                 EditType);
                 ((BaseController)coatApplyController).sM_IR_InspectionRecords.IsCoatingDefectsExist = completedUniqueLatestRecord;
             }

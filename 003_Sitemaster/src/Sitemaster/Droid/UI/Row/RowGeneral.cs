@@ -734,7 +734,7 @@ namespace Sitemaster.Droid.UI.Row
                     catch (Exception)
                     {
                         var popup = new DialogViews(this.activity);
-                        popup.ShowError(Utility.GetLocalizedString(this.activity, "SomethingWrong"));
+                        popup.ShowError(Utility.GetLocalizedString(this.activity, "SomethingWrong"), false);
                     }
                 }
                 else
@@ -750,7 +750,7 @@ namespace Sitemaster.Droid.UI.Row
                     catch (Exception)
                     {
                         var popup = new DialogViews(this.activity);
-                        popup.ShowError(Utility.GetLocalizedString(this.activity, "SomethingWrong"));
+                        popup.ShowError(Utility.GetLocalizedString(this.activity, "SomethingWrong"), false);
                     }
                 }
 

@@ -12,6 +12,7 @@ using AndroidX.RecyclerView.Widget;
 using Newtonsoft.Json;
 using Plugin.CurrentActivity;
 using Sitemaster.Controllers;
+using Sitemaster.DataBase;
 using Sitemaster.Droid.Utils;
 using Sitemaster.Droid.UI.Views;
 using Sitemaster.Interfaces;
@@ -1038,7 +1039,7 @@ namespace Sitemaster.Droid.UI.Row
 
                 popUpLayout.Click += delegate (object sender, EventArgs e)
                 {
-                    InputMethodManager inputManager = (InputMethodManager)activity.GetSystemService(Activity.InputMethodService);
+                    InputMethodManager inputManager = (InputMethodManager)activity.GetSystemService(Context.InputMethodService);
                     if (inputManager != null)
                         inputManager.HideSoftInputFromWindow(popUpLayout.WindowToken, HideSoftInputFlags.NotAlways);
                 };
