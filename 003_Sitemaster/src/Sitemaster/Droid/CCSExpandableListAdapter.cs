@@ -2,29 +2,19 @@ using System;
 using System.Collections.Generic;
 using Android.App;
 using Sitemaster.Controllers;
-using Android.Support.Design.Widget;
-using Sitemaster.Identity;
 using Android.Views;
 using Sitemaster.Utility;
 using Android.Content;
 using Android.Widget;
 using Java.Lang;
 using Sitemaster.Droid.UI.Row;
-using Android.Support.V4.Content;
 using Android.Support.V4.App;
-using Android.Support.V4.Graphics.Drawable;
-using Android.Support.V4.Provider;
-using Sitemaster.Models.CommonModels;
 using Android.Graphics.Drawables;
 using Android.Util;
 using Sitemaster.Models.BusinessModel;
-using Android.Support.V4.View;
 using Java.IO;
 using Android.Graphics;
-using Sitemaster.Services;
 using Android.Text;
-using Sitemaster.Models.ApiModels;
-using Sitemaster.ExceptionHandling;
 
 namespace Sitemaster.Droid
 {

@@ -1,15 +1,12 @@
 using Android.App;
 using Android.Content;
 using Android.Graphics;
-using Android.Support.V4.Content;
-using Android.Support.V4.Graphics.Drawable;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
 using Sitemaster.Controllers;
 using Sitemaster.Droid.UI.Row;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Models.CommonModels;
 using Sitemaster.Utility;
 using System.Collections.Generic;
 

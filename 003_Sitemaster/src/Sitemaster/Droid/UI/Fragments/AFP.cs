@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Android.Icu.Util;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
@@ -9,10 +8,8 @@ using AndroidX.ViewPager2.Widget;
 using Google.Android.Material.Tabs;
 using Sitemaster.Controllers;
 using Sitemaster.Controllers.Sync;
-using Sitemaster.Droid.UI.Activities;
 using Sitemaster.Droid.UI.Row;
 using Sitemaster.Droid.Utils;
-using Sitemaster.Helpers;
 using Sitemaster.Interfaces;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;

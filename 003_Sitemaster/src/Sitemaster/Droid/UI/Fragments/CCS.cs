@@ -10,11 +10,9 @@ using Google.Android.Material.Tabs;
 using Java.Lang;
 using Sitemaster.Controllers;
 using Sitemaster.Droid.UI.Row;
-using Sitemaster.Droid.Utility;
 using Sitemaster.Interfaces;
 using Sitemaster.Utility;
 using System;
-using static Sitemaster.Droid.UI.Fragments.BottomSheetContractFilterPos;
 
 namespace Sitemaster.Droid.UI.Fragments
 {

@@ -8,7 +8,6 @@ using AndroidX.Fragment.App;
 using AndroidX.ViewPager2.Widget;
 using Google.Android.Material.Tabs;
 using Sitemaster.Controllers;
-using Sitemaster.Droid.UI.Adapters;
 using Sitemaster.Utility;
 using static Google.Android.Material.Tabs.TabLayoutMediator;
 

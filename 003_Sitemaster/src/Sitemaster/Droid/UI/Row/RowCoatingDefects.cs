@@ -12,8 +12,6 @@ using Android.Views;
 using Android.Widget;
 using Sitemaster.Controllers;
 using Sitemaster.DataBase;
-using Sitemaster.Droid.Services;
-using Sitemaster.Helpers;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Utility;

@@ -6,7 +6,6 @@ using Sitemaster.Controllers;
 using Sitemaster.DataBase;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Services.FormsPost;
 using Sitemaster.Utility;
 using System;
 using System.Collections.Generic;

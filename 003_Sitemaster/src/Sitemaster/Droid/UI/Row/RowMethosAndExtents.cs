@@ -22,7 +22,6 @@ using Sitemaster.Droid.Utils;
 using Sitemaster.Interfaces;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
-using SitemasterCustomControls;
 
 #endregion
 

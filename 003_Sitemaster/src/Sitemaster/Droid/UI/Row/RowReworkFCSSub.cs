@@ -13,7 +13,6 @@ using Java.Lang;
 using Sitemaster.Constants;
 using Sitemaster.Controllers;
 using Sitemaster.DataBase;
-using Sitemaster.Droid.UI.ExpandableAdaptor;
 using Sitemaster.Droid.UI.Fragments;
 using Sitemaster.Droid.UI.Views;
 using Sitemaster.Droid.Utils;

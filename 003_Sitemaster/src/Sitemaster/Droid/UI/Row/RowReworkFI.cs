@@ -12,10 +12,8 @@ using Sitemaster.Droid.UI.Fragments;
 using Sitemaster.Droid.UI.Views;
 using Sitemaster.Interfaces;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Droid.UI.Interfaces;
 using Android.Text;
 using static Android.Resource;
-using Sitemaster.Droid.UI.Adapter;
 using Sitemaster.Droid.Utils;
 
 

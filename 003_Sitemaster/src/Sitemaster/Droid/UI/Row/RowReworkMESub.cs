@@ -11,7 +11,6 @@ using Android.Widget;
 using Sitemaster.Constants;
 using Sitemaster.Controllers;
 using Sitemaster.Controllers.Sync;
-using Sitemaster.Controllers.SystemController;
 using Sitemaster.DataBase;
 using Sitemaster.Droid.UI.Fragments;
 using Sitemaster.Droid.UI.Row;

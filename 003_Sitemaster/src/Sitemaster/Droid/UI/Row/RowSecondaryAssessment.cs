@@ -6,7 +6,6 @@ using Android.Views;
 using Android.Widget;
 using Sitemaster.Controllers;
 using Sitemaster.DataBase;
-using Sitemaster.Droid.Adaptor;
 using Sitemaster.Models.BusinessModel;
 
 namespace Sitemaster.Droid.UI.Row

@@ -5,7 +5,6 @@ using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.Net;
-using Android.Nfc;
 using Android.OS;
 using Android.Provider;
 using Android.Runtime;
