@@ -31,6 +31,7 @@ namespace AndroidHost
             try
             {
                 Device.Boot(app);
+                DeviceAccounts.PutSignInInPlace();
                 Device.LaunchApp();
             }
             catch (Exception e)

@@ -33,11 +33,12 @@ namespace Sitemaster.Droid.UI.Views
         }
 
         /// <summary>
-        /// Shows the message; with finishActivity the activity closes after OK.
+        /// Shows the message (or the text a message key names); with finishActivity the activity
+        /// closes after OK.
         /// </summary>
         public void ShowError(string message, bool finishActivity)
         {
-            var builder = new AlertDialog.Builder(activity).SetMessage(message);
+            var builder = new AlertDialog.Builder(activity).SetMessage(Utility.GetLocalizedString(activity, message));
             if (closeButtonVisible)
             {
                 builder.SetPositiveButton(activity.GetString(Resource.String.dialog_ok), (sender, e) =>
