@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Sitemaster.Constants;
+using Sitemaster.Controllers;
 using Sitemaster.DataBase;
 using Sitemaster.Models;
 using SQLite;
@@ -71,6 +72,28 @@ namespace Sitemaster.Tests
             Assert.Equal(log.Error_Id, record.Error_Id);
             Assert.Equal(11, record.WebInspectionRecordId);
             Assert.Equal(ResourceConstants.ConflictCDIVesselData, connection.Table<SM_Mob_ConflictModules>().Single(m => m.Error_Id == log.Error_Id).ModuleName);
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task IndexProjectsComeInRoleThenSyncOrder()
+        {
+            AutoMapper.AutoMapperBootstrapper.BootStrap();
+            var synced = new DateTime(2026, 1, 2);
+            connection.Insert(new SM_Mob_UserDetails { EmployeeId = 9 });
+            connection.InsertAll(new[]
+            {
+                new SM_Mob_IndexProjects { ProjectId = 1, Role = "TSM", Status = "Open", EmployeeId = 9, LastSynced = synced },
+                new SM_Mob_IndexProjects { ProjectId = 2, Role = "LCA", Status = "Open", EmployeeId = 9, LastSynced = synced },
+                new SM_Mob_IndexProjects { ProjectId = 3, Role = "LCA", Status = "OPEN", EmployeeId = 9 },
+                new SM_Mob_IndexProjects { ProjectId = 4, Role = "LCA", Status = "Open", EmployeeId = 9, LastSynced = synced.AddDays(1) },
+                new SM_Mob_IndexProjects { ProjectId = 5, Role = "LCA", Status = "Closed", EmployeeId = 9 },
+                new SM_Mob_IndexProjects { ProjectId = 6, Role = "LCA", Status = "Open", EmployeeId = 8 },
+            });
+
+            var projects = await new IndexController(new CoreJobs.RecordingScreen(), System.Threading.CancellationToken.None).GetIndexProjects(false);
+
+            // The user's open projects only: LCA before TSM; within a role, never-synced first, then the latest sync first.
+            Assert.Equal(new long[] { 3, 4, 2, 1 }, projects.Select(p => p.ProjectId));
         }
     }
 }
