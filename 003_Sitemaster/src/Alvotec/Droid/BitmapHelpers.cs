@@ -6,10 +6,10 @@ using Android.OS;
 using Android.Widget;
 using System.IO;
 using Android.Util;
-using Alvotec.DataBase;
-using Alvotec.Models.BusinessModel;
-using Alvotec.Models;
-using Alvotec.Utility;
+using Sitemaster.DataBase;
+using Sitemaster.Models.BusinessModel;
+using Sitemaster.Models;
+using Sitemaster.Utility;
 using System.Linq;
 
 namespace Sitemaster.Droid

@@ -12,7 +12,7 @@ using AndroidX.RecyclerView.Widget;
 using Path = Android.Graphics.Path;
 using Android;
 using Android.Views;
-using Alvotec.Models.BusinessModel;
+using Sitemaster.Models.BusinessModel;
 using System.IO;
 using File = Java.IO.File;
 using Color = Android.Graphics.Color;
@@ -29,7 +29,7 @@ namespace Sitemaster.Droid
     using Android.Widget;
     using Android.Util;
     using Path = System.IO.Path;
-    using Alvotec.Models.BusinessModel;
+    using Sitemaster.Models.BusinessModel;
     using Android.Graphics;
     using System.Linq;
     using System.IO;

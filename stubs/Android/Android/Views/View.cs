@@ -440,6 +440,11 @@ namespace Android.Views
         {
         }
 
+        /// <summary>Nothing is drawn here, so the flag changes nothing.</summary>
+        public void SetWillNotDraw(bool willNotDraw)
+        {
+        }
+
         public void Invalidate()
         {
         }

@@ -4,7 +4,6 @@ using System.IO;
 using Android.App;
 using Android.Content;
 using Android.Graphics;
-using Android.Graphics.Pdf;
 using Android.Net;
 using Android.OS;
 using Android.Runtime;
@@ -13,8 +12,6 @@ using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Sitemaster;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Services;
-using Sitemaster.Shared.Utils;
 using static Sitemaster.Droid.UI.Adaptors.LinkedImagesHolder;
 
 namespace Sitemaster.Droid.UI.Adaptors

@@ -7,7 +7,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Sitemaster.Controllers;
-using Sitemaster.DataAccessLayer;
 using Sitemaster.Utility;
 
 namespace Sitemaster.Droid.UI.Fragments
