@@ -229,14 +229,6 @@ namespace AndroidX.RecyclerView.Widget
 
         public abstract class ItemDecoration : Java.Lang.Object
         {
-            /// <summary>Nothing is laid out here, so no offsets are asked for.</summary>
-            public virtual void GetItemOffsets(Android.Graphics.Rect outRect, View view, RecyclerView parent, State state)
-            {
-            }
-        }
-
-        public class State : Java.Lang.Object
-        {
         }
 
         public abstract class SmoothScroller : Java.Lang.Object
