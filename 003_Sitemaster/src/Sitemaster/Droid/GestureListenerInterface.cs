@@ -1,7 +1,6 @@
 using Android.Views;
 using Android.Widget;
 using System;
-using static Sitemaster.Droid.TouchDrawImageFragment;
 
 namespace Sitemaster.Droid
 {

@@ -6,7 +6,6 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Models.CommonModels;
 using Sitemaster.Utility;
 using System;
 using System.Collections.Generic;

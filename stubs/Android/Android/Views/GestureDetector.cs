@@ -75,6 +75,8 @@ namespace Android.Views
             bool OnDown(MotionEvent e);
 
             bool OnSingleTapUp(MotionEvent e);
+
+            void OnLongPress(MotionEvent e);
         }
 
         public interface IOnDoubleTapListener : IDisposable
@@ -94,6 +96,10 @@ namespace Android.Views
             public virtual bool OnSingleTapUp(MotionEvent e)
             {
                 return false;
+            }
+
+            public virtual void OnLongPress(MotionEvent e)
+            {
             }
 
             public virtual bool OnDoubleTap(MotionEvent e)

@@ -38,6 +38,12 @@ namespace Android.Views
         {
         }
 
+        /// <summary>Inflates a layout resource into root (or alone when root is null).</summary>
+        public static View Inflate(Context context, int resource, ViewGroup root)
+        {
+            return LayoutInflater.From(context).Inflate(resource, root);
+        }
+
         public View(Context context, IAttributeSet attrs, int defStyleAttr) : this(context)
         {
         }

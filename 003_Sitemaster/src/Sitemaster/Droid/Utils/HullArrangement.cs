@@ -537,10 +537,10 @@ namespace Sitemaster.Droid.Utils
         {
             float initialImageHeight = bitmap.Height;
             float initialImageWidth = bitmap.Width;
-            float checkboxYCoordinate = (float)(hlvLlvBO.Checkbox_Y_Coordinate ?? 0f);
+            float checkboxYCoordinate = (float)(hlvLlvBO.Checkbox_Y_Coordinate ?? 0m);
             float checkboxYCoordinateInTermsOfWidth = (float)(initialImageWidth * checkboxYCoordinate) / 100f;
 
-            float checkboxXCoordinate = (float)(hlvLlvBO.Checkbox_X_Coordinate ?? 0f); ;
+            float checkboxXCoordinate = (float)(hlvLlvBO.Checkbox_X_Coordinate ?? 0m); ;
             float checkboxXCoordinateInTermsOfHeight = initialImageHeight - ((initialImageHeight * checkboxXCoordinate) / 100f);
             percentage1.SetX(checkboxYCoordinateInTermsOfWidth / 1.5f);
             percentage1.SetY(checkboxXCoordinateInTermsOfHeight / 1.5f);
@@ -560,10 +560,10 @@ namespace Sitemaster.Droid.Utils
             // Measures with unspecified bounds, so MeasuredWidth and MeasuredHeight are known
             // before layout and can be used to centre the checkbox.
             checkBox.Measure(0, 0);
-            float checkboxYCoordinate = (float)(obj.Checkbox_Y_Coordinate ?? 0f);
+            float checkboxYCoordinate = (float)(obj.Checkbox_Y_Coordinate ?? 0m);
             float checkboxYCoordinateInTermsOfWidth = (float)(initialImageWidth * checkboxYCoordinate) / 100f;
 
-            float checkboxXCoordinate = (float)(obj.Checkbox_X_Coordinate ?? 0f) ;
+            float checkboxXCoordinate = (float)(obj.Checkbox_X_Coordinate ?? 0m) ;
             float checkboxXCoordinateInTermsOfHeight = initialImageHeight - ((initialImageHeight * checkboxXCoordinate) / 100f);
 
             zoneName.SetX(checkboxYCoordinateInTermsOfWidth - 10);

@@ -15,7 +15,6 @@ using View = Android.Views.View;
 
 using Color = Android.Graphics.Color;
 using Orientation = Android.Widget.Orientation;
-using Javax.Security.Auth;
 using Sitemaster.Models.BusinessModel;
 
 namespace Sitemaster.Droid.Utils

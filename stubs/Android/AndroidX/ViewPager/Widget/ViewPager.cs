@@ -16,6 +16,10 @@ namespace AndroidX.ViewPager.Widget
         {
         }
 
+        protected ViewPager(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+
         public ViewPager(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
