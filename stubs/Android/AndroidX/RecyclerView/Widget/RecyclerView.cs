@@ -229,6 +229,14 @@ namespace AndroidX.RecyclerView.Widget
 
         public abstract class ItemDecoration : Java.Lang.Object
         {
+            /// <summary>Spacing around an item; nothing is laid out here, so nothing asks for it.</summary>
+            public virtual void GetItemOffsets(Android.Graphics.Rect outRect, View view, RecyclerView parent, State state)
+            {
+            }
+        }
+
+        public class State : Java.Lang.Object
+        {
         }
 
         public abstract class SmoothScroller : Java.Lang.Object
