@@ -8,7 +8,6 @@ using Microsoft.Identity.Client;
 using Sitemaster.Controllers;
 using Sitemaster.Interfaces;
 using Sitemaster.Models;
-using Sitemaster.Utilities.Log;
 using Sitemaster.Utility;
 using System;
 using System.Threading.Tasks;

@@ -15,13 +15,10 @@ using Android.Views;
 using Android.Widget;
 using Sitemaster.Network;
 using AndroidX.ViewPager2.Adapter;
-using Sitemaster.Droid.Adapters;
 using Sitemaster.Constants;
 using Sitemaster.Models;
 using Sitemaster.Utility;
-using Google.Android.Material.Snackbar;
 using AndroidX.AppCompat.App;
-using AndroidX.AppCompat.Widget;
 
 using Task = System.Threading.Tasks.Task;
 using Android.Content.Res;

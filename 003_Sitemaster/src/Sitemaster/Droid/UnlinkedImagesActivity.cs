@@ -15,11 +15,9 @@ using Android.Widget;
 using AndroidX.AppCompat.App;
 using AndroidX.RecyclerView.Widget;
 using Sitemaster.Constants;
-using Sitemaster.CustomControls.ProjectSyncEvent;
 using Sitemaster.DataBase;
 using Sitemaster.Droid.UI.Views;
 using Sitemaster.Interfaces;
-using Sitemaster.UI.Views;
 using Sitemaster.Utility;
 
 
