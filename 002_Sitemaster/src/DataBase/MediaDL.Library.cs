@@ -108,6 +108,15 @@ namespace Sitemaster.DataBase
         /// </summary>
         public long SaveUnlinkedImages(SM_ML_ShipPartImages image, long projectId)
         {
+            // An image already stored (one picked from the unlinked list) is saved again in place
+            // and keeps its library entry.
+            var storedMedia = image.ImageId == 0 ? null : _connection.Table<SM_ML_MediaLibrary>().Where(x => x.ImageId == image.ImageId).FirstOrDefault();
+            if (storedMedia != null)
+            {
+                image.Sync = 0;
+                _connection.Update(image);
+                return storedMedia.MediaObjectId;
+            }
             image.Sync = 0;
             image.IsDeleted = false;
             image.IsLinked = false;

@@ -156,7 +156,7 @@ namespace Sitemaster.Droid
 
             // The order must match the fragments added in SetUpViewPager, because titles are
             // looked up by page position.
-            tabTtiles = new string[] { GetString(Resource.String.AttachedMediaTabTitle), GetString(Resource.String.AttachedMediaTabUnlinkedTitle) };
+            tabTtiles = new string[] { GetString(Resource.String.AttachedMediaTabUnlinkedTitle), GetString(Resource.String.AttachedMediaTabTitle) };
             FindViews();
             CMController = new CameraMediaController(this);
             InitializeToolBar(GetString(Resource.String.AttachedMediaTitle), null, false);

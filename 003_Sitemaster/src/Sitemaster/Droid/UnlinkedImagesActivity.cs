@@ -139,7 +139,7 @@ namespace Sitemaster.Droid
         {
             String toolBarTitle = GetString(Resource.String.unlinked_images);
             SetTopTitletext();
-            InitializeToolBar(toolBarTitle, _topTitleLabel, isDDLEnabled: true);
+            InitializeToolBar(toolBarTitle, _topTitleLabel);
         }
 
         private void SetTopTitletext()
