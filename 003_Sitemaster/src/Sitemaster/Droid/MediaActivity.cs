@@ -15,13 +15,10 @@ using Android.Views;
 using Android.Widget;
 using Sitemaster.Network;
 using AndroidX.ViewPager2.Adapter;
-using Sitemaster.Droid.Adapters;
 using Sitemaster.Constants;
 using Sitemaster.Models;
 using Sitemaster.Utility;
-using Google.Android.Material.Snackbar;
 using AndroidX.AppCompat.App;
-using AndroidX.AppCompat.Widget;
 
 using Task = System.Threading.Tasks.Task;
 using Android.Content.Res;
@@ -159,7 +156,7 @@ namespace Sitemaster.Droid
 
             // The order must match the fragments added in SetUpViewPager, because titles are
             // looked up by page position.
-            tabTtiles = new string[] { GetString(Resource.String.AttachedMediaTabTitle), GetString(Resource.String.AttachedMediaTabUnlinkedTitle) };
+            tabTtiles = new string[] { GetString(Resource.String.AttachedMediaTabUnlinkedTitle), GetString(Resource.String.AttachedMediaTabTitle) };
             FindViews();
             CMController = new CameraMediaController(this);
             InitializeToolBar(GetString(Resource.String.AttachedMediaTitle), null, false);
