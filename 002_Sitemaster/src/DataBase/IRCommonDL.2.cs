@@ -64,6 +64,7 @@ namespace Sitemaster.DataBase
         private void SaveIRDetails(InspectionRecordBO irBoData, long inspectionRecordId)
         {
             SM_IR_InspectionRecords irData = Mapper.Map<InspectionRecordBO, SM_IR_InspectionRecords>(irBoData);
+            MapChildren(irBoData, irData);
             List<SM_IR_Attendees> attendees = irData.Attendees;
             List<SM_IR_InspectionFindings> findings = irData.InspectionFindings;
             List<SM_IR_Steps> extentDatas = irData.StepExtentInfo;
@@ -225,7 +226,7 @@ namespace Sitemaster.DataBase
                     // Batch ids are found by batch number among this record's saved batch
                     // summaries. With no match the id is 0, and with duplicate numbers the first
                     // match wins.
-                    long _batchId = _batchNumber.Where(x => x.BatchNumber == batchNumberACcomponent[i].BatchNumber).Select(x => x.BatchId).FirstOrDefault();
+                    long _batchId = _batchNumber.Where(x => x.BatchCode == batchNumberACcomponent[i].BatchCode).Select(x => x.BatchId).FirstOrDefault();
                     batchNumberACcomponent[i].BatchId = _batchId;
                 }
                 // Existing components for this product info are deleted before the inserts, so the

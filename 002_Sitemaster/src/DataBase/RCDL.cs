@@ -82,6 +82,11 @@ namespace Sitemaster.DataBase
             return (_connection.Table<SM_SS_SystemPositions>().Where(a => a.IrSysPosId == IRSysPosId && a.MainCoatingSystemId != null && a.IsDeleted == false).ToList().Select(a => a.PositionalGroup).FirstOrDefault());
 
         }
+        public static long GetReferenceCodeId(string ReferenceCode)
+        {
+            return GetReferenceCodeByCode(ReferenceCode).ReferenceCodeId;
+        }
+
         public static SM_SYS_ReferenceCodes GetReferenceCodeByCode(string ReferenceCode)
         {
             // If several non-deleted rows share a code regardless of case, the first one returned
@@ -135,6 +140,7 @@ namespace Sitemaster.DataBase
         public static string FWC_DEFECT_GROUP = "SDM05";
         public static string NOT_OBSERVED_TYPE = "SDC09";
         public static string NO_FOULING_TYPE = "IRFT1";
+        public static string SRPSR = "SRPSR";
         //Id reference
         public static long NODEFECT_FOULING_TYPE = 437;
         public static string EXENT_VALUE_100 = "IX100";
