@@ -6,9 +6,7 @@ using AndroidX.Fragment.App;
 using Android.Content;
 
 using Sitemaster.Controllers;
-using Sitemaster.Droid.UI.ViewModels;
 using Sitemaster.DataBase;
-using Sitemaster.Helper;
 using Sitemaster.Interfaces;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Utility;
