@@ -7,7 +7,7 @@ namespace Sitemaster.DataBase
     /// <summary>
     /// Phase data of the dashboard.
     /// </summary>
-    public class DashBoardDL : DBHelper
+    public partial class DashBoardDL : DBHelper
     {
         /// <summary>
         /// The project's phase and sub-phase rows, as they are sent to the server.

@@ -9,31 +9,17 @@ using Sitemaster.Utility;
 using Android.App;
 using Android.Content;
 using Android.Graphics;
-using Android.Graphics.Fonts;
 using Android.Media;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Java.Lang;
 using Sitemaster.Controllers;
-using Sitemaster.Controllers.Product;
-using Sitemaster.DataBase.SyncDB;
-using Sitemaster.Droid.Adapters.Product;
 using Sitemaster.Droid.UI.Fragments;
-using Sitemaster.Droid.UI.Fragments.Product;
-using Sitemaster.Droid.UI.Fragments.Product.ProductTypes;
-using Sitemaster.Enums;
-using Sitemaster.Interfaces.Product;
 using Sitemaster.Models;
-using Sitemaster.Models.Product;
-using Sitemaster.UI.Fragments;
-using Sitemaster.Utility.Log;
 using AndroidX.RecyclerView.Widget;
-using Sitemaster.Service;
-using Android.InputMethodServices;
 using Android.Views.InputMethods;
 using Sitemaster.Constants;
-using Sitemaster.DataBase.Data;
 
 namespace Sitemaster.Droid
 {

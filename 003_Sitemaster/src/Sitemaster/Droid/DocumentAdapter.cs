@@ -16,14 +16,9 @@ using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Sitemaster.Constants;
 using Sitemaster.Controllers;
-using Sitemaster.Droid.Constants;
-using Sitemaster.Droid.UI.Activities;
 using Sitemaster.Interfaces;
-using Sitemaster.Managers;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Repositories;
 using Java.IO;
-using Sitemaster.Droid.Extensions;
 
 namespace Sitemaster.Droid
 {

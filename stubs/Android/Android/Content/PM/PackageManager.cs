@@ -22,11 +22,11 @@ namespace Android.Content.PM
             };
         }
 
-        /// <summary>The device has a camera and a viewer; other implicit intents find nothing.</summary>
+        /// <summary>The device has a camera, a viewer and a mail app; other implicit intents find nothing.</summary>
         public IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags)
         {
             var found = new List<ResolveInfo>();
-            if (intent.Action == MediaStore.ActionImageCapture || intent.Action == Intent.ActionView)
+            if (intent.Action == MediaStore.ActionImageCapture || intent.Action == Intent.ActionView || intent.Action == Intent.ActionSendto)
             {
                 found.Add(new ResolveInfo());
             }

@@ -23,6 +23,12 @@ namespace AndroidX.RecyclerView.Widget
 
         public RecyclerView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
+            // app:layoutManager, as the real constructor reads it.
+            string manager = attrs?.GetAttributeValue("http://schemas.android.com/apk/res-auto", "layoutManager");
+            if (manager != null && manager.EndsWith("LinearLayoutManager"))
+            {
+                SetLayoutManager(new LinearLayoutManager(context));
+            }
         }
 
         public bool NestedScrollingEnabled { get; set; } = true;
