@@ -37,7 +37,7 @@ namespace AndroidHost
             var top = Device.Top;
             if (outside != null)
             {
-                sb.Append("== (outside the app: " + (outside.WantsPhotos ? "camera/gallery, waiting for: photo FILE..." : outside.Intent.ToString()) + "; back returns)\n");
+                sb.Append("== (outside the app: " + (outside.WantsPhotos ? "camera/gallery, waiting for: photo FILE..." : outside.Intent + Extras(outside.Intent)) + "; back returns)\n");
             }
             else if (top == null)
             {
@@ -70,6 +70,15 @@ namespace AndroidHost
             }
             var window = Device.Windows.LastOrDefault(w => w.Activity == Device.Top);
             return window?.Root ?? Device.Top.Window.DecorView;
+        }
+
+        /// <summary>The text extras an intent hands another app (mail recipients, subject), as " extras {KEY=value}".</summary>
+        static string Extras(Android.Content.Intent intent)
+        {
+            var extras = intent.Extras;
+            var texts = extras?.KeySet().Where(k => extras.GetStringArray(k) != null || extras.GetString(k) != null)
+                .Select(k => k + "=" + (extras.GetStringArray(k) != null ? string.Join(",", extras.GetStringArray(k)) : extras.GetString(k))).ToList();
+            return texts == null || texts.Count == 0 ? "" : " extras {" + string.Join("; ", texts) + "}";
         }
 
         /// <summary>Every shown view under the root, in screen order.</summary>
@@ -178,6 +187,9 @@ namespace AndroidHost
                     break;
                 case ViewPager2 pager:
                     sb.Append(" [page ").Append(pager.CurrentItem).Append(" of ").Append(pager.Adapter?.ItemCount ?? 0).Append(']');
+                    break;
+                case ImageView image when (image.ImageResource != 0 ? image.ImageResource : image.BackgroundResource) != 0:
+                    sb.Append(" [image: ").Append(AppResources.Current.NameOf(image.ImageResource != 0 ? image.ImageResource : image.BackgroundResource)).Append(']');
                     break;
                 case DatePicker date:
                     sb.Append(" [").Append(date.Year).Append('-').Append((date.Month + 1).ToString("00")).Append('-').Append(date.DayOfMonth.ToString("00")).Append(']');

@@ -16,9 +16,11 @@ namespace Sitemaster.DataBase
     {
         public List<DocumentsBO> GetProjectDocuments(long projectId)
         {
+            // The media type is worked out before the query, which sqlite-net turns into SQL.
+            string documents = StringEnum.GetStringValue(Constants.MediaType.Documents);
             List<long?> docList = _connection.Table<SM_ML_MediaLibrary>()
                 .Where(p => p.ProjectId == projectId && p.IsDeleted == false &&
-                (p.MediaType == StringEnum.GetStringValue(Constants.MediaType.Documents))).Select(x=>x.DocumentId).ToList();
+                (p.MediaType == documents)).Select(x=>x.DocumentId).ToList();
 
             // Sorting by UpdateDate happens in memory after mapping. A document linked by several
             // library rows appears once.
