@@ -9,9 +9,7 @@ namespace Sitemaster.Droid
     using Android.Views.InputMethods;
     using Android.Widget;
     using Models.BusinessModel;
-    using Utility;
-    using static Android.App.ActionBar;
-    using Android.Locations;
+    using Sitemaster.Utility;
     using Plugin.CurrentActivity;
 
     /// <summary>

@@ -12,11 +12,11 @@ namespace AndroidX.ViewPager.Widget
         PagerAdapter adapter;
         int current;
 
-        public ViewPager(Context context) : base(context)
+        protected ViewPager(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }
 
-        protected ViewPager(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
+        public ViewPager(Context context) : base(context)
         {
         }
 
