@@ -4,7 +4,7 @@ namespace Sitemaster.Controllers
     /// The photo part of MediaLibraryController (GetAddPhotosDetails, SaveAddPhotosDetails) for
     /// screens that have no IUpdateScreen to hand.
     /// </summary>
-    public class AddPhotoController : MediaLibraryController
+    public partial class AddPhotoController : MediaLibraryController
     {
         public AddPhotoController() : base(null)
         {

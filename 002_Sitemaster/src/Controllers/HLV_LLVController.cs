@@ -17,7 +17,7 @@ namespace Sitemaster.Controllers
     /// Sits between the HLV/LLV hull and tank screens and the data layers. Most members hand
     /// straight through to HLVLLVDL; a few add null checks or counting.
     /// </summary>
-    public class HLV_LLVController : BaseController
+    public partial class HLV_LLVController : BaseController
     {
         private readonly IUpdateScreen HLVLLVUpdateScreen;
         HLVLLVDL hLVLLVDL;

@@ -8,13 +8,6 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using AndroidX.AppCompat.Widget;
-using Alvotec.Controllers;
-using Alvotec.DataBase;
-using Alvotec.Models.BusinessModel;
-using Alvotec.ServiceProxies;
-using Alvotec.Utility;
-using Alvotec.Repositories;
 using Sitemaster.Droid.UI.Views;
 using Sitemaster.Droid.Utils;
 
@@ -26,8 +19,8 @@ namespace Sitemaster.Droid
     using Android.Views;
     using Android.Widget;
     using AndroidX.Fragment.App;
-    using Alvotec.Controllers;
-    using Alvotec.DataBase;
+    using Sitemaster.Controllers;
+    using Sitemaster.DataBase;
     using System;
     using System.Collections.Generic;
     using System.Linq;
@@ -36,11 +29,9 @@ namespace Sitemaster.Droid
     using System.Threading.Tasks;
     using Android.Views.InputMethods;
     using Android.Provider;
-    using Alvotec.Utility;
-    using Android.Telephony.Ims;
-    using Alvotec.Models.BusinessModel;
+    using Sitemaster.Utility;
+    using Sitemaster.Models.BusinessModel;
     using System.Timers;
-    using Alvotec.ServiceProxies;
     using Sitemaster.Droid.UI.Fragments;
 
     // This Fragment used to show horizontal list

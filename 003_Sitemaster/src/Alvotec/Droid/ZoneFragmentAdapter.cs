@@ -11,7 +11,6 @@ using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Java.Lang;
 using Sitemaster.Droid.Utils;
-using Alvotec.Models.BusinessModel;
 
 namespace Sitemaster.Droid
 {
@@ -24,9 +23,9 @@ namespace Sitemaster.Droid
     using System;
     using System.Collections.Generic;
     using IO = Java.IO;
-    using Alvotec.Models.BusinessModel;
+    using Sitemaster.Models.BusinessModel;
     using System.Linq;
-    using Alvotec.DataBase;
+    using Sitemaster.DataBase;
 
     [Activity(Label = "ZoneFragmentAdapter")]
     public class ZoneFragmentAdapter : RecyclerView.Adapter

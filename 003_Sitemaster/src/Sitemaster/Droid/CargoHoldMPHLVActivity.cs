@@ -17,7 +17,6 @@ using Sitemaster.Interfaces;
 using Sitemaster.Models;
 using Sitemaster.Droid.Utils;
 using Android.Content;
-using Sitemaster.Droid.Adapter;
 using Google.Android.Material.Navigation;
 using Plugin.Connectivity;
 using Android.Util;
@@ -28,7 +27,6 @@ using static Sitemaster.Models.TankMapHLVBO;
 using AndroidX.RecyclerView.Widget;
 using Sitemaster.Droid.UI.Views;
 using Sitemaster.Models.BusinessModel;
-using Java.Security;
 
 namespace Sitemaster.Droid
 {

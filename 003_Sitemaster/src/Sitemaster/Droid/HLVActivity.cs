@@ -16,7 +16,6 @@ using AndroidX.ViewPager2.Widget;
 using Google.Android.Material.Tabs;
 using Sitemaster.Controllers;
 using Sitemaster.DataBase;
-using Sitemaster.Droid.Utility;
 using Sitemaster.Interfaces;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
@@ -441,7 +440,7 @@ namespace Sitemaster.Droid
         }
         void SettingHullMap(List<HLVLLVHullMapBO> hLVLLVHullMapBOs)
         {
-            var hullarragement = new Utils.HullArrangement(this, hLVLLVHullMapBOs, this)
+            var hullarragement = new Utils.HullArrangement(this, hLVLLVHullMapBOs, this, false)
             {
                 isHLV = true,
                 scaleFactor = 0.6f,

@@ -5,7 +5,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Sitemaster.Constants;
-using Sitemaster.Droid.UI.Activities;
 using Sitemaster.Models.BusinessModel;
 using System;
 using System.Collections.Generic;

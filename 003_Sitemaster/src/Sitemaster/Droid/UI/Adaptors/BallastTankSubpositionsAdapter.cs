@@ -2,7 +2,6 @@ using Android.Content;
 using AndroidX.RecyclerView.Widget;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Utility;
-using Sitemaster.DataAccessLayer;
 using System;
 using System.Collections.Generic;
 using Android.Views;

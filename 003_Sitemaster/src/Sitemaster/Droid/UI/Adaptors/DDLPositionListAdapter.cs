@@ -16,9 +16,7 @@ using Sitemaster.DataBase;
 using Android.Content.Res;
 using Sitemaster.Constants;
 using Sitemaster.Droid.UI.Views;
-using Android.Renderscripts;
 using static AndroidX.RecyclerView.Widget.RecyclerView;
-using Android.Animation;
 using SQLite;
 
 namespace Sitemaster.Droid.UI.Adaptors

@@ -6,10 +6,10 @@ using Sitemaster.Models.BusinessModel;
 using System;
 using System.Collections.Generic;
 using System.Timers;
+using Timer = System.Timers.Timer;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using Sitemaster.Droid.UI.Activities;
 using Sitemaster.Droid.UI.Views;
 using Sitemaster.Droid.Utils;
 

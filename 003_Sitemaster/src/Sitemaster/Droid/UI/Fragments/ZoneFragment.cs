@@ -9,9 +9,7 @@ using AndroidX.RecyclerView.Widget;
 using SwipeMenuDemo.SwipeToMore;
 using Sitemaster.Droid.UI.Views;
 using Sitemaster.Models;
-using Sitemaster.ViewModels;
 using Android.App;
-using DialogFragment = AndroidX.Fragment.App.DialogFragment;
 using Fragment = AndroidX.Fragment.App.Fragment;
 using Android.Content;
 using Sitemaster.Utility;
@@ -20,7 +18,6 @@ using Android.OS;
 using Sitemaster.Controllers;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.DataBase;
-using Sitemaster.Services;
 
 namespace Sitemaster.Droid.UI.Fragments
 {
