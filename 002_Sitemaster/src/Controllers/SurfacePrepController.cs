@@ -134,7 +134,7 @@ namespace Sitemaster.Controllers
             }
             catch (Exception ex)
             {
-                DBHelper.TraceErrorLog(ex, header: "", litids: IncompleteSyncStatus.OtherError);
+                DBHelper.TraceErrorLog(ex, APIName: "", status: IncompleteSyncStatus.OtherError);
             }
         }
 
