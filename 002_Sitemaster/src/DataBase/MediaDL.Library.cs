@@ -185,5 +185,41 @@ namespace Sitemaster.DataBase
         {
             return _connection.Table<SM_ML_MediaLibrary>().Where(x => x.ImageId == imageId).FirstOrDefault();
         }
+
+        /// <summary>
+        /// Saves library entries from the server: a known entry (same web id) is updated and
+        /// keeps its local keys, a new one is inserted. The image id is the local one of the
+        /// image with the entry's web image id.
+        /// </summary>
+        public bool SaveMediaLibrary(List<SM_ML_MediaLibrary> mediaLibraryList)
+        {
+            try
+            {
+                foreach (SM_ML_MediaLibrary media in mediaLibraryList)
+                {
+                    var image = _connection.Table<SM_ML_ShipPartImages>().Where(x => x.WebImageId == media.ImageId && x.WebImageId != 0).FirstOrDefault();
+                    if (image != null)
+                    {
+                        media.ImageId = image.ImageId;
+                    }
+                    var existing = _connection.Table<SM_ML_MediaLibrary>().Where(x => x.WebMediaObjectId == media.WebMediaObjectId && x.WebMediaObjectId != 0).FirstOrDefault();
+                    if (existing == null)
+                    {
+                        _connection.Insert(media);
+                    }
+                    else
+                    {
+                        media.MediaObjectId = existing.MediaObjectId;
+                        _connection.Update(media);
+                    }
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                TraceErrorLog(ex, 0, "", IncompleteSyncStatus.OtherError);
+                return false;
+            }
+        }
     }
 }
