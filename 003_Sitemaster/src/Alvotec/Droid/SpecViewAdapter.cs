@@ -5,23 +5,11 @@ using AndroidX.RecyclerView.Widget;
 using Java.Interop;
 using Plugin.CurrentActivity;
 using SQLite;
-using Alvotec.Audit;
-using Alvotec.Background;
-using Alvotec.ImageCropper;
-using Alvotec.Syncing;
-using Alvotec.CustomViews;
-using Alvotec.Constants;
-using Alvotec.Classes;
-using Alvotec.Helpers;
-using Alvotec.Localization;
-using Alvotec.Models;
-using Alvotec.Models.BusinessModel;
 using System;
 using System.Collections.Generic;
 using Android.Content;
 using Android.Graphics;
 using Android.Provider;
-using static Android.Provider.ContactsContract;
 
 namespace Sitemaster.Droid
 {

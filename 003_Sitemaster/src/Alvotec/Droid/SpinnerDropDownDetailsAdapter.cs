@@ -1,17 +1,8 @@
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using Alvotec.Background;
-using Alvotec.Models.BusinessModel;
-using Alvotec.Syncing;
-using Alvotec.CustomViews;
+using Sitemaster.Models.BusinessModel;
 using AutoMapper;
-using Alvotec.Constants;
-using Alvotec.Classes;
-using Alvotec.Helpers;
-using Alvotec.Localization;
-using Alvotec.Models;
-using Alvotec.Services.Extended;
 using SQLite;
 using System;
 using System.Collections.Generic;
@@ -62,9 +53,9 @@ namespace Sitemaster.Droid
                 convertView = LayoutInflater.From(parent.Context).
                     Inflate(Resource.Layout.notobservedreason_dropdownitems, parent, false);
                 TextView textValue = convertView.FindViewById<TextView>(Resource.Id.dropdowntextview);
-                convertView.Tag = new Alvotec.Droid.ViewHolder() { TextValue = textValue };
+                convertView.Tag = new ViewHolder() { TextValue = textValue };
             }
-            (convertView.Tag as Alvotec.Droid.ViewHolder).TextValue.Text = _mlstdropdownDetailsBOs[position].Value;
+            (convertView.Tag as ViewHolder).TextValue.Text = _mlstdropdownDetailsBOs[position].Value;
             return convertView;
         }
     }

@@ -11,7 +11,6 @@ using Android.Views;
 using Android.Widget;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Droid.Constants;
-using Sitemaster.Droid.UI.Activities;
 using Sitemaster.Constants;
 using System.Linq;
 using Sitemaster.Droid.UI.Views;

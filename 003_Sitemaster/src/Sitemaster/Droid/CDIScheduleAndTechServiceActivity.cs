@@ -3,7 +3,6 @@ using Android.Views;
 using Android.Widget;
 using Android.App;
 using Android.Content;
-using Android.Support.V4.Content;
 using Android.Content.Res;
 
 namespace Sitemaster.Droid

@@ -4,7 +4,6 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using Android.Support.V4.View;
 
 namespace Sitemaster.Droid
 {

@@ -5,7 +5,6 @@ using Android.Content;
 using Android.Graphics.Drawables;
 using Android.Widget;
 using Java.Lang;
-using Java.Security;
 using Sitemaster.Droid.UI.Row;
 
 namespace Sitemaster.Droid

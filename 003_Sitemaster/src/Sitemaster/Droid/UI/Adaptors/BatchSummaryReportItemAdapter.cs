@@ -4,7 +4,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
-using Sitemaster.Droid.UI.Activities;
 using Sitemaster.Droid.Utils;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Utility;

@@ -6,15 +6,12 @@ using Android.OS;
 using AndroidX.Fragment.App;
 using Android.Views;
 using Android.Widget;
-using AndroidX.ConstraintLayout.Widget;
 using Android.App;
 using Android.Content;
 using Android.Views.InputMethods;
-using Sitemaster.Droid.Adapter;
 using Sitemaster.Droid.UI.Views;
 using Sitemaster.Interfaces;
 using Sitemaster.Models.BusinessModel;
-using ActionBar = AndroidX.AppCompat.App.ActionBar;
 using View = Android.Views.View;
 
 namespace Sitemaster.Droid.UI.Fragments

@@ -9,7 +9,6 @@ using Android.OS;
 using Android.Runtime;
 using AndroidX.AppCompat.App;
 using AndroidX.Core.Content;
-using Sitemaster.Droid.Adapter;
 using Sitemaster.Models.BusinessModel;
 
 namespace Sitemaster.Droid.UI.Fragments

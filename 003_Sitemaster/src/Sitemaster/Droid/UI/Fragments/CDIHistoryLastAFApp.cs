@@ -6,7 +6,6 @@ using Android.Text.Style;
 using Android.Views;
 using Android.Widget;
 using Sitemaster.DataBase;
-using Sitemaster.DataBase.Model;
 using Sitemaster.Droid.UI.Views;
 using Sitemaster.Models.BusinessModel;
 using System;
