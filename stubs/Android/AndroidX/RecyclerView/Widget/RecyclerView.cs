@@ -23,6 +23,14 @@ namespace AndroidX.RecyclerView.Widget
 
         public RecyclerView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
+            // app:layoutManager names the layout manager class, as RecyclerView's own constructor reads it.
+            string manager = attrs?.GetAttributeValue("http://schemas.android.com/apk/res-auto", "layoutManager");
+            if (manager != null)
+            {
+                string name = manager.Substring(manager.LastIndexOf('.') + 1);
+                int span = int.TryParse(attrs.GetAttributeValue("http://schemas.android.com/apk/res-auto", "spanCount"), out int n) ? n : 1;
+                SetLayoutManager(name == "GridLayoutManager" ? new GridLayoutManager(context, span) : new LinearLayoutManager(context));
+            }
         }
 
         public bool NestedScrollingEnabled { get; set; } = true;
