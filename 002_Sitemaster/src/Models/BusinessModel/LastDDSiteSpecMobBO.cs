@@ -1,12 +1,12 @@
 namespace Sitemaster.Models.BusinessModel
 {
     /// <summary>
-    /// One coat of the site spec coating system of a position at the last dry dock.
+    /// One coat of a position's coating system: its type, product and extent.
     /// </summary>
     public class LastDDSiteSpecMobBO
     {
-        public string Extent { get; set; }
         public string Type { get; set; }
         public string ProductName { get; set; }
+        public string Extent { get; set; }
     }
 }

@@ -1,7 +1,7 @@
 namespace Sitemaster.Models.BusinessModel
 {
     /// <summary>
-    /// One reference standard quality offered for a surface preparation step.
+    /// A reference standard a surface preparation step can be judged by.
     /// </summary>
     public class RefStdBO
     {
