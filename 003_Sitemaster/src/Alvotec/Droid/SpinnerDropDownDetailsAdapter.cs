@@ -3,6 +3,8 @@ using Android.Views;
 using Android.Widget;
 using Sitemaster.Models.BusinessModel;
 using AutoMapper;
+using Sitemaster.Constants;
+using Sitemaster.Models;
 using SQLite;
 using System;
 using System.Collections.Generic;
