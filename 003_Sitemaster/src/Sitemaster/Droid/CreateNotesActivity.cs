@@ -9,7 +9,7 @@ namespace Sitemaster.Droid
     using Android.Views.InputMethods;
     using Android.Widget;
     using Models.BusinessModel;
-    using Utility;
+    using Sitemaster.Utility;
     using Plugin.CurrentActivity;
 
     /// <summary>
