@@ -6,7 +6,6 @@ using Newtonsoft.Json;
 using Sitemaster.Controllers;
 using Sitemaster.Droid.Utils;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Utilities.Log;
 using Sitemaster.Utility;
 using System;
 using System.Collections.Generic;

@@ -7,7 +7,6 @@ using AndroidX.RecyclerView.Widget;
 using Newtonsoft.Json;
 using Sitemaster.Controllers;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Utilities.Log;
 using Sitemaster.Utility;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,5 @@
 using System;
+using Android;
 using Android.Content;
 using Android.Content.PM;
 using Android.Media;
@@ -10,7 +11,6 @@ using Android.Provider;
 using Android.Views;
 using Android.Widget;
 using Sitemaster.Models.BusinessModel;
-using Sitemaster.Droid.Constants;
 using Sitemaster.Constants;
 using System.Linq;
 using Sitemaster.Droid.UI.Views;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using Android.App;
 using Android.Graphics.Drawables;
-using Android.Graphics.Drawables.Shapes;
 using Android.Graphics;
 using Android.OS;
 using Android.Runtime;
@@ -12,10 +11,7 @@ using Android.Text.Style;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using AndroidX.CoordinatorLayout.Widget;
 using AndroidX.RecyclerView.Widget;
-using Java.Util.Regex;
-using AndroidX.AppCompat.Widget;
 
 namespace Sitemaster.Droid
 {
