@@ -1,5 +1,6 @@
 using Android.Content;
 using Android.Graphics;
+using Path = Android.Graphics.Path;
 using Android.Views;
 
 namespace Sitemaster.Droid

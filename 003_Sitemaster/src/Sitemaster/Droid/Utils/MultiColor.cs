@@ -1,9 +1,9 @@
 using Android.Content;
 using Android.Graphics;
+using Path = Android.Graphics.Path;
 using Android.Graphics.Drawables;
 using Android.Views;
 using Android.Widget;
-using static Android.Media.Image;
 
 using Color = Android.Graphics.Color;
 

@@ -12,6 +12,10 @@ namespace AndroidX.ViewPager.Widget
         PagerAdapter adapter;
         int current;
 
+        protected ViewPager(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+
         public ViewPager(Context context) : base(context)
         {
         }

@@ -3,7 +3,6 @@ using Android.Content;
 using Android.Util;
 using Android.Views;
 using Android.Runtime;
-using Alvotec.Utility;
 
 namespace Sitemaster.Droid.UI.Views
 {
