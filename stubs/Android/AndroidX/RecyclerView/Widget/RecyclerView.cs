@@ -23,11 +23,13 @@ namespace AndroidX.RecyclerView.Widget
 
         public RecyclerView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
-            // app:layoutManager, as the real constructor reads it.
+            // app:layoutManager names the layout manager class, as RecyclerView's own constructor reads it.
             string manager = attrs?.GetAttributeValue("http://schemas.android.com/apk/res-auto", "layoutManager");
-            if (manager != null && manager.EndsWith("LinearLayoutManager"))
+            if (manager != null)
             {
-                SetLayoutManager(new LinearLayoutManager(context));
+                string name = manager.Substring(manager.LastIndexOf('.') + 1);
+                int span = int.TryParse(attrs.GetAttributeValue("http://schemas.android.com/apk/res-auto", "spanCount"), out int n) ? n : 1;
+                SetLayoutManager(name == "GridLayoutManager" ? new GridLayoutManager(context, span) : new LinearLayoutManager(context));
             }
         }
 
