@@ -102,6 +102,20 @@ namespace StandIn
             return handle.Invoke(new[] { IntPtr.Zero, Activator.CreateInstance(handle.GetParameters()[1].ParameterType) });
         }
 
+        /// <summary>The app's process ends (the user swipes it away): its activities, windows and queued work go.
+        /// Boot and LaunchApp start it again.</summary>
+        public static void EndApp()
+        {
+            foreach (var a in Stack.ToArray().Reverse())
+            {
+                Destroy(a);
+            }
+            Windows.Clear();
+            Messages.Clear();
+            Outside = null;
+            UiLoop.Main.Clear();
+        }
+
         /// <summary>The [Activity(MainLauncher = true)] class of the app.</summary>
         public static Type Launcher
         {

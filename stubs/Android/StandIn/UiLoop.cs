@@ -66,6 +66,15 @@ namespace StandIn
             }
         }
 
+        /// <summary>Drops all queued work (the process has ended).</summary>
+        public void Clear()
+        {
+            lock (gate)
+            {
+                items.Clear();
+            }
+        }
+
         internal void OperationStarted()
         {
             Interlocked.Increment(ref pendingOperations);

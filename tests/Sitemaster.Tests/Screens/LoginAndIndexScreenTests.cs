@@ -1,0 +1,167 @@
+using AndroidHost;
+using Plugin.Connectivity;
+using Sitemaster.Constants;
+using Sitemaster.Controllers;
+using Sitemaster.DataBase;
+using Sitemaster.Utility;
+using StandIn;
+using Xunit;
+
+namespace Sitemaster.Tests.Screens
+{
+    /// <summary>
+    /// The app's start, sign-in, project list, sync, drawer and logout, run on the device stand-in
+    /// with the server and sign-in stand-ins, as a user taps through them.
+    /// </summary>
+    [Collection("Database")]
+    public class LoginAndIndexScreenTests : IDisposable
+    {
+        private const string User = "inspector@stand-in.test";
+        private readonly StandInServer server = new StandInServer();
+        private readonly string home = Directory.CreateTempSubdirectory("sm-home-").FullName;
+        private DeviceShell device;
+
+        public LoginAndIndexScreenTests()
+        {
+            Environment.SetEnvironmentVariable("HOME", home);
+            Environment.SetEnvironmentVariable("SITEMASTER_SIGNIN_USER", User);
+            CrossConnectivity.Current.IsConnected = true;
+            DataFlowClass.IsSyncProgress = false;
+        }
+
+        public void Dispose()
+        {
+            Device.EndApp();
+            CrossConnectivity.Current.IsConnected = true;
+            server.Dispose();
+            Directory.Delete(home, true);
+        }
+
+        /// <summary>
+        /// Starts the app as the launcher does, in a new process as far as the app's data goes.
+        /// </summary>
+        private string StartApp()
+        {
+            Device.EndApp();
+            DBHelper.dBHelper = null;
+            device = new DeviceShell(typeof(Sitemaster.Droid.LoginActivity).Assembly);
+            return device.Start();
+        }
+
+        private string LogIn()
+        {
+            StartApp();
+            device.Run("check chkboxTerms");
+            device.Run("tap btn_Login");
+            return device.Run("wait 30000");
+        }
+
+        [Fact]
+        public void TheTermsTickEnablesLogin()
+        {
+            string screen = StartApp();
+
+            Assert.StartsWith("== LoginActivity", screen);
+            Assert.Contains("#btn_Login Button \"Log in\" [disabled]", screen);
+            Assert.Contains("#btn_Login Button \"Log in\"\n", device.Run("check chkboxTerms"));
+            Assert.Contains("#btn_Login Button \"Log in\" [disabled]", device.Run("check chkboxTerms"));
+        }
+
+        [Fact]
+        public void LoginWithoutNetworkShowsTheNoInternetDialog()
+        {
+            StartApp();
+            device.Run("check chkboxTerms");
+            device.Run("network off");
+
+            string screen = device.Run("tap btn_Login");
+
+            Assert.StartsWith("== LoginActivity", screen);
+            Assert.Contains("#btn_Login Button", screen);
+            Assert.Contains("-- dialog\n  #message TextView \"No internet connection.", screen);
+        }
+
+        [Fact]
+        public void LoginListsTheUsersProjectsFromTheServer()
+        {
+            StartApp();
+            device.Run("check chkboxTerms");
+
+            Assert.Contains("\"Signing in…\"", device.Run("tap btn_Login"));
+            string screen = device.Run("wait 30000");
+
+            Assert.StartsWith("== IndexActivity", screen);
+            Assert.Contains("#ShipName TextView \"MV Nordic Star - Drydock 2024\"", screen);
+            Assert.Contains("#ShipName TextView \"MV Coral Bay - Newbuilding\"", screen);
+        }
+
+        [Fact]
+        public void ALaterStartOpensTheListWithoutSigningInAgain()
+        {
+            LogIn();
+            // No user for the sign-in page: only the kept account can open the list.
+            Environment.SetEnvironmentVariable("SITEMASTER_SIGNIN_USER", "");
+
+            StartApp();
+            string screen = device.Run("wait 30000");
+
+            Assert.StartsWith("== IndexActivity", screen);
+            Assert.Contains("MV Nordic Star - Drydock 2024", screen);
+        }
+
+        [Fact]
+        public void ASyncedProjectShowsItsTimeAndOpensTheDashboard()
+        {
+            LogIn();
+
+            Assert.Contains("#syncFirstMessage", device.Run("tap indexProjectList 0"));
+            string screen = device.Run("wait 60000");
+
+            Assert.DoesNotContain("-- dialog", screen);
+            Assert.Contains("#Status TextView \"Last synced " + DateTime.Now.ToString("dd-MMM-yyyy"), screen);
+            device.Run("tap indexProjectList 0");
+            Assert.Equal("DashboardActivity", Device.Top.GetType().Name);
+            Assert.Equal(101, DataFlowClass.ProjectId);
+        }
+
+        [Fact]
+        public void ASyncWithTheServerStoppedShowsTheConnectionErrorAndLogsIt()
+        {
+            LogIn();
+            server.Stop();
+
+            device.Run("tap indexProjectList 0");
+            string screen = device.Run("wait 30000");
+
+            Assert.Contains("#syncThirdMessage TextView \"" + ResourceConstants.CONNECTION_LOST + "\"", screen);
+            Assert.Contains("#Status TextView \"Incomplete Sync\"", screen);
+            var log = new IncompleteSyncLogController(null).GetIncompleteSyncLogs();
+            Assert.Contains(log, entry => entry.ProjectId == 101 && entry.ErrorType == ResourceConstants.CONNECTION_LOST);
+        }
+
+        [Fact]
+        public void TheHamburgerOpensTheDrawerAndLogoutAsksForSignInAgain()
+        {
+            LogIn();
+
+            Assert.Contains("#navigation_drawer_left NavigationView", device.Run("tap imbHamburger"));
+            Assert.StartsWith("== LoginActivity", device.Run("tap txtlogout"));
+
+            string screen = StartApp();
+            Assert.StartsWith("== LoginActivity", screen);
+            Assert.Contains("#btn_Login Button \"Log in\" [disabled]", device.Run("wait 5000"));
+        }
+
+        [Fact]
+        public void TheTermsLinkOpensTheTerms()
+        {
+            StartApp();
+
+            string screen = device.Run("tap txtTerms");
+
+            Assert.StartsWith("== (outside the app: Intent { act=android.intent.action.VIEW", screen);
+            Assert.Contains("Terms and Conditions.pdf typ=application/pdf", screen);
+            Assert.StartsWith("== LoginActivity", device.Run("back"));
+        }
+    }
+}
