@@ -95,8 +95,9 @@ namespace Sitemaster.Droid
         }
 
         /// <summary>
-        /// The record screen of the task type: surface preparation, or the application or dry
-        /// check of a coat.
+        /// The record screen of the task type: surface preparation, the application or dry check of
+        /// a coat, a coating condition or fouling survey, fresh water cleaning, final inspection;
+        /// a secondary system has its own final inspection and rework screens.
         /// </summary>
         private BaseFragment CreateRecordFragment(string referenceCode, long inspectionRecordId, string editType)
         {
@@ -105,6 +106,27 @@ namespace Sitemaster.Droid
                 return null;
             }
             string taskTypeName = new IRCommonController(this).GetTaskType(DataFlowClass.TaskTypeCode.GetValueOrDefault())?.TaskTypeName;
+            bool isFinal = referenceCode == IRUtility.FI || referenceCode == ResourceConstants.FINAL;
+            if (IRCommonDL.CheckIfSecondarySystemsByID(DataFlowClass.SystemId))
+            {
+                return isFinal ? new SecondarySystem_FI(this, inspectionRecordId, editType, Intent.GetStringExtra("ZoneName")) : new SecondarySystem_SP_AC(this, inspectionRecordId, editType, Intent.GetStringExtra("ZoneName"));
+            }
+            if (referenceCode == IRUtility.CCS)
+            {
+                return new CCS(this, inspectionRecordId, editType);
+            }
+            if (referenceCode == IRUtility.AFP)
+            {
+                return new AFP(this, inspectionRecordId, editType);
+            }
+            if (referenceCode == IRUtility.FWC)
+            {
+                return new FWC(this, inspectionRecordId, editType);
+            }
+            if (isFinal)
+            {
+                return new FinalInspection(this, inspectionRecordId, editType);
+            }
             if (referenceCode == IRUtility.SP)
             {
                 return new SurfacePrep(this, inspectionRecordId, editType);
