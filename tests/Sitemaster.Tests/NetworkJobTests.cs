@@ -67,6 +67,8 @@ namespace Sitemaster.Tests
 
         private async Task Sync()
         {
+            // The project the user has opened, as the app keeps it.
+            DataFlowClass.ProjectId = ProjectId;
             DataFlowClass.IsSyncComplete = false;
             new IndexController(screen, CancellationToken.None).SyncVessel(ProjectId, false);
             await screen.WaitFor(() => DataFlowClass.IsSyncComplete);
@@ -117,7 +119,8 @@ namespace Sitemaster.Tests
             Assert.Contains(screen.Popups, x => x.FirstBlackMessage == "SYNC_INDEX_MESSAGE");
 
             // A record saved on the device goes up with the next sync.
-            connection.Insert(new SM_IR_InspectionRecords { ProjectId = ProjectId, TaskTypeCode = 1000, RecordName = "Job test record", Sync = 0, CreatedDate = DateTime.Now, UpdatedDate = DateTime.Now });
+            long position = connection.Table<SM_SS_SystemPositions>().Where(x => x.ProjectId == ProjectId).First().IrSysPosId;
+            connection.Insert(new SM_IR_InspectionRecords { ProjectId = ProjectId, SSISystemPositionId = position, TaskTypeCode = 1000, RecordName = "Job test record", Sync = 0, CreatedDate = DateTime.Now, UpdatedDate = DateTime.Now });
             await Sync();
 
             using (var client = new HttpClient())
@@ -134,8 +137,8 @@ namespace Sitemaster.Tests
         public async Task SyncWithTheServerStoppedMidwayLogsTheIncompleteSync()
         {
             await LogIn();
-            // The server goes away once the sync has started downloading the project.
-            screen.OnPopup = popup => { if (popup.FirstBlackMessage == "SYNC_INDEX_MESSAGE") server.Stop(); };
+            // The server goes away once the sync has reached the system data.
+            screen.OnPopup = popup => { if (popup.FirstBlackMessage == "SYNC_SYSTEMDATA_MESSAGE") server.Stop(); };
             await Sync();
 
             var last = screen.Popups.Last();

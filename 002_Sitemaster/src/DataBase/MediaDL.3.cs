@@ -16,7 +16,7 @@ namespace Sitemaster.DataBase
     {
         public List<DocumentsBO> GetProjectDocuments(long projectId)
         {
-            // The media type is worked out before the query, which sqlite-net turns into SQL.
+            // sqlite-net cannot run the enum lookup inside the query, so it is read first.
             string documents = StringEnum.GetStringValue(Constants.MediaType.Documents);
             List<long?> docList = _connection.Table<SM_ML_MediaLibrary>()
                 .Where(p => p.ProjectId == projectId && p.IsDeleted == false &&
@@ -44,8 +44,9 @@ namespace Sitemaster.DataBase
 
         public List<DocumentsBO> GetPDPProjectDocuments(long projectId)
         {
+            string documents = StringEnum.GetStringValue(Constants.MediaType.Documents);
             var List = _connection.Table<SM_ML_MediaLibrary>().Where(p => p.ProjectId == projectId && p.IsDeleted == false &&
-            (p.MediaType == StringEnum.GetStringValue(Constants.MediaType.Documents))).ToList();
+            (p.MediaType == documents)).ToList();
 
             var DocumentList = _connection.Table<SM_ML_Documents>().Where(p => p.DocumentPath != null && p.DocumentPath != string.Empty).ToList();
 
