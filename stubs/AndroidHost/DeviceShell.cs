@@ -1,5 +1,5 @@
 // The device stand-in's commands: show, tap ID [N], longtap ID [N], type ID TEXT, check ID, pick ID N, tab ID N,
-// back, wait [MS], photo FILE..., network on|off. An ID is a view's id name (or, for a button, its text); N counts
+// swipe ID N, back, wait [MS], photo FILE..., network on|off. An ID is a view's id name (or, for a button, its text); N counts
 // from 0. Each command returns the screen as ScreenPrinter writes it.
 using System;
 using System.Collections.Generic;
@@ -89,6 +89,13 @@ namespace AndroidHost
                 case "pick":
                     Pick(Find(Arg(1), -1), int.Parse(Arg(2)));
                     break;
+                case "swipe":
+                    var swiped = Find(Arg(1), -1) as RecyclerView ?? throw new ArgumentException(w[1] + " is not a list whose items swipe");
+                    if (!swiped.SwipeItem(int.Parse(Arg(2)), ItemTouchHelper.Left))
+                    {
+                        throw new ArgumentException("item " + w[2] + " does not swipe");
+                    }
+                    break;
                 case "tab":
                     var tabs = Find(Arg(1), -1) as TabLayout ?? throw new ArgumentException(w[1] + " is not a TabLayout");
                     (tabs.GetTabAt(int.Parse(Arg(2))) ?? throw new ArgumentException("no tab " + w[2])).Select();
@@ -106,7 +113,7 @@ namespace AndroidHost
                     Plugin.Connectivity.CrossConnectivity.Current.IsConnected = Arg(1) == "on";
                     break;
                 default:
-                    throw new ArgumentException("unknown command; commands: show, tap ID [N], longtap ID [N], type ID TEXT, check ID, pick ID N, tab ID N, back, wait [MS], photo FILE..., network on|off, quit");
+                    throw new ArgumentException("unknown command; commands: show, tap ID [N], longtap ID [N], type ID TEXT, check ID, pick ID N, tab ID N, swipe ID N, back, wait [MS], photo FILE..., network on|off, quit");
             }
         }
 
@@ -118,6 +125,7 @@ namespace AndroidHost
                     return "type ID TEXT";
                 case "pick":
                 case "tab":
+                case "swipe":
                     return command + " ID N";
                 default:
                     return command + " ID [N]";
@@ -217,6 +225,15 @@ namespace AndroidHost
             if (list is ExpandableListView expandable && !longTap)
             {
                 expandable.TapRow(item);
+                return;
+            }
+            if (list is RecyclerView && item.TranslationX < 0 && !longTap)
+            {
+                // A swiped row: the tap lands on what the swipe uncovered at the row's end.
+                float x = item.Width + item.TranslationX / 2, y = item.Top + item.Height / 2f;
+                long now = UiLoop.Main.Now;
+                list.DispatchTouchEvent(MotionEvent.Obtain(now, now, MotionEventActions.Down, x, y, 0));
+                list.DispatchTouchEvent(MotionEvent.Obtain(now, now, MotionEventActions.Up, x, y, 0));
                 return;
             }
             if (list is AdapterView adapterView && !(item.Clickable || item.HasClickHandler))

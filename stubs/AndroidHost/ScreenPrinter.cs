@@ -157,6 +157,10 @@ namespace AndroidHost
             {
                 sb.Append(" [focused]");
             }
+            if (v.TranslationX < 0 && v.Parent is RecyclerView)
+            {
+                sb.Append(" [swiped]");
+            }
             switch (v)
             {
                 case Spinner s:
