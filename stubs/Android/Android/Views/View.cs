@@ -34,6 +34,11 @@ namespace Android.Views
             Id = NoId;
         }
 
+        public static View Inflate(Context context, int resource, ViewGroup root)
+        {
+            return LayoutInflater.From(context).Inflate(resource, root);
+        }
+
         public View(Context context, IAttributeSet attrs) : this(context)
         {
         }
@@ -437,6 +442,11 @@ namespace Android.Views
         }
 
         protected virtual void OnDraw(Canvas canvas)
+        {
+        }
+
+        /// <summary>Nothing is drawn here, so the flag changes nothing.</summary>
+        public void SetWillNotDraw(bool willNotDraw)
         {
         }
 
