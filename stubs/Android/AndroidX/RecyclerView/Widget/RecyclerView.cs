@@ -103,6 +103,17 @@ namespace AndroidX.RecyclerView.Widget
             return holders.Find(h => h.ItemView == child);
         }
 
+        /// <summary>The ItemTouchHelper attached to this list, if any.</summary>
+        internal ItemTouchHelper TouchHelper { get; set; }
+
+        /// <summary>Stand-in extra (the device's swipe): drags item N fully in the direction as a finger does; false when
+        /// the list's ItemTouchHelper does not let that item swipe that way.</summary>
+        public bool SwipeItem(int position, int direction)
+        {
+            var holder = FindViewHolderForAdapterPosition(position) ?? throw new ArgumentException("no item " + position);
+            return TouchHelper != null && TouchHelper.Swipe(this, holder, direction);
+        }
+
         internal void RequestRebuild()
         {
             if (layoutRequested)
@@ -326,6 +337,23 @@ namespace AndroidX.RecyclerView.Widget
         public void AttachToRecyclerView(RecyclerView recyclerView)
         {
             recyclerView?.AddItemDecoration(this);
+            if (recyclerView != null)
+            {
+                recyclerView.TouchHelper = this;
+            }
+        }
+
+        /// <summary>A full swipe: the callback draws the row moved by its width, then hears that it was swiped.</summary>
+        internal bool Swipe(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, int direction)
+        {
+            if ((callback.SwipeDirections(recyclerView, viewHolder) & direction) == 0)
+            {
+                return false;
+            }
+            float dX = direction == Left ? -viewHolder.ItemView.Width : viewHolder.ItemView.Width;
+            callback.OnChildDraw(new Android.Graphics.Canvas(), recyclerView, viewHolder, dX, 0, ActionStateSwipe, true);
+            callback.OnSwiped(viewHolder, direction);
+            return true;
         }
 
         public abstract class Callback : Java.Lang.Object
@@ -349,8 +377,17 @@ namespace AndroidX.RecyclerView.Widget
                 return defaultValue;
             }
 
+            /// <summary>By default the row is moved by the drag, as ItemTouchHelper's own drawing does.</summary>
             public virtual void OnChildDraw(Android.Graphics.Canvas c, RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, float dX, float dY, int actionState, bool isCurrentlyActive)
             {
+                viewHolder.ItemView.TranslationX = dX;
+                viewHolder.ItemView.TranslationY = dY;
+            }
+
+            /// <summary>The swipe directions of the movement flags.</summary>
+            internal virtual int SwipeDirections(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder)
+            {
+                return 0;
             }
         }
 
@@ -373,6 +410,11 @@ namespace AndroidX.RecyclerView.Widget
             public virtual int GetDragDirs(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder)
             {
                 return dragDirs;
+            }
+
+            internal override int SwipeDirections(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder)
+            {
+                return GetSwipeDirs(recyclerView, viewHolder);
             }
         }
     }
