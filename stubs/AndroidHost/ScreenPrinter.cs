@@ -161,7 +161,7 @@ namespace AndroidHost
             {
                 case Spinner s:
                     var selected = s.SelectedView;
-                    string text = selected == null ? null : Shown(selected).OfType<TextView>().FirstOrDefault()?.Text ?? s.SelectedItem?.ToString();
+                    string text = selected == null ? null : Shown(selected).OfType<TextView>().FirstOrDefault(t => !string.IsNullOrEmpty(t.Text))?.Text ?? s.SelectedItem?.ToString();
                     sb.Append(" [selected: ").Append(text ?? "-").Append("] [").Append(s.Count).Append(" items]");
                     break;
                 case AutoCompleteTextView a when a.Adapter != null:

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Android.App;
 using Sitemaster.Controllers;
-using Android.Support.Design.Widget;
-using Sitemaster.Identity;
 using Android.Views;
 using Sitemaster.Utility;
 using Android.Content;
@@ -18,13 +16,7 @@ using Android.Graphics.Drawables;
 using Android.Util;
 using Android.Graphics;
 using Android.Text;
-using Sitemaster.Models.CommonModels;
-using Android.Support.V4.Provider;
-using Android.Support.V4.Content;
 using Android.Support.V4.App;
-using Android.Support.V4.Graphics.Drawable;
-using Sitemaster.Services;
-using Sitemaster.Models.ApiModels;
 
 namespace Sitemaster.Droid
 {

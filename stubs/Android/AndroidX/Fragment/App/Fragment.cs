@@ -60,6 +60,8 @@ namespace AndroidX.Fragment.App
 
         public View View { get; internal set; }
 
+        internal bool CreatingView { get; set; }
+
         public Bundle Arguments { get; set; }
 
         public string Tag { get; internal set; }
@@ -115,7 +117,8 @@ namespace AndroidX.Fragment.App
         {
             get
             {
-                if (View == null)
+                // As in AndroidX, the owner exists from just before OnCreateView until the view is destroyed.
+                if (View == null && !CreatingView)
                 {
                     throw new Java.Lang.IllegalStateException("Can't access the Fragment View's LifecycleOwner when getView() is null");
                 }

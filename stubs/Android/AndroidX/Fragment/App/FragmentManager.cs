@@ -145,7 +145,9 @@ namespace AndroidX.Fragment.App
                 if (target >= 2 && f.State < 2)
                 {
                     var container = f.ContainerView ?? Container(f.ContainerId);
+                    f.CreatingView = true;
                     var view = f.OnCreateView(LayoutInflater.From(Activity), container, null);
+                    f.CreatingView = false;
                     f.View = view;
                     if (view != null)
                     {

@@ -98,7 +98,12 @@ namespace Sitemaster.Droid.UI.Fragments
             AddTab(new RowGeneral(context, finalInspectionController), Resource.String.Tab_General);
             AddTab(new RowInspectionTimelines(context, finalInspectionController), Resource.String.Tab_Timelines);
             AddTab(new RowCoatingSystem(context, finalInspectionController), Resource.String.tab_coating_system);
-            AddTab(new RowImmersionAndServiceTime(context, finalInspectionController, GetActualImmersion()), Resource.String.tab_immersion_service_time);
+            // Immersion applies to immersed positions; a record over several positions picks them.
+            var actualImmersion = GetActualImmersion();
+            if (actualImmersion[0].ConditionImmersed || finalInspectionController.sM_IR_InspectionRecords.MultiPositionList?.Count > 1)
+            {
+                AddTab(new RowImmersionAndServiceTime(context, finalInspectionController, actualImmersion), Resource.String.tab_immersion_service_time);
+            }
             AddTab(new RowAssessment(context, finalInspectionController), Resource.String.assessment);
             if (sequentialInspection != null && sequentialInspection._mIsRework)
             {

@@ -40,6 +40,8 @@ namespace Sitemaster.Droid.UI.Fragments
             editType = _editType;
             _mZoneName = zoneName;
             secondarySystem_FI_Controller = new SecondarySystem_FI_Controller(this, inspectionRecordId, editType);
+            // The pager shows the page before OnCreate runs, and showing it sets the camera.
+            sequentialInspection = _activity as SequentialInspectionProcess;
         }
 
         public override void OnCreate(Bundle savedInstanceState)
