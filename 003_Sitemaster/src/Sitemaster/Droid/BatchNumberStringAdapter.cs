@@ -1,37 +1,46 @@
+using System.Collections.Generic;
+using System.Linq;
 using Android.Views;
+using Android.Widget;
 
 namespace Sitemaster.Droid
 {
     /// <summary>
-    /// Batch numbers already used for a product, offered under a batch number field; the list
-    /// narrows to the numbers that contain the typed text.
+    /// Drop-down of the batch codes known for a product; typing narrows it to the codes that
+    /// contain the typed text.
     /// </summary>
     public class BatchNumberStringAdapter : BaseAdapter, IFilterable
     {
-        private readonly List<string> batchCodes;
-        private List<string> shownBatchCodes;
-        private readonly BatchNumberFilter filter;
+        private List<string> _mAllBatchCodes;
+        private List<string> _mBatchCodes;
+        private BatchCodeFilter _mFilter;
+
+        Filter IFilterable.Filter
+        {
+            get
+            {
+                return _mFilter;
+            }
+        }
 
         public BatchNumberStringAdapter(List<string> batchCodes)
         {
-            this.batchCodes = batchCodes ?? new List<string>();
-            shownBatchCodes = this.batchCodes;
-            filter = new BatchNumberFilter(this);
-        }
-
-        public Filter Filter
-        {
-            get { return filter; }
+            _mAllBatchCodes = batchCodes ?? new List<string>();
+            _mBatchCodes = new List<string>(_mAllBatchCodes);
+            _mFilter = new BatchCodeFilter(this);
         }
 
         public override int Count
         {
-            get { return shownBatchCodes.Count; }
+            get
+            {
+                return _mBatchCodes.Count;
+            }
         }
 
         public override Java.Lang.Object GetItem(int position)
         {
-            return shownBatchCodes[position];
+            return _mBatchCodes[position];
         }
 
         public override long GetItemId(int position)
@@ -42,37 +51,36 @@ namespace Sitemaster.Droid
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
             View view = convertView;
-            if (view == null)
+            if (view is null)
             {
-                view = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.spinner_drop_down, parent, false);
-                view.Tag = new ViewHolder { TextValue = view.FindViewById<TextView>(Resource.Id.txtSpinnerText) };
+                view = LayoutInflater.FromContext(parent.Context).Inflate(Resource.Layout.ManufactureNationShipSpinnerItem, parent, false);
+                view.Tag = new ViewHolder { TextValue = view.FindViewById<TextView>(Resource.Id.shipnames) };
             }
-            ((ViewHolder)view.Tag).TextValue.Text = shownBatchCodes[position];
+            (view.Tag as ViewHolder).TextValue.Text = _mBatchCodes[position];
             return view;
         }
 
-        private class BatchNumberFilter : Filter
+        private class BatchCodeFilter : Filter
         {
-            private readonly BatchNumberStringAdapter adapter;
+            private BatchNumberStringAdapter _mAdapter;
+            private List<string> _mMatches;
 
-            public BatchNumberFilter(BatchNumberStringAdapter adapter)
+            public BatchCodeFilter(BatchNumberStringAdapter adapter)
             {
-                this.adapter = adapter;
+                _mAdapter = adapter;
             }
 
             protected override FilterResults PerformFiltering(Java.Lang.ICharSequence constraint)
             {
-                return new FilterResults();
+                string text = constraint?.ToString() ?? string.Empty;
+                _mMatches = _mAdapter._mAllBatchCodes.Where(code => code != null && code.ToUpper().Contains(text.ToUpper())).ToList();
+                return new FilterResults { Count = _mMatches.Count };
             }
 
-            /// <summary>
-            /// The list is narrowed here, on the UI thread, where the adapter is read.
-            /// </summary>
             protected override void PublishResults(Java.Lang.ICharSequence constraint, FilterResults results)
             {
-                string text = constraint?.ToString() ?? string.Empty;
-                adapter.shownBatchCodes = adapter.batchCodes.Where(code => code != null && code.Contains(text, StringComparison.OrdinalIgnoreCase)).ToList();
-                adapter.NotifyDataSetChanged();
+                _mAdapter._mBatchCodes = _mMatches;
+                _mAdapter.NotifyDataSetChanged();
             }
         }
     }
