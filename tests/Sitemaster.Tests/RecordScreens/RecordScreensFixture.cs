@@ -13,9 +13,10 @@ using StandIn;
 namespace Sitemaster.Tests.RecordScreens
 {
     /// <summary>
-    /// The device with the synced core project and the reference codes the survey, cleaning and
-    /// final inspection screens pick from: extents, dispersions, fouling types, the common and
-    /// the scheme-listed coating defects.
+    /// The device with the synced core project and what the survey, cleaning, final inspection
+    /// and secondary-system screens pick from: extents, dispersions, fouling types, common and
+    /// scheme-listed coating defects, assessments, rework methods; a dried last coat on the
+    /// empty hull zone, and a secondary system whose surface preparation was assessed.
     /// </summary>
     public sealed class RecordScreensFixture : IDisposable
     {
@@ -70,7 +71,7 @@ namespace Sitemaster.Tests.RecordScreens
             // observed.
             Code(260, "SPMethods", "SPMTH1", "Blasting");
             Code(261, "SPMethods", "SPMTH3", "Other: free-text");
-            foreach (var (id, code, value, observed) in new[] { (262L, "SCA13", "Good", "ALL_YES"), (263L, "SCA14", "Fair", "ALL_YES"), (264L, "SCA16", "Not assessed", "ALL_NO") })
+            foreach (var (id, code, value, observed) in new[] { (262L, "SPCA1", "Good", "ALL_YES"), (263L, "SPCA2", "Fair", "YES_NO"), (264L, "SPCA3", "Not assessed", "ALL_NO") })
             {
                 Project.Connection.Insert(new SM_SYS_ReferenceCodes { ReferenceCodeId = id, ReferenceCategory = "SP-MISC-CoreAssessment", ReferenceSubCategory = observed, ReferenceCode = code, Value = value, ReferenceSortOrder = (short)(id % 100), IsDeleted = false });
             }
@@ -81,10 +82,9 @@ namespace Sitemaster.Tests.RecordScreens
             Project.Connection.Execute("UPDATE SM_IR_TaskTypeCodes SET TaskTypeName = 'Final' WHERE ReferenceCodeId = ?", SyncedProjectFixture.Final);
             Project.Connection.Insert(new SM_IR_TaskTypeCodes_MinorSystems { TaskTypeCodesId = 101, ReferenceCodeId = SyncedProjectFixture.SurfacePrep, TaskTypeName = "Surface preparation", TaskSequence = 1 });
             Project.Connection.Insert(new SM_IR_TaskTypeCodes_MinorSystems { TaskTypeCodesId = 107, ReferenceCodeId = SyncedProjectFixture.Final, TaskTypeName = "Final", TaskSequence = 21 });
-            Code(265, "SecondaryCoreAssessment", "SPCA1", "Good");
             Code(266, "SecondaryFinalAssessment", "FICA1", "Accepted");
             Code(267, "SecondaryFinalAssessment", "FICA2", "Not accepted");
-            Project.Connection.Insert(new SM_IR_InspectionRecords { InspectionRecordsID = 3, ProjectId = SyncedProjectFixture.ProjectId, SSISystemPositionId = SecondarySystem, TaskTypeCode = SyncedProjectFixture.SurfacePrep, CoreAssessment = 265, InspectionProgress = 100, WorkstepProgressed = true, CompleteStatus = true, ExclamationStatus = false, IsDeleted = false, SiteSpecId = SyncedProjectFixture.SiteSpecId, CreatedDate = DateTime.Now.AddDays(-1), Sync = 1 });
+            Project.Connection.Insert(new SM_IR_InspectionRecords { InspectionRecordsID = 3, ProjectId = SyncedProjectFixture.ProjectId, SSISystemPositionId = SecondarySystem, TaskTypeCode = SyncedProjectFixture.SurfacePrep, CoreAssessment = 262, InspectionProgress = 100, WorkstepProgressed = true, CompleteStatus = true, ExclamationStatus = false, IsDeleted = false, SiteSpecId = SyncedProjectFixture.SiteSpecId, CreatedDate = DateTime.Now.AddDays(-1), Sync = 1 });
             Scheme(CcsDefectGroup, (1, DryFilmDefects), (2, Cracking), (3, MudCracking));
             // Assessments of the cleaning (SDC09-12) and final inspection (SDC25-28) records: a
             // not-observed reason, and a core assessment with its action and client involvement.
