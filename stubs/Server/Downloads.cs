@@ -265,8 +265,13 @@ namespace Server
                 details["ImageDetails"] = new JArray(Section(user, projectId, "Images", since).Select(i => WithUrl(i, "ImagePath", region)));
                 details["MediaLibrary"] = Section(user, projectId, "MediaLibrary", since);
             }
-            details["DocumentDetails"] = new JArray(Section(user, projectId, "Documents", since).Select(d => WithUrl(d, "DocumentPath", region)));
-            details["DocumentMediaLibrary"] = new JArray();
+            var documents = Section(user, projectId, "Documents", since);
+            details["DocumentDetails"] = new JArray(documents.Select(d => WithUrl(d, "DocumentPath", region)));
+            // Each document sits in the project's media library as a "Documents" entry.
+            details["DocumentMediaLibrary"] = new JArray(documents.Select(d => new JObject
+            {
+                ["WebMediaObjectId"] = d["DocumentId"], ["ProjectId"] = projectId, ["MediaType"] = "Documents", ["DocumentId"] = d["DocumentId"], ["IsDeleted"] = d["IsDeleted"] ?? false
+            }));
             return new JObject { ["FolderstructureAndImageDetails"] = details, ["LastSyncDate"] = DateTime.Now };
         }
 

@@ -4,6 +4,7 @@ using Android.OS;
 using Android.Views;
 using AndroidX.RecyclerView.Widget;
 using Sitemaster.Controllers;
+using Sitemaster.Droid.UI.Views;
 using Sitemaster.Droid.Utils;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Utility;
@@ -12,7 +13,7 @@ namespace Sitemaster.Droid
 {
     /// <summary>
     /// Lists the documents of the current project. A downloaded document opens in a viewer; one
-    /// not downloaded yet is marked to come down with the next sync.
+    /// not downloaded yet is marked to come down with the next sync, and one already marked says so.
     /// </summary>
     [Activity(Label = "DocumentsActivity", Theme = "@style/AppThemeStyle", ScreenOrientation = ScreenOrientation.Portrait)]
     public class DocumentsActivity : BaseActivity, IndexActivity.ItemClickListener
@@ -47,6 +48,11 @@ namespace Sitemaster.Droid
                 _mMediaController.SaveIsNextSync(document);
                 document.IsNextSync = true;
                 _mDocumentAdapter.NotifyItemChanged(position);
+            }
+            else
+            {
+                // Asked for already: its file comes with a sync.
+                new DialogViews(this).ShowError(Utility.GetLocalizedString(this, "NoFileDownload"), false);
             }
         }
     }
