@@ -204,9 +204,15 @@ namespace AndroidHost
                 }
                 return;
             }
+            // As on a phone, a view that does not take the touch leaves it to its parents: the
+            // first one that takes the press gets the release too.
             long now = UiLoop.Main.Now;
-            view.DispatchTouchEvent(MotionEvent.Obtain(now, now, MotionEventActions.Down, 0, 0, 0));
-            view.DispatchTouchEvent(MotionEvent.Obtain(now, now, MotionEventActions.Up, 0, 0, 0));
+            var target = view;
+            while (target != null && !target.DispatchTouchEvent(MotionEvent.Obtain(now, now, MotionEventActions.Down, 0, 0, 0)))
+            {
+                target = target.Parent as View;
+            }
+            (target ?? view).DispatchTouchEvent(MotionEvent.Obtain(now, now, MotionEventActions.Up, 0, 0, 0));
         }
 
         /// <summary>Item N of a list: its own click handling, else the list's item click.</summary>

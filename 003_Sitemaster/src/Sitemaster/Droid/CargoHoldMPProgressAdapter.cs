@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Android.Graphics;
+using Android.OS;
 using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
@@ -18,19 +19,18 @@ namespace Sitemaster.Droid
     {
         private List<BELRANIXProgressBO> progress = new List<BELRANIXProgressBO>();
 
+        /// <summary>
+        /// Screens make the adapter on the UI thread or on a worker; the grid is filled on the UI
+        /// thread once the progress has been worked out. Progress that could not be worked out
+        /// leaves the grid empty.
+        /// </summary>
         public CargoHoldMPProgressAdapter(Task<List<BELRANIXProgressBO>> workStepProgress)
         {
-            LoadProgress(workStepProgress);
-        }
-
-        private async void LoadProgress(Task<List<BELRANIXProgressBO>> workStepProgress)
-        {
-            var result = await workStepProgress;
-            if (result != null)
+            workStepProgress.ContinueWith(task => new Handler(Looper.MainLooper).Post(() =>
             {
-                progress = result;
+                progress = task.Result ?? progress;
                 NotifyDataSetChanged();
-            }
+            }), TaskContinuationOptions.OnlyOnRanToCompletion);
         }
 
         public override int ItemCount

@@ -129,6 +129,8 @@ namespace Sitemaster.Droid
                 // to the progress and close buttons.
                 InitializeNavigationView();
                 // Header example: group "G", hold "H", tank "T", notes "N" gives "G > H T (N)".
+                // Read here as well: the load above may not have read it yet.
+                systemPositions = hLVLLVController.GetSystemPositionDetails(DataFlowClass.ProjectId, DataFlowClass.SystemId);
                 var additionalText = systemPositions.PositionalGroupName;
                 if (!string.IsNullOrEmpty(systemPositions.HoldTankName))
                 {

@@ -21,8 +21,20 @@ namespace AndroidX.RecyclerView.Widget
         {
         }
 
+        /// <summary>From a layout: app:layoutManager (LinearLayoutManager, or GridLayoutManager with
+        /// app:spanCount) sets the layout manager, as the real view does.</summary>
         public RecyclerView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
+            string manager = attrs?.GetAttributeValue(null, "layoutManager");
+            if (manager != null && manager.EndsWith("GridLayoutManager"))
+            {
+                int.TryParse(attrs.GetAttributeValue(null, "spanCount"), out int spans);
+                SetLayoutManager(new GridLayoutManager(context, spans > 0 ? spans : 1));
+            }
+            else if (manager != null && manager.EndsWith("LinearLayoutManager"))
+            {
+                SetLayoutManager(new LinearLayoutManager(context));
+            }
         }
 
         public bool NestedScrollingEnabled { get; set; } = true;
