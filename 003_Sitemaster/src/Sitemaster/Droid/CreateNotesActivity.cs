@@ -9,7 +9,6 @@ namespace Sitemaster.Droid
     using Android.Views.InputMethods;
     using Android.Widget;
     using Models.BusinessModel;
-    using Sitemaster.Utility;
     using Plugin.CurrentActivity;
 
     /// <summary>

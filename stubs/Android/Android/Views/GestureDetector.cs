@@ -74,9 +74,9 @@ namespace Android.Views
         {
             bool OnDown(MotionEvent e);
 
-            bool OnSingleTapUp(MotionEvent e);
-
             void OnLongPress(MotionEvent e);
+
+            bool OnSingleTapUp(MotionEvent e);
         }
 
         public interface IOnDoubleTapListener : IDisposable
@@ -93,13 +93,13 @@ namespace Android.Views
                 return false;
             }
 
+            public virtual void OnLongPress(MotionEvent e)
+            {
+            }
+
             public virtual bool OnSingleTapUp(MotionEvent e)
             {
                 return false;
-            }
-
-            public virtual void OnLongPress(MotionEvent e)
-            {
             }
 
             public virtual bool OnDoubleTap(MotionEvent e)

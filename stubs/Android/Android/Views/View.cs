@@ -34,14 +34,13 @@ namespace Android.Views
             Id = NoId;
         }
 
-        public View(Context context, IAttributeSet attrs) : this(context)
-        {
-        }
-
-        /// <summary>Inflates a layout resource into root (or alone when root is null).</summary>
         public static View Inflate(Context context, int resource, ViewGroup root)
         {
             return LayoutInflater.From(context).Inflate(resource, root);
+        }
+
+        public View(Context context, IAttributeSet attrs) : this(context)
+        {
         }
 
         public View(Context context, IAttributeSet attrs, int defStyleAttr) : this(context)
@@ -443,6 +442,11 @@ namespace Android.Views
         }
 
         protected virtual void OnDraw(Canvas canvas)
+        {
+        }
+
+        /// <summary>Nothing is drawn here, so the flag changes nothing.</summary>
+        public void SetWillNotDraw(bool willNotDraw)
         {
         }
 

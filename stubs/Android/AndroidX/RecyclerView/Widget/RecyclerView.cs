@@ -21,19 +21,15 @@ namespace AndroidX.RecyclerView.Widget
         {
         }
 
-        /// <summary>From a layout: app:layoutManager (LinearLayoutManager, or GridLayoutManager with
-        /// app:spanCount) sets the layout manager, as the real view does.</summary>
         public RecyclerView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
-            string manager = attrs?.GetAttributeValue(null, "layoutManager");
-            if (manager != null && manager.EndsWith("GridLayoutManager"))
+            // app:layoutManager names the layout manager class, as RecyclerView's own constructor reads it.
+            string manager = attrs?.GetAttributeValue("http://schemas.android.com/apk/res-auto", "layoutManager");
+            if (manager != null)
             {
-                int.TryParse(attrs.GetAttributeValue(null, "spanCount"), out int spans);
-                SetLayoutManager(new GridLayoutManager(context, spans > 0 ? spans : 1));
-            }
-            else if (manager != null && manager.EndsWith("LinearLayoutManager"))
-            {
-                SetLayoutManager(new LinearLayoutManager(context));
+                string name = manager.Substring(manager.LastIndexOf('.') + 1);
+                int span = int.TryParse(attrs.GetAttributeValue("http://schemas.android.com/apk/res-auto", "spanCount"), out int n) ? n : 1;
+                SetLayoutManager(name == "GridLayoutManager" ? new GridLayoutManager(context, span) : new LinearLayoutManager(context));
             }
         }
 
@@ -105,6 +101,17 @@ namespace AndroidX.RecyclerView.Widget
         public ViewHolder GetChildViewHolder(View child)
         {
             return holders.Find(h => h.ItemView == child);
+        }
+
+        /// <summary>The ItemTouchHelper attached to this list, if any.</summary>
+        internal ItemTouchHelper TouchHelper { get; set; }
+
+        /// <summary>Stand-in extra (the device's swipe): drags item N fully in the direction as a finger does; false when
+        /// the list's ItemTouchHelper does not let that item swipe that way.</summary>
+        public bool SwipeItem(int position, int direction)
+        {
+            var holder = FindViewHolderForAdapterPosition(position) ?? throw new ArgumentException("no item " + position);
+            return TouchHelper != null && TouchHelper.Swipe(this, holder, direction);
         }
 
         internal void RequestRebuild()
@@ -330,6 +337,23 @@ namespace AndroidX.RecyclerView.Widget
         public void AttachToRecyclerView(RecyclerView recyclerView)
         {
             recyclerView?.AddItemDecoration(this);
+            if (recyclerView != null)
+            {
+                recyclerView.TouchHelper = this;
+            }
+        }
+
+        /// <summary>A full swipe: the callback draws the row moved by its width, then hears that it was swiped.</summary>
+        internal bool Swipe(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, int direction)
+        {
+            if ((callback.SwipeDirections(recyclerView, viewHolder) & direction) == 0)
+            {
+                return false;
+            }
+            float dX = direction == Left ? -viewHolder.ItemView.Width : viewHolder.ItemView.Width;
+            callback.OnChildDraw(new Android.Graphics.Canvas(), recyclerView, viewHolder, dX, 0, ActionStateSwipe, true);
+            callback.OnSwiped(viewHolder, direction);
+            return true;
         }
 
         public abstract class Callback : Java.Lang.Object
@@ -353,8 +377,17 @@ namespace AndroidX.RecyclerView.Widget
                 return defaultValue;
             }
 
+            /// <summary>By default the row is moved by the drag, as ItemTouchHelper's own drawing does.</summary>
             public virtual void OnChildDraw(Android.Graphics.Canvas c, RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, float dX, float dY, int actionState, bool isCurrentlyActive)
             {
+                viewHolder.ItemView.TranslationX = dX;
+                viewHolder.ItemView.TranslationY = dY;
+            }
+
+            /// <summary>The swipe directions of the movement flags.</summary>
+            internal virtual int SwipeDirections(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder)
+            {
+                return 0;
             }
         }
 
@@ -377,6 +410,11 @@ namespace AndroidX.RecyclerView.Widget
             public virtual int GetDragDirs(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder)
             {
                 return dragDirs;
+            }
+
+            internal override int SwipeDirections(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder)
+            {
+                return GetSwipeDirs(recyclerView, viewHolder);
             }
         }
     }

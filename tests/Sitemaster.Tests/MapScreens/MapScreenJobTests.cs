@@ -5,7 +5,7 @@ using Sitemaster.Utility;
 using StandIn;
 using Xunit;
 
-namespace Sitemaster.Tests.Screens
+namespace Sitemaster.Tests.MapScreens
 {
     /// <summary>
     /// The inspection-progress and map jobs on the device, on a synced project, as a user taps

@@ -5,7 +5,7 @@ using Sitemaster.Models.DBModels;
 using Sitemaster.Tests.CoreJobs;
 using StandIn;
 
-namespace Sitemaster.Tests.Screens
+namespace Sitemaster.Tests.MapScreens
 {
     /// <summary>
     /// The device with a synced project for the inspection-progress and map screens: the core
