@@ -7,7 +7,7 @@ using Sitemaster.Utility;
 using StandIn;
 using Xunit;
 
-namespace Sitemaster.Tests.MapScreens
+namespace Sitemaster.Tests.Screens
 {
     /// <summary>
     /// The app's start, sign-in, project list, sync, drawer and logout, run on the device stand-in
