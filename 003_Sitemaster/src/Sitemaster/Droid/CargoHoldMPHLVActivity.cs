@@ -427,7 +427,7 @@ namespace Sitemaster.Droid
 
         private async void SetCargoHoldImage(GridLayout gridLayoutCurrent)
         {
-            if (lstTankMapHLV.Count > 0 || lstTankMapHLV != null)
+            if (lstTankMapHLV != null && lstTankMapHLV.Count > 0)
             {
                 gridLayoutCurrent.RemoveAllViewsInLayout();
                 // The grid is transposed. A model Row selects a grid column and a model Col
