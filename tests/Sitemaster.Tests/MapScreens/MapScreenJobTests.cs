@@ -100,5 +100,15 @@ namespace Sitemaster.Tests.MapScreens
             Assert.Equal(typeof(SecondarySystemLLVActivity), Device.Top.GetType());
             Assert.Equal(MapScreensFixture.SecondaryPosition, DataFlowClass.SystemId);
         }
+
+        [Fact]
+        public void ATankWithoutItsMapTellsToAssignIt()
+        {
+            device.Start(typeof(HLVActivity));
+            string screen = device.Run("tab hlv_tabs_header 2", "tap HLVListView 0", "wait 1500", "tap \"CH 2\"", "wait 500");
+            Assert.Equal(typeof(CargoHoldMPHLVActivity), Device.Top.GetType());
+            Assert.Contains("-- dialog", screen);
+            Assert.Contains("Please assign the LLV", screen);
+        }
     }
 }

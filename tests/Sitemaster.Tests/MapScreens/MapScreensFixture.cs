@@ -82,6 +82,8 @@ namespace Sitemaster.Tests.MapScreens
 
             Tank(1, CargoGroup, CargoHold, CargoPosition, CargoZone, "CH 1");
             Tank(2, BallastGroup, BallastTank, BallastPosition, BallastZone, "WBT 1");
+            // A second cargo hold tank, on a position of its own, whose map (LLV) is not assigned yet.
+            c.Insert(new SM_IR_TankMapHLV { ProjectID = projectId, PositionGroupId = CargoGroup, PositionId = CargoHold, TankId = 3, TankName = "CH 2", Row = 2, Col = 1, Rspan = 1, Cspan = 1, SystemPositionsId = CargoPosition + 1, SiteSpecId = siteSpec });
         }
 
         void Tank(long tankId, long group, long position, long systemPosition, long zone, string name)
