@@ -284,6 +284,8 @@ namespace AndroidHost
                     {
                         throw new ArgumentException("the spinner has " + spinner.Count + " items");
                     }
+                    // A finger opens the spinner before it picks an item.
+                    Touch(spinner, false);
                     spinner.SetSelection(n);
                     break;
                 case AutoCompleteTextView auto:

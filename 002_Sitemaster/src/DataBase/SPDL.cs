@@ -34,7 +34,9 @@ namespace Sitemaster.DataBase
                 var extent = step.ExtentFreeText == null ? null : _connection.Table<SM_SYS_FreeTextCntrl>().Where(x => x.ReferenceCodeId == step.ExtentFreeText).FirstOrDefault();
                 var notes = _connection.Table<SM_SS_SurfacePrepStepsNotes>().Where(x => x.SurfaceStepId == step.Id && x.IsDeleted == false).ToList();
                 var storedStep = stored.FirstOrDefault(x => x.SurfacePrepStepId == step.Id);
-                StepExtentBO stepExtent = storedStep == null ? new StepExtentBO() : Mapper.Map<SM_IR_Steps, StepExtentBO>(storedStep);
+                // A step not yet recorded has no standard picked: reference code 0, which the
+                // method and extent tab reads as a value.
+                StepExtentBO stepExtent = storedStep == null ? new StepExtentBO { ReferenceCode = 0 } : Mapper.Map<SM_IR_Steps, StepExtentBO>(storedStep);
                 stepExtent.SurfacePrepStepId = step.Id;
                 stepExtent.SysPosId = IRSysPosId;
                 stepExtent.InspectionRecordId = inspectionRecordId;
