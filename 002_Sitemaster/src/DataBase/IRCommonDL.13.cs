@@ -150,9 +150,9 @@ namespace Sitemaster.DataBase
                         {
                             // At most one summary is kept per batch for this tank. It is the first
                             // one found in the project's summaries.
-                            if (res.Where(x => x.TankID == resultIR.TankID && x.BatchId == batchNumberComponent[i].BatchId).Count() == 0)
+                            if (res.Where(x => x.TankID.GetValueOrDefault() == resultIR.TankID.GetValueOrDefault() && x.BatchId == batchNumberComponent[i].BatchId).Count() == 0)
                             {
-                                var batchSummaries = summaries.Where(x => x.TankID == resultIR.TankID && x.BatchId == batchNumberComponent[i].BatchId).FirstOrDefault();
+                                var batchSummaries = summaries.Where(x => x.TankID.GetValueOrDefault() == resultIR.TankID.GetValueOrDefault() && x.BatchId == batchNumberComponent[i].BatchId).FirstOrDefault();
                                 if (batchSummaries != null)
                                 {
                                     res.Add(batchSummaries);

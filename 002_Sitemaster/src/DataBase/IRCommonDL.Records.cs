@@ -38,7 +38,15 @@ namespace Sitemaster.DataBase
             SaveIRDetails(irBoData, inspectionRecordId);
             if (irBoData.ProductInfo != null)
             {
-                SaveProductInfo(Mapper.Map<List<SM_IR_ProductsInfo>>(irBoData.ProductInfo.ToList()), inspectionRecordId);
+                var productsInfo = Mapper.Map<List<SM_IR_ProductsInfo>>(irBoData.ProductInfo.ToList());
+                // The record's batch numbers are those of its applied product (the first that is
+                // not a stripe coat); the product map leaves them out.
+                var appliedProduct = productsInfo.FirstOrDefault(x => x.CoatType != "SC");
+                if (appliedProduct != null && irData.bSR_BatchSummaries != null)
+                {
+                    appliedProduct.bSR_BatchSummaries = irData.bSR_BatchSummaries;
+                }
+                SaveProductInfo(productsInfo, inspectionRecordId);
             }
             if (irBoData.TaskMediaMapping != null)
             {
