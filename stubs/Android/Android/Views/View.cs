@@ -60,7 +60,36 @@ namespace Android.Views
         public virtual ViewStates Visibility
         {
             get { return visibility; }
-            set { visibility = value; }
+            set
+            {
+                bool showing = value == ViewStates.Visible && visibility != ViewStates.Visible;
+                visibility = value;
+                if (showing)
+                {
+                    OnShown();
+                }
+            }
+        }
+
+        /// <summary>The view and its parents are visible (a view not yet in a window counts as shown by its parents).</summary>
+        internal bool InShownTree
+        {
+            get
+            {
+                for (View v = this; v != null; v = v.Parent as View)
+                {
+                    if (v.visibility != ViewStates.Visible)
+                    {
+                        return false;
+                    }
+                }
+                return true;
+            }
+        }
+
+        /// <summary>The view (or a parent) became visible: work held back while it was hidden, as a layout pass would do it.</summary>
+        internal virtual void OnShown()
+        {
         }
 
         public virtual bool Enabled

@@ -57,6 +57,17 @@ namespace Android.Views
 
         public DescendantFocusability DescendantFocusability { get; set; }
 
+        internal override void OnShown()
+        {
+            foreach (var c in children.ToArray())
+            {
+                if (c.Visibility == ViewStates.Visible)
+                {
+                    c.OnShown();
+                }
+            }
+        }
+
         public View GetChildAt(int index)
         {
             return index >= 0 && index < children.Count ? children[index] : null;

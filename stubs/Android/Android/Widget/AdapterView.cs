@@ -331,6 +331,14 @@ namespace Android.Widget
             SetSelection(position);
         }
 
+        internal override void OnShown()
+        {
+            if (selected != next)
+            {
+                RequestRebuild();
+            }
+        }
+
         internal override void Rebuild()
         {
             RemoveAllViews();
@@ -355,7 +363,8 @@ namespace Android.Widget
                     AddView(shown);
                 }
             }
-            if (selected != next)
+            // As on the phone, the selection is reported in a layout pass, which a hidden spinner does not get.
+            if (selected != next && InShownTree)
             {
                 selected = next;
                 RaiseItemSelected(shown, next);
