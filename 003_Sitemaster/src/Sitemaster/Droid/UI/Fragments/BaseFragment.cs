@@ -4,18 +4,14 @@ using AndroidX.RecyclerView.Widget;
 using AndroidX.ViewPager2.Widget;
 using AndroidX.ViewPager2.Adapter;
 using Google.Android.Material.Tabs;
-using Google.Android.Material.TextField;
 using Java.Util;
-using Org.Json;
 using Plugin.CurrentActivity;
 using Sitemaster.Controllers;
 using Sitemaster.DataBase;
 using Sitemaster.Droid.UI.Row;
-using Sitemaster.Droid.Utility;
 using Sitemaster.Droid.Utils;
 using Sitemaster.Models;
 using Sitemaster.Models.Common;
-using Sitemaster.UI.Fragments;
 using Sitemaster.Utility;
 using System;
 using System.Collections.Generic;
@@ -23,16 +19,15 @@ using System.Linq;
 using System.Threading.Tasks;
 using Sitemaster.Interfaces;
 using Sitemaster.Models.BusinessModel;
-using static Sitemaster.Droid.Utility.CustomSpinner;
 using AndroidX.Core.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using static Sitemaster.Services.Services;
 using AndroidX.Lifecycle;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Activity = Android.App.Activity;
+using FragmentManager = AndroidX.Fragment.App.FragmentManager;
 
 namespace Sitemaster.Droid.UI.Fragments
 {
