@@ -21,6 +21,8 @@ namespace AndroidX.RecyclerView.Widget
         {
         }
 
+        /// <summary>From a layout: app:layoutManager (LinearLayoutManager, or GridLayoutManager with
+        /// app:spanCount) sets the layout manager, as the real view does.</summary>
         public RecyclerView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
             // app:layoutManager names the layout manager class, as RecyclerView's own constructor reads it.
