@@ -50,12 +50,12 @@ namespace AutoMapper
             cfg.CreateMap<InspectionFindingsBO, SM_IR_InspectionFindings>();
             #endregion
             #region TaskMediaMapping
-            // The linked media object is not carried: MediaLibrary on the working object and MLs
-            // on the stored row both stay untouched.
+            // The linked media object goes with the mapping: MediaLibrary on the working object is
+            // MLs on the stored row (the photo screens and SaveImages read it).
             cfg.CreateMap<SM_ML_TaskMediaMapping, TaskMediaMappingBO>()
-                .ForMember(dest => dest.MediaLibrary, opt => opt.Ignore());
+                .ForMember(dest => dest.MediaLibrary, opt => opt.MapFrom(src => src.MLs));
             cfg.CreateMap<TaskMediaMappingBO, SM_ML_TaskMediaMapping>()
-                .ForMember(dest => dest.MLs, opt => opt.Ignore());
+                .ForMember(dest => dest.MLs, opt => opt.MapFrom(src => src.MediaLibrary));
             #endregion
             #region ShipPartImage
             cfg.CreateMap<SM_ML_ShipPartImages, ShipPartImageBO>();
@@ -319,20 +319,20 @@ namespace AutoMapper
                    .ForMember(dest => dest.ProjectId, opt => opt.Ignore());
             #endregion             
             #region MobMediaFolderSync
-            // The folder keys are not exchanged: id on the working object is not filled from the
-            // row, and FolderId on the row is not filled from the working object. Mapping onto an
-            // existing row keeps its FolderId.
+            // The folder key is id on the working object (the server's folder id) and FolderId on
+            // the row; the row's own Id stays local.
             cfg.CreateMap<SM_ML_FolderSync, MediaFolderSyncBO>()
-                  .ForMember(dest => dest.id, opt => opt.Ignore());
+                  .ForMember(dest => dest.id, opt => opt.MapFrom(src => src.FolderId));
             cfg.CreateMap<MediaFolderSyncBO, SM_ML_FolderSync>()
-               .ForMember(dest => dest.FolderId, opt => opt.Ignore());
+               .ForMember(dest => dest.FolderId, opt => opt.MapFrom(src => src.id))
+               .ForMember(dest => dest.Id, opt => opt.Ignore());
             #endregion
             #region MobMediaLibrary
-            // The ship-part images attached to a media item are not carried in either direction.
+            // The ship-part image of a media item goes with it, under its name on each side.
             cfg.CreateMap<SM_ML_MediaLibrary, MediaLibraryBO>()
-                  .ForMember(dest => dest.ShipPartImage, opt => opt.Ignore());
+                  .ForMember(dest => dest.ShipPartImage, opt => opt.MapFrom(src => src.SM_ML_ShipPartImages));
             cfg.CreateMap<MediaLibraryBO, SM_ML_MediaLibrary>()
-                  .ForMember(dest => dest.SM_ML_ShipPartImages, opt => opt.Ignore());
+                  .ForMember(dest => dest.SM_ML_ShipPartImages, opt => opt.MapFrom(src => src.ShipPartImage));
             #endregion
 
             #region AC_DC
