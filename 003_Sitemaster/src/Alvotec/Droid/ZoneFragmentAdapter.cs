@@ -282,8 +282,8 @@ namespace Sitemaster.Droid
 
             
 
-            // ExclamationStatus is read with .Value, so a null value throws here.
-            if (IR.ExclamationStatus.Value)
+            // A record saved on the tablet without a warning state (CCS, AFP, FWC, final inspection) has none.
+            if (IR.ExclamationStatus == true)
             {
                 holder.exclamationTxt.Visibility = ViewStates.Visible;
                 if (IR.PhotoObligatoryStatusMobile)
