@@ -473,7 +473,7 @@ namespace Sitemaster.Controllers
                         {
                             if (md.ShipPartImage != null)
                             {
-                                ImagesSize = GetSize(md.ShipPartImage, "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails", "Size", true);
+                                ImagesSize = GetSize(new List<ShipPartImageBO> { md.ShipPartImage }, "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails", "Size", true);
                                 Totalcounter++;
 
                             }

@@ -1,0 +1,211 @@
+using System.Net.Http;
+using System.Net.Http.Headers;
+using Android.Content;
+using AndroidHost;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Plugin.Connectivity;
+using Sitemaster.Constants;
+using Sitemaster.Controllers;
+using Sitemaster.DataBase;
+using Sitemaster.Droid;
+using Sitemaster.Models;
+using Sitemaster.Utility;
+using StandIn;
+using Xunit;
+
+namespace Sitemaster.Tests.Screens
+{
+    /// <summary>
+    /// Photos on a synced project, on the device stand-in with the server and sign-in stand-ins:
+    /// the camera and the gallery add unlinked images, an unlinked image is linked to the zone's
+    /// record and deleted from it, and the next sync uploads the new images.
+    /// </summary>
+    [Collection("Database")]
+    public class PhotoScreenTests : IDisposable
+    {
+        private const long ProjectId = 101;
+        private const string Png = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR4nGNg+M/AAAADAQEAGN2NsAAAAABJRU5ErkJggg==";
+        private readonly StandInServer server = new StandInServer();
+        private readonly string home = Directory.CreateTempSubdirectory("sm-home-").FullName;
+        private DeviceShell device;
+
+        public PhotoScreenTests()
+        {
+            Environment.SetEnvironmentVariable("HOME", home);
+            Environment.SetEnvironmentVariable("SITEMASTER_SIGNIN_USER", "inspector@stand-in.test");
+            CrossConnectivity.Current.IsConnected = true;
+            DataFlowClass.IsSyncProgress = false;
+            DataContainer.isComingFromIR = false;
+        }
+
+        public void Dispose()
+        {
+            Device.EndApp();
+            server.Dispose();
+            Directory.Delete(home, true);
+        }
+
+        private string Photo(string name)
+        {
+            string file = Path.Combine(home, name);
+            File.WriteAllBytes(file, Convert.FromBase64String(Png));
+            return file;
+        }
+
+        /// <summary>
+        /// Signs in, syncs the first project and opens it; its server copy has one unlinked
+        /// image and one record.
+        /// </summary>
+        private void OpenSyncedProject()
+        {
+            Device.EndApp();
+            DBHelper.dBHelper = null;
+            device = new DeviceShell(typeof(LoginActivity).Assembly);
+            device.Start();
+            device.Run("check chkboxTerms");
+            device.Run("tap btn_Login");
+            device.Run("wait 30000");
+            device.Run("tap indexProjectList 0");
+            Assert.DoesNotContain("-- dialog", device.Run("wait 60000"));
+            device.Run("tap indexProjectList 0");
+        }
+
+        private string OpenMedia()
+        {
+            device.Run("tap imbHamburger");
+            device.Run("tap txtMedia");
+            return device.Run("wait 2000");
+        }
+
+        /// <summary>
+        /// The zone's photos as the map's "edit photos" opens them, for the record of the synced
+        /// project (the CCS record on the Flat Bottom zone).
+        /// </summary>
+        private string OpenZonePhotos()
+        {
+            DataFlowClass.SystemId = 10161;
+            DataFlowClass.HullMapId = 10211;
+            DataFlowClass.TaskTypeCode = 1005;
+            var intent = new Intent(Device.Top, typeof(AddPhotoIRActivity));
+            intent.PutExtra(AddPhotoIRActivity.SELECTED_ZONE, "Flat Bottom");
+            intent.PutExtra(BELRANIXConstants.IS_HULL, true);
+            intent.PutExtra(BELRANIXConstants.IS_LongPress, true);
+            Device.Top.StartActivity(intent);
+            return device.Run("wait 2000");
+        }
+
+        private static List<SM_ML_ShipPartImages> Images()
+        {
+            return DBHelper._connection.Table<SM_ML_ShipPartImages>().Where(x => x.IsDeleted != true).ToList();
+        }
+
+        [Fact]
+        public void TheCameraButtonTakesAPhotoThatShowsAmongTheUnlinkedImages()
+        {
+            OpenSyncedProject();
+            Assert.Contains("#grid_view RecyclerView [1 items]", OpenMedia());
+
+            Assert.StartsWith("== (outside the app", device.Run("tap camera_button"));
+            string screen = device.Run("photo " + Photo("hull.png"));
+
+            Assert.StartsWith("== MediaActivity", screen);
+            Assert.Contains("#grid_view RecyclerView [2 items]", screen);
+            var taken = Images().OrderBy(x => x.ImageId).Last();
+            Assert.False(taken.IsLinked);
+            Assert.True(File.Exists(taken.ImageLocalPath));
+        }
+
+        [Fact]
+        public void AGalleryPickAddsTwoImagesAtOnce()
+        {
+            OpenSyncedProject();
+            OpenMedia();
+
+            Assert.StartsWith("== CameraMenuActivity", device.Run("longtap camera_button"));
+            Assert.StartsWith("== (outside the app", device.Run("tap btnOpenImportPhoto"));
+            device.Run("photo " + Photo("deck-a.png") + " " + Photo("deck-b.png"));
+            string screen = device.Run("wait 5000");
+
+            Assert.StartsWith("== MediaActivity", screen);
+            Assert.Contains("#grid_view RecyclerView [3 items]", screen);
+            Assert.Equal(new[] { "deck-a", "deck-b" }, Images().Select(x => x.FileName).Where(x => x.StartsWith("deck")).OrderBy(x => x));
+        }
+
+        [Fact]
+        public void AnUnlinkedImageLinkedToTheRecordShowsOnItsPhotosAndUnderTheLinkedTab()
+        {
+            OpenSyncedProject();
+            Assert.Contains("#irPhotos RecyclerView [0 items]", OpenZonePhotos());
+
+            device.Run("tap btnAddPhotos");
+            device.Run("tap unlinkedImages 0");
+            string screen = device.Run("tap ok");
+
+            Assert.StartsWith("== AddPhotoIRActivity", screen);
+            Assert.Contains("#irPhotos RecyclerView [1 items]", screen);
+            device.Run("back");
+            Assert.Contains("#grid_view RecyclerView [0 items]", OpenMedia());
+            device.Run("tab mediaTabs 1");
+            device.Run("tap Hull");
+            device.Run("tap txtFolderName 1");
+            screen = device.Run("tap \"Coating Condition Survey\"");
+            Assert.StartsWith("== LinkedFolderImageActivity", screen);
+            Assert.Contains("#linkedFolderImages RecyclerView [1 items]", screen);
+        }
+
+        [Fact]
+        public void DeletingALinkedImageRemovesItFromTheRecordAndTheLinkedTab()
+        {
+            OpenSyncedProject();
+            OpenZonePhotos();
+            device.Run("tap btnAddPhotos");
+            device.Run("tap unlinkedImages 0");
+            device.Run("tap ok");
+
+            device.Run("longtap irPhotos 0");
+            string screen = device.Run("tap btnDeletePhotos");
+
+            Assert.Contains("#irPhotos RecyclerView [0 items]", screen);
+            device.Run("back");
+            Assert.Contains("#grid_view RecyclerView [1 items]", OpenMedia());
+            device.Run("tab mediaTabs 1");
+            device.Run("tap Hull");
+            device.Run("tap txtFolderName 1");
+            Assert.Contains("#linkedFolderImages RecyclerView [0 items]", device.Run("tap \"Coating Condition Survey\""));
+        }
+
+        [Fact]
+        public void TheNextSyncUploadsTheNewImagesAndTheServerListsThem()
+        {
+            OpenSyncedProject();
+            OpenMedia();
+            device.Run("tap camera_button");
+            device.Run("photo " + Photo("hull.png"));
+            long taken = Images().Max(x => x.ImageId);
+
+            // The next sync, as the project list starts it.
+            DataFlowClass.IsSyncComplete = false;
+            new IndexController((Sitemaster.Interfaces.IUpdateScreen)Device.Top, CancellationToken.None).SyncVessel(ProjectId, false);
+            for (int i = 0; i < 120 && !DataFlowClass.IsSyncComplete; i++)
+            {
+                device.Run("wait 500");
+            }
+
+            string blob = DBHelper._connection.Table<SM_ML_ShipPartImages>().Where(x => x.ImageId == taken).First().ImagePath;
+            Assert.StartsWith(Environment.GetEnvironmentVariable("SITEMASTER_AZURITE_BLOB") ?? "http://127.0.0.1:10000/devstoreaccount1", blob);
+            // Off the device's UI thread, which only runs while a command runs.
+            Task.Run(async () =>
+            {
+                using (var client = new HttpClient())
+                {
+                    Assert.NotEmpty(await client.GetByteArrayAsync(blob));
+                    client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", DBHelper.GetDBHelper().GetLoginResponse().access_token);
+                    var body = new StringContent(JsonConvert.SerializeObject(new { projectId = ProjectId, lastSyncDateTIme = "0001-01-01 00:00:00" }), System.Text.Encoding.UTF8, "application/json");
+                    var answer = JObject.Parse(await (await client.PostAsync(server.WebApi + "api/SMMobile/MediaMobile/SyncFolderStructureAndImageDetails", body)).Content.ReadAsStringAsync());
+                    Assert.Contains(answer["FolderstructureAndImageDetails"]["ImageDetails"], x => (string)x["ImagePath"] == blob);
+                }
+            }).GetAwaiter().GetResult();
+        }
+    }
+}
