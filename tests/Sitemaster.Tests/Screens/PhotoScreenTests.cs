@@ -149,7 +149,7 @@ namespace Sitemaster.Tests.Screens
             device.Run("tab mediaTabs 1");
             device.Run("tap Hull");
             device.Run("tap txtFolderName 1");
-            screen = device.Run("tap \"Coating Condition Survey\"");
+            screen = device.Run("tap CC_SURVEY");
             Assert.StartsWith("== LinkedFolderImageActivity", screen);
             Assert.Contains("#linkedFolderImages RecyclerView [1 items]", screen);
         }
@@ -172,7 +172,7 @@ namespace Sitemaster.Tests.Screens
             device.Run("tab mediaTabs 1");
             device.Run("tap Hull");
             device.Run("tap txtFolderName 1");
-            Assert.Contains("#linkedFolderImages RecyclerView [0 items]", device.Run("tap \"Coating Condition Survey\""));
+            Assert.Contains("#linkedFolderImages RecyclerView [0 items]", device.Run("tap CC_SURVEY"));
         }
 
         [Fact]
