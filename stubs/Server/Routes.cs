@@ -224,6 +224,11 @@ namespace Server
                     since = DateTime.MinValue;
                 }
                 var measure = downloads.Catalogue.TryGetValue(api ?? string.Empty, out var payload) ? Downloads.Measure(payload(user, projectId, since)) : (0, 0L);
+                // The app fetches the phases in their own step only while this answer gives them no size.
+                if (api == "SMMobile/MasterData/GetPhasesAndSubPhasesByProjectId/")
+                {
+                    measure = (0, 0L);
+                }
                 list.Add(new JObject
                 {
                     ["Name"] = api.TrimEnd('/').Split('/').Last(), ["projectId"] = projectId, ["ApiName"] = api,

@@ -266,7 +266,9 @@ namespace Sitemaster.Controllers
                 _issuedItem.ProjectId = projectId;
                 _siteSpecData.Add(_issuedItem);
             }
-            return Mapper.Map<List<SiteSpecIssuedBO>>(_siteSpecData);
+            // The issue's own fields (id, project, dates, customer) are what the server needs; the
+            // general map leaves them out, this one carries them.
+            return _siteSpecData.Select(AutoMapperBootstrapper.MapSiteSpecToBO).ToList();
         }
 
 

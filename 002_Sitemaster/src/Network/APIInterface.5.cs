@@ -1258,6 +1258,8 @@ namespace Sitemaster.Network
 
                 #endregion
 
+                await SyncPdp(projectID, updateScreen, cancellationToken, _client);
+
                 isTaskSuccess = true;
                 cdiSync = null;
                 lstSiteSpecIssued = null;

@@ -14,6 +14,11 @@ namespace Android.Views
             var decor = new FrameLayout(context);
             Content = new FrameLayout(context) { Id = Android.Resource.Id.Content };
             decor.AddView(Content, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
+            if (owner is Android.App.Activity)
+            {
+                // An activity's window fills the screen.
+                decor.LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
+            }
             Root.Attach(decor);
             DecorView = decor;
         }
