@@ -1,6 +1,6 @@
-// Stand-in for androidx.viewpager2.adapter.FragmentStateAdapter: one fragment per page, created on first show and
-// kept; the current page's fragment is resumed with its menu visible, the others are kept started with their menus
-// hidden (as the adapter's lifecycle enforcer does).
+// Stand-in for androidx.viewpager2.adapter.FragmentStateAdapter: one fragment per page, created on first show (or
+// when the page comes within the pager's offscreen page limit) and kept; the current page's fragment is resumed with
+// its menu visible, the others are kept started with their menus hidden (as the adapter's lifecycle enforcer does).
 using System.Collections.Generic;
 using Android.Views;
 using Android.Widget;
@@ -101,6 +101,31 @@ namespace AndroidX.ViewPager2.Adapter
                 fragment.SetMenuVisibility(true);
             }
             return frame;
+        }
+
+        /// <summary>
+        /// A page within the pager's offscreen limit of the current one: its fragment is created, its view built in
+        /// its frame and kept started with its menu hidden, as the pager lays out offscreen pages.
+        /// </summary>
+        internal void KeepPage(ViewPager2.Widget.ViewPager2 pager, int position)
+        {
+            long id = GetItemId(position);
+            if (pages.ContainsKey(id))
+            {
+                return;
+            }
+            if (!frames.TryGetValue(id, out var frame))
+            {
+                frame = new FrameLayout(pager.Context);
+                frame.LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
+                frames[id] = frame;
+            }
+            var fragment = CreateFragment(position);
+            pages[id] = fragment;
+            fragment.ContainerView = frame;
+            fragment.MaxState = 3;
+            fragment.SetMenuVisibility(false);
+            manager.BeginTransaction().Add(0, fragment, "f" + id).CommitNow();
         }
 
         sealed class PageHolder : AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder

@@ -1,6 +1,7 @@
 // Stand-in for androidx.viewpager2.widget.ViewPager2: shows the current page of its adapter (a fragment of a
 // FragmentStateAdapter, or an item view of another adapter) and reports page changes to its callbacks; the first
-// layout pass reports the first page, as on the phone.
+// layout pass reports the first page, as on the phone. With an offscreen page limit, the fragments of the pages
+// within the limit of the current one are created too (their views built, off screen), as the pager lays them out.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -29,7 +30,21 @@ namespace AndroidX.ViewPager2.Widget
         {
         }
 
-        public int OffscreenPageLimit { get; set; } = -1;
+        int offscreenPageLimit = -1;
+
+        /// <summary>Pages kept laid out on each side of the current one; -1 (the default) leaves it to the pager.</summary>
+        public int OffscreenPageLimit
+        {
+            get { return offscreenPageLimit; }
+            set
+            {
+                offscreenPageLimit = value;
+                if (shown >= 0)
+                {
+                    StandIn.UiLoop.Main.Post(KeepOffscreenPages);
+                }
+            }
+        }
 
         public bool UserInputEnabled { get; set; } = true;
 
@@ -149,6 +164,7 @@ namespace AndroidX.ViewPager2.Widget
                 AddView(holder.ItemView);
                 adapter.OnBindViewHolder(holder, current);
             }
+            KeepOffscreenPages();
             if (changed)
             {
                 shown = current;
@@ -157,6 +173,22 @@ namespace AndroidX.ViewPager2.Widget
                     c.OnPageSelected(current);
                 }
                 PageSelected?.Invoke(current);
+            }
+        }
+
+        void KeepOffscreenPages()
+        {
+            if (offscreenPageLimit < 1 || !(adapter is FragmentStateAdapter fragments))
+            {
+                return;
+            }
+            int count = adapter.ItemCount;
+            for (int page = Math.Max(0, current - offscreenPageLimit); page <= Math.Min(count - 1, current + offscreenPageLimit); page++)
+            {
+                if (page != current)
+                {
+                    fragments.KeepPage(this, page);
+                }
             }
         }
 
