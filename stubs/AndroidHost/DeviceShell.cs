@@ -1,4 +1,4 @@
-// The device stand-in's commands: show, tap ID [N], longtap ID [N], type ID TEXT, check ID, pick ID N, tab ID N,
+// The device stand-in's commands: show, tap ID [N] [end], longtap ID [N], type ID[:N] TEXT, check ID, pick ID N, tab ID N,
 // swipe ID N, back, wait [MS], photo FILE..., network on|off. An ID is a view's id name (or, for a button, its text); N counts
 // from 0. Each command returns the screen as ScreenPrinter writes it.
 using System;
@@ -76,7 +76,7 @@ namespace AndroidHost
                 case "show":
                     break;
                 case "tap":
-                    Tap(Arg(1), Number(2), false);
+                    Tap(Arg(1), Number(2), false, w.Count > 3 && w[3] == "end");
                     break;
                 case "longtap":
                     Tap(Arg(1), Number(2), true);
@@ -85,7 +85,16 @@ namespace AndroidHost
                     Tap(Arg(1), -1, false);
                     break;
                 case "type":
-                    TypeText(Find(Arg(1), -1), string.Join(" ", w.Skip(2)));
+                    // ID:N names the N-th view with that id (a field repeated in list rows).
+                    int colon = Arg(1).LastIndexOf(':');
+                    if (colon > 0 && int.TryParse(w[1].Substring(colon + 1), out int which))
+                    {
+                        TypeText(Find(w[1].Substring(0, colon), which), string.Join(" ", w.Skip(2)));
+                    }
+                    else
+                    {
+                        TypeText(Find(w[1], -1), string.Join(" ", w.Skip(2)));
+                    }
                     break;
                 case "pick":
                     Pick(Find(Arg(1), -1), int.Parse(Arg(2)));
@@ -114,7 +123,7 @@ namespace AndroidHost
                     Plugin.Connectivity.CrossConnectivity.Current.IsConnected = Arg(1) == "on";
                     break;
                 default:
-                    throw new ArgumentException("unknown command; commands: show, tap ID [N], longtap ID [N], type ID TEXT, check ID, pick ID N, tab ID N, swipe ID N, back, wait [MS], photo FILE..., network on|off, quit");
+                    throw new ArgumentException("unknown command; commands: show, tap ID [N] [end], longtap ID [N], type ID[:N] TEXT, check ID, pick ID N, tab ID N, swipe ID N, back, wait [MS], photo FILE..., network on|off, quit");
             }
         }
 
@@ -123,7 +132,7 @@ namespace AndroidHost
             switch (command)
             {
                 case "type":
-                    return "type ID TEXT";
+                    return "type ID[:N] TEXT";
                 case "pick":
                 case "tab":
                 case "swipe":
@@ -192,12 +201,12 @@ namespace AndroidHost
             return v is AdapterView || v is RecyclerView;
         }
 
-        void Tap(string id, int n, bool longTap)
+        void Tap(string id, int n, bool longTap, bool atEnd = false)
         {
             var view = Find(id, n);
             if (IsList(view) && n >= 0)
             {
-                TapItem(view, n, longTap);
+                TapItem(view, n, longTap, atEnd);
                 return;
             }
             Touch(view, longTap);
@@ -225,7 +234,7 @@ namespace AndroidHost
         }
 
         /// <summary>Item N of a list: its own click handling, else the list's item click.</summary>
-        static void TapItem(View list, int n, bool longTap)
+        static void TapItem(View list, int n, bool longTap, bool atEnd = false)
         {
             var group = (ViewGroup)list;
             var item = group.GetChildAt(n) ?? throw new ArgumentException("no item " + n);
@@ -236,8 +245,9 @@ namespace AndroidHost
             }
             if (list is RecyclerView && item.TranslationX < 0 && !longTap)
             {
-                // A swiped row: the tap lands on what the swipe uncovered at the row's end.
-                float x = item.Width + item.TranslationX / 2, y = item.Top + item.Height / 2f;
+                // A swiped row: the tap lands on what the swipe uncovered at the row's end (in its
+                // middle, or at the very end where several buttons were uncovered side by side).
+                float x = atEnd ? item.Width - 1 : item.Width + item.TranslationX / 2, y = item.Top + item.Height / 2f;
                 long now = UiLoop.Main.Now;
                 list.DispatchTouchEvent(MotionEvent.Obtain(now, now, MotionEventActions.Down, x, y, 0));
                 list.DispatchTouchEvent(MotionEvent.Obtain(now, now, MotionEventActions.Up, x, y, 0));
