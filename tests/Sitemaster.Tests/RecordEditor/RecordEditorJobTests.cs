@@ -1,0 +1,160 @@
+using Sitemaster.Droid;
+using StandIn;
+using Xunit;
+
+namespace Sitemaster.Tests.RecordEditor
+{
+    /// <summary>
+    /// Surface preparation, applied coat and dry coat records as a user makes them on a synced
+    /// project: created from the flat bottom's map, a required field left out, entered and saved
+    /// with back, found in the zone's record list, reopened from it and edited, with a note on the
+    /// notes tab. The zone was surveyed at 50%, so each step can cover up to 50%.
+    /// </summary>
+    [Collection("Database")]
+    public class RecordEditorJobTests : IDisposable
+    {
+        readonly RecordEditorDevice device = new RecordEditorDevice();
+
+        public void Dispose()
+        {
+            device.Dispose();
+        }
+
+        /// <summary>
+        /// The surface preparation's entries apart from the assessment: the progress, the start
+        /// two hours back, the standard quality and the method's extent (on its own screen).
+        /// </summary>
+        static readonly string[] SurfacePreparation =
+        {
+            "type SPACedtInspectionProgress 50", "tab IR_TabLayout 1", "tap btnAFPTimeDown", "tap btnAFPTimeDown", "tab IR_TabLayout 2", "pick mActualStandardQualityForSPMethodExtent 1",
+            "tap txtActualMethodExtentForSPMethodExtent", "tap 100",
+        };
+
+        /// <summary>
+        /// The applied coat's entries: the progress, the start an hour back (after the surface
+        /// preparation ended), the inspector's attendance, the recommended and actual extent, the
+        /// thinning and volume used, a batch of each of the product's two components (the second
+        /// with its factory), the assessment, and no photos.
+        /// </summary>
+        static readonly string[] AppliedCoat =
+        {
+            "type SPACedtInspectionProgress 50", "tab tabLayout 1", "tap btnAFPTimeDown", "pick attendanceSpinner 1",
+            "tab tabLayout 2", "tap recommdropdownImgButton", "tap 100", "tap dropdownImgButton", "tap 100", "type actualThinning 5", "type actualVolume 180",
+            "tab tabLayout 3", "type edtAcBatchNumber B101-002", "type edtAcManufacturer:1 SA01", "type edtAcBatchNumber:1 H101-007",
+            "tab tabLayout 4", "pick SpinnerAssessmentCore 1", "pick SpinnerAssessmentActionTaken 1", "tab tabLayout 8", "check checkbox_noPhotos",
+        };
+
+        /// <summary>A surface preparation done on the map's zone, as the coats need it.</summary>
+        void PrepareTheSurface()
+        {
+            device.CreateRecord("Surface Preparation");
+            device.Run(SurfacePreparation);
+            device.Run("tab IR_TabLayout 3", "pick SpinnerAssessmentCore 1", "pick SpinnerAssessmentActionTaken 1", "tab IR_TabLayout 8", "check checkbox_noPhotos", "back", "wait 1000");
+        }
+
+        [Fact]
+        public void SurfacePreparationIsCheckedStoredListedAndEdited()
+        {
+            Assert.Contains("#headertitle TextView \"Hull > Flat Bottom\"", device.OpenFlatBottomMap());
+            string screen = device.CreateRecord("Surface Preparation");
+            Assert.Equal(typeof(SequentialInspectionProcess), Device.Top.GetType());
+            Assert.Contains("#IR_TabLayout TabLayout [selected: General] [9 tabs]", screen);
+            device.Run(SurfacePreparation);
+            device.Run("tab IR_TabLayout 6", "type notescontentEditText Blasting done");
+
+            // The assessment is left out: back shows why on its tab and keeps the editor open;
+            // nothing is stored.
+            screen = device.Run("back");
+            Assert.Contains("#error_message TextView \"Please select the core assessment.\"", screen);
+            Assert.Contains("[selected: Assessment]", screen);
+            Assert.Contains("#message TextView \"Your changes are not saved. Leave without saving?\"", screen);
+            device.Run("tap Cancel");
+            Assert.Empty(device.Records("SRPSR"));
+
+            device.Run("pick SpinnerAssessmentCore 1", "pick SpinnerAssessmentActionTaken 1", "tab IR_TabLayout 8", "check checkbox_noPhotos");
+            screen = device.Run("back", "wait 1000");
+            Assert.Equal(typeof(LLVFlatBottomActivity), Device.Top.GetType());
+            var record = Assert.Single(device.Records("SRPSR"));
+            Assert.Equal("Blasting done", record.NotificationComment);
+            Assert.Equal(50, record.InspectionProgress);
+
+            screen = device.OpenRecordList();
+            Assert.Contains("SURF_PREP (50%)\"", screen);
+            Assert.Contains($"#txtInspectionRecordId TextView \"{record.InspectionRecordsID}\"", screen);
+
+            // Reopened from the list, the editor shows what was entered; a changed note is kept
+            // and back returns to the list.
+            device.EditRecord(record.InspectionRecordsID);
+            Assert.Contains("#SpinnerAssessmentCore Spinner [selected: Satisfactory]", device.Run("tab IR_TabLayout 3"));
+            Assert.Contains("#notescontentEditText EditText \"Blasting done\"", device.Run("tab IR_TabLayout 6"));
+            device.Run("type notescontentEditText Blasting done, dust removed", "back", "wait 500");
+            Assert.Equal(typeof(InspectionRecordsActivity), Device.Top.GetType());
+            Assert.Equal("Blasting done, dust removed", Assert.Single(device.Records("SRPSR")).NotificationComment);
+        }
+
+        [Fact]
+        public void AppliedCoatIsCheckedAndKeepsItsBatchNumbers()
+        {
+            device.OpenFlatBottomMap();
+            PrepareTheSurface();
+
+            // Without the recommended extent the record is not stored; leaving discards it.
+            device.CreateRecord("Coat 1 Application");
+            string screen = device.Run("type SPACedtInspectionProgress 50", "back");
+            Assert.Contains("#error_message TextView \"Please enter the recommended extent.\"", screen);
+            Assert.Contains("[selected: Product & Volume]", screen);
+            device.Run("tap OK", "wait 1000");
+            Assert.Equal(typeof(LLVFlatBottomActivity), Device.Top.GetType());
+            Assert.Empty(device.Records("ACSR1"));
+
+            device.CreateRecord("Coat 1 Application");
+            device.Run(AppliedCoat);
+            device.Run("tab tabLayout 7", "type notescontentEditText First coat on", "back", "wait 1000");
+            Assert.Equal(typeof(LLVFlatBottomActivity), Device.Top.GetType());
+            var record = Assert.Single(device.Records("ACSR1"));
+            Assert.Equal("First coat on", record.NotificationComment);
+
+            screen = device.OpenRecordList();
+            Assert.Contains("COAT_1_APPLY (50%)\"", screen);
+            device.EditRecord(record.InspectionRecordsID);
+            screen = device.Run("tab tabLayout 3");
+            Assert.Contains("#edtAcBatchNumber AutoCompleteTextView \"B101-002\"", screen);
+            Assert.Contains("#edtAcBatchNumber AutoCompleteTextView \"H101-007\"", screen);
+            Assert.Contains("#notescontentEditText EditText \"First coat on\"", device.Run("tab tabLayout 7"));
+            device.Run("type notescontentEditText First coat on, even film", "back", "wait 500");
+            Assert.Equal(typeof(InspectionRecordsActivity), Device.Top.GetType());
+            Assert.Equal("First coat on, even film", Assert.Single(device.Records("ACSR1")).NotificationComment);
+        }
+
+        [Fact]
+        public void DryCoatIsCheckedStoredAndEdited()
+        {
+            device.OpenFlatBottomMap();
+            PrepareTheSurface();
+            device.CreateRecord("Coat 1 Application");
+            device.Run(AppliedCoat);
+            device.Run("back", "wait 1000");
+
+            string screen = device.CreateRecord("Coat 1 Dry");
+            Assert.Contains("[8 tabs]", screen);
+            screen = device.Run("back");
+            Assert.Contains("#error_message TextView \"Please select the core assessment.\"", screen);
+            device.Run("tap Cancel");
+            Assert.Empty(device.Records("DCSR1"));
+
+            device.Run("pick SpinnerAssessmentCore 1", "pick SpinnerAssessmentActionTaken 1", "tab IR_tabLayout 6", "type notescontentEditText Dry film fine",
+                "tab IR_tabLayout 7", "check checkbox_noPhotos", "back", "wait 1000");
+            Assert.Equal(typeof(LLVFlatBottomActivity), Device.Top.GetType());
+            var record = Assert.Single(device.Records("DCSR1"));
+            Assert.Equal("Dry film fine", record.NotificationComment);
+
+            screen = device.OpenRecordList();
+            Assert.Contains("COAT_1_DRY", screen);
+            device.EditRecord(record.InspectionRecordsID);
+            Assert.Contains("#SpinnerAssessmentCore Spinner [selected: Satisfactory]", device.Run("tab IR_tabLayout 3"));
+            device.Run("tab IR_tabLayout 6", "type notescontentEditText Dry film fine, no defects", "back", "wait 500");
+            Assert.Equal(typeof(InspectionRecordsActivity), Device.Top.GetType());
+            Assert.Equal("Dry film fine, no defects", Assert.Single(device.Records("DCSR1")).NotificationComment);
+        }
+    }
+}
