@@ -102,7 +102,7 @@ namespace Sitemaster.Tests.CoreJobs
             {
                 c.Insert(new SM_IR_HullMapImages { HullMapId = zone, SharedHullMapId = zone, ProjectId = ProjectId, ZoneId = zone, ZoneName = "FB" + zone, AbrphotoLabel = "FB" + zone, PoistionalGroupId = FlatBottom, HullDivisionNo = 1, ZoneRowSequence = 1, ZoneColumnSequence = (int)zone, SplitCase = false, RotationAngle = 90 });
             }
-            c.Insert(new SM_IR_InspectionRecords { InspectionRecordsID = CcsRecord, ProjectId = ProjectId, SSISystemPositionId = HullPosition, HullMapId = ZoneWithRecord, TaskTypeCode = Ccs, InspectionProgress = 100, WorkstepProgressed = false, CompleteStatus = true, IsDeleted = false, SiteSpecId = SiteSpecId, CreatedDate = DateTime.Now.AddDays(-1), Sync = 1 });
+            c.Insert(new SM_IR_InspectionRecords { InspectionRecordsID = CcsRecord, ProjectId = ProjectId, SSISystemPositionId = HullPosition, HullMapId = ZoneWithRecord, TaskTypeCode = Ccs, InspectionProgress = 100, WorkstepProgressed = false, CompleteStatus = true, ExclamationStatus = false, IsDeleted = false, SiteSpecId = SiteSpecId, CreatedDate = DateTime.Now.AddDays(-1), Sync = 1 });
 
             c.Insert(new SM_ProjectPhase { ProjectID = ProjectId, PhaseID = InspectionPhase, SubPhaseID = StartSubPhase, Status = true });
             c.Insert(new SM_ProjectPhase { ProjectID = ProjectId, PhaseID = InspectionPhase, SubPhaseID = LoaSubPhase, Status = false });

@@ -67,7 +67,6 @@ namespace Sitemaster.Tests.MapScreens
             c.Execute("UPDATE SM_IR_HullMapImages SET ImageInBytes = ?, Checkbox_X_Coordinate = 10, Checkbox_Y_Coordinate = 20", Png);
             // Task types are coloured by a hex code, as the web application sends them.
             c.Execute("UPDATE SM_IR_TaskTypeCodes SET CssClassCode = 'FFC000'");
-            c.Execute("UPDATE SM_IR_InspectionRecords SET ExclamationStatus = 0, PhotoObligatoryStatusMobile = 0");
 
             Code(CargoGroup, "PositionalGroup", "SPGCH", "Cargo holds");
             Code(CargoHold, "Position", "SPHBL", "Hold bulkheads", CargoGroup);
