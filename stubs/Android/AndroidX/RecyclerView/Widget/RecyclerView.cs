@@ -21,19 +21,15 @@ namespace AndroidX.RecyclerView.Widget
         {
         }
 
-        /// <summary>From a layout: app:layoutManager (LinearLayoutManager, or GridLayoutManager with
-        /// app:spanCount) sets the layout manager, as the real view does.</summary>
         public RecyclerView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
-            string manager = attrs?.GetAttributeValue(null, "layoutManager");
-            if (manager != null && manager.EndsWith("GridLayoutManager"))
+            // app:layoutManager names the layout manager class, as RecyclerView's own constructor reads it.
+            string manager = attrs?.GetAttributeValue("http://schemas.android.com/apk/res-auto", "layoutManager");
+            if (manager != null)
             {
-                int.TryParse(attrs.GetAttributeValue(null, "spanCount"), out int spans);
-                SetLayoutManager(new GridLayoutManager(context, spans > 0 ? spans : 1));
-            }
-            else if (manager != null && manager.EndsWith("LinearLayoutManager"))
-            {
-                SetLayoutManager(new LinearLayoutManager(context));
+                string name = manager.Substring(manager.LastIndexOf('.') + 1);
+                int span = int.TryParse(attrs.GetAttributeValue("http://schemas.android.com/apk/res-auto", "spanCount"), out int n) ? n : 1;
+                SetLayoutManager(name == "GridLayoutManager" ? new GridLayoutManager(context, span) : new LinearLayoutManager(context));
             }
         }
 

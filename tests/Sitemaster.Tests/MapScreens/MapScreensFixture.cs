@@ -5,7 +5,7 @@ using Sitemaster.Models.DBModels;
 using Sitemaster.Tests.CoreJobs;
 using StandIn;
 
-namespace Sitemaster.Tests.Screens
+namespace Sitemaster.Tests.MapScreens
 {
     /// <summary>
     /// The device with a synced project for the inspection-progress and map screens: the core
@@ -67,7 +67,6 @@ namespace Sitemaster.Tests.Screens
             c.Execute("UPDATE SM_IR_HullMapImages SET ImageInBytes = ?, Checkbox_X_Coordinate = 10, Checkbox_Y_Coordinate = 20", Png);
             // Task types are coloured by a hex code, as the web application sends them.
             c.Execute("UPDATE SM_IR_TaskTypeCodes SET CssClassCode = 'FFC000'");
-            c.Execute("UPDATE SM_IR_InspectionRecords SET ExclamationStatus = 0, PhotoObligatoryStatusMobile = 0");
 
             Code(CargoGroup, "PositionalGroup", "SPGCH", "Cargo holds");
             Code(CargoHold, "Position", "SPHBL", "Hold bulkheads", CargoGroup);
@@ -82,6 +81,8 @@ namespace Sitemaster.Tests.Screens
 
             Tank(1, CargoGroup, CargoHold, CargoPosition, CargoZone, "CH 1");
             Tank(2, BallastGroup, BallastTank, BallastPosition, BallastZone, "WBT 1");
+            // A second cargo hold tank, on a position of its own, whose map (LLV) is not assigned yet.
+            c.Insert(new SM_IR_TankMapHLV { ProjectID = projectId, PositionGroupId = CargoGroup, PositionId = CargoHold, TankId = 3, TankName = "CH 2", Row = 2, Col = 1, Rspan = 1, Cspan = 1, SystemPositionsId = CargoPosition + 1, SiteSpecId = siteSpec });
         }
 
         void Tank(long tankId, long group, long position, long systemPosition, long zone, string name)
