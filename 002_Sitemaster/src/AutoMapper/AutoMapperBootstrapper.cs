@@ -27,7 +27,14 @@ namespace AutoMapper
         /// </summary>
         public static void BootStrap()
         {
-            Mapper.Reset();
+            // The static Mapper of AutoMapper 8 takes one Initialize per process; later calls keep it.
+            lock (bootStrapLock)
+            {
+            if (isBootStrapped)
+            {
+                return;
+            }
+            isBootStrapped = true;
             Mapper.Initialize(cfg =>
             {
             // AutoMapper 8 tries every extension method of Enumerable as a source member; on .NET 7+
@@ -450,6 +457,10 @@ namespace AutoMapper
             cfg.CreateMap<MDProductsImmersionTemperature, SM_MD_ProductsImmersionTemperature>();
             #endregion
             });
+            }
         }
+
+        private static readonly object bootStrapLock = new object();
+        private static bool isBootStrapped;
     }
 }
