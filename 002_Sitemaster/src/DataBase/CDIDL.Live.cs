@@ -98,6 +98,9 @@ namespace Sitemaster.DataBase
                 MenuExtraTaskForTSMobileBOList = Mapper.Map<List<MenuExtraTaskForTSMobileBO>>(_connection.Table<SM_CDI_MenuExtraTask>().Where(x => x.projectId == projectId).ToList())
             };
             cdiLive.CDIMobileProjectDataMembersDataBO = GetDBHelper().GetProjectMembersList(projectId);
+            // The contacts tab shows the members grouped by their company role group.
+            cdiLive.CDIDisplayProjectDataMembers = Mapper.Map<List<SMMobProjectMembersBO>>(cdiLive.CDIMobileProjectDataMembersDataBO).GroupBy(x => x.CompanyRoleGroup)
+                .Select(g => new CDIProjectMembersDisplayBO { CompanyRoleGroup = g.Key, projectMemberDetails = g.ToList() }).ToList();
             return cdiLive;
         }
 
