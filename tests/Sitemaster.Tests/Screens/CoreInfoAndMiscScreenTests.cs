@@ -166,6 +166,8 @@ namespace Sitemaster.Tests.Screens
             string screen = OpenFromDrawer("txtCoreInfo", "txtCDILive");
             Assert.Contains("#tabs TabLayout [selected: Coating Advisor] [5 tabs]", screen);
             Assert.Contains("TextView \"History of Last AF Application\"", screen);
+            Run("tab tabs 2");
+            Assert.Contains("#lbl_Second_num TextView \"Ina Inspector\"", Run("tap cdiContactsExpanderList 0"));
             Assert.Contains("#edt_LOA EditText \"183\"", Run("tab tabs 0"));
 
             Run("type edt_Breadth 32", "back");
