@@ -5,7 +5,7 @@ using Sitemaster.Utility;
 using StandIn;
 using Xunit;
 
-namespace Sitemaster.Tests.Screens
+namespace Sitemaster.Tests.MapScreens
 {
     /// <summary>
     /// The inspection-progress and map jobs on the device, on a synced project, as a user taps
@@ -99,6 +99,16 @@ namespace Sitemaster.Tests.Screens
             device.Run("tap txtSStitle", "wait 1000");
             Assert.Equal(typeof(SecondarySystemLLVActivity), Device.Top.GetType());
             Assert.Equal(MapScreensFixture.SecondaryPosition, DataFlowClass.SystemId);
+        }
+
+        [Fact]
+        public void ATankWithoutItsMapTellsToAssignIt()
+        {
+            device.Start(typeof(HLVActivity));
+            string screen = device.Run("tab hlv_tabs_header 2", "tap HLVListView 0", "wait 1500", "tap \"CH 2\"", "wait 500");
+            Assert.Equal(typeof(CargoHoldMPHLVActivity), Device.Top.GetType());
+            Assert.Contains("-- dialog", screen);
+            Assert.Contains("Please assign the LLV", screen);
         }
     }
 }
