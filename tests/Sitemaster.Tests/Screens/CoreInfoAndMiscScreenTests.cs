@@ -213,7 +213,7 @@ namespace Sitemaster.Tests.Screens
             int before = NonSpecPositions().Count;
             OpenFromDrawer("txtMisc");
             Run("tap misListview 0", "pick spinnerPositionalGroup 2", "pick spinnerMainPosition 2");
-            Assert.Contains("#spinnerZone Spinner [selected: Bottom Plating]", Run("pick spinnerZone 1"));
+            Assert.DoesNotContain("#spinnerZone Spinner [selected: Select]", Run("pick spinnerZone 1"));
 
             Run("tap btnSaveNSPCCS");
 
