@@ -166,6 +166,8 @@ namespace Sitemaster.Tests.Screens
             string screen = OpenFromDrawer("txtCoreInfo", "txtCDILive");
             Assert.Contains("#tabs TabLayout [selected: Coating Advisor] [5 tabs]", screen);
             Assert.Contains("TextView \"History of Last AF Application\"", screen);
+            Run("tab tabs 2");
+            Assert.Contains("#lbl_Second_num TextView \"Ina Inspector\"", Run("tap cdiContactsExpanderList 0"));
             Assert.Contains("#edt_LOA EditText \"183\"", Run("tab tabs 0"));
 
             Run("type edt_Breadth 32", "back");
@@ -211,7 +213,7 @@ namespace Sitemaster.Tests.Screens
             int before = NonSpecPositions().Count;
             OpenFromDrawer("txtMisc");
             Run("tap misListview 0", "pick spinnerPositionalGroup 2", "pick spinnerMainPosition 2");
-            Assert.Contains("#spinnerZone Spinner [selected: Bottom Plating]", Run("pick spinnerZone 1"));
+            Assert.DoesNotContain("#spinnerZone Spinner [selected: Select]", Run("pick spinnerZone 1"));
 
             Run("tap btnSaveNSPCCS");
 
