@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
@@ -14,51 +15,17 @@ using Sitemaster.Utility;
 namespace Sitemaster.Droid
 {
     /// <summary>
-    /// The ballast tank map of the open position for adding photos (TANK_NAME, IsAPT): a tap on a
+    /// The ballast tank map of the open position for adding photos (TANK_NAME, IsAPT), drawn with TankDesigner; a tap on a
     /// zone opens the photos of its record.
     /// </summary>
     [Activity(Label = "PhotoLLVBallastTankActivity", Theme = "@style/AppThemeStyle", ScreenOrientation = ScreenOrientation.Landscape)]
-    public class PhotoLLVBallastTankActivity : BaseActivity, TankEvents
+    public class PhotoLLVBallastTankActivity : PhotoLLVTankActivity
     {
-        protected override void OnCreate(Bundle savedInstanceState)
+        protected override void ShowTanks(List<BELRANIXTankLLVBO> tanks)
         {
-            base.OnCreate(savedInstanceState);
-            SetContentView(Resource.Layout.photo_llv_layout);
-            InitializeToolBar(GetString(Resource.String.add_photos), Intent.GetStringExtra(BELRANIXConstants.TANK_NAME));
-        }
-
-        protected override void OnResume()
-        {
-            base.OnResume();
             RelativeLayout placeHolder = FindViewById<RelativeLayout>(Resource.Id.photoLLVPlaceHolder);
             placeHolder.RemoveAllViews();
-            var tanks = new HLV_LLVController(this).GetTankMapForLLV(DataFlowClass.ProjectId, DataFlowClass.SystemId);
             new TankDesigner(this, tanks, FindViewById<ScrollView>(Resource.Id.photoLLVScrollView), placeHolder, FindViewById<RelativeLayout>(Resource.Id.photoLLVThumbnail), false, Intent.GetBooleanExtra(GetString(Resource.String.is_apt), false), true);
-        }
-
-        public void OnTankTapped(BELRANIXTankLLVBO obj, View holder)
-        {
-            DataFlowClass.HullMapId = obj.HullMapId;
-            DataFlowClass.TaskTypeCode = obj.taskTypeCode;
-            var intent = new Intent(this, typeof(AddPhotoIRActivity));
-            intent.PutExtra(AddPhotoIRActivity.SELECTED_ZONE, obj.ZoneName);
-            intent.PutExtra(BELRANIXConstants.TANK_NAME, Intent.GetStringExtra(BELRANIXConstants.TANK_NAME));
-            intent.PutExtra(BELRANIXConstants.IS_HULL, false);
-            intent.PutExtra(BELRANIXConstants.IS_TANK, true);
-            intent.PutExtra(BELRANIXConstants.IS_LongPress, true);
-            StartActivity(intent);
-        }
-
-        public void OnTankDoubleTapped(int[] fromCoord, bool isNormalImage, GestureDetector.DoubleTapEventArgs e)
-        {
-        }
-
-        public void OnCheckBoxTap(BELRANIXTankLLVBO obj, bool isChecked)
-        {
-            if (isChecked)
-            {
-                OnTankTapped(obj, null);
-            }
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
@@ -30,9 +31,14 @@ namespace Sitemaster.Droid
         protected override void OnResume()
         {
             base.OnResume();
+            ShowTanks(new HLV_LLVController(this).GetTankMapForLLV(DataFlowClass.ProjectId, DataFlowClass.SystemId));
+        }
+
+        /// <summary>Draws the tank map; the ballast tank screen draws it with TankDesigner.</summary>
+        protected virtual void ShowTanks(List<BELRANIXTankLLVBO> tanks)
+        {
             LinearLayout photoLLVLayout = FindViewById<LinearLayout>(Resource.Id.photoLLVLayout);
             photoLLVLayout.RemoveAllViews();
-            var tanks = new HLV_LLVController(this).GetTankMapForLLV(DataFlowClass.ProjectId, DataFlowClass.SystemId);
             var tankArrangement = new TankArrangement(this, tanks, this, true);
             tankArrangement.isHLV = false;
             tankArrangement.scaleFactor = 1.0f;
