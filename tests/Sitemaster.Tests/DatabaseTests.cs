@@ -40,8 +40,8 @@ namespace Sitemaster.Tests
         {
             var tables = connection.QueryScalars<string>("SELECT name FROM sqlite_master WHERE type = 'table' AND name NOT LIKE 'sqlite_%'");
 
-            // 88 CreateTable calls; SM_INT_Competitor is created twice.
-            Assert.Equal(87, tables.Count);
+            // 89 CreateTable calls; SM_INT_Competitor is created twice.
+            Assert.Equal(88, tables.Count);
             Assert.Contains("SM_CDI_HistoryOfLastAFApplication_Product", tables);
             Assert.Contains("SM_Mob_TermsOfUse", tables);
         }

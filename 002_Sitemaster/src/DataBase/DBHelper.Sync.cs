@@ -67,6 +67,23 @@ namespace Sitemaster.DataBase
         }
 
         /// <summary>
+        /// Logs a step of the project's sync (a message with its status and time) for the server:
+        /// sent with the error logs on the next sync, not listed as an incomplete sync.
+        /// </summary>
+        public void InsertIRSyncIncompleteLog(IncompleteSyncStatus status, string message, DateTime timeStamp, long projectId)
+        {
+            _connection.Insert(new SM_Mobile_ErrorLogs
+            {
+                ProjectId = projectId,
+                UserId = _connection.Table<SM_Mob_UserDetails>().FirstOrDefault()?.EmployeeId ?? 0,
+                Error_Message = message,
+                status = status,
+                TimeStamp = timeStamp,
+                IsActive = false
+            });
+        }
+
+        /// <summary>
         /// Saves the projects' index rows from the server; the device's own sync state of a
         /// stored project is kept.
         /// </summary>

@@ -142,6 +142,7 @@ namespace Sitemaster.DataBase
             _connection.CreateTable<SM_MD_ProductsImmersionTemperature>();
             _connection.CreateTable<SM_Mob_ConflictModules>();
             _connection.CreateTable<SM_Mob_TermsOfUse>();
+            _connection.CreateTable<ProjectSwitchData>();
 
         }
 

@@ -4,6 +4,7 @@ using Sitemaster.Models.BusinessModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 
 namespace Sitemaster.DataBase
 {
@@ -77,6 +78,32 @@ namespace Sitemaster.DataBase
         {
             return _connection.Table<SM_ProjectPhase>().Where(x => x.ProjectID == projectId && x.IsDeleted == false).ToList()
                 .OrderByDescending(x => x.UpdateDate ?? x.CreateDate).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The project's switch of the given kind (ProjectSwitchMasterEnum) as the last sync kept
+        /// it, or null.
+        /// </summary>
+        public static Task<ProjectSwitchData> GetProjectSwitch(long projectId, int projectSwitchMasterId)
+        {
+            return Task.FromResult(_connection.Table<ProjectSwitchData>().Where(x => x.ProjectId == projectId && x.ProjectSwitchMasterId == projectSwitchMasterId).FirstOrDefault());
+        }
+
+        /// <summary>
+        /// Keeps a project's switch from the server, one row per project and kind.
+        /// </summary>
+        public static void SaveProjectSwitch(ProjectSwitchData projectSwitch)
+        {
+            ProjectSwitchData stored = _connection.Table<ProjectSwitchData>().Where(x => x.ProjectId == projectSwitch.ProjectId && x.ProjectSwitchMasterId == projectSwitch.ProjectSwitchMasterId).FirstOrDefault();
+            if (stored != null)
+            {
+                projectSwitch.Id = stored.Id;
+                _connection.Update(projectSwitch);
+            }
+            else
+            {
+                _connection.Insert(projectSwitch);
+            }
         }
     }
 }

@@ -18,10 +18,15 @@ using Sitemaster.Utility;
 namespace Sitemaster.Network
 {
     /// <summary>
-    /// The document step of the project sync and the helpers of the record upload.
+    /// The client-toggle and document steps of the project sync and the helpers of the record upload.
     /// </summary>
     public partial class APIInterface
     {
+        /// <summary>
+        /// What a sync step returns once it has run: false when the sync was stopped.
+        /// </summary>
+        private static bool IsSyncSuccess => DataFlowClass.IsSyncProgress;
+
         /// <summary>
         /// The JSON of a request body.
         /// </summary>
@@ -51,10 +56,28 @@ namespace Sitemaster.Network
         }
 
         /// <summary>
+        /// The project's client toggle from the server, kept as its ClientToggle switch; the answer
+        /// replaces the switch the last sync kept (toggleFromWeb). False when the answer holds none.
+        /// </summary>
+        public static async Task<bool> GetClientToggle(long ProjectId, bool toggleFromWeb, IUpdateScreen updateScreen, CancellationToken cancellationToken, HttpClient _client = null)
+        {
+            string response = await APIClient.GetResponseResult(APIClient.GET, webAPIServer + webAPIServerPath + "SMMobile/ClientToggleMobile/Get/" + ProjectId, null, cancellationToken, ProjectId, 1, _client);
+            ProjectSwitchData projectSwitch = response == null ? null : JsonConvert.DeserializeObject<ProjectSwitchData>(response);
+            if (projectSwitch == null)
+            {
+                return false;
+            }
+            projectSwitch.ProjectId = ProjectId;
+            projectSwitch.ProjectSwitchMasterId = (int)ProjectSwitchMasterEnum.ClientToggle;
+            SyncDataDL.SaveProjectSwitch(projectSwitch);
+            return true;
+        }
+
+        /// <summary>
         /// The last step of the project sync: the project's documents from the server, then the
         /// content of each document marked for the next sync. False when the sync was stopped.
         /// </summary>
-        public static async Task<bool> SyncDocuments(long ProjectId, IUpdateScreen updateScreen, CancellationToken cancellationToken, HttpClient _client = null)
+        public static async Task<bool> DownloadDocuments(long ProjectId, IUpdateScreen updateScreen, CancellationToken cancellationToken, HttpClient _client = null)
         {
             string apiPath = ApiNames.GetDocumentDetailsByProjectId_Sync;
             try

@@ -503,11 +503,22 @@ namespace Sitemaster.Network
 						return isSuccess;
 					}
 				}
+
+				if (isSuccess)
+				{
+					if (DataFlowClass.IsSyncProgress)
+					{
+						isSuccess = await DownloadDocuments(ProjectId, updateScreen, cancellationToken, _client);
+					}
+					else
+					{
+						return isSuccess;
+					}
+				}
 			}
 			return isSuccess;
 		}
 
-#if OTHER_VERSION // Another version of the document step (client toggle), uncalled: ProjectSync uses SyncDocuments of APIInterface.Sync.cs, which downloads the documents (see README).
 		public static async Task<bool> SyncDocuments(long ProjectId, IUpdateScreen updateScreen, CancellationToken cancellationToken, HttpClient _client = null)
 		{
 			var toggleFromWeb = false;
@@ -541,7 +552,6 @@ namespace Sitemaster.Network
 			return IsSyncSuccess;
 
 		}
-#endif
 
 #if OTHER_VERSION // Other versions of the recent-edit and record sync (IRM routes), uncalled: ProjectSync uses DownLoadData and the fuller SyncInspectionRecords/GetWebInspectionRecords (see README).
 		private static async Task<bool> RecentEditsSync(long projectID, IUpdateScreen updateScreen, CancellationToken cancellationToken, HttpClient _client = null)
