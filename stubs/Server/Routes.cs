@@ -131,7 +131,8 @@ namespace Server
                 var projectIds = rows.Select(r => (long?)r["ProjectId"] ?? 0).Where(id => id != 0).Distinct().ToList();
                 foreach (var projectId in projectIds)
                 {
-                    uploads.Rows(u, projectId, new JArray(rows.Where(r => (long?)r["ProjectId"] == projectId)), "RecentEdits", "HistoryId");
+                    // A row without a screen only names the project (the app has no edits of its own): nothing to keep.
+                    uploads.Rows(u, projectId, new JArray(rows.Where(r => (long?)r["ProjectId"] == projectId && (string)r["screenName"] != null)), "RecentEdits", "HistoryId");
                 }
                 return new JArray((projectIds.Count > 0 ? projectIds : store.ProjectIds(u)).SelectMany(id => downloads.Section(u, id, "RecentEdits", DateTime.MinValue)));
             });
@@ -217,6 +218,12 @@ namespace Server
             foreach (var entry in (Http.Find(body, "apiNamesNSyncdates") as JArray ?? new JArray()).OfType<JObject>())
             {
                 string api = (string)entry["Key"];
+                // The app fetches phases and recent edits in steps of their own while this answer does not size them:
+                // this server does not measure them, so it leaves them out.
+                if (api == "SMMobile/MasterData/GetPhasesAndSubPhasesByProjectId/" || api == "SMMobile/MasterData/GetRecentEditDataByProjectId")
+                {
+                    continue;
+                }
                 var since = entry["Value"]?["LastSyncDate"] is JToken date && date.Type != JTokenType.Null ? Http.Date(date) : DateTime.MinValue;
                 // SyncSystemData's first three steps are required: their routes send the whole list each time.
                 if (api != null && (api.EndsWith("GetAllProductMasterDataByProject") || api.EndsWith("GetAllProductThinnerMasterDataByProject") || api.EndsWith("GetAllApplicationGuideTemperature")))
@@ -224,11 +231,6 @@ namespace Server
                     since = DateTime.MinValue;
                 }
                 var measure = downloads.Catalogue.TryGetValue(api ?? string.Empty, out var payload) ? Downloads.Measure(payload(user, projectId, since)) : (0, 0L);
-                // The app fetches the phases in their own step only while this answer gives them no size.
-                if (api == "SMMobile/MasterData/GetPhasesAndSubPhasesByProjectId/")
-                {
-                    measure = (0, 0L);
-                }
                 list.Add(new JObject
                 {
                     ["Name"] = api.TrimEnd('/').Split('/').Last(), ["projectId"] = projectId, ["ApiName"] = api,
