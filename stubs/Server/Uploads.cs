@@ -39,7 +39,8 @@ namespace Server
         }
 
         /// <summary>
-        /// Keeps InspectionRecordBO rows under their projects (WebInspectionRecordsID is the server's id).
+        /// Keeps InspectionRecordBO rows under their projects (WebInspectionRecordsID is the server's id). A record is
+        /// stamped as changed when it is new or its UpdatedDate or IsDeleted moved; one sent back as held is no change.
         /// </summary>
         public JArray InspectionRecords(JObject user, JArray records)
         {
@@ -51,8 +52,14 @@ namespace Server
                 {
                     continue;
                 }
+                long id = (long?)record["WebInspectionRecordsID"] ?? 0;
+                var held = id == 0 ? null : project["InspectionRecords"].FirstOrDefault(r => (long?)r["WebInspectionRecordsID"] == id);
+                bool changed = held == null || (DateTime?)held["UpdatedDate"] != (DateTime?)record["UpdatedDate"] || (bool?)held["IsDeleted"] != (bool?)record["IsDeleted"];
                 var row = Upsert((JArray)project["InspectionRecords"], (JObject)record.DeepClone(), "WebInspectionRecordsID");
-                store.TouchRecord((long)row["WebInspectionRecordsID"]);
+                if (changed)
+                {
+                    store.TouchRecord((long)row["WebInspectionRecordsID"]);
+                }
                 saved.Add(row);
             }
             return saved;

@@ -23,8 +23,8 @@ namespace Sitemaster.Network
         #region Private Methods
 		/// <summary>
 		/// Runs the media phase in order: upload, then folder and image details, then download. It
-		/// returns true only when every step finishes. It returns false if the sizes show nothing
-		/// to do, or if IsSyncProgress is cleared between steps.
+		/// returns true when every step finishes or the sizes show nothing to do, and false if
+		/// IsSyncProgress is cleared between steps.
 		/// </summary>
 		private static async Task<bool> SyncMedia(IUpdateScreen updateScreen, long projectID, CancellationToken cancellationToken, HttpClient _client, HttpClient downloadClient)
 		{
@@ -248,9 +248,9 @@ namespace Sitemaster.Network
 							return success;
 						}
 
-						success = true;
 						Url = null;
 					}
+					success = true;
 				}
 				else
 				{

@@ -787,6 +787,11 @@ namespace Sitemaster.Network
 					{
 						await new SyncDataDL().SaveWebInspectionRecordData(syncedRecords, updateScreen);
 					}
+					// The records are in step with the server as of its answer's date.
+					foreach (string apiName in new[] { "SMMobile/BELRANIXMobile/SyncIndexDetails_ByProject", "SMMobile/BELRANIXMobile/GetIRWebDetails_Sync" })
+					{
+						DBHelper.GetDBHelper().SaveKeeperSyncDateTime(new SM_Mob_SyncDateTimeKeeper { TableName = apiName, LastSyncDateTime = lastSynDate, ProjectId = projectId });
+					}
 					return true;
 				}
 				else
