@@ -134,6 +134,22 @@ namespace Sitemaster.Tests
         }
 
         [Fact]
+        public async Task SyncKeepsTheClientToggleAndBringsSubPhasesDownAndTheRecentEditsOnALaterSync()
+        {
+            await LogIn();
+            await Sync();
+
+            Assert.False((await SyncDataDL.GetProjectSwitch(ProjectId, (int)ProjectSwitchMasterEnum.ClientToggle)).ProjectSwitchSelected);
+            var tsInProgress = new DashBoardController(screen).FetchingSubPhases(RCDL.TS_IN_PROGRESS, ProjectId);
+            Assert.Equal(new[] { true, false, false, false, false, false }, tsInProgress.SubPhase.Select(x => x.Status));
+            // The first sync brought records and media down, which leaves the recent edits to a later one.
+            Assert.Empty(DashBoardDL.GetRecentEdits(ProjectId));
+
+            await Sync();
+            Assert.Equal("SiteSpec", Assert.Single(DashBoardDL.GetRecentEdits(ProjectId)).ScreenName);
+        }
+
+        [Fact]
         public async Task SyncWithTheServerStoppedMidwayLogsTheIncompleteSync()
         {
             await LogIn();

@@ -317,15 +317,16 @@ namespace Sitemaster.DataBase
         }
 
         /// <summary>
-        /// True when every sub-phase of the inspection preparation phase (PHTIP) is done for the
-        /// project, so inspections may be created.
+        /// True when every sub-phase of the phase that precedes TS in progress (CDI live, PHCDL:
+        /// the TS start) is done for the project, so inspections may be created; the sub-phases of
+        /// TS in progress are the ones the inspections themselves complete.
         /// </summary>
         public static bool GetInspectionStatus(long projectId)
         {
-            var phase = RCDL.GetReferenceCodeByCode("PHTIP");
+            var phase = RCDL.GetReferenceCodeByCode(RCDL.CDI_LIVE);
             if (phase == null)
                 return true;
-            return GetDBHelper().GetSubPhases("PHTIP").All(x => GetDBHelper().GetSubPhaseStatus(phase.ReferenceCodeId, x.ReferenceCodeId, projectId));
+            return GetDBHelper().GetSubPhases(RCDL.CDI_LIVE).All(x => GetDBHelper().GetSubPhaseStatus(phase.ReferenceCodeId, x.ReferenceCodeId, projectId));
         }
 
         /// <summary>

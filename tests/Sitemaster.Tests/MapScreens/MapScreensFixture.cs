@@ -67,6 +67,8 @@ namespace Sitemaster.Tests.MapScreens
             c.Execute("UPDATE SM_IR_HullMapImages SET ImageInBytes = ?, Checkbox_X_Coordinate = 10, Checkbox_Y_Coordinate = 20", Png);
             // Task types are coloured by a hex code, as the web application sends them.
             c.Execute("UPDATE SM_IR_TaskTypeCodes SET CssClassCode = 'FFC000'");
+            // The technical service has started (CDI live's TS start), so records may be created.
+            c.Insert(new SM_ProjectPhase { ProjectID = projectId, PhaseID = SyncedProjectFixture.CdiPhase, SubPhaseID = SyncedProjectFixture.TsStartSubPhase, Status = true });
 
             Code(CargoGroup, "PositionalGroup", "SPGCH", "Cargo holds");
             Code(CargoHold, "Position", "SPHBL", "Hold bulkheads", CargoGroup);
