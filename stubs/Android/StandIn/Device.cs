@@ -249,6 +249,11 @@ namespace StandIn
             if (activity.State == "stopped")
             {
                 activity.PerformRestart();
+                if (activity.IsFinishing)
+                {
+                    // As on Android: an activity that finishes in OnRestart is neither started nor resumed.
+                    return;
+                }
                 activity.PerformStart();
             }
             if (pendingResults.TryGetValue(activity, out var results))
