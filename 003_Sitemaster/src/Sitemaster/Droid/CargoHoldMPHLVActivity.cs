@@ -279,11 +279,11 @@ namespace Sitemaster.Droid
         private void SetHeaderTitle()
         {
             string display = "";
-            // Picks the toolbar title from the group code. Any code other than the two listed gets
-            // the generic ballast tank title.
+            // Picks the toolbar title from the group code: cargo holds and cargo tanks get their
+            // own titles, any other code the generic ballast tank title.
             if (positionalName == "SPGCH")
             {
-                display = GetString(Resource.String.ballastTanks);
+                display = GetString(Resource.String.cargoHolds);
             }
             else if (positionalName == "SPGCT")
             {
