@@ -206,7 +206,7 @@ namespace Sitemaster.Droid
             closeBtn.Click += (a, b) =>
             {
                 ismMMenuDrawerOpened = false;
-                CloseWorkstepProgress();
+                mMenuDrawer.CloseDrawer((int)GravityFlags.End);
             };
         }
 
@@ -877,7 +877,7 @@ namespace Sitemaster.Droid
             if (ismMMenuDrawerOpened)
             {
                 ismMMenuDrawerOpened = false;
-                CloseWorkstepProgress();
+                mMenuDrawer.CloseDrawer((int)GravityFlags.End);
             }
             else if (cameraWindow != null && cameraWindow.IsShowing)
             {
