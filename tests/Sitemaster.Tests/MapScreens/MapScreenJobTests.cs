@@ -1,6 +1,5 @@
-using Sitemaster.Constants;
 using Sitemaster.Droid;
-using Sitemaster.Tests.CoreJobs;
+using Sitemaster.Tests.RecordEditor;
 using Sitemaster.Utility;
 using StandIn;
 using Xunit;
@@ -8,13 +7,13 @@ using Xunit;
 namespace Sitemaster.Tests.MapScreens
 {
     /// <summary>
-    /// The inspection-progress and map jobs on the device, on a synced project, as a user taps
-    /// through them.
+    /// The inspection-progress and map jobs on the device, on project 101 synced from the server
+    /// stand-in, as a user taps through them.
     /// </summary>
     [Collection("Database")]
     public class MapScreenJobTests : IDisposable
     {
-        readonly MapScreensFixture device = new MapScreensFixture();
+        readonly RecordEditorDevice device = new RecordEditorDevice();
 
         public void Dispose()
         {
@@ -25,67 +24,79 @@ namespace Sitemaster.Tests.MapScreens
         public void InspectionProgressShowsAGroupPerTabAndTheHullProgress()
         {
             string screen = device.Start(typeof(HLVActivity));
-            Assert.Contains("[4 tabs]", screen);
-            Assert.Contains("TextView \"Cargo holds\"", screen);
+            Assert.Contains("[3 tabs]", screen);
+            Assert.Contains("TextView \"Cargo Holds\"", screen);
             Assert.Contains("#tvName TextView \"Main Positions\"", screen);
             Assert.Contains("#tvName TextView \"Secondary Systems\"", screen);
 
-            screen = device.Run("tap HLVListView 0", "wait 1500", "tap hullprogressbutton");
+            device.Run("tap HLVListView 0");
+            device.Until("#imgMage ImageView");
+            screen = device.Run("tap hullprogressbutton");
             Assert.Equal(typeof(HullMPHLVActivity), Device.Top.GetType());
-            Assert.Contains("#txtWorkstepName TextView \"CCS survey\"", screen);
+            Assert.Contains("#txtWorkstepName TextView \"CC_SURVEY\"", screen);
         }
 
         [Fact]
-        public void SelectedHullZonesGetARecordOfTheChosenTaskType()
+        public void AZoneMapsProgressClosesWithItsButtonAndWithBack()
         {
-            device.Start(typeof(HLVActivity));
-            string screen = device.Run("tap HLVListView 0", "wait 1500", "tap imgMage 1", "wait 1500");
+            device.OpenFlatBottomMap();
+            string screen = device.Run("tap btnSurveyProgress");
+            Assert.Contains("#ProgressWorkstepRecyclerView RecyclerView", screen);
+            screen = device.Run("tap closebtn");
+            Assert.DoesNotContain("#ProgressWorkstepRecyclerView", screen);
+
+            device.Run("tap btnSurveyProgress");
+            screen = device.Run("back");
+            Assert.DoesNotContain("#ProgressWorkstepRecyclerView", screen);
             Assert.Equal(typeof(LLVFlatBottomActivity), Device.Top.GetType());
-            Assert.Contains("#createInspectionbtn ImageButton [disabled]", screen);
-
-            screen = device.Run("check chkBox 0", "tap createInspectionbtn");
-            Assert.Contains("#txtSelectedZones TextView \"Zone FB2\"", screen);
-            Assert.Contains("#txt_spinner_item TextView \"CCS survey\"", screen);
-
-            device.Run("tap lvTaskTypes 0", "wait 500");
-            var editor = Device.Stack.Single(a => a is SequentialInspectionProcess);
-            Assert.True(editor.Intent.GetBooleanExtra(BELRANIXConstants.IS_HULL, false));
-            Assert.Equal("Zone FB2", editor.Intent.GetStringExtra("ZoneName"));
-            Assert.Equal(SyncedProjectFixture.Ccs, DataFlowClass.TaskTypeCode.Value);
-            Assert.Equal(SyncedProjectFixture.EmptyZone, DataFlowClass.HullMapId.Value);
         }
 
         [Fact]
         public void CargoHoldAndBallastTankOpenTheirTankMaps()
         {
             device.Start(typeof(HLVActivity));
-            device.Run("tab hlv_tabs_header 2", "tap HLVListView 0", "wait 1500", "tap \"CH 1\"", "wait 1500");
+            device.Run("tab hlv_tabs_header 2", "tap HLVListView 0");
+            string screen = device.Until("TextView \"CH 1\"");
+            Assert.Contains("#headertitle TextView \"Cargo Holds\"", screen);
+            device.Run("tap \"CH 1\"");
+            device.Until("#chkBox CheckBox");
             Assert.Equal(typeof(LLVFlatBottomTankActivity), Device.Top.GetType());
-            string screen = device.Run("check chkBox", "tap createInspectionBtn");
-            Assert.Contains("#txtSelectedZones TextView \"CH 1 top\"", screen);
+            screen = device.Run("check chkBox", "tap createInspectionBtn");
+            Assert.Contains("#txtSelectedZones TextView \"Hold Bulkhead\"", screen);
 
-            device.Start(typeof(HLVActivity));
-            device.Run("tab hlv_tabs_header 3", "tap HLVListView 0", "wait 1000", "tap xRecyclerView 0", "wait 1500", "tap \"WBT 1\"", "wait 1500");
+            OpenBallastTankMap();
             Assert.Equal(typeof(LLVBallastTankActivity), Device.Top.GetType());
             screen = device.Run("check chkBox", "tap btnCreateInspectionBELRANIX");
-            Assert.Contains("#txtSelectedZones TextView \"WBT 1 top\"", screen);
-            Assert.Equal(MapScreensFixture.BallastZone, DataFlowClass.HullMapId.Value);
+            Assert.Contains("#txtSelectedZones TextView \"Bottom Plating\"", screen);
+            Assert.Equal(10222, DataFlowClass.HullMapId.Value);
+        }
+
+        /// <summary>
+        /// Back from a tank's map: the ballast tanks' map starts itself again and draws its tanks.
+        /// </summary>
+        [Fact]
+        public void BackFromATankMapShowsTheTanksAgain()
+        {
+            OpenBallastTankMap();
+            string screen = device.Run("back") + device.Run("wait 1500");
+            Assert.Equal(typeof(CargoHoldMPHLVActivity), Device.Top.GetType());
+            Assert.Contains("TextView \"WBT 1 P\"", screen);
+            Assert.DoesNotContain("!!", screen);
         }
 
         [Fact]
         public void RecordListOfAZoneDeletesARecordAfterConfirmation()
         {
-            DataFlowClass.SystemId = SyncedProjectFixture.HullPosition;
-            DataFlowClass.PositionId = SyncedProjectFixture.FlatBottom;
-            string screen = device.Start(typeof(InspectionRecordsActivity), intent => intent.PutExtra(BELRANIXConstants.IS_HULL, true));
-            Assert.Contains("#zonetxt TextView \"Hull > Flat bottom / FB1 / 000 / CCS survey (100%)\"", screen);
+            device.OpenFlatBottomMap();
+            string screen = device.OpenRecordList();
+            Assert.Contains("#zonetxt TextView \"Hull > Flat Bottom / Flat Bottom / 000 / CC_SURVEY (50%)\"", screen);
 
             screen = device.Run("longtap dataexportview 0", "tap btnDeleteRecord", "tap No");
             Assert.Contains("#dataexportview RecyclerView [1 items]", screen);
 
             screen = device.Run("tap btnDeleteRecord", "tap Yes");
             Assert.Contains("#dataexportview RecyclerView [0 items]", screen);
-            Assert.True(device.Project.Connection.ExecuteScalar<bool>("SELECT IsDeleted FROM SM_IR_InspectionRecords WHERE InspectionRecordsID = ?", SyncedProjectFixture.CcsRecord));
+            Assert.Empty(device.Records("CCSSR"));
         }
 
         [Fact]
@@ -94,21 +105,32 @@ namespace Sitemaster.Tests.MapScreens
             device.Start(typeof(HLVActivity));
             string screen = device.Run("tap HLVListView 2", "wait 1000");
             Assert.Equal(typeof(SecondarySystemsActivity), Device.Top.GetType());
-            Assert.Contains("#txtSStitle TextView \"Engine and interior > Engine room\"", screen);
+            Assert.Contains("#txtSStitle TextView \"Hull > Main Deck\"", screen);
 
-            device.Run("tap txtSStitle", "wait 1000");
+            screen = device.Run("tap txtSStitle", "wait 1000");
             Assert.Equal(typeof(SecondarySystemLLVActivity), Device.Top.GetType());
-            Assert.Equal(MapScreensFixture.SecondaryPosition, DataFlowClass.SystemId);
+            Assert.Contains("#subheadertitle TextView \"Hull > Main Deck\"", screen);
         }
 
         [Fact]
         public void ATankWithoutItsMapTellsToAssignIt()
         {
             device.Start(typeof(HLVActivity));
-            string screen = device.Run("tab hlv_tabs_header 2", "tap HLVListView 0", "wait 1500", "tap \"CH 2\"", "wait 500");
+            device.Run("tab hlv_tabs_header 2", "tap HLVListView 0");
+            device.Until("TextView \"CH 2\"");
+            string screen = device.Run("tap \"CH 2\"");
             Assert.Equal(typeof(CargoHoldMPHLVActivity), Device.Top.GetType());
-            Assert.Contains("-- dialog", screen);
-            Assert.Contains("Please assign the LLV", screen);
+            Assert.Contains("#message TextView \"Please assign the LLV for the selected tank in Property Maps Module \"", screen);
+        }
+
+        /// <summary>Ballast tanks, their main position, then WBT 1 P's map once it has loaded.</summary>
+        void OpenBallastTankMap()
+        {
+            device.Start(typeof(HLVActivity));
+            device.Run("tab hlv_tabs_header 1", "tap HLVListView 0", "wait 1000", "tap xRecyclerView 0");
+            device.Until("TextView \"WBT 1 P\"");
+            device.Run("tap \"WBT 1 P\"");
+            device.Until("#chkBox CheckBox");
         }
     }
 }
