@@ -71,7 +71,7 @@ namespace AutoMapper
             {
                 // As in BootStrap: only the public Enumerable helpers are tried as source members on .NET 7+.
                 ((System.Collections.Generic.List<System.Reflection.MethodInfo>)((AutoMapper.Configuration.IProfileConfiguration)cfg).SourceExtensionMethods).RemoveAll(m => !m.IsPublic);
-                // SSID comes from Id and SignatureFlag from Signature. The reverse method uses the
+                // Id comes from Id and SignatureFlag from Signature. The reverse method uses the
                 // same pairs, so these values survive a round trip between the row and the BO.
                 cfg.CreateMap<SM_SS_SiteSpec, SiteSpecIssuedBO>()
                     .ForMember(dest => dest.Id,

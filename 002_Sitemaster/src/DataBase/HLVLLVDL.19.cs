@@ -171,7 +171,7 @@ namespace Sitemaster.DataBase
                         foreach (var item in result)
                         {
                             // Rows with no matching record sum keep the values returned by
-                            // RetrieveNoOfWorksteps.
+                            // GetBELRANIXDetails.
                             if ((allRowGroup.Where(a => a.TaskSequence == item.TaskSequence).Count()) > 0)
                             {
                                 long stepCount = position_id;
@@ -308,7 +308,7 @@ namespace Sitemaster.DataBase
 
                     result = await allStepsTask;
 
-                    // With no steps from RetrieveAllHLVSteps, the divided values are returned
+                    // With no steps from GetBELRANIXProgressDetails, the divided values are returned
                     // unrounded.
                     if (result.Count() == 0)
                     {

@@ -181,8 +181,8 @@ namespace Sitemaster.DataBase
                 }
                 else
                 {
-                    // With no area id, records with task type code 4356, and records whose
-                    // IRLLVImageId equals irLLVImageId, are left out of the sum.
+                    // With no area id, records of taskTypeCode are summed, leaving out task type code 4356
+                    // and records whose IRLLVImageId equals irLLVImageId.
                     decimal num3 = (from a in (from ir in list.Where((SM_IR_InspectionRecords x) => x.TaskTypeCode == taskTypeCode && x.TaskTypeCode != 4356 && x.IRLLVImageId != irLLVImageId)
                                                select new
                                                {
