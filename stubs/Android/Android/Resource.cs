@@ -10,8 +10,6 @@ namespace Android
 
         public sealed partial class Color
         {
-            public const int White = 0x0106000b;
-            public const int Black = 0x0106000c;
             public const int Transparent = 0x0106000d;
         }
 
@@ -20,7 +18,6 @@ namespace Android
             public const int Content = 0x01020002;
             public const int Message = 0x0102000b;
             public const int Text1 = 0x01020014;
-            public const int Text2 = 0x01020015;
             public const int Title = 0x01020016;
             public const int Button1 = 0x01020019;
             public const int Button2 = 0x0102001a;

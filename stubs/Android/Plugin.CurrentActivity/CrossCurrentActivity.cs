@@ -1,5 +1,5 @@
-// Stand-in for the Plugin.CurrentActivity package (not served by any registry): the activity in front, from the
-// device's activity stack.
+// Stand-in for the Plugin.CurrentActivity package (not served by any registry): Init keeps the application, and
+// AppContext gives it back.
 using System;
 using Android.App;
 using Android.Content;
@@ -8,10 +8,6 @@ namespace Plugin.CurrentActivity
 {
     public interface ICurrentActivity
     {
-        Activity Activity { get; }
-
-        Context AppContext { get; }
-
         void Init(Application application);
     }
 
@@ -23,11 +19,6 @@ namespace Plugin.CurrentActivity
     public class CurrentActivityImplementation : ICurrentActivity
     {
         Application app;
-
-        public Activity Activity
-        {
-            get { return StandIn.Device.Top; }
-        }
 
         public Context AppContext
         {

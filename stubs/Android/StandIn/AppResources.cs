@@ -198,11 +198,6 @@ namespace StandIn
             return names.TryGetValue(id, out var n) ? n.Value : null;
         }
 
-        public string KindOf(int id)
-        {
-            return names.TryGetValue(id, out var n) ? n.Key : null;
-        }
-
         /// <summary>A value resource ("string/x") by id, null if it is not defined.</summary>
         public string Value(int id)
         {

@@ -1,5 +1,5 @@
 // Part of the Android stand-in: the device's UI thread (Android's main Looper and MessageQueue).
-// One queue of work; Handler, View.Post, RunOnUiThread and await continuations all run here.
+// One queue of work; Handler, RunOnUiThread and await continuations all run here.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

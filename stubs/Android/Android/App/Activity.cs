@@ -21,19 +21,9 @@ namespace Android.App
             get { return window ?? (window = new Window(this, this)); }
         }
 
-        public Application Application
-        {
-            get { return Device.Application; }
-        }
-
         public LayoutInflater LayoutInflater
         {
             get { return LayoutInflater.From(this); }
-        }
-
-        public MenuInflater MenuInflater
-        {
-            get { return new MenuInflater(this); }
         }
 
         public IWindowManager WindowManager
@@ -50,10 +40,6 @@ namespace Android.App
         {
             get { return Window.CurrentFocus; }
         }
-
-        public string Title { get; set; }
-
-        public ScreenOrientation RequestedOrientation { get; set; }
 
         public bool IsFinishing { get; internal set; }
 
@@ -106,16 +92,6 @@ namespace Android.App
             Device.StartActivity(this, intent, requestCode);
         }
 
-        public void StartActivityForResult(Type activityType, int requestCode)
-        {
-            StartActivityForResult(new Intent(this, activityType), requestCode);
-        }
-
-        public void SetResult(Result resultCode)
-        {
-            SetResult(resultCode, null);
-        }
-
         public void SetResult(Result resultCode, Intent data)
         {
             ResultCode = resultCode;
@@ -149,11 +125,6 @@ namespace Android.App
             }
         }
 
-        public void RunOnUiThread(Java.Lang.IRunnable action)
-        {
-            RunOnUiThread(action.Run);
-        }
-
         public void OverridePendingTransition(int enterAnim, int exitAnim)
         {
         }
@@ -163,11 +134,6 @@ namespace Android.App
         {
             var results = new Permission[permissions.Length];
             UiLoop.Main.Post(() => OnRequestPermissionsResult(requestCode, permissions, results));
-        }
-
-        public bool ShouldShowRequestPermissionRationale(string permission)
-        {
-            return false;
         }
 
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults)
@@ -273,6 +239,5 @@ namespace Android.App
     {
         Canceled = 0,
         Ok = -1,
-        FirstUser = 1,
     }
 }

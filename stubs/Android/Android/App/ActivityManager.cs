@@ -33,7 +33,6 @@ namespace Android.App
     public enum Importance
     {
         Foreground = 100,
-        Visible = 200,
         Cached = 400,
     }
 }

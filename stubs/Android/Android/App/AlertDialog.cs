@@ -21,21 +21,6 @@ namespace Android.App
             get { return content; }
         }
 
-        public void SetTitle(string title)
-        {
-            content.Title = title;
-        }
-
-        public void SetMessage(string message)
-        {
-            content.Message = message;
-        }
-
-        public void SetView(View view)
-        {
-            content.View = view;
-        }
-
         public Button GetButton(int whichButton)
         {
             return content.GetButton(whichButton);
@@ -49,10 +34,6 @@ namespace Android.App
         public class Builder : StandIn.AlertBuilder<Builder, AlertDialog>
         {
             public Builder(Context context) : base(context)
-            {
-            }
-
-            public Builder(Context context, int themeResId) : base(context)
             {
             }
 

@@ -17,10 +17,6 @@ namespace Android.App
             Context = context;
         }
 
-        public Dialog(Context context, int themeResId) : this(context)
-        {
-        }
-
         public Context Context { get; }
 
         public Window Window
@@ -76,11 +72,6 @@ namespace Android.App
 
         public void SetCanceledOnTouchOutside(bool cancel)
         {
-        }
-
-        public bool RequestWindowFeature(int featureId)
-        {
-            return true;
         }
 
         public virtual void Show()

@@ -22,11 +22,6 @@ namespace Android.App
             Dialog = OnCreateDialog(null);
             Dialog.Show();
         }
-
-        public void Dismiss()
-        {
-            Dialog?.Dismiss();
-        }
     }
 
     public class FragmentManager : Java.Lang.Object

@@ -13,11 +13,6 @@ namespace Android.Content
             return File.OpenRead(Android.Net.Uri.FileOf(uri));
         }
 
-        public Stream OpenOutputStream(Android.Net.Uri uri)
-        {
-            return File.Create(Android.Net.Uri.FileOf(uri));
-        }
-
         public string GetType(Android.Net.Uri uri)
         {
             string file = Android.Net.Uri.FileOf(uri);

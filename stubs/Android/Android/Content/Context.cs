@@ -111,10 +111,5 @@ namespace Android.Content
         {
             return Permission.Granted;
         }
-
-        public TypedArray ObtainStyledAttributes(int[] attrs)
-        {
-            return new TypedArray(attrs);
-        }
     }
 }

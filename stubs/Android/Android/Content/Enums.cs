@@ -7,9 +7,6 @@ namespace Android.Content
     public enum ActivityFlags
     {
         GrantReadUriPermission = 0x1,
-        GrantWriteUriPermission = 0x2,
-        NoHistory = 0x40000000,
-        SingleTop = 0x20000000,
         NewTask = 0x10000000,
         MultipleTask = 0x8000000,
         ClearTop = 0x4000000,
@@ -20,9 +17,6 @@ namespace Android.Content
 
     public interface IDialogInterface : IDisposable
     {
-        void Cancel();
-
-        void Dismiss();
     }
 
     public class DialogClickEventArgs : EventArgs

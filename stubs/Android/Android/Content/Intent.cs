@@ -12,7 +12,6 @@ namespace Android.Content
         public const string ActionSend = "android.intent.action.SEND";
         public const string ActionSendto = "android.intent.action.SENDTO";
         public const string ActionDial = "android.intent.action.DIAL";
-        public const string ActionCall = "android.intent.action.CALL";
         public const string CategoryLauncher = "android.intent.category.LAUNCHER";
         public const string ExtraEmail = "android.intent.extra.EMAIL";
         public const string ExtraCc = "android.intent.extra.CC";
@@ -29,12 +28,6 @@ namespace Android.Content
         public Intent(string action)
         {
             Action = action;
-        }
-
-        public Intent(string action, Android.Net.Uri uri)
-        {
-            Action = action;
-            Data = uri;
         }
 
         public Intent(Context packageContext, Type type)
@@ -68,11 +61,6 @@ namespace Android.Content
         public ComponentName Component { get; set; }
 
         public ClipData ClipData { get; set; }
-
-        public ICollection<string> Categories
-        {
-            get { return categories; }
-        }
 
         public Bundle Extras
         {
@@ -108,18 +96,6 @@ namespace Android.Content
             return this;
         }
 
-        public Intent PutExtra(string name, double value)
-        {
-            Put().PutDouble(name, value);
-            return this;
-        }
-
-        public Intent PutExtra(string name, float value)
-        {
-            Put().PutFloat(name, value);
-            return this;
-        }
-
         public Intent PutExtra(string name, string[] value)
         {
             Put().PutStringArray(name, value);
@@ -132,21 +108,10 @@ namespace Android.Content
             return this;
         }
 
-        public Intent PutExtra(string name, Bundle value)
-        {
-            Put().PutBundle(name, value);
-            return this;
-        }
-
         public Intent PutExtras(Bundle values)
         {
             Put().PutAll(values);
             return this;
-        }
-
-        public bool HasExtra(string name)
-        {
-            return extras != null && extras.ContainsKey(name);
         }
 
         public string GetStringExtra(string name)
@@ -169,24 +134,9 @@ namespace Android.Content
             return extras == null ? defaultValue : extras.GetLong(name, defaultValue);
         }
 
-        public double GetDoubleExtra(string name, double defaultValue)
-        {
-            return extras == null ? defaultValue : extras.GetDouble(name, defaultValue);
-        }
-
-        public string[] GetStringArrayExtra(string name)
-        {
-            return extras?.GetStringArray(name);
-        }
-
         public Java.Lang.Object GetParcelableExtra(string name)
         {
             return extras?.GetParcelable(name) as Java.Lang.Object;
-        }
-
-        public Bundle GetBundleExtra(string name)
-        {
-            return extras?.GetBundle(name);
         }
 
         public Intent SetFlags(ActivityFlags flags)
@@ -243,17 +193,6 @@ namespace Android.Content
         {
             Component = component;
             return this;
-        }
-
-        public Intent SetClass(Context packageContext, Type type)
-        {
-            Component = new ComponentName(packageContext, type);
-            return this;
-        }
-
-        public static Intent CreateChooser(Intent target, string title)
-        {
-            return target;
         }
 
         public override string ToString()

@@ -5,15 +5,11 @@ namespace Android.Database
 {
     public interface ICursor : IDisposable
     {
-        int Count { get; }
-
         bool MoveToFirst();
 
         int GetColumnIndexOrThrow(string columnName);
 
         string GetString(int columnIndex);
-
-        void Close();
     }
 
     internal sealed class Cursor : Java.Lang.Object, ICursor
@@ -25,11 +21,6 @@ namespace Android.Database
         public Cursor(string file)
         {
             row = new[] { file, System.IO.Path.GetFileName(file) };
-        }
-
-        public int Count
-        {
-            get { return 1; }
         }
 
         public bool MoveToFirst()
@@ -55,10 +46,6 @@ namespace Android.Database
                 throw new InvalidOperationException("cursor is before the first row");
             }
             return row[columnIndex];
-        }
-
-        public void Close()
-        {
         }
     }
 }

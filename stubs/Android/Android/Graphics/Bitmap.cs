@@ -89,21 +89,6 @@ namespace Android.Graphics
             return result;
         }
 
-        public int GetPixel(int x, int y)
-        {
-            return Pixels[y * Width + x];
-        }
-
-        public void SetPixel(int x, int y, int color)
-        {
-            Pixels[y * Width + x] = color;
-        }
-
-        internal void Fill(int color)
-        {
-            Array.Fill(Pixels, color);
-        }
-
         public void SetConfig(Config config)
         {
             GetConfig = config;
@@ -194,7 +179,6 @@ namespace Android.Graphics
         public sealed class CompressFormat : Java.Lang.Object
         {
             public static readonly CompressFormat Jpeg = new CompressFormat();
-            public static readonly CompressFormat Png = new CompressFormat();
         }
     }
 }

@@ -31,14 +31,6 @@ namespace Android.Graphics
         {
         }
 
-        public void DrawBitmap(Bitmap bitmap, Rect src, Rect dst, Paint paint)
-        {
-        }
-
-        public void DrawBitmap(Bitmap bitmap, Matrix matrix, Paint paint)
-        {
-        }
-
         public void DrawLine(float startX, float startY, float stopX, float stopY, Paint paint)
         {
         }
@@ -51,19 +43,7 @@ namespace Android.Graphics
         {
         }
 
-        public void DrawRect(Rect r, Paint paint)
-        {
-        }
-
         public void DrawRect(float left, float top, float right, float bottom, Paint paint)
-        {
-        }
-
-        public void DrawText(string text, float x, float y, Paint paint)
-        {
-        }
-
-        public void DrawColor(Color color)
         {
         }
     }

@@ -22,26 +22,6 @@ namespace Android.Graphics
             argb = (a & 0xff) << 24 | (r & 0xff) << 16 | (g & 0xff) << 8 | (b & 0xff);
         }
 
-        public byte A
-        {
-            get { return (byte)(argb >> 24); }
-        }
-
-        public byte R
-        {
-            get { return (byte)(argb >> 16); }
-        }
-
-        public byte G
-        {
-            get { return (byte)(argb >> 8); }
-        }
-
-        public byte B
-        {
-            get { return (byte)argb; }
-        }
-
         public static Color Black
         {
             get { return new Color(unchecked((int)0xff000000)); }
@@ -85,11 +65,6 @@ namespace Android.Graphics
         public static Color Rgb(int red, int green, int blue)
         {
             return new Color(red, green, blue);
-        }
-
-        public static Color Argb(int alpha, int red, int green, int blue)
-        {
-            return new Color(alpha, red, green, blue);
         }
 
         /// <summary>#RGB, #ARGB, #RRGGBB or #AARRGGBB.</summary>

@@ -7,10 +7,6 @@ namespace Android.Graphics
         {
         }
 
-        public Paint(PaintFlags flags)
-        {
-        }
-
         public Paint(Paint paint)
         {
             Color = paint.Color;
@@ -22,8 +18,6 @@ namespace Android.Graphics
         public float TextSize { get; set; } = 28;
 
         public float StrokeWidth { get; set; }
-
-        public bool AntiAlias { get; set; }
 
         public Typeface Typeface { get; set; }
 
@@ -42,12 +36,6 @@ namespace Android.Graphics
             return shader;
         }
 
-        public Typeface SetTypeface(Typeface typeface)
-        {
-            Typeface = typeface;
-            return typeface;
-        }
-
         public float MeasureText(string text)
         {
             return (text?.Length ?? 0) * TextSize * 0.6f;
@@ -61,14 +49,6 @@ namespace Android.Graphics
         public sealed class Style : Java.Lang.Object
         {
             public static readonly Style Fill = new Style();
-            public static readonly Style Stroke = new Style();
-            public static readonly Style FillAndStroke = new Style();
         }
-    }
-
-    [System.Flags]
-    public enum PaintFlags
-    {
-        AntiAlias = 1,
     }
 }

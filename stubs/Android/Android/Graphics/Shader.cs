@@ -5,9 +5,7 @@ namespace Android.Graphics
     {
         public sealed class TileMode : Java.Lang.Object
         {
-            public static readonly TileMode Clamp = new TileMode();
             public static readonly TileMode Repeat = new TileMode();
-            public static readonly TileMode Mirror = new TileMode();
         }
     }
 

@@ -25,6 +25,5 @@ namespace Android.Graphics
         Normal = 0,
         Bold = 1,
         Italic = 2,
-        BoldItalic = 3,
     }
 }

@@ -18,11 +18,6 @@ namespace Android.Media
             return tag == TagOrientation ? orientation.ToString() : null;
         }
 
-        public int GetAttributeInt(string tag, int defaultValue)
-        {
-            return tag == TagOrientation ? orientation : defaultValue;
-        }
-
         static int ReadOrientation(byte[] d)
         {
             int i = 2;

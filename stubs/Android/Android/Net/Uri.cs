@@ -15,20 +15,6 @@ namespace Android.Net
         /// <summary>The device file behind a FileProvider uri (content://authority/root/PATH).</summary>
         internal string LocalPath { get; private set; }
 
-        public string Scheme
-        {
-            get
-            {
-                int i = text.IndexOf(':');
-                return i < 0 ? null : text.Substring(0, i);
-            }
-        }
-
-        public string Path
-        {
-            get { return LocalPath ?? (System.Uri.TryCreate(text, UriKind.Absolute, out var u) ? u.AbsolutePath : text); }
-        }
-
         public static Uri Parse(string uriString)
         {
             return new Uri(uriString);

@@ -21,11 +21,6 @@ namespace Android.OS
             return values.Keys;
         }
 
-        public bool ContainsKey(string key)
-        {
-            return values.ContainsKey(key);
-        }
-
         public void PutAll(Bundle bundle)
         {
             if (bundle != null)
@@ -57,27 +52,12 @@ namespace Android.OS
             values[key] = value;
         }
 
-        public void PutDouble(string key, double value)
-        {
-            values[key] = value;
-        }
-
-        public void PutFloat(string key, float value)
-        {
-            values[key] = value;
-        }
-
         public void PutStringArray(string key, string[] value)
         {
             values[key] = value;
         }
 
         public void PutParcelable(string key, IParcelable value)
-        {
-            values[key] = value;
-        }
-
-        public void PutBundle(string key, Bundle value)
         {
             values[key] = value;
         }
@@ -92,24 +72,9 @@ namespace Android.OS
             return Get<string>(key, null);
         }
 
-        public string GetString(string key, string defaultValue)
-        {
-            return Get(key, defaultValue);
-        }
-
-        public bool GetBoolean(string key)
-        {
-            return Get(key, false);
-        }
-
         public bool GetBoolean(string key, bool defaultValue)
         {
             return Get(key, defaultValue);
-        }
-
-        public int GetInt(string key)
-        {
-            return Get(key, 0);
         }
 
         public int GetInt(string key, int defaultValue)
@@ -117,17 +82,7 @@ namespace Android.OS
             return Get(key, defaultValue);
         }
 
-        public long GetLong(string key)
-        {
-            return Get(key, 0L);
-        }
-
         public long GetLong(string key, long defaultValue)
-        {
-            return Get(key, defaultValue);
-        }
-
-        public double GetDouble(string key, double defaultValue)
         {
             return Get(key, defaultValue);
         }
@@ -140,11 +95,6 @@ namespace Android.OS
         public IParcelable GetParcelable(string key)
         {
             return Get<IParcelable>(key, null);
-        }
-
-        public Bundle GetBundle(string key)
-        {
-            return Get<Bundle>(key, null);
         }
 
         public int DescribeContents()

@@ -10,19 +10,9 @@ namespace Android.OS
             get { return "Download"; }
         }
 
-        public static string DirectoryPictures
-        {
-            get { return "Pictures"; }
-        }
-
         public static string ExternalStorageState
         {
             get { return MediaMounted; }
-        }
-
-        public static Java.IO.File ExternalStorageDirectory
-        {
-            get { return new Java.IO.File(StandIn.Device.StorageRoot); }
         }
 
         public static Java.IO.File GetExternalStoragePublicDirectory(string type)

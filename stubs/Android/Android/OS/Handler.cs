@@ -20,32 +20,10 @@ namespace Android.OS
             return true;
         }
 
-        public bool Post(Java.Lang.IRunnable r)
-        {
-            UiLoop.Main.Post(r.Run, 0, this, r);
-            return true;
-        }
-
         public bool PostDelayed(Action action, long delayMillis)
         {
             UiLoop.Main.Post(action, delayMillis, this, action);
             return true;
-        }
-
-        public bool PostDelayed(Java.Lang.IRunnable r, long delayMillis)
-        {
-            UiLoop.Main.Post(r.Run, delayMillis, this, r);
-            return true;
-        }
-
-        public void RemoveCallbacks(Java.Lang.IRunnable r)
-        {
-            UiLoop.Main.Remove(this, r);
-        }
-
-        public void RemoveCallbacks(Action action)
-        {
-            UiLoop.Main.Remove(this, action);
         }
 
         /// <summary>With a null token every callback of this handler is removed.</summary>

@@ -9,10 +9,5 @@ namespace Android.OS
         {
             get { return main; }
         }
-
-        public static Looper MyLooper()
-        {
-            return StandIn.UiLoop.Main.IsCurrent ? main : null;
-        }
     }
 }

@@ -3,7 +3,5 @@ namespace Android.OS
 {
     public enum ParcelableWriteFlags
     {
-        None = 0,
-        ReturnValue = 1,
     }
 }

@@ -16,8 +16,6 @@ namespace Android.Text
 
         public enum Alignment
         {
-            AlignNormal = 0,
-            AlignOpposite = 1,
             AlignCenter = 2,
         }
     }
@@ -46,11 +44,6 @@ namespace Android.Text
             public static Builder Obtain(string source, int start, int end, TextPaint paint, int width)
             {
                 return new Builder(source.Substring(start, end - start), paint, width);
-            }
-
-            public static Builder Obtain(ICharSequence source, int start, int end, TextPaint paint, int width)
-            {
-                return Obtain(source.ToString(), start, end, paint, width);
             }
 
             public Builder SetAlignment(Alignment alignment)

@@ -12,7 +12,6 @@ namespace Android.Text
 
     public interface ISpannable : ICharSequence
     {
-        void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags);
     }
 
     public interface ITextWatcher : IDisposable
@@ -35,10 +34,6 @@ namespace Android.Text
             text = source ?? "";
         }
 
-        public SpannableString(ICharSequence source) : this(source?.ToString())
-        {
-        }
-
         public void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags)
         {
             if (start < 0 || end > text.Length || start > end)
@@ -48,19 +43,9 @@ namespace Android.Text
             spans.Add(what);
         }
 
-        public char CharAt(int index)
-        {
-            return text[index];
-        }
-
         public int Length()
         {
             return text.Length;
-        }
-
-        public ICharSequence SubSequenceFormatted(int start, int end)
-        {
-            return new SpannableString(text.Substring(start, end - start));
         }
 
         public IEnumerator<char> GetEnumerator()
@@ -118,16 +103,13 @@ namespace Android.Text
     [Flags]
     public enum InputTypes
     {
-        Null = 0,
         ClassText = 1,
         ClassNumber = 2,
-        NumberFlagDecimal = 8192,
     }
 
     [Flags]
     public enum SpanTypes
     {
-        ExclusiveExclusive = 33,
     }
 
     public class TextPaint : Android.Graphics.Paint

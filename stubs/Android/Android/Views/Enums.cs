@@ -14,17 +14,12 @@ namespace Android.Views
     public enum GravityFlags
     {
         NoGravity = 0,
-        CenterHorizontal = 1,
         Left = 3,
         Right = 5,
-        CenterVertical = 16,
         Top = 48,
         Bottom = 80,
         Center = 17,
-        FillHorizontal = 7,
-        FillVertical = 112,
         Fill = 119,
-        Start = 8388611,
         End = 8388613,
     }
 
@@ -54,20 +49,5 @@ namespace Android.Views
     public enum SoftInput
     {
         AdjustResize = 16,
-        AdjustPan = 32,
-        StateHidden = 2,
-        StateAlwaysHidden = 3,
-    }
-
-    public enum DescendantFocusability
-    {
-        BeforeDescendants = 131072,
-        AfterDescendants = 262144,
-        BlockDescendants = 393216,
-    }
-
-    public enum WindowFeatures
-    {
-        NoTitle = 1,
     }
 }

@@ -316,21 +316,6 @@ namespace Android.Views
             attributes = element.Attributes().Where(a => !a.IsNamespaceDeclaration).ToList();
         }
 
-        public int AttributeCount
-        {
-            get { return attributes.Count; }
-        }
-
-        public string GetAttributeName(int index)
-        {
-            return attributes[index].Name.LocalName;
-        }
-
-        public string GetAttributeValue(int index)
-        {
-            return attributes[index].Value;
-        }
-
         public string GetAttributeValue(string namespaceUri, string name)
         {
             return attributes.FirstOrDefault(a => a.Name.LocalName == name && (namespaceUri == null || a.Name.NamespaceName == namespaceUri))?.Value;

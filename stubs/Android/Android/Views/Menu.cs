@@ -9,30 +9,18 @@ namespace Android.Views
 {
     public interface IMenu : IDisposable
     {
-        IMenuItem Add(ICharSequence title);
-
         IMenuItem Add(int groupId, int itemId, int order, ICharSequence title);
 
         IMenuItem GetItem(int index);
 
-        IMenuItem FindItem(int id);
-
         int Size();
-
-        void Clear();
     }
 
     public interface IMenuItem : IDisposable
     {
         int ItemId { get; }
 
-        ICharSequence TitleFormatted { get; }
-
-        bool IsVisible { get; }
-
         IMenuItem SetTitle(ICharSequence title);
-
-        IMenuItem SetTitle(int title);
 
         IMenuItem SetVisible(bool visible);
     }
@@ -40,11 +28,6 @@ namespace Android.Views
     internal sealed class Menu : Java.Lang.Object, IMenu
     {
         internal readonly List<MenuItem> Items = new List<MenuItem>();
-
-        public IMenuItem Add(ICharSequence title)
-        {
-            return Add(0, 0, 0, title);
-        }
 
         public IMenuItem Add(int groupId, int itemId, int order, ICharSequence title)
         {
@@ -58,19 +41,9 @@ namespace Android.Views
             return Items[index];
         }
 
-        public IMenuItem FindItem(int id)
-        {
-            return Items.Find(i => i.ItemId == id);
-        }
-
         public int Size()
         {
             return Items.Count;
-        }
-
-        public void Clear()
-        {
-            Items.Clear();
         }
     }
 
@@ -92,11 +65,6 @@ namespace Android.Views
         {
             TitleFormatted = title;
             return this;
-        }
-
-        public IMenuItem SetTitle(int title)
-        {
-            return SetTitle(new Java.Lang.String(StandIn.AppResources.Current.Value(title)));
         }
 
         public IMenuItem SetVisible(bool visible)

@@ -16,11 +16,6 @@ namespace Android.Views
 
         public MotionEventActions Action { get; }
 
-        public MotionEventActions ActionMasked
-        {
-            get { return Action; }
-        }
-
         public long EventTime { get; }
 
         public float RawX

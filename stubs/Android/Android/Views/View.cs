@@ -43,10 +43,6 @@ namespace Android.Views
         {
         }
 
-        public View(Context context, IAttributeSet attrs, int defStyleAttr) : this(context)
-        {
-        }
-
         public Context Context { get; }
 
         public virtual int Id { get; set; }
@@ -104,15 +100,11 @@ namespace Android.Views
             set { clickable = value; }
         }
 
-        public bool LongClickable { get; set; }
-
         public virtual bool Focusable { get; set; }
 
         public bool FocusableInTouchMode { get; set; }
 
         public bool Selected { get; set; }
-
-        public bool Activated { get; set; }
 
         public float Alpha { get; set; } = 1f;
 
@@ -479,28 +471,12 @@ namespace Android.Views
         {
         }
 
-        public void Invalidate()
-        {
-        }
-
         public void PostInvalidate()
         {
         }
 
         public void RequestLayout()
         {
-        }
-
-        public bool Post(Action action)
-        {
-            UiLoop.Main.Post(action, 0, this, action);
-            return true;
-        }
-
-        public bool PostDelayed(Action action, long delayMillis)
-        {
-            UiLoop.Main.Post(action, delayMillis, this, action);
-            return true;
         }
 
         public void SetBackgroundColor(Color color)

@@ -22,10 +22,6 @@ namespace Android.Views
         {
         }
 
-        protected ViewGroup(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
-        {
-        }
-
         public int ChildCount
         {
             get { return children.Count; }
@@ -55,8 +51,6 @@ namespace Android.Views
             get { return IsFocused || FocusedChild != null; }
         }
 
-        public DescendantFocusability DescendantFocusability { get; set; }
-
         internal override void OnShown()
         {
             foreach (var c in children.ToArray())
@@ -73,11 +67,6 @@ namespace Android.Views
             return index >= 0 && index < children.Count ? children[index] : null;
         }
 
-        public int IndexOfChild(View child)
-        {
-            return children.IndexOf(child);
-        }
-
         public virtual void AddView(View child)
         {
             AddView(child, -1);
@@ -91,11 +80,6 @@ namespace Android.Views
         public virtual void AddView(View child, LayoutParams @params)
         {
             AddView(child, -1, @params);
-        }
-
-        public virtual void AddView(View child, int width, int height)
-        {
-            AddView(child, -1, new LayoutParams(width, height));
         }
 
         public virtual void AddView(View child, int index, LayoutParams @params)
@@ -134,11 +118,6 @@ namespace Android.Views
             {
                 Detach(view);
             }
-        }
-
-        public void RemoveViewAt(int index)
-        {
-            RemoveView(GetChildAt(index));
         }
 
         public virtual void RemoveAllViews()
@@ -220,7 +199,6 @@ namespace Android.Views
 
         public class LayoutParams : Java.Lang.Object
         {
-            public const int FillParent = -1;
             public const int MatchParent = -1;
             public const int WrapContent = -2;
 
@@ -266,18 +244,6 @@ namespace Android.Views
             public int RightMargin { get; set; }
 
             public int BottomMargin { get; set; }
-
-            public int MarginStart
-            {
-                get { return LeftMargin; }
-                set { LeftMargin = value; }
-            }
-
-            public int MarginEnd
-            {
-                get { return RightMargin; }
-                set { RightMargin = value; }
-            }
 
             public void SetMargins(int left, int top, int right, int bottom)
             {

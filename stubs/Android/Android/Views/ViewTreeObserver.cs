@@ -10,12 +10,6 @@ namespace Android.Views
         internal static readonly ViewTreeObserver Instance = new ViewTreeObserver();
         readonly List<IOnGlobalLayoutListener> listeners = new List<IOnGlobalLayoutListener>();
 
-        public event EventHandler GlobalLayout
-        {
-            add { StandIn.UiLoop.Main.Post(() => value(this, EventArgs.Empty)); }
-            remove { }
-        }
-
         public void AddOnGlobalLayoutListener(IOnGlobalLayoutListener listener)
         {
             listeners.Add(listener);

@@ -32,8 +32,6 @@ namespace Android.Views
 
         public WindowManagerFlags Flags { get; private set; }
 
-        public SoftInput SoftInputMode { get; private set; }
-
         public View CurrentFocus
         {
             get { return Root.Focused; }
@@ -44,29 +42,14 @@ namespace Android.Views
             DecorView.SetBackgroundResource(resId);
         }
 
-        public void SetBackgroundDrawable(Drawable drawable)
-        {
-            DecorView.SetBackgroundDrawable(drawable);
-        }
-
         public void SetLayout(int width, int height)
         {
             DecorView.LayoutParameters = new ViewGroup.LayoutParams(width, height);
         }
 
-        public void AddFlags(WindowManagerFlags flags)
-        {
-            Flags |= flags;
-        }
-
         public void ClearFlags(WindowManagerFlags flags)
         {
             Flags &= ~flags;
-        }
-
-        public void SetSoftInputMode(SoftInput mode)
-        {
-            SoftInputMode = mode;
         }
     }
 

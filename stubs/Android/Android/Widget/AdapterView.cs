@@ -13,10 +13,6 @@ namespace Android.Widget
         public const int InvalidPosition = -1;
         bool layoutRequested;
 
-        protected AdapterView(Context context) : base(context)
-        {
-        }
-
         protected AdapterView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -34,11 +30,6 @@ namespace Android.Widget
         public int Count
         {
             get { return RawAdapter?.Count ?? 0; }
-        }
-
-        internal bool HasItemClick
-        {
-            get { return ItemClick != null; }
         }
 
         public bool PerformItemClick(View view, int position, long id)
@@ -190,10 +181,6 @@ namespace Android.Widget
     {
         T adapter;
 
-        protected AdapterView(Context context) : base(context)
-        {
-        }
-
         protected AdapterView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -241,47 +228,25 @@ namespace Android.Widget
 
     public abstract class AbsListView : AdapterView<IListAdapter>
     {
-        protected AbsListView(Context context) : base(context)
-        {
-        }
-
         protected AbsListView(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-
-        public void SmoothScrollToPosition(int position)
         {
         }
     }
 
     public class ListView : AbsListView
     {
-        public ListView(Context context) : base(context)
-        {
-        }
-
         public ListView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
 
         public int DividerHeight { get; set; }
-
-        public void SetSelection(int position)
-        {
-        }
     }
 
     public class GridView : AbsListView
     {
-        public GridView(Context context) : base(context)
-        {
-        }
-
         public GridView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
-
-        public int NumColumns { get; set; }
     }
 
     /// <summary>Shows the selected item; a change of selection is reported on the next layout pass, and the first
@@ -290,10 +255,6 @@ namespace Android.Widget
     {
         int selected = InvalidPosition;
         int next = InvalidPosition;
-
-        public Spinner(Context context) : base(context)
-        {
-        }
 
         public Spinner(Context context, IAttributeSet attrs) : base(context, attrs)
         {
@@ -324,11 +285,6 @@ namespace Android.Widget
         {
             next = position;
             RequestRebuild();
-        }
-
-        public void SetSelection(int position, bool animate)
-        {
-            SetSelection(position);
         }
 
         internal override void OnShown()
@@ -378,10 +334,6 @@ namespace Android.Widget
         readonly System.Collections.Generic.HashSet<int> expanded = new System.Collections.Generic.HashSet<int>();
         IExpandableListAdapter adapter;
 
-        public ExpandableListView(Context context) : base(context)
-        {
-        }
-
         public ExpandableListView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -389,11 +341,6 @@ namespace Android.Widget
         public event EventHandler<GroupClickEventArgs> GroupClick;
 
         public event EventHandler<ChildClickEventArgs> ChildClick;
-
-        public IExpandableListAdapter ExpandableListAdapter
-        {
-            get { return adapter; }
-        }
 
         public void SetAdapter(IExpandableListAdapter adapter)
         {

@@ -123,8 +123,6 @@ namespace Android.Widget
         public class FilterResults : Java.Lang.Object
         {
             public int Count { get; set; }
-
-            public Java.Lang.Object Values { get; set; }
         }
     }
 }

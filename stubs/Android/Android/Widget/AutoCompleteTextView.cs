@@ -12,10 +12,6 @@ namespace Android.Widget
         IListAdapter adapter;
         bool filtering = true;
 
-        public AutoCompleteTextView(Context context) : base(context)
-        {
-        }
-
         public AutoCompleteTextView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -31,11 +27,6 @@ namespace Android.Widget
         public bool IsPopupShowing { get; private set; }
 
         public event EventHandler<AdapterView.ItemClickEventArgs> ItemClick;
-
-        public void SetAdapter<T>(T adapter) where T : IListAdapter, IFilterable
-        {
-            this.adapter = adapter;
-        }
 
         public void SetText(string text, bool filter)
         {
@@ -63,11 +54,6 @@ namespace Android.Widget
         public void ShowDropDown()
         {
             IsPopupShowing = true;
-        }
-
-        public void DismissDropDown()
-        {
-            IsPopupShowing = false;
         }
 
         public void SetDropDownBackgroundResource(int id)

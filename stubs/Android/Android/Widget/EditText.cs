@@ -22,11 +22,6 @@ namespace Android.Widget
 
         public int SelectionEnd { get; private set; }
 
-        public IEditable EditableText
-        {
-            get { return new SpannableStringBuilder(Text); }
-        }
-
         public void SetSelection(int index)
         {
             SetSelection(index, index);

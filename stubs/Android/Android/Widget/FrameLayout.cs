@@ -16,10 +16,6 @@ namespace Android.Widget
         {
         }
 
-        public FrameLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
-        {
-        }
-
         internal override ViewGroup.LayoutParams ConvertParams(ViewGroup.LayoutParams p)
         {
             return p as LayoutParams ?? new LayoutParams(p);
@@ -31,30 +27,14 @@ namespace Android.Widget
             {
             }
 
-            public LayoutParams(int width, int height, GravityFlags gravity) : base(width, height)
-            {
-                Gravity = gravity;
-            }
-
             public LayoutParams(ViewGroup.LayoutParams p) : base(p)
             {
             }
-
-            public GravityFlags Gravity { get; set; }
         }
     }
 
     public enum LayoutRules
     {
-        LeftOf = 0,
-        RightOf = 1,
-        Above = 2,
-        Below = 3,
-        AlignParentLeft = 9,
-        AlignParentTop = 10,
-        AlignParentRight = 11,
-        AlignParentBottom = 12,
-        CenterInParent = 13,
         CenterHorizontal = 14,
         CenterVertical = 15,
     }

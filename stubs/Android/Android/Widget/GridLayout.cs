@@ -7,10 +7,6 @@ namespace Android.Widget
 {
     public class GridLayout : ViewGroup
     {
-        public GridLayout(Context context) : base(context)
-        {
-        }
-
         public GridLayout(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -27,16 +23,6 @@ namespace Android.Widget
         public static Spec InvokeSpec(int start, int size, float weight)
         {
             return new Spec(start, size, weight);
-        }
-
-        public static Spec InvokeSpec(int start, int size)
-        {
-            return new Spec(start, size, 0);
-        }
-
-        public static Spec InvokeSpec(int start)
-        {
-            return new Spec(start, 1, 0);
         }
 
         public class Spec : Java.Lang.Object
@@ -59,12 +45,6 @@ namespace Android.Widget
         {
             public LayoutParams() : base(WrapContent, WrapContent)
             {
-            }
-
-            public LayoutParams(Spec rowSpec, Spec columnSpec) : this()
-            {
-                RowSpec = rowSpec;
-                ColumnSpec = columnSpec;
             }
 
             public LayoutParams(ViewGroup.LayoutParams p) : base(p)

@@ -9,19 +9,11 @@ namespace Android.Widget
 {
     public class ImageView : Android.Views.View
     {
-        protected ImageView(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
-        {
-        }
-
         public ImageView(Context context) : base(context)
         {
         }
 
         public ImageView(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-
-        public ImageView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
         {
         }
 
@@ -42,13 +34,6 @@ namespace Android.Widget
         public void SetImageBitmap(Bitmap bm)
         {
             Drawable = bm == null ? null : new BitmapDrawable(Context?.Resources, bm);
-            ImageResource = 0;
-            ImageUri = null;
-        }
-
-        public void SetImageDrawable(Drawable drawable)
-        {
-            Drawable = drawable;
             ImageResource = 0;
             ImageUri = null;
         }
@@ -78,7 +63,6 @@ namespace Android.Widget
         {
             public static readonly ScaleType CenterCrop = new ScaleType();
             public static readonly ScaleType FitXy = new ScaleType();
-            public static readonly ScaleType FitCenter = new ScaleType();
         }
     }
 

@@ -15,15 +15,9 @@ namespace Android.Widget
         {
         }
 
-        public LinearLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
-        {
-        }
-
         public Orientation Orientation { get; set; }
 
         public GravityFlags Gravity { get; private set; }
-
-        public float WeightSum { get; set; }
 
         public void SetGravity(GravityFlags gravity)
         {
@@ -58,11 +52,6 @@ namespace Android.Widget
         {
             public LayoutParams(int width, int height) : base(width, height)
             {
-            }
-
-            public LayoutParams(int width, int height, float weight) : base(width, height)
-            {
-                Weight = weight;
             }
 
             public LayoutParams(ViewGroup.LayoutParams p) : base(p)

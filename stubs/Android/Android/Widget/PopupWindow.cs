@@ -10,14 +10,6 @@ namespace Android.Widget
     {
         StandIn.WindowRoot root;
 
-        public PopupWindow(Context context)
-        {
-        }
-
-        public PopupWindow(View contentView, int width, int height) : this(contentView, width, height, false)
-        {
-        }
-
         public PopupWindow(View contentView, int width, int height, bool focusable)
         {
             ContentView = contentView;
@@ -36,8 +28,6 @@ namespace Android.Widget
 
         public bool OutsideTouchable { get; set; }
 
-        public bool Touchable { get; set; } = true;
-
         public bool IsShowing
         {
             get { return root != null; }
@@ -50,11 +40,6 @@ namespace Android.Widget
         }
 
         public void ShowAsDropDown(View anchor)
-        {
-            Show(anchor);
-        }
-
-        public void ShowAsDropDown(View anchor, int xoff, int yoff)
         {
             Show(anchor);
         }

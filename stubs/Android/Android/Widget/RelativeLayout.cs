@@ -21,10 +21,6 @@ namespace Android.Widget
         {
         }
 
-        public RelativeLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
-        {
-        }
-
         internal override ViewGroup.LayoutParams ConvertParams(ViewGroup.LayoutParams p)
         {
             return p as LayoutParams ?? new LayoutParams(p);
@@ -45,16 +41,6 @@ namespace Android.Widget
             public void AddRule(LayoutRules verb)
             {
                 rules[verb] = -1;
-            }
-
-            public void AddRule(LayoutRules verb, int subject)
-            {
-                rules[verb] = subject;
-            }
-
-            public void RemoveRule(LayoutRules verb)
-            {
-                rules.Remove(verb);
             }
         }
     }

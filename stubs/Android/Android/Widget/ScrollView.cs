@@ -7,17 +7,8 @@ namespace Android.Widget
 {
     public class ScrollView : FrameLayout
     {
-        public ScrollView(Context context) : base(context)
-        {
-        }
-
         public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
-        }
-
-        public void SmoothScrollTo(int x, int y)
-        {
-            ScrollTo(x, y);
         }
     }
 

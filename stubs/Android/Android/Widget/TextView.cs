@@ -27,19 +27,9 @@ namespace Android.Widget
         {
         }
 
-        public TextView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
-        {
-        }
-
         public string Text
         {
             get { return text; }
-            set { SetText(value, BufferType.Normal); }
-        }
-
-        public ICharSequence TextFormatted
-        {
-            get { return new Java.Lang.String(text); }
             set { SetText(value, BufferType.Normal); }
         }
 
@@ -63,8 +53,6 @@ namespace Android.Widget
 
         public InputTypes InputType { get; set; }
 
-        public ImeAction ImeOptions { get; set; }
-
         public TextPaint Paint
         {
             get { return paint ?? (paint = new TextPaint()); }
@@ -83,24 +71,9 @@ namespace Android.Widget
             return text.Length;
         }
 
-        public void SetText(string text)
-        {
-            SetText(text, BufferType.Normal);
-        }
-
-        public void SetText(ICharSequence text)
-        {
-            SetText(text, BufferType.Normal);
-        }
-
         public void SetText(int resid)
         {
             SetText(Context.Resources.GetString(resid), BufferType.Normal);
-        }
-
-        public void SetText(ICharSequence text, BufferType type)
-        {
-            SetText(text?.ToString(), type);
         }
 
         public virtual void SetText(string text, BufferType type)
@@ -144,11 +117,6 @@ namespace Android.Widget
             watchers.Add(watcher);
         }
 
-        public void RemoveTextChangedListener(ITextWatcher watcher)
-        {
-            watchers.Remove(watcher);
-        }
-
         public void SetTextColor(Color color)
         {
             TextColors = new ColorStateList(color.ToArgb());
@@ -167,11 +135,6 @@ namespace Android.Widget
         public void SetTypeface(Typeface tf, TypefaceStyle style)
         {
             Typeface = Typeface.Create(tf, style);
-        }
-
-        public void SetGravity(GravityFlags gravity)
-        {
-            Gravity = gravity;
         }
 
         public void SetRawInputType(InputTypes type)
@@ -207,8 +170,6 @@ namespace Android.Widget
         public enum BufferType
         {
             Normal = 0,
-            Spannable = 1,
-            Editable = 2,
         }
 
         public class EditorActionEventArgs : EventArgs

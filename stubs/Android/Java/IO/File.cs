@@ -29,11 +29,6 @@ namespace Java.IO
             get { return System.IO.Path.GetFullPath(path); }
         }
 
-        public string Name
-        {
-            get { return System.IO.Path.GetFileName(path); }
-        }
-
         public bool Exists()
         {
             return System.IO.File.Exists(path) || System.IO.Directory.Exists(path);
@@ -54,22 +49,7 @@ namespace Java.IO
             return Mkdir();
         }
 
-        public bool Delete()
-        {
-            if (System.IO.File.Exists(path))
-            {
-                System.IO.File.Delete(path);
-                return true;
-            }
-            return false;
-        }
-
         public bool SetReadable(bool readable)
-        {
-            return Exists();
-        }
-
-        public bool SetReadable(bool readable, bool ownerOnly)
         {
             return Exists();
         }

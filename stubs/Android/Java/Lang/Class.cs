@@ -14,10 +14,5 @@ namespace Java.Lang
         {
             get { return type.Name; }
         }
-
-        public string Name
-        {
-            get { return type.FullName; }
-        }
     }
 }

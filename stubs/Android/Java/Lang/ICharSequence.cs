@@ -5,12 +5,6 @@ namespace Java.Lang
 {
     public interface ICharSequence : IEnumerable<char>, System.IDisposable
     {
-        char CharAt(int index);
-
-        int Length();
-
-        ICharSequence SubSequenceFormatted(int start, int end);
-
         string ToString();
     }
 }

@@ -16,11 +16,6 @@ namespace Java.Lang
             get { return null; }
         }
 
-        public static implicit operator Object(bool value)
-        {
-            return new Boolean(value);
-        }
-
         public static implicit operator Object(int value)
         {
             return new Integer(value);
@@ -31,24 +26,9 @@ namespace Java.Lang
             return new Long(value);
         }
 
-        public static implicit operator Object(float value)
-        {
-            return new Float(value);
-        }
-
-        public static implicit operator Object(double value)
-        {
-            return new Double(value);
-        }
-
         public static implicit operator Object(string value)
         {
             return value == null ? null : new String(value);
-        }
-
-        public static explicit operator bool(Object value)
-        {
-            return System.Convert.ToBoolean(Unbox(value));
         }
 
         public static explicit operator int(Object value)
@@ -59,16 +39,6 @@ namespace Java.Lang
         public static explicit operator long(Object value)
         {
             return System.Convert.ToInt64(Unbox(value));
-        }
-
-        public static explicit operator float(Object value)
-        {
-            return System.Convert.ToSingle(Unbox(value));
-        }
-
-        public static explicit operator double(Object value)
-        {
-            return System.Convert.ToDouble(Unbox(value));
         }
 
         public static explicit operator string(Object value)

@@ -18,21 +18,6 @@ namespace Java.Lang
             get { return value; }
         }
 
-        public char CharAt(int index)
-        {
-            return value[index];
-        }
-
-        public int Length()
-        {
-            return value.Length;
-        }
-
-        public ICharSequence SubSequenceFormatted(int start, int end)
-        {
-            return new String(value.Substring(start, end - start));
-        }
-
         public IEnumerator<char> GetEnumerator()
         {
             return value.GetEnumerator();

@@ -48,11 +48,6 @@ namespace Android.Content.PM
         public string VersionName { get; set; }
 
         public int VersionCode { get; set; }
-
-        public long LongVersionCode
-        {
-            get { return VersionCode; }
-        }
     }
 
     public class ResolveInfo : Java.Lang.Object

@@ -9,10 +9,5 @@ namespace Android.Content.Res
         }
 
         public int DefaultColor { get; }
-
-        public static ColorStateList ValueOf(Android.Graphics.Color color)
-        {
-            return new ColorStateList(color.ToArgb());
-        }
     }
 }

@@ -65,11 +65,6 @@ namespace Android.Content.Res
             return new Color(ColorValue(id));
         }
 
-        public Color GetColor(int id, Theme theme)
-        {
-            return GetColor(id);
-        }
-
         internal static int ColorValue(int id)
         {
             string value = Table.Value(id) ?? throw new NotFoundException("Color resource ID #0x" + id.ToString("x"));

@@ -16,10 +16,6 @@ namespace Android.Views.InputMethods
         {
             return view != null;
         }
-
-        public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags)
-        {
-        }
     }
 
     [Flags]
@@ -33,18 +29,11 @@ namespace Android.Views.InputMethods
     [Flags]
     public enum ShowFlags
     {
-        Implicit = 1,
         Forced = 2,
     }
 
     public enum ImeAction
     {
-        Unspecified = 0,
-        None = 1,
-        Go = 2,
-        Search = 3,
-        Send = 4,
-        Next = 5,
         Done = 6,
     }
 }

@@ -93,10 +93,6 @@ namespace AndroidX.Activity.Result.Contract
 
         public class PickMultipleVisualMedia : ActivityResultContract
         {
-            public PickMultipleVisualMedia()
-            {
-            }
-
             public PickMultipleVisualMedia(int maxItems)
             {
                 MaxItems = maxItems;

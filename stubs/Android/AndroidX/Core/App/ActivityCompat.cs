@@ -7,10 +7,5 @@ namespace AndroidX.Core.App
         {
             activity.FinishAffinity();
         }
-
-        public static void RequestPermissions(Android.App.Activity activity, string[] permissions, int requestCode)
-        {
-            activity.RequestPermissions(permissions, requestCode);
-        }
     }
 }

@@ -7,17 +7,8 @@ namespace AndroidX.Core.Widget
 {
     public class NestedScrollView : FrameLayout
     {
-        public NestedScrollView(Context context) : base(context)
-        {
-        }
-
         public NestedScrollView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
-        }
-
-        public void SmoothScrollTo(int x, int y)
-        {
-            ScrollTo(x, y);
         }
     }
 }

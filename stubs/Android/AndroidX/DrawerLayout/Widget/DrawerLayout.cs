@@ -12,13 +12,8 @@ namespace AndroidX.DrawerLayout.Widget
     {
         public const int LockModeUnlocked = 0;
         public const int LockModeLockedClosed = 1;
-        public const int LockModeLockedOpen = 2;
         readonly HashSet<View> open = new HashSet<View>();
         readonly List<IDrawerListener> listeners = new List<IDrawerListener>();
-
-        public DrawerLayout(Context context) : base(context)
-        {
-        }
 
         public DrawerLayout(Context context, IAttributeSet attrs) : base(context, attrs)
         {
@@ -135,10 +130,6 @@ namespace AndroidX.DrawerLayout.Widget
 
         public new class LayoutParams : MarginLayoutParams
         {
-            public LayoutParams(int width, int height) : base(width, height)
-            {
-            }
-
             public LayoutParams(ViewGroup.LayoutParams p) : base(p)
             {
                 Gravity = p.XmlGravity;

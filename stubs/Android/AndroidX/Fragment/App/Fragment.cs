@@ -33,11 +33,6 @@ namespace AndroidX.Fragment.App
 
         public FragmentManager ParentFragmentManager { get; internal set; }
 
-        public FragmentManager FragmentManager
-        {
-            get { return ParentFragmentManager; }
-        }
-
         public FragmentManager ChildFragmentManager
         {
             get { return childManager ?? (childManager = new FragmentManager(this)); }
@@ -62,39 +57,7 @@ namespace AndroidX.Fragment.App
 
         internal bool CreatingView { get; set; }
 
-        public Bundle Arguments { get; set; }
-
         public string Tag { get; internal set; }
-
-        public int Id
-        {
-            get { return ContainerId; }
-        }
-
-        public Fragment ParentFragment
-        {
-            get { return ParentFragmentManager?.ParentFragment; }
-        }
-
-        public bool IsAdded
-        {
-            get { return ParentFragmentManager != null && !Removed; }
-        }
-
-        public bool IsResumed
-        {
-            get { return State == 4; }
-        }
-
-        public bool IsVisible
-        {
-            get { return IsAdded && View != null && View.Visibility == ViewStates.Visible && State >= 3; }
-        }
-
-        public bool IsDetached
-        {
-            get { return Detached; }
-        }
 
         public bool UserVisibleHint { get; set; } = true;
 
@@ -141,11 +104,6 @@ namespace AndroidX.Fragment.App
             return RequireActivity();
         }
 
-        public View RequireView()
-        {
-            return View ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " did not return a View from onCreateView()");
-        }
-
         public string GetString(int resId)
         {
             return RequireContext().GetString(resId);
@@ -154,11 +112,6 @@ namespace AndroidX.Fragment.App
         public void StartActivity(Intent intent)
         {
             RequireActivity().StartActivity(intent);
-        }
-
-        public void StartActivityForResult(Intent intent, int requestCode)
-        {
-            RequireActivity().StartActivityForResult(intent, requestCode);
         }
 
         /// <summary>The device grants every permission; the fragment hears of it on the next loop turn.</summary>
@@ -214,10 +167,6 @@ namespace AndroidX.Fragment.App
         }
 
         public virtual void OnDetach()
-        {
-        }
-
-        public virtual void OnActivityResult(int requestCode, int resultCode, Intent data)
         {
         }
 

@@ -38,24 +38,9 @@ namespace AndroidX.Fragment.App
             get { return fragments.Where(f => !f.Removed).ToList(); }
         }
 
-        public int BackStackEntryCount
-        {
-            get { return 0; }
-        }
-
         public FragmentTransaction BeginTransaction()
         {
             return new FragmentTransaction(this);
-        }
-
-        public Fragment FindFragmentById(int id)
-        {
-            return fragments.LastOrDefault(f => !f.Removed && f.ContainerId == id);
-        }
-
-        public Fragment FindFragmentByTag(string tag)
-        {
-            return fragments.LastOrDefault(f => !f.Removed && f.Tag == tag);
         }
 
         public bool ExecutePendingTransactions()

@@ -8,15 +8,10 @@ namespace AndroidX.Fragment.App
 {
     public abstract class FragmentStatePagerAdapter : AndroidX.ViewPager.Widget.PagerAdapter
     {
-        public const int BehaviorSetUserVisibleHint = 0;
         public const int BehaviorResumeOnlyCurrentFragment = 1;
 
         readonly FragmentManager manager;
         readonly Dictionary<int, Fragment> pages = new Dictionary<int, Fragment>();
-
-        protected FragmentStatePagerAdapter(FragmentManager fm) : this(fm, BehaviorSetUserVisibleHint)
-        {
-        }
 
         protected FragmentStatePagerAdapter(FragmentManager fm, int behavior)
         {
@@ -24,11 +19,6 @@ namespace AndroidX.Fragment.App
         }
 
         public abstract Fragment GetItem(int position);
-
-        public override bool IsViewFromObject(View view, Java.Lang.Object @object)
-        {
-            return ((Fragment)@object).View == view;
-        }
 
         public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
         {

@@ -28,11 +28,6 @@ namespace AndroidX.Fragment.App
             return this;
         }
 
-        public FragmentTransaction Add(Fragment fragment, string tag)
-        {
-            return Add(0, fragment, tag);
-        }
-
         public FragmentTransaction Replace(int containerViewId, Fragment fragment)
         {
             return Replace(containerViewId, fragment, null);
@@ -85,20 +80,10 @@ namespace AndroidX.Fragment.App
             return 0;
         }
 
-        public int CommitAllowingStateLoss()
-        {
-            return Commit();
-        }
-
         public void CommitNow()
         {
             Check();
             Run();
-        }
-
-        public void CommitNowAllowingStateLoss()
-        {
-            CommitNow();
         }
 
         void Check()

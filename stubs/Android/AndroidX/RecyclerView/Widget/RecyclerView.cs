@@ -17,10 +17,6 @@ namespace AndroidX.RecyclerView.Widget
         LayoutManager layout;
         bool layoutRequested;
 
-        public RecyclerView(Context context) : base(context)
-        {
-        }
-
         public RecyclerView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
             // app:layoutManager names the layout manager class, as RecyclerView's own constructor reads it.
@@ -31,15 +27,6 @@ namespace AndroidX.RecyclerView.Widget
                 int span = int.TryParse(attrs.GetAttributeValue("http://schemas.android.com/apk/res-auto", "spanCount"), out int n) ? n : 1;
                 SetLayoutManager(name == "GridLayoutManager" ? new GridLayoutManager(context, span) : new LinearLayoutManager(context));
             }
-        }
-
-        public bool NestedScrollingEnabled { get; set; } = true;
-
-        public bool HasFixedSize { get; private set; }
-
-        public void SetHasFixedSize(bool hasFixedSize)
-        {
-            HasFixedSize = hasFixedSize;
         }
 
         public void SetAdapter(Adapter adapter)
@@ -80,14 +67,6 @@ namespace AndroidX.RecyclerView.Widget
             decorations.Add(decor);
         }
 
-        public void ScrollToPosition(int position)
-        {
-        }
-
-        public void SmoothScrollToPosition(int position)
-        {
-        }
-
         public ViewHolder FindViewHolderForAdapterPosition(int position)
         {
             return holders.Find(h => h.AdapterPosition == position);
@@ -96,11 +75,6 @@ namespace AndroidX.RecyclerView.Widget
         public int GetChildAdapterPosition(View child)
         {
             return holders.Find(h => h.ItemView == child)?.AdapterPosition ?? NoPosition;
-        }
-
-        public ViewHolder GetChildViewHolder(View child)
-        {
-            return holders.Find(h => h.ItemView == child);
         }
 
         /// <summary>The ItemTouchHelper attached to this list, if any.</summary>
@@ -186,21 +160,6 @@ namespace AndroidX.RecyclerView.Widget
             {
                 Changed?.Invoke();
             }
-
-            public void NotifyItemInserted(int position)
-            {
-                Changed?.Invoke();
-            }
-
-            public void NotifyItemRemoved(int position)
-            {
-                Changed?.Invoke();
-            }
-
-            public void NotifyItemRangeChanged(int positionStart, int itemCount)
-            {
-                Changed?.Invoke();
-            }
         }
 
         public abstract class ViewHolder : Java.Lang.Object
@@ -227,11 +186,6 @@ namespace AndroidX.RecyclerView.Widget
             }
 
             public int LayoutPosition
-            {
-                get { return AdapterPosition; }
-            }
-
-            public int BindingAdapterPosition
             {
                 get { return AdapterPosition; }
             }
@@ -266,19 +220,11 @@ namespace AndroidX.RecyclerView.Widget
 
     public class LinearLayoutManager : RecyclerView.LayoutManager
     {
-        public const int Horizontal = 0;
         public const int Vertical = 1;
 
         public LinearLayoutManager(Context context)
         {
         }
-
-        public LinearLayoutManager(Context context, int orientation, bool reverseLayout)
-        {
-            Orientation = orientation;
-        }
-
-        public int Orientation { get; set; } = Vertical;
     }
 
     public class GridLayoutManager : LinearLayoutManager
@@ -288,17 +234,11 @@ namespace AndroidX.RecyclerView.Widget
             SpanCount = spanCount;
         }
 
-        public GridLayoutManager(Context context, int spanCount, int orientation, bool reverseLayout) : base(context, orientation, reverseLayout)
-        {
-            SpanCount = spanCount;
-        }
-
         public int SpanCount { get; set; }
     }
 
     public class DividerItemDecoration : RecyclerView.ItemDecoration
     {
-        public const int Horizontal = 0;
         public const int Vertical = 1;
 
         public DividerItemDecoration(Context context, int orientation)
@@ -309,7 +249,6 @@ namespace AndroidX.RecyclerView.Widget
     public class LinearSmoothScroller : RecyclerView.SmoothScroller
     {
         public const int SnapToStart = -1;
-        public const int SnapToEnd = 1;
 
         public LinearSmoothScroller(Context context)
         {
@@ -325,7 +264,6 @@ namespace AndroidX.RecyclerView.Widget
     public class ItemTouchHelper : RecyclerView.ItemDecoration
     {
         public const int Left = 4;
-        public const int Right = 8;
         public const int ActionStateSwipe = 1;
         readonly Callback callback;
 

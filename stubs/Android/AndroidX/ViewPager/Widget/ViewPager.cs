@@ -103,15 +103,9 @@ namespace AndroidX.ViewPager.Widget
 
         public abstract int Count { get; }
 
-        public abstract bool IsViewFromObject(View view, Java.Lang.Object @object);
-
         public virtual Java.Lang.Object InstantiateItem(ViewGroup container, int position)
         {
             throw new NotSupportedException("Required method instantiateItem was not overridden");
-        }
-
-        public virtual void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object)
-        {
         }
 
         public virtual void NotifyDataSetChanged()

@@ -14,14 +14,6 @@ namespace AndroidX.ViewPager2.Adapter
         readonly Dictionary<long, Fragment.App.Fragment> pages = new Dictionary<long, Fragment.App.Fragment>();
         readonly Dictionary<long, FrameLayout> frames = new Dictionary<long, FrameLayout>();
 
-        protected FragmentStateAdapter(FragmentActivity fragmentActivity) : this(fragmentActivity.SupportFragmentManager, fragmentActivity.Lifecycle)
-        {
-        }
-
-        protected FragmentStateAdapter(Fragment.App.Fragment fragment) : this(fragment.ChildFragmentManager, fragment.Lifecycle)
-        {
-        }
-
         protected FragmentStateAdapter(FragmentManager fragmentManager, AndroidX.Lifecycle.Lifecycle lifecycle)
         {
             manager = fragmentManager;

@@ -22,10 +22,6 @@ namespace AndroidX.ViewPager2.Widget
         int shown = -1;
         bool layoutRequested;
 
-        public ViewPager2(Context context) : base(context)
-        {
-        }
-
         public ViewPager2(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -45,8 +41,6 @@ namespace AndroidX.ViewPager2.Widget
                 }
             }
         }
-
-        public bool UserInputEnabled { get; set; } = true;
 
         public AndroidX.RecyclerView.Widget.RecyclerView.Adapter Adapter
         {
@@ -110,11 +104,6 @@ namespace AndroidX.ViewPager2.Widget
         public void RegisterOnPageChangeCallback(OnPageChangeCallback callback)
         {
             callbacks.Add(callback);
-        }
-
-        public void UnregisterOnPageChangeCallback(OnPageChangeCallback callback)
-        {
-            callbacks.Remove(callback);
         }
 
         void RequestRebuild()
@@ -199,10 +188,6 @@ namespace AndroidX.ViewPager2.Widget
             }
 
             public virtual void OnPageScrollStateChanged(int state)
-            {
-            }
-
-            public virtual void OnPageScrolled(int position, float positionOffset, int positionOffsetPixels)
             {
             }
         }

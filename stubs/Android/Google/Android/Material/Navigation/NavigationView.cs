@@ -7,10 +7,6 @@ namespace Google.Android.Material.Navigation
 {
     public class NavigationView : FrameLayout
     {
-        public NavigationView(global::Android.Content.Context context) : base(context)
-        {
-        }
-
         public NavigationView(global::Android.Content.Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }

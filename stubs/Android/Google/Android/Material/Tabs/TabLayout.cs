@@ -42,11 +42,6 @@ namespace Google.Android.Material.Tabs
             return new Tab(this);
         }
 
-        public void AddTab(Tab tab)
-        {
-            AddTab(tab, tabs.Count == 0);
-        }
-
         public void AddTab(Tab tab, bool setSelected)
         {
             tabs.Add(tab);
@@ -124,21 +119,11 @@ namespace Google.Android.Material.Tabs
                 get { return custom; }
             }
 
-            public bool IsSelected
-            {
-                get { return parent.selected == this; }
-            }
-
             public Tab SetText(string text)
             {
                 Text = text;
                 label.Text = text;
                 return this;
-            }
-
-            public Tab SetText(int resId)
-            {
-                return SetText(parent.Context.Resources.GetString(resId));
             }
 
             public Tab SetCustomView(View view)

@@ -20,11 +20,6 @@ namespace Google.Android.Material.Tabs
             strategy = tabConfigurationStrategy;
         }
 
-        public bool IsAttached
-        {
-            get { return attached; }
-        }
-
         public void Attach()
         {
             if (attached)
