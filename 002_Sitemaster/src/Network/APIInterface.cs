@@ -824,7 +824,11 @@ namespace Sitemaster.Network
 					FileNumber++;
 					DateTime start = DateTime.Now;
 
-					await GetSiteSpecPDFForSync(projectId, item.SiteSpecId, updateScreen, cancellationToken, _client);
+					SiteSpecMenuBO siteSpecPDF = await GetSiteSpecPDFForSync(projectId, item.SiteSpecId, updateScreen, cancellationToken, _client);
+					if (siteSpecPDF != null)
+					{
+						SSPECDL.UpdateSiteSpecPDF(siteSpecPDF);
+					}
 
 					// The flag is cleared only after the download call returns. Specs not reached
 					// before a stop keep their flag for the next run.
