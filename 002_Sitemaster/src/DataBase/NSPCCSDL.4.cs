@@ -43,8 +43,10 @@ namespace Sitemaster.DataBase
             }
 
             // Each table is read into memory once, and every join and filter after this runs in
-            // LINQ to Objects.
-            var SPRecords = _connection.Table<SM_SS_SystemPositions>().Where(x => x.ProjectId == projectId).ToList();
+            // LINQ to Objects. Only positions of the given group and main position are compared
+            // (an Other position, Position 0, is stored without one).
+            var SPRecords = _connection.Table<SM_SS_SystemPositions>().Where(x => x.ProjectId == projectId).ToList()
+                .Where(x => x.PositionalGroup == systemPositionObj.PositionalGroup && (x.Position ?? 0) == (systemPositionObj.Position ?? 0)).ToList();
             var InspecRecords = _connection.Table<SM_IR_InspectionRecords>().Where(x => x.ProjectId == projectId).ToList();
             var TaskTypeCode = _connection.Table<SM_IR_TaskTypeCodes>().Where(x => x.TaskSequence == 3).ToList();
             var SSReferenceCodes = _connection.Table<SM_SYS_ReferenceCodes>().Where(a => a.IsDeleted == false).ToList();

@@ -86,7 +86,7 @@ namespace Sitemaster.DataBase
                                       SubPosition1FreeText = SubPositionFreeText == null ? "" : SubPositionFreeText.ReferenceCode,
                                       SubPosition1 = referenceCode_SubPosition1 == null ? "" : referenceCode_SubPosition1.Value.Trim(),
                                       Position = referenceCode_Position == null ? "" : referenceCode_Position.Value.Trim(),
-                                      latestSiteSpecId = latestSiteSpecArray[1] == null ? 0 : Convert.ToInt64(latestSiteSpecArray[1]),
+                                      latestSiteSpecId = latestSiteSpecArray.ElementAtOrDefault(1),
                                       PositionalGrp = referenceCode_PositionalGrp == null ? "" : referenceCode_PositionalGrp.Value.Trim(),
                                       TankImageName = tmImages == null ? "" : tmImages.ReferenceNo,
                                       tmappings = _tm.DefaultIfEmpty()

@@ -46,7 +46,8 @@ namespace Sitemaster.DataBase
         }
 
         /// <summary>
-        /// Sets the estimated area of the non-spec position the survey was made on.
+        /// Sets the estimated area of the non-spec position the survey was made on; the position,
+        /// stored hidden when it was added, is shown from then on.
         /// </summary>
         public void UpdateSysptemPositionArea(long projectId, long positionId, long? IRSysPosId, decimal? nonSpecEstTotalArea, List<TaskMediaMappingBO> taskMedia)
         {
@@ -54,6 +55,7 @@ namespace Sitemaster.DataBase
             foreach (var position in positions)
             {
                 position.SysPosEstArea = nonSpecEstTotalArea;
+                position.IsDeleted = false;
                 _connection.Update(position);
             }
         }

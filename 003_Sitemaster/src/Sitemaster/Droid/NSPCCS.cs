@@ -55,7 +55,6 @@ namespace Sitemaster.Droid
             btnSaveNSPCCS = FindViewById<Button>(Resource.Id.btnSaveNSPCCS);
             btnDeleteNSPCCS = FindViewById<Button>(Resource.Id.btnDeleteNSPCCS);
 
-            LoadRecords();
             positionalGroups = WithSelect(nSPCCSController.GetAllPositionalGroupDropdownDetails());
             spinnerPositionalGroup.Adapter = new SpinnerNSPCCSAdapter(positionalGroups, this);
             SetMainPositionsAndZones(0);
@@ -68,6 +67,8 @@ namespace Sitemaster.Droid
         {
             base.OnResume();
             InitializeReminderCount();
+            // Also on the way back from the record editor, which may have saved a record.
+            LoadRecords();
         }
 
         public override void OnBackPress()
