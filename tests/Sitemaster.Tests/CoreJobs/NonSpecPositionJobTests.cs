@@ -33,6 +33,23 @@ namespace Sitemaster.Tests.CoreJobs
             var saved = Assert.Single(fixture.Connection.Table<SM_SS_SystemPositions>().Where(x => x.NonSpecCcsPosition == 1).ToList());
             Assert.Equal(SideBottom, saved.Position);
             Assert.Equal(HullGroup, saved.PositionalGroup);
+            // A position of its own, not the site spec's flat bottom of the same group.
+            Assert.Equal(saved.Id, saved.IrSysPosId);
+        }
+
+        [Fact]
+        public void TheSiteSpecsOwnPositionIsMappedToIt()
+        {
+            var position = new SystemPositionsBO { ProjectId = ProjectId, PositionalGroup = HullGroup, Position = FlatBottom, Zones = new List<long> { EmptyZone } };
+            try
+            {
+                Assert.Empty(controller.SavePositionData(position, ProjectId, false));
+                Assert.Equal(HullPosition, position.IrSysPosId);
+            }
+            finally
+            {
+                fixture.Connection.Table<SM_SS_SystemPositions>().Delete(x => x.NonSpecCcsPosition == 1 && x.IrSysPosId == HullPosition);
+            }
         }
 
         [Fact]

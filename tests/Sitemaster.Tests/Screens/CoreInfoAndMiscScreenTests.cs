@@ -161,6 +161,17 @@ namespace Sitemaster.Tests.Screens
         }
 
         [Fact]
+        public void TheSiteSpecPdfOfTheSyncOpens()
+        {
+            OpenFromDrawer("txtSpecData");
+
+            string screen = Run("tap spec_list_view 0");
+
+            Assert.StartsWith("== (outside the app: Intent { act=android.intent.action.VIEW", screen);
+            Assert.Contains("/sitespec-101.pdf_", screen);
+        }
+
+        [Fact]
         public void CdiLiveShowsItsTabsAndAnEditedVesselValueIsSavedAndSynced()
         {
             string screen = OpenFromDrawer("txtCoreInfo", "txtCDILive");
@@ -208,20 +219,27 @@ namespace Sitemaster.Tests.Screens
         }
 
         [Fact]
-        public void ANonSpecPositionWithItsZoneIsSaved()
+        public void ANonSpecPositionWithItsZoneIsSavedListedAndDeleted()
         {
             int before = NonSpecPositions().Count;
             OpenFromDrawer("txtMisc");
             Run("tap misListview 0", "pick spinnerPositionalGroup 2", "pick spinnerMainPosition 2");
             Assert.DoesNotContain("#spinnerZone Spinner [selected: Select]", Run("pick spinnerZone 1"));
 
-            Run("tap btnSaveNSPCCS");
+            string screen = Run("tap btnSaveNSPCCS");
 
             var position = NonSpecPositions().Last();
             Assert.Equal(before + 1, NonSpecPositions().Count);
             Assert.Equal(1008, position.PositionalGroup);
             Assert.Equal(1021, position.Position);
-            Assert.Equal("SequentialInspectionProcess", StandIn.Device.Top.GetType().Name);
+            Assert.StartsWith("== SequentialInspectionProcess", screen);
+            Assert.Contains("#headertitle TextView \"Ballast Tanks > Double Bottom\"", screen);
+
+            // Its survey saved with back, it is listed; picked and deleted, it goes.
+            screen = Run("type txt_IRP_System_Area 250", "type SPACedtInspectionProgress 100", "back");
+            Assert.Contains("#nspccsShipTitle2 TextView \"Ballast Tanks > Double Bottom\"", screen);
+            screen = Run("longtap nspccsListView 0", "tap btnDeleteNSPCCS");
+            Assert.DoesNotContain("#nspccsShipTitle2 TextView \"Ballast Tanks > Double Bottom\"", screen);
         }
 
         [Fact]
