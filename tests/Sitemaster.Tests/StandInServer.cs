@@ -20,15 +20,7 @@ namespace Sitemaster.Tests
 
         public string WebApi { get; }
 
-        public StandInServer() : this(null)
-        {
-        }
-
-        /// <summary>
-        /// The server with its data copy changed first, as the office changes a project on the web
-        /// before the device syncs it.
-        /// </summary>
-        public StandInServer(Action<string> changeData)
+        public StandInServer()
         {
             string root = AppContext.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "Sitemaster.sln")))
@@ -39,7 +31,6 @@ namespace Sitemaster.Tests
                 .OrderByDescending(File.GetLastWriteTimeUtc).First();
             dataFolder = Path.Combine(Path.GetTempPath(), "sm-server-" + Guid.NewGuid().ToString("N"));
             CopyFolder(Path.Combine(root, "stubs", "Server", "data"), dataFolder);
-            changeData?.Invoke(dataFolder);
 
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();

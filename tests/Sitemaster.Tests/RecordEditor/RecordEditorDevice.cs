@@ -23,13 +23,7 @@ namespace Sitemaster.Tests.RecordEditor
 
         readonly string home = Path.Combine(Path.GetTempPath(), "sm-editor-" + Guid.NewGuid().ToString("N"));
         readonly string oldHome = Environment.GetEnvironmentVariable("HOME");
-        // The office has issued project 101's site spec on the web (it waits in customer review in
-        // the stand-in's data), so after the CCS survey the map offers the coating steps.
-        readonly StandInServer server = new StandInServer(data =>
-        {
-            string project = Path.Combine(data, "projects", "101.json");
-            File.WriteAllText(project, File.ReadAllText(project).Replace("\"ReviewStatus\":\"Customer Review\"", "\"ReviewStatus\":\"Issued\""));
-        });
+        readonly StandInServer server = new StandInServer();
         readonly DeviceShell shell;
 
         public RecordEditorDevice()

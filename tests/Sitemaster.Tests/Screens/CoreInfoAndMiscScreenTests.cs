@@ -22,6 +22,9 @@ namespace Sitemaster.Tests.Screens
     {
         private const string User = "inspector@stand-in.test";
         private const long Project = 101;
+        // Project 102's site spec waits in customer review, for the inspector to issue it.
+        private const long ReviewProject = 102;
+        private const string ReviewShip = "MV Coral Bay";
         private readonly SyncedDevice synced;
 
         public CoreInfoAndMiscScreenTests(SyncedDevice synced)
@@ -30,8 +33,8 @@ namespace Sitemaster.Tests.Screens
         }
 
         /// <summary>
-        /// The app signed in with project 101 synced, as a user leaves it; each test starts the
-        /// app again from there.
+        /// The app signed in with projects 101 and 102 synced, as a user leaves it; each test
+        /// starts the app again from there.
         /// </summary>
         public sealed class SyncedDevice : IDisposable
         {
@@ -50,6 +53,8 @@ namespace Sitemaster.Tests.Screens
                 Device.Run("tap btn_Login");
                 Device.Run("wait 30000");
                 Device.Run("tap indexProjectList " + ProjectItem(Device.Run("show")));
+                Device.Run("wait 60000");
+                Device.Run("tap indexProjectList " + ProjectItem(Device.Run("show"), ReviewShip));
                 Device.Run("wait 60000");
             }
 
@@ -82,10 +87,10 @@ namespace Sitemaster.Tests.Screens
         /// <summary>
         /// The list item of the project on the project list.
         /// </summary>
-        private static int ProjectItem(string screen)
+        private static int ProjectItem(string screen, string ship = "MV Nordic Star")
         {
             var lines = screen.Split('\n');
-            int at = Array.FindIndex(lines, l => l.Contains("#ShipName TextView \"MV Nordic Star"));
+            int at = Array.FindIndex(lines, l => l.Contains("#ShipName TextView \"" + ship));
             string item = lines.Take(at).Last(l => l.TrimStart().StartsWith("["));
             return int.Parse(item.TrimStart().Substring(1, item.TrimStart().IndexOf(']') - 1));
         }
@@ -95,9 +100,14 @@ namespace Sitemaster.Tests.Screens
         /// </summary>
         private string OpenFromDrawer(params string[] items)
         {
+            return OpenFromDrawer("MV Nordic Star", items);
+        }
+
+        private string OpenFromDrawer(string ship, string[] items)
+        {
             synced.Start();
             string screen = synced.Device.Run("wait 5000");
-            synced.Device.Run("tap indexProjectList " + ProjectItem(screen));
+            synced.Device.Run("tap indexProjectList " + ProjectItem(screen, ship));
             synced.Device.Run("wait 3000");
             synced.Device.Run("tap imbHamburger");
             foreach (string item in items)
@@ -120,9 +130,9 @@ namespace Sitemaster.Tests.Screens
         /// <summary>
         /// The project's next sync, as the project list starts it.
         /// </summary>
-        private void SyncAgain()
+        private void SyncAgain(long project = Project)
         {
-            new IndexController(new RecordingScreen(), CancellationToken.None).SyncVessel(Project, false);
+            new IndexController(new RecordingScreen(), CancellationToken.None).SyncVessel(project, false);
             for (int i = 0; i < 120 && DataFlowClass.IsSyncProgress && !DataFlowClass.IsSyncComplete; i++)
             {
                 synced.Device.Run("wait 500");
@@ -145,7 +155,7 @@ namespace Sitemaster.Tests.Screens
         [Fact]
         public void IssuingTheSiteSpecChecksTheTimeMarksItAndTheNextSyncSendsIt()
         {
-            Assert.Contains("#txtstatus TextView \"Customer Review\"", OpenFromDrawer("txtSpecData"));
+            Assert.Contains("#txtstatus TextView \"Customer Review\"", OpenFromDrawer(ReviewShip, new[] { "txtSpecData" }));
             Run("swipe spec_list_view 0", "tap spec_list_view 0", "pick spinnerSiteSpec 1", "pick spinnerCustomerName 1");
 
             // An issue time later than now is refused and the dialog stays.
@@ -155,8 +165,8 @@ namespace Sitemaster.Tests.Screens
 
             Assert.DoesNotContain("-- dialog", screen);
             Assert.Contains("#txtstatus TextView \"Pending Issuance\"", screen);
-            SyncAgain();
-            var spec = ServerGet("SMMobile/SiteSpecMobile/GetSiteSpecDetailsByProjectID/" + Project)["SiteSpec"][0];
+            SyncAgain(ReviewProject);
+            var spec = ServerGet("SMMobile/SiteSpecMobile/GetSiteSpecDetailsByProjectID/" + ReviewProject)["SiteSpec"][0];
             Assert.True((bool)spec["IssuedByMobile"]);
         }
 
