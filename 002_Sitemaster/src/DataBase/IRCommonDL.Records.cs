@@ -17,7 +17,11 @@ namespace Sitemaster.DataBase
         #region Save
 
         /// <summary>
-        /// Stores a record and all its details; returns its id.
+        /// Stores a record and all its details; returns its id. A record for several positions
+        /// (MultiPositionList) or zones (MultizoneList) is stored once for each, the records
+        /// joined by a shared MultiPosGroupingID or GroupingID as the record list's M-Pos and
+        /// M-Zone edits read them back; the id returned is the active one's, which alone keeps
+        /// the photos.
         /// </summary>
         public long SaveInspectionRecord(InspectionRecordBO irBoData)
         {
@@ -27,9 +31,55 @@ namespace Sitemaster.DataBase
                 irBoData.IsDeleted = false;
             }
             AddPendingDetailsInIR(ref irBoData);
+            long activeId = 0;
+            if (irBoData.MultiPositionList != null && irBoData.MultiPositionList.Count > 1)
+            {
+                irBoData.MultiPosGroupingID = irBoData.MultiPosGroupingID > 0 ? irBoData.MultiPosGroupingID : _connection.ExecuteScalar<long>("SELECT IFNULL(MAX(MultiPosGroupingID), 0) + 1 FROM SM_IR_InspectionRecords");
+                foreach (var position in irBoData.MultiPositionList)
+                {
+                    // The active one is the position the record was opened on; a stored position
+                    // record keeps its own place.
+                    bool isActive = position.IrSysPosId == irBoData.SSISystemPositionId;
+                    var record = irBoData.copyByValue();
+                    var stored = _connection.Table<SM_IR_InspectionRecords>().Where(x => x.InspectionRecordsID == position.InspectionRecordId).FirstOrDefault();
+                    record.InspectionRecordsID = position.InspectionRecordId;
+                    record.SSISystemPositionId = position.IrSysPosId;
+                    record.HullMapId = stored != null ? stored.HullMapId : record.HullMapId;
+                    record.IRLLVImageId = stored != null ? stored.IRLLVImageId : record.IRLLVImageId;
+                    record.TankID = stored != null ? stored.TankID : record.TankID;
+                    position.InspectionRecordId = SaveRecord(record, isActive);
+                    activeId = isActive ? position.InspectionRecordId : activeId;
+                }
+                return activeId;
+            }
+            if (irBoData.MultizoneList != null && irBoData.MultizoneList.Count > 1)
+            {
+                irBoData.GroupingID = irBoData.GroupingID > 0 ? irBoData.GroupingID : _connection.ExecuteScalar<long>("SELECT IFNULL(MAX(GroupingID), 0) + 1 FROM SM_IR_InspectionRecords");
+                foreach (var zone in irBoData.MultizoneList)
+                {
+                    // Zones placed on the hull map or on a tank's images, as the active one is;
+                    // a stored zone keeps its own progress.
+                    var record = irBoData.copyByValue();
+                    record.InspectionRecordsID = zone.InspectionRecordId;
+                    record.HullMapId = irBoData.HullMapId == null ? null : (long?)zone.ZoneId;
+                    record.IRLLVImageId = irBoData.IRLLVImageId == null ? null : (long?)zone.ZoneId;
+                    record.InspectionProgress = zone.Active ? irBoData.InspectionProgress : zone.InspectionProgress ?? irBoData.InspectionProgress;
+                    zone.InspectionRecordId = SaveRecord(record, zone.Active);
+                    activeId = zone.Active && activeId == 0 ? zone.InspectionRecordId : activeId;
+                }
+                return activeId;
+            }
+            return SaveRecord(irBoData, true);
+        }
+
+        /// <summary>
+        /// Stores one record and its details; only the active one takes the photos.
+        /// </summary>
+        private long SaveRecord(InspectionRecordBO irBoData, bool isActive)
+        {
             SM_IR_InspectionRecords irData = Mapper.Map<InspectionRecordBO, SM_IR_InspectionRecords>(irBoData);
             MapChildren(irBoData, irData);
-            long inspectionRecordId = SaveUpdateInspectionRecord(irData);
+            long inspectionRecordId = SaveUpdateInspectionRecord(irData, isActive);
             if (inspectionRecordId == 0)
             {
                 return 0;
@@ -48,7 +98,7 @@ namespace Sitemaster.DataBase
                 }
                 SaveProductInfo(productsInfo, inspectionRecordId);
             }
-            if (irBoData.TaskMediaMapping != null)
+            if (isActive && irBoData.TaskMediaMapping != null)
             {
                 SaveImages(MapTaskMedia(irBoData.TaskMediaMapping), inspectionRecordId);
             }
@@ -526,6 +576,10 @@ namespace Sitemaster.DataBase
             DeleteIR_AC_DC(_connection.Table<SM_IR_AC_DC>().Where(x => x.IRDCID == id).ToList(), id);
             DeleteImages(_connection.Table<SM_ML_TaskMediaMapping>().Where(x => x.TaskId == id && x.isDelete == false).ToList(), id);
             DeleteRecentEdits(record, id);
+            // The record leaves its multi-zone and multi-position groups while it still counts
+            // as a member.
+            CheckAndRemoveMultizone(record.GroupingID.GetValueOrDefault(), id);
+            CheckAndRemoveMultiPosition(record.MultiPosGroupingID.GetValueOrDefault(), id);
             record.Sync = syncStatus;
             record.UpdatedDate = DateTime.Now;
             DeleteInspectionRecord(record, id);

@@ -92,6 +92,35 @@ namespace Sitemaster.Tests.RecordEditor
             Assert.Equal("Blasting done, dust removed", Assert.Single(device.Records("SRPSR")).NotificationComment);
         }
 
+        /// <summary>
+        /// A survey of two zones picked on a tank's map is stored once for each zone, the two
+        /// records grouped; each zone's tab of the record list shows its record, and M-Zone on one
+        /// edits both.
+        /// </summary>
+        [Fact]
+        public void ASurveyOfTwoTankZonesIsStoredForEachListedInEachAndEditedTogether()
+        {
+            device.Start(typeof(HLVActivity));
+            device.Run("tab hlv_tabs_header 1", "tap HLVListView 0", "tap xRecyclerView 0");
+            device.Until("TextView \"WBT 1 P\"");
+            device.Run("tap \"WBT 1 P\"");
+            device.Until("#chkBox CheckBox \"Tank Top\"");
+            Assert.Contains("#txtSelectedZones TextView \"Tank Top, Bottom Plating\"", device.Run("tap chkBox 1", "tap chkBox 0", "tap btnCreateInspectionBELRANIX"));
+            device.Run("tap lvTaskTypes 0", "wait 1000", "back", "wait 1000");
+
+            var records = device.Records("CCSSR").Where(x => x.IRLLVImageId != null).OrderBy(x => x.IRLLVImageId).ToList();
+            Assert.Equal(new long?[] { 10221, 10222 }, records.Select(x => x.IRLLVImageId));
+            Assert.True(records[0].GroupingID > 0);
+            Assert.Equal(records[0].GroupingID, records[1].GroupingID);
+
+            device.Run("tap btnInspectionRecordBELRANIX");
+            device.Until("#dataexportview RecyclerView");
+            Assert.Contains($"#txtInspectionRecordId TextView \"{records[0].InspectionRecordsID}\"", device.Run("tab zone_tabs 0"));
+            Assert.Contains($"#txtInspectionRecordId TextView \"{records[1].InspectionRecordsID}\"", device.Run("tab zone_tabs 1"));
+            device.Run("swipe dataexportview 0", "tap dataexportview 0", "wait 1000", "tab tabLayout 3", "type notescontentEditText Both zones sound", "back", "wait 500");
+            Assert.All(device.Records("CCSSR").Where(x => x.IRLLVImageId != null), x => Assert.Equal("Both zones sound", x.NotificationComment));
+        }
+
         [Fact]
         public void AppliedCoatIsCheckedAndKeepsItsBatchNumbers()
         {
