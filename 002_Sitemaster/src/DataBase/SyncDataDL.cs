@@ -160,6 +160,15 @@ namespace Sitemaster.DataBase
                     mappedIRCollection[i].TaskMediaMapping = new System.Collections.ObjectModel.ObservableCollection<TaskMediaMappingBO>(AutoMapper.Mapper.Map<List<TaskMediaMappingBO>>(IRList[i].TaskMediaMapping ?? new List<SM_ML_TaskMediaMapping>()));
                     mappedIRCollection[i].ProductInfo = new System.Collections.ObjectModel.ObservableCollection<BELRANIXProductsInfoBO>(AutoMapper.Mapper.Map<List<BELRANIXProductsInfoBO>>(IRList[i].ProductsInfo ?? new List<SM_IR_ProductsInfo>()));
                     mappedIRCollection[i].ApplyCoatsForDC = AutoMapper.Mapper.Map<List<AC_DCBO>>(IRList[i].AC_DCs ?? new List<SM_IR_AC_DC>());
+                    mappedIRCollection[i].InspectionFindings = new System.Collections.ObjectModel.ObservableCollection<InspectionFindingsBO>(AutoMapper.Mapper.Map<List<InspectionFindingsBO>>(IRList[i].InspectionFindings ?? new List<SM_IR_InspectionFindings>()));
+                    mappedIRCollection[i].Attendees = new System.Collections.ObjectModel.ObservableCollection<AttendeesBO>(AutoMapper.Mapper.Map<List<AttendeesBO>>(IRList[i].Attendees ?? new List<SM_IR_Attendees>()));
+                    mappedIRCollection[i].StepExtentInfo = AutoMapper.Mapper.Map<List<StepExtentBO>>(IRList[i].StepExtentInfo ?? new List<SM_IR_Steps>());
+                    mappedIRCollection[i].AdditionalOperationsInfo = new System.Collections.ObjectModel.ObservableCollection<AdditionalOperationsBO>(AutoMapper.Mapper.Map<List<AdditionalOperationsBO>>(IRList[i].AdditionalOperationsInfo ?? new List<SM_IR_AdditionalOperations>()));
+                    mappedIRCollection[i].AmbientCondition = new System.Collections.ObjectModel.ObservableCollection<AmbientConditionsBO>(AutoMapper.Mapper.Map<List<AmbientConditionsBO>>(IRList[i].AmbientConditions ?? new List<SM_IR_AC_AmbientConditions>()));
+                    mappedIRCollection[i].CoatingDefectsInfo = new System.Collections.ObjectModel.ObservableCollection<CoatingDefectsBO>(AutoMapper.Mapper.Map<List<CoatingDefectsBO>>(IRList[i].CoatingDefectsInfo ?? new List<SM_IR_CoatingDefects>()));
+                    mappedIRCollection[i].MeasurementsInfo = AutoMapper.Mapper.Map<List<MeasurementsBO>>(IRList[i].MeasurementsInfo ?? new List<SM_IR_Measurements>());
+                    mappedIRCollection[i].MeasurementFindingsInfo = new System.Collections.ObjectModel.ObservableCollection<MeasurementFindingsBO>(AutoMapper.Mapper.Map<List<MeasurementFindingsBO>>(IRList[i].MeasurementFindingsInfo ?? new List<SM_IR_MeasurementFindings>()));
+                    mappedIRCollection[i].SurfacePrepMethodsInfo = AutoMapper.Mapper.Map<List<BELRANIXSurfacePrepMethodBO>>(IRList[i].SurfacePrepMethodsInfo ?? new List<SM_IR_SurfacePreparation>());
                 }
 
                 foreach (var IR in mappedIRCollection)
