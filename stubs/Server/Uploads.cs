@@ -39,7 +39,8 @@ namespace Server
         }
 
         /// <summary>
-        /// Keeps InspectionRecordBO rows under their projects (WebInspectionRecordsID is the server's id).
+        /// Keeps InspectionRecordBO rows under their projects (WebInspectionRecordsID is the server's id);
+        /// a kept row is in sync with the server (Sync 1), as the app reads the answer.
         /// </summary>
         public JArray InspectionRecords(JObject user, JArray records)
         {
@@ -52,6 +53,7 @@ namespace Server
                     continue;
                 }
                 var row = Upsert((JArray)project["InspectionRecords"], (JObject)record.DeepClone(), "WebInspectionRecordsID");
+                row["Sync"] = 1;
                 store.TouchRecord((long)row["WebInspectionRecordsID"]);
                 saved.Add(row);
             }
