@@ -91,14 +91,14 @@ namespace Sitemaster.Tests.Screens
         }
 
         /// <summary>
-        /// Starts the app again, opens the synced project and picks the drawer items.
+        /// Starts the app again, syncs and opens the project and picks the drawer items.
         /// </summary>
         private string OpenFromDrawer(params string[] items)
         {
             synced.Start();
             string screen = synced.Device.Run("wait 5000");
             synced.Device.Run("tap indexProjectList " + ProjectItem(screen));
-            synced.Device.Run("wait 3000");
+            synced.Device.Run("wait 60000");
             synced.Device.Run("tap imbHamburger");
             foreach (string item in items)
             {

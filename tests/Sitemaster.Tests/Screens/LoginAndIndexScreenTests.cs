@@ -3,6 +3,8 @@ using Plugin.Connectivity;
 using Sitemaster.Constants;
 using Sitemaster.Controllers;
 using Sitemaster.DataBase;
+using Sitemaster.Models;
+using Sitemaster.Models.DBModels;
 using Sitemaster.Utility;
 using StandIn;
 using Xunit;
@@ -109,19 +111,90 @@ namespace Sitemaster.Tests.Screens
             Assert.Contains("MV Nordic Star - Drydock 2024", screen);
         }
 
+        /// <summary>
+        /// Signs in and taps project 101, whose sync opens its dashboard.
+        /// </summary>
+        private string LogInAndSync()
+        {
+            LogIn();
+            device.Run("tap indexProjectList 0");
+            return device.Run("wait 60000");
+        }
+
         [Fact]
-        public void ASyncedProjectShowsItsTimeAndOpensTheDashboard()
+        public void ATapSyncsTheProjectAndOpensItsDashboard()
         {
             LogIn();
 
             Assert.Contains("#syncFirstMessage", device.Run("tap indexProjectList 0"));
             string screen = device.Run("wait 60000");
 
+            Assert.StartsWith("== DashboardActivity", screen);
             Assert.DoesNotContain("-- dialog", screen);
-            Assert.Contains("#Status TextView \"Last synced " + DateTime.Now.ToString("dd-MMM-yyyy"), screen);
-            device.Run("tap indexProjectList 0");
-            Assert.Equal("DashboardActivity", Device.Top.GetType().Name);
             Assert.Equal(101, DataFlowClass.ProjectId);
+            Assert.Contains("#Status TextView \"Last synced " + DateTime.Now.ToString("dd-MMM-yyyy"), device.Run("back"));
+        }
+
+        [Fact]
+        public void ARecordSavedOnTheTabletGoesUpOnTheNextTap()
+        {
+            LogInAndSync();
+            // An AFP survey of the hull's vertical side, from its map.
+            device.Run("tap imbHamburger");
+            device.Run("tap txtInspectionProgress");
+            device.Run("tap HLVListView 0");
+            device.Run("wait 3000");
+            device.Run("tap imgMage 3");
+            for (int i = 0; i < 40 && !device.Run("wait 500").Contains("#chkBox CheckBox \"Vertical Side\""); i++)
+            {
+            }
+            device.Run("check chkBox 0");
+            device.Run("tap createInspectionbtn");
+            device.Run("tap lvTaskTypes 0");
+            device.Run("wait 1000");
+            device.Run("type SPACedtInspectionProgress 50");
+            device.Run("back");
+            device.Run("wait 3000");
+            var record = DBHelper._connection.Table<SM_IR_InspectionRecords>().Single(r => r.RecordName == "Vertical Side");
+            Assert.Equal(0, record.Sync);
+            device.Run("tap imbHamburger");
+            Assert.Contains("#ShipName TextView \"MV Nordic Star - Drydock 2024\"\n        #Status TextView \"Last synced", device.Run("tap txtindex"));
+
+            device.Run("tap indexProjectList 1");
+            string screen = device.Run("wait 60000");
+
+            Assert.StartsWith("== DashboardActivity", screen);
+            record = DBHelper._connection.Table<SM_IR_InspectionRecords>().Single(r => r.InspectionRecordsID == record.InspectionRecordsID);
+            Assert.Equal(1, record.Sync);
+            Assert.NotEqual(0, record.WebInspectionRecordsID);
+        }
+
+        [Fact]
+        public void GoBackAfterAFailedSyncOpensTheDashboardOfASyncedProjectAndTheBadgesCount()
+        {
+            LogInAndSync();
+            DBHelper.GetDBHelper().SaveCDIByProject(new SM_CDI_Project { ProjectId = 101, AdviceFromSAR = "Check the boot top" });
+            Assert.Contains("#reminderCount TextView \"1\"", device.Run("back"));
+            device.Run("network off");
+
+            string screen = device.Run("tap indexProjectList 0");
+
+            Assert.Contains("#syncThirdMessage TextView \"" + ResourceConstants.CONNECTION_LOST + "\"", screen);
+            Assert.StartsWith("== DashboardActivity", device.Run("tap btnSyncGoBack"));
+            Assert.Contains("#conflictCount TextView \"1\"", device.Run("back"));
+        }
+
+        [Fact]
+        public void CancelDuringASyncEndsWithTheStoppedPopup()
+        {
+            LogIn();
+            device.Run("tap indexProjectList 0");
+
+            device.Run("tap btnSyncCancel");
+            string screen = device.Run("wait 5000");
+
+            Assert.Contains("-- dialog\n  #syncThirdMessage TextView \"" + ResourceConstants.SYNC_STOPPED + "\"\n  #btnSyncRestart Button \"Restart sync\"\n  #btnSyncGoBack Button \"Go back\"", screen);
+            Assert.Contains("#Status TextView \"Incomplete Sync\"", screen);
         }
 
         [Fact]
@@ -137,6 +210,10 @@ namespace Sitemaster.Tests.Screens
             Assert.Contains("#Status TextView \"Incomplete Sync\"", screen);
             var log = new IncompleteSyncLogController(null).GetIncompleteSyncLogs();
             Assert.Contains(log, entry => entry.ProjectId == 101 && entry.ErrorType == ResourceConstants.CONNECTION_LOST);
+            // A project never synced stays on the list.
+            screen = device.Run("tap btnSyncGoBack");
+            Assert.StartsWith("== IndexActivity", screen);
+            Assert.DoesNotContain("-- dialog", screen);
         }
 
         [Fact]

@@ -68,7 +68,6 @@ namespace Sitemaster.Tests.Screens
             device.Run("wait 30000");
             device.Run("tap indexProjectList 0");
             Assert.DoesNotContain("-- dialog", device.Run("wait 60000"));
-            device.Run("tap indexProjectList 0");
         }
 
         private string OpenMedia()

@@ -3,6 +3,7 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Views;
 using AndroidX.RecyclerView.Widget;
+using Sitemaster.Constants;
 using Sitemaster.Controllers;
 using Sitemaster.DataBase;
 using Sitemaster.Droid.UI.Fragments;
@@ -15,8 +16,8 @@ using AlertDialog = Android.App.AlertDialog;
 namespace Sitemaster.Droid
 {
     /// <summary>
-    /// The project list: the user's index projects, a tap syncs a project that is not synced yet
-    /// and opens the dashboard of a synced one.
+    /// The project list: the user's index projects, a tap syncs a project and opens its dashboard
+    /// once the sync has completed.
     /// </summary>
     [Activity(Label = "IndexActivity", Theme = "@style/AppThemeStyle", ScreenOrientation = ScreenOrientation.Portrait)]
     public class IndexActivity : BaseActivity, IUpdateScreen, ISyncUpdate
@@ -33,6 +34,7 @@ namespace Sitemaster.Droid
         List<SM_Mob_IndexProjects> indexProjects;
         SM_Mob_IndexProjects syncingProject;
         long restartProjectId;
+        bool isSyncCancelled;
         readonly Handler handler = new Handler();
 
         AlertDialog syncPopup;
@@ -64,6 +66,8 @@ namespace Sitemaster.Droid
         {
             base.OnResume();
             hasClicked = false;
+            InitializeReminderCount();
+            InitializeCoflictCount();
         }
 
         async void LoadIndexProjects(bool versionFlag)
@@ -80,15 +84,7 @@ namespace Sitemaster.Droid
             {
                 return;
             }
-            SM_Mob_IndexProjects project = indexDataListAdapter.GetItems(position);
-            if (project.IsSyncCompleted)
-            {
-                OpenDashboard(project);
-            }
-            else
-            {
-                SyncProject(project);
-            }
+            SyncProject(indexDataListAdapter.GetItems(position));
         }
 
         void OpenDashboard(SM_Mob_IndexProjects project)
@@ -100,6 +96,7 @@ namespace Sitemaster.Droid
         void SyncProject(SM_Mob_IndexProjects project)
         {
             syncingProject = project;
+            isSyncCancelled = false;
             indexController.SyncVessel(project.ProjectId, TimeZoneInfo.Local.IsDaylightSavingTime(DateTime.Now));
             WatchSync();
         }
@@ -127,11 +124,16 @@ namespace Sitemaster.Droid
             project.IsSyncCompleted = isSuccess;
             project.IsFirstSyncCompleted = project.IsFirstSyncCompleted || isSuccess;
             indexController.UpdateSync(project);
+            UpdateView(project);
             if (isSuccess)
             {
                 DismissSyncPopup();
+                OpenDashboard(project);
             }
-            UpdateView(project);
+            else if (isSyncCancelled)
+            {
+                ShowSyncPopup(IncompleteSyncLogController.SetSyncPopupDetails("", "", ResourceConstants.SYNC_STOPPED, false, false, false, true, true));
+            }
         }
 
         public void UpdateView(SM_Mob_IndexProjects sM_Mob_IndexProjects)
@@ -162,7 +164,11 @@ namespace Sitemaster.Droid
             if (syncPopup == null)
             {
                 syncPopupView = LayoutInflater.Inflate(Resource.Layout.sync_popup, null);
-                syncPopupView.FindViewById<Button>(Resource.Id.btnSyncCancel).Click += (s, e) => DataFlowClass.IsSyncProgress = false;
+                syncPopupView.FindViewById<Button>(Resource.Id.btnSyncCancel).Click += (s, e) =>
+                {
+                    isSyncCancelled = true;
+                    DataFlowClass.IsSyncProgress = false;
+                };
                 syncPopupView.FindViewById<Button>(Resource.Id.btnSyncGoToLog).Click += (s, e) =>
                 {
                     DismissSyncPopup();
@@ -177,7 +183,16 @@ namespace Sitemaster.Droid
                         SyncProject(project);
                     }
                 };
-                syncPopupView.FindViewById<Button>(Resource.Id.btnSyncGoBack).Click += (s, e) => DismissSyncPopup();
+                syncPopupView.FindViewById<Button>(Resource.Id.btnSyncGoBack).Click += (s, e) =>
+                {
+                    // A project whose first sync completed can still be worked on.
+                    SM_Mob_IndexProjects project = indexProjects.Find(p => p.ProjectId == restartProjectId);
+                    DismissSyncPopup();
+                    if (project != null && project.IsFirstSyncCompleted)
+                    {
+                        OpenDashboard(project);
+                    }
+                };
                 syncPopup = new AlertDialog.Builder(this).SetView(syncPopupView).SetCancelable(false).Create();
             }
             if (syncingProject != null)
