@@ -217,6 +217,21 @@ namespace Sitemaster.Tests.Screens
         }
 
         [Fact]
+        public void ARefusedSignInLeavesTheTermsUntickedOnTheNextStart()
+        {
+            Environment.SetEnvironmentVariable("SITEMASTER_SIGNIN_USER", "");
+            StartApp();
+            device.Run("check chkboxTerms");
+            device.Run("tap btn_Login");
+            device.Run("wait 10000");
+
+            string screen = StartApp();
+
+            Assert.Contains("#chkboxTerms CheckBox \"\"\n", screen);
+            Assert.Contains("#btn_Login Button \"Log in\" [disabled]", screen);
+        }
+
+        [Fact]
         public void TheHamburgerOpensTheDrawerAndLogoutAsksForSignInAgain()
         {
             LogIn();

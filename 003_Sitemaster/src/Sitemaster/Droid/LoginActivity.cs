@@ -168,8 +168,6 @@ namespace Sitemaster.Droid
             if (Microsoft.Maui.Networking.Connectivity.NetworkAccess == NetworkAccess.Internet)
             {
                 SetContentView(Resource.Layout.loader);
-                // The button is enabled only with the terms ticked: the acceptance is kept.
-                DBHelper.GetDBHelper().SaveTermsOfUse();
                 isFreshLogin = true;
                 // The one-second delay lets the loader layout draw before authentication begins.
                 Handler.PostDelayed(HandleActionAsync, 1000);
