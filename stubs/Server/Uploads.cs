@@ -39,8 +39,9 @@ namespace Server
         }
 
         /// <summary>
-        /// Keeps InspectionRecordBO rows under their projects (WebInspectionRecordsID is the server's id). A record is
-        /// stamped as changed when it is new or its UpdatedDate or IsDeleted moved; one sent back as held is no change.
+        /// Keeps InspectionRecordBO rows under their projects (WebInspectionRecordsID is the server's id); a kept row is
+        /// in sync with the server (Sync 1), as the app reads the answer. A record is stamped as changed when it is new or
+        /// its UpdatedDate or IsDeleted moved; one sent back as held is no change.
         /// </summary>
         public JArray InspectionRecords(JObject user, JArray records)
         {
@@ -56,6 +57,7 @@ namespace Server
                 var held = id == 0 ? null : project["InspectionRecords"].FirstOrDefault(r => (long?)r["WebInspectionRecordsID"] == id);
                 bool changed = held == null || (DateTime?)held["UpdatedDate"] != (DateTime?)record["UpdatedDate"] || (bool?)held["IsDeleted"] != (bool?)record["IsDeleted"];
                 var row = Upsert((JArray)project["InspectionRecords"], (JObject)record.DeepClone(), "WebInspectionRecordsID");
+                row["Sync"] = 1;
                 if (changed)
                 {
                     store.TouchRecord((long)row["WebInspectionRecordsID"]);
