@@ -54,6 +54,7 @@ namespace Sitemaster.Tests.Screens
                 Device.Run("wait 30000");
                 Device.Run("tap indexProjectList " + ProjectItem(Device.Run("show")));
                 Device.Run("wait 60000");
+                Device.Run("back");
                 Device.Run("tap indexProjectList " + ProjectItem(Device.Run("show"), ReviewShip));
                 Device.Run("wait 60000");
             }
