@@ -41,7 +41,6 @@ namespace Server
             Post("/SMMobile/MasterData/GetAllFactorySiteMasterData", (c, u, b) => Full("SMMobile/MasterData/GetAllFactorySiteMasterData", u, 0));
             Get("/SMMobile/MasterData/GetAllSystemPositionCodeData", (c, u, b) => Full("SMMobile/MasterData/GetAllSystemPositionCodeData", u, 0));
             Get("/SMMobile/MasterData/GetSupportTeamMembersData", (c, u, b) => Full("SMMobile/MasterData/GetSupportTeamMembersData/", u, 0));
-            Get("/SMMobile/MiscTasksMobile/GetSupportTeamMembersData", (c, u, b) => Full("SMMobile/MasterData/GetSupportTeamMembersData/", u, 0));
             Both("/SMMobile/MasterData/GetAllProductMasterDataByProject/{id:long?}", (c, u, b) => Full("SMMobile/MasterData/GetAllProductMasterDataByProject", u, Id(c, b)));
             Both("/SMMobile/MasterData/GetAllProductThinnerMasterDataByProject/{id:long?}", (c, u, b) => Full("SMMobile/MasterData/GetAllProductThinnerMasterDataByProject", u, Id(c, b)));
             Post("/SMMobile/SiteSpecMobile/GetAllApplicationGuideTemperature", (c, u, b) =>
@@ -52,9 +51,7 @@ namespace Server
                 return new JArray(store.Master("FreeTexts").Where(f => ids.Contains((long)f["Id"])));
             });
 
-            // Site spec (APIInterface.2 GetSiteSpecMasterData, .5 GetSiteSpecProjectData, IssueSiteSpecSync, GetSiteSpecPDFForSync).
-            Get("/SMMobile/MiscTasksMobile/GetSiteSpecMasterData_Optimized/{id:long}", (c, u, b) => downloads.SiteSpec(u, Id(c), DateTime.MinValue, Downloads.SiteSpecSections.Append("SiteSpecMenuNew").ToArray()));
-            Get("/SMMobile/MiscTasksMobile/GetSiteSpecMasterDataByUser_Optimized/{id:long}", (c, u, b) => downloads.SiteSpec(u, Id(c), DateTime.MinValue, Downloads.SiteSpecSections.Append("SiteSpecMenuNew").ToArray()));
+            // Site spec (APIInterface.5 GetSiteSpecProjectData, .2 IssueSiteSpecSync, GetSiteSpecPDFForSync).
             foreach (var api in new[] { "GetAllSiteSpecMain_MainCoatingSystemDetails", "GetAllSiteSpec_MinorCoat_ProductDetails", "GetAllSiteSpec_QualityVerification_RecoatTimeDetails",
                 "GetAllSurfacePrep_SystemPositionDetails", "GetSiteSpecDetailsByProjectID" })
             {
@@ -77,41 +74,10 @@ namespace Server
                 return menu == null ? JValue.CreateNull() : downloads.SiteSpecPdf((JObject)menu);
             });
 
-            // Hull map, tanks and positions (APIInterface.5 SyncSystemData; .2 SyncProjectSpecificMasterData).
+            // Hull map, tanks and positions (APIInterface.5 SyncSystemData).
             Post("/SMMobile/BELRANIXMobile/GetHullMapImagesMobSync", (c, u, b) => catalogue["SMMobile/BELRANIXMobile/GetHullMapImagesMobSync/"](u, Id(c, b), Http.Since(b, "syncDateTime")));
             Get("/SMMobile/BELRANIXMobile/GetTankDataForMobileHLV/{id:long}", (c, u, b) => Full("SMMobile/BELRANIXMobile/GetTankDataForMobileHLV/", u, Id(c)));
             Post("/SMMobile/BELRANIXMobile/GetLLVTanksMobSync", (c, u, b) => downloads.TanksLLV(u, Id(c, b), Http.Since(b, "lstllvTank")));
-            Get("/SMMobile/MiscTasksMobile/GetAllProjectTanks_Optimized_Sync/{id:long}", (c, u, b) =>
-            {
-                var tanks = downloads.TanksLLV(u, Id(c), DateTime.MinValue);
-                tanks["TankHLVData"] = downloads.Section(u, Id(c), "TankHLV", DateTime.MinValue);
-                return tanks;
-            });
-            Post("/SMMobile/DownloadDataOnDemand/GetPropertyMapSketchImages/{id:long}", (c, u, b) =>
-            {
-                var hullMaps = (Http.Find(b, "HullMapId") as JArray)?.Values<long>().ToList() ?? new List<long>();
-                var images = downloads.Section(u, Id(c), "HullMapImages", DateTime.MinValue).Where(i => hullMaps.Count == 0 || hullMaps.Contains((long)i["HullMapId"]));
-                return new JObject { ["ProjectMediaImages"] = new JArray(images) };
-            });
-            Get("/SMMobile/DownloadDataOnDemand/GetArchivedTankBasedOnProjectId/{id:long}", (c, u, b) =>
-                new JObject { ["ArchivedTankIds"] = store.Project(u, Id(c))?["ArchivedTanks"] ?? new JObject() });
-            Get("/SMMobile/DownloadDataOnDemand/GetExistingTankBasedOnProjectId/{id:long}/{archived}", (c, u, b) => new JObject
-            {
-                ["ArchivedTankIds"] = store.Project(u, Id(c))?["ArchivedTanks"] ?? new JObject(),
-                ["TPData"] = new JArray(downloads.Section(u, Id(c), "TankHLV", DateTime.MinValue).Select(t => new JObject { ["TankId"] = t["TankId"], ["HullMapId"] = t["MapId"], ["LLVImageId"] = t["LLVId"] }))
-            });
-            Post("/SMMobile/MasterData/GetTankArchivedHullMapIds", (c, u, b) => new JObject
-            {
-                ["TankArchiveHullMapIds"] = new JArray(store.ProjectIds(u).SelectMany(id => ((JObject)store.Project(u, id)["ArchivedTanks"]).Properties().Select(p => long.Parse(p.Name))))
-            });
-            Post("/SMMobile/MasterData/GetHullMap_HLV_Table_Optimized_Sync", (c, u, b) =>
-            {
-                // Paged (PageInfo: SkipRecord, PageSize) over the HLV rows of the user's projects.
-                int skip = (int)(Http.FindLong(b, "SkipRecord") ?? 0), size = (int)(Http.FindLong(b, "PageSize") ?? 20);
-                var rows = store.ProjectIds(u).SelectMany(id => downloads.Section(u, id, "TankHLV", DateTime.MinValue)).Skip(skip).Take(size)
-                    .Select(r => { var copy = (JObject)r.DeepClone(); copy["Archived"] = 0; return copy; }).ToList();
-                return new JObject { ["TankData_HLV"] = new JArray(rows), ["LastHLVID"] = rows.Count > 0 ? rows.Max(r => (long)r["Id"]) : (Http.FindLong(b, "LastUpdateHLVId") ?? 0), ["LastSyncDate"] = DateTime.Now };
-            });
 
             // Batches, phases, recent edits, CDI, PDP, project data, client toggle.
             Post("/SMMobile/BSRMobile/GetBSRDetailsByProjectID", (c, u, b) =>
@@ -180,7 +146,6 @@ namespace Server
             };
             Post("/SMMobile/BELRANIXMobile/SyncIndexDetails_ByProject", syncIndex);
             Post("/SMMobile/BELRANIXMobile/SynIndexDetails_ByProjectSecondarySystems", syncIndex);
-            Post("/{a}/{b}/GetInspectionRecords", (c, u, b) => downloads.InspectionRecords(u, store.ProjectIds(u), Http.Since(b, "LastSyncDate")));
             Post("/{a}/{b}/_SyncMobileNWebInspectionRecords", (c, u, b) => uploads.InspectionRecords(u, b as JArray ?? new JArray()));
         }
 
