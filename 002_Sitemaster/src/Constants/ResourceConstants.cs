@@ -13,17 +13,12 @@ namespace Sitemaster.Constants
         public const string SYNC_ERROR_MESSAGE_DURING = "Sync Error while syncing {0}.";
         public const string SYNC_ERROR_Msg = "Sync Error in {0}.";
         public const string SYNC_ERROR_MESSAGE_DURING_MASTER = "Sync Error while syncing master data.";
-        public const string SYNC_ERROR_MESSAGE_SCHEDULE_GUIDELINES_DATA = "Sync Error while syncing schedule, guidelines and tips data.";
-        public const string SYNC_ERROR_SHIP_CONFIGURATION = "Sync Error while syncing the ship configuration.";
-        public const string SYNCERRORMSG = "Sync Error";
-        public const string SYNC_MORE_FREQUENTLY = "Too much data has changed since the last sync. Please sync more frequently.";
         public const string CONNECTION_LOST = "Connection lost. Please check your internet connection and try again.";
         public const string CONNECTION_LOST_ISL = "The connection was lost during sync.";
         public const string FluctuatingNetwork = "Fluctuating network. Please try again on a stable connection.";
         public const string SYNC_STOPPED = "Sync stopped";
         public const string RetrySync = "Retrying sync...";
         public const string SyncErrorRefId = "Reference Id: {0}";
-        public const string DOWNLOAD_SYNC_DATA_MESSAGE = "Downloading {0}...";
         public const string ClosedCancelled = "This project is {0}. It is no longer available on this device.";
 
         // Sync progress captions
@@ -43,20 +38,13 @@ namespace Sitemaster.Constants
         public const string Sitespec = "Site Specification";
         public const string BatchSummary = "Batch Summary";
         public const string Calculation = "sync size calculation";
-        public const string DAILY_NAME = "Daily Status";
-        public const string HLV_LLV = "HLV/LLV";
-        public const string INSPECTIONRECORDS = "Inspection Records";
         public const string InspectionRecord = "Inspection Record";
         public const string MODULE_INSPECTIONRECORD = "Inspection Records";
         public const string MODULE_SYSTEMDATA = "System Data";
-        public const string MATERIAL_SPECIFICATIONS = "Material Specifications";
         public const string PDP = "PDP";
         public const string PROJECTDATA = "Project Data";
-        public const string PROPERTY_MAP = "Property Map";
         public const string RecentEdits = "Recent Edits";
         public const string SupportTeamData = "Support Team Data";
-        public const string TANK_INSPECTION_STATUS_NAME = "Tank Inspection Status";
-        public const string TIPS_N_TIMESAVERS = "Tips and Time Savers";
         public const string NSPCCS_Const = "Non-Spec CCS";
 
         // Data conflicts recorded during sync
