@@ -26,10 +26,7 @@ namespace Server
             JToken Full(string api, JObject user, long projectId) => catalogue[api](user, projectId, DateTime.MinValue);
 
             // Sign-in and index (APIInterface.SyncProjectDetails: {APIContants.MASTERDATAAPI}GetProjectDetails/{id}).
-            foreach (var prefix in new[] { "", "/{a}", "/{a}/{b}" })
-            {
-                Get(prefix + "/GetProjectDetails/{id:long}", (c, u, b) => downloads.ProjectDetails(u, Id(c), DateTime.MinValue));
-            }
+            Get("/{a}/{b}/GetProjectDetails/{id:long}", (c, u, b) => downloads.ProjectDetails(u, Id(c), DateTime.MinValue));
             Post("/SMMobile/SizeMobile/GetSizebyApi", (c, u, b) => Sizes(store, downloads, u, b));
 
             // Master data (APIInterface.DownloadMasterDataAsync, .2 GetMasterData/GetCompetitorData, .5 SyncSystemData).
@@ -106,7 +103,6 @@ namespace Server
             Get("/SMMobile/CDIMobile/GetCDILiveInfo/{id:long}", (c, u, b) => downloads.Cdi(u, Id(c), DateTime.MinValue));
             Post("/SMMobile/CDIMobile/SyncCDIDetails", (c, u, b) => uploads.Cdi(u, b as JObject ?? new JObject()));
             Get("/SMMobile/MiscTasksMobile/GeneratePDPPdfByProjectID_Sync/{id:long}", (c, u, b) => downloads.Pdp(u, Id(c), DateTime.MinValue));
-            Both("/SMMobile/MiscTasksMobile/GetPDPDetailsByProjectId/{id:long?}", (c, u, b) => downloads.Pdp(u, Id(c, b), DateTime.MinValue));
             Handler projectData = (c, u, b) =>
             {
                 var project = store.Project(u, Id(c));
@@ -117,12 +113,10 @@ namespace Server
                 };
             };
             Get("/SMMobile/MiscTasksMobile/GetProjectData{id:long}", projectData);
-            Get("/SMMobile/MiscTasksMobile/GetProjectData/{id:long}", projectData);
             Get("/SMMobile/ClientToggleMobile/Get/{id:long}", (c, u, b) => new JObject { ["ProjectId"] = Id(c), ["ProjectSwitchSelected"] = store.Project(u, Id(c))?["ClientToggle"] ?? false });
 
-            // Error logs (APIInterface.2 SyncErrorLogs; ApiRoutePathConstant.SyncErrorLog).
+            // Error logs (APIInterface.2 SyncErrorLogs).
             Post("/SMMobile/MiscTasksMobile/SaveErrorLog", (c, u, b) => uploads.ErrorLogs(u, b as JArray ?? new JArray()));
-            Post("/SMMobile/MasterData/SyncErrorLog", (c, u, b) => uploads.ErrorLogs(u, b as JArray ?? new JArray()));
 
             // Media (APIInterface.6 SyncMedia; documents by MediaDL.2).
             Post("/SMMobile/MediaMobile/SyncFolderStructureAndImageDetails", (c, u, b) =>
@@ -145,7 +139,6 @@ namespace Server
                 return new JObject { ["InspectionRecords"] = saved, ["LastSyncDate"] = DateTime.Now };
             };
             Post("/SMMobile/BELRANIXMobile/SyncIndexDetails_ByProject", syncIndex);
-            Post("/SMMobile/BELRANIXMobile/SynIndexDetails_ByProjectSecondarySystems", syncIndex);
             Post("/{a}/{b}/_SyncMobileNWebInspectionRecords", (c, u, b) => uploads.InspectionRecords(u, b as JArray ?? new JArray()));
         }
 
