@@ -48,7 +48,7 @@ namespace AndroidHost
             string error = null;
             try
             {
-                Execute(words);
+                UiLoop.Main.RunHere(() => Execute(words));
             }
             catch (Exception e)
             {

@@ -25,6 +25,7 @@ namespace StandIn
         readonly Stopwatch clock = Stopwatch.StartNew();
         long seq;
         int pendingOperations;
+        UiSynchronizationContext context;
 
         public Thread Thread { get; private set; }
 
@@ -45,7 +46,25 @@ namespace StandIn
         public void Bind()
         {
             Thread = Thread.CurrentThread;
-            SynchronizationContext.SetSynchronizationContext(new UiSynchronizationContext(this));
+            context = new UiSynchronizationContext(this);
+            SynchronizationContext.SetSynchronizationContext(context);
+        }
+
+        /// <summary>Runs work as the UI thread runs it: with the loop's SynchronizationContext current, as on the phone's
+        /// main thread, whatever context the calling thread has now (a test runner's, for one), so the app's await and
+        /// async void report to this loop and continue on it.</summary>
+        public void RunHere(Action work)
+        {
+            var outer = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(context);
+            try
+            {
+                work();
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(outer);
+            }
         }
 
         public void Post(Action work, long delayMillis = 0, object owner = null, object key = null)
@@ -114,7 +133,7 @@ namespace StandIn
         {
             try
             {
-                item.Work();
+                RunHere(item.Work);
             }
             catch (Exception e)
             {
