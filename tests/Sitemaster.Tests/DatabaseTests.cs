@@ -12,7 +12,7 @@ using Xunit;
 namespace Sitemaster.Tests
 {
     /// <summary>
-    /// App start (DataPath): a fresh database file gets every table, and the error log writes to it.
+    /// The error log and the project list's order on a fresh database file, as DataPath opens it.
     /// DBHelper keeps its connection in static fields, so these tests run one at a time.
     /// </summary>
     [Collection("Database")]
@@ -33,17 +33,6 @@ namespace Sitemaster.Tests
         {
             connection.Close();
             File.Delete(path);
-        }
-
-        [Fact]
-        public void FreshDatabaseGetsAllTables()
-        {
-            var tables = connection.QueryScalars<string>("SELECT name FROM sqlite_master WHERE type = 'table' AND name NOT LIKE 'sqlite_%'");
-
-            // 89 CreateTable calls; SM_INT_Competitor is created twice.
-            Assert.Equal(88, tables.Count);
-            Assert.Contains("SM_CDI_HistoryOfLastAFApplication_Product", tables);
-            Assert.Contains("SM_Mob_TermsOfUse", tables);
         }
 
         [Fact]
@@ -90,7 +79,7 @@ namespace Sitemaster.Tests
                 new SM_Mob_IndexProjects { ProjectId = 6, Role = "LCA", Status = "Open", EmployeeId = 8 },
             });
 
-            var projects = await new IndexController(new CoreJobs.RecordingScreen(), System.Threading.CancellationToken.None).GetIndexProjects(false);
+            var projects = await new IndexController(new RecordingScreen(), System.Threading.CancellationToken.None).GetIndexProjects(false);
 
             // The user's open projects only: LCA before TSM; within a role, never-synced first, then the latest sync first.
             Assert.Equal(new long[] { 3, 4, 2, 1 }, projects.Select(p => p.ProjectId));

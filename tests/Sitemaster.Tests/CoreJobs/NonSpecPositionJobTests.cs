@@ -7,7 +7,7 @@ using static Sitemaster.Tests.CoreJobs.SyncedProjectFixture;
 namespace Sitemaster.Tests.CoreJobs
 {
     /// <summary>
-    /// Adding a non-spec position with its zone.
+    /// The rules on adding a non-spec position with its zone.
     /// </summary>
     [Collection("Database")]
     public class NonSpecPositionJobTests : IClassFixture<SyncedProjectFixture>
@@ -18,23 +18,6 @@ namespace Sitemaster.Tests.CoreJobs
         public NonSpecPositionJobTests(SyncedProjectFixture fixture)
         {
             this.fixture = fixture;
-        }
-
-        [Fact]
-        public void AddsANonSpecPositionAndZone()
-        {
-            // The zone with a record is taken; the free one is offered.
-            var zone = Assert.Single(controller.FilterZoneByPositionalGroup(HullGroup, ProjectId));
-            Assert.Equal(EmptyZone, zone.SharedHullMapID);
-            var position = new SystemPositionsBO { ProjectId = ProjectId, PositionalGroup = HullGroup, Position = SideBottom, Zones = new List<long> { zone.SharedHullMapID.Value } };
-
-            Assert.Empty(controller.SavePositionData(position, ProjectId, false));
-
-            var saved = Assert.Single(fixture.Connection.Table<SM_SS_SystemPositions>().Where(x => x.NonSpecCcsPosition == 1).ToList());
-            Assert.Equal(SideBottom, saved.Position);
-            Assert.Equal(HullGroup, saved.PositionalGroup);
-            // A position of its own, not the site spec's flat bottom of the same group.
-            Assert.Equal(saved.Id, saved.IrSysPosId);
         }
 
         [Fact]

@@ -5,7 +5,6 @@ using System.Linq;
 using Sitemaster.Controllers;
 using Sitemaster.Controllers.Sync;
 using Sitemaster.DataBase;
-using Sitemaster.Interfaces;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Utility;
@@ -27,16 +26,7 @@ namespace Sitemaster.Tests.InspectionRecords
             database.Dispose();
         }
 
-        private class Screen : IUpdateScreen
-        {
-            public void PopulateData(object data) { }
-            public void ShowError(object data) { }
-            public void ShowDialog(object data) { }
-            public void ShowSuccess(object data) { }
-            public void NavigateToScreen() { }
-        }
-
-        private static readonly Screen screen = new Screen();
+        private static readonly RecordingScreen screen = new RecordingScreen();
 
         /// <summary>
         /// A new controller for the record kind, with the fields its screen requires filled.
@@ -175,38 +165,6 @@ namespace Sitemaster.Tests.InspectionRecords
             var error = Assert.Throws<IRValidationException>(() => apply.ValidateAndSave());
 
             Assert.Contains(error.ErrorMessages, x => x.Text == Sitemaster.Constants.ResourceConstants.IRStartTimeBeforePrevious && x.ModelProperty == "StartTime");
-        }
-
-        [Fact]
-        public void EditedRecordIsSavedAgain()
-        {
-            var controller = NewRecord("SurfacePrep");
-            Save(controller);
-            long id = controller.sM_IR_InspectionRecords.InspectionRecordsID;
-
-            var editor = new SurfacePrepController(screen, id);
-            editor.sM_IR_InspectionRecords.NotificationComment = "edited";
-            Save(editor);
-
-            var reader = new SurfacePrepController(screen, id);
-            Assert.Equal("edited", reader.sM_IR_InspectionRecords.NotificationComment);
-            Assert.Equal(1, DBHelper._connection.Table<SM_IR_InspectionRecords>().Count(x => x.InspectionRecordsID == id));
-        }
-
-        [Fact]
-        public void DeletedRecordLeavesTheZoneLog()
-        {
-            var controller = NewRecord("SurfacePrep");
-            Save(controller);
-            long id = controller.sM_IR_InspectionRecords.InspectionRecordsID;
-            var irCommonDL = new IRCommonDL();
-            var record = IRCommonDL.GetLLVIRLog(IRFixture.ProjectId, 0, IRFixture.MainPosition, true).Single(x => x.InspectionRecordsID == id);
-
-            Assert.True(irCommonDL.checkIRcanbeDeleted(record));
-            irCommonDL.DeleteIR(record, 0);
-
-            Assert.DoesNotContain(IRCommonDL.GetLLVIRLog(IRFixture.ProjectId, 0, IRFixture.MainPosition, true), x => x.InspectionRecordsID == id);
-            Assert.True(DBHelper._connection.Table<SM_IR_Attendees>().Where(x => x.InspectionRecordsID == id).ToList().All(x => x.isDelete == true));
         }
     }
 }

@@ -83,7 +83,7 @@ namespace Sitemaster.Tests.ProjectScreens
             Plugin.Connectivity.CrossConnectivity.Current.IsConnected = false;
             try
             {
-                new IndexController(new NoScreen(), CancellationToken.None).SyncVessel(ProjectId, false);
+                new IndexController(new RecordingScreen(), CancellationToken.None).SyncVessel(ProjectId, false);
             }
             finally
             {
@@ -167,30 +167,6 @@ namespace Sitemaster.Tests.ProjectScreens
             var library = new List<SM_ML_MediaLibrary> { new SM_ML_MediaLibrary { ProjectId = ProjectId, MediaType = "Documents", DocumentId = documentId, IsDeleted = false } };
             DBHelper.GetDBHelper().SaveProjectDocuments(new List<SM_ML_Documents> { new SM_ML_Documents { DocumentId = documentId, FileName = fileName, DocumentType = "*.pdf", Size = size, ByteContent = content, IsVisible = true, UpdateDate = DateTime.Now } }, library);
             DBHelper.GetDBHelper().SaveMediaLibraryDocumentData(library);
-        }
-
-        /// <summary>The screen a sync reports to, here nobody's.</summary>
-        private sealed class NoScreen : Sitemaster.Interfaces.IUpdateScreen
-        {
-            public void PopulateData(object obj)
-            {
-            }
-
-            public void ShowError(object obj)
-            {
-            }
-
-            public void ShowDialog(object obj)
-            {
-            }
-
-            public void ShowSuccess(object obj)
-            {
-            }
-
-            public void NavigateToScreen()
-            {
-            }
         }
     }
 }

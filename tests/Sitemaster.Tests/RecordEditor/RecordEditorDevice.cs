@@ -1,69 +1,35 @@
 using System.Text.RegularExpressions;
 using Android.Content;
-using AndroidHost;
-using Microsoft.Identity.Client;
-using Sitemaster.Controllers;
 using Sitemaster.DataBase;
 using Sitemaster.Droid;
 using Sitemaster.Models;
-using Sitemaster.Tests.CoreJobs;
-using Sitemaster.Utility;
 using StandIn;
 
 namespace Sitemaster.Tests.RecordEditor
 {
     /// <summary>
     /// The device with project 101 signed in and synced from the server stand-in (its site spec
-    /// issued, its flat bottom's zone surveyed at 50%), and the steps a user takes from the map to
-    /// the record editor and from the record list back to it.
+    /// issued, its flat bottom's zone surveyed at 50%) as a user does it on the login screen and
+    /// the project list, and the steps a user takes from the map to the record editor and from
+    /// the record list back to it.
     /// </summary>
     public sealed class RecordEditorDevice : IDisposable
     {
         public const long ProjectId = 101;
 
-        readonly string home = Path.Combine(Path.GetTempPath(), "sm-editor-" + Guid.NewGuid().ToString("N"));
-        readonly string oldHome = Environment.GetEnvironmentVariable("HOME");
-        readonly StandInServer server = new StandInServer();
-        readonly DeviceShell shell;
+        readonly ScreenDevice device = new ScreenDevice();
 
         public RecordEditorDevice()
         {
-            Directory.CreateDirectory(home);
-            Environment.SetEnvironmentVariable("HOME", home);
-            DBHelper.dBHelper = null;
-            var app = typeof(SequentialInspectionProcess).Assembly;
-            shell = new DeviceShell(app);
-            Device.Boot(app);
-            var sync = Task.Run(SignInAndSync);
-            for (int i = 0; i < 600 && !sync.IsCompleted; i++)
-            {
-                UiLoop.Main.RunFor(100, 50);
-            }
-            sync.GetAwaiter().GetResult();
+            device.SignInAndSync();
         }
 
-        /// <summary>
-        /// What the login and project list screens do: the sign-in stand-in's token, the login,
-        /// then the project's sync.
-        /// </summary>
-        static async Task SignInAndSync()
+        public StandInServer Server => device.Server;
+
+        /// <summary>The project's next sync, as the project list starts it; returns its dashboard.</summary>
+        public string Sync()
         {
-            Environment.SetEnvironmentVariable("SITEMASTER_SIGNIN_USER", "inspector@stand-in.test");
-            AuthenticationResult result = await new SignIn.SignInClient().AcquireTokenInteractive(new[] { "api://sitemaster/.default" }).ExecuteAsync();
-            DBHelper.GetDBHelper().SaveLoginResponse(new SM_Mob_LoginResponse { access_token = result.AccessToken });
-            var screen = new RecordingScreen();
-            new LoginController(screen, CancellationToken.None, null).Login(null);
-            for (int i = 0; i < 300 && DBHelper.GetDBHelper().GetUserDetails() == null; i++)
-            {
-                await Task.Delay(100);
-            }
-            DataFlowClass.ProjectId = ProjectId;
-            DataFlowClass.IsSyncComplete = false;
-            new IndexController(screen, CancellationToken.None).SyncVessel(ProjectId, false);
-            for (int i = 0; i < 600 && !DataFlowClass.IsSyncComplete; i++)
-            {
-                await Task.Delay(100);
-            }
+            return device.Sync();
         }
 
         /// <summary>
@@ -72,9 +38,8 @@ namespace Sitemaster.Tests.RecordEditor
         /// </summary>
         public string Start(Type activity)
         {
-            DataFlowClass.ProjectId = ProjectId;
             Device.Application.StartActivity(new Intent(Device.Application, activity).SetFlags(ActivityFlags.NewTask));
-            return shell.Run("wait 1500");
+            return Run("wait 1500");
         }
 
         /// <summary>
@@ -153,12 +118,7 @@ namespace Sitemaster.Tests.RecordEditor
         /// </summary>
         public string Run(params string[] commands)
         {
-            string screen = "";
-            foreach (var command in commands)
-            {
-                screen = shell.Run(command);
-            }
-            return screen;
+            return device.Run(commands);
         }
 
         public List<SM_IR_InspectionRecords> Records(string taskType)
@@ -169,13 +129,7 @@ namespace Sitemaster.Tests.RecordEditor
 
         public void Dispose()
         {
-            Device.FinishAll();
-            UiLoop.Main.RunFor(200, 50);
-            DBHelper._connection?.Close();
-            DBHelper.dBHelper = null;
-            server.Dispose();
-            Environment.SetEnvironmentVariable("HOME", oldHome);
-            Directory.Delete(home, true);
+            device.Dispose();
         }
     }
 }

@@ -1,14 +1,8 @@
 using System.Net.Http.Headers;
-using AndroidHost;
 using Newtonsoft.Json.Linq;
-using Plugin.Connectivity;
-using Sitemaster.Controllers;
 using Sitemaster.DataBase;
 using Sitemaster.Models;
 using Sitemaster.Models.DBModels;
-using Sitemaster.Tests.CoreJobs;
-using Sitemaster.Utility;
-using StandIn;
 using Xunit;
 
 namespace Sitemaster.Tests.Screens
@@ -18,126 +12,33 @@ namespace Sitemaster.Tests.Screens
     /// server stand-in, reached through the drawer as a user does.
     /// </summary>
     [Collection("Database")]
-    public class CoreInfoAndMiscScreenTests : IClassFixture<CoreInfoAndMiscScreenTests.SyncedDevice>
+    public class CoreInfoAndMiscScreenTests : IDisposable
     {
-        private const string User = "inspector@stand-in.test";
         private const long Project = 101;
         // Project 102's site spec waits in customer review, for the inspector to issue it.
         private const long ReviewProject = 102;
         private const string ReviewShip = "MV Coral Bay";
-        private readonly SyncedDevice synced;
+        private readonly ScreenDevice device = new ScreenDevice();
 
-        public CoreInfoAndMiscScreenTests(SyncedDevice synced)
+        public void Dispose()
         {
-            this.synced = synced;
+            device.Dispose();
         }
 
         /// <summary>
-        /// The app signed in with projects 101 and 102 synced, as a user leaves it; each test
-        /// starts the app again from there.
-        /// </summary>
-        public sealed class SyncedDevice : IDisposable
-        {
-            public readonly StandInServer Server = new StandInServer();
-            private readonly string home = Directory.CreateTempSubdirectory("sm-home-").FullName;
-            public DeviceShell Device;
-
-            public SyncedDevice()
-            {
-                Environment.SetEnvironmentVariable("HOME", home);
-                Environment.SetEnvironmentVariable("SITEMASTER_SIGNIN_USER", User);
-                CrossConnectivity.Current.IsConnected = true;
-                DataFlowClass.IsSyncProgress = false;
-                Start();
-                Device.Run("check chkboxTerms");
-                Device.Run("tap btn_Login");
-                Device.Run("wait 30000");
-                Device.Run("tap indexProjectList " + ProjectItem(Device.Run("show")));
-                Device.Run("wait 60000");
-                Device.Run("tap indexProjectList " + ProjectItem(Device.Run("show"), ReviewShip));
-                Device.Run("wait 60000");
-            }
-
-            public string Start()
-            {
-                try
-                {
-                    StandIn.Device.EndApp();
-                }
-                catch (Exception)
-                {
-                    // A screen another test left open failed while closing; the app ends anyway.
-                    StandIn.Device.Stack.Clear();
-                    StandIn.Device.Windows.Clear();
-                    UiLoop.Main.Clear();
-                }
-                DBHelper.dBHelper = null;
-                Device = new DeviceShell(typeof(Droid.LoginActivity).Assembly);
-                return Device.Start();
-            }
-
-            public void Dispose()
-            {
-                StandIn.Device.EndApp();
-                Server.Dispose();
-                Directory.Delete(home, true);
-            }
-        }
-
-        /// <summary>
-        /// The list item of the project on the project list.
-        /// </summary>
-        private static int ProjectItem(string screen, string ship = "MV Nordic Star")
-        {
-            var lines = screen.Split('\n');
-            int at = Array.FindIndex(lines, l => l.Contains("#ShipName TextView \"" + ship));
-            string item = lines.Take(at).Last(l => l.TrimStart().StartsWith("["));
-            return int.Parse(item.TrimStart().Substring(1, item.TrimStart().IndexOf(']') - 1));
-        }
-
-        /// <summary>
-        /// Starts the app again, syncs and opens the project and picks the drawer items.
+        /// Signs in, syncs and opens the project and picks the drawer items.
         /// </summary>
         private string OpenFromDrawer(params string[] items)
         {
-            return OpenFromDrawer("MV Nordic Star", items);
+            return OpenFromDrawer(ScreenDevice.Ship, items);
         }
 
         private string OpenFromDrawer(string ship, string[] items)
         {
-            synced.Start();
-            string screen = synced.Device.Run("wait 5000");
-            synced.Device.Run("tap indexProjectList " + ProjectItem(screen, ship));
-            synced.Device.Run("wait 60000");
-            synced.Device.Run("tap imbHamburger");
-            foreach (string item in items)
-            {
-                screen = synced.Device.Run("tap " + item);
-            }
-            return synced.Device.Run("wait 3000");
-        }
-
-        private string Run(params string[] commands)
-        {
-            string screen = "";
-            foreach (string command in commands)
-            {
-                screen = synced.Device.Run(command);
-            }
-            return screen;
-        }
-
-        /// <summary>
-        /// The project's next sync, as the project list starts it.
-        /// </summary>
-        private void SyncAgain(long project = Project)
-        {
-            new IndexController(new RecordingScreen(), CancellationToken.None).SyncVessel(project, false);
-            for (int i = 0; i < 120 && DataFlowClass.IsSyncProgress && !DataFlowClass.IsSyncComplete; i++)
-            {
-                synced.Device.Run("wait 500");
-            }
-            DataFlowClass.IsSyncProgress = false;
+            device.SignInAndSync(ship);
+            device.Run("tap imbHamburger");
+            device.Run(items.Select(item => "tap " + item).ToArray());
+            return device.Run("wait 3000");
         }
 
         /// <summary>
@@ -147,8 +48,8 @@ namespace Sitemaster.Tests.Screens
         {
             using (var client = new HttpClient())
             {
-                client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", SignIn.SignInToken.Issue(User));
-                return JToken.Parse(client.GetStringAsync(synced.Server.WebApi + route).Result);
+                client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", SignIn.SignInToken.Issue(ScreenDevice.User));
+                return JToken.Parse(client.GetStringAsync(device.Server.WebApi + route).Result);
             }
         }
 
@@ -156,16 +57,16 @@ namespace Sitemaster.Tests.Screens
         public void IssuingTheSiteSpecChecksTheTimeMarksItAndTheNextSyncSendsIt()
         {
             Assert.Contains("#txtstatus TextView \"Customer Review\"", OpenFromDrawer(ReviewShip, new[] { "txtSpecData" }));
-            Run("swipe spec_list_view 0", "tap spec_list_view 0", "pick spinnerSiteSpec 1", "pick spinnerCustomerName 1");
+            device.Run("swipe spec_list_view 0", "tap spec_list_view 0", "pick spinnerSiteSpec 1", "pick spinnerCustomerName 1");
 
             // An issue time later than now is refused and the dialog stays.
-            string screen = Run("type edit_hours 23", "type edit_minutes 59", "tap btnSelect");
+            string screen = device.Run("type edit_hours 23", "type edit_minutes 59", "tap btnSelect");
             Assert.Contains("#message TextView \"The issue date cannot be in the future.\"", screen);
-            screen = Run("tap OK", "type edit_hours 00", "type edit_minutes 00", "tap btnSelect");
+            screen = device.Run("tap OK", "type edit_hours 00", "type edit_minutes 00", "tap btnSelect");
 
             Assert.DoesNotContain("-- dialog", screen);
             Assert.Contains("#txtstatus TextView \"Pending Issuance\"", screen);
-            SyncAgain(ReviewProject);
+            device.Sync(ReviewShip);
             var spec = ServerGet("SMMobile/SiteSpecMobile/GetSiteSpecDetailsByProjectID/" + ReviewProject)["SiteSpec"][0];
             Assert.True((bool)spec["IssuedByMobile"]);
         }
@@ -175,7 +76,7 @@ namespace Sitemaster.Tests.Screens
         {
             OpenFromDrawer("txtSpecData");
 
-            string screen = Run("tap spec_list_view 0");
+            string screen = device.Run("tap spec_list_view 0");
 
             Assert.StartsWith("== (outside the app: Intent { act=android.intent.action.VIEW", screen);
             Assert.Contains("/sitespec-101.pdf_", screen);
@@ -187,14 +88,14 @@ namespace Sitemaster.Tests.Screens
             string screen = OpenFromDrawer("txtCoreInfo", "txtCDILive");
             Assert.Contains("#tabs TabLayout [selected: Coating Advisor] [5 tabs]", screen);
             Assert.Contains("TextView \"History of Last AF Application\"", screen);
-            Run("tab tabs 2");
-            Assert.Contains("#lbl_Second_num TextView \"Ina Inspector\"", Run("tap cdiContactsExpanderList 0"));
-            Assert.Contains("#edt_LOA EditText \"183\"", Run("tab tabs 0"));
+            device.Run("tab tabs 2");
+            Assert.Contains("#lbl_Second_num TextView \"Ina Inspector\"", device.Run("tap cdiContactsExpanderList 0"));
+            Assert.Contains("#edt_LOA EditText \"183\"", device.Run("tab tabs 0"));
 
-            Run("type edt_Breadth 32", "back");
+            device.Run("type edt_Breadth 32", "back");
 
             Assert.Equal(32, DBHelper._connection.Table<SM_CDI_ProjectVessel>().Single(v => v.ProjectId == Project).Breadth);
-            SyncAgain();
+            device.Sync();
             Assert.Equal(32, (int)ServerGet("SMMobile/CDIMobile/GetCDILiveInfo/" + Project)["CDIVesselData"]["Breadth"]);
         }
 
@@ -204,7 +105,7 @@ namespace Sitemaster.Tests.Screens
             string screen = OpenFromDrawer("txtCoreInfo", "txtBatchSummary");
             Assert.Contains("#txtPaintName TextView \"Marine Epoxy 100 Grey\"", screen);
 
-            screen = Run("tap lvBatchSummaryReport 0");
+            screen = device.Run("tap lvBatchSummaryReport 0");
 
             Assert.StartsWith("== BatchSummaryPaintDetailsActvity", screen);
             Assert.Contains("#txtColorHeader TextView \"Grey\"", screen);
@@ -217,7 +118,7 @@ namespace Sitemaster.Tests.Screens
         {
             Assert.Contains("#miscHeader TextView \"Non Specific CCS\"", OpenFromDrawer("txtMisc"));
 
-            string screen = Run("tap misListview 1");
+            string screen = device.Run("tap misListview 1");
 
             Assert.StartsWith("== PDP", screen);
             Assert.Contains("#lblFileName TextView \"Drawing 101-1\"", screen);
@@ -233,10 +134,10 @@ namespace Sitemaster.Tests.Screens
         {
             int before = NonSpecPositions().Count;
             OpenFromDrawer("txtMisc");
-            Run("tap misListview 0", "pick spinnerPositionalGroup 2", "pick spinnerMainPosition 2");
-            Assert.DoesNotContain("#spinnerZone Spinner [selected: Select]", Run("pick spinnerZone 1"));
+            device.Run("tap misListview 0", "pick spinnerPositionalGroup 2", "pick spinnerMainPosition 2");
+            Assert.DoesNotContain("#spinnerZone Spinner [selected: Select]", device.Run("pick spinnerZone 1"));
 
-            string screen = Run("tap btnSaveNSPCCS");
+            string screen = device.Run("tap btnSaveNSPCCS");
 
             var position = NonSpecPositions().Last();
             Assert.Equal(before + 1, NonSpecPositions().Count);
@@ -246,9 +147,9 @@ namespace Sitemaster.Tests.Screens
             Assert.Contains("#headertitle TextView \"Ballast Tanks > Double Bottom\"", screen);
 
             // Its survey saved with back, it is listed; picked and deleted, it goes.
-            screen = Run("type txt_IRP_System_Area 250", "type SPACedtInspectionProgress 100", "back");
+            screen = device.Run("type txt_IRP_System_Area 250", "type SPACedtInspectionProgress 100", "back");
             Assert.Contains("#nspccsShipTitle2 TextView \"Ballast Tanks > Double Bottom\"", screen);
-            screen = Run("longtap nspccsListView 0", "tap btnDeleteNSPCCS");
+            screen = device.Run("longtap nspccsListView 0", "tap btnDeleteNSPCCS");
             Assert.DoesNotContain("#nspccsShipTitle2 TextView \"Ballast Tanks > Double Bottom\"", screen);
         }
 
@@ -257,9 +158,9 @@ namespace Sitemaster.Tests.Screens
         {
             int before = NonSpecPositions().Count;
             OpenFromDrawer("txtMisc");
-            Run("tap misListview 0", "pick spinnerPositionalGroup 2", "pick spinnerMainPosition 2");
+            device.Run("tap misListview 0", "pick spinnerPositionalGroup 2", "pick spinnerMainPosition 2");
 
-            string screen = Run("tap btnSaveNSPCCS");
+            string screen = device.Run("tap btnSaveNSPCCS");
 
             Assert.Contains("#message TextView \"Please select a zone.\"", screen);
             Assert.Equal(before, NonSpecPositions().Count);

@@ -1,12 +1,9 @@
-using AndroidHost;
-using Plugin.Connectivity;
 using Sitemaster.Constants;
 using Sitemaster.Controllers;
 using Sitemaster.DataBase;
 using Sitemaster.Models;
 using Sitemaster.Models.DBModels;
 using Sitemaster.Utility;
-using StandIn;
 using Xunit;
 
 namespace Sitemaster.Tests.Screens
@@ -18,50 +15,17 @@ namespace Sitemaster.Tests.Screens
     [Collection("Database")]
     public class LoginAndIndexScreenTests : IDisposable
     {
-        private const string User = "inspector@stand-in.test";
-        private readonly StandInServer server = new StandInServer();
-        private readonly string home = Directory.CreateTempSubdirectory("sm-home-").FullName;
-        private DeviceShell device;
-
-        public LoginAndIndexScreenTests()
-        {
-            Environment.SetEnvironmentVariable("HOME", home);
-            Environment.SetEnvironmentVariable("SITEMASTER_SIGNIN_USER", User);
-            CrossConnectivity.Current.IsConnected = true;
-            DataFlowClass.IsSyncProgress = false;
-        }
+        private readonly ScreenDevice device = new ScreenDevice();
 
         public void Dispose()
         {
-            Device.EndApp();
-            CrossConnectivity.Current.IsConnected = true;
-            server.Dispose();
-            Directory.Delete(home, true);
-        }
-
-        /// <summary>
-        /// Starts the app as the launcher does, in a new process as far as the app's data goes.
-        /// </summary>
-        private string StartApp()
-        {
-            Device.EndApp();
-            DBHelper.dBHelper = null;
-            device = new DeviceShell(typeof(Sitemaster.Droid.LoginActivity).Assembly);
-            return device.Start();
-        }
-
-        private string LogIn()
-        {
-            StartApp();
-            device.Run("check chkboxTerms");
-            device.Run("tap btn_Login");
-            return device.Run("wait 30000");
+            device.Dispose();
         }
 
         [Fact]
         public void TheTermsTickEnablesLogin()
         {
-            string screen = StartApp();
+            string screen = device.StartApp();
 
             Assert.StartsWith("== LoginActivity", screen);
             Assert.Contains("#btn_Login Button \"Log in\" [disabled]", screen);
@@ -72,7 +36,7 @@ namespace Sitemaster.Tests.Screens
         [Fact]
         public void LoginWithoutNetworkShowsTheNoInternetDialog()
         {
-            StartApp();
+            device.StartApp();
             device.Run("check chkboxTerms");
             device.Run("network off");
 
@@ -86,7 +50,7 @@ namespace Sitemaster.Tests.Screens
         [Fact]
         public void LoginListsTheUsersProjectsFromTheServer()
         {
-            StartApp();
+            device.StartApp();
             device.Run("check chkboxTerms");
 
             Assert.Contains("\"Signing in…\"", device.Run("tap btn_Login"));
@@ -100,31 +64,21 @@ namespace Sitemaster.Tests.Screens
         [Fact]
         public void ALaterStartOpensTheListWithoutSigningInAgain()
         {
-            LogIn();
+            device.SignIn();
             // No user for the sign-in page: only the kept account can open the list.
             Environment.SetEnvironmentVariable("SITEMASTER_SIGNIN_USER", "");
 
-            StartApp();
+            device.StartApp();
             string screen = device.Run("wait 30000");
 
             Assert.StartsWith("== IndexActivity", screen);
             Assert.Contains("MV Nordic Star - Drydock 2024", screen);
         }
 
-        /// <summary>
-        /// Signs in and taps project 101, whose sync opens its dashboard.
-        /// </summary>
-        private string LogInAndSync()
-        {
-            LogIn();
-            device.Run("tap indexProjectList 0");
-            return device.Run("wait 60000");
-        }
-
         [Fact]
         public void ATapSyncsTheProjectAndOpensItsDashboard()
         {
-            LogIn();
+            device.SignIn();
 
             Assert.Contains("#syncFirstMessage", device.Run("tap indexProjectList 0"));
             string screen = device.Run("wait 60000");
@@ -138,7 +92,7 @@ namespace Sitemaster.Tests.Screens
         [Fact]
         public void ARecordSavedOnTheTabletGoesUpOnTheNextTap()
         {
-            LogInAndSync();
+            device.SignInAndSync();
             // An AFP survey of the hull's vertical side, from its map.
             device.Run("tap imbHamburger");
             device.Run("tap txtInspectionProgress");
@@ -172,7 +126,7 @@ namespace Sitemaster.Tests.Screens
         [Fact]
         public void GoBackAfterAFailedSyncOpensTheDashboardOfASyncedProjectAndTheBadgesCount()
         {
-            LogInAndSync();
+            device.SignInAndSync();
             DBHelper.GetDBHelper().SaveCDIByProject(new SM_CDI_Project { ProjectId = 101, AdviceFromSAR = "Check the boot top" });
             Assert.Contains("#reminderCount TextView \"1\"", device.Run("back"));
             device.Run("network off");
@@ -187,7 +141,7 @@ namespace Sitemaster.Tests.Screens
         [Fact]
         public void CancelDuringASyncEndsWithTheStoppedPopup()
         {
-            LogIn();
+            device.SignIn();
             device.Run("tap indexProjectList 0");
 
             device.Run("tap btnSyncCancel");
@@ -200,8 +154,8 @@ namespace Sitemaster.Tests.Screens
         [Fact]
         public void ASyncWithTheServerStoppedShowsTheConnectionErrorAndLogsIt()
         {
-            LogIn();
-            server.Stop();
+            device.SignIn();
+            device.Server.Stop();
 
             device.Run("tap indexProjectList 0");
             string screen = device.Run("wait 30000");
@@ -220,12 +174,12 @@ namespace Sitemaster.Tests.Screens
         public void ARefusedSignInLeavesTheTermsUntickedOnTheNextStart()
         {
             Environment.SetEnvironmentVariable("SITEMASTER_SIGNIN_USER", "");
-            StartApp();
+            device.StartApp();
             device.Run("check chkboxTerms");
             device.Run("tap btn_Login");
             device.Run("wait 10000");
 
-            string screen = StartApp();
+            string screen = device.StartApp();
 
             Assert.Contains("#chkboxTerms CheckBox \"\"\n", screen);
             Assert.Contains("#btn_Login Button \"Log in\" [disabled]", screen);
@@ -234,12 +188,12 @@ namespace Sitemaster.Tests.Screens
         [Fact]
         public void TheHamburgerOpensTheDrawerAndLogoutAsksForSignInAgain()
         {
-            LogIn();
+            device.SignIn();
 
             Assert.Contains("#navigation_drawer_left NavigationView", device.Run("tap imbHamburger"));
             Assert.StartsWith("== LoginActivity", device.Run("tap txtlogout"));
 
-            string screen = StartApp();
+            string screen = device.StartApp();
             Assert.StartsWith("== LoginActivity", screen);
             Assert.Contains("#btn_Login Button \"Log in\" [disabled]", device.Run("wait 5000"));
         }
@@ -247,7 +201,7 @@ namespace Sitemaster.Tests.Screens
         [Fact]
         public void TheTermsLinkOpensTheTerms()
         {
-            StartApp();
+            device.StartApp();
 
             string screen = device.Run("tap txtTerms");
 

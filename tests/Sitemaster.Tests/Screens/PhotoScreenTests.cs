@@ -1,17 +1,11 @@
 using System.Net.Http;
 using System.Net.Http.Headers;
-using Android.Content;
-using AndroidHost;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Plugin.Connectivity;
-using Sitemaster.Constants;
-using Sitemaster.Controllers;
 using Sitemaster.DataBase;
-using Sitemaster.Droid;
 using Sitemaster.Models;
+using Sitemaster.Tests.RecordEditor;
 using Sitemaster.Utility;
-using StandIn;
 using Xunit;
 
 namespace Sitemaster.Tests.Screens
@@ -26,71 +20,46 @@ namespace Sitemaster.Tests.Screens
     {
         private const long ProjectId = 101;
         private const string Png = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR4nGNg+M/AAAADAQEAGN2NsAAAAABJRU5ErkJggg==";
-        private readonly StandInServer server = new StandInServer();
-        private readonly string home = Directory.CreateTempSubdirectory("sm-home-").FullName;
-        private DeviceShell device;
+        private readonly string folder = Directory.CreateTempSubdirectory("sm-photos-").FullName;
+        private readonly RecordEditorDevice device;
 
+        /// <summary>
+        /// Project 101 signed in and synced; its server copy has one unlinked image and one record.
+        /// </summary>
         public PhotoScreenTests()
         {
-            Environment.SetEnvironmentVariable("HOME", home);
-            Environment.SetEnvironmentVariable("SITEMASTER_SIGNIN_USER", "inspector@stand-in.test");
-            CrossConnectivity.Current.IsConnected = true;
-            DataFlowClass.IsSyncProgress = false;
             DataContainer.isComingFromIR = false;
+            device = new RecordEditorDevice();
         }
 
         public void Dispose()
         {
-            Device.EndApp();
-            server.Dispose();
-            Directory.Delete(home, true);
+            device.Dispose();
+            Directory.Delete(folder, true);
         }
 
         private string Photo(string name)
         {
-            string file = Path.Combine(home, name);
+            string file = Path.Combine(folder, name);
             File.WriteAllBytes(file, Convert.FromBase64String(Png));
             return file;
         }
 
-        /// <summary>
-        /// Signs in, syncs the first project and opens it; its server copy has one unlinked
-        /// image and one record.
-        /// </summary>
-        private void OpenSyncedProject()
-        {
-            Device.EndApp();
-            DBHelper.dBHelper = null;
-            device = new DeviceShell(typeof(LoginActivity).Assembly);
-            device.Start();
-            device.Run("check chkboxTerms");
-            device.Run("tap btn_Login");
-            device.Run("wait 30000");
-            device.Run("tap indexProjectList 0");
-            Assert.DoesNotContain("-- dialog", device.Run("wait 60000"));
-        }
-
         private string OpenMedia()
         {
-            device.Run("tap imbHamburger");
-            device.Run("tap txtMedia");
+            device.Until("#imbHamburger");
+            device.Run("tap imbHamburger", "tap txtMedia");
             return device.Run("wait 2000");
         }
 
         /// <summary>
-        /// The zone's photos as the map's "edit photos" opens them, for the record of the synced
-        /// project (the CCS record on the Flat Bottom zone).
+        /// The zone's photos as a user opens them: a long press on the flat bottom's zone on its
+        /// map (the synced project's CCS record there), then its "edit photos".
         /// </summary>
         private string OpenZonePhotos()
         {
-            DataFlowClass.SystemId = 10161;
-            DataFlowClass.HullMapId = 10211;
-            DataFlowClass.TaskTypeCode = 1005;
-            var intent = new Intent(Device.Top, typeof(AddPhotoIRActivity));
-            intent.PutExtra(AddPhotoIRActivity.SELECTED_ZONE, "Flat Bottom");
-            intent.PutExtra(BELRANIXConstants.IS_HULL, true);
-            intent.PutExtra(BELRANIXConstants.IS_LongPress, true);
-            Device.Top.StartActivity(intent);
+            device.OpenFlatBottomMap();
+            device.Run("longtap chkBox 0", "tap editPhotosEntries");
             return device.Run("wait 2000");
         }
 
@@ -102,7 +71,6 @@ namespace Sitemaster.Tests.Screens
         [Fact]
         public void TheCameraButtonTakesAPhotoThatShowsAmongTheUnlinkedImages()
         {
-            OpenSyncedProject();
             Assert.Contains("#grid_view RecyclerView [1 items]", OpenMedia());
 
             Assert.StartsWith("== (outside the app", device.Run("tap camera_button"));
@@ -118,7 +86,6 @@ namespace Sitemaster.Tests.Screens
         [Fact]
         public void AGalleryPickAddsTwoImagesAtOnce()
         {
-            OpenSyncedProject();
             OpenMedia();
 
             Assert.StartsWith("== CameraMenuActivity", device.Run("longtap camera_button"));
@@ -134,7 +101,6 @@ namespace Sitemaster.Tests.Screens
         [Fact]
         public void AnUnlinkedImageLinkedToTheRecordShowsOnItsPhotosAndUnderTheLinkedTab()
         {
-            OpenSyncedProject();
             Assert.Contains("#irPhotos RecyclerView [0 items]", OpenZonePhotos());
 
             device.Run("tap btnAddPhotos");
@@ -156,7 +122,6 @@ namespace Sitemaster.Tests.Screens
         [Fact]
         public void DeletingALinkedImageRemovesItFromTheRecordAndTheLinkedTab()
         {
-            OpenSyncedProject();
             OpenZonePhotos();
             device.Run("tap btnAddPhotos");
             device.Run("tap unlinkedImages 0");
@@ -177,19 +142,13 @@ namespace Sitemaster.Tests.Screens
         [Fact]
         public void TheNextSyncUploadsTheNewImagesAndTheServerListsThem()
         {
-            OpenSyncedProject();
             OpenMedia();
             device.Run("tap camera_button");
             device.Run("photo " + Photo("hull.png"));
             long taken = Images().Max(x => x.ImageId);
 
             // The next sync, as the project list starts it.
-            DataFlowClass.IsSyncComplete = false;
-            new IndexController((Sitemaster.Interfaces.IUpdateScreen)Device.Top, CancellationToken.None).SyncVessel(ProjectId, false);
-            for (int i = 0; i < 120 && !DataFlowClass.IsSyncComplete; i++)
-            {
-                device.Run("wait 500");
-            }
+            device.Sync();
 
             string blob = DBHelper._connection.Table<SM_ML_ShipPartImages>().Where(x => x.ImageId == taken).First().ImagePath;
             Assert.StartsWith(Environment.GetEnvironmentVariable("SITEMASTER_AZURITE_BLOB") ?? "http://127.0.0.1:10000/devstoreaccount1", blob);
@@ -201,7 +160,7 @@ namespace Sitemaster.Tests.Screens
                     Assert.NotEmpty(await client.GetByteArrayAsync(blob));
                     client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", DBHelper.GetDBHelper().GetLoginResponse().access_token);
                     var body = new StringContent(JsonConvert.SerializeObject(new { projectId = ProjectId, lastSyncDateTIme = "0001-01-01 00:00:00" }), System.Text.Encoding.UTF8, "application/json");
-                    var answer = JObject.Parse(await (await client.PostAsync(server.WebApi + "api/SMMobile/MediaMobile/SyncFolderStructureAndImageDetails", body)).Content.ReadAsStringAsync());
+                    var answer = JObject.Parse(await (await client.PostAsync(device.Server.WebApi + "api/SMMobile/MediaMobile/SyncFolderStructureAndImageDetails", body)).Content.ReadAsStringAsync());
                     Assert.Contains(answer["FolderstructureAndImageDetails"]["ImageDetails"], x => (string)x["ImagePath"] == blob);
                 }
             }).GetAwaiter().GetResult();
