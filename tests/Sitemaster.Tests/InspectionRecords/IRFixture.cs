@@ -59,9 +59,6 @@ namespace Sitemaster.Tests.InspectionRecords
             Code("VDI18", "Coating Defects");
             Code(RCDL.ADDITIONAL_OPERATION_OTHERS, "AdditionalContractorOpn:SurfacePrp");
             Code(RCDL.EXENT_VALUE_100, "IRExtentPercentage", "100");
-            Code(RCDL.NO_FOULING_TYPE, "AFPFoulingType");
-            Code(RCDL.NA_TYPE, "Dispersion");
-            Code(RCDL.No_Defector_Contaminant, "CCS:Defects");
         }
 
         public void Dispose()

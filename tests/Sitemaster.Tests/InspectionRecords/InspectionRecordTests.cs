@@ -13,8 +13,10 @@ using Xunit;
 namespace Sitemaster.Tests.InspectionRecords
 {
     /// <summary>
-    /// Records created, checked, edited and deleted through the record controllers, as the record
-    /// screens drive them.
+    /// Records through the record controllers, as the record screens drive them: the kinds that no
+    /// screen reaches on the server's data (fresh water cleaning, which the project's site spec
+    /// does not ask for, and the secondary systems' records, which no screen creates) stored and
+    /// read back, and the checks a record must pass to be stored.
     /// </summary>
     [Collection("Database")]
     public class InspectionRecordTests : IDisposable
@@ -50,17 +52,6 @@ namespace Sitemaster.Tests.InspectionRecords
                     ac.sM_IR_InspectionRecords.CoreAssessment = IRFixture.Code("ACA01", "CoreAssessment");
                     ac.sM_IR_InspectionRecords.ContractorAction = IRFixture.Code("ACT01", "ContractorAction");
                     return ac;
-                case "CoatDry":
-                    // A dry coat checks a coat that has been applied.
-                    var apply = NewRecord("CoatApply");
-                    apply.sM_IR_InspectionRecords.InspectionDate = DateTime.Today.AddDays(-1);
-                    Save(apply);
-                    IRFixture.Select(IRFixture.MainPosition, "DCSR1");
-                    var dc = new CoatDryController(screen, 0);
-                    dc.sM_IR_InspectionRecords.InspectionProgress = 20;
-                    dc.sM_IR_InspectionRecords.CoreAssessment = IRFixture.Code("DCA01", "CoreAssessment");
-                    dc.sM_IR_InspectionRecords.ContractorAction = IRFixture.Code("DCT01", "ContractorAction");
-                    return dc;
                 case "FinalInspection":
                     IRFixture.Select(IRFixture.MainPosition, "FISNP");
                     var fi = new FinalInspectionController(screen, 0);
@@ -72,12 +63,6 @@ namespace Sitemaster.Tests.InspectionRecords
                     fwc.sM_IR_InspectionRecords.CoreAssessment = IRFixture.Code("FWA01", "CoreAssessment");
                     fwc.sM_IR_InspectionRecords.ContractorAction = IRFixture.Code("COA01", "ContractorAction");
                     return fwc;
-                case "AFP":
-                    IRFixture.Select(IRFixture.SurveyPosition, "AFPSR");
-                    return new AFPController(screen, 0);
-                case "CCS":
-                    IRFixture.Select(IRFixture.SurveyPosition, "CCSSR");
-                    return new CCSController(screen, 0);
                 case "SecondarySystem_SP_A":
                     IRFixture.Select(IRFixture.SecondaryPosition, "SRPSR");
                     return new SecondarySystem_SP_AController(screen, 0);
@@ -111,13 +96,7 @@ namespace Sitemaster.Tests.InspectionRecords
         }
 
         [Theory]
-        [InlineData("SurfacePrep")]
-        [InlineData("CoatApply")]
-        [InlineData("CoatDry")]
-        [InlineData("FinalInspection")]
         [InlineData("FWC")]
-        [InlineData("AFP")]
-        [InlineData("CCS")]
         [InlineData("SecondarySystem_SP_A")]
         [InlineData("SecondarySystem_FI")]
         public void NewRecordIsStoredAndReadBack(string kind)

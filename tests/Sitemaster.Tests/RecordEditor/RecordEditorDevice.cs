@@ -43,16 +43,24 @@ namespace Sitemaster.Tests.RecordEditor
         }
 
         /// <summary>
-        /// Opens the flat bottom's map as a user does from the high level view: the hull's main
-        /// positions, then the flat bottom; returns the screen.
+        /// Opens the flat bottom's map as a user does from the high level view; returns the screen.
         /// </summary>
         public string OpenFlatBottomMap()
+        {
+            return OpenHullZoneMap(2, "Flat Bottom");
+        }
+
+        /// <summary>
+        /// Opens a hull zone's map as a user does from the high level view: the hull's main
+        /// positions, then the zone's position (its image there); returns the screen.
+        /// </summary>
+        public string OpenHullZoneMap(int image, string zone)
         {
             Start(typeof(HLVActivity));
             Run("tap HLVListView 0");
             Until("#imgMage ImageView");
-            Run("tap imgMage 2");
-            return Until("#chkBox CheckBox \"Flat Bottom\"");
+            Run("tap imgMage " + image);
+            return Until("#chkBox CheckBox \"" + zone + "\"");
         }
 
         /// <summary>

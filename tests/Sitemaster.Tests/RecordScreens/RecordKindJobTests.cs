@@ -1,61 +1,48 @@
+using Sitemaster.Droid;
 using Sitemaster.Models;
-using Sitemaster.Tests.CoreJobs;
+using Sitemaster.Tests.RecordEditor;
 using StandIn;
 using Xunit;
 
 namespace Sitemaster.Tests.RecordScreens
 {
     /// <summary>
-    /// The survey, cleaning, final inspection and secondary-system records, each as a user makes
-    /// one in the record editor: entered, saved with back, found in the record list, reopened;
-    /// and with a required field left out.
+    /// The survey and final inspection records, each as a user makes one on a synced project:
+    /// created from its zone's map, entered, saved with back, found in the zone's record list,
+    /// reopened from it; and with a required field left out.
     /// </summary>
     [Collection("Database")]
     public class RecordKindJobTests : IDisposable
     {
         /// <summary>
-        /// A record kind: its task type and position, the taps that make a complete record, the
-        /// taps that show it again, what must show then, and a required field left out with its
-        /// message.
+        /// A record kind: its task type as the create-record list names it and its code, its zone
+        /// (the zone's image among the hull's main positions, and its name), whether the zone's
+        /// fouling survey comes first, the taps that make a complete record, the taps that show
+        /// it again, what must show then, and a required field left out with its message.
         /// </summary>
-        public sealed record Kind(string Name, long TaskType, long System, string Tabs, string[] Entry, string[] Review, string[] Shown, string[] LeaveOut, string Message)
+        public sealed record Kind(string Name, string TaskType, string Code, int Image, string Zone, bool AfterSurvey, string Tabs, string[] Entry, string[] Review, string[] Shown, string[] LeaveOut, string Message)
         {
             public override string ToString() => Name;
         }
 
         static readonly Kind[] Kinds =
         {
-            new Kind("coating condition survey", SyncedProjectFixture.Ccs, SyncedProjectFixture.HullPosition, "[5 tabs]",
+            new Kind("coating condition survey", "Coating Condition Survey", "CCSSR", 3, "Vertical Side", true, "[5 tabs]",
                 new[] { "tab tabLayout 2", "tap btnAddCoatingDefectsInPopUp", "type cbSelectExtent 25", "pick edtDispersion 1", "pick edtDefectType 1", "tap btnAdd",
                         "tap btnAddCoatingDefectsForUncommonDefect", "pick edtDefectType 1", "pick edtDefectSubType 1", "pick edtDefectDetail 1", "type cbSelectExtent 25", "pick edtDispersion 2", "tap btnAdd" },
                 new[] { "tab tabLayout 2" },
-                new[] { "\"Blistering\"", "\"Mud cracking\"", "\"No defect\"", "\"50\"" },
+                new[] { "\"Blistering\"", "\"Mud cracking\"", "\"No Defect or Contaminant\"", "\"50\"" },
                 new[] { "tab tabLayout 1", "check notObservedCheckBox" }, "Please select the reason for no survey."),
-            new Kind("fouling survey", SyncedProjectFixture.Afp, SyncedProjectFixture.HullPosition, "[5 tabs]",
+            new Kind("fouling survey", "AFP Survey", "AFPSR", 3, "Vertical Side", false, "[5 tabs]",
                 new[] { "tab TabLayout 2", "tap btnAdd", "pick gridview 0", "tap Proceed_button", "type cbSelectExtent 50", "pick edtDispersion 1", "tap btnAdd" },
                 new[] { "tab TabLayout 2" },
-                new[] { "#fouling TextView \"Thin slime\"", "#Per TextView \"50%\"", "#DispersionType TextView \"General\"", "\"No fouling\"" },
+                new[] { "#fouling TextView \"Thin Slime\"", "#Per TextView \"50%\"", "#DispersionType TextView \"Scattered\"", "\"No Fouling\"" },
                 new[] { "tab TabLayout 1", "check notObservedCheckBox" }, "Please select the reason for no survey."),
-            new Kind("fresh water cleaning", SyncedProjectFixture.Fwc, SyncedProjectFixture.HullPosition, "[6 tabs]",
-                new[] { "tab tabLayout 3", "pick SpinnerAssessmentCore 1", "pick SpinnerAssessmentActionTaken 1" },
-                new[] { "tab tabLayout 3" },
-                new[] { "#SpinnerAssessmentCore Spinner [selected: Good]", "#SpinnerAssessmentActionTaken Spinner [selected: No action]" },
-                new string[0], "Please select the core assessment."),
-            new Kind("final inspection", SyncedProjectFixture.Final, SyncedProjectFixture.HullPosition, "[7 tabs]",
+            new Kind("final inspection", "Final Inspection", "FISNP", 1, "Boot Top", false, "[7 tabs]",
                 new[] { "type SPACedtInspectionProgress 100", "tab tabLayout 4" },
                 new[] { "tab tabLayout 4" },
                 new[] { "#SpinnerAssessmentCore Spinner [selected: Good]" },
                 new string[0], "Please enter the inspection progress."),
-            new Kind("secondary-system final inspection", SyncedProjectFixture.Final, RecordScreensFixture.SecondarySystem, "[3 tabs]",
-                new[] { "pick spn_CoreAssesment 2" },
-                new[] { "show" },
-                new[] { "#spn_CoreAssesment Spinner [selected: Not accepted]" },
-                new string[0], "Please select the core assessment."),
-            new Kind("secondary-system rework", SyncedProjectFixture.SurfacePrep, RecordScreensFixture.SecondarySystem, "[6 tabs]",
-                new[] { "tab TBYCDI 1", "check switchOberved_Rework", "pick spnRework_Extent 1", "type edtExtent_Resurface 50", "tab TBYCDI 3", "pick SpinnerAssessmentCore 1" },
-                new[] { "tab TBYCDI 1" },
-                new[] { "#spnRework_Extent Spinner [selected: Blasting]", "#edtExtent_Resurface AutoCompleteTextView \"50\"", "#switchOberved_Rework Switch \"\" [checked]" },
-                new[] { "tab TBYCDI 1", "check switchOberved_Rework" }, "Please select the method."),
         };
 
         public static TheoryData<Kind> AllKinds()
@@ -68,7 +55,7 @@ namespace Sitemaster.Tests.RecordScreens
             return data;
         }
 
-        readonly RecordScreensFixture device = new RecordScreensFixture();
+        readonly RecordEditorDevice device = new RecordEditorDevice();
 
         public void Dispose()
         {
@@ -77,24 +64,40 @@ namespace Sitemaster.Tests.RecordScreens
 
         List<SM_IR_InspectionRecords> Records(Kind kind)
         {
-            return device.Project.Connection.Table<SM_IR_InspectionRecords>().Where(x => x.SSISystemPositionId == kind.System && x.TaskTypeCode == kind.TaskType && x.InspectionRecordsID > RecordScreensFixture.LastSeededRecord).ToList();
+            // Made on the tablet: not yet synced.
+            return device.Records(kind.Code).Where(x => x.Sync == 0).ToList();
+        }
+
+        /// <summary>
+        /// The kind's zone map, with the zone's fouling survey done first where the kind follows it;
+        /// returns the record editor of a new record of the kind.
+        /// </summary>
+        string CreateRecord(Kind kind)
+        {
+            device.OpenHullZoneMap(kind.Image, kind.Zone);
+            if (kind.AfterSurvey)
+            {
+                device.CreateRecord("AFP Survey");
+                // Started two hours back, so that it has ended before the kind's record starts.
+                device.Run("type SPACedtInspectionProgress 100", "tab TabLayout 1", "tap btnAFPTimeDown", "tap btnAFPTimeDown", "tab TabLayout 4", "check checkbox_noPhotos", "back");
+            }
+            return device.CreateRecord(kind.TaskType);
         }
 
         [Theory]
         [MemberData(nameof(AllKinds))]
         public void ACompleteRecordIsSavedListedAndShownAgainWhenReopened(Kind kind)
         {
-            Assert.Contains(kind.Tabs, device.OpenEditor(kind.TaskType, 0, kind.System));
+            Assert.Contains(kind.Tabs, CreateRecord(kind));
             device.Run(kind.Entry);
-            device.Run("back");
-            Assert.Null(Device.Top);
+            device.Run("back", "wait 1000");
+            Assert.Equal(typeof(LLVFlatBottomActivity), Device.Top.GetType());
             var record = Assert.Single(Records(kind));
 
-            string screen = device.ShowRecordList(kind.System);
+            string screen = device.OpenRecordList();
             Assert.Contains("#txtInspectionRecordId TextView \"" + record.InspectionRecordsID + "\"", screen);
-            device.Run("back");
 
-            device.OpenEditor(kind.TaskType, record.InspectionRecordsID, kind.System);
+            device.EditRecord(record.InspectionRecordsID);
             screen = device.Run(kind.Review);
             foreach (var shown in kind.Shown)
             {
@@ -106,13 +109,14 @@ namespace Sitemaster.Tests.RecordScreens
         [MemberData(nameof(AllKinds))]
         public void ARequiredFieldLeftOutShowsItsMessageAndStoresNothing(Kind kind)
         {
-            device.OpenEditor(kind.TaskType, 0, kind.System);
+            CreateRecord(kind);
             device.Run(kind.LeaveOut);
             string screen = device.Run("back");
             Assert.Contains("#error_message TextView \"" + kind.Message + "\"", screen);
 
             device.Run("tap button1");
-            Assert.Null(Device.Top);
+            device.Until("#chkBox CheckBox");
+            Assert.Equal(typeof(LLVFlatBottomActivity), Device.Top.GetType());
             Assert.Empty(Records(kind));
         }
     }

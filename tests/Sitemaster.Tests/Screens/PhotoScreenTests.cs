@@ -113,7 +113,7 @@ namespace Sitemaster.Tests.Screens
             Assert.Contains("#grid_view RecyclerView [0 items]", OpenMedia());
             device.Run("tab mediaTabs 1");
             device.Run("tap Hull");
-            device.Run("tap txtFolderName 1");
+            device.Run("tap \"Flat Bottom \"");
             screen = device.Run("tap CC_SURVEY");
             Assert.StartsWith("== LinkedFolderImageActivity", screen);
             Assert.Contains("#linkedFolderImages RecyclerView [1 items]", screen);
@@ -135,7 +135,7 @@ namespace Sitemaster.Tests.Screens
             Assert.Contains("#grid_view RecyclerView [1 items]", OpenMedia());
             device.Run("tab mediaTabs 1");
             device.Run("tap Hull");
-            device.Run("tap txtFolderName 1");
+            device.Run("tap \"Flat Bottom \"");
             Assert.Contains("#linkedFolderImages RecyclerView [0 items]", device.Run("tap CC_SURVEY"));
         }
 
