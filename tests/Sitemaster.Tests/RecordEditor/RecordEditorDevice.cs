@@ -15,8 +15,6 @@ namespace Sitemaster.Tests.RecordEditor
     /// </summary>
     public sealed class RecordEditorDevice : IDisposable
     {
-        public const long ProjectId = 101;
-
         readonly ScreenDevice device = new ScreenDevice();
 
         public RecordEditorDevice()
