@@ -12,8 +12,8 @@ namespace Sitemaster.Tests.Screens
 {
     /// <summary>
     /// Photos on a synced project, on the device stand-in with the server and sign-in stand-ins:
-    /// the camera and the gallery add unlinked images, an unlinked image is linked to the zone's
-    /// record and deleted from it, and the next sync uploads the new images.
+    /// the camera and the gallery add unlinked images, an unlinked image is deleted, or linked to
+    /// the zone's record and deleted from it, and the next sync uploads the new images.
     /// </summary>
     [Collection("Database")]
     public class PhotoScreenTests : IDisposable
@@ -96,6 +96,18 @@ namespace Sitemaster.Tests.Screens
             Assert.StartsWith("== MediaActivity", screen);
             Assert.Contains("#grid_view RecyclerView [3 items]", screen);
             Assert.Equal(new[] { "deck-a", "deck-b" }, Images().Select(x => x.FileName).Where(x => x.StartsWith("deck")).OrderBy(x => x));
+        }
+
+        [Fact]
+        public void DeletingAnUnlinkedImageRemovesItFromTheMediaScreen()
+        {
+            Assert.Contains("#grid_view RecyclerView [1 items]", OpenMedia());
+
+            Assert.Contains("#no_of_photo_selcted TextView \"1 Selected\"", device.Run("longtap grid_view 0"));
+            string screen = device.Run("tap btnDelete");
+
+            Assert.Contains("#grid_view RecyclerView [0 items]", screen);
+            Assert.DoesNotContain(Images(), x => x.IsLinked != true);
         }
 
         [Fact]
