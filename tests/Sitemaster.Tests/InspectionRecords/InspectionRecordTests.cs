@@ -5,7 +5,6 @@ using System.Linq;
 using Sitemaster.Controllers;
 using Sitemaster.Controllers.Sync;
 using Sitemaster.DataBase;
-using Sitemaster.Interfaces;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Utility;
@@ -14,8 +13,10 @@ using Xunit;
 namespace Sitemaster.Tests.InspectionRecords
 {
     /// <summary>
-    /// Records created, checked, edited and deleted through the record controllers, as the record
-    /// screens drive them.
+    /// Records through the record controllers, as the record screens drive them: the kinds that no
+    /// screen reaches on the server's data (fresh water cleaning, which the project's site spec
+    /// does not ask for, and the secondary systems' records, which no screen creates) stored and
+    /// read back, and the checks a record must pass to be stored.
     /// </summary>
     [Collection("Database")]
     public class InspectionRecordTests : IDisposable
@@ -27,16 +28,7 @@ namespace Sitemaster.Tests.InspectionRecords
             database.Dispose();
         }
 
-        private class Screen : IUpdateScreen
-        {
-            public void PopulateData(object data) { }
-            public void ShowError(object data) { }
-            public void ShowDialog(object data) { }
-            public void ShowSuccess(object data) { }
-            public void NavigateToScreen() { }
-        }
-
-        private static readonly Screen screen = new Screen();
+        private static readonly RecordingScreen screen = new RecordingScreen();
 
         /// <summary>
         /// A new controller for the record kind, with the fields its screen requires filled.
@@ -60,17 +52,6 @@ namespace Sitemaster.Tests.InspectionRecords
                     ac.sM_IR_InspectionRecords.CoreAssessment = IRFixture.Code("ACA01", "CoreAssessment");
                     ac.sM_IR_InspectionRecords.ContractorAction = IRFixture.Code("ACT01", "ContractorAction");
                     return ac;
-                case "CoatDry":
-                    // A dry coat checks a coat that has been applied.
-                    var apply = NewRecord("CoatApply");
-                    apply.sM_IR_InspectionRecords.InspectionDate = DateTime.Today.AddDays(-1);
-                    Save(apply);
-                    IRFixture.Select(IRFixture.MainPosition, "DCSR1");
-                    var dc = new CoatDryController(screen, 0);
-                    dc.sM_IR_InspectionRecords.InspectionProgress = 20;
-                    dc.sM_IR_InspectionRecords.CoreAssessment = IRFixture.Code("DCA01", "CoreAssessment");
-                    dc.sM_IR_InspectionRecords.ContractorAction = IRFixture.Code("DCT01", "ContractorAction");
-                    return dc;
                 case "FinalInspection":
                     IRFixture.Select(IRFixture.MainPosition, "FISNP");
                     var fi = new FinalInspectionController(screen, 0);
@@ -82,12 +63,6 @@ namespace Sitemaster.Tests.InspectionRecords
                     fwc.sM_IR_InspectionRecords.CoreAssessment = IRFixture.Code("FWA01", "CoreAssessment");
                     fwc.sM_IR_InspectionRecords.ContractorAction = IRFixture.Code("COA01", "ContractorAction");
                     return fwc;
-                case "AFP":
-                    IRFixture.Select(IRFixture.SurveyPosition, "AFPSR");
-                    return new AFPController(screen, 0);
-                case "CCS":
-                    IRFixture.Select(IRFixture.SurveyPosition, "CCSSR");
-                    return new CCSController(screen, 0);
                 case "SecondarySystem_SP_A":
                     IRFixture.Select(IRFixture.SecondaryPosition, "SRPSR");
                     return new SecondarySystem_SP_AController(screen, 0);
@@ -121,13 +96,7 @@ namespace Sitemaster.Tests.InspectionRecords
         }
 
         [Theory]
-        [InlineData("SurfacePrep")]
-        [InlineData("CoatApply")]
-        [InlineData("CoatDry")]
-        [InlineData("FinalInspection")]
         [InlineData("FWC")]
-        [InlineData("AFP")]
-        [InlineData("CCS")]
         [InlineData("SecondarySystem_SP_A")]
         [InlineData("SecondarySystem_FI")]
         public void NewRecordIsStoredAndReadBack(string kind)
@@ -175,38 +144,6 @@ namespace Sitemaster.Tests.InspectionRecords
             var error = Assert.Throws<IRValidationException>(() => apply.ValidateAndSave());
 
             Assert.Contains(error.ErrorMessages, x => x.Text == Sitemaster.Constants.ResourceConstants.IRStartTimeBeforePrevious && x.ModelProperty == "StartTime");
-        }
-
-        [Fact]
-        public void EditedRecordIsSavedAgain()
-        {
-            var controller = NewRecord("SurfacePrep");
-            Save(controller);
-            long id = controller.sM_IR_InspectionRecords.InspectionRecordsID;
-
-            var editor = new SurfacePrepController(screen, id);
-            editor.sM_IR_InspectionRecords.NotificationComment = "edited";
-            Save(editor);
-
-            var reader = new SurfacePrepController(screen, id);
-            Assert.Equal("edited", reader.sM_IR_InspectionRecords.NotificationComment);
-            Assert.Equal(1, DBHelper._connection.Table<SM_IR_InspectionRecords>().Count(x => x.InspectionRecordsID == id));
-        }
-
-        [Fact]
-        public void DeletedRecordLeavesTheZoneLog()
-        {
-            var controller = NewRecord("SurfacePrep");
-            Save(controller);
-            long id = controller.sM_IR_InspectionRecords.InspectionRecordsID;
-            var irCommonDL = new IRCommonDL();
-            var record = IRCommonDL.GetLLVIRLog(IRFixture.ProjectId, 0, IRFixture.MainPosition, true).Single(x => x.InspectionRecordsID == id);
-
-            Assert.True(irCommonDL.checkIRcanbeDeleted(record));
-            irCommonDL.DeleteIR(record, 0);
-
-            Assert.DoesNotContain(IRCommonDL.GetLLVIRLog(IRFixture.ProjectId, 0, IRFixture.MainPosition, true), x => x.InspectionRecordsID == id);
-            Assert.True(DBHelper._connection.Table<SM_IR_Attendees>().Where(x => x.InspectionRecordsID == id).ToList().All(x => x.isDelete == true));
         }
     }
 }
