@@ -95,7 +95,14 @@ namespace Server
                 foreach (var projectId in projectIds)
                 {
                     // A row without a screen only names the project (the app has no edits of its own): nothing to keep.
-                    uploads.Rows(u, projectId, new JArray(rows.Where(r => (long?)r["ProjectId"] == projectId && (string)r["screenName"] != null)), "RecentEdits", "HistoryId");
+                    // The app sends its screens' edits without the server's id: a screen's edit kept already is that one.
+                    var kept = store.Project(u, projectId)?["RecentEdits"] as JArray ?? new JArray();
+                    var edits = new JArray(rows.Where(r => (long?)r["ProjectId"] == projectId && (string)r["screenName"] != null));
+                    foreach (var edit in edits.OfType<JObject>())
+                    {
+                        edit["HistoryId"] = kept.FirstOrDefault(k => (long?)k["InspectionRecordId"] == 0 && (string)k["screenName"] == (string)edit["screenName"])?["HistoryId"] ?? edit["HistoryId"];
+                    }
+                    uploads.Rows(u, projectId, edits, "RecentEdits", "HistoryId");
                 }
                 return new JArray((projectIds.Count > 0 ? projectIds : store.ProjectIds(u)).SelectMany(id => downloads.Section(u, id, "RecentEdits", DateTime.MinValue)));
             });
