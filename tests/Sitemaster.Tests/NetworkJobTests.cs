@@ -61,8 +61,13 @@ namespace Sitemaster.Tests
             // The first sync brought records and media down, which leaves the recent edits to a later one.
             Assert.Empty(DashBoardDL.GetRecentEdits(ProjectId));
 
-            device.Sync();
-            Assert.Equal("SiteSpec", Assert.Single(DashBoardDL.GetRecentEdits(ProjectId)).ScreenName);
+            // The server's edit of the project's survey record is titled by its zone and opens the record.
+            string dashboard = device.Sync();
+            Assert.Equal("Edit-CCS", Assert.Single(DashBoardDL.GetRecentEdits(ProjectId)).ScreenName);
+            Assert.Contains("#TxtTitle TextView \"Hull > Flat Bottom / Flat Bottom / 001 / CC_SURVEY (50%)\"", dashboard);
+            string record = device.Run("tap recentEditsRecycler 0");
+            Assert.StartsWith("== SequentialInspectionProcess", record);
+            Assert.Contains("#SPACedtInspectionProgress EditText \"50\"", record);
         }
     }
 }

@@ -119,6 +119,9 @@ namespace Sitemaster.Tests.RecordEditor
             Assert.Contains($"#txtInspectionRecordId TextView \"{records[1].InspectionRecordsID}\"", device.Run("tab zone_tabs 1"));
             device.Run("swipe dataexportview 0", "tap dataexportview 0", "wait 1000", "tab tabLayout 3", "type notescontentEditText Both zones sound", "back", "wait 500");
             Assert.All(device.Records("CCSSR").Where(x => x.IRLLVImageId != null), x => Assert.Equal("Both zones sound", x.NotificationComment));
+
+            // The dashboard's recent edits name the tank of each record.
+            Assert.Contains("#TxtTitle TextView \"Ballast Tanks > Ballast Tank WBT 1 P  / Tank Top  001 / CC_SURVEY", device.Start(typeof(DashboardActivity)));
         }
 
         [Fact]
