@@ -1,7 +1,7 @@
 // Stand-in for the web API server's database: the users, master data and projects loaded at start from
 // data/ (JSON in the app's model shapes, checked against the app's model types), with what the app
-// uploads kept beside them. Every section remembers when it last changed, so downloads can send only
-// what changed since the date the app sends.
+// uploads kept beside them. Every section remembers when it last changed (until an upload, when the data
+// files were last written), so downloads can send only what changed since the date the app sends.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,7 +22,7 @@ namespace Server
         private readonly Dictionary<long, JObject> projects = new Dictionary<long, JObject>();
         private readonly Dictionary<string, DateTime> changed = new Dictionary<string, DateTime>();
         private readonly Dictionary<long, DateTime> recordChanged = new Dictionary<long, DateTime>();
-        private readonly DateTime loaded = DateTime.Now;
+        private DateTime written;
         private long lastId;
 
         // Sections checked against the app's model types when loaded.
@@ -69,6 +69,7 @@ namespace Server
                 Check(project, ProjectTypes, Path.GetFileName(file));
                 store.projects[(long)project["Index"]["ProjectId"]] = project;
             }
+            store.written = Directory.GetFiles(folder, "*.json", SearchOption.AllDirectories).Max(File.GetLastWriteTime);
             store.lastId = 10_000_000;
             return store;
         }
@@ -144,7 +145,7 @@ namespace Server
         public DateTime Changed(long projectId, string section)
         {
             DateTime when;
-            return changed.TryGetValue(projectId + "/" + section, out when) ? when : loaded;
+            return changed.TryGetValue(projectId + "/" + section, out when) ? when : written;
         }
 
         public DateTime Touch(long projectId, string section)
@@ -155,7 +156,7 @@ namespace Server
         public DateTime RecordChanged(long webRecordId)
         {
             DateTime when;
-            return recordChanged.TryGetValue(webRecordId, out when) ? when : loaded;
+            return recordChanged.TryGetValue(webRecordId, out when) ? when : written;
         }
 
         public void TouchRecord(long webRecordId)

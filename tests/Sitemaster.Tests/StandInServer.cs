@@ -15,8 +15,9 @@ namespace Sitemaster.Tests
     /// </summary>
     public sealed class StandInServer : IDisposable
     {
-        private readonly Process process;
+        private readonly string serverDll;
         private readonly string dataFolder;
+        private Process process;
 
         public string WebApi { get; }
 
@@ -27,7 +28,7 @@ namespace Sitemaster.Tests
             {
                 root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
             }
-            string serverDll = Directory.GetFiles(Path.Combine(root, "stubs", "Server", "bin"), "Server.dll", SearchOption.AllDirectories)
+            serverDll = Directory.GetFiles(Path.Combine(root, "stubs", "Server", "bin"), "Server.dll", SearchOption.AllDirectories)
                 .OrderByDescending(File.GetLastWriteTimeUtc).First();
             dataFolder = Path.Combine(Path.GetTempPath(), "sm-server-" + Guid.NewGuid().ToString("N"));
             CopyFolder(Path.Combine(root, "stubs", "Server", "data"), dataFolder);
@@ -37,7 +38,14 @@ namespace Sitemaster.Tests
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             WebApi = "http://127.0.0.1:" + port + "/sitemasterwebapi/";
+            Start(port);
 
+            Environment.SetEnvironmentVariable("SITEMASTER_WEBAPI", WebApi);
+            APIInterface.webAPIServer = WebApi;
+        }
+
+        private void Start(int port)
+        {
             var start = new ProcessStartInfo("dotnet") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             start.ArgumentList.Add(serverDll);
             start.ArgumentList.Add("--data");
@@ -57,9 +65,6 @@ namespace Sitemaster.Tests
             {
                 throw new InvalidOperationException("The server stand-in did not start: " + output);
             }
-
-            Environment.SetEnvironmentVariable("SITEMASTER_WEBAPI", WebApi);
-            APIInterface.webAPIServer = WebApi;
         }
 
         private static bool Answers(int port)
@@ -98,6 +103,16 @@ namespace Sitemaster.Tests
                 process.Kill();
                 process.WaitForExit();
             }
+        }
+
+        /// <summary>
+        /// Stops the server and starts it again at the same address on the same data, as a server
+        /// restarted between two syncs (what was uploaded to it is gone).
+        /// </summary>
+        public void Restart()
+        {
+            Stop();
+            Start(new Uri(WebApi).Port);
         }
 
         public void Dispose()

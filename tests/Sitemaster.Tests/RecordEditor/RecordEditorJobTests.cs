@@ -1,3 +1,4 @@
+using Sitemaster.Controllers;
 using Sitemaster.Droid;
 using StandIn;
 using Xunit;
@@ -90,6 +91,13 @@ namespace Sitemaster.Tests.RecordEditor
             device.Run("type notescontentEditText Blasting done, dust removed", "back", "wait 500");
             Assert.Equal(typeof(InspectionRecordsActivity), Device.Top.GetType());
             Assert.Equal("Blasting done, dust removed", Assert.Single(device.Records("SRPSR")).NotificationComment);
+
+            // A server started again sends only what changed since the last sync: the record stays
+            // and nothing is logged as a conflict.
+            device.Server.Restart();
+            device.Sync();
+            Assert.Equal("Blasting done, dust removed", Assert.Single(device.Records("SRPSR")).NotificationComment);
+            Assert.Empty(new IncompleteSyncLogController(null).GetIncompleteSyncLogs());
         }
 
         /// <summary>

@@ -95,7 +95,10 @@ namespace Sitemaster.Tests.Screens
             device.Run("type edt_Breadth 32", "back");
 
             Assert.Equal(32, DBHelper._connection.Table<SM_CDI_ProjectVessel>().Single(v => v.ProjectId == Project).Breadth);
+            // The server started again since the last sync: its CDI data is older than the edit.
+            device.Server.Restart();
             device.Sync();
+            Assert.Equal(32, DBHelper._connection.Table<SM_CDI_ProjectVessel>().Single(v => v.ProjectId == Project).Breadth);
             Assert.Equal(32, (int)ServerGet("SMMobile/CDIMobile/GetCDILiveInfo/" + Project)["CDIVesselData"]["Breadth"]);
         }
 
