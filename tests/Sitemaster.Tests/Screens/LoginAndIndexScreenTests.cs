@@ -2,7 +2,6 @@ using Sitemaster.Constants;
 using Sitemaster.Controllers;
 using Sitemaster.DataBase;
 using Sitemaster.Models;
-using Sitemaster.Models.DBModels;
 using Sitemaster.Utility;
 using Xunit;
 
@@ -127,13 +126,14 @@ namespace Sitemaster.Tests.Screens
         public void GoBackAfterAFailedSyncOpensTheDashboardOfASyncedProjectAndTheBadgesCount()
         {
             device.SignInAndSync();
-            DBHelper.GetDBHelper().SaveCDIByProject(new SM_CDI_Project { ProjectId = 101, AdviceFromSAR = "Check the boot top" });
+            // The project's CDI data brought the SAR's advice down.
             Assert.Contains("#reminderCount TextView \"1\"", device.Run("back"));
             device.Run("network off");
 
             string screen = device.Run("tap indexProjectList 0");
 
             Assert.Contains("#syncThirdMessage TextView \"" + ResourceConstants.CONNECTION_LOST + "\"", screen);
+            Assert.Contains("#conflictCount TextView \"1\"", screen);
             Assert.StartsWith("== DashboardActivity", device.Run("tap btnSyncGoBack"));
             Assert.Contains("#conflictCount TextView \"1\"", device.Run("back"));
         }

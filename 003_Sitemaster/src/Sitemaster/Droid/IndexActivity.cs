@@ -125,6 +125,8 @@ namespace Sitemaster.Droid
             project.IsFirstSyncCompleted = project.IsFirstSyncCompleted || isSuccess;
             indexController.UpdateSync(project);
             UpdateView(project);
+            InitializeReminderCount();
+            InitializeCoflictCount();
             if (isSuccess)
             {
                 DismissSyncPopup();
