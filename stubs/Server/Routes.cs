@@ -63,7 +63,7 @@ namespace Server
                 result["SiteSpecificationDoc"] = menus;
                 return result;
             });
-            Both("/SMMobile/SiteSpecMobile/GeneratePdfByProjectID/{id:long?}", (c, u, b) =>
+            Post("/SMMobile/SiteSpecMobile/GeneratePdfByProjectID", (c, u, b) =>
             {
                 long siteSpecId = Http.FindLong(b, "SiteSpecId") ?? 0;
                 var menus = downloads.SiteSpec(u, Id(c, b), DateTime.MinValue, "SiteSpecMenu")["SiteSpecMenu"];
@@ -100,7 +100,6 @@ namespace Server
                 return new JArray((projectIds.Count > 0 ? projectIds : store.ProjectIds(u)).SelectMany(id => downloads.Section(u, id, "RecentEdits", DateTime.MinValue)));
             });
             Get("/SMMobile/CDIMobile/GetCDILiveInfo{id:long}", (c, u, b) => downloads.Cdi(u, Id(c), DateTime.MinValue));
-            Get("/SMMobile/CDIMobile/GetCDILiveInfo/{id:long}", (c, u, b) => downloads.Cdi(u, Id(c), DateTime.MinValue));
             Post("/SMMobile/CDIMobile/SyncCDIDetails", (c, u, b) => uploads.Cdi(u, b as JObject ?? new JObject()));
             Get("/SMMobile/MiscTasksMobile/GeneratePDPPdfByProjectID_Sync/{id:long}", (c, u, b) => downloads.Pdp(u, Id(c), DateTime.MinValue));
             Handler projectData = (c, u, b) =>
@@ -125,7 +124,7 @@ namespace Server
                 uploads.Media(u, projectId, Http.Find(b, "imageDetails") as JObject);
                 return downloads.Media(u, projectId, Http.Since(b, "lastSyncDateTIme"), true);
             });
-            Both("/SMMobile/MediaMobile/GetDocumentDetailsByProjectId_Sync/{id:long?}", (c, u, b) => downloads.Media(u, Id(c, b), Http.Since(b, "lastSyncDateTIme", "LastSyncDate"), false));
+            Post("/SMMobile/MediaMobile/GetDocumentDetailsByProjectId_Sync", (c, u, b) => downloads.Media(u, Id(c, b), Http.Since(b, "lastSyncDateTIme", "LastSyncDate"), false));
 
             // Inspection records (APIInterface.cs, Alvotec/Network/APIInterface.cs; retries resend SyncInspectionBO).
             Post("/SMMobile/BELRANIXMobile/GetIRWebDetails_Sync", (c, u, b) => downloads.InspectionRecords(u, new[] { Id(c, b) }, Http.Since(b, "lastSyncDate")));

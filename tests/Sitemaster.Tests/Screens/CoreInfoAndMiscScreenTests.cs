@@ -96,7 +96,7 @@ namespace Sitemaster.Tests.Screens
 
             Assert.Equal(32, DBHelper._connection.Table<SM_CDI_ProjectVessel>().Single(v => v.ProjectId == Project).Breadth);
             device.Sync();
-            Assert.Equal(32, (int)ServerGet("SMMobile/CDIMobile/GetCDILiveInfo/" + Project)["CDIVesselData"]["Breadth"]);
+            Assert.Equal(32, (int)ServerGet("SMMobile/CDIMobile/GetCDILiveInfo" + Project)["CDIVesselData"]["Breadth"]);
         }
 
         [Fact]
