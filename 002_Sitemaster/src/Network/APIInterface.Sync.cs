@@ -56,8 +56,8 @@ namespace Sitemaster.Network
         }
 
         /// <summary>
-        /// The project's client toggle from the server, kept as its ClientToggle switch; the answer
-        /// replaces the switch the last sync kept (toggleFromWeb). False when the answer holds none.
+        /// The project's client toggle from the server, kept as its ClientToggle switch in place of
+        /// the one the last sync kept; toggleFromWeb is not read. False when the answer holds none.
         /// </summary>
         public static async Task<bool> GetClientToggle(long ProjectId, bool toggleFromWeb, IUpdateScreen updateScreen, CancellationToken cancellationToken, HttpClient _client = null)
         {
