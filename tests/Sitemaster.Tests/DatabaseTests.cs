@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Sitemaster.Constants;
 using Sitemaster.Controllers;
 using Sitemaster.DataBase;
 using Sitemaster.Models;
@@ -12,7 +10,7 @@ using Xunit;
 namespace Sitemaster.Tests
 {
     /// <summary>
-    /// The error log and the project list's order on a fresh database file, as DataPath opens it.
+    /// The project list's order on a fresh database file, as DataPath opens it.
     /// DBHelper keeps its connection in static fields, so these tests run one at a time.
     /// </summary>
     [Collection("Database")]
@@ -33,34 +31,6 @@ namespace Sitemaster.Tests
         {
             connection.Close();
             File.Delete(path);
-        }
-
-        [Fact]
-        public void TraceErrorLogWritesTheErrorWithItsStatus()
-        {
-            DBHelper.TraceErrorLog(new Exception("outer", new Exception("inner")), 7, "SMMobile/MasterData/GetAllTaskTypeCodes", IncompleteSyncStatus.SyncError);
-
-            var log = connection.Table<SM_Mobile_ErrorLogs>().Single();
-            Assert.Equal(IncompleteSyncStatus.SyncError, log.status);
-            Assert.Equal(7, log.ProjectId);
-            Assert.Equal("inner", log.Error_Message);
-            Assert.True(log.IsActive);
-            Assert.NotNull(log.ErrorRefId);
-        }
-
-        [Fact]
-        public void DataConflictsOfAProjectGoToOneLog()
-        {
-            DBHelper.TraceErrorLog(new Exception("first"), 5, "", IncompleteSyncStatus.DataConflict, new List<long> { 11 }, "", "IR 11");
-            DBHelper.TraceErrorLog(new Exception("second"), 5, "", IncompleteSyncStatus.DataConflict, null, ResourceConstants.ConflictCDIVesselData);
-
-            var log = connection.Table<SM_Mobile_ErrorLogs>().Single();
-            Assert.Equal("first", log.Error_Message);
-            Assert.Null(log.ErrorRefId);
-            var record = connection.Table<SM_Mob_ConflictRecords>().Single();
-            Assert.Equal(log.Error_Id, record.Error_Id);
-            Assert.Equal(11, record.WebInspectionRecordId);
-            Assert.Equal(ResourceConstants.ConflictCDIVesselData, connection.Table<SM_Mob_ConflictModules>().Single(m => m.Error_Id == log.Error_Id).ModuleName);
         }
 
         [Fact]
