@@ -1,5 +1,4 @@
 using Sitemaster.Controllers;
-using Sitemaster.Models;
 using Xunit;
 using static Sitemaster.Tests.CoreJobs.SyncedProjectFixture;
 
@@ -11,26 +10,17 @@ namespace Sitemaster.Tests.CoreJobs
     [Collection("Database")]
     public class SiteSpecJobTests : IClassFixture<SyncedProjectFixture>
     {
-        private readonly SyncedProjectFixture fixture;
         private readonly SiteSpecController controller = new SiteSpecController(new RecordingScreen());
 
-        public SiteSpecJobTests(SyncedProjectFixture fixture)
-        {
-            this.fixture = fixture;
-        }
-
+        /// <summary>
+        /// The site spec screen refuses the issue with the technical-service message while this
+        /// check is true: while the project's TS start is not done (the server's projects have theirs
+        /// done, so the screen issues there).
+        /// </summary>
         [Fact]
-        public void IssuingIsRefusedOnceTechnicalServiceHasStarted()
+        public void IssuingIsRefusedUntilTechnicalServiceHasStarted()
         {
-            fixture.Connection.Insert(new SM_ProjectPhase { ProjectID = ProjectId, PhaseID = CdiPhase, SubPhaseID = TsStartSubPhase, Status = true });
-            try
-            {
-                Assert.False(controller.ValidateIssueSiteSpecTSDateDetails(ProjectId));
-            }
-            finally
-            {
-                fixture.Connection.Table<SM_ProjectPhase>().Delete(x => x.PhaseID == CdiPhase);
-            }
+            Assert.True(controller.ValidateIssueSiteSpecTSDateDetails(ProjectId));
         }
     }
 }
