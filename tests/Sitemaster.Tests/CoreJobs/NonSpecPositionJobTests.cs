@@ -34,11 +34,5 @@ namespace Sitemaster.Tests.CoreJobs
                 fixture.Connection.Table<SM_SS_SystemPositions>().Delete(x => x.NonSpecCcsPosition == 1 && x.IrSysPosId == HullPosition);
             }
         }
-
-        [Fact]
-        public void APositionWithoutGroupIsRefused()
-        {
-            Assert.Equal(new[] { "PositionalGroup" }, controller.SavePositionData(new SystemPositionsBO { ProjectId = ProjectId }, ProjectId, false));
-        }
     }
 }

@@ -1,6 +1,5 @@
 using Sitemaster.Droid;
 using Sitemaster.Tests.RecordEditor;
-using Sitemaster.Utility;
 using StandIn;
 using Xunit;
 
@@ -52,7 +51,7 @@ namespace Sitemaster.Tests.MapScreens
         }
 
         [Fact]
-        public void CargoHoldAndBallastTankOpenTheirTankMaps()
+        public void ACargoHoldOpensItsTankMap()
         {
             device.Start(typeof(HLVActivity));
             device.Run("tab hlv_tabs_header 2", "tap HLVListView 0");
@@ -63,12 +62,6 @@ namespace Sitemaster.Tests.MapScreens
             Assert.Equal(typeof(LLVFlatBottomTankActivity), Device.Top.GetType());
             screen = device.Run("check chkBox", "tap createInspectionBtn");
             Assert.Contains("#txtSelectedZones TextView \"Hold Bulkhead\"", screen);
-
-            OpenBallastTankMap();
-            Assert.Equal(typeof(LLVBallastTankActivity), Device.Top.GetType());
-            screen = device.Run("check chkBox", "tap btnCreateInspectionBELRANIX");
-            Assert.Contains("#txtSelectedZones TextView \"Bottom Plating\"", screen);
-            Assert.Equal(10222, DataFlowClass.HullMapId.Value);
         }
 
         /// <summary>

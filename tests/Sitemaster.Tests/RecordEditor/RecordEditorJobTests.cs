@@ -105,6 +105,7 @@ namespace Sitemaster.Tests.RecordEditor
             device.Until("TextView \"WBT 1 P\"");
             device.Run("tap \"WBT 1 P\"");
             device.Until("#chkBox CheckBox \"Tank Top\"");
+            Assert.Equal(typeof(LLVBallastTankActivity), Device.Top.GetType());
             Assert.Contains("#txtSelectedZones TextView \"Tank Top, Bottom Plating\"", device.Run("tap chkBox 1", "tap chkBox 0", "tap btnCreateInspectionBELRANIX"));
             device.Run("tap lvTaskTypes 0", "wait 1000", "back", "wait 1000");
 

@@ -69,21 +69,6 @@ namespace Sitemaster.Tests.Screens
         }
 
         [Fact]
-        public void TheCameraButtonTakesAPhotoThatShowsAmongTheUnlinkedImages()
-        {
-            Assert.Contains("#grid_view RecyclerView [1 items]", OpenMedia());
-
-            Assert.StartsWith("== (outside the app", device.Run("tap camera_button"));
-            string screen = device.Run("photo " + Photo("hull.png"));
-
-            Assert.StartsWith("== MediaActivity", screen);
-            Assert.Contains("#grid_view RecyclerView [2 items]", screen);
-            var taken = Images().OrderBy(x => x.ImageId).Last();
-            Assert.False(taken.IsLinked);
-            Assert.True(File.Exists(taken.ImageLocalPath));
-        }
-
-        [Fact]
         public void AGalleryPickAddsTwoImagesAtOnce()
         {
             OpenMedia();
@@ -111,10 +96,9 @@ namespace Sitemaster.Tests.Screens
         }
 
         [Fact]
-        public void AnUnlinkedImageLinkedToTheRecordShowsOnItsPhotosAndUnderTheLinkedTab()
+        public void AnImageLinkedToTheRecordShowsUnderTheLinkedTabAndDeletingItRemovesItFromBoth()
         {
             Assert.Contains("#irPhotos RecyclerView [0 items]", OpenZonePhotos());
-
             device.Run("tap btnAddPhotos");
             device.Run("tap unlinkedImages 0");
             string screen = device.Run("tap ok");
@@ -129,18 +113,10 @@ namespace Sitemaster.Tests.Screens
             screen = device.Run("tap CC_SURVEY");
             Assert.StartsWith("== LinkedFolderImageActivity", screen);
             Assert.Contains("#linkedFolderImages RecyclerView [1 items]", screen);
-        }
 
-        [Fact]
-        public void DeletingALinkedImageRemovesItFromTheRecordAndTheLinkedTab()
-        {
             OpenZonePhotos();
-            device.Run("tap btnAddPhotos");
-            device.Run("tap unlinkedImages 0");
-            device.Run("tap ok");
-
             device.Run("longtap irPhotos 0");
-            string screen = device.Run("tap btnDeletePhotos");
+            screen = device.Run("tap btnDeletePhotos");
 
             Assert.Contains("#irPhotos RecyclerView [0 items]", screen);
             device.Run("back");
@@ -154,10 +130,15 @@ namespace Sitemaster.Tests.Screens
         [Fact]
         public void TheNextSyncUploadsTheNewImagesAndTheServerListsThem()
         {
-            OpenMedia();
-            device.Run("tap camera_button");
-            device.Run("photo " + Photo("hull.png"));
-            long taken = Images().Max(x => x.ImageId);
+            Assert.Contains("#grid_view RecyclerView [1 items]", OpenMedia());
+            Assert.StartsWith("== (outside the app", device.Run("tap camera_button"));
+            string screen = device.Run("photo " + Photo("hull.png"));
+            Assert.StartsWith("== MediaActivity", screen);
+            Assert.Contains("#grid_view RecyclerView [2 items]", screen);
+            var image = Images().OrderBy(x => x.ImageId).Last();
+            Assert.False(image.IsLinked);
+            Assert.True(File.Exists(image.ImageLocalPath));
+            long taken = image.ImageId;
 
             // The next sync, as the project list starts it.
             device.Sync();
