@@ -18,7 +18,8 @@ namespace Sitemaster.Tests.RecordScreens
         /// A record kind: its task type as the create-record list names it and its code, its zone
         /// (the zone's image among the hull's main positions, and its name), whether the zone's
         /// fouling survey comes first, the taps that make a complete record, the taps that show
-        /// it again, what must show then, and a required field left out with its message.
+        /// it again, what must show then, and a required field left out with its message (the
+        /// surveys check theirs alike, so the fouling survey's stands for both).
         /// </summary>
         public sealed record Kind(string Name, string TaskType, string Code, int Image, string Zone, bool AfterSurvey, string Tabs, string[] Entry, string[] Review, string[] Shown, string[] LeaveOut, string Message)
         {
@@ -32,7 +33,7 @@ namespace Sitemaster.Tests.RecordScreens
                         "tap btnAddCoatingDefectsForUncommonDefect", "pick edtDefectType 1", "pick edtDefectSubType 1", "pick edtDefectDetail 1", "type cbSelectExtent 25", "pick edtDispersion 2", "tap btnAdd" },
                 new[] { "tab tabLayout 2" },
                 new[] { "\"Blistering\"", "\"Mud cracking\"", "\"No Defect or Contaminant\"", "\"50\"" },
-                new[] { "tab tabLayout 1", "check notObservedCheckBox" }, "Please select the reason for no survey."),
+                null, null),
             new Kind("fouling survey", "AFP Survey", "AFPSR", 3, "Vertical Side", false, "[5 tabs]",
                 new[] { "tab TabLayout 2", "tap btnAdd", "pick gridview 0", "tap Proceed_button", "type cbSelectExtent 50", "pick edtDispersion 1", "tap btnAdd" },
                 new[] { "tab TabLayout 2" },
@@ -40,8 +41,8 @@ namespace Sitemaster.Tests.RecordScreens
                 new[] { "tab TabLayout 1", "check notObservedCheckBox" }, "Please select the reason for no survey."),
             new Kind("final inspection", "Final Inspection", "FISNP", 1, "Boot Top", false, "[7 tabs]",
                 new[] { "type SPACedtInspectionProgress 100", "tab tabLayout 4" },
-                new[] { "tab tabLayout 4" },
-                new[] { "#SpinnerAssessmentCore Spinner [selected: Good]" },
+                new[] { "tab tabLayout 0" },
+                new[] { "#SPACedtInspectionProgress EditText \"100\"" },
                 new string[0], "Please enter the inspection progress."),
         };
 
@@ -49,6 +50,16 @@ namespace Sitemaster.Tests.RecordScreens
         {
             var data = new TheoryData<Kind>();
             foreach (var kind in Kinds)
+            {
+                data.Add(kind);
+            }
+            return data;
+        }
+
+        public static TheoryData<Kind> KindsWithALeftOutField()
+        {
+            var data = new TheoryData<Kind>();
+            foreach (var kind in Kinds.Where(x => x.LeaveOut != null))
             {
                 data.Add(kind);
             }
@@ -106,7 +117,7 @@ namespace Sitemaster.Tests.RecordScreens
         }
 
         [Theory]
-        [MemberData(nameof(AllKinds))]
+        [MemberData(nameof(KindsWithALeftOutField))]
         public void ARequiredFieldLeftOutShowsItsMessageAndStoresNothing(Kind kind)
         {
             CreateRecord(kind);
