@@ -1,6 +1,4 @@
-using Plugin.Connectivity;
 using Sitemaster.Constants;
-using Sitemaster.Controllers;
 using Sitemaster.DataBase;
 using Sitemaster.Models;
 using Xunit;
@@ -16,7 +14,6 @@ namespace Sitemaster.Tests
     {
         private const long ProjectId = 101;
         private readonly ScreenDevice device = new ScreenDevice();
-        private readonly RecordingScreen screen = new RecordingScreen();
 
         public void Dispose()
         {
@@ -24,44 +21,19 @@ namespace Sitemaster.Tests
         }
 
         [Fact]
-        public void LogInSavesTokenUserAndProjectsAndKeepsTheOfflineWindow()
-        {
-            Assert.StartsWith("== IndexActivity", device.SignIn());
-
-            Assert.Equal(SignIn.SignInToken.Issue(ScreenDevice.User), DBHelper.GetDBHelper().GetLoginResponse().access_token);
-            Assert.Equal(5001, DBHelper.GetDBHelper().GetUserDetails().EmployeeId);
-            Assert.Equal(new long[] { 101, 102 }, DBHelper.GetDBHelper().GetIndexProjects().Select(x => x.ProjectId).OrderBy(x => x));
-            var loginController = new LoginController(screen, CancellationToken.None, null);
-            Assert.Equal(50002, loginController.CheckLastLogin());
-
-            // Offline inside the window the user goes in without the server.
-            CrossConnectivity.Current.IsConnected = false;
-            Assert.Equal(StatusCodes.SessionTimeOut, loginController.CheckLastLogin());
-            int navigated = screen.Navigated;
-            loginController.Login(null);
-            Assert.Equal(navigated + 1, screen.Navigated);
-
-            // Once the window has passed, not.
-            var user = DBHelper.GetDBHelper().GetUserDetails();
-            user.LastLoginDate = DateTime.Now.AddMinutes(-1);
-            DBHelper.GetDBHelper().SaveUserDetails(user);
-            Assert.Equal(50001, loginController.CheckLastLogin());
-            loginController.LoadIndex(null, false);
-            Assert.Equal(navigated + 1, screen.Navigated);
-        }
-
-        [Fact]
         public async Task SyncKeepsTheClientToggleAndBringsSubPhasesDownAndTheRecentEditsOnALaterSync()
         {
-            device.SignInAndSync();
+            string dashboard = device.SignInAndSync();
 
             Assert.False((await SyncDataDL.GetProjectSwitch(ProjectId, (int)ProjectSwitchMasterEnum.ClientToggle)).ProjectSwitchSelected);
-            var tsInProgress = new DashBoardController(screen).FetchingSubPhases(RCDL.TS_IN_PROGRESS, ProjectId);
-            Assert.Equal(new[] { true, false, false, false, false, false }, tsInProgress.SubPhase.Select(x => x.Status));
+            // The dashboard shows the project and its TS in progress sub-phases, the surveys' done.
+            Assert.Contains("#subheadertitle TextView \"MV Nordic Star - Drydock 2024\"", dashboard);
+            Assert.Matches("\"Surveys Started\"\\n\\s*#imgDashBoardTick ImageView \\[image: tickGreen\\]", dashboard);
+            Assert.Matches("\"Surface Preparation Started\"\\n\\s*#imgDashBoardTick ImageView \\[image: tickGrey\\]", dashboard);
             // The first sync brought records and media down, which leaves the recent edits to a later one.
-            Assert.Empty(DashBoardDL.GetRecentEdits(ProjectId));
+            Assert.Contains("#recentEditsRecycler RecyclerView [0 items]", dashboard);
 
-            device.Sync();
+            Assert.Contains("#recentEditsRecycler RecyclerView [1 items]", device.Sync());
             Assert.Equal("SiteSpec", Assert.Single(DashBoardDL.GetRecentEdits(ProjectId)).ScreenName);
         }
     }

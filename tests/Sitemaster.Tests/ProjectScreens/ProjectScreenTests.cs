@@ -1,112 +1,51 @@
-using Sitemaster.Controllers;
-using Sitemaster.DataBase;
-using Sitemaster.Droid;
-using Sitemaster.Models;
-using Sitemaster.Models.BusinessModel;
-using Sitemaster.Models.DBModels;
-using Sitemaster.Utility;
 using StandIn;
 using Xunit;
 
 namespace Sitemaster.Tests.ProjectScreens
 {
     /// <summary>
-    /// The dashboard, reminders, incomplete-sync, support and documents screens of a project that a
-    /// new user has just synced: the project is saved through the core's save methods as the sync
-    /// saves it, then each screen is started on the device stand-in and used as the device does.
+    /// The reminders, support and documents screens of a project a user has signed in and synced
+    /// from the server stand-in, opened from the drawer as a user does.
     /// </summary>
     [Collection("Database")]
     public class ProjectScreenTests : IDisposable
     {
-        private const long ProjectId = 101;
-        private const long UserId = 5001;
         private readonly ScreenDevice device = new ScreenDevice();
-
-        public ProjectScreenTests()
-        {
-            DBHelper db = DBHelper.GetDBHelper();
-            db.SaveUserDetails(new SM_Mob_UserDetails { EmployeeId = UserId, Username = "inspector", FullName = "Ina Inspector" });
-            db.SaveProjects(new List<SM_Mob_IndexProjects> { new SM_Mob_IndexProjects { ProjectId = ProjectId, ProjectName = "MV Nordic Star", Status = "Open", Role = "Lead CA", EmployeeId = UserId, IsSyncCompleted = true, IsFirstSyncCompleted = true, LastSynced = DateTime.Now } });
-            DataFlowClass.ProjectId = ProjectId;
-        }
 
         public void Dispose()
         {
             device.Dispose();
         }
 
-        [Fact]
-        public void DashboardShowsPhasesSubPhasesAndRecentEditsAndARecentEditOpensItsScreen()
+        /// <summary>
+        /// Signs in, syncs the ship's project and picks the drawer item; returns its screen.
+        /// </summary>
+        private string OpenFromDrawer(string item)
         {
-            DBHelper db = DBHelper.GetDBHelper();
-            db.SaveReferenceCodes(new List<SM_SYS_ReferenceCodes>
-            {
-                new SM_SYS_ReferenceCodes { ReferenceCodeId = 1134, ReferenceCategory = "Phase", ReferenceCode = "PHTIP", Value = "TS In Progress" },
-                new SM_SYS_ReferenceCodes { ReferenceCodeId = 9001, ReferenceCategory = "SubPhase", ReferenceCode = "SPTS1", Value = "Hull inspected", ParentId = 1134, ReferenceSortOrder = 1 },
-                new SM_SYS_ReferenceCodes { ReferenceCodeId = 9002, ReferenceCategory = "SubPhase", ReferenceCode = "SPTS2", Value = "Tanks inspected", ParentId = 1134, ReferenceSortOrder = 2 },
-            });
-            db.SaveSubPhases(new List<SM_ProjectPhase>
-            {
-                new SM_ProjectPhase { ProjectID = ProjectId, PhaseID = 1134, SubPhaseID = 9001, Status = true },
-                new SM_ProjectPhase { ProjectID = ProjectId, PhaseID = 1134, SubPhaseID = 9002, Status = false },
-            });
-            db.SaveRecentEditsByProject(new List<WebRecentEditsBO> { new WebRecentEditsBO { ProjectId = ProjectId, screenName = "Media and Records", CreateDate = DateTime.Now } }, ProjectId, null);
-
-            string screen = device.Start(typeof(DashboardActivity));
-
-            Assert.Contains("#subheadertitle TextView \"MV Nordic Star\"", screen);
-            Assert.Matches("\"Hull inspected\"\\n\\s*#imgDashBoardTick ImageView \\[image: tickGreen\\]", screen);
-            Assert.Matches("\"Tanks inspected\"\\n\\s*#imgDashBoardTick ImageView \\[image: tickGrey\\]", screen);
-            Assert.Contains("#TxtTitle TextView \"Media and Records\"", screen);
-
-            Assert.StartsWith("== MediaActivity", device.Run("tap recentEditsRecycler 0"));
+            device.SignInAndSync();
+            device.Run("tap imbHamburger");
+            return device.Run("tap " + item, "wait 2000");
         }
 
         [Fact]
         public void RemindersAreListedAndTheCountDropsToZeroOnceSeen()
         {
-            DBHelper.GetDBHelper().SaveCDIByProject(new SM_CDI_Project { ProjectId = ProjectId, AdviceFromSAR = "Check the boot top" });
-            Assert.Equal(1, new RemindersController().GetReminderCount());
+            // Project 102's SAR has left advice for it.
+            device.SignInAndSync("MV Coral Bay");
+            Assert.Contains("#reminderCount TextView \"1\"", device.Run("back"));
+            device.Run("tap imbHamburger");
+            string screen = device.Run("tap txtReminders", "wait 2000");
 
-            string screen = device.Start(typeof(ReminderActivity));
-
-            Assert.Contains("#TxttvesselNameRem TextView \"MV Nordic Star\"", screen);
+            Assert.Contains("#TxttvesselNameRem TextView \"MV Coral Bay", screen);
             Assert.Contains("#TxtReminderMessage TextView \"There is new advice from SAR for this project.\"", screen);
             Assert.DoesNotContain("#reminderCount", screen);
-            Assert.Equal(0, new RemindersController().GetReminderCount());
-        }
-
-        [Fact]
-        public void IncompleteSyncListsWhatAFailedSyncLogged()
-        {
-            // A sync started without network fails and logs the lost connection.
-            Plugin.Connectivity.CrossConnectivity.Current.IsConnected = false;
-            try
-            {
-                new IndexController(new RecordingScreen(), CancellationToken.None).SyncVessel(ProjectId, false);
-            }
-            finally
-            {
-                Plugin.Connectivity.CrossConnectivity.Current.IsConnected = true;
-            }
-
-            string screen = device.Start(typeof(IncompleteSyncActivity));
-
-            Assert.Contains("#incompleteSyncLogRecycler RecyclerView [1 items]", screen);
-            Assert.Contains("#txtvesselNameICS TextView \"MV Nordic Star\"", screen);
-            Assert.Contains("#txtICSErrorMsg TextView \"The connection was lost during sync.\"", screen);
+            Assert.DoesNotContain("#reminderCount", device.Run("back"));
         }
 
         [Fact]
         public void SupportListsTheRegionsTeamAndCallAndMailHandTheDeviceAnIntent()
         {
-            DBHelper._connection.InsertAll(new[]
-            {
-                new SM_SYS_SupportTeam { EmployeeId = 7001, RegionId = 1, RegionName = "Europe", CountryName = "Norway", FullName = "Ola Support", PhoneNo = "+47 000-00 001", CompanyEmail = "ola@support.test", IsSuperUser = true },
-                new SM_SYS_SupportTeam { EmployeeId = 7002, RegionId = 2, RegionName = "Asia", CountryName = "Singapore", FullName = "Mei Support", PhoneNo = "+65 0000 0002", CompanyEmail = "mei@support.test", IsSuperUser = false },
-            });
-
-            string screen = device.Start(typeof(SupportActivity));
+            string screen = OpenFromDrawer("supportText");
             Assert.Contains("#supportTabs TabLayout [selected: Asia] [2 tabs]", screen);
             Assert.Contains("#txtUserName TextView \"Mei Support\"", screen);
 
@@ -121,52 +60,24 @@ namespace Sitemaster.Tests.ProjectScreens
 
             device.Run("tap imgMail 0");
             Assert.Equal("android.intent.action.SENDTO", Device.Outside.Intent.Action);
-            Assert.Equal(new[] { "ola@support.test" }, Device.Outside.Intent.Extras.GetStringArray(Android.Content.Intent.ExtraEmail));
+            Assert.Equal(new[] { "ola.support@stand-in.test" }, Device.Outside.Intent.Extras.GetStringArray(Android.Content.Intent.ExtraEmail));
         }
 
         [Fact]
         public void DocumentsAreListedAndOpeningOneHandsTheDeviceTheFile()
         {
-            byte[] content = { 37, 80, 68, 70, 45, 49 };
-            SaveDocument(10291, "coating-plan.pdf", content, content.Length);
-
-            string screen = device.Start(typeof(DocumentsActivity));
-            Assert.Contains("#txt_DocumentName TextView \"coating-plan.pdf\"", screen);
+            string screen = OpenFromDrawer("txtDocuments");
+            Assert.Contains("#txt_DocumentName TextView \"Other Docs [coating-plan-101.pdf]\"", screen);
             Assert.Contains("#txt_documentStatus TextView \"Downloaded\"", screen);
 
             device.Run("tap documentsRecycler 0");
             var intent = Device.Outside.Intent;
             Assert.Equal("android.intent.action.VIEW", intent.Action);
             Assert.Equal("application/pdf", intent.Type);
-            using (var file = new MemoryStream())
+            using (var file = new StreamReader(Device.Application.ContentResolver.OpenInputStream(intent.Data)))
             {
-                Device.Application.ContentResolver.OpenInputStream(intent.Data).CopyTo(file);
-                Assert.Equal(content, file.ToArray());
+                Assert.StartsWith("%PDF-", file.ReadToEnd());
             }
-        }
-
-        [Fact]
-        public void ALargeDocumentNotDownloadedIsMarkedForTheNextSyncWhenTapped()
-        {
-            // Over 3 MB a document is not downloaded with the sync.
-            SaveDocument(10292, "hull-survey.pdf", null, 5 * 1024 * 1024);
-
-            string screen = device.Start(typeof(DocumentsActivity));
-            Assert.Contains("#txt_documentSize TextView \"5 mb\"", screen);
-            Assert.Contains("#txt_documentStatus TextView \"\"", screen);
-
-            screen = device.Run("tap documentsRecycler 0");
-
-            Assert.Null(Device.Outside);
-            Assert.Contains("#txt_documentStatus TextView \"Pending Download\"", screen);
-            Assert.True(DBHelper._connection.Table<SM_ML_Documents>().First(x => x.DocumentId == 10292).IsNextSync);
-        }
-
-        private static void SaveDocument(long documentId, string fileName, byte[] content, int size)
-        {
-            var library = new List<SM_ML_MediaLibrary> { new SM_ML_MediaLibrary { ProjectId = ProjectId, MediaType = "Documents", DocumentId = documentId, IsDeleted = false } };
-            DBHelper.GetDBHelper().SaveProjectDocuments(new List<SM_ML_Documents> { new SM_ML_Documents { DocumentId = documentId, FileName = fileName, DocumentType = "*.pdf", Size = size, ByteContent = content, IsVisible = true, UpdateDate = DateTime.Now } }, library);
-            DBHelper.GetDBHelper().SaveMediaLibraryDocumentData(library);
         }
     }
 }

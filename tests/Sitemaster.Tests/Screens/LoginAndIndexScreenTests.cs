@@ -59,6 +59,11 @@ namespace Sitemaster.Tests.Screens
             Assert.StartsWith("== IndexActivity", screen);
             Assert.Contains("#ShipName TextView \"MV Nordic Star - Drydock 2024\"", screen);
             Assert.Contains("#ShipName TextView \"MV Coral Bay - Newbuilding\"", screen);
+
+            // Offline inside the offline window, a later start opens the list without the server.
+            device.Run("network off");
+            device.StartApp();
+            Assert.StartsWith("== IndexActivity", device.Run("wait 30000"));
         }
 
         [Fact]
