@@ -141,6 +141,13 @@ namespace Sitemaster.Tests.Screens
             Assert.Contains("#syncThirdMessage TextView \"" + ResourceConstants.CONNECTION_LOST + "\"", screen);
             Assert.StartsWith("== DashboardActivity", device.Run("tap btnSyncGoBack"));
             Assert.Contains("#conflictCount TextView \"1\"", device.Run("back"));
+
+            // The incomplete-sync screen lists what the failed sync logged.
+            device.Run("tap imbHamburger");
+            screen = device.Run("tap txtIncompleteSync", "wait 2000");
+            Assert.Contains("#incompleteSyncLogRecycler RecyclerView [1 items]", screen);
+            Assert.Contains("#txtvesselNameICS TextView \"MV Nordic Star", screen);
+            Assert.Contains("#txtICSErrorMsg TextView \"The connection was lost during sync.\"", screen);
         }
 
         [Fact]
