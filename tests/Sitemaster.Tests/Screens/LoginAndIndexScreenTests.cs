@@ -58,6 +58,11 @@ namespace Sitemaster.Tests.Screens
             Assert.StartsWith("== IndexActivity", screen);
             Assert.Contains("#ShipName TextView \"MV Nordic Star - Drydock 2024\"", screen);
             Assert.Contains("#ShipName TextView \"MV Coral Bay - Newbuilding\"", screen);
+
+            // Offline inside the offline window, a later start opens the list without the server.
+            device.Run("network off");
+            device.StartApp();
+            Assert.StartsWith("== IndexActivity", device.Run("wait 30000"));
         }
 
         [Fact]
@@ -136,6 +141,13 @@ namespace Sitemaster.Tests.Screens
             Assert.Contains("#conflictCount TextView \"1\"", screen);
             Assert.StartsWith("== DashboardActivity", device.Run("tap btnSyncGoBack"));
             Assert.Contains("#conflictCount TextView \"1\"", device.Run("back"));
+
+            // The incomplete-sync screen lists what the failed sync logged.
+            device.Run("tap imbHamburger");
+            screen = device.Run("tap txtIncompleteSync", "wait 2000");
+            Assert.Contains("#incompleteSyncLogRecycler RecyclerView [1 items]", screen);
+            Assert.Contains("#txtvesselNameICS TextView \"MV Nordic Star", screen);
+            Assert.Contains("#txtICSErrorMsg TextView \"The connection was lost during sync.\"", screen);
         }
 
         [Fact]
