@@ -34,21 +34,14 @@ namespace Sitemaster.Tests.MapScreens
             screen = device.Run("tap hullprogressbutton");
             Assert.Equal(typeof(HullMPHLVActivity), Device.Top.GetType());
             Assert.Contains("#txtWorkstepName TextView \"CC_SURVEY\"", screen);
+            ProgressClosesWithItsButtonAndWithBack("hullprogressbutton", "worksteprefreshbtn", "#txtWorkstepName");
         }
 
         [Fact]
         public void AZoneMapsProgressClosesWithItsButtonAndWithBack()
         {
             device.OpenFlatBottomMap();
-            string screen = device.Run("tap btnSurveyProgress");
-            Assert.Contains("#ProgressWorkstepRecyclerView RecyclerView", screen);
-            screen = device.Run("tap closebtn");
-            Assert.DoesNotContain("#ProgressWorkstepRecyclerView", screen);
-
-            device.Run("tap btnSurveyProgress");
-            screen = device.Run("back");
-            Assert.DoesNotContain("#ProgressWorkstepRecyclerView", screen);
-            Assert.Equal(typeof(LLVFlatBottomActivity), Device.Top.GetType());
+            ProgressClosesWithItsButtonAndWithBack("btnSurveyProgress", "closebtn", "#ProgressWorkstepRecyclerView RecyclerView");
         }
 
         [Fact]
@@ -58,14 +51,17 @@ namespace Sitemaster.Tests.MapScreens
             device.Run("tab hlv_tabs_header 2", "tap HLVListView 0");
             string screen = device.Until("TextView \"CH 1\"");
             Assert.Contains("#headertitle TextView \"Cargo Holds\"", screen);
+            ProgressClosesWithItsButtonAndWithBack("cargo_hold_btn", "bt_close", "#hamburgernav_view NavigationView");
             device.Run("tap \"CH 1\"");
             device.Until("#chkBox CheckBox");
             Assert.Equal(typeof(LLVFlatBottomTankActivity), Device.Top.GetType());
+            ProgressClosesWithItsButtonAndWithBack("progressBtn", "drawer_close_sp", "#hamburgernav_view NavigationView");
             screen = device.Run("check chkBox", "tap createInspectionBtn");
             Assert.Contains("#txtSelectedZones TextView \"Hold Bulkhead\"", screen);
 
             OpenBallastTankMap();
             Assert.Equal(typeof(LLVBallastTankActivity), Device.Top.GetType());
+            ProgressClosesWithItsButtonAndWithBack("hamburgernav_button", "btn_close", "#hamburgernav_view NavigationView");
             screen = device.Run("check chkBox", "tap btnCreateInspectionBELRANIX");
             Assert.Contains("#txtSelectedZones TextView \"Bottom Plating\"", screen);
             Assert.Equal(10222, DataFlowClass.HullMapId.Value);
@@ -121,6 +117,21 @@ namespace Sitemaster.Tests.MapScreens
             string screen = device.Run("tap \"CH 2\"");
             Assert.Equal(typeof(CargoHoldMPHLVActivity), Device.Top.GetType());
             Assert.Contains("#message TextView \"Please assign the LLV for the selected tank in Property Maps Module \"", screen);
+        }
+
+        /// <summary>
+        /// The map's work-step progress drawer opens with its button and closes with its Close
+        /// button, then with back, the map staying open.
+        /// </summary>
+        void ProgressClosesWithItsButtonAndWithBack(string progressButton, string closeButton, string drawer)
+        {
+            Type map = Device.Top.GetType();
+            Assert.Contains(drawer, device.Run("tap " + progressButton));
+            Assert.DoesNotContain(drawer, device.Run("tap " + closeButton));
+
+            device.Run("tap " + progressButton);
+            Assert.DoesNotContain(drawer, device.Run("back"));
+            Assert.Equal(map, Device.Top.GetType());
         }
 
         /// <summary>Ballast tanks, their main position, then WBT 1 P's map once it has loaded.</summary>

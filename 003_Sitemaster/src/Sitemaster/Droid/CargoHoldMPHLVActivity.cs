@@ -881,7 +881,7 @@ namespace Sitemaster.Droid
             bt_cancel.Click += (a, b) =>
             {
                 ismMMenuDrawerOpened = false;
-                CloseWorkstepProgress();
+                mMenuDrawer.CloseDrawer(GravityCompat.End);
             };
 
         }
@@ -920,7 +920,7 @@ namespace Sitemaster.Droid
             if (ismMMenuDrawerOpened)
             {
                 ismMMenuDrawerOpened = false;
-                CloseWorkstepProgress();
+                mMenuDrawer.CloseDrawer(GravityCompat.End);
             }
             else if (isZoomed)
             {

@@ -407,7 +407,7 @@ namespace Sitemaster.Droid
             worksteprefreshbtn.Click += (a, b) =>
             {
                 ismMMenuDrawerOpened = false;
-                CloseWorkstepProgress();
+                mMenuDrawer.CloseDrawer(GravityCompat.End);
             };
         }
         async void LoadDataAsync()

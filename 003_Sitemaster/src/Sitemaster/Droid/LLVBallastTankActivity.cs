@@ -331,7 +331,7 @@ namespace Sitemaster.Droid
             btnclose.Click += (object a, EventArgs b) =>
             {
                 ismMMenuDrawerOpened = false;
-                CloseWorkstepProgress();
+                mMenuDrawer.CloseDrawer((int)GravityFlags.End);
             };
         }
 
@@ -964,7 +964,7 @@ namespace Sitemaster.Droid
             if (ismMMenuDrawerOpened)
             {
                 ismMMenuDrawerOpened = false;
-                CloseWorkstepProgress();
+                mMenuDrawer.CloseDrawer((int)GravityFlags.End);
             }
             else if (cameraWindow != null && cameraWindow.IsShowing)
             {

@@ -76,7 +76,7 @@ namespace Sitemaster.Droid
 			if (ismMMenuDrawerOpened)
 			{
 				ismMMenuDrawerOpened = false;
-				CloseWorkstepProgress();
+				mMenuDrawer.CloseDrawer((int)GravityFlags.End);
 			}
 			else
 			{
@@ -318,7 +318,7 @@ namespace Sitemaster.Droid
 			closeBtn.Click += (a, b) =>
 			{
 				ismMMenuDrawerOpened = false;
-				CloseWorkstepProgress();
+				mMenuDrawer.CloseDrawer((int)GravityFlags.End);
 
 			};
 		}
