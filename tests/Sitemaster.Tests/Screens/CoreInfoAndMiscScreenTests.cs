@@ -148,7 +148,13 @@ namespace Sitemaster.Tests.Screens
 
             // Its survey saved with back, it is listed; picked and deleted, it goes.
             screen = device.Run("type txt_IRP_System_Area 250", "type SPACedtInspectionProgress 100", "back");
+            Assert.Contains("#nspccsShipTitle1 TextView \"Double Bottom/Non Spec CCS\"", screen);
             Assert.Contains("#nspccsShipTitle2 TextView \"Ballast Tanks > Double Bottom\"", screen);
+            // A tap with nothing picked opens it again.
+            screen = device.Run("tap nspccsListView 0");
+            Assert.DoesNotContain("!!", screen);
+            Assert.StartsWith("== SequentialInspectionProcess", screen);
+            device.Run("back");
             screen = device.Run("longtap nspccsListView 0", "tap btnDeleteNSPCCS");
             Assert.DoesNotContain("#nspccsShipTitle2 TextView \"Ballast Tanks > Double Bottom\"", screen);
         }

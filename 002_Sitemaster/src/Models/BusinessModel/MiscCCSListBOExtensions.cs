@@ -10,7 +10,8 @@ namespace Sitemaster.Models.BusinessModel
     public static class MiscCCSListBOExtensions
     {
         /// <summary>
-        /// The position reads "group > position > sub position > free text", skipping empty parts.
+        /// The position reads "group > position > sub position > free text", skipping empty parts; the
+        /// task is named by the innermost part: free text, sub position, tank image, else position.
         /// </summary>
         public static MiscCCSListBO convertToMiscCCSListBOExmiscccsinfoExLs(this SM_IR_InspectionRecords record, SM_SS_SystemPositions systemPosition, string subPosition1FreeText,
             string subPosition1, string position, IEnumerable<string> largePlansPicPaths, string positionalGroup, string tankImageName)
@@ -32,6 +33,7 @@ namespace Sitemaster.Models.BusinessModel
                 IsTank = record.HullMapId == null && record.IRLLVImageId != null,
                 IsOtherPosition = record.HullMapId == null && record.IRLLVImageId == null,
                 Position = string.Join(" > ", new[] { positionalGroup, position, subPosition1, subPosition1FreeText }.Where(x => !string.IsNullOrEmpty(x))),
+                TaskName = new[] { subPosition1FreeText, subPosition1, tankImageName, position }.FirstOrDefault(x => !string.IsNullOrEmpty(x)),
                 TankName = tankImageName,
                 CCSReportStatus = systemPosition.CCSReportStatus
             };

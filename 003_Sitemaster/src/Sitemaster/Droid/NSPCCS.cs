@@ -155,8 +155,6 @@ namespace Sitemaster.Droid
         public void SelectedData(int index, View selectedView)
         {
             selectedMiscIndex = index;
-            // The row keeps its index so a later tap on it can let it go.
-            selectedView.Tag = index;
             btnDeleteNSPCCS.Visibility = index == -1 ? ViewStates.Gone : ViewStates.Visible;
         }
 
@@ -165,6 +163,8 @@ namespace Sitemaster.Droid
         /// </summary>
         public void onRecyclerviewItemClick(View view, int position)
         {
+            // The row keeps its index, so the list lets the record go when it is the one picked.
+            view.Tag = position;
             if (!hasClicked || position < 0)
             {
                 return;
