@@ -164,7 +164,10 @@ namespace Sitemaster.Tests.Screens
         {
             int before = NonSpecPositions().Count;
             OpenFromDrawer("txtMisc");
-            device.Run("tap misListview 0", "pick spinnerPositionalGroup 2", "pick spinnerMainPosition 2");
+            // Another group offers its own main positions, none picked yet.
+            device.Run("tap misListview 0", "pick spinnerPositionalGroup 1", "pick spinnerMainPosition 3");
+            Assert.Contains("#spinnerMainPosition Spinner [selected: Select]", device.Run("pick spinnerPositionalGroup 2"));
+            device.Run("pick spinnerMainPosition 2");
 
             string screen = device.Run("tap btnSaveNSPCCS");
 

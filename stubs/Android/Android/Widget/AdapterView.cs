@@ -277,7 +277,7 @@ namespace Android.Widget
 
         internal override void OnAdapterSet()
         {
-            next = Count > 0 ? Math.Min(Math.Max(next, 0), Count - 1) : InvalidPosition;
+            next = Count > 0 ? 0 : InvalidPosition;
             selected = InvalidPosition;
         }
 
