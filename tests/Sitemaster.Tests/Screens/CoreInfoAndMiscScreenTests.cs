@@ -151,7 +151,13 @@ namespace Sitemaster.Tests.Screens
 
             // Its survey saved with back, it is listed; picked and deleted, it goes.
             screen = device.Run("type txt_IRP_System_Area 250", "type SPACedtInspectionProgress 100", "back");
+            Assert.Contains("#nspccsShipTitle1 TextView \"Double Bottom/Non Spec CCS\"", screen);
             Assert.Contains("#nspccsShipTitle2 TextView \"Ballast Tanks > Double Bottom\"", screen);
+            // A tap with nothing picked opens it again.
+            screen = device.Run("tap nspccsListView 0");
+            Assert.DoesNotContain("!!", screen);
+            Assert.StartsWith("== SequentialInspectionProcess", screen);
+            device.Run("back");
             screen = device.Run("longtap nspccsListView 0", "tap btnDeleteNSPCCS");
             Assert.DoesNotContain("#nspccsShipTitle2 TextView \"Ballast Tanks > Double Bottom\"", screen);
         }
@@ -161,7 +167,10 @@ namespace Sitemaster.Tests.Screens
         {
             int before = NonSpecPositions().Count;
             OpenFromDrawer("txtMisc");
-            device.Run("tap misListview 0", "pick spinnerPositionalGroup 2", "pick spinnerMainPosition 2");
+            // Another group offers its own main positions, none picked yet.
+            device.Run("tap misListview 0", "pick spinnerPositionalGroup 1", "pick spinnerMainPosition 3");
+            Assert.Contains("#spinnerMainPosition Spinner [selected: Select]", device.Run("pick spinnerPositionalGroup 2"));
+            device.Run("pick spinnerMainPosition 2");
 
             string screen = device.Run("tap btnSaveNSPCCS");
 
