@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Android.App;
+using Android.Content;
 using Android.Content.PM;
 using Android.OS;
 using Android.Views;
@@ -8,25 +9,38 @@ using AndroidX.RecyclerView.Widget;
 using Sitemaster.Constants;
 using Sitemaster.Controllers;
 using Sitemaster.DataBase;
+using Sitemaster.Droid.UI.Fragments;
 using Sitemaster.Droid.UI.Views;
 using Sitemaster.Interfaces;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Utility;
+using SwipeMenuDemo.SwipeToMore;
 
 namespace Sitemaster.Droid
 {
     /// <summary>
     /// The map of an other position or secondary system: a position without zones, so it shows
-    /// the position's inspection records. A long press selects a record, which can be deleted
-    /// after a confirmation.
+    /// the position's inspection records. The create button offers a secondary system's next
+    /// task types (CreateInspectionActivity) and a row's swipe menu edits its record, as a zone's
+    /// map and record list do. A long press selects a record, which can be deleted after a
+    /// confirmation.
     /// </summary>
     [Activity(Label = "SecondarySystemLLVActivity", Theme = "@style/PopMenuTheme", MainLauncher = false, ScreenOrientation = ScreenOrientation.Landscape)]
-    public class SecondarySystemLLVActivity : BaseActivity, IUpdateScreen, DeleteIR_Interface
+    public class SecondarySystemLLVActivity : BaseActivity, IUpdateScreen, DeleteIR_Interface, SwipeHelper.UnderlayButtonClickListener
     {
+        /// <summary>
+        /// The index ZoneFragment.SwipeHelperChild gives a row's edit button.
+        /// </summary>
+        private const int SWIPE_EDIT = 2;
         HLV_LLVController hLV_LLVController;
         IRCommonDL iRCommonDL;
         RecyclerView recordsView;
         Button deleteRecordButton;
+        ImageButton createInspectionbtn;
+        /// <summary>
+        /// One list for the screen's life: the swipe menu keeps the list it was given.
+        /// </summary>
+        readonly List<InspectionRecordBO> records = new List<InspectionRecordBO>();
         ZoneFragmentAdapter recordsAdapter;
         ZoneFragmentAdapter selectedAdapter;
         SystemPositionsBO systemPosition;
@@ -45,6 +59,13 @@ namespace Sitemaster.Droid
             recordsView.SetLayoutManager(new LinearLayoutManager(this));
             deleteRecordButton = FindViewById<Button>(Resource.Id.btnDeleteRecord);
             deleteRecordButton.Click += DeleteRecordButton_Click;
+            createInspectionbtn = FindViewById<ImageButton>(Resource.Id.createInspectionbtn);
+            createInspectionbtn.Click += CreateInspectionbtn_Click;
+            // Records of a deleted or cancelled system are read-only, as on a zone's record list.
+            if (systemPosition == null || (!systemPosition.IsDeleted && !systemPosition.IsCancelled.GetValueOrDefault()))
+            {
+                new ZoneFragment.SwipeHelperChild(0, ItemTouchHelper.Left, this, null, recordsView, this, records).attachToRecyclerView(recordsView);
+            }
             InitializeToolBar(systemPosition?.SystemName, Intent.GetStringExtra("SubHeader"));
         }
 
@@ -58,10 +79,61 @@ namespace Sitemaster.Droid
         void LoadRecords()
         {
             OnSelectionOfInspectionRecord(false, null);
-            List<InspectionRecordBO> records = IRCommonDL.GetLLVIRLog(DataFlowClass.ProjectId, 0, DataFlowClass.SystemId, true);
+            records.Clear();
+            records.AddRange(IRCommonDL.GetLLVIRLog(DataFlowClass.ProjectId, 0, DataFlowClass.SystemId, true));
             recordsAdapter = new ZoneFragmentAdapter(records, this, this, false, false, systemPosition != null && systemPosition.IsDeleted, systemPosition != null && systemPosition.IsCancelled.GetValueOrDefault(), isOtherPosition);
             recordsAdapter.deleteIR = this;
             recordsView.SetAdapter(recordsAdapter);
+        }
+
+        /// <summary>
+        /// Offers the task types that may follow on the secondary system, once the phases before
+        /// the inspections are done.
+        /// </summary>
+        void CreateInspectionbtn_Click(object sender, System.EventArgs e)
+        {
+            if (!HLV_LLVController.GetInspectionStatus(DataFlowClass.ProjectId))
+            {
+                new DialogViews(this).ShowError(Utility.GetLocalizedString(this, "IncompletePreceedingSubPh"), false);
+                return;
+            }
+            DataFlowClass.HullMapId = 0;
+            DataFlowClass.TankId = 0;
+            DataFlowClass.SelectedZones = hLV_LLVController.GetSecondaryPositions(DataFlowClass.ProjectId).Find(x => x.IrSysPosId == DataFlowClass.SystemId)?.NextInspectionSteps;
+            var intent = new Intent(this, typeof(CreateInspectionActivity));
+            intent.PutExtra(CreateInspectionActivity.SELECTED_ZONE, systemPosition?.SystemName);
+            intent.PutExtra(BELRANIXConstants.IS_HULL, false);
+            intent.PutExtra(BELRANIXConstants.IS_TANK, false);
+            intent.PutExtra(BELRANIXConstants.IS_OTHER_POSITION, isOtherPosition);
+            StartActivity(intent);
+        }
+
+        /// <summary>
+        /// The edit button of a row's swipe menu opens its record in the editor.
+        /// </summary>
+        public void onSwipeButtonClick(int position, int index)
+        {
+            if (index != SWIPE_EDIT)
+            {
+                return;
+            }
+            var record = records[position];
+            DataFlowClass.TaskTypeCode = record.TaskTypeCode ?? 0;
+            DataFlowClass.HullMapId = 0;
+            DataFlowClass.TankId = 0;
+            DataFlowClass.TypeOfEdit = "Edit";
+            var intent = new Intent(this, typeof(SequentialInspectionProcess));
+            intent.PutExtra(BELRANIXConstants.IS_HULL, false);
+            intent.PutExtra(BELRANIXConstants.IS_TANK, false);
+            intent.PutExtra(BELRANIXConstants.IS_OTHER_POSITION, isOtherPosition);
+            intent.PutExtra(BELRANIXConstants.INSPECTION_RECORD_KEY, record.InspectionRecordsID);
+            intent.PutExtra(BELRANIXConstants.IS_EDIT, "Edit");
+            intent.PutExtra("ZoneName", systemPosition?.SystemName);
+            BaseFragment.isOtherPositions = isOtherPosition;
+            BaseFragment.isHull = false;
+            BaseFragment.isTank = false;
+            BaseFragment.isNonSpecCCS = false;
+            StartActivity(intent);
         }
 
         /// <summary>
