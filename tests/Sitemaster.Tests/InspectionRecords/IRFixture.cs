@@ -11,7 +11,7 @@ namespace Sitemaster.Tests.InspectionRecords
 {
     /// <summary>
     /// A fresh local database as a synced project leaves it: the inspector, a site spec with one
-    /// main and one secondary position, the task types in work-step order and the reference codes
+    /// main and one surveyed position, the task types in work-step order and the reference codes
     /// the record controllers look up. DBHelper keeps its connection in static fields, so each
     /// test gets its own file.
     /// </summary>
@@ -24,7 +24,6 @@ namespace Sitemaster.Tests.InspectionRecords
         public const long EmployeeId = 9001;
         public const long PersonId = 9101;
         public const long MainPosition = 601;
-        public const long SecondaryPosition = 602;
         public const long SurveyPosition = 603;
 
         public IRFixture()
@@ -40,7 +39,6 @@ namespace Sitemaster.Tests.InspectionRecords
             db.InsertOrReplace(new SM_SS_SiteSpecMenu { ProjectId = ProjectId, SiteSpecId = 501, SiteSpecMainId = 1, RevisionNumber = 1, SequenceNumber = 1 });
             db.Insert(new SM_SS_SystemPositions { ProjectId = ProjectId, SiteSpecId = 501, IrSysPosId = MainPosition, MainCoatingSystemId = 701, PositionalGroup = Code("SPGEI", "PositionalGroup"), SubPosition1 = 1, LVUploadId = 1, SysPosEstArea = 200 });
             db.Insert(new SM_SS_SystemPositions { ProjectId = ProjectId, SiteSpecId = 501, IrSysPosId = SurveyPosition, MainCoatingSystemId = 701, PositionalGroup = Code("SPGEI", "PositionalGroup"), SubPosition1 = 3, LVUploadId = 1, SysPosEstArea = 100 });
-            db.Insert(new SM_SS_SystemPositions { ProjectId = ProjectId, SiteSpecId = 501, IrSysPosId = SecondaryPosition, MinorCoatingSystemId = 702, PositionalGroup = Code("SPGEI", "PositionalGroup"), SubPosition1 = 2, LVUploadId = 1 });
             string[] taskTypes = { "FWCSR:FW_CLEAN", "AFPSR:AFP_SURVEY", "CCSSR:CC_SURVEY", "SRPSR:SURF_PREP", "ACSR1:COAT_1_APPLY", "DCSR1:COAT_1_DRY", "FISNP:FINAL" };
             for (int i = 0; i < taskTypes.Length; i++)
             {

@@ -13,10 +13,9 @@ using Xunit;
 namespace Sitemaster.Tests.InspectionRecords
 {
     /// <summary>
-    /// Records through the record controllers, as the record screens drive them: the kinds that no
+    /// Records through the record controllers, as the record screens drive them: the kind that no
     /// screen reaches on the server's data (fresh water cleaning, which the project's site spec
-    /// does not ask for, and the secondary systems' records, which no screen creates) stored and
-    /// read back, and the checks a record must pass to be stored.
+    /// does not ask for) stored and read back, and the checks a record must pass to be stored.
     /// </summary>
     [Collection("Database")]
     public class InspectionRecordTests : IDisposable
@@ -57,21 +56,12 @@ namespace Sitemaster.Tests.InspectionRecords
                     var fi = new FinalInspectionController(screen, 0);
                     fi.sM_IR_InspectionRecords.InspectionProgress = 10;
                     return fi;
-                case "FWC":
+                default:
                     IRFixture.Select(IRFixture.SurveyPosition, "FWCSR");
                     var fwc = new FWCController(screen, 0);
                     fwc.sM_IR_InspectionRecords.CoreAssessment = IRFixture.Code("FWA01", "CoreAssessment");
                     fwc.sM_IR_InspectionRecords.ContractorAction = IRFixture.Code("COA01", "ContractorAction");
                     return fwc;
-                case "SecondarySystem_SP_A":
-                    IRFixture.Select(IRFixture.SecondaryPosition, "SRPSR");
-                    return new SecondarySystem_SP_AController(screen, 0);
-                default:
-                    IRFixture.Select(IRFixture.SecondaryPosition, "FISNP");
-                    var ssfi = new SecondarySystem_FI_Controller(screen, 0);
-                    ssfi.sM_IR_InspectionRecords.InspectionDate = DateTime.Today;
-                    ssfi.sM_IR_InspectionRecords.CoreAssessment = IRFixture.Code("FIA01", "CoreAssessment");
-                    return ssfi;
             }
         }
 
@@ -97,8 +87,6 @@ namespace Sitemaster.Tests.InspectionRecords
 
         [Theory]
         [InlineData("FWC")]
-        [InlineData("SecondarySystem_SP_A")]
-        [InlineData("SecondarySystem_FI")]
         public void NewRecordIsStoredAndReadBack(string kind)
         {
             var controller = NewRecord(kind);

@@ -99,8 +99,13 @@ namespace Sitemaster.Tests.MapScreens
             Assert.Empty(device.Records("CCSSR"));
         }
 
+        /// <summary>
+        /// A secondary system's map creates its records: the rework (surface preparation and
+        /// application) first, saved with back, listed and reopened from its row's swipe menu;
+        /// then its final inspection.
+        /// </summary>
         [Fact]
-        public void SecondarySystemsListTheirPositionsAndOpenTheirMap()
+        public void SecondarySystemsListTheirPositionsAndTheirMapCreatesListsAndReopensRecords()
         {
             device.Start(typeof(HLVActivity));
             string screen = device.Run("tap HLVListView 2", "wait 1000");
@@ -110,7 +115,32 @@ namespace Sitemaster.Tests.MapScreens
             screen = device.Run("tap txtSStitle", "wait 1000");
             Assert.Equal(typeof(SecondarySystemLLVActivity), Device.Top.GetType());
             Assert.Contains("#subheadertitle TextView \"Hull > Main Deck\"", screen);
+
+            screen = device.Run("tap createInspectionbtn");
+            Assert.Contains("#lvTaskTypes ListView [1 items]", screen);
+            Assert.Contains("#txt_spinner_item TextView \"Surface Prep and Application\"", screen);
+            device.Run("tap lvTaskTypes 0", "wait 1000", "tab TBYCDI 1", "check switchOberved_Rework", "pick spnRework_Extent 1", "type edtExtent_Resurface 40",
+                "tab TBYCDI 3", "tab TBYCDI 4", "type notescontentEditText Bollards reworked");
+            screen = device.Run("back", "wait 1000");
+            Assert.Equal(typeof(SecondarySystemLLVActivity), Device.Top.GetType());
+            Assert.Contains("#zonetxt TextView \"Hull > Main Deck / 001 / SURF_PREP (100%)\"", screen);
+            Assert.Equal("Bollards reworked", Assert.Single(device.Records("SRPSR"), x => x.SSISystemPositionId == MainDeck).NotificationComment);
+
+            device.Run("swipe rvSecondarySystemRecords 0", "tap rvSecondarySystemRecords 0 end", "wait 1000");
+            Assert.Contains("#edtExtent_Resurface AutoCompleteTextView \"40\"", device.Run("tab TBYCDI 1"));
+            Assert.Contains("#notescontentEditText EditText \"Bollards reworked\"", device.Run("tab TBYCDI 4"));
+            device.Run("back", "wait 1000");
+
+            screen = device.Run("tap createInspectionbtn");
+            Assert.Contains("#lvTaskTypes ListView [1 items]", screen);
+            Assert.Contains("#txt_spinner_item TextView \"Final Inspection\"", screen);
+            screen = device.Run("tap lvTaskTypes 0", "wait 1000", "pick spn_CoreAssesment 1", "back", "wait 1000");
+            Assert.Contains("#zonetxt TextView \"Hull > Main Deck / 002 / FINAL (100%)\"", screen);
+            Assert.Single(device.Records("FISNP"), x => x.SSISystemPositionId == MainDeck);
         }
+
+        /// <summary>Project 101's secondary system on the main deck.</summary>
+        const long MainDeck = 10165;
 
         [Fact]
         public void ATankWithoutItsMapTellsToAssignIt()
