@@ -34,8 +34,8 @@ namespace Sitemaster.DataBase
                 var extent = step.ExtentFreeText == null ? null : _connection.Table<SM_SYS_FreeTextCntrl>().Where(x => x.ReferenceCodeId == step.ExtentFreeText).FirstOrDefault();
                 var notes = _connection.Table<SM_SS_SurfacePrepStepsNotes>().Where(x => x.SurfaceStepId == step.Id && x.IsDeleted == false).ToList();
                 var storedStep = stored.FirstOrDefault(x => x.SurfacePrepStepId == step.Id);
-                // A step not yet recorded has no standard picked: reference code 0, which the
-                // method and extent tab reads as a value.
+                // A step not yet recorded has no standard picked: reference code 0, the list's
+                // "Select" entry; a recorded step keeps the code it was saved with.
                 StepExtentBO stepExtent = storedStep == null ? new StepExtentBO { ReferenceCode = 0 } : Mapper.Map<SM_IR_Steps, StepExtentBO>(storedStep);
                 stepExtent.SurfacePrepStepId = step.Id;
                 stepExtent.SysPosId = IRSysPosId;
@@ -80,7 +80,7 @@ namespace Sitemaster.DataBase
 
         /// <summary>
         /// The reference codes picked in a step's scheme (SchemeData holds the picked code of
-        /// each column).
+        /// each column), after a "Select" entry with code 0 at the spinner's first position.
         /// </summary>
         private static List<RefStdBO> GetSchemeReferenceCodes(long? schemeId)
         {
@@ -88,9 +88,11 @@ namespace Sitemaster.DataBase
             if (scheme == null || string.IsNullOrEmpty(scheme.SchemeData))
                 return new List<RefStdBO>();
             var pickedIds = JsonConvert.DeserializeObject<List<SchemeColumn>>(scheme.SchemeData).Select(x => x.columnSelectedIds).ToList();
-            return _connection.Table<SM_SYS_ReferenceCodes>().Where(x => pickedIds.Contains(x.ReferenceCodeId) && x.IsDeleted == false).ToList()
+            var codes = _connection.Table<SM_SYS_ReferenceCodes>().Where(x => pickedIds.Contains(x.ReferenceCodeId) && x.IsDeleted == false).ToList()
                 .OrderBy(x => x.ReferenceSortOrder)
                 .Select(x => new RefStdBO { ReferenceCodeID = x.ReferenceCodeId, ReferenceCode = x.ReferenceCode, RefValue = x.Value }).ToList();
+            codes.Insert(0, new RefStdBO { RefValue = "Select" });
+            return codes;
         }
 
         private class SchemeColumn
