@@ -22,6 +22,7 @@ namespace Sitemaster.Models
         public string ActualStandartQuality { get; set; }
         public long? ActualExtent { get; set; }
         public decimal? OtherExtent { get; set; }
+        public long? ReferenceCode { get; set; }
         public bool IsDeleted { get; set; }
         [ForeignKey(typeof(SM_INT_HRMS_Employee))]
         public long? CreatedBy { get; set; }
