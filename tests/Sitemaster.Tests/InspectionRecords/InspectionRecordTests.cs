@@ -14,9 +14,8 @@ namespace Sitemaster.Tests.InspectionRecords
 {
     /// <summary>
     /// Records through the record controllers, as the record screens drive them: the kinds that no
-    /// screen reaches on the server's data (fresh water cleaning, which the project's site spec
-    /// does not ask for, and the secondary systems' records, which no screen creates) stored and
-    /// read back, and the checks a record must pass to be stored.
+    /// screen reaches on the server's data (the secondary systems' records, which no screen
+    /// creates) stored and read back, and the checks a record must pass to be stored.
     /// </summary>
     [Collection("Database")]
     public class InspectionRecordTests : IDisposable
@@ -57,12 +56,6 @@ namespace Sitemaster.Tests.InspectionRecords
                     var fi = new FinalInspectionController(screen, 0);
                     fi.sM_IR_InspectionRecords.InspectionProgress = 10;
                     return fi;
-                case "FWC":
-                    IRFixture.Select(IRFixture.SurveyPosition, "FWCSR");
-                    var fwc = new FWCController(screen, 0);
-                    fwc.sM_IR_InspectionRecords.CoreAssessment = IRFixture.Code("FWA01", "CoreAssessment");
-                    fwc.sM_IR_InspectionRecords.ContractorAction = IRFixture.Code("COA01", "ContractorAction");
-                    return fwc;
                 case "SecondarySystem_SP_A":
                     IRFixture.Select(IRFixture.SecondaryPosition, "SRPSR");
                     return new SecondarySystem_SP_AController(screen, 0);
@@ -96,7 +89,6 @@ namespace Sitemaster.Tests.InspectionRecords
         }
 
         [Theory]
-        [InlineData("FWC")]
         [InlineData("SecondarySystem_SP_A")]
         [InlineData("SecondarySystem_FI")]
         public void NewRecordIsStoredAndReadBack(string kind)

@@ -22,7 +22,8 @@ namespace Sitemaster.Tests.RecordEditor
 
         /// <summary>
         /// The surface preparation's entries apart from the assessment: the progress, the start
-        /// two hours back, the standard quality and the method's extent (on its own screen).
+        /// two hours back, the first standard quality (after the list's "Select") and the method's
+        /// extent (on its own screen).
         /// </summary>
         static readonly string[] SurfacePreparation =
         {
@@ -85,6 +86,7 @@ namespace Sitemaster.Tests.RecordEditor
             // Reopened from the list, the editor shows what was entered; a changed note is kept
             // and back returns to the list.
             device.EditRecord(record.InspectionRecordsID);
+            Assert.Contains("#mActualStandardQualityForSPMethodExtent Spinner [selected: Sa 2½]", device.Run("tab IR_TabLayout 2"));
             Assert.Contains("#SpinnerAssessmentCore Spinner [selected: Satisfactory]", device.Run("tab IR_TabLayout 3"));
             Assert.Contains("#notescontentEditText EditText \"Blasting done\"", device.Run("tab IR_TabLayout 6"));
             device.Run("type notescontentEditText Blasting done, dust removed", "back", "wait 500");

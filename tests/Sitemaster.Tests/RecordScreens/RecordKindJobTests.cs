@@ -7,38 +7,53 @@ using Xunit;
 namespace Sitemaster.Tests.RecordScreens
 {
     /// <summary>
-    /// The survey and final inspection records, each as a user makes one on a synced project:
-    /// created from its zone's map, entered, saved with back, found in the zone's record list,
-    /// reopened from it; and with a required field left out.
+    /// The survey, fresh water cleaning and final inspection records, each as a user makes one on
+    /// a synced project: created from its zone's map, entered, saved with back, found in the
+    /// zone's record list, reopened from it; and with a required field left out.
     /// </summary>
     [Collection("Database")]
     public class RecordKindJobTests : IDisposable
     {
         /// <summary>
         /// A record kind: its task type as the create-record list names it and its code, its zone
-        /// (the zone's image among the hull's main positions, and its name), whether the zone's
-        /// fouling survey comes first, the taps that make a complete record, the taps that show
-        /// it again, what must show then, and a required field left out with its message.
+        /// (the zone's image among the hull's main positions, and its name), how many of the
+        /// zone's steps come first (1: its fouling survey; 2: that and its fresh water cleaning),
+        /// the taps that make a complete record, the taps that show it again, what must show then,
+        /// and a required field left out with its message.
         /// </summary>
-        public sealed record Kind(string Name, string TaskType, string Code, int Image, string Zone, bool AfterSurvey, string Tabs, string[] Entry, string[] Review, string[] Shown, string[] LeaveOut, string Message)
+        public sealed record Kind(string Name, string TaskType, string Code, int Image, string Zone, int After, string Tabs, string[] Entry, string[] Review, string[] Shown, string[] LeaveOut, string Message)
         {
             public override string ToString() => Name;
         }
 
+        /// <summary>
+        /// The fresh water cleaning's entries: the start an hour back (after the fouling survey
+        /// ended), the assessment, and no photos.
+        /// </summary>
+        static readonly string[] Cleaning =
+        {
+            "tab tabLayout 1", "tap btnAFPTimeDown", "tab tabLayout 3", "pick SpinnerAssessmentCore 1", "pick SpinnerAssessmentActionTaken 1", "tab tabLayout 5", "check checkbox_noPhotos",
+        };
+
         static readonly Kind[] Kinds =
         {
-            new Kind("coating condition survey", "Coating Condition Survey", "CCSSR", 3, "Vertical Side", true, "[5 tabs]",
+            new Kind("coating condition survey", "Coating Condition Survey", "CCSSR", 3, "Vertical Side", 2, "[5 tabs]",
                 new[] { "tab tabLayout 2", "tap btnAddCoatingDefectsInPopUp", "type cbSelectExtent 25", "pick edtDispersion 1", "pick edtDefectType 1", "tap btnAdd",
                         "tap btnAddCoatingDefectsForUncommonDefect", "pick edtDefectType 1", "pick edtDefectSubType 1", "pick edtDefectDetail 1", "type cbSelectExtent 25", "pick edtDispersion 2", "tap btnAdd" },
                 new[] { "tab tabLayout 2" },
                 new[] { "\"Blistering\"", "\"Mud cracking\"", "\"No Defect or Contaminant\"", "\"50\"" },
                 new[] { "tab tabLayout 1", "check notObservedCheckBox" }, "Please select the reason for no survey."),
-            new Kind("fouling survey", "AFP Survey", "AFPSR", 3, "Vertical Side", false, "[5 tabs]",
+            new Kind("fouling survey", "AFP Survey", "AFPSR", 3, "Vertical Side", 0, "[5 tabs]",
                 new[] { "tab TabLayout 2", "tap btnAdd", "pick gridview 0", "tap Proceed_button", "type cbSelectExtent 50", "pick edtDispersion 1", "tap btnAdd" },
                 new[] { "tab TabLayout 2" },
                 new[] { "#fouling TextView \"Thin Slime\"", "#Per TextView \"50%\"", "#DispersionType TextView \"Scattered\"", "\"No Fouling\"" },
                 new[] { "tab TabLayout 1", "check notObservedCheckBox" }, "Please select the reason for no survey."),
-            new Kind("final inspection", "Final Inspection", "FISNP", 1, "Boot Top", false, "[7 tabs]",
+            new Kind("fresh water cleaning", "Fresh Water Cleaning", "FWCSR", 3, "Vertical Side", 1, "[6 tabs]",
+                Cleaning,
+                new[] { "tab tabLayout 3" },
+                new[] { "#SpinnerAssessmentCore Spinner [selected: Clean]" },
+                new string[0], "Please select the core assessment."),
+            new Kind("final inspection", "Final Inspection", "FISNP", 1, "Boot Top", 0, "[7 tabs]",
                 new[] { "type SPACedtInspectionProgress 100", "tab tabLayout 4" },
                 new[] { "tab tabLayout 4" },
                 new[] { "#SpinnerAssessmentCore Spinner [selected: Good]" },
@@ -69,17 +84,23 @@ namespace Sitemaster.Tests.RecordScreens
         }
 
         /// <summary>
-        /// The kind's zone map, with the zone's fouling survey done first where the kind follows it;
-        /// returns the record editor of a new record of the kind.
+        /// The kind's zone map, with the zone's fouling survey and fresh water cleaning done first
+        /// where the kind follows them; returns the record editor of a new record of the kind.
         /// </summary>
         string CreateRecord(Kind kind)
         {
             device.OpenHullZoneMap(kind.Image, kind.Zone);
-            if (kind.AfterSurvey)
+            if (kind.After > 0)
             {
                 device.CreateRecord("AFP Survey");
-                // Started two hours back, so that it has ended before the kind's record starts.
+                // Started two hours back, so that it has ended before the records after it start.
                 device.Run("type SPACedtInspectionProgress 100", "tab TabLayout 1", "tap btnAFPTimeDown", "tap btnAFPTimeDown", "tab TabLayout 4", "check checkbox_noPhotos", "back");
+            }
+            if (kind.After > 1)
+            {
+                device.CreateRecord("Fresh Water Cleaning");
+                device.Run(Cleaning);
+                device.Run("back");
             }
             return device.CreateRecord(kind.TaskType);
         }
