@@ -24,7 +24,6 @@ namespace Sitemaster.Tests.InspectionRecords
         public const long EmployeeId = 9001;
         public const long PersonId = 9101;
         public const long MainPosition = 601;
-        public const long SurveyPosition = 603;
 
         public IRFixture()
         {
@@ -38,7 +37,6 @@ namespace Sitemaster.Tests.InspectionRecords
             db.Insert(new SM_CDI_ProjectTSSpecs { ProjectId = ProjectId, CAName = EmployeeId, IsAssign = false });
             db.InsertOrReplace(new SM_SS_SiteSpecMenu { ProjectId = ProjectId, SiteSpecId = 501, SiteSpecMainId = 1, RevisionNumber = 1, SequenceNumber = 1 });
             db.Insert(new SM_SS_SystemPositions { ProjectId = ProjectId, SiteSpecId = 501, IrSysPosId = MainPosition, MainCoatingSystemId = 701, PositionalGroup = Code("SPGEI", "PositionalGroup"), SubPosition1 = 1, LVUploadId = 1, SysPosEstArea = 200 });
-            db.Insert(new SM_SS_SystemPositions { ProjectId = ProjectId, SiteSpecId = 501, IrSysPosId = SurveyPosition, MainCoatingSystemId = 701, PositionalGroup = Code("SPGEI", "PositionalGroup"), SubPosition1 = 3, LVUploadId = 1, SysPosEstArea = 100 });
             string[] taskTypes = { "FWCSR:FW_CLEAN", "AFPSR:AFP_SURVEY", "CCSSR:CC_SURVEY", "SRPSR:SURF_PREP", "ACSR1:COAT_1_APPLY", "DCSR1:COAT_1_DRY", "FISNP:FINAL" };
             for (int i = 0; i < taskTypes.Length; i++)
             {

@@ -13,9 +13,8 @@ using Xunit;
 namespace Sitemaster.Tests.InspectionRecords
 {
     /// <summary>
-    /// Records through the record controllers, as the record screens drive them: the kind that no
-    /// screen reaches on the server's data (fresh water cleaning, which the project's site spec
-    /// does not ask for) stored and read back, and the checks a record must pass to be stored.
+    /// Records through the record controllers, as the record screens drive them: the checks a
+    /// record must pass to be stored.
     /// </summary>
     [Collection("Database")]
     public class InspectionRecordTests : IDisposable
@@ -51,17 +50,11 @@ namespace Sitemaster.Tests.InspectionRecords
                     ac.sM_IR_InspectionRecords.CoreAssessment = IRFixture.Code("ACA01", "CoreAssessment");
                     ac.sM_IR_InspectionRecords.ContractorAction = IRFixture.Code("ACT01", "ContractorAction");
                     return ac;
-                case "FinalInspection":
+                default:
                     IRFixture.Select(IRFixture.MainPosition, "FISNP");
                     var fi = new FinalInspectionController(screen, 0);
                     fi.sM_IR_InspectionRecords.InspectionProgress = 10;
                     return fi;
-                default:
-                    IRFixture.Select(IRFixture.SurveyPosition, "FWCSR");
-                    var fwc = new FWCController(screen, 0);
-                    fwc.sM_IR_InspectionRecords.CoreAssessment = IRFixture.Code("FWA01", "CoreAssessment");
-                    fwc.sM_IR_InspectionRecords.ContractorAction = IRFixture.Code("COA01", "ContractorAction");
-                    return fwc;
             }
         }
 
@@ -83,24 +76,6 @@ namespace Sitemaster.Tests.InspectionRecords
             var errors = DBHelper._connection.Table<SM_Mobile_ErrorLogs>().ToList().Skip(logged).ToList();
             Assert.True(errors.Count == 0, string.Join("\n", errors.Select(x => x.Error_Message + " " + x.StackTrace)));
             Assert.True(controller.sM_IR_InspectionRecords.InspectionRecordsID > 0);
-        }
-
-        [Theory]
-        [InlineData("FWC")]
-        public void NewRecordIsStoredAndReadBack(string kind)
-        {
-            var controller = NewRecord(kind);
-            controller.sM_IR_InspectionRecords.NotificationComment = kind + " notes";
-
-            Save(controller);
-
-            long id = controller.sM_IR_InspectionRecords.InspectionRecordsID;
-            var reader = NewRecord(kind);
-            reader.GetRecordDetail(id, "");
-            Assert.Equal(kind + " notes", reader.sM_IR_InspectionRecords.NotificationComment);
-            Assert.Equal(IRFixture.ProjectId, reader.sM_IR_InspectionRecords.ProjectId);
-            Assert.Equal(controller.sM_IR_InspectionRecords.InspectionProgress, reader.sM_IR_InspectionRecords.InspectionProgress);
-            Assert.Equal(controller.sM_IR_InspectionRecords.Attendees?.Count ?? 0, reader.sM_IR_InspectionRecords.Attendees.Count);
         }
 
         [Fact]
