@@ -79,8 +79,14 @@ namespace Server
             // Batches, phases, recent edits, CDI, PDP, project data, client toggle.
             Post("/SMMobile/BSRMobile/GetBSRDetailsByProjectID", (c, u, b) =>
             {
-                uploads.Rows(u, Id(c, b), Http.Find(b, "bsrData") as JArray, "BatchSummary", "WebBatchId");
-                return downloads.Batches(u, Id(c, b), Http.Since(b, "syncDateTime"));
+                var mobileIds = uploads.Batches(u, Id(c, b), Http.Find(b, "bsrData") as JArray);
+                var answer = downloads.Batches(u, Id(c, b), Http.Since(b, "syncDateTime"));
+                // An uploaded batch comes back under its server id (BatchId) with the tablet's id beside it (MobileBatchId).
+                foreach (var batch in answer["BatchSummary"].OfType<JObject>().Where(x => mobileIds.ContainsKey((long)x["BatchId"])))
+                {
+                    batch["MobileBatchId"] = mobileIds[(long)batch["BatchId"]];
+                }
+                return answer;
             });
             Post("/SMMobile/MasterData/GetPhasesAndSubPhasesByProjectId", (c, u, b) =>
             {

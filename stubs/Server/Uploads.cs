@@ -205,7 +205,39 @@ namespace Server
         }
 
         /// <summary>
-        /// Keeps uploaded rows of a project section (batches, phases, recent edits).
+        /// Keeps the batches the app uploaded (BatchSummaryBO rows, BatchId the tablet's id): one the project holds already
+        /// (same product, component, colour, factory and batch number) stays as it is, a new one is kept under a new server
+        /// id, in BatchId and WebBatchId as the server's own batches have them. Returns the tablet's id of each by its server id.
+        /// </summary>
+        public Dictionary<long, long> Batches(JObject user, long projectId, JArray rows)
+        {
+            var mobileIds = new Dictionary<long, long>();
+            var project = store.Project(user, projectId);
+            if (project == null || rows == null || rows.Count == 0)
+            {
+                return mobileIds;
+            }
+            var held = (JArray)project["BatchSummary"];
+            foreach (var row in rows.OfType<JObject>())
+            {
+                var same = held.FirstOrDefault(b => new[] { "ProductId", "CompNo", "Colour", "SiteId", "BatchCode" }.All(m => JToken.DeepEquals(b[m], row[m])));
+                long id = same == null ? store.NewId() : (long)same["BatchId"];
+                mobileIds[id] = (long?)row["BatchId"] ?? 0;
+                if (same == null)
+                {
+                    var copy = (JObject)row.DeepClone();
+                    copy["BatchId"] = id;
+                    copy["WebBatchId"] = id;
+                    copy["ProjectId"] = projectId;
+                    held.Add(copy);
+                }
+            }
+            store.Touch(projectId, "BatchSummary");
+            return mobileIds;
+        }
+
+        /// <summary>
+        /// Keeps uploaded rows of a project section (phases, recent edits).
         /// </summary>
         public void Rows(JObject user, long projectId, JArray rows, string section, string idMember)
         {

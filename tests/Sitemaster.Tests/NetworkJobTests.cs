@@ -3,6 +3,7 @@ using Sitemaster.Constants;
 using Sitemaster.Controllers;
 using Sitemaster.DataBase;
 using Sitemaster.Models;
+using Sitemaster.Models.DBModels;
 using Xunit;
 
 namespace Sitemaster.Tests
@@ -51,7 +52,7 @@ namespace Sitemaster.Tests
         }
 
         [Fact]
-        public async Task SyncKeepsTheClientToggleAndBringsSubPhasesDownAndTheRecentEditsOnALaterSync()
+        public async Task SyncKeepsTheClientToggleAndBringsSubPhasesDownAndTheRecentEditsButNoBatchOnALaterSync()
         {
             device.SignInAndSync();
 
@@ -63,6 +64,8 @@ namespace Sitemaster.Tests
 
             device.Sync();
             Assert.Equal("SiteSpec", Assert.Single(DashBoardDL.GetRecentEdits(ProjectId)).ScreenName);
+            // The server's batch keeps its server id, so the later sync sent it up as no new batch.
+            Assert.Equal(10321, Assert.Single(DBHelper._connection.Table<SM_BSR_BatchSummary>().Where(x => x.ProjectId == ProjectId).ToList()).WebBatchId);
         }
     }
 }

@@ -449,6 +449,8 @@ namespace Sitemaster.DataBase
 
 
                     var model = AutoMapper.Mapper.Map<SM_BSR_BatchSummary>(item);
+                    // A batch from the server keeps the server's id, so it is not sent again as new.
+                    model.WebBatchId = item.BatchId;
                     if (isNew)
                     {
                         BSRDL._connection.Insert(model);

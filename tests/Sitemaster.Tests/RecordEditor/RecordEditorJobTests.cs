@@ -1,4 +1,6 @@
+using Sitemaster.DataBase;
 using Sitemaster.Droid;
+using Sitemaster.Models.DBModels;
 using StandIn;
 using Xunit;
 
@@ -153,6 +155,15 @@ namespace Sitemaster.Tests.RecordEditor
             device.Run("type notescontentEditText First coat on, even film", "back", "wait 500");
             Assert.Equal(typeof(InspectionRecordsActivity), Device.Top.GetType());
             Assert.Equal("First coat on, even film", Assert.Single(device.Records("ACSR1")).NotificationComment);
+
+            // The next sync sends the record's batches up (the first one's number was typed over the
+            // server's B101-001, so the server's comes down again beside it); each keeps the server's
+            // id, and the sync after adds no batch.
+            device.Sync();
+            device.Sync();
+            var batches = DBHelper._connection.Table<SM_BSR_BatchSummary>().Where(x => x.ProjectId == 101).ToList();
+            Assert.Equal(new[] { "B101-001", "B101-002", "H101-007" }, batches.Select(x => x.BatchCode).OrderBy(x => x));
+            Assert.All(batches, x => Assert.True(x.WebBatchId > 0));
         }
 
         [Fact]
