@@ -125,6 +125,7 @@ namespace Sitemaster.DataBase
             SM_ML_MediaLibrary media = new SM_ML_MediaLibrary
             {
                 ProjectId = projectId,
+                MediaType = "Photos",
                 ImageId = image.ImageId,
                 CreateId = image.CreateId,
                 CreateDate = image.CreateDate,
@@ -196,7 +197,8 @@ namespace Sitemaster.DataBase
         }
 
         /// <summary>
-        /// Saves library entries from the server: a known entry (same web id) is updated and
+        /// Saves library entries from the server: a known entry (same web id, or the device's own
+        /// entry not yet on the server that the answer names by its local id) is updated and
         /// keeps its local keys, a new one is inserted. The image id is the local one of the
         /// image with the entry's web image id.
         /// </summary>
@@ -211,7 +213,7 @@ namespace Sitemaster.DataBase
                     {
                         media.ImageId = image.ImageId;
                     }
-                    var existing = _connection.Table<SM_ML_MediaLibrary>().Where(x => x.WebMediaObjectId == media.WebMediaObjectId && x.WebMediaObjectId != 0).FirstOrDefault();
+                    var existing = _connection.Table<SM_ML_MediaLibrary>().Where(x => (x.WebMediaObjectId == media.WebMediaObjectId && x.WebMediaObjectId != 0) || (x.MediaObjectId == media.MediaObjectId && x.WebMediaObjectId == 0)).FirstOrDefault();
                     if (existing == null)
                     {
                         _connection.Insert(media);

@@ -13,7 +13,7 @@ namespace Sitemaster.Tests.Screens
     /// <summary>
     /// Photos on a synced project, on the device stand-in with the server and sign-in stand-ins:
     /// the camera and the gallery add unlinked images, an unlinked image is deleted, or linked to
-    /// the zone's record and deleted from it, and the next sync uploads the new images.
+    /// the zone's record and deleted from it, and the next sync uploads the new images once.
     /// </summary>
     [Collection("Database")]
     public class PhotoScreenTests : IDisposable
@@ -152,7 +152,7 @@ namespace Sitemaster.Tests.Screens
         }
 
         [Fact]
-        public void TheNextSyncUploadsTheNewImagesAndTheServerListsThem()
+        public void TheNextSyncUploadsTheNewImagesAndTheServerListsThemOnce()
         {
             OpenMedia();
             device.Run("tap camera_button");
@@ -161,6 +161,13 @@ namespace Sitemaster.Tests.Screens
 
             // The next sync, as the project list starts it.
             device.Sync();
+
+            var media = Assert.Single(DBHelper._connection.Table<SM_ML_MediaLibrary>().Where(x => x.ImageId == taken).ToList());
+            Assert.NotEqual(0, media.WebMediaObjectId);
+            Assert.Equal("Photos", media.MediaType);
+            // A later sync sends its library row no more.
+            device.Sync();
+            Assert.Single(DBHelper._connection.Table<SM_ML_MediaLibrary>().Where(x => x.ImageId == taken).ToList());
 
             string blob = DBHelper._connection.Table<SM_ML_ShipPartImages>().Where(x => x.ImageId == taken).First().ImagePath;
             Assert.StartsWith(Environment.GetEnvironmentVariable("SITEMASTER_AZURITE_BLOB") ?? "http://127.0.0.1:10000/devstoreaccount1", blob);
@@ -174,6 +181,7 @@ namespace Sitemaster.Tests.Screens
                     var body = new StringContent(JsonConvert.SerializeObject(new { projectId = ProjectId, lastSyncDateTIme = "0001-01-01 00:00:00" }), System.Text.Encoding.UTF8, "application/json");
                     var answer = JObject.Parse(await (await client.PostAsync(device.Server.WebApi + "api/SMMobile/MediaMobile/SyncFolderStructureAndImageDetails", body)).Content.ReadAsStringAsync());
                     Assert.Contains(answer["FolderstructureAndImageDetails"]["ImageDetails"], x => (string)x["ImagePath"] == blob);
+                    Assert.Single(answer["FolderstructureAndImageDetails"]["MediaLibrary"], x => (long?)x["ImageId"] == taken);
                 }
             }).GetAwaiter().GetResult();
         }
