@@ -1,6 +1,7 @@
 using Sitemaster.Constants;
 using Sitemaster.DataBase;
 using Sitemaster.Models;
+using Sitemaster.Models.DBModels;
 using Xunit;
 
 namespace Sitemaster.Tests
@@ -21,7 +22,7 @@ namespace Sitemaster.Tests
         }
 
         [Fact]
-        public async Task SyncKeepsTheClientToggleAndBringsSubPhasesDownAndTheRecentEditsOnALaterSync()
+        public async Task SyncKeepsTheClientToggleAndBringsSubPhasesDownAndTheRecentEditsButNoBatchOnALaterSync()
         {
             string dashboard = device.SignInAndSync();
 
@@ -40,6 +41,8 @@ namespace Sitemaster.Tests
             string record = device.Run("tap recentEditsRecycler 0");
             Assert.StartsWith("== SequentialInspectionProcess", record);
             Assert.Contains("#SPACedtInspectionProgress EditText \"50\"", record);
+            // The server's batch keeps its server id, so the later sync sent it up as no new batch.
+            Assert.Equal(10321, Assert.Single(DBHelper._connection.Table<SM_BSR_BatchSummary>().Where(x => x.ProjectId == ProjectId).ToList()).WebBatchId);
         }
     }
 }
