@@ -126,6 +126,11 @@ namespace Sitemaster.Tests.MapScreens
             screen = device.Run("tap lvTaskTypes 0", "wait 1000", "pick spn_CoreAssesment 1", "back", "wait 1000");
             Assert.Contains("#zonetxt TextView \"Hull > Main Deck / 002 / FINAL (100%)\"", screen);
             Assert.Single(device.Records("FISNP"), x => x.SSISystemPositionId == MainDeck);
+
+            // Back from a zone's map, the list shows the main deck's records again.
+            device.OpenFlatBottomMap();
+            screen = device.Run("back", "wait 1000", "back", "wait 1000", "back", "wait 1000");
+            Assert.Contains("#zonetxt TextView \"Hull > Main Deck / 002 / FINAL (100%)\"", screen);
         }
 
         /// <summary>Project 101's secondary system on the main deck.</summary>

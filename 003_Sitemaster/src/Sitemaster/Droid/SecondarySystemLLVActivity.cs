@@ -72,6 +72,8 @@ namespace Sitemaster.Droid
         protected override void OnResume()
         {
             base.OnResume();
+            // Screens opened from here set the position of their own.
+            DataFlowClass.SystemId = Intent.GetLongExtra(BELRANIXConstants.IR_SYS_POS_ID, 0);
             LoadRecords();
             InitializeReminderCount();
         }
