@@ -178,6 +178,13 @@ namespace Sitemaster.Tests.RecordEditor
             var batches = DBHelper._connection.Table<SM_BSR_BatchSummary>().Where(x => x.ProjectId == 101).ToList();
             Assert.Equal(new[] { "B101-001", "B101-002", "H101-007" }, batches.Select(x => x.BatchCode).OrderBy(x => x));
             Assert.All(batches, x => Assert.True(x.WebBatchId > 0));
+            // Reopened after the syncs, the record still names its batches.
+            device.OpenFlatBottomMap();
+            device.OpenRecordList();
+            device.EditRecord(record.InspectionRecordsID);
+            screen = device.Run("tab tabLayout 3");
+            Assert.Contains("#edtAcBatchNumber AutoCompleteTextView \"B101-002\"", screen);
+            Assert.Contains("#edtAcBatchNumber AutoCompleteTextView \"H101-007\"", screen);
         }
 
         [Fact]
