@@ -219,11 +219,14 @@ namespace Sitemaster.DataBase
                 component.ProductInfoId = productsInfoId;
                 // A downloaded component names the server's batch: the tablet's row of that batch
                 // stands for it, as the upload swapped the ids the other way.
-                long webBatchId = component.BatchId ?? 0;
-                var batch = _connection.Table<SM_BSR_BatchSummary>().Where(x => x.WebBatchId == webBatchId).FirstOrDefault();
-                if (batch != null)
+                if (component.BatchId.HasValue)
                 {
-                    component.BatchId = batch.BatchId;
+                    long webBatchId = component.BatchId.Value;
+                    var batch = _connection.Table<SM_BSR_BatchSummary>().Where(x => x.WebBatchId == webBatchId).FirstOrDefault();
+                    if (batch != null)
+                    {
+                        component.BatchId = batch.BatchId;
+                    }
                 }
                 _connection.Insert(component);
             }

@@ -28,10 +28,6 @@ namespace Sitemaster.Droid
     [Activity(Label = "SecondarySystemLLVActivity", Theme = "@style/PopMenuTheme", MainLauncher = false, ScreenOrientation = ScreenOrientation.Landscape)]
     public class SecondarySystemLLVActivity : BaseActivity, IUpdateScreen, DeleteIR_Interface, SwipeHelper.UnderlayButtonClickListener
     {
-        /// <summary>
-        /// The index ZoneFragment.SwipeHelperChild gives a row's edit button.
-        /// </summary>
-        private const int SWIPE_EDIT = 2;
         HLV_LLVController hLV_LLVController;
         IRCommonDL iRCommonDL;
         RecyclerView recordsView;
@@ -115,7 +111,7 @@ namespace Sitemaster.Droid
         /// </summary>
         public void onSwipeButtonClick(int position, int index)
         {
-            if (index != SWIPE_EDIT)
+            if (index != ZoneFragment.SWIPE_EDIT)
             {
                 return;
             }

@@ -34,7 +34,7 @@ namespace Sitemaster.Droid.UI.Fragments
         /// </summary>
         private const int SWIPE_MP_EDIT = 0;
         private const int SWIPE_MZ_EDIT = 1;
-        private const int SWIPE_EDIT = 2;
+        internal const int SWIPE_EDIT = 2;
         private RecyclerView zone13LV;
         private List<InspectionRecordBO> sM_IR_InspectionRecords;
         public bool isHull;
