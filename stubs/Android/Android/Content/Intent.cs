@@ -139,6 +139,11 @@ namespace Android.Content
             return extras?.GetParcelable(name) as Java.Lang.Object;
         }
 
+        public System.Collections.IList GetParcelableArrayListExtra(string name)
+        {
+            return extras?.GetParcelableArrayList(name);
+        }
+
         public Intent SetFlags(ActivityFlags flags)
         {
             Flags = flags;

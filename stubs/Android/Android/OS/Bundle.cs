@@ -97,6 +97,11 @@ namespace Android.OS
             return Get<IParcelable>(key, null);
         }
 
+        public System.Collections.IList GetParcelableArrayList(string key)
+        {
+            return Get<System.Collections.IList>(key, null);
+        }
+
         public int DescribeContents()
         {
             return 0;
