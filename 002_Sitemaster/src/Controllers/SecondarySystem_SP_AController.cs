@@ -9,6 +9,7 @@ using Sitemaster.Utility;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using Sitemaster.Controllers.Sync;
 
 namespace Sitemaster.Controllers
@@ -86,6 +87,8 @@ namespace Sitemaster.Controllers
                     }
 
                     Save();
+                    // The record reads its products back through their coat rows (product and colour).
+                    iRCommonDL.SaveAdditionalCoats(sM_IR_InspectionRecords.ProductInfo.Select(x => new SM_IR_AdditionalCoats { MasterProductId = x.Productid, ProductOtherColor = x.ProductOtherColor }).ToList(), sM_IR_InspectionRecords.InspectionRecordsID);
 
                 }
             }

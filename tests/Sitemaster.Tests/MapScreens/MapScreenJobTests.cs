@@ -90,8 +90,8 @@ namespace Sitemaster.Tests.MapScreens
 
         /// <summary>
         /// A secondary system's map creates its records: the rework (surface preparation and
-        /// application) first, saved with back, listed and reopened from its row's swipe menu;
-        /// then its final inspection.
+        /// application) first, saved with back, listed and reopened from its row's swipe menu
+        /// with its product; then its final inspection. An other position's map does the same.
         /// </summary>
         [Fact]
         public void SecondarySystemsListTheirPositionsAndTheirMapCreatesListsAndReopensRecords()
@@ -117,6 +117,7 @@ namespace Sitemaster.Tests.MapScreens
 
             device.Run("swipe rvSecondarySystemRecords 0", "tap rvSecondarySystemRecords 0 end", "wait 1000");
             Assert.Contains("#edtExtent_Resurface AutoCompleteTextView \"40\"", device.Run("tab TBYCDI 1"));
+            Assert.Contains("#familytypemsgLbl TextView \"Marine Epoxy 100 Red\"", device.Run("tab TBYCDI 2"));
             Assert.Contains("#notescontentEditText EditText \"Bollards reworked\"", device.Run("tab TBYCDI 4"));
             device.Run("back", "wait 1000");
 
@@ -131,6 +132,15 @@ namespace Sitemaster.Tests.MapScreens
             device.OpenFlatBottomMap();
             screen = device.Run("back", "wait 1000", "back", "wait 1000", "back", "wait 1000");
             Assert.Contains("#zonetxt TextView \"Hull > Main Deck / 002 / FINAL (100%)\"", screen);
+
+            // An other position's map offers its next step too.
+            device.Start(typeof(HLVActivity));
+            screen = device.Run("tab hlv_tabs_header 2", "tap HLVListView 1", "wait 1000", "tap txtSStitle", "wait 1000", "tap createInspectionbtn");
+            Assert.Contains("#txt_spinner_item TextView \"Coating Condition Survey\"", screen);
+            screen = device.Run("tap lvTaskTypes 0", "wait 1000", "back", "wait 1000");
+            Assert.Contains("#zonetxt TextView \"Cargo Holds > Hold Bulkheads / 000 / CC_SURVEY (100%)\"", screen);
+            screen = device.Run("swipe rvSecondarySystemRecords 0", "tap rvSecondarySystemRecords 0 end", "wait 1000");
+            Assert.Contains("#SPACedtInspectionProgress EditText \"100\"", screen);
         }
 
         /// <summary>Project 101's secondary system on the main deck.</summary>

@@ -20,8 +20,8 @@ namespace Sitemaster.Droid
 {
     /// <summary>
     /// The map of an other position or secondary system: a position without zones, so it shows
-    /// the position's inspection records. The create button offers a secondary system's next
-    /// task types (CreateInspectionActivity) and a row's swipe menu edits its record, as a zone's
+    /// the position's inspection records. The create button offers the position's next task
+    /// types (CreateInspectionActivity) and a row's swipe menu edits its record, as a zone's
     /// map and record list do. A long press selects a record, which can be deleted after a
     /// confirmation.
     /// </summary>
@@ -85,7 +85,7 @@ namespace Sitemaster.Droid
         }
 
         /// <summary>
-        /// Offers the task types that may follow on the secondary system, once the phases before
+        /// Offers the task types that may follow on the position, once the phases before
         /// the inspections are done.
         /// </summary>
         void CreateInspectionbtn_Click(object sender, System.EventArgs e)
@@ -97,7 +97,10 @@ namespace Sitemaster.Droid
             }
             DataFlowClass.HullMapId = 0;
             DataFlowClass.TankId = 0;
-            DataFlowClass.SelectedZones = hLV_LLVController.GetSecondaryPositions(DataFlowClass.ProjectId).Find(x => x.IrSysPosId == DataFlowClass.SystemId)?.NextInspectionSteps;
+            // An other position's next steps come from its work steps, as its list took them.
+            DataFlowClass.SelectedZones = isOtherPosition
+                ? hLV_LLVController.GetSystemWorksteps(DataFlowClass.ProjectId, 0, DataFlowClass.SystemId).FirstOrDefault()?.NextInspectionSteps
+                : hLV_LLVController.GetSecondaryPositions(DataFlowClass.ProjectId).Find(x => x.IrSysPosId == DataFlowClass.SystemId)?.NextInspectionSteps;
             var intent = new Intent(this, typeof(CreateInspectionActivity));
             intent.PutExtra(CreateInspectionActivity.SELECTED_ZONE, systemPosition?.SystemName);
             intent.PutExtra(BELRANIXConstants.IS_HULL, false);
