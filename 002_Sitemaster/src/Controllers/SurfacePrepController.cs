@@ -208,9 +208,9 @@ namespace Sitemaster.Controllers
             {
                 foreach (Models.BusinessModel.StepExtentBO step in sM_IR_InspectionRecords.StepExtentInfo)
                 {
-                    // Whitespace-only text counts as missing; Id carries the step's list index so
-                    // the form can point at that step.
-                    if (string.IsNullOrEmpty(step.ActualStandartQuality) || string.IsNullOrWhiteSpace(step.ActualStandartQuality))
+                    // Whitespace-only text counts as missing, and so does the list's "Select" entry
+                    // (code 0); Id carries the step's list index so the form can point at that step.
+                    if (string.IsNullOrEmpty(step.ActualStandartQuality) || string.IsNullOrWhiteSpace(step.ActualStandartQuality) || step.ReferenceCode == 0)
                     {
                         ExceptionList.Add(new ErrorMessage() { Text = ResourceConstants.IRActualPref, TabTypeText = Resource.AppResources.Method, InspectionType = InspectionType.SURF_PREP, Id = sM_IR_InspectionRecords.StepExtentInfo.IndexOf(step), ModelProperty = PropertyConstants.ActualStandartQuality });
                     }

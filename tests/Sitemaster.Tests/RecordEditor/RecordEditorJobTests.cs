@@ -76,6 +76,14 @@ namespace Sitemaster.Tests.RecordEditor
             Assert.Empty(device.Records("SRPSR"));
 
             device.Run("pick SpinnerAssessmentCore 1", "pick SpinnerAssessmentActionTaken 1", "tab IR_TabLayout 8", "check checkbox_noPhotos");
+
+            // The standard put back on the list's "Select" stands for none picked: back refuses it
+            // each time and nothing is stored.
+            device.Run("tab IR_TabLayout 2", "pick mActualStandardQualityForSPMethodExtent 0");
+            Assert.Contains("#error_message TextView \"Please select the actual standard/quality achieved.\"", device.Run("back"));
+            Assert.Contains("#error_message TextView \"Please select the actual standard/quality achieved.\"", device.Run("tap Cancel", "back"));
+            device.Run("tap Cancel", "pick mActualStandardQualityForSPMethodExtent 1");
+            Assert.Empty(device.Records("SRPSR"));
             screen = device.Run("back", "wait 1000");
             Assert.Equal(typeof(LLVFlatBottomActivity), Device.Top.GetType());
             var record = Assert.Single(device.Records("SRPSR"));
