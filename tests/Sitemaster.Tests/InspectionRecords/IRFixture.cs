@@ -11,7 +11,7 @@ namespace Sitemaster.Tests.InspectionRecords
 {
     /// <summary>
     /// A fresh local database as a synced project leaves it: the inspector, a site spec with one
-    /// main and one surveyed position, the task types in work-step order and the reference codes
+    /// main position that has had its coating condition survey, the task types in work-step order and the reference codes
     /// the record controllers look up. DBHelper keeps its connection in static fields, so each
     /// test gets its own file.
     /// </summary>

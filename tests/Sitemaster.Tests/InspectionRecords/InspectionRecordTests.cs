@@ -50,12 +50,13 @@ namespace Sitemaster.Tests.InspectionRecords
                     ac.sM_IR_InspectionRecords.CoreAssessment = IRFixture.Code("ACA01", "CoreAssessment");
                     ac.sM_IR_InspectionRecords.ContractorAction = IRFixture.Code("ACT01", "ContractorAction");
                     return ac;
-                default:
+                case "FinalInspection":
                     IRFixture.Select(IRFixture.MainPosition, "FISNP");
                     var fi = new FinalInspectionController(screen, 0);
                     fi.sM_IR_InspectionRecords.InspectionProgress = 10;
                     return fi;
             }
+            throw new ArgumentOutOfRangeException(nameof(kind), kind, null);
         }
 
         /// <summary>

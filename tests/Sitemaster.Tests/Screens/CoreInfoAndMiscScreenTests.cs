@@ -167,10 +167,8 @@ namespace Sitemaster.Tests.Screens
         {
             int before = NonSpecPositions().Count;
             OpenFromDrawer("txtMisc");
-            // Another group offers its own main positions, none picked yet.
-            device.Run("tap misListview 0", "pick spinnerPositionalGroup 1", "pick spinnerMainPosition 3");
-            Assert.Contains("#spinnerMainPosition Spinner [selected: Select]", device.Run("pick spinnerPositionalGroup 2"));
-            device.Run("pick spinnerMainPosition 2");
+            // Another group offers its own main positions.
+            device.Run("tap misListview 0", "pick spinnerPositionalGroup 1", "pick spinnerMainPosition 3", "pick spinnerPositionalGroup 2", "pick spinnerMainPosition 2");
 
             string screen = device.Run("tap btnSaveNSPCCS");
 

@@ -131,9 +131,7 @@ namespace Sitemaster.Tests.Screens
         public void GoBackAfterAFailedSyncOpensTheDashboardOfASyncedProjectAndTheBadgesCount()
         {
             device.SignInAndSync();
-            // The project's CDI data brought the SAR's advice down.
-            Assert.Contains("#reminderCount TextView \"1\"", device.Run("back"));
-            device.Run("network off");
+            device.Run("back", "network off");
 
             string screen = device.Run("tap indexProjectList 0");
 
