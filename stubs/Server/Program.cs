@@ -27,7 +27,7 @@ namespace Server
                 args = args.Concat(new[] { "--urls", baseUri.GetLeftPart(UriPartial.Authority) }).ToArray();
             }
             string dataFolder = args.SkipWhile(a => a != "--data").Skip(1).FirstOrDefault() ?? Path.Combine(AppContext.BaseDirectory, "data");
-            var store = Store.Load(dataFolder);
+            var store = Store.Load(dataFolder, Environment.GetEnvironmentVariable("SITEMASTER_SERVER_STATE"));
 
             var builder = WebApplication.CreateBuilder(args);
             builder.Logging.SetMinimumLevel(LogLevel.Warning);

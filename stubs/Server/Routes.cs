@@ -168,7 +168,12 @@ namespace Server
                     return Results.BadRequest(ex.Message);
                 }
                 var user = Http.User(context);
-                return Http.Json(store.Locked(() => handler(context, user, body)));
+                return Http.Json(store.Locked(() =>
+                {
+                    var answer = handler(context, user, body);
+                    store.Save();
+                    return answer;
+                }));
             });
         }
 

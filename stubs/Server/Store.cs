@@ -1,7 +1,9 @@
 // Stand-in for the web API server's database: the users, master data and projects loaded at start from
 // data/ (JSON in the app's model shapes, checked against the app's model types), with what the app
 // uploads kept beside them. Every section remembers when it last changed (until an upload, when the data
-// files were last written), so downloads can send only what changed since the date the app sends.
+// files were last written), so downloads can send only what changed since the date the app sends. With a
+// state folder (SITEMASTER_SERVER_STATE) the store writes its state there after each request and a later
+// start goes on from it; without one it is kept in memory for the run.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,8 +22,8 @@ namespace Server
         private readonly JObject master;
         private readonly List<JObject> users;
         private readonly Dictionary<long, JObject> projects = new Dictionary<long, JObject>();
-        private readonly Dictionary<string, DateTime> changed = new Dictionary<string, DateTime>();
-        private readonly Dictionary<long, DateTime> recordChanged = new Dictionary<long, DateTime>();
+        private Dictionary<string, DateTime> changed = new Dictionary<string, DateTime>();
+        private Dictionary<long, DateTime> recordChanged = new Dictionary<long, DateTime>();
         private DateTime written;
         private long lastId;
 
@@ -53,7 +55,12 @@ namespace Server
 
         public string DataFolder { get; private set; }
 
-        public static Store Load(string folder)
+        /// <summary>
+        /// The file the state is kept in (store.json in the state folder), or null when it is kept in memory only.
+        /// </summary>
+        public string StateFile { get; private set; }
+
+        public static Store Load(string folder, string stateFolder)
         {
             var master = Read(Path.Combine(folder, "master.json"));
             Check(master, MasterTypes, "master.json");
@@ -71,7 +78,47 @@ namespace Server
             }
             store.written = Directory.GetFiles(folder, "*.json", SearchOption.AllDirectories).Max(File.GetLastWriteTime);
             store.lastId = 10_000_000;
+            if (!string.IsNullOrEmpty(stateFolder))
+            {
+                Directory.CreateDirectory(stateFolder);
+                store.StateFile = Path.Combine(stateFolder, "store.json");
+                if (File.Exists(store.StateFile))
+                {
+                    store.Restore(Read(store.StateFile));
+                }
+            }
             return store;
+        }
+
+        // What an earlier run left: the users and projects with what was uploaded, when each part changed, the last id given.
+        private void Restore(JObject state)
+        {
+            users.Clear();
+            users.AddRange(state["Users"].Cast<JObject>());
+            foreach (var project in state["Projects"].Cast<JObject>())
+            {
+                projects[(long)project["Index"]["ProjectId"]] = project;
+            }
+            changed = state["Changed"].ToObject<Dictionary<string, DateTime>>();
+            recordChanged = state["RecordChanged"].ToObject<Dictionary<long, DateTime>>();
+            lastId = (long)state["LastId"];
+        }
+
+        /// <summary>
+        /// Writes the state to StateFile, when there is one.
+        /// </summary>
+        public void Save()
+        {
+            if (StateFile == null)
+            {
+                return;
+            }
+            var state = new JObject
+            {
+                ["Users"] = new JArray(users), ["Projects"] = new JArray(projects.Values), ["Changed"] = JObject.FromObject(changed),
+                ["RecordChanged"] = JObject.FromObject(recordChanged), ["LastId"] = lastId
+            };
+            File.WriteAllText(StateFile, state.ToString(Formatting.None));
         }
 
         private static JObject Read(string file)
