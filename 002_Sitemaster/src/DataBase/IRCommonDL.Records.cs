@@ -199,8 +199,11 @@ namespace Sitemaster.DataBase
         /// </summary>
         public long SaveBatchSummaryDetails(SM_BSR_BatchSummary batchSummary)
         {
-            if (batchSummary.BatchId > 0 && _connection.Table<SM_BSR_BatchSummary>().Where(x => x.BatchId == batchSummary.BatchId).Count() > 0)
+            var stored = batchSummary.BatchId > 0 ? _connection.Table<SM_BSR_BatchSummary>().Where(x => x.BatchId == batchSummary.BatchId).FirstOrDefault() : null;
+            if (stored != null)
             {
+                // The row mapped from the record has no WebBatchId (the map leaves it out): the stored server id stays.
+                batchSummary.WebBatchId = batchSummary.WebBatchId ?? stored.WebBatchId;
                 _connection.Update(batchSummary);
                 return batchSummary.BatchId;
             }

@@ -37,14 +37,14 @@ namespace Sitemaster.Tests.RecordEditor
         /// <summary>
         /// The applied coat's entries: the progress, the start an hour back (after the surface
         /// preparation ended), the inspector's attendance, the recommended and actual extent, the
-        /// thinning and volume used, a batch of each of the product's two components (the second
-        /// with its factory), the assessment, and no photos.
+        /// thinning and volume used, a batch of each of the product's two components (the first the
+        /// server's B101-001 as filled in, the second typed with its factory), the assessment, and no photos.
         /// </summary>
         static readonly string[] AppliedCoat =
         {
             "type SPACedtInspectionProgress 50", "tab tabLayout 1", "tap btnAFPTimeDown", "pick attendanceSpinner 1",
             "tab tabLayout 2", "tap recommdropdownImgButton", "tap 100", "tap dropdownImgButton", "tap 100", "type actualThinning 5", "type actualVolume 180",
-            "tab tabLayout 3", "type edtAcBatchNumber B101-002", "type edtAcManufacturer:1 SA01", "type edtAcBatchNumber:1 H101-007",
+            "tab tabLayout 3", "type edtAcManufacturer:1 SA01", "type edtAcBatchNumber:1 H101-007",
             "tab tabLayout 4", "pick SpinnerAssessmentCore 1", "pick SpinnerAssessmentActionTaken 1", "tab tabLayout 8", "check checkbox_noPhotos",
         };
 
@@ -158,32 +158,33 @@ namespace Sitemaster.Tests.RecordEditor
             Assert.Equal(typeof(LLVFlatBottomActivity), Device.Top.GetType());
             var record = Assert.Single(device.Records("ACSR1"));
             Assert.Equal("First coat on", record.NotificationComment);
+            // The server's batch keeps its server id, so no sync sends it up as new.
+            Assert.Equal(10321, DBHelper._connection.Table<SM_BSR_BatchSummary>().Where(x => x.BatchCode == "B101-001").First().WebBatchId);
 
             screen = device.OpenRecordList();
             Assert.Contains("COAT_1_APPLY (50%)\"", screen);
             device.EditRecord(record.InspectionRecordsID);
             screen = device.Run("tab tabLayout 3");
-            Assert.Contains("#edtAcBatchNumber AutoCompleteTextView \"B101-002\"", screen);
+            Assert.Contains("#edtAcBatchNumber AutoCompleteTextView \"B101-001\"", screen);
             Assert.Contains("#edtAcBatchNumber AutoCompleteTextView \"H101-007\"", screen);
             Assert.Contains("#notescontentEditText EditText \"First coat on\"", device.Run("tab tabLayout 7"));
             device.Run("type notescontentEditText First coat on, even film", "back", "wait 500");
             Assert.Equal(typeof(InspectionRecordsActivity), Device.Top.GetType());
             Assert.Equal("First coat on, even film", Assert.Single(device.Records("ACSR1")).NotificationComment);
 
-            // The next sync sends the record's batches up (the first one's number was typed over the
-            // server's B101-001, so the server's comes down again beside it); each keeps the server's
-            // id, and the sync after adds no batch.
+            // The next sync sends the record's new batch up; each keeps the server's id, and the sync
+            // after adds no batch.
             device.Sync();
             device.Sync();
             var batches = DBHelper._connection.Table<SM_BSR_BatchSummary>().Where(x => x.ProjectId == 101).ToList();
-            Assert.Equal(new[] { "B101-001", "B101-002", "H101-007" }, batches.Select(x => x.BatchCode).OrderBy(x => x));
+            Assert.Equal(new[] { "B101-001", "H101-007" }, batches.Select(x => x.BatchCode).OrderBy(x => x));
             Assert.All(batches, x => Assert.True(x.WebBatchId > 0));
             // Reopened after the syncs, the record still names its batches.
             device.OpenFlatBottomMap();
             device.OpenRecordList();
             device.EditRecord(record.InspectionRecordsID);
             screen = device.Run("tab tabLayout 3");
-            Assert.Contains("#edtAcBatchNumber AutoCompleteTextView \"B101-002\"", screen);
+            Assert.Contains("#edtAcBatchNumber AutoCompleteTextView \"B101-001\"", screen);
             Assert.Contains("#edtAcBatchNumber AutoCompleteTextView \"H101-007\"", screen);
         }
 
