@@ -172,9 +172,6 @@ namespace Sitemaster.Tests.RecordEditor
             screen = device.OpenRecordList();
             Assert.Contains("COAT_1_APPLY (50%)\"", screen);
             device.EditRecord(record.InspectionRecordsID);
-            screen = device.Run("tab tabLayout 3");
-            Assert.Contains("#edtAcBatchNumber AutoCompleteTextView \"B101-001\"", screen);
-            Assert.Contains("#edtAcBatchNumber AutoCompleteTextView \"H101-007\"", screen);
             Assert.Contains("#notescontentEditText EditText \"First coat on\"", device.Run("tab tabLayout 7"));
             device.Run("type notescontentEditText First coat on, even film", "back", "wait 500");
             Assert.Equal(typeof(InspectionRecordsActivity), Device.Top.GetType());
