@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 
 namespace Server
@@ -40,8 +41,8 @@ namespace Server
 
         /// <summary>
         /// Keeps InspectionRecordBO rows under their projects (WebInspectionRecordsID is the server's id); a kept row is
-        /// in sync with the server (Sync 1), as the app reads the answer. A record is stamped as changed when it is new or
-        /// its UpdatedDate or IsDeleted moved; one sent back as held is no change.
+        /// in sync with the server (Sync 1), as the app reads the answer. A record is stamped as changed, and its recent edit
+        /// kept, when it is new or its UpdatedDate or IsDeleted moved; one sent back as held is no change.
         /// </summary>
         public JArray InspectionRecords(JObject user, JArray records)
         {
@@ -61,10 +62,53 @@ namespace Server
                 if (changed)
                 {
                     store.TouchRecord((long)row["WebInspectionRecordsID"]);
+                    RecentEdit(user, project, row, held == null);
                 }
                 saved.Add(row);
             }
             return saved;
+        }
+
+        // The app's screen of each task type (IRCommonDL.GetScreenName: every COAT_n_APPLY is AC, every COAT_n_DRY is DC).
+        private static readonly Dictionary<string, string> Screens = new Dictionary<string, string>
+        {
+            ["AFP_SURVEY"] = "AFP", ["FW_CLEAN"] = "FWC", ["CC_SURVEY"] = "CCS", ["SURF_PREP"] = "SP", ["APPLY"] = "AC", ["DRY"] = "DC", ["FINAL"] = "FI"
+        };
+
+        /// <summary>
+        /// Keeps the recent edit of an uploaded record (one row a record, by the server's id) under the screen name the app
+        /// gives that kind of record (IRCommonDL.RecentEdit): its create screen on the first upload, its edit screen after.
+        /// A task type the app has no screen for keeps none.
+        /// </summary>
+        private void RecentEdit(JObject user, JObject project, JObject record, bool insert)
+        {
+            long id = (long)record["WebInspectionRecordsID"];
+            string task = (string)store.Master("TaskTypeCodes").FirstOrDefault(t => (long?)t["ReferenceCodeId"] == (long?)record["TaskTypeCode"])?["TaskTypeName"];
+            if (task == null)
+            {
+                return;
+            }
+            Screens.TryGetValue(Regex.Replace(task.ToUpper(), "^COAT_[1-8]_", ""), out string code);
+            // A position with a minor coating system and no main one is a secondary system (IRCommonDL.checkIfSecondarySystems).
+            bool secondary = project["SiteSpec"]["SystemPosition"].Any(p => (long?)p["IrSysPosId"] == (long?)record["SSISystemPositionId"]
+                && (long?)p["MinorCoatingSystemId"] != null && (long?)p["MainCoatingSystemId"] == null && (bool?)p["IsDeleted"] == false);
+            string screen = secondary ? (code == "SP" || code == "FI" ? (insert ? "CreateNewMisc" : "SecSys-Edit-") + code : null)
+                : (bool?)record["NonSpecCCSFlag"] == true ? (insert ? "CreateNewNSP-CCS" : "EditNSP-CCS") : code == null ? null : (insert ? "CreateNew-" : "Edit-") + code;
+            if (screen == null)
+            {
+                return;
+            }
+            var edits = (JArray)project["RecentEdits"];
+            var edit = edits.FirstOrDefault(e => (long?)e["InspectionRecordId"] == id) as JObject;
+            if (edit == null)
+            {
+                edit = new JObject { ["HistoryId"] = store.NewId(), ["ProjectId"] = project["Index"]["ProjectId"], ["InspectionRecordId"] = id, ["IsDeleted"] = false };
+                edits.Add(edit);
+            }
+            edit["screenName"] = screen;
+            edit[insert ? "CreatedBy" : "UpdatedBy"] = user["UserDetails"]["EmployeeId"];
+            edit[insert ? "CreateDate" : "UpdateDate"] = record[insert ? "CreatedDate" : "UpdatedDate"];
+            store.Touch((long)project["Index"]["ProjectId"], "RecentEdits");
         }
 
         /// <summary>

@@ -145,6 +145,24 @@ namespace Sitemaster.Tests.RecordEditor
             Assert.Contains("#TxtTitle TextView \"Ballast Tanks > Ballast Tank WBT 1 P  / Tank Top  001 / CC_SURVEY", device.Start(typeof(DashboardActivity)));
         }
 
+        /// <summary>
+        /// A record uploaded in one sync is still a recent edit after a later sync with nothing to
+        /// upload, which takes the project's recent edits from the server in place of its own.
+        /// </summary>
+        [Fact]
+        public void ARecordUploadedInOneSyncIsStillARecentEditAfterALaterSync()
+        {
+            device.OpenFlatBottomMap();
+            PrepareTheSurface();
+            long id = Assert.Single(device.Records("SRPSR")).InspectionRecordsID;
+            // The upload's sync, then one that brings the record back down, which leaves the recent edits to the next.
+            device.Sync();
+            device.Sync();
+            string dashboard = device.Sync();
+            Assert.Equal(1, Assert.Single(DBHelper._connection.Table<SM_SYS_RecentEdits>().Where(x => x.InspectionRecordId == id).ToList()).Sync);
+            Assert.Contains("#TxtTitle TextView \"Hull > Flat Bottom / Flat Bottom / 001 / SURF_PREP (50%)\"", dashboard);
+        }
+
         [Fact]
         public void AppliedCoatIsCheckedAndKeepsItsBatchNumbers()
         {
