@@ -288,9 +288,10 @@ namespace Sitemaster.DataBase
                             else
                             {
                                 // A batch already referenced by an IR component is left untouched,
-                                // so earlier inspection records keep their batch code and site.
-                                // The edit then goes to a matching row or a new one instead.
-                                if (BSRDL._connection.Table<SM_IR_AC_Component>().Where(w => w.BatchId == batchData.BatchId).ToList().Count() == 0)
+                                // so earlier inspection records keep their batch code and site; so
+                                // is one the server has (a WebBatchId), as an edited batch is never
+                                // sent up. The edit then goes to a matching row or a new one instead.
+                                if ((batchData.WebBatchId == null || batchData.WebBatchId == default(long)) && BSRDL._connection.Table<SM_IR_AC_Component>().Where(w => w.BatchId == batchData.BatchId).ToList().Count() == 0)
                                 {
                                     batchData.BatchCode = item.BatchCode;
                                     batchData.SiteId = item.SiteId;

@@ -162,35 +162,35 @@ namespace Sitemaster.Tests.RecordEditor
 
             device.CreateRecord("Coat 1 Application");
             device.Run(AppliedCoat);
-            device.Run("tab tabLayout 7", "type notescontentEditText First coat on", "back", "wait 1000");
+            // The server's B101-001 typed over: the number goes to a batch of its own, and the
+            // server's batch stays as it was, with its server id.
+            device.Run("tab tabLayout 3", "type edtAcBatchNumber B101-009", "tab tabLayout 7", "type notescontentEditText First coat on", "back", "wait 1000");
             Assert.Equal(typeof(LLVFlatBottomActivity), Device.Top.GetType());
             var record = Assert.Single(device.Records("ACSR1"));
             Assert.Equal("First coat on", record.NotificationComment);
-            // The server's batch keeps its server id, so no sync sends it up as new.
             Assert.Equal(10321, DBHelper._connection.Table<SM_BSR_BatchSummary>().Where(x => x.BatchCode == "B101-001").First().WebBatchId);
+            Assert.Contains("COAT_1_APPLY (50%)\"", device.OpenRecordList());
 
-            screen = device.OpenRecordList();
-            Assert.Contains("COAT_1_APPLY (50%)\"", screen);
-            device.EditRecord(record.InspectionRecordsID);
-            Assert.Contains("#notescontentEditText EditText \"First coat on\"", device.Run("tab tabLayout 7"));
-            device.Run("type notescontentEditText First coat on, even film", "back", "wait 500");
-            Assert.Equal(typeof(InspectionRecordsActivity), Device.Top.GetType());
-            Assert.Equal("First coat on, even film", Assert.Single(device.Records("ACSR1")).NotificationComment);
-
-            // The next sync sends the record's new batch up; each keeps the server's id, and the sync
-            // after adds no batch.
+            // The next sync sends the record's new batches up, and the sync after adds no batch.
             device.Sync();
             device.Sync();
             var batches = DBHelper._connection.Table<SM_BSR_BatchSummary>().Where(x => x.ProjectId == 101).ToList();
-            Assert.Equal(new[] { "B101-001", "H101-007" }, batches.Select(x => x.BatchCode).OrderBy(x => x));
+            Assert.Equal(new[] { "B101-001", "B101-009", "H101-007" }, batches.Select(x => x.BatchCode).OrderBy(x => x));
+            Assert.Equal(10321, batches.First(x => x.BatchCode == "B101-001").WebBatchId);
             Assert.All(batches, x => Assert.True(x.WebBatchId > 0));
-            // Reopened after the syncs, the record still names its batches.
+            // Reopened after the syncs, the record names its batches, with both of the first
+            // component's to pick from; edited and saved, they keep their server ids.
             device.OpenFlatBottomMap();
             device.OpenRecordList();
             device.EditRecord(record.InspectionRecordsID);
             screen = device.Run("tab tabLayout 3");
-            Assert.Contains("#edtAcBatchNumber AutoCompleteTextView \"B101-001\"", screen);
+            Assert.Contains("#edtAcBatchNumber AutoCompleteTextView \"B101-009\" [2 items]", screen);
             Assert.Contains("#edtAcBatchNumber AutoCompleteTextView \"H101-007\"", screen);
+            Assert.Contains("#notescontentEditText EditText \"First coat on\"", device.Run("tab tabLayout 7"));
+            device.Run("type notescontentEditText First coat on, even film", "back", "wait 500");
+            Assert.Equal(typeof(InspectionRecordsActivity), Device.Top.GetType());
+            Assert.Equal("First coat on, even film", Assert.Single(device.Records("ACSR1")).NotificationComment);
+            Assert.Equal(batches.Select(x => x.WebBatchId), DBHelper._connection.Table<SM_BSR_BatchSummary>().Where(x => x.ProjectId == 101).ToList().Select(x => x.WebBatchId));
         }
 
         [Fact]
