@@ -92,8 +92,19 @@ namespace Server
             // A position with a minor coating system and no main one is a secondary system (IRCommonDL.checkIfSecondarySystems).
             bool secondary = project["SiteSpec"]["SystemPosition"].Any(p => (long?)p["IrSysPosId"] == (long?)record["SSISystemPositionId"]
                 && (long?)p["MinorCoatingSystemId"] != null && (long?)p["MainCoatingSystemId"] == null && (bool?)p["IsDeleted"] == false);
-            string screen = secondary ? (code == "SP" || code == "FI" ? (insert ? "CreateNewMisc" : "SecSys-Edit-") + code : null)
-                : (bool?)record["NonSpecCCSFlag"] == true ? (insert ? "CreateNewNSP-CCS" : "EditNSP-CCS") : code == null ? null : (insert ? "CreateNew-" : "Edit-") + code;
+            string screen;
+            if (secondary)
+            {
+                screen = code == "SP" || code == "FI" ? (insert ? "CreateNewMisc" : "SecSys-Edit-") + code : null;
+            }
+            else if ((bool?)record["NonSpecCCSFlag"] == true)
+            {
+                screen = insert ? "CreateNewNSP-CCS" : "EditNSP-CCS";
+            }
+            else
+            {
+                screen = code == null ? null : (insert ? "CreateNew-" : "Edit-") + code;
+            }
             if (screen == null)
             {
                 return;
