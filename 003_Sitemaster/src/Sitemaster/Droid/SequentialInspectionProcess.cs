@@ -77,7 +77,7 @@ namespace Sitemaster.Droid
             IsNonSpecCCS = Intent.GetBooleanExtra(BELRANIXConstants.IS_NONSPECCS, false);
             long inspectionRecordId = Intent.GetLongExtra(BELRANIXConstants.INSPECTION_RECORD_KEY, 0);
             string editType = Intent.GetStringExtra(BELRANIXConstants.IS_EDIT) ?? string.Empty;
-            TankName = Intent.GetStringExtra(BELRANIXConstants.TANK_NAME);
+            TankName = Intent.GetStringExtra(BELRANIXConstants.TANK_NAME) ?? (isTank ? IRCommonDL.GetTankNameByPos(DataFlowClass.SystemId, DataFlowClass.TankId) : null);
             systemPositions = new HLV_LLVController(this).GetSystemPositionDetails(DataFlowClass.ProjectId, DataFlowClass.SystemId);
 
             var taskType = RCDL.GetReferenceCodeObject(DataFlowClass.TaskTypeCode.GetValueOrDefault());
