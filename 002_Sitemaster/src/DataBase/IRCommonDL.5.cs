@@ -265,8 +265,11 @@ namespace Sitemaster.DataBase
 
                 }
                 // The server id and sync time are kept from the stored row, so the incoming object
-                // cannot overwrite them.
+                // cannot overwrite them. The edit marks the record as pending for both mobile and
+                // web sync; one already waiting for upload (Sync 0 or 2) keeps its value.
                 irData.WebInspectionRecordsID = irObjectDB.WebInspectionRecordsID;
+                irData.Sync = irObjectDB.Sync == 2 ? 2 : 0;
+                irData.IsWebSync = false;
                 irData.UpdatedDate = DateTime.Now;
                 irData.SyncDateTime = irObjectDB.SyncDateTime;
                 _connection.Update(irData);

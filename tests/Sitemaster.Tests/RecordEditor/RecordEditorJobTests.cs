@@ -147,7 +147,8 @@ namespace Sitemaster.Tests.RecordEditor
 
         /// <summary>
         /// A record uploaded in one sync is still a recent edit after a later sync with nothing to
-        /// upload, which takes the project's recent edits from the server in place of its own.
+        /// upload, which takes the project's recent edits from the server in place of its own; edited
+        /// then, it is sent up again by the next sync.
         /// </summary>
         [Fact]
         public void ARecordUploadedInOneSyncIsStillARecentEditAfterALaterSync()
@@ -161,6 +162,17 @@ namespace Sitemaster.Tests.RecordEditor
             string dashboard = device.Sync();
             Assert.Equal(1, Assert.Single(DBHelper._connection.Table<SM_SYS_RecentEdits>().Where(x => x.InspectionRecordId == id).ToList()).Sync);
             Assert.Contains("#TxtTitle TextView \"Hull > Flat Bottom / Flat Bottom / 001 / SURF_PREP (50%)\"", dashboard);
+
+            // Edited after its upload, the record waits for the next sync, which sends the edit up:
+            // the server's recent edit of it is then the edit.
+            device.OpenFlatBottomMap();
+            device.OpenRecordList();
+            device.EditRecord(id);
+            device.Run("tab IR_TabLayout 6", "type notescontentEditText Dust removed", "back", "wait 500");
+            Assert.Equal(0, Assert.Single(device.Records("SRPSR")).Sync);
+            device.Sync();
+            Assert.Equal(1, Assert.Single(device.Records("SRPSR")).Sync);
+            Assert.Equal("Edit-SP", Assert.Single(DBHelper._connection.Table<SM_SYS_RecentEdits>().Where(x => x.InspectionRecordId == id).ToList()).ScreenName);
         }
 
         [Fact]
