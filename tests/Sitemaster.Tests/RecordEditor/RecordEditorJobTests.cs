@@ -141,9 +141,13 @@ namespace Sitemaster.Tests.RecordEditor
             device.Run("swipe dataexportview 0", "tap dataexportview 0", "wait 1000", "tab tabLayout 3", "type notescontentEditText Both zones sound", "back", "wait 500");
             Assert.All(device.Records("CCSSR").Where(x => x.IRLLVImageId != null), x => Assert.Equal("Both zones sound", x.NotificationComment));
 
-            // The dashboard's recent edits name the tank of each record, and open it with the tank in its position.
+            // The dashboard's recent edits name the tank of each record, and open it with the tank in its position,
+            // its zone page and the zone's share of the tank's area.
             Assert.Contains("#TxtTitle TextView \"Ballast Tanks > Ballast Tank WBT 1 P  / Tank Top  001 / CC_SURVEY", device.Start(typeof(DashboardActivity)));
-            Assert.Contains("#txt_IRP_System_Position TextView \"Ballast Tanks > Ballast Tank WBT 1 P\"", device.Run("tap recentEditsRecycler 0", "wait 1000"));
+            var reopened = device.Run("tap recentEditsRecycler 0", "wait 1000");
+            Assert.Contains("#txt_IRP_System_Position TextView \"Ballast Tanks > Ballast Tank WBT 1 P\"", reopened);
+            Assert.Contains("#multiPositionViewPager ViewPager2 [page 0 of 1]", reopened);
+            Assert.Contains("#txt_IRP_Zone_Area TextView \"600\"", reopened);
         }
 
         /// <summary>
