@@ -214,21 +214,23 @@ namespace AndroidHost
 
         static void Touch(View view, bool longTap)
         {
-            if (longTap)
+            if (longTap && (!view.Enabled || view.PerformLongClick()))
             {
-                if (view.Enabled)
-                {
-                    view.PerformLongClick();
-                }
                 return;
             }
             // As on a phone, a view that does not take the touch leaves it to its parents: the
-            // first one that takes the press gets the release too.
+            // first one that takes the press gets the release too. A long tap on a view without a
+            // long-click handler holds the press 600 ms (a gesture detector's long press).
             long now = UiLoop.Main.Now;
             var target = view;
             while (target != null && !target.DispatchTouchEvent(MotionEvent.Obtain(now, now, MotionEventActions.Down, 0, 0, 0)))
             {
                 target = target.Parent as View;
+            }
+            if (longTap)
+            {
+                UiLoop.Main.RunFor(600, 600);
+                now = UiLoop.Main.Now;
             }
             (target ?? view).DispatchTouchEvent(MotionEvent.Obtain(now, now, MotionEventActions.Up, 0, 0, 0));
         }

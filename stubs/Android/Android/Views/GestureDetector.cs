@@ -1,5 +1,5 @@
-// Stand-in for android.view.GestureDetector: taps, double taps (a second tap within 300 ms) and confirmed single taps
-// (300 ms after a tap with no second one), from the touches the device sends.
+// Stand-in for android.view.GestureDetector: taps, double taps (a second tap within 300 ms), confirmed single taps
+// (300 ms after a tap with no second one) and long presses (a press held 500 ms), from the touches the device sends.
 using System;
 using Android.Content;
 
@@ -8,8 +8,11 @@ namespace Android.Views
     public class GestureDetector : Java.Lang.Object
     {
         const int DoubleTapTimeout = 300;
+        const int LongPressTimeout = 500;
         readonly IOnGestureListener listener;
         object pendingConfirm;
+        object pendingLongPress;
+        bool inLongPress;
         long lastUpTime = -DoubleTapTimeout - 1;
         bool inDoubleTap;
 
@@ -47,8 +50,26 @@ namespace Android.Views
                             handled |= args.Handled;
                         }
                     }
+                    var press = new object();
+                    pendingLongPress = press;
+                    loop.Post(() =>
+                    {
+                        pendingLongPress = null;
+                        inLongPress = true;
+                        listener?.OnLongPress(e);
+                    }, LongPressTimeout, this, press);
                     return handled;
                 case MotionEventActions.Up:
+                    if (pendingLongPress != null)
+                    {
+                        loop.Remove(this, pendingLongPress);
+                        pendingLongPress = null;
+                    }
+                    if (inLongPress)
+                    {
+                        inLongPress = false;
+                        return true;
+                    }
                     if (inDoubleTap)
                     {
                         inDoubleTap = false;
