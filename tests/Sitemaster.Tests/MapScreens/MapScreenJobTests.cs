@@ -60,17 +60,20 @@ namespace Sitemaster.Tests.MapScreens
         }
 
         /// <summary>
-        /// Back from a tank's map: the ballast tanks' map starts itself again and draws its tanks.
+        /// Back from a tank's map: the ballast tanks' map starts itself again and draws its tanks;
+        /// the tank's two zones surveyed in full make it 100%, which its pop-up shows as no figure.
         /// </summary>
         [Fact]
         public void BackFromATankMapShowsTheTanksAgain()
         {
             OpenBallastTankMap();
             ProgressClosesWithItsButtonAndWithBack("hamburgernav_button", "btn_close", "#hamburgernav_view NavigationView");
+            device.Run("tap chkBox 0", "tap chkBox 1", "tap btnCreateInspectionBELRANIX", "tap lvTaskTypes 0", "wait 1000", "back", "wait 1000");
             string screen = device.Run("back") + device.Run("wait 1500");
             Assert.Equal(typeof(CargoHoldMPHLVActivity), Device.Top.GetType());
             Assert.Contains("TextView \"WBT 1 P\"", screen);
             Assert.DoesNotContain("!!", screen);
+            Assert.Contains("#textViewProgPercent TextView \"\"", device.Run("longtap \"WBT 1 P\""));
         }
 
         [Fact]
