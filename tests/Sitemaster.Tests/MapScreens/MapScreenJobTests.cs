@@ -141,6 +141,10 @@ namespace Sitemaster.Tests.MapScreens
             Assert.Contains("#zonetxt TextView \"Cargo Holds > Hold Bulkheads / 000 / CC_SURVEY (100%)\"", screen);
             screen = device.Run("swipe rvSecondarySystemRecords 0", "tap rvSecondarySystemRecords 0 end", "wait 1000");
             Assert.Contains("#SPACedtInspectionProgress EditText \"100\"", screen);
+
+            // Its next step, started now, is refused while the survey made just now goes on.
+            screen = device.Run("back", "wait 1000", "tap createInspectionbtn", "tap lvTaskTypes 0", "wait 1000", "tab IR_TabLayout 1");
+            Assert.Contains("#txtDateTimeError TextView \"The inspection cannot start before the previous work step ended.\"", screen);
         }
 
         /// <summary>Project 101's secondary system on the main deck.</summary>

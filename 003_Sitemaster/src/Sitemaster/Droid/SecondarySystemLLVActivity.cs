@@ -95,7 +95,10 @@ namespace Sitemaster.Droid
                 new DialogViews(this).ShowError(Utility.GetLocalizedString(this, "IncompletePreceedingSubPh"), false);
                 return;
             }
-            DataFlowClass.HullMapId = 0;
+            // An other position's records are stored with no map id (null, as
+            // IRCommonDL.AddPendingDetailsInIR stores them); a new one starts so too, as the
+            // previous step's times are matched on it.
+            DataFlowClass.HullMapId = isOtherPosition ? null : 0;
             DataFlowClass.TankId = 0;
             // An other position's next steps come from its work steps, as its list took them.
             DataFlowClass.SelectedZones = isOtherPosition
