@@ -57,6 +57,8 @@ namespace Sitemaster.Tests.MapScreens
             ProgressClosesWithItsButtonAndWithBack("progressBtn", "drawer_close_sp", "#hamburgernav_view NavigationView");
             screen = device.Run("check chkBox", "tap createInspectionBtn");
             Assert.Contains("#txtSelectedZones TextView \"Hold Bulkhead\"", screen);
+            device.Run("tap lvTaskTypes 0", "wait 1000", "back", "wait 1000");
+            Assert.Equal(10223, Assert.Single(device.Records("CCSSR"), x => x.Sync == 0).IRLLVImageId);
         }
 
         /// <summary>
