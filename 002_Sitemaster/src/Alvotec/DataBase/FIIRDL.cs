@@ -47,7 +47,7 @@ namespace Sitemaster.DataBase
                           {
                               // With no ActualExtent the free-entered extent is used, or 0 if that
                               // is null too.
-                              ExtentValue = prodInfo.ActualExtent != null ? Convert.ToDecimal(_refern.Value) : Convert.ToDecimal(prodInfo.OtherActualExtent ?? 0),
+                              ExtentValue = prodInfo.ActualExtent != null ? Convert.ToDecimal(_refern?.Value) : Convert.ToDecimal(prodInfo.OtherActualExtent ?? 0),
                               InspectionProgress = ir.InspectionProgress
 
                           }).ToList();
