@@ -82,7 +82,7 @@ namespace Sitemaster.DataBase
                                 else if (completeStatus == false)
                                 {
                                     // When completeStatus is null, neither flag is changed.
-                                    if (IR.NoPhotoAvailable == true || IR.TaskMediaMapping.Count > 0)
+                                    if (IR.NoPhotoAvailable == true || (IR.TaskMediaMapping != null && IR.TaskMediaMapping.Count > 0))
                                     {
                                         IREntity.NoPhotoAvailable = IREntity.NoPhotoAvailable == true;
                                         IREntity.CompleteStatus = false;
