@@ -72,10 +72,9 @@ namespace Sitemaster.DataBase
                                     join SP in positions.Where(p => p.NonSpecAfpPosition == false || !p.NonSpecAfpPosition.HasValue) on a.IR.SSISystemPositionId equals SP.IrSysPosId
                                     select new { a, SP }).Where(x =>
                                  {
-                                     // Passes only while boot-top is not selected, so once a
-                                     // position uses the boot-top code, no record passes and every
-                                     // rotated image is returned.
-                                     var criteria = ((x.SP.IrSysPosId != refCodeBootTop && !isBootTopSelected)||(!x.a.IR.IsBootTopSkipped.GetValueOrDefault(false) && !isBootTopSelected)) == true ? true : false;
+                                     // Passes for positions other than boot-top, and for boot-top
+                                     // positions unless the record has boot-top skipped.
+                                     var criteria = ((x.SP.IrSysPosId != refCodeBootTop)||(!x.a.IR.IsBootTopSkipped.GetValueOrDefault(false) && isBootTopSelected)) == true ? true : false;
 
                                      if (criteria)
                                      {
