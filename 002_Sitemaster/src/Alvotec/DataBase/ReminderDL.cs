@@ -49,7 +49,7 @@ namespace Alvotec.DataBase
                 // work on the same rows.
                 var query = connection.Table<RemindersBO>().Where(t => t.Id >= 0);
                 var remindersList = query.ToList();
-                remindersList.All(c => c.IsSeen == false);
+                remindersList.ForEach(c => c.IsSeen = true);
                 // Writes every fetched row back in one call.
                 connection.UpdateAll(remindersList);
             }
