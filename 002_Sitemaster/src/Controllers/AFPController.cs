@@ -205,7 +205,7 @@ namespace Sitemaster.Controllers
                             }
                             if (inspectionFindings[i].DispersionCode == null)
                             {
-                                if (inspectionFindings[i].FoulingTypeCode == NOFoulingType.ReferenceCodeId && inspectionFindings[i].ExtentCode != _100PerExtentType.ReferenceCodeId)
+                                if (inspectionFindings[i].FoulingTypeCode != NOFoulingType.ReferenceCodeId && inspectionFindings[i].ExtentCode != _100PerExtentType.ReferenceCodeId)
                                 {
                                     ExceptionList.Add(new ErrorMessage
                                     {
@@ -259,6 +259,12 @@ namespace Sitemaster.Controllers
                     }
                 }
 
+                if (sumOfExtentCode == 100 && inspectionFindings != null)
+                {
+                    var staleNoFouling = inspectionFindings.Where(x => x.FoulingTypeCode == NOFoulingType.ReferenceCodeId).FirstOrDefault();
+                    if (staleNoFouling != null)
+                        inspectionFindings.Remove(staleNoFouling);
+                }
                 if (sumOfExtentCode < 100)
                 {
                     //Add Fouling type 'No Fouling'
