@@ -720,7 +720,7 @@ namespace Sitemaster.Controllers
                                     }
                                 }
                             }
-                            else
+                            else if (firstAssesmentLevel != null)
                             {
                                 // This is the stored list itself, so ids added below go straight
                                 // into assesmentCodes with no re-store.
@@ -960,7 +960,7 @@ namespace Sitemaster.Controllers
                     else
                     {
                         var pair = foulingCodes[schemeData[0].columnSelectedIds];
-                        if (!pair.ContainsKey(schemeData[1].columnSelectedIds))
+                        if (schemeData.Count > 1 && !pair.ContainsKey(schemeData[1].columnSelectedIds))
                         {
                             List<long> coatAFP = new List<long>();
                             if (schemeData.Count > 2)
@@ -1278,7 +1278,7 @@ namespace Sitemaster.Controllers
                     {
                         var tankSystemValueObj = iRCommonController.GetTankSystemAndZoneArea(HullId.Value, inspectionRecordBO.SSISystemPositionId.Value);
                         var positionData = iRCommonController.GetOtherPosSystemAndZoneArea(inspectionRecordBO.ProjectId, inspectionRecordBO.SSISystemPositionId.Value);
-                        if (tankSystemValueObj != null)
+                        if (tankSystemValueObj != null && positionData != null)
                         {
                             // This is the zone area scaled by the position's estimate as a
                             // percentage. With ZoneArea 200 and SysPosEstArea 25, it gives 200 ×
