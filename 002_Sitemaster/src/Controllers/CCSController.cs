@@ -186,13 +186,14 @@ namespace Sitemaster.Controllers
             }
             catch (IRValidationException ex)
             {
-                // Validation errors go back to the caller for display. Any other exception is only
-                // logged, so the caller sees no failure.
+                // Validation errors go back to the caller for display. Any other exception is
+                // logged and passed on to the caller.
                 throw ex;
             }
             catch (Exception ex)
             {
                 DBHelper.TraceErrorLog(ex);
+                throw;
             }
         }
         //This Method will validate for NON Spec CCS.
@@ -222,6 +223,8 @@ namespace Sitemaster.Controllers
                 List<SM_SYS_ReferenceCodes> extentList = RCDL.GetReferenceList(RCDL.IR_EXTENT_PECENTAGE);
 
                 SM_SYS_ReferenceCodes ix100 = RCDL.GetReferenceList(RCDL.IR_EXTENT_PECENTAGE).Where(p => p.ReferenceCode.ToUpper() == "IX100").FirstOrDefault();
+
+                SM_SYS_ReferenceCodes noDefectCode = RCDL.GetReferenceCodeList(RCDL.No_Defector_Contaminant).FirstOrDefault();
 
                 decimal totalPercent = 0;
 
@@ -286,7 +289,8 @@ namespace Sitemaster.Controllers
                             //Validate coating type with coating percentage.
                             if (collection[x].ExtentCode == null)
                             {
-                                if (collection[x].NoFoulingExtentType != null)
+                                if (collection[x].NoFoulingExtentType != null
+                                    && (noDefectCode == null || collection[x].CoatingConditionTypeCode != noDefectCode.ReferenceCodeId))
                                     totalPercent += collection[x].NoFoulingExtentType.GetValueOrDefault();
                             }
 
