@@ -819,7 +819,7 @@ namespace Sitemaster.Controllers
                     {
                         InspectionRecordBO lastProgressIR = IRCommonDL.GetLLVIRLog(DataFlowClass.ProjectId, zone.ZoneId, DataFlowClass.SystemId, true).OrderByDescending(x => x.CreatedDate).FirstOrDefault();
 
-                        if (sM_IR_InspectionRecords.TaskTypeCode != lastProgressIR.TaskTypeCode)
+                        if (lastProgressIR != null && sM_IR_InspectionRecords.TaskTypeCode != lastProgressIR.TaskTypeCode)
                         {
                             if (!sM_IR_InspectionRecords.WorkstepProgressed)
                             {
@@ -847,7 +847,7 @@ namespace Sitemaster.Controllers
                     // being saved.
                     InspectionRecordBO lastProgressIR = IRCommonDL.GetLLVIRLog(DataFlowClass.ProjectId, DataFlowClass.HullMapId.GetValueOrDefault(), DataFlowClass.SystemId, true).OrderByDescending(x => x.CreatedDate).FirstOrDefault();
 
-                    if (sM_IR_InspectionRecords.TaskTypeCode != lastProgressIR.TaskTypeCode)
+                    if (lastProgressIR != null && sM_IR_InspectionRecords.TaskTypeCode != lastProgressIR.TaskTypeCode)
                     {
                         if (!sM_IR_InspectionRecords.WorkstepProgressed)
                         {

@@ -355,7 +355,7 @@ namespace Sitemaster.Controllers
         /// </summary>
         private bool CompareTaskTypeCode(InspectionRecordBO mInspectionRecordBO)
         {
-            if (this.sM_IR_InspectionRecords.TaskTypeCode != mInspectionRecordBO.TaskTypeCode && this.sM_IR_InspectionRecords.WorkstepProgressed == false)
+            if (mInspectionRecordBO != null && this.sM_IR_InspectionRecords.TaskTypeCode != mInspectionRecordBO.TaskTypeCode && this.sM_IR_InspectionRecords.WorkstepProgressed == false)
             {
                 if (this.sM_IR_InspectionRecords.ContractorAction != baseInspectionRecord.ContractorAction)
                 {

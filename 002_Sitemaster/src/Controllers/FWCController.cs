@@ -303,7 +303,7 @@ namespace Sitemaster.Controllers
             // An error is raised only when all three hold: the task type differs from the latest
             // logged record, the step is not progressed, and ContractorAction differs from the
             // baseline.
-            if (sM_IR_InspectionRecords.TaskTypeCode != mInspectionRecordBO.TaskTypeCode)
+            if (mInspectionRecordBO != null && sM_IR_InspectionRecords.TaskTypeCode != mInspectionRecordBO.TaskTypeCode)
             {
                 if (!(bool)sM_IR_InspectionRecords.WorkstepProgressed
                     && sM_IR_InspectionRecords.ContractorAction != baseInspectionRecord.ContractorAction)
