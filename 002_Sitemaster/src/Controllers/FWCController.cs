@@ -129,9 +129,9 @@ namespace Sitemaster.Controllers
             }
             catch (Exception ex)
             {
-                // Any other failure is only logged. The caller sees no error, and nothing is saved
-                // if the failure happens before Save.
+                // Any other failure is logged and then passed on, so the caller sees the error.
                 DBHelper.TraceErrorLog(ex);
+                throw;
             }
 
         }
