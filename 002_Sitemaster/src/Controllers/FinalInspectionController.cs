@@ -274,7 +274,7 @@ namespace Sitemaster.Controllers
             {
                 if (sM_IR_InspectionRecords.AGValidaitonDate != null && sM_IR_InspectionRecords.RecomImmersionDate != null)
                 {
-                    TimeSpan time = sM_IR_InspectionRecords.RecomImmersionTime.Value;
+                    TimeSpan time = sM_IR_InspectionRecords.RecomImmersionTime ?? new TimeSpan();
                     DateTime dtAGDate = sM_IR_InspectionRecords.AGValidaitonDate.Value;
                     DateTime dtRecommendedDate = sM_IR_InspectionRecords.RecomImmersionDate.Value;
                     DateTime dtRecommendedDateWithoutTime = Convert.ToDateTime(dtRecommendedDate.ToString(ResourceConstants.DateFormat));
