@@ -119,7 +119,7 @@ namespace Sitemaster.Controllers
                 }).Where(a => a.id != 0).ToList();
 
                 // The FOTPG folders are the roots of the returned tree, ordered by
-                // RefrenceSortOrderPosGrp.
+                // RefrenceSortOrderPosGrp, followed by the FOTMI folder when there is one.
                 List<MediaFolderSyncBO> folderListPosMainLevel = folderList.Where(a => a.ProjectId != null && a.FolderTypeCode == "FOTPG").Select(y => new MediaFolderSyncBO()
                 {
                     id = y.id,
@@ -133,11 +133,15 @@ namespace Sitemaster.Controllers
                     FolderTypeCode = "FOTPG"
                 }).OrderBy(a => a.RefrenceSortOrderPosGrp).Where(a => a.id != 0).ToList();
 
-                // FirstOrDefault gives null when the project has no FOTMI folder. The next line
-                // then throws, and the method returns null instead of the tree.
+                // FirstOrDefault gives null when the project has no FOTMI folder, and then no
+                // miscellaneous folder is added to the tree.
                 MediaFolderSyncBO folderListMiscLevel = folderList.Where(a => a.FolderTypeCode == "FOTMI").FirstOrDefault();
 
-                folderListMiscLevel.children = folderListCustomLevel.Where(a => a.ParentId == folderListMiscLevel.id).ToList();
+                if (folderListMiscLevel != null)
+                {
+                    folderListMiscLevel.children = folderListCustomLevel.Where(a => a.ParentId == folderListMiscLevel.id).ToList();
+                    folderListPosMainLevel.Add(folderListMiscLevel);
+                }
 
                 return folderListPosMainLevel;
             }
