@@ -79,11 +79,13 @@ namespace Sitemaster.Controllers
                 {
                     // The cancelled check comes before the deleted check. The prefixes keep these
                     // entries apart from an active position with the same name.
-                    PositionalList.Add("Canceled_" + _positionList.name, WorkSteps);
+                    if (!PositionalList.ContainsKey("Canceled_" + _positionList.name))
+                        PositionalList.Add("Canceled_" + _positionList.name, WorkSteps);
                 }
                 else if (_positionList.IsDeleted == true)
                 {
-                    PositionalList.Add("Deleted_" + _positionList.name, WorkSteps);
+                    if (!PositionalList.ContainsKey("Deleted_" + _positionList.name))
+                        PositionalList.Add("Deleted_" + _positionList.name, WorkSteps);
                 }
                 else
                 {
