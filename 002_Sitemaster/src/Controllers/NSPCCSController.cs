@@ -192,7 +192,7 @@ namespace Sitemaster.Controllers
             {
                 exceptionList.Add("MainPosition");
             }
-            else if ((positionData.MainOrOther != null || positionData.MainOrOther == true) && (positionData.SSSubPosition1Name == null && string.IsNullOrEmpty(positionData.SSSubPosition1FreeTextName)))
+            else if (positionData.MainOrOther == true && (positionData.SSSubPosition1Name == null && string.IsNullOrEmpty(positionData.SSSubPosition1FreeTextName)))
             {
                 exceptionList.Add("OtherPosition");
             }
