@@ -95,6 +95,7 @@ namespace Sitemaster.Controllers
             catch (Exception exception)
             {
                 DBHelper.TraceErrorLog(exception, 0, "", IncompleteSyncStatus.OtherError);
+                throw;
             }
         }
 
