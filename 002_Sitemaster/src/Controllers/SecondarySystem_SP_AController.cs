@@ -98,9 +98,9 @@ namespace Sitemaster.Controllers
             }
             catch (Exception exception)
             {
-                // Non-validation errors are logged and swallowed, so the caller gets no signal
-                // that the save failed.
+                // Non-validation errors are logged and then passed on to the caller.
                 DBHelper.TraceErrorLog(exception, 0, "", IncompleteSyncStatus.OtherError);
+                throw;
             }
         }
 
