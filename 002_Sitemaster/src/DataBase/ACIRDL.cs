@@ -34,7 +34,7 @@ namespace Sitemaster.DataBase
                 SM_IR_TaskTypeCodes previousTask = TaskTypeSeqLst.Where(T => T.TaskSequence == (currentIndex - 1)).FirstOrDefault();
 
                 var coatTypeLst = DBHelper._connection.Table<SM_SYS_ReferenceCodes>().Where(x => x.ReferenceCategory == "TaskType" && x.ReferenceSubCategory == "Apply Coat").ToList();
-                var coatTypeLatestLst = DBHelper._connection.Table<SM_SYS_ReferenceCodes>().Where(x => x.ReferenceCategory == "TaskType" && x.ReferenceCodeId == previousTask.ReferenceCodeId).ToList();
+                var coatTypeLatestLst = previousTask == null ? new List<SM_SYS_ReferenceCodes>() : DBHelper._connection.Table<SM_SYS_ReferenceCodes>().Where(x => x.ReferenceCategory == "TaskType" && x.ReferenceCodeId == previousTask.ReferenceCodeId).ToList();
                 List<SM_IR_InspectionRecords> existingIRRecLst = DBHelper._connection.Table<SM_IR_InspectionRecords>().Where(
                     c =>
                         c.SSISystemPositionId == systemID
@@ -73,7 +73,7 @@ namespace Sitemaster.DataBase
                     var ProThinList = DBHelper._connection.Table<SM_MD_ProductThinner>().Where(x => masterProductIdlist.Contains(x.ProductId)).ToList();
                     var coatCompTypeLst = DBHelper._connection.Table<SM_SYS_ReferenceCodes>().Where(x => x.IsDeleted == false && x.ReferenceCategory == "ProductComponent").ToList();
                     // Sum over decimal? ignores nulls and yields 0 when no record matches.
-                    PreviousInspectionProgress = existingIRRecLst.Where(x => x.TaskTypeCode == previousTask.ReferenceCodeId && x.WorkstepProgressed == true).Select(x => x.InspectionProgress).Sum();
+                    PreviousInspectionProgress = existingIRRecLst.Where(x => previousTask != null && x.TaskTypeCode == previousTask.ReferenceCodeId && x.WorkstepProgressed == true).Select(x => x.InspectionProgress).Sum();
                     // Progress of the apply-coat task whose sort order is one past the previous
                     // task's sort order, summed over progressed records at this position. Null
                     // progress values are skipped and no match gives 0.
