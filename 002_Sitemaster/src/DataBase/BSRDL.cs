@@ -34,7 +34,7 @@ namespace Sitemaster.DataBase
             // The product and component joins are inner joins. Rows without a product, or whose
             // CompNo is not one of the live CMP01 to CMP03 codes, are dropped here; thinner rows
             // come from the second query. The site is a left join, so a row without a matching
-            // site still appears, and SiteCodeText is empty when SiteId is null.
+            // site still appears, and SiteCodeText is empty when SiteId is null or matches no site.
             var dataSource = batchSummaryDetails
                 .Join(productCodeListMaster, BS => BS.ProductId, MD => MD.ProductId, (BS, MD) => new { BS, MD })
                 .Join(componentRefrenceCodeDetails, a => a.BS.CompNo, RC => RC.ReferenceCodeId, (a, RC) => new { a, RC })
@@ -47,7 +47,7 @@ namespace Sitemaster.DataBase
                     ComponentName = a.a.BS.IsSinglePackProduct == true ? "Batch no:" : a.RC.Value,
                     Colour = a.a.BS.Colour,
                     BrandFamilyDetail = a.a.MD.BrandFamilyDetail,
-                    SiteCodeText = a.a.BS.SiteId != null ? FSM.SiteCode : string.Empty,
+                    SiteCodeText = a.a.BS.SiteId != null && FSM != null ? FSM.SiteCode : string.Empty,
                     DefaultChecked = a.a.BS.DefaultChecked,
                     UsedInIR = a.a.BS.UsedInIR,
                     UsedInBSR = a.a.BS.UsedInBSR,
@@ -70,7 +70,7 @@ namespace Sitemaster.DataBase
                   ComponentName = "Batch no:",
                   Colour = a.a.BS.Colour,
                   BrandFamilyDetail = IsNumeric(a.a.TD.ThinnerNo) ? "THINNER NO. " + a.a.TD.ThinnerNo : a.a.TD.ThinnerNo == "STY" ? "STYRENE" : a.a.TD.ThinnerNo == "VLT" ? "VINYLTOLUENE" : a.a.TD.ThinnerNo == "JWS" ? "Valdalor White SPIRIT" : string.Empty,
-                  SiteCodeText = a.a.BS.SiteId != null ? _fsm.SiteCode : string.Empty,
+                  SiteCodeText = a.a.BS.SiteId != null && _fsm != null ? _fsm.SiteCode : string.Empty,
                   DefaultChecked = a.a.BS.DefaultChecked,
                   UsedInIR = a.a.BS.UsedInIR,
                   UsedInBSR = a.a.BS.UsedInBSR,
