@@ -174,7 +174,7 @@ namespace Sitemaster.DataBase
                 if (isDataConflict)
                 {
                     TraceErrorLog(new Exception("SaveProjectTSSpecs: Conflict in CDI - data overwritten from web"), projectID, string.Empty, IncompleteSyncStatus.DataConflict, null, ResourceConstants.ConflictCDIManDays);
-                    updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("", "DATA_CONFLICT_MSG", "", false, false, false, false, false));
+                    updateScreen?.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("", "DATA_CONFLICT_MSG", "", false, false, false, false, false));
                 }
                 return retList;
             }

@@ -104,7 +104,7 @@ namespace Sitemaster.DataBase
                 if (intSync == 0)
                 {
                     TraceErrorLog(new Exception("SaveHistoryOfLastAF: Conflict in CDI - overwritten from web"), projectId, string.Empty, IncompleteSyncStatus.DataConflict, null, ResourceConstants.ConflictCDILastAF, "");
-                    updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("", "DATA_CONFLICT_MSG", "", false, false, false, false, false, null, false));
+                    updateScreen?.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("", "DATA_CONFLICT_MSG", "", false, false, false, false, false, null, false));
                 }
                 return null;
             }
@@ -128,6 +128,7 @@ namespace Sitemaster.DataBase
                 List<SM_CDI_HistoryOfLastAFApplication_Product> upDateitemList = _connection.Table<SM_CDI_HistoryOfLastAFApplication_Product>().Where(x => x.HistoryAF_Id == historyofLastAFId).ToList();
                 foreach (SM_CDI_HistoryOfLastAFApplication_Product item in objHistoryProductData)
                 {
+                    FoundItem = null;
                     // The coat-position flags are tested in this order. An item with several flags
                     // set is matched on the first one only, and at most one stored row per
                     // position is used.
@@ -233,7 +234,7 @@ namespace Sitemaster.DataBase
                 if (intSync == 0)
                 {
                     TraceErrorLog(new Exception("Save: Conflict in CDI - overwritten from web"), projectId, string.Empty, IncompleteSyncStatus.DataConflict, null, ResourceConstants.ConflictCDIVesselData, "");
-                    updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("", "DATA_CONFLICT_MSG", "", false, false, false, false, false, null, false));
+                    updateScreen?.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("", "DATA_CONFLICT_MSG", "", false, false, false, false, false, null, false));
                 }
                 return null;
             }
