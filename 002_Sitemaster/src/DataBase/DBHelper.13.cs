@@ -59,11 +59,14 @@ namespace Sitemaster.DataBase
             try
             {
                 // Picks update or insert by whether any "Core Docking Info Live" edit row exists;
-                // the update itself targets obj's primary key.
+                // the update itself targets obj's primary key and inserts when no row matches.
                 var record = _connection.Table<SM_SYS_RecentEdits>().Where(x => x.ScreenName.Contains("Core Docking Info Live")).FirstOrDefault();
                 if (record != null)
                 {
-                    _connection.Update(obj);
+                    if (_connection.Update(obj) == 0)
+                    {
+                        _connection.Insert(obj);
+                    }
                 }
                 else
                 {
