@@ -295,8 +295,8 @@ namespace Sitemaster.DataBase
         }
         public void SaveTaskTypeCodes(List<SM_IR_TaskTypeCodes> taskTypeCodes)
         {
-            // Insert or update is chosen for the whole batch from whether the table holds any rows
-            // at all, not per code.
+            // The whole batch is inserted when the table holds no rows at all; otherwise each code
+            // is inserted or replaced by its key.
             var taskTypeCodescount = _connection.Table<SM_IR_TaskTypeCodes>().Count();
             foreach (var taskTypeCode in taskTypeCodes)
             {
@@ -310,7 +310,10 @@ namespace Sitemaster.DataBase
             }
             else
             {
-                _connection.UpdateAll(taskTypeCodes);
+                foreach (var taskTypeCode in taskTypeCodes)
+                {
+                    _connection.InsertOrReplace(taskTypeCode);
+                }
             }
         }
         public List<SM_Mob_IndexProjects> GetIndexProjects()
