@@ -162,13 +162,12 @@ namespace Sitemaster.DataBase
                 // Unlike the competitor saves, failures here reach the caller.
                 _connection.UpdateAll(obj, runInTransaction: true);
                 // UpdateAll matches on primary key, so incoming rows not yet stored change nothing
-                // there. When the list outnumbers the stored rows, only those updated within the
-                // last day (device clock) are inserted. For example, 100 stored and 105 incoming
-                // inserts just the recently updated ones.
+                // there. When the list outnumbers the stored rows, rows whose key is already
+                // stored are skipped and the rest are inserted. For example, 100 stored and 105
+                // incoming inserts just the 5 not yet stored.
                 if (obj.Count > rows)
                 {
-                    var newObj = obj.Where(x => x.UpdateDate >= DateTime.Now.AddDays(-1));
-                    _connection.InsertAll(newObj, runInTransaction: true);
+                    _connection.InsertAll(obj, "OR IGNORE", runInTransaction: true);
                 }
             }
         }
@@ -190,8 +189,7 @@ namespace Sitemaster.DataBase
                     _connection.UpdateAll(obj, runInTransaction: true);
                     if (obj.Count > rows)
                     {
-                        var newObj = obj.Where(x => x.UpdateDate >= DateTime.Now.AddDays(-1));
-                        _connection.InsertAll(newObj, runInTransaction: true);
+                        _connection.InsertAll(obj, "OR IGNORE", runInTransaction: true);
                     }
                 }
             }
@@ -211,12 +209,12 @@ namespace Sitemaster.DataBase
                 }
                 else
                 {
-                    _connection.UpdateAll(obj, runInTransaction: true);
-
-                    if (obj.Count > rows)
+                    // The table has no primary key, so each incoming name replaces the stored
+                    // rows with its id, and a name not stored yet is inserted.
+                    foreach (var name in obj)
                     {
-                        var newObj = obj.Where(x => x.UpdateDate >= DateTime.Now.AddDays(-1));
-                        _connection.InsertAll(newObj, runInTransaction: true);
+                        _connection.Table<SM_INT_CompetitorName>().Delete(x => x.CompetitorNameid == name.CompetitorNameid);
+                        _connection.Insert(name);
                     }
                 }
             }
