@@ -138,7 +138,7 @@ namespace Sitemaster.DataBase
                                 {
                                     // Keeps the later of the stored and incoming dates, so an
                                     // older server row never moves LastUpdate back.
-                                    var record = _connection.Table<SM_SYS_RecentEdits>().Where(x => x.InspectionRecordId == IR.InspectionRecordsID && x.ScreenName == row.screenName
+                                    var record = _connection.Table<SM_SYS_RecentEdits>().Where(x => x.InspectionRecordId == IR.InspectionRecordsID && x.ScreenName.ToUpper() == row.screenName.ToUpper()
                                 && x.ProjectId == row.ProjectId).FirstOrDefault();
 
                                     DateTime testDate;
