@@ -91,7 +91,7 @@ namespace Sitemaster.DataBase
                             if (lprevTaskTypeReff.ReferenceCode.Equals("AFPSR"))
                             {
                                 SM_SYS_SystemPositionsCodes sysPosCodes = new SM_SYS_SystemPositionsCodes();
-                                if (string.IsNullOrEmpty(syspositions.SubPosition2) && (syspositions.SubPosition1Freetext == null || syspositions.SubPosition1Freetext == 0))
+                                if (syspositions != null && string.IsNullOrEmpty(syspositions.SubPosition2) && (syspositions.SubPosition1Freetext == null || syspositions.SubPosition1Freetext == 0))
                                 {
                                     // The code is looked up from SubPosition1 first and falls back
                                     // to Position when SubPosition1 is null or 0.
