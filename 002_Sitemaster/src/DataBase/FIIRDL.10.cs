@@ -44,6 +44,7 @@ namespace Sitemaster.DataBase
 
             var query = conn
                         .Table<SM_IR_InspectionRecords>()
+                        .Where(ir => ir.SiteLocationID == SiteLocationId)
                         .Join(
                             conn.Table<SM_IR_TaskTypeCodes>(),
                             ir => ir.TaskTypeCode,
@@ -212,6 +213,7 @@ namespace Sitemaster.DataBase
             var spsQueryByMainCoatingSystem = GetSpsQueryByMainCoatingSystem(conn, mainCoatingSystemId);
 
             var query = conn.Table<SM_IR_InspectionRecords>()
+                            .Where(ir => ir.SiteLocationID == eh.SiteLocationID)
                             .Join(
                                 conn.Table<SM_SYS_ReferenceCodes>(),
                                 ir => ir.StatusCode,
@@ -229,6 +231,7 @@ namespace Sitemaster.DataBase
                                 (ir, TaskRef) => new
                                 {
                                     taskSequence = TaskRef.TaskSequence,
+                                    taskTypeCode = TaskRef.ReferenceCodeId,
                                     ir.statusSequence
                                 })
                             .Where(ir => ir.statusSequence < 8)
@@ -246,7 +249,7 @@ namespace Sitemaster.DataBase
             if (query.Count() != 0)
             {
                 query = query.Join(spsQueryByMainCoatingSystem,
-                                   Ir => Ir.taskSequence,
+                                   Ir => Ir.taskTypeCode,
                                    sp => sp.ReferenceCodeId,
                                    (Ir, sp) => Ir);
             }
@@ -257,16 +260,16 @@ namespace Sitemaster.DataBase
             double total =
                 conn.Table<SM_IR_InspectionRecords>().Where(r => r.SiteLocationID == eh.SiteLocationID).Count() + 1;
 
-            return query.Select(x => x.taskSequence)
+            return query.Select(x => new { x.taskSequence, x.taskTypeCode })
                         .Select((a, i) => new InspectionPreviewLocations()
                         {
-                            TaskTypeCode = a,
+                            TaskTypeCode = a.taskTypeCode,
                             Progress =
-                                GetTaskProgressByMCS(conn, mainCoatingSystemId, a, eh.SiteLocationID, eh.ProjectID,
+                                GetTaskProgressByMCS(conn, mainCoatingSystemId, a.taskSequence, eh.SiteLocationID, eh.ProjectID,
                                                      Settings.GetClientId(), Settings.GetOwnerId(), Settings.isFromSkyCISite() ? 0 : 1, (eh.OperationIsPlanned ? 1 : 0), DateTime.Now.Date) / 100,
                             Order = i + 1,
                             Color = GetColor(i + 1, total),
-                            Name = GetTaskType(conn, a),
+                            Name = GetTaskType(conn, a.taskTypeCode),
 
                         })
                         .ToList();
