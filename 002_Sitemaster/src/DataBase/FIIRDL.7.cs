@@ -107,7 +107,7 @@ namespace Sitemaster.DataBase
 
                     // Lines missing from viewItems keep their current values. When a line appears
                     // more than once, only its first match is used.
-                    var find = viewItems.FirstOrDefault(x => x.ProductsInfoId == prodInfo.ProductsInfoId);
+                    var find = viewItems.FirstOrDefault(x => prodInfo.ProductsInfoId != null ? x.ProductsInfoId == prodInfo.ProductsInfoId : ReferenceEquals(x, prodInfo));
 
                     if (find != null)
                     {
