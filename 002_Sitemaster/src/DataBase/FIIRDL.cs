@@ -89,11 +89,10 @@ namespace Sitemaster.DataBase
                 // With no grouped data all three values stay 0, so every product comes out Closed.
                 if (groupedData != null && groupedData.Count() > 0)
                 {
-                    // If every group's sequence equals the final id, Max has no elements and
-                    // throws InvalidOperationException.
-                    prevTaskSequence = groupedData.Where(a => a.Sequence != _finalReferenceCodeId).Max(c => c.Sequence);
+                    // If every group's task type is the final one, the previous sequence stays 0.
+                    prevTaskSequence = groupedData.Where(a => a.TaskTypeCode != _finalReferenceCodeId).Select(c => c.Sequence).DefaultIfEmpty().Max();
                     prevCoatInspectionProgress = groupedData.Where(c => c.Sequence == prevTaskSequence).Select(a => a.SumProgress).FirstOrDefault();
-                    currentFIInspectonProgress = groupedData.Where(c => c.Sequence == _finalReferenceCodeId).Select(a => a.SumProgress).FirstOrDefault();
+                    currentFIInspectonProgress = groupedData.Where(c => c.TaskTypeCode == _finalReferenceCodeId).Select(a => a.SumProgress).FirstOrDefault();
                 }
                 BELRANIXList = ck.Join(mainSystemCoatssitespecList, sp => sp.MainCoatingSystemId, msc => msc.MainCoatingSystemId, (sp, msc) => new { sp, msc })
                           .Join(ssproductList, a => a.msc.Id, ss => ss.MainSystemCoatId, (a, ss) => new { a, ss })
