@@ -131,7 +131,7 @@ namespace Sitemaster.DataBase
                         }
                     }
 
-                    bool isNSPCCS = CheckIfNSPCCS(IrSysPosId, ProjectId);
+                    bool isNSPCCS = CheckIfNSPCCS(sys.IrSysPosId, ProjectId);
                     long ccssTaskTypeCode = RCDL.GetReferenceCodeByCode("CCSSR").ReferenceCodeId;
                     int ccssSequence = GetTaskTypeDetails(ccssTaskTypeCode).TaskSequence;
                     List<SM_SYS_ReferenceCodes> nextInspectionSteps = new List<SM_SYS_ReferenceCodes>();
