@@ -339,7 +339,7 @@ namespace Sitemaster.DataBase
                 // per group.
                 var hullsplittanks = irInsps.Join(irSsiPositionsAllRec, ir => ir.SSISystemPositionId, positions => positions.IrSysPosId,
                            (ir, positions) => new { ir, positions }).Join(irTasktype, a => a.ir.TaskTypeCode, taktype => taktype.ReferenceCodeId,
-                           (a, taktype) => new { a, taktype }).Join(irHullmaps.Where(a => a.SplitCase == false), a => a.a.ir.HullMapId, hullimages => hullimages.SharedHullMapId,
+                           (a, taktype) => new { a, taktype }).Join(irHullmaps.Where(a => a.SplitCase == true), a => a.a.ir.HullMapId, hullimages => hullimages.SharedHullMapId,
                            (a, hullimages) => new { a, hullimages }).Where(a => a.a.taktype.TaskSequence == 1 || a.a.taktype.TaskSequence == 2 || a.a.taktype.TaskSequence == 3 || a.a.taktype.TaskSequence == 4 ||
                            a.a.taktype.TaskSequence == 12 || a.a.taktype.TaskSequence == 13).Select(a => new { taskSequence = a.a.taktype.TaskSequence, InspectionProgress = a.a.a.ir.InspectionProgress ?? 0, hullMapId = a.a.a.ir.HullMapId ?? 0, ssisytemposid = a.a.a.ir.SSISystemPositionId ?? 0, IsDeletedStatus = a.a.a.positions.IsDeleted, IsCancelledStatus = a.a.a.positions.IsCancelled ?? false }).GroupBy(a => new { a.taskSequence, a.hullMapId, a.ssisytemposid, a.IsDeletedStatus, a.IsCancelledStatus }).Select(a => new InspCalProgList()
                            {
