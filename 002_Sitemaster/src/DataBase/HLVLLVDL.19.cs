@@ -142,7 +142,7 @@ namespace Sitemaster.DataBase
                     }
 
                     var allRowGroup = _inspectionRecords
-                        .Join(determiningPositionsBootTop.Where(sp => sp.PositionalGroup == position),
+                        .Join(determiningPositionsBootTop.Where(sp => sp.Position == position),
                             ir => ir.SSISystemPositionId, sp => (long?)sp.IrSysPosId, (ir, sp) => new { ir, sp })
                         .Join(taskTypes, a => a.ir.TaskTypeCode, taskType => (long?)taskType.ReferenceCodeId, (a, taskType) => new
                         {
