@@ -135,7 +135,11 @@ namespace Sitemaster.DataBase
                 var isFwcFlag = systemPositionList.Where(c => c.IsFwcFlag == true).Count() > 0 ? true : false;
                 var isFinalInspFlag = systemPositionList.Where(c => c.IsFinalInspFlag == true).Count() > 0 ? true : false;
 
-                // This needs at least one position in systemPositionList.
+                // Without any position in systemPositionList the list of steps is empty.
+                if (systemPositionList.Count == 0)
+                {
+                    return new List<BELRANIXProgressBO>();
+                }
                 var maxSteps = systemPositionList.Max(c => c.noOfSteps);
                 // Sequence 2 is listed only when some position has FWC. Every other sequence up to
                 // the largest step count is listed.
