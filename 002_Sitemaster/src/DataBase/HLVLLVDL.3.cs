@@ -78,10 +78,11 @@ namespace Sitemaster.DataBase
                 if (PositionID == 0)
                 {
                     IrSysPosId = zone.IRSysPosId.GetValueOrDefault();
-                    isAFPReq = IsAFPRequired(PositionID);
+                    isAFPReq = IsAFPRequired(zone.PoistionalGroupId);
                     isNonSpecCCSExist = isNonSpecCCSExists(IrSysPosId, projectid);
                     siteSpecIssued = isSiteSpecIssued(IrSysPosId);
                     fwcExists = isFWCExists(IrSysPosId);
+                    lastTaskSequence = 0;
                     var systemRes = DBHelper._connection.Table<SM_SS_SystemPositions>().Where(x => x.IrSysPosId == IrSysPosId && x.IsDeleted == false).ToList();
                     SM_SS_SystemPositions spos = null;
                     if (systemRes.Any(x => !x.IsDeleted))
@@ -242,8 +243,12 @@ namespace Sitemaster.DataBase
                                         CurStepTaskRefId = MinusOneTaskTypeCode;
                                         InspProgress = completedProgress.Value;
                                     }
-                                    // Stops at the zone's previous task sequence or at the first
-                                    // step.
+                                    else
+                                    {
+                                        break;
+                                    }
+                                    // Stops when no earlier step is left, at the zone's previous
+                                    // task sequence or at the first step.
                                     if (PrevTaskSeq == zone.PrevTaskSequence)
                                     {
                                         break;
