@@ -23,20 +23,23 @@ namespace Sitemaster.DataBase
         public static List<HLVLLVHullMapBO> GetCheckBoxEnabledStatus(List<HLVLLVHullMapBO> hLVLLVHullMaps, List<MultizoneBO> multizones)
         {
             List<SM_SYS_ReferenceCodes> temp_nextInspList = new List<SM_SYS_ReferenceCodes>();
+            bool isSeeded = false;
 
             foreach (MultizoneBO zone in multizones)
             {
                 var selectedZone = hLVLLVHullMaps.Where(x => x.SharedHullMapId == zone.ZoneId).FirstOrDefault();
-                // An empty running set counts as not yet seeded, so the next zone's list replaces
-                // it instead of intersecting. For example, {1,2} then {3} gives {}, and a
-                // following {3,4} reseeds to {3,4}.
-                if (temp_nextInspList.Count == 0)
+                // The first zone with a list seeds the running set; every later zone intersects
+                // it. For example, {1,2} then {3} gives {}, and a following {3,4} keeps {}.
+                if (!isSeeded)
                 {
                     if (selectedZone.NextInspectionList != null)
+                    {
                         temp_nextInspList = selectedZone.NextInspectionList.ToList();
+                        isSeeded = true;
+                    }
                 }
                 else
-                    temp_nextInspList = temp_nextInspList.Intersect(selectedZone.NextInspectionList, new ListComparer()).ToList();
+                    temp_nextInspList = temp_nextInspList.Intersect(selectedZone.NextInspectionList ?? Enumerable.Empty<SM_SYS_ReferenceCodes>(), new ListComparer()).ToList();
             }
 
             foreach (var item in hLVLLVHullMaps)
@@ -77,15 +80,20 @@ namespace Sitemaster.DataBase
         public static List<SM_SYS_ReferenceCodes> GetNextInspectionListTanks(List<BELRANIXTankLLVBO> _lLVTanks, List<MultizoneBO> multizoneBOs)
         {
             List<SM_SYS_ReferenceCodes> temp_nextInspList = new List<SM_SYS_ReferenceCodes>();
+            bool isSeeded = false;
             foreach (MultizoneBO zone in multizoneBOs)
             {
                 var selectedZone = _lLVTanks.Where(x => x.HullMapId == zone.ZoneId).FirstOrDefault();
-                if (temp_nextInspList.Count == 0)
+                if (!isSeeded)
                 {
-                    temp_nextInspList = selectedZone.NextInspectionList.ToList();
+                    if (selectedZone.NextInspectionList != null)
+                    {
+                        temp_nextInspList = selectedZone.NextInspectionList.ToList();
+                        isSeeded = true;
+                    }
                 }
                 else
-                    temp_nextInspList = temp_nextInspList.Intersect(selectedZone.NextInspectionList, new ListComparer()).ToList();
+                    temp_nextInspList = temp_nextInspList.Intersect(selectedZone.NextInspectionList ?? Enumerable.Empty<SM_SYS_ReferenceCodes>(), new ListComparer()).ToList();
             }
             return temp_nextInspList;
         }
@@ -95,16 +103,20 @@ namespace Sitemaster.DataBase
         public static List<SM_SYS_ReferenceCodes> GetNextInspectionList(List<HLVLLVHullMapBO> hLVLLVHullMaps, List<MultizoneBO> multizones)
         {
             List<SM_SYS_ReferenceCodes> temp_nextInspList = new List<SM_SYS_ReferenceCodes>();
+            bool isSeeded = false;
             foreach (MultizoneBO zone in multizones)
             {
                 var selectedZone = hLVLLVHullMaps.Where(x => x.SharedHullMapId == zone.ZoneId).FirstOrDefault();
-                if (temp_nextInspList.Count == 0)
+                if (!isSeeded)
                 {
                     if (selectedZone.NextInspectionList != null)
+                    {
                         temp_nextInspList = selectedZone.NextInspectionList.ToList();
+                        isSeeded = true;
+                    }
                 }
                 else
-                    temp_nextInspList = temp_nextInspList.Intersect(selectedZone.NextInspectionList, new ListComparer()).ToList();
+                    temp_nextInspList = temp_nextInspList.Intersect(selectedZone.NextInspectionList ?? Enumerable.Empty<SM_SYS_ReferenceCodes>(), new ListComparer()).ToList();
             }
             return temp_nextInspList;
         }
@@ -173,7 +185,9 @@ namespace Sitemaster.DataBase
             if (hullMapId != 0 && hullMapId.HasValue)
             {
                 string ZoneName = string.Empty;
-                var zoneNames = _connection.Table<SM_IR_HullMapImages>().Where(x => x.SharedHullMapId == hullMapId && x.ProjectId == systemPositionsBO.ProjectId && x.HullDivisionNo == HullDivNo).ToList();
+                var zoneNames = systemPositionsBO == null
+                    ? _connection.Table<SM_IR_HullMapImages>().Where(x => x.SharedHullMapId == hullMapId && x.HullDivisionNo == HullDivNo).ToList()
+                    : _connection.Table<SM_IR_HullMapImages>().Where(x => x.SharedHullMapId == hullMapId && x.ProjectId == systemPositionsBO.ProjectId && x.HullDivisionNo == HullDivNo).ToList();
                 // More than one image for a shared hull map is a split zone. An AFPSR task takes
                 // the SplitCase row and any other task takes the non-split row. With TaskTypeId 0
                 // the zone name stays empty.
