@@ -76,14 +76,14 @@ namespace Sitemaster.DataBase
 
             var irdata = _connection.Table<SM_IR_InspectionRecords>().Where(x => x.ProjectId == match.projectId).ToList();
 
+            var data11 = data.Where(x => x.IsDeleted == false).ToList();
+
             if (deletedData.Count() > 0)
             {
                 // When any such rows exist, data becomes only the ones with qualifying inspection
-                // records, and the other rows from HLVMainPosition are not used for the tabs.
+                // records, and the live rows from HLVMainPosition come from data11.
                 data = GetSystemIRPositions(deletedData.Where(x => x.IsDeleted).ToList(), match.projectId);
             }
-
-            var data11 = deletedData.Where(x => x.IsDeleted == false).ToList();
 
             if (data11.Count() > 0)
             {
@@ -122,12 +122,12 @@ namespace Sitemaster.DataBase
             // Same selection as in GetMainPositionHLV: deleted and cancelled rows only.
             var deletedData = data.Where(x => x.IsDeleted && x.IsCancelled == true).ToList();
 
+            var data11 = data.Where(x => x.IsDeleted == false).ToList();
+
             if (deletedData.Count() > 0)
             {
                 data = GetSystemIRPositions(deletedData.Where(x => x.IsDeleted).ToList(), projectId);
             }
-
-            var data11 = deletedData.Where(x => x.IsDeleted == false).ToList();
 
             if (data11.Count() > 0)
             {
