@@ -63,12 +63,15 @@ namespace Sitemaster.DataBase
                 // Every position here belongs to an APT entry, so one new tab stands in for all of
                 // them.
                 var cds = data.Where(x => positionIds.Contains(x.Position)).ToList();
+                if (cds.Count == 0)
+                {
+                    return Mergeddata;
+                }
                 foreach (var cd in cds)
                 {
                     result = result + string.Format(", {0}", GetDBHelper().GetReferenceCodesId(cd.Position).Value);
                 }
-                // Strips the leading ", ". If data is empty, result stays empty and Substring(2)
-                // throws ArgumentOutOfRangeException.
+                // Strips the leading ", ". Empty data returns above, so result is never empty here.
                 result = result.Substring(2);
                 PositionalTabsBO br = new PositionalTabsBO();
                 br.PositionalName = result;
