@@ -37,7 +37,7 @@ namespace Sitemaster.DataBase
                 bool isFwc = isFWCExists(IRSysPosId);
                 bool isSpec = isNonSpecCCSExists(IRSysPosId, projectId);
                 bool isSecDet = isSiteSpecIssued(IRSysPosId);
-                int noOfCoats = getNoOfCoats(sysPositionDetails.Id);
+                int noOfCoats = sysPositionDetails != null ? getNoOfCoats(sysPositionDetails.Id) : 0;
 
                 var joinRecords = (from TankHLV in tankHLVRecords
                               join TanKLLV in tankLLVRecords
