@@ -33,13 +33,16 @@ namespace Sitemaster.DataBase
                     // Sync value is cleared.
                     var shipPartImages = _connection.Table<SM_ML_ShipPartImages>()
                         .Where(y => y.ImageId == MLList.ImageId).Select(s => s).FirstOrDefault();
-                    shipPartImages.IsLinked = false;
-                    shipPartImages.IsReprPhoto = false;
-                    shipPartImages.FolderId = 1;
-                    shipPartImages.LinkLabel = string.Empty;
-                    shipPartImages.UpdateDate = DateTime.Now;
-                    shipPartImages.Sync = 0;
-                    _connection.Update(shipPartImages);
+                    if (shipPartImages != null)
+                    {
+                        shipPartImages.IsLinked = false;
+                        shipPartImages.IsReprPhoto = false;
+                        shipPartImages.FolderId = 1;
+                        shipPartImages.LinkLabel = string.Empty;
+                        shipPartImages.UpdateDate = DateTime.Now;
+                        shipPartImages.Sync = 0;
+                        _connection.Update(shipPartImages);
+                    }
                 }
                 _connection.Update(media);
             }
@@ -110,6 +113,8 @@ namespace Sitemaster.DataBase
             // for sequence -1.
             int CurrentIndex = taskTypeCodes.Where(T => T.ReferenceCodeId == TaskTypeCode).Select(T => T.TaskSequence).FirstOrDefault();
             SM_IR_TaskTypeCodes PreviousTask = taskTypeCodes.Where(T => T.TaskSequence == CurrentIndex - 1).FirstOrDefault();
+            if (PreviousTask == null)
+                return null;
             // With several matching records, the first one the table returns is used.
             var inspectionRecord = _connection.Table<SM_IR_InspectionRecords>()
                    .Where(IR => IR.TaskTypeCode == PreviousTask.ReferenceCodeId
@@ -140,6 +145,8 @@ namespace Sitemaster.DataBase
             var taskTypeCodes = _connection.Table<SM_IR_TaskTypeCodes>().ToList();
             int CurrentIndex = taskTypeCodes.Where(T => T.ReferenceCodeId == TaskTypeCode).Select(T => T.TaskSequence).FirstOrDefault();
             SM_IR_TaskTypeCodes PreviousTask = taskTypeCodes.Where(T => T.TaskSequence == (CurrentIndex - 1)).FirstOrDefault();
+            if (PreviousTask == null)
+                return null;
             var inspectionRecord = _connection.Table<SM_IR_InspectionRecords>()
                    .Where(IR => IR.TaskTypeCode == PreviousTask.ReferenceCodeId
                             && IR.ProjectId == ProjectId
