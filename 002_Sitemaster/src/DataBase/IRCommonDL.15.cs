@@ -180,7 +180,7 @@ namespace Sitemaster.DataBase
                     // returns null and reading InspectionRecordsID throws.
                     long IRIDsubPosition = (irList.Where(p => p.IsMultiPositionEdit == true).FirstOrDefault()).InspectionRecordsID;
 
-                    var objProduct = _connection.Table<SM_IR_ProductsInfo>().Where(x => x.InspectionRecordId == IRIDsubPosition).FirstOrDefault();
+                    var objProduct = _connection.Table<SM_IR_ProductsInfo>().Where(x => x.InspectionRecordId == IRIDsubPosition && x.IsDeleted == false).FirstOrDefault();
                     if (objProduct != null)
                     {
                         Pos.ProductId = objProduct.Productid;
