@@ -39,7 +39,7 @@ namespace Sitemaster.DataBase
                     LastMaintenanceIRList = _connection.Table<SM_IR_InspectionRecords>().Where(IR => sInspectionProgressIds.Contains(IR.InspectionRecordsID) && (IR.IsDeleted) == false).OrderByDescending(x => x.InspectionRecordsID).ToList();
 
                 }
-                else
+                else if (PreviousTask != null)
                 {
                     // A null or zero hullmapId matches any map. Otherwise the id may match either
                     // HullMapId or IRLLVImageId.
@@ -110,7 +110,8 @@ namespace Sitemaster.DataBase
                     }
                     else if (LastMaintenanceIRList.Count == 1)
                     {
-                        previousInspections.Add((DateTime)LastMaintenanceIRList.OrderBy(x => x.InspectionDate).Select(y => y.InspectionDate).FirstOrDefault());
+                        if (LastMaintenanceIRList[0].InspectionDate != null)
+                            previousInspections.Add((DateTime)LastMaintenanceIRList.OrderBy(x => x.InspectionDate).Select(y => y.InspectionDate).FirstOrDefault());
                     }
 
                     return previousInspections;
