@@ -132,7 +132,7 @@ namespace Sitemaster.DataBase
 
                     // With at most two live records in the group, every member is ungrouped. Two
                     // records give two cleared GroupingIDs. With three or more, only the first
-                    // record that has a ParentIRId leaves, and the rest stay grouped.
+                    // record matching InspectionRecordId leaves, and the rest stay grouped.
                     if (objBondedInspList != null && objBondedInspList.Count <= 2)
                     {
                         foreach (var item in objBondedInspList)
@@ -143,7 +143,7 @@ namespace Sitemaster.DataBase
                     }
                     else if (objBondedInspList != null)
                     {
-                        var objInspection = objBondedInspList.Where(a => a.ParentIRId != null).FirstOrDefault();
+                        var objInspection = objBondedInspList.Where(a => a.InspectionRecordsID == InspectionRecordId).FirstOrDefault();
 
                         if (objInspection != null)
                         {
