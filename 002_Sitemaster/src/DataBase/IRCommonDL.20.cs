@@ -17,7 +17,7 @@ namespace Sitemaster.DataBase
         {
             var row = _connection.Table<SM_CDI_ProjectVesselSchedule>().Where(a => a.ProjectId == ProjectId && a.IsDeleted == false).FirstOrDefault();
             // A null actual date comes back as DateTime.MinValue.
-            return row.TSStartActualDate.GetValueOrDefault();
+            return (row?.TSStartActualDate).GetValueOrDefault();
         }
 
         #endregion
@@ -37,6 +37,8 @@ namespace Sitemaster.DataBase
             {
                 var positionData = _connection.Table<SM_SS_SystemPositions>().Where(x => x.IrSysPosId == item && x.ProjectId == ProjectID
               && x.MainCoatingSystemId != null).FirstOrDefault();
+                if (positionData == null)
+                    continue;
 
                 // A position with SubPosition2 or a non-zero SubPosition1Freetext gets no code
                 // lookup here.
