@@ -88,7 +88,7 @@ namespace Sitemaster.DataBase
                 foreach (var productInfo in productsInfo)
                 {
                     //if product info has productinfoid, update
-                    if (productInfo.CoatType == "SC" && (activeActivityCode.Contains("ACSR") || activeActivityCode.Contains("DCSR")) && productInfo.CoatType != null)
+                    if (productInfo.CoatType == "SC" && activeActivityCode != null && (activeActivityCode.Contains("ACSR") || activeActivityCode.Contains("DCSR")) && productInfo.CoatType != null)
                     {
                         // SC products are skipped only when the active activity code contains ACSR
                         // or DCSR. Because their ids were in the incoming list, their stored rows
