@@ -189,7 +189,7 @@ namespace Sitemaster.DataBase
                                     }
                                     else if (completestatus == false)
                                     {
-                                        if (irData.NoPhotoAvailable == true || irData.TaskMediaMapping.Count > 0)
+                                        if (irData.NoPhotoAvailable == true || (irData.TaskMediaMapping != null && irData.TaskMediaMapping.Count > 0))
                                         {
                                             irObjectDB.NoPhotoAvailable = irObjectDB.NoPhotoAvailable == true ? true : false;
                                             irObjectDB.CompleteStatus = false;
@@ -378,6 +378,7 @@ namespace Sitemaster.DataBase
 
                 // Stored as the DateTime.MinValue text, "0001-01-01 00:00:00".
                 irData.SyncDateTime = DateTime.MinValue.ToString("yyyy-MM-dd HH:mm:ss");
+                bool isInserted = false;
 
                 if (referenceCode == "AFPSR" || referenceCode == "CCSSR" || referenceCode == "FWCSR")
                 {
@@ -411,6 +412,7 @@ namespace Sitemaster.DataBase
                     if (lstRecords.Count == 0)
                     {
                         _connection.Insert(irData);
+                        isInserted = true;
                     }
                 }
                 else
@@ -419,14 +421,18 @@ namespace Sitemaster.DataBase
                     if (irData.InspectionProgress > 0)
                     {
                         _connection.Insert(irData);
+                        isInserted = true;
                     }
                 }
                 // The new id is read from the connection with last_insert_rowid, so no other
                 // insert may run on this connection between Insert and this line.
-                inspectionRecordsID = _connection.ExecuteScalar<int>("SELECT last_insert_rowid()");
-                irData.InspectionRecordsID = inspectionRecordsID;
-                //Save recent Vessels Records if new record is created
-                RecentEdit(irData, true, (DateTime)irData.CreatedDate.GetValueOrDefault().ToUniversalTime());
+                if (isInserted)
+                {
+                    inspectionRecordsID = _connection.ExecuteScalar<int>("SELECT last_insert_rowid()");
+                    irData.InspectionRecordsID = inspectionRecordsID;
+                    //Save recent Vessels Records if new record is created
+                    RecentEdit(irData, true, (DateTime)irData.CreatedDate.GetValueOrDefault().ToUniversalTime());
+                }
             }
 
             return inspectionRecordsID;
