@@ -127,9 +127,9 @@ namespace Sitemaster.DataBase
         { 
             var templist = new List<MultizoneBO>();
             
-                var record = _connection.Table<SM_IR_InspectionRecords>().Where(w => w.InspectionRecordsID == inspectionRecordId && w.IsDeleted == false).FirstOrDefault();
+                var record = _connection.Table<SM_IR_InspectionRecords>().Where(w => w.InspectionRecordsID == inspectionRecordId && w.IsDeleted != true).FirstOrDefault();
 
-                long? groupingID = record.GroupingID;
+                long? groupingID = record?.GroupingID;
 
                 // A null GroupingID compares false here, so an ungrouped record yields an empty
                 // list.
@@ -137,7 +137,7 @@ namespace Sitemaster.DataBase
                 {
                     // The result includes the given record itself along with every other record
                     // sharing its GroupingID.
-                    templist = _connection.Table<SM_IR_InspectionRecords>().ToList().Where(x => x.GroupingID == groupingID).ToList()
+                    templist = _connection.Table<SM_IR_InspectionRecords>().ToList().Where(x => x.GroupingID == groupingID && x.IsDeleted != true).ToList()
                      .Select(r => new MultizoneBO
                      {
                          InspectionRecordId = (long)r.InspectionRecordsID,
