@@ -44,7 +44,11 @@ namespace Sitemaster.DataBase
                 // task types are collected below.
                 var data = resultloadTaskMedia.FirstOrDefault();
                 List<long> taskTypeCodeList;
-                if (data.ReferenceSubCategory == "Apply Coat" || data.ReferenceSubCategory == "Dry Coat")
+                if (data == null)
+                {
+                    taskTypeCodeList = new List<long>();
+                }
+                else if (data.ReferenceSubCategory == "Apply Coat" || data.ReferenceSubCategory == "Dry Coat")
                 {
                     // Every reference code id sharing that ReferenceCode is gathered, so records
                     // of each of those task types are kept.
@@ -73,7 +77,10 @@ namespace Sitemaster.DataBase
                             // Image bytes are cleared only on this loaded object, so the result
                             // carries metadata without the picture data; nothing here writes it
                             // back.
-                            data1.MLs.SM_ML_ShipPartImages.ImageData = null;
+                            if (data1.MLs.SM_ML_ShipPartImages != null)
+                            {
+                                data1.MLs.SM_ML_ShipPartImages.ImageData = null;
+                            }
                         }
                     }
 
@@ -106,7 +113,7 @@ namespace Sitemaster.DataBase
             var projectImagesList = DBHelper._connection.Table<SM_ML_MediaLibrary>().Where(c => c.ProjectId == projectId && c.IsDeleted == (bool?)false).ToList();
             // Images with stored bytes but no local path yet are the ones still to be saved to the
             // device. Rows whose IsDeleted is null do not match false.
-            var downloadedImageList = DBHelper._connection.Table<SM_ML_ShipPartImages>().Where(x => (x.ImageLocalPath == "" || x.ImageLocalPath == string.Empty) && x.IsDeleted == (bool?)false && x.ImageData != null).ToList();
+            var downloadedImageList = DBHelper._connection.Table<SM_ML_ShipPartImages>().Where(x => (x.ImageLocalPath == null || x.ImageLocalPath == "" || x.ImageLocalPath == string.Empty) && x.IsDeleted == (bool?)false && x.ImageData != null).ToList();
             // The join limits images to non-deleted media of the current project; empty byte
             // arrays are skipped, newest ImageId first.
             return (from media in projectImagesList join shipPart in downloadedImageList on media.ImageId equals shipPart.ImageId where shipPart.ImageData.Length != 0 select shipPart).OrderByDescending(x => x.ImageId).ToList();
