@@ -81,7 +81,7 @@ namespace Sitemaster.DataBase
         /// </summary>
         private IEnumerable<SM_ML_MediaLibrary> GetMediaRegistryModel()
         {
-            var result2 = from sp in (DB.Table<SM_SS_SystemPositions>().Select(a => new SystemPositionsBO() { No = a.SiteSpecId, IrSysPosId = a.IrSysPosId, PositionalGroup = a.PositionalGroup }))
+            var result2 = from sp in (DB.Table<SM_SS_SystemPositions>().Select(a => new SystemPositionsBO() { No = a.SiteSpecId, SiteSpecId = a.SiteSpecId, IrSysPosId = a.IrSysPosId, PositionalGroup = a.PositionalGroup, MainCoatingSystemId = a.MainCoatingSystemId, MinorCoatingSystemId = a.MinorCoatingSystemId }))
                           join fs in (DB.Table<SM_ML_FolderSync>().Where(a => a.UploadStatus == ((int)FolderSyncStatus.Published)))
                           on sp.IrSysPosId equals fs.IRSysPosId
                           join sRef in DB.Table<SM_SYS_ReferenceCodes>()
@@ -105,6 +105,7 @@ namespace Sitemaster.DataBase
                           join tankMap in DB.Table<SM_IR_TankMapHLV>()
                           on sp.No equals tankMap.TankId into _tankMap
                           from tankMap in _tankMap.DefaultIfEmpty()
+                          where tankMap != null
                           join M in (DB.Table<SM_ML_MediaLibrary>().Where(l => l.MediaType == (ParameterStatic.MachineryMedia)))
                           on tankMap.No equals M.TankNo
                           select M;
