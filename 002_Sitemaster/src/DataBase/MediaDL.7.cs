@@ -476,11 +476,11 @@ namespace Sitemaster.DataBase
                                    // the folder name code when FolderTypeCodeId is null, and from
                                    // the folder type code otherwise.
                                    FolderName = _folderReferenceCodes == null ||
-                                   string.IsNullOrEmpty(_folderReferenceCodes.ReferenceCode) ? ttWorkStepNames.TaskTypeCode
+                                   string.IsNullOrEmpty(_folderReferenceCodes.ReferenceCode) ? (ttWorkStepNames == null ? null : ttWorkStepNames.TaskTypeCode)
                                                        : _folderReferenceCodes.ReferenceCode,
                                    SortOrder = _folderReferenceCodes == null ? 0 : _folderReferenceCodes.ReferenceSortOrder,
-                                   FolderNameRefCodeId = mlFolder.FolderTypeCodeId == null ? _folderReferenceCodes.ReferenceCodeId
-                                   : _folderReference.ReferenceCodeId
+                                   FolderNameRefCodeId = mlFolder.FolderTypeCodeId == null ? (_folderReferenceCodes == null ? 0 : _folderReferenceCodes.ReferenceCodeId)
+                                   : (_folderReference == null ? 0 : _folderReference.ReferenceCodeId)
                                };
 
             // Folders sharing a FolderName collapse into one entry. The SortOrder and
