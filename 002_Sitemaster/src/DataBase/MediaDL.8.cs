@@ -395,12 +395,12 @@ namespace Sitemaster.DataBase
 
 			corrosionValues = corrosionValues.Where(c => c != null).ToList();
 
-			// One placeholder per value, e.g. three values give "(?,?,?)".
-			string toInsert = "(";
+			// One placeholder row per value, e.g. three values give "(?),(?),(?)".
+			string toInsert = "";
 
 			for (int i = 0; i < corrosionValues.Count; i++)
 			{
-				toInsert = toInsert + "?";
+				toInsert = toInsert + "(?)";
 
 				if (i != corrosionValues.Count - 1)
 				{
@@ -408,16 +408,19 @@ namespace Sitemaster.DataBase
 				}
 			}
 
-			toInsert = toInsert + ")";
+			if (corrosionValues.Count == 0)
+			{
+				toInsert = "(null)";
+			}
 
 			// The same placeholder list appears five times, and -1 values are excluded from each
 			// minimum.
-			string query = String.Format("select ifnull(min(val),null) minCor from" +
-				"(select min(c1) as val from (values {0}) a(c1) where c1 != -1 " +
-				"union all select min(c2) as val from (values {0}) a(c2) where c2 != -1 " +
-				"union all select min(c3) as val from (values {0}) a(c3) where c3 != -1 " +
-				"union all select min(c4) as val from (values {0}) a(c4) where c4 != -1 " +
-				"union all select min(c5) as val from (values {0}) a(c5) where c5 != -1)", toInsert);
+			string query = String.Format("select ifnull(min(val),null) minCor from " +
+				"(select min(column1) as val from (values {0}) where column1 != -1 " +
+				"union all select min(column1) as val from (values {0}) where column1 != -1 " +
+				"union all select min(column1) as val from (values {0}) where column1 != -1 " +
+				"union all select min(column1) as val from (values {0}) where column1 != -1 " +
+				"union all select min(column1) as val from (values {0}) where column1 != -1)", toInsert);
 
 			var queryArgs = new List<object>();
 			// One copy of the arguments per placeholder list, e.g. three values give 15 arguments.
