@@ -272,9 +272,9 @@ namespace Sitemaster.DataBase
                                      {
                                          // Only FOTPO folders with a matching PosFolders entry
                                          // survive. An FOTPO folder without a position is dropped
-                                         // here and is not re-added below. MainOrMinor must be
-                                         // non-null, because .Value on null throws and the catch
-                                         // then makes the whole call return null. For example,
+                                         // here and is not re-added below. A null MainOrMinor
+                                         // counts as minor, as in the position list above.
+                                         // For example,
                                          // minor position "P1 " becomes "SecSys_P1 ". The final
                                          // OrderByDescending puts main folders first, with ties
                                          // keeping the 1-based SortOrderPositions order.
@@ -284,7 +284,7 @@ namespace Sitemaster.DataBase
                                          TaskTypeCodesId = a.TaskTypeCodesId,
                                          TaskSequence = a.TaskSequence,
                                          ParentId = a.ParentId,
-                                         name = a.FolderTypeCode == "FOTPO" ? ((a.MainOrMinor.Value == false) ? "SecSys_" : "") + b.PositionName : a.name,
+                                         name = a.FolderTypeCode == "FOTPO" ? (((a.MainOrMinor ?? false) == false) ? "SecSys_" : "") + b.PositionName : a.name,
                                          FolderTypeCode = a.FolderTypeCode,
                                          ProjectId = a.ProjectId,
                                          IsDeleted = a.IsDeleted,
