@@ -44,8 +44,9 @@ namespace Sitemaster.DataBase
             {
                 // When the latest position has a PrevIrSysPosId, the path, names and flags come
                 // from that earlier position rather than from the latest one.
+                var sourceSysPosId = systemPosition_LastestSS.PrevIrSysPosId == null ? systemPosition_LastestSS.IrSysPosId : (long)systemPosition_LastestSS.PrevIrSysPosId;
                 List<MiscCCSListBO> listBOs = (from inspRecords in DDI.ddiDbConnection.Table<SM_IR_InspectionRecords>()
-                                               from SP in DDI.ddiDbConnection.Table<SM_SS_SystemPositions>().Where(sp => sp.IrSysPosId == (systemPosition_LastestSS.PrevIrSysPosId == null ? sp.IrSysPosId : (long)systemPosition_LastestSS.PrevIrSysPosId))
+                                               from SP in DDI.ddiDbConnection.Table<SM_SS_SystemPositions>().Where(sp => sp.IrSysPosId == sourceSysPosId)
                                                join freeText in DDI.ddiDbConnection.Table<SM_SYS_FreeTextCntrl>() on SP.SubPosition1Freetext equals freeText.FreeTextCntrlId into freeTextGroup
                                                from _freeTextcntrl in freeTextGroup.DefaultIfEmpty()
                                                join subPosition1 in DDI.ddiDbConnection.Table<SM_SYS_ReferenceCodes>() on SP.SubPosition1 equals subPosition1.ReferenceCodeId into subPosition1Group
@@ -82,8 +83,8 @@ namespace Sitemaster.DataBase
                                                    TankName = (_tmappings == null || _tmappings.TankName == null ? "" : _tmappings.TankName),
                                                    IsDeleted = inspRecords.IsDeleted.Value,
                                                    IsOtherPosition = ((SP.SubPosition1 == null || SP.SubPosition1 == 0) && (SP.SubPosition1Freetext == null || SP.SubPosition1Freetext == 0) ? false : true),
-                                                   IsHull = ((_referenceCode_PositionalGrp.ReferenceCode == "SPGHU") ? true : false),
-                                                   IsTank = (((_referenceCode_PositionalGrp.ReferenceCode == "SPGCH" && _referenceCode_Position != null && (_referenceCode_Position.ReferenceCode == "SPHOL" || _referenceCode_Position.ReferenceCode == "SPHBL")) || (_referenceCode_PositionalGrp.ReferenceCode == "SPGBT" && _referenceCode_Position != null && (_referenceCode_Position.ReferenceCode == "SPFPK" || _referenceCode_Position.ReferenceCode == "SPAfP" || _referenceCode_Position.ReferenceCode == "SPUSW" || _referenceCode_Position.ReferenceCode == "SPLSW" || _referenceCode_Position.ReferenceCode == "SPSDW" || _referenceCode_Position.ReferenceCode == "SPDBM")) || (_referenceCode_PositionalGrp.ReferenceCode == "SPGCT" && _referenceCode_Position != null && _referenceCode_Position.ReferenceCode == "SPTAN")) ? true : false),
+                                                   IsHull = ((_referenceCode_PositionalGrp != null && _referenceCode_PositionalGrp.ReferenceCode == "SPGHU") ? true : false),
+                                                   IsTank = (_referenceCode_PositionalGrp != null && ((_referenceCode_PositionalGrp.ReferenceCode == "SPGCH" && _referenceCode_Position != null && (_referenceCode_Position.ReferenceCode == "SPHOL" || _referenceCode_Position.ReferenceCode == "SPHBL")) || (_referenceCode_PositionalGrp.ReferenceCode == "SPGBT" && _referenceCode_Position != null && (_referenceCode_Position.ReferenceCode == "SPFPK" || _referenceCode_Position.ReferenceCode == "SPAfP" || _referenceCode_Position.ReferenceCode == "SPUSW" || _referenceCode_Position.ReferenceCode == "SPLSW" || _referenceCode_Position.ReferenceCode == "SPSDW" || _referenceCode_Position.ReferenceCode == "SPDBM")) || (_referenceCode_PositionalGrp.ReferenceCode == "SPGCT" && _referenceCode_Position != null && _referenceCode_Position.ReferenceCode == "SPTAN")) ? true : false),
                                                    CCSReportStatus = (long?)(SP.CCSReportStatus ?? 0),
                                                }).ToList<MiscCCSListBO>();
                 miscCCSListBOs.AddRange(listBOs);
@@ -179,7 +180,7 @@ namespace Sitemaster.DataBase
                 else if (taskMedia.SysPosIamgeId != 0)
                 {
                     var sysPosImage = connection.Table<SM_SS_SystemPositionsImages>().Where(sysImg => sysImg.LlvImageId == taskMedia.SysPosIamgeId).FirstOrDefault();
-                    var taskMediaList = connection.Table<SM_ML_Media>().Where(media => media.UniqueRefId == sysPosImage.ImageURL).ToList<SM_ML_Media>();
+                    var taskMediaList = sysPosImage == null ? null : connection.Table<SM_ML_Media>().Where(media => media.UniqueRefId == sysPosImage.ImageURL).ToList<SM_ML_Media>();
                     if (taskMediaList != null && taskMediaList.Any())
                     {
                         var media = taskMediaList.FirstOrDefault();
@@ -194,7 +195,7 @@ namespace Sitemaster.DataBase
                         taskMediaMapping.ThumbUrl = AppConstants.sitemaster_blobpath + media.ContainerName + "/" + media.UniqueRefId + "?" + media.BlobSasUri;
                         taskMediaMapping.FileName = media.FileName;
                         taskMediaMapping.ImgName = media.MediaId + "." + media.FileType;
-                        taskMediaMapping.IRSysPosId = taskMedia.SysPosIamgeId ?? default(long);
+                        taskMediaMapping.IRSysPosId = taskMedia.IRSysPosId ?? default(long);
                         miscCCSListBOs.Add(taskMediaMapping);
                     }
                 }
