@@ -59,8 +59,8 @@ namespace Sitemaster.DataBase
                 // entry with TankId 0.
                 tankList = (from tank in masterList
                             where
-                            tank.PositionGroupId != positionIdForAnnular
-                            && tank.PositionId != positionIdForHull && tank.PositionId != positionIdForHullBL && tank.PositionId != positionAnnular
+                            tank.PositionGroupId == positionIdForAnnular
+                            && (tank.PositionId == positionIdForHull || tank.PositionId == positionIdForHullBL || tank.PositionId == positionAnnular)
                             && tank.PositionId != positionIdForDBM && tank.PositionId != positionIdForLSW && tank.PositionId != positionIdForSDW
                             && tank.PositionId != positionIdForUSW
                             select new SM_IR_TankMapHLV
@@ -80,8 +80,8 @@ namespace Sitemaster.DataBase
                 tankList = (from tank in masterList.ToList()
                             where tank.PositionGroupId != positionIdForAnnular
                             && tank.PositionId != positionIdForHull
-                            && tank.PositionId != positionIdForDBM && tank.PositionId != positionIdForLSW && tank.PositionId != positionIdForSDW
-                            && tank.PositionId != positionIdForUSW
+                            && (tank.PositionId == _positionId || (tank.PositionId != positionIdForDBM && tank.PositionId != positionIdForLSW && tank.PositionId != positionIdForSDW
+                            && tank.PositionId != positionIdForUSW))
                             select new SM_IR_TankMapHLV
                             {
                                 Id = tank.Id,
