@@ -82,9 +82,8 @@ namespace Sitemaster.DataBase
 
                                          });
 
-            // Left joins on both sub-position ids, then keeps only rows whose free-text id found
-            // no free-text entry. So SSSubPosition1FreeTextName is always null in this list, and
-            // the filtering below compares these rows by reference-code name only. Deleted
+            // Left joins on both sub-position ids. SSSubPosition1FreeTextName holds the free-text
+            // entry's value when the free-text id resolves to one, and is null otherwise. Deleted
             // positions are not excluded here, unlike the query further down.
             var recordsAllNonSpecCCSPositionMain = SPRecords
                                          .Where(a => (a.NonSpecCcsPosition != 1 && (a.NonSpecAfpPosition == false || a.NonSpecAfpPosition == null)))
@@ -92,7 +91,6 @@ namespace Sitemaster.DataBase
                                          .SelectMany(a => a.RefCodes.DefaultIfEmpty(), (a, _SSRefCodes) => new { a, _SSRefCodes })
                                          .GroupJoin(SSSubPosFreeText, a => a.a.SP.SubPosition1Freetext, SSFT => (long?) SSFT.ReferenceCodeId, (a, SubPosFreeText) => new { a, SubPosFreeText })
                                          .SelectMany(a => a.SubPosFreeText.DefaultIfEmpty(), (a, _SSSubPosFreeText) => new { a, _SSSubPosFreeText })
-                                         .Where(a => a._SSSubPosFreeText == null)
                                          .Select(a => new SystemPositionsBO
                                          {
                                              SiteSpecId = a.a.a.a.SP.SiteSpecId,
@@ -112,15 +110,14 @@ namespace Sitemaster.DataBase
 
 
 
-            // Keeps non-deleted positions flagged as non-spec CCS, using the same left joins and
-            // free-text filter as the spec query above.
+            // Keeps non-deleted positions flagged as non-spec CCS, using the same left joins as
+            // the spec query above.
             var finalRecordsNonspecCCSAll = SPRecords
                                          .Where(a => (a.IsDeleted == false && (a.NonSpecCcsPosition == 1)))
                                          .GroupJoin(SSReferenceCodes, SP => SP.SubPosition1, SSR => (long?)SSR.ReferenceCodeId, (SP, RefCodes) => new { SP, RefCodes })
                                          .SelectMany(a => a.RefCodes.DefaultIfEmpty(), (a, _SSRefCodes) => new { a, _SSRefCodes })
                                          .GroupJoin(SSSubPosFreeText, a => a.a.SP.SubPosition1Freetext, SSFT => (long?)SSFT.ReferenceCodeId, (a, SubPosFreeText) => new { a, SubPosFreeText })
                                          .SelectMany(a => a.SubPosFreeText.DefaultIfEmpty(), (a, _SSSubPosFreeText) => new { a, _SSSubPosFreeText })
-                                         .Where(a => a._SSSubPosFreeText == null)
                                          .Select(a => new SystemPositionsBO
                                          {
                                              SiteSpecId = a.a.a.a.SP.SiteSpecId,
