@@ -145,7 +145,7 @@ namespace Sitemaster.DataBase
             long? peakTankGroupNoAngledPerpendicular = GetTankId(projectId, refCodeIDScope);
             if (peakTankGroupNoAngledPerpendicular == null && systemPositionObj.Position == refCodeIDScope)
             {
-                UpdatePeakTank(systemPositionObj.PositionalGroup, (long)systemPositionObj.Position, systemPositionObj.ProjectId, true);
+                UpdatePeakTank(systemPositionObj.PositionalGroup, (long)systemPositionObj.Position, projectId, true);
                 peakTankGroupNoAngledPerpendicular = GetTankId(projectId, refCodeIDScope);
             }
 
