@@ -61,8 +61,8 @@ namespace Sitemaster.DataBase
             var lstReferenceCodeCCSReportStatus = _connection.Table<SM_SYS_ReferenceCodes>().Where(d => d.ReferenceCode == "BUVUP").FirstOrDefault();
 
             // Records need a system position with NonSpecCcsPosition 1. Every other join is a left
-            // join, so a missing match gives an empty string, and each extra match (two hull map
-            // images sharing a SharedHullMapId, say) repeats the record.
+            // join, so a missing match gives an empty string. Hull map images are grouped, so
+            // several sharing a SharedHullMapId do not repeat the record.
             var misccsinfoExLs = (from IP_ra in lstInspectionRecords
                                   join it in lstSystemPositions on IP_ra.SSISystemPositionId equals it.IrSysPosId
                                   where it.NonSpecCcsPosition == 1
@@ -75,7 +75,7 @@ namespace Sitemaster.DataBase
                                   join referenceCode4 in lstSYS_ReferenceCode on it.Position equals referenceCode4.ReferenceCodeId into _referenceCode_Position
                                   from referenceCode_Position in _referenceCode_Position.DefaultIfEmpty()
                                   join hullMapImages in lstHullMapImages on IP_ra.HullMapId equals hullMapImages.SharedHullMapId into _hullMapImages
-                                  from hmImages in _hullMapImages.DefaultIfEmpty()
+                                  let hmImages = _hullMapImages.FirstOrDefault()
                                   join tankLLVImages in lstTankLLVImages on IP_ra.IRLLVImageId equals tankLLVImages.LLVImageId into _tankLLVImages
                                   from tmImages in _tankLLVImages.DefaultIfEmpty()
                                   join tm in tmappings on it.No equals tm.No into _tm                                 
