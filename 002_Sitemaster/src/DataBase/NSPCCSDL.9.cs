@@ -145,7 +145,7 @@ namespace Sitemaster.DataBase
                     }
                 }
 
-                if (SP.Where(x => x.IsDeleted == false).ToList().Count == s)
+                if (SP.Count == s)
                 {
                     Result.AddRange(SP.Where(x => x.IsDeleted == false).ToList());
                 }
@@ -231,7 +231,7 @@ namespace Sitemaster.DataBase
                     }
                 }
 
-                if (IR.Where(x => x.IsDeleted == false).ToList().Count == s)
+                if (IR.Count == s)
                 {
                     Result.AddRange(IR.Where(x => x.IsDeleted == false).ToList());
                 }
