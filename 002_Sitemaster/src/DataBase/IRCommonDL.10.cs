@@ -75,14 +75,14 @@ namespace Sitemaster.DataBase
                            {
                                SiteSpecMainId = a.Key,
                                RevisionNo = a.Max(g => g.RevisionNo),
-                               SeqNo = a.Max(h => h.SeqNo)
+                               SeqNo = a.Where(h => h.RevisionNo == a.Max(g => g.RevisionNo)).Max(h => h.SeqNo)
                            };
 
                 foreach (var record in latestRevisions)
                 {
-                    // A row is kept only if it holds both the highest RevisionNo and the highest
-                    // SeqNo of its group, each maximum taken separately. Rows tied on both are all
-                    // kept.
+                    // A row is kept only if it holds the highest RevisionNo of its group and the
+                    // highest SeqNo among that group's rows of that revision. Rows tied on both are
+                    // all kept.
                     filteredSiteSpec.AddRange(sitespecList.Where(SS => SS.SiteSpecMainId == record.SiteSpecMainId && SS.RevisionNo == record.RevisionNo
                         && SS.SeqNo == record.SeqNo).Select(i => i.Id));
                 }

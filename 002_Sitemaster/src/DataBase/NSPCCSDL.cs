@@ -107,16 +107,16 @@ namespace Sitemaster.DataBase
 					select new {
 						SiteSpecMainId = a.Key,
 						revisionNo = a.Max(c => c.RevisionNo),
-						seqNo = a.Max(c => c.seqNo)}).ToList();
+						seqNo = a.Where(c => c.RevisionNo == a.Max(x => x.RevisionNo)).Max(c => c.seqNo)}).ToList();
 
 				for (int i = 0; i < SiteSpecList.Count(); i++) {
 					long ssmId = SiteSpecList [i].SiteSpecMainId;
 					int revisionNo = SiteSpecList [i].RevisionNo;
 					int seqNo = SiteSpecList [i].SeqNo;
 
-					// A row is kept only when it carries both the highest revision and the highest
-					// sequence of its group, taken separately. Two rows tying on both are both
-					// kept; a group where no single row holds both maxima adds no ID.
+					// A row is kept only when it carries the highest revision of its group and the
+					// highest sequence among that group's rows of that revision. Two rows tying on
+					// both are both kept.
 					if (MaxSiteSpecList.Where(a => a.SiteSpecMainId == ssmId 
 						&& a.revisionNo == revisionNo && a.seqNo == seqNo).Count() > 0) {
 						FilteredSiteSpecList.Add (SiteSpecList [i].Id);
