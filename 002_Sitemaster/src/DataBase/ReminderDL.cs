@@ -149,9 +149,9 @@ namespace Sitemaster.DataBase
                 foreach (var item in remindersBOList)
                 {
                     item.ProjectName = (from a in _connection.Table<SM_Mob_IndexProjects>() where a.ProjectId == item.ProjectId select a).ToList().Select(a => a.ProjectName).FirstOrDefault();
-                    // TimeSpan.Hours is only the hour part, so an age of 2 days 5 hours gives 5;
+                    // Whole days are counted as 24 hours each, so an age of 2 days 5 hours gives 53;
                     // this is the value the list is sorted by.
-                    item.Hours = (CurrentDate - item.CreateDate).Hours;
+                    item.Hours = ((CurrentDate - item.CreateDate).Days * 24) + (CurrentDate - item.CreateDate).Hours;
                     if (item.Hours < 0)
                     {
                         item.Hours = 0;
