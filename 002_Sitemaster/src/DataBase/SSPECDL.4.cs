@@ -81,9 +81,10 @@ namespace Sitemaster.DataBase
                     }
                 }
 
+                List<SM_SS_SystemPositions> matchedRows = new List<SM_SS_SystemPositions>();
                 foreach (SM_SS_SystemPositions obj in resultSystemPosition)
                 {
-                    IEnumerable<SM_SS_SystemPositions> existingRow = results.Where(x => x.IrSysPosId == obj.IrSysPosId);
+                    IEnumerable<SM_SS_SystemPositions> existingRow = results.Where(x => x.IrSysPosId == obj.IrSysPosId && !matchedRows.Contains(x));
                     if(existingRow.Count()==0)
                     {
                         _connection.Insert(obj);
@@ -92,7 +93,9 @@ namespace Sitemaster.DataBase
                     {
                         // Matching is by IrSysPosId, so the local Id is copied onto the incoming
                         // row to make Update target the existing record.
-                        obj.Id = existingRow.FirstOrDefault().Id;
+                        SM_SS_SystemPositions localRow = existingRow.FirstOrDefault();
+                        matchedRows.Add(localRow);
+                        obj.Id = localRow.Id;
                         // A deleted non-spec CCS position is kept undeleted while any live
                         // CCS-flagged inspection record for this project still points at it.
                         if (obj.NonSpecCcsPosition == 1 && obj.IsDeleted)
