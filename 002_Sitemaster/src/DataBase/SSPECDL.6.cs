@@ -35,6 +35,7 @@ namespace Sitemaster.DataBase
                     if (exists != null)
                     {
                         data.IsDeleted = exists.IsDeleted;
+                        _connection.Update(data);
                     }
                     else
                     {
