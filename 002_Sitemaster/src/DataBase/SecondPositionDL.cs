@@ -157,12 +157,12 @@ namespace Sitemaster.DataBase
                 var _info = _connection.Table<SM_IR_InspectionRecords>().Where(x => x.ProjectId == projectId && x.IsDeleted == false && x.SSISystemPositionId == systemPositionId && x.WorkstepProgressed == true).ToList();
 
 
-                // This is a left join. Each task type yields one step, plus one more for every
-                // extra progressed record with the same code. Two records for one code give that
-                // step twice. A null TaskTypeName throws here and ends in the catch.
+                // This is a left join. Each task type yields exactly one step, however many
+                // progressed records share its code. A null TaskTypeName throws here and ends in
+                // the catch.
                 _WorkSteps = (from taskTypes in _taskTypes
                               join info in _info on taskTypes.ReferenceCodeId equals info.TaskTypeCode into infos
-                              from infoItem in infos.DefaultIfEmpty()
+                              from infoItem in infos.Take(1).DefaultIfEmpty()
                               select new WorkSteps()
                               {
                                   TaskTypeCode = taskTypes.ReferenceCodeId,
