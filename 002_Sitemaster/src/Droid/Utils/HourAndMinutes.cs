@@ -55,7 +55,7 @@ namespace Sitemaster.Droid.Utils
                     tempmin = 0;
                     if (temphours < 23)
                     {
-                        temphours = temphours + 15;
+                        temphours = temphours + 1;
                     }
                     else
                         temphours = 0;
@@ -67,7 +67,7 @@ namespace Sitemaster.Droid.Utils
                 {
                     tempmin = 60;
                     tempmin = tempmin - increaseValue;
-                    temphours = temphours - 15;
+                    temphours = temphours - 1;
                 }
                 else
                 {
@@ -122,7 +122,7 @@ namespace Sitemaster.Droid.Utils
                 totallength = totallength + (durationValue);
             else
                 totallength = totallength - (durationValue);
-            if (totallength >= 1440 || totallength <= 0)
+            if (totallength >= 1440 || totallength < 0)
             {
                 if (totallength >= 1440 && totallength < (1440 + 60))
                     temphours = 0;
