@@ -318,9 +318,8 @@ namespace Sitemaster.Models.BusinessModel
             set {
                    if(recommVolume!=value)
                 {
-                    if(recommVolume!=null)
+                    recommVolume = value;
                     OnPropertyChanged("RecommVolume");
-                recommVolume = value;
                 }
             }
         }
