@@ -44,7 +44,7 @@ namespace Sitemaster.Models.BusinessModel
                 if (value != this.othersFreeText)
                 {
                     this.othersFreeText = value;
-                    OnPropertyChanged("othersFreeText");
+                    OnPropertyChanged("OthersFreeText");
                 }
             }
         }
