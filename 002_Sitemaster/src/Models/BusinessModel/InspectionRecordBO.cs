@@ -47,12 +47,13 @@ namespace Sitemaster.Models.BusinessModel
             {
                     if (reasonCodeForNoSurvey != value)       // Will execute only if value changed
                     {
-                        // The event is raised before the field is stored, so a handler that reads
-                        // ReasonCodeForNoSurvey still sees the old value. Going from null to a
+                        // The event is raised after the field is stored, so a handler that reads
+                        // ReasonCodeForNoSurvey sees the new value. Going from null to a
                         // value is silent, but going from a value back to null does notify.
-                        if (reasonCodeForNoSurvey != null)                                     // This is to avoid onpropertychanged during initial binding
-                            OnPropertyChanged("ReasonCodeForNoSurvey");
+                        bool wasSet = reasonCodeForNoSurvey != null;
                         reasonCodeForNoSurvey = value;
+                        if (wasSet)                                     // This is to avoid onpropertychanged during initial binding
+                            OnPropertyChanged("ReasonCodeForNoSurvey");
                     }
             }
         }
@@ -66,11 +67,12 @@ namespace Sitemaster.Models.BusinessModel
             {
                 if (inspectionDate != value)       // Will execute only if value changed
                 {
-                    // Same order as ReasonCodeForNoSurvey: handlers run while InspectionDate still
-                    // holds the old value, and the first assignment from null is silent.
-                    if (inspectionDate != null)        // This is to avoid onpropertychanged during initial binding
-                        OnPropertyChanged("InspectionDate");
+                    // Same order as ReasonCodeForNoSurvey: handlers run once InspectionDate
+                    // holds the new value, and the first assignment from null is silent.
+                    bool wasSet = inspectionDate != null;
                     inspectionDate = value;
+                    if (wasSet)        // This is to avoid onpropertychanged during initial binding
+                        OnPropertyChanged("InspectionDate");
                 }
             }
         
@@ -293,11 +295,12 @@ namespace Sitemaster.Models.BusinessModel
             {
                 if (nonSpecEstTotalArea != value)
                 {
-                    // The event is raised before the store, and the first assignment from null is
+                    // The event is raised after the store, and the first assignment from null is
                     // silent, as in ReasonCodeForNoSurvey.
-                    if (nonSpecEstTotalArea != null)                                     // This is to avoid onpropertychanged during initial binding
-                        OnPropertyChanged("NonSpecEstTotalArea");
+                    bool wasSet = nonSpecEstTotalArea != null;
                     nonSpecEstTotalArea = value;
+                    if (wasSet)                                     // This is to avoid onpropertychanged during initial binding
+                        OnPropertyChanged("NonSpecEstTotalArea");
                 }
             }
         }
