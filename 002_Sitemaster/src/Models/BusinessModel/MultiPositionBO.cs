@@ -62,7 +62,7 @@ namespace Sitemaster.Models.BusinessModel
     /// The setters below raise PropertyChanged only when the new value differs, so assigning the
     /// same value again never sends a second notice.
     /// </summary>
-    public class MultizoneBO
+    public class MultizoneBO : System.ComponentModel.INotifyPropertyChanged
     {
         public long ZoneId { get; set; }
         public string ZoneName { get; set; }
@@ -156,7 +156,7 @@ namespace Sitemaster.Models.BusinessModel
                 if (this.actualVolume != value)
                 {
                     this.actualVolume = value;
-                    OnPropertyChanged("actualVolume");
+                    OnPropertyChanged("ActualVolume");
                 }
             }
         }
@@ -191,7 +191,7 @@ namespace Sitemaster.Models.BusinessModel
                 if (this.otherExtent != value)
                 {
                     this.otherExtent = value;
-                    OnPropertyChanged("Extent");
+                    OnPropertyChanged("OtherExtent");
                 }
             }
         }
