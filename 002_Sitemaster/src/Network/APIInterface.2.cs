@@ -869,7 +869,7 @@ namespace Sitemaster.Network
                     }
                     // Sends status and lock_status as "completed", along with the inspection lists
                     // and identifiers fetched above.
-                    var response1 = await SyncCDIDetailsByProject(APIPath, projectID, new CDILiveBO
+                    var response1 = await SyncCDIDetailsByProject(APIServiceQueries.SYNC_CDI_DETAILS_BY_PROJECT, projectID, new CDILiveBO
                     {
                         projectid = projectID,
                         current_inspections = cdiLiveResult.current_inspections,
