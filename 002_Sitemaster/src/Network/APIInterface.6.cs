@@ -87,7 +87,7 @@ namespace Sitemaster.Network
 						if (DataFlowClass.IsSyncProgress)
 						{
 							if (SizeApiController.sizeBOslocal.Exists((SizeBO x) => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails" && x.Size.Size > 0)
-								|| SizeApiController.sizeBOsServer.SizeApiWebs.Exists((SizeApiWeb x) => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails" && x.Size.Size > 0))
+								|| (SizeApiController.sizeBOsServer != null && SizeApiController.sizeBOsServer.SizeApiWebs != null && SizeApiController.sizeBOsServer.SizeApiWebs.Exists((SizeApiWeb x) => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails" && x.Size.Size > 0)))
 							{
 
 								APIInterface.recenEdit = true;
@@ -202,14 +202,17 @@ namespace Sitemaster.Network
 									// it once. Example: server size 100 and count 2, plus local 40
 									// and count 1, gives 140 and 3.
 									var item = SizeApiController.sizeBOslocal.Where((SizeBO x) => x.ApiName == ApiNames.AzureDownload).FirstOrDefault();
-									var region = SizeApiController.sizeBOsServer.SizeApiWebs.Where((SizeApiWeb x) => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails").FirstOrDefault();
+									var region = SizeApiController.sizeBOsServer?.SizeApiWebs?.Where((SizeApiWeb x) => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails").FirstOrDefault();
 									if ((region != null) && (item != null))
 									{
 										region.Size.Size = region.Size.Size + item.Size.Size;
 										region.Size.Count = region.Size.Count + item.Size.Count;
 									}
 
-									SizeApiController.sizeBOsServer.SizeApiWebs.Where((SizeApiWeb x) => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails").FirstOrDefault().Size = region.Size;
+									if (region != null)
+									{
+										SizeApiController.sizeBOsServer.SizeApiWebs.Where((SizeApiWeb x) => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails").FirstOrDefault().Size = region.Size;
+									}
 									SizeApiController.sizeBOslocal.Remove(item);
 
 									var downloadResult = await MediaDL.DownloadMediaFromAzureAsync(projectID, updateScreen, cancellationToken, downloadClient);
@@ -221,7 +224,7 @@ namespace Sitemaster.Network
 										if (!downloadResult || !isSuccess)
 										{
 											DBHelper.TraceErrorLog(new Exception($"{string.Format(ResourceConstants.SYNC_ERROR_MESSAGE_DURING, ResourceConstants.Media)} 4"), projectID, Url, IncompleteSyncStatus.SyncError);
-											updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails( "",  "",  string.Format(ResourceConstants.SYNC_ERROR_MESSAGE_DURING, ResourceConstants.Media),  true,  false,  false,  false,  false,  null,  true));
+											updateScreen?.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails( "",  "",  string.Format(ResourceConstants.SYNC_ERROR_MESSAGE_DURING, ResourceConstants.Media),  true,  false,  false,  false,  false,  null,  true));
 
 										}
 
@@ -362,7 +365,7 @@ namespace Sitemaster.Network
                 }
                 else if (syncException.Message.ToUpper().Contains(ResourceConstants.SYNC_ERROR.ToUpper()))
                 {
-                    updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("", "", string.Format(ResourceConstants.SYNC_ERROR_MESSAGE_DURING, ResourceConstants.SupportTeamData), true, false, false, false, false, null, false));
+                    updateScreen?.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails("", "", string.Format(ResourceConstants.SYNC_ERROR_MESSAGE_DURING, ResourceConstants.SupportTeamData), true, false, false, false, false, null, false));
 
 
                 }
