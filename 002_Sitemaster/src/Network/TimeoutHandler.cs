@@ -59,7 +59,7 @@ namespace Sitemaster.Network
                 // The comparison is by value, so the poll joins the race whenever the chosen limit
                 // equals ExtendedTimeout; with both statics at 20 seconds, that is every URL.
                 if (DefaultTimeout == ExtendedTimeout)
-                    completedTask = await Task.WhenAny(taskMain, Task.Delay(DefaultTimeout, delayCancellationToken), CheckConnection(cancellationToken)).ConfigureAwait(false);
+                    completedTask = await Task.WhenAny(taskMain, Task.Delay(DefaultTimeout, delayCancellationToken), CheckConnection(linkedTokenSource.Token)).ConfigureAwait(false);
                 else
                     completedTask = await Task.WhenAny(taskMain, Task.Delay(DefaultTimeout)).ConfigureAwait(false);
 
@@ -90,7 +90,7 @@ namespace Sitemaster.Network
         }
 
         /// <summary>
-        /// Cleared after each race so the CheckConnection loop exits on its next pass.
+        /// Cleared after each race; each CheckConnection loop exits once its own token is cancelled.
         /// </summary>
         public bool toExecute = true;
 
@@ -102,7 +102,7 @@ namespace Sitemaster.Network
         public async Task<bool> CheckConnection(CancellationToken cancellationToken)
         {
             var isNetworkReachable = true;
-            while (toExecute && CrossConnectivity.Current.IsConnected && isNetworkReachable && !cancellationToken.IsCancellationRequested)
+            while (CrossConnectivity.Current.IsConnected && isNetworkReachable && !cancellationToken.IsCancellationRequested)
             {
                 isNetworkReachable = await APIClient.CheckIfConnected();
                 if (!CrossConnectivity.Current.IsConnected || (CrossConnectivity.Current.IsConnected && isNetworkReachable == false))
