@@ -100,13 +100,13 @@ namespace Sitemaster.Droid
 
             catch (Exception e)
             {
+                DBHelper.TraceErrorLog(e);
                 // The retry depth is capped so at most three attempts are made in total: the first
                 // call plus two retries.
                 if (retrycount < 2)
                 {
                     retrycount++;
-                    saveScaledPhotoToFile(FilePath, retrycount);
-                    return true;
+                    return saveScaledPhotoToFile(FilePath, retrycount);
                 }
             }
             finally
@@ -473,8 +473,7 @@ namespace Sitemaster.Droid
                             if (retrycount < 2)
                             {
                                 retrycount++;
-                                CompressImportImages(AlvotecMediaFilepath, SourceFileUri, retrycount);
-                                return true;
+                                return CompressImportImages(AlvotecMediaFilepath, SourceFileUri, retrycount);
                             }
                         }
                     }
@@ -488,8 +487,7 @@ namespace Sitemaster.Droid
                 if (retrycount < 2)
                 {
                     retrycount++;
-                    CompressImportImages(AlvotecMediaFilepath, SourceFileUri, retrycount);
-                    return true;
+                    return CompressImportImages(AlvotecMediaFilepath, SourceFileUri, retrycount);
                 }
             }
             finally
