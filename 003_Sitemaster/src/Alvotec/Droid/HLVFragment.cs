@@ -97,14 +97,14 @@ namespace Sitemaster.Droid
                     if (isOtherPositionAvailable)
                     {
                         // Groups in this list label their other positions as "Other Positions";
-                        // others reuse "Main Positions", which can then appear twice.
+                        // others get the same "Other Positions" tab.
                         if (daily_CHECKS.Contains(currentTab.PositionalGroupCode))
                         {
                             positionList.Add("Other Positions");
                         }
                         else
                         {
-                            positionList.Add("Main Positions");
+                            positionList.Add("Other Positions");
                         }
                     }
 
