@@ -73,17 +73,6 @@ namespace Sitemaster.Droid
                 headerTitle = data[position].System.SSSubPosition1Name;
             }
             secondarySystemDataAdapterHolder.txtSStitle.Text = headerTitle;
-            // Tapping the title opens the detail view for the row bound at this position.
-            secondarySystemDataAdapterHolder.txtSStitle.Click += (sender, e) =>
-            {
-                NavigateToLLV(position);
-            };
-            HorizontalScrollView hlvHorizontalScrollView = secondarySystemDataAdapterHolder.container.
-                FindViewById<HorizontalScrollView>(Resource.Id.hlv_scroll_BELRANIX);
-            // Every bound strip is registered so that a scroll on any one of them can be mirrored
-            // to the others.
-            hlvHorizontalScrollView.ScrollChange += HlvHorizontalScrollView_ScrollChange;
-            horizontalScrollViews.Add(hlvHorizontalScrollView);
             // Bind the data about progress 
             PopulateDeckData(secondarySystemDataAdapterHolder.container, parent, position);
         }
@@ -92,7 +81,29 @@ namespace Sitemaster.Droid
             View view = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.activity_showlistitenour_ippdetail, parent, false);
             // The parent is kept because PopulateDeckData inflates the work-step boxes against it.
             this.parent = parent;
-            return new SecondarySystemDataAdapterHolder(view);
+            var viewHolder = new SecondarySystemDataAdapterHolder(view);
+            // Tapping the title opens the detail view for the row bound at this position.
+            viewHolder.txtSStitle.Click += (sender, e) =>
+            {
+                if (viewHolder.AdapterPosition != RecyclerView.NoPosition)
+                    NavigateToLLV(viewHolder.AdapterPosition);
+            };
+            HorizontalScrollView hlvHorizontalScrollView = view.
+                FindViewById<HorizontalScrollView>(Resource.Id.hlv_scroll_BELRANIX);
+            // Every created strip is registered so that a scroll on any one of them can be mirrored
+            // to the others.
+            hlvHorizontalScrollView.ScrollChange += HlvHorizontalScrollView_ScrollChange;
+            horizontalScrollViews.Add(hlvHorizontalScrollView);
+            LinearLayout llrecordsViewData = view.FindViewById<LinearLayout>(Resource.Id.llrecordsViewData);
+            llrecordsViewData.Click += delegate (object sender, EventArgs e)
+            {
+                // Clicks on the strip are turned off on the first tap until the row is bound
+                // again, so repeated taps do not open the detail view more than once.
+                if (viewHolder.AdapterPosition == RecyclerView.NoPosition) return;
+                llrecordsViewData.Clickable = false;
+                NavigateToLLV(viewHolder.AdapterPosition);
+            };
+            return viewHolder;
         }
         /// <summary>
         /// Opens SecondarySystemLLVActivity. The extras carry the group id, row position, sub
@@ -112,13 +123,8 @@ namespace Sitemaster.Droid
         {
             var llrecordsViewData = convertView.
                 FindViewById<LinearLayout>(Resource.Id.llrecordsViewData);
-            llrecordsViewData.Click += delegate (object sender, EventArgs e)
-            {
-                // Clicks on the strip are turned off on the first tap, so repeated taps do not
-                // open the detail view more than once.
-                llrecordsViewData.Clickable = false;
-                NavigateToLLV(position);
-            };
+            llrecordsViewData.RemoveAllViews();
+            llrecordsViewData.Clickable = true;
             // One box is added per work step, in list order.
             for (var index = 0; index < data[position].WorkSteps.Count; index++)
             {
