@@ -308,8 +308,8 @@ namespace Sitemaster.Droid
                 if (!data)
                 {
                     System.IO.File.WriteAllBytes(externalPath, bytesFiles);
+                    ReadSelectedPDFFile(externalPath, applicationName);
                 }
-                ReadSelectedPDFFile(externalPath, applicationName);
             }
             catch (Exception e)
             {
@@ -351,9 +351,9 @@ namespace Sitemaster.Droid
                 Context mContext = Application.Context;
                 Intent intent = null;
                 Android.Net.Uri path;
-                if (Build.VERSION.SdkInt > BuildVersionCodes.Q)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.N)
                 {
-                    // Above Android 10 a content URI from the FileProvider is needed, together
+                    // From Android 7 a content URI from the FileProvider is needed, together
                     // with the read grant flag. The authority string must match the provider
                     // declared for the app.
                     path = FileProvider.GetUriForFile(this, mContext.PackageName + ".my.package.name.provider", filePdf);
@@ -536,9 +536,8 @@ namespace Sitemaster.Droid
             issueSpec.CustomerApproval = referenceCodeId;
             issueSpec.CustomerRepNameFreeText = edtotherFreeText.Text;
             issueSpec.AbsoluteUrl = string.Empty;
-            // SignatureFlag is only ever set to true here, never false.
-            if (checkboxSignatureFlag.Checked)
-                issueSpec.SignatureFlag = true;
+            // SignatureFlag follows the checkbox on every issue.
+            issueSpec.SignatureFlag = checkboxSignatureFlag.Checked;
         }
 
         private void SpinnerCustomerNameListener(EditText edtOtherFreeText)

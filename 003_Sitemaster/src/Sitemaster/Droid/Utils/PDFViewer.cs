@@ -289,9 +289,9 @@ namespace Sitemaster.Droid.Utils
                 jFile.SetReadable(true);
                 var context = Android.App.Application.Context;
                 Intent intent = null;
-                // API 29 and above share the file through a FileProvider content URI with read
+                // API 24 and above share the file through a FileProvider content URI with read
                 // access granted. The authority must match the provider declared in the manifest.
-                if ((int)Build.VERSION.SdkInt >= 29)
+                if ((int)Build.VERSION.SdkInt >= 24)
                 {
                     var pdfURI = FileProvider.GetUriForFile(_mActivity, context.PackageName + ".my.package.name.provider", jFile);
                     intent = new Intent(Intent.ActionView);
@@ -313,7 +313,7 @@ namespace Sitemaster.Droid.Utils
                 else
                 {
 
-                    // Below API 29 a raw file URI is used and started from the application
+                    // Below API 24 a raw file URI is used and started from the application
                     // context, which is why NewTask is needed.
                     var pdfURI = Uri.FromFile(jFile);
                     intent = new Intent(Intent.ActionView);

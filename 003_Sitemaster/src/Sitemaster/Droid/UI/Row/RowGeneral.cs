@@ -679,12 +679,12 @@ namespace Sitemaster.Droid.UI.Row
                 }
                 var externalPath = System.IO.Path.Combine(this.fileStorePath, this.fileName);
                 // If any file in the folder already has the same bytes, that copy is opened and no
-                // second copy is written; opening then happens a second time below.
+                // second copy is written; otherwise the file is written and opened here.
                 if (!this.IsFileExists(bytes, applicationType, externalPath))
                 {
                     System.IO.File.WriteAllBytes(externalPath, bytes);
+                    this.ReadSelectedPDFFile(externalPath, applicationType);
                 }
-                this.ReadSelectedPDFFile(externalPath, applicationType);
             }
             catch (Exception)
             {

@@ -463,14 +463,13 @@ namespace Sitemaster.Droid.UI.Row
 
                 string externalPath = System.IO.Path.Combine(fileStorePath, fileName);
 
-                // If an identical file is already stored, IsFileExists opens that copy itself, and
-                // the call below then opens the same document a second time.
+                // If an identical file is already stored, IsFileExists opens that copy itself;
+                // otherwise the file is written and opened here.
                 if (!IsFileExists(pdf, application, externalPath))
                 {
                     System.IO.File.WriteAllBytes(externalPath, pdf);
+                    ReadSelectedPDFFile(externalPath, application);
                 }
-
-                ReadSelectedPDFFile(externalPath, application);
             }
             catch (Exception)
             {
@@ -529,9 +528,9 @@ namespace Sitemaster.Droid.UI.Row
                 Intent intent = null;
                 Android.Net.Uri uri;
 
-                if (Build.VERSION.SdkInt > BuildVersionCodes.Q)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.N)
                 {
-                    // Above Android 10 the viewer gets a content URI from the FileProvider; the
+                    // From Android 7 the viewer gets a content URI from the FileProvider; the
                     // authority must match the provider declared in the manifest, or GetUriForFile
                     // throws and the outer catch only logs it.
                     uri = FileProvider.GetUriForFile(_mActivity, context.PackageName + ".my.package.name.provider", file);
@@ -555,7 +554,7 @@ namespace Sitemaster.Droid.UI.Row
                 }
                 else
                 {
-                    // On Android 10 and older a plain file URI is passed; it is started from the
+                    // Before Android 7 a plain file URI is passed; it is started from the
                     // application context, so NewTask is required.
                     uri = Android.Net.Uri.FromFile(file);
 
