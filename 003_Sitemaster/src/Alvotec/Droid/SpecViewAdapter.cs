@@ -52,6 +52,7 @@ namespace Sitemaster.Droid
         public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
         {
             ViewHolderSpecData viewHolderSpecData = holder as ViewHolderSpecData;
+            viewHolderSpecData.ItemView.Click -= Mainview_Click;
             viewHolderSpecData.ItemView.Click += Mainview_Click;
             viewHolderSpecData.ShipName.Text = dataListItem[position].data1;
             viewHolderSpecData.Status.Text = dataListItem[position].data2;
