@@ -75,9 +75,9 @@ namespace Sitemaster.Droid.UI.Row
                     }
                     foreach(var s in productData_1.IRBatchSummary)
                     {
-                        // The else-if chain adds at most one entry per IRBatchSummary record. It
-                        // takes A first, then B, then C. For example, a record with both A and B
-                        // filled yields only the A entry.
+                        // Each filled component of an IRBatchSummary record adds its own entry, in
+                        // the order A, B, C. For example, a record with both A and B filled yields
+                        // an A entry and a B entry.
                         if (s.SiteIdA != null && s.BatchCodeA?.Length > 0)
                         {
                             productData_1.batchSummaryBOs.Add(new BatchSummaryBO()
@@ -96,7 +96,7 @@ namespace Sitemaster.Droid.UI.Row
                                 BrandFamilyDetail = productData_1.BrandFamilyDetail
                             });
                         }
-                        else if (s.SiteIdB != null && s.BatchCodeB?.Length > 0)
+                        if (s.SiteIdB != null && s.BatchCodeB?.Length > 0)
                         {
                             productData_1.batchSummaryBOs.Add(new BatchSummaryBO()
                             {
@@ -114,7 +114,7 @@ namespace Sitemaster.Droid.UI.Row
                                 BrandFamilyDetail = productData_1.BrandFamilyDetail
                             });
                         }
-                        else if (s.SiteIdC != null && s.BatchCodeC?.Length > 0)
+                        if (s.SiteIdC != null && s.BatchCodeC?.Length > 0)
                         {
                             productData_1.batchSummaryBOs.Add(new BatchSummaryBO()
                             {
