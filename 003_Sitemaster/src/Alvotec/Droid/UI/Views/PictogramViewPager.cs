@@ -61,10 +61,10 @@ namespace Sitemaster.Droid.UI.Views
 
             for (int i = 0; i < ChildCount; i++)
             {
-                // The adapter must return Fragments here, or the cast throws.
-                AndroidX.Fragment.App.Fragment child = (AndroidX.Fragment.App.Fragment)Adapter.InstantiateItem(this, i);
-                int h = GetMeasureExactly(child.View, widthMeasureSpec);
-                if (h > heightMeasureSpec)
+                // Each child view is a page the adapter has already attached.
+                View child = GetChildAt(i);
+                int h = GetMeasureExactly(child, widthMeasureSpec);
+                if (h != -1 && h > heightMeasureSpec)
                     heightMeasureSpec = h;
             }
 
