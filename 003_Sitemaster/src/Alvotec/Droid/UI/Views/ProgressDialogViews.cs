@@ -81,7 +81,7 @@ namespace Sitemaster.Droid.UI.Views
                 window = new PopupWindow(view, ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent, true);
                 window.OutsideTouchable = false;
                 window.Focusable = true;
-                window.ShowAtLocation(activity.CurrentFocus, GravityFlags.Center, 0, 0);
+                window.ShowAtLocation(activity.CurrentFocus ?? activity.Window.DecorView, GravityFlags.Center, 0, 0);
             }
             catch (Exception)
             {
