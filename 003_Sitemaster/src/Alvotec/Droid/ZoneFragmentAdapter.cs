@@ -257,6 +257,7 @@ namespace Sitemaster.Droid
             }
 
             // Update Drawable for system Deleted or Cancelled
+            holder.tickbutton.Visibility = ViewStates.Visible;
             if (_IsSystemDeleted)  
             {
                 holder.tickbutton.SetBackgroundResource(Resource.Drawable.remove);
@@ -271,8 +272,8 @@ namespace Sitemaster.Droid
             }
             else if(IR.PhotoObligatoryStatusMobile == false)
             {
-                // This branch hides the icon but no other branch shows it again, so a recycled
-                // holder can keep it hidden.
+                // This branch hides the icon; it is made visible again before the branches run,
+                // so a recycled holder does not keep it hidden.
                 holder.tickbutton.Visibility = ViewStates.Gone;
             }
             else
@@ -432,13 +433,11 @@ namespace Sitemaster.Droid
             if (view != null)
             {
 
-                // The index is set before the published check, so a long press on a published
-                // record still marks it selected without notifying the activity.
-                this.CurrentIndexPath = pos;
-
                 //Select only if IR is non published 
                 if (sM_IR_InspectionRecords[pos].IsPublished == false)
                 {
+                // The index is set only for a non-published record, which then notifies the activity.
+                this.CurrentIndexPath = pos;
                 // Rebind clears the previous selection's highlight; the pressed view is then
                 // highlighted at once.
                 NotifyDataSetChanged();
