@@ -171,11 +171,11 @@ namespace Sitemaster.Droid
                 txt_separator_Audios.Visibility = ViewStates.Visible;
                 // No photo available, or no survey, clears the count. The images separator comes
                 // back only when a survey exists and isNotObserved_Ckd_Unckd is set.
-                if (aFPController.sM_IR_InspectionRecords.NoPhotoAvailable == true || aFPController.sM_IR_InspectionRecords.NoSurvey)
+                if (aFPController.sM_IR_InspectionRecords == null || aFPController.sM_IR_InspectionRecords.NoPhotoAvailable == true || aFPController.sM_IR_InspectionRecords.NoSurvey)
                 {
                     txt_separator_Images.Visibility = ViewStates.Gone;
                     txt_separator_Audios.Text = "";
-                    if (!aFPController.sM_IR_InspectionRecords.NoSurvey && DataContainer.isNotObserved_Ckd_Unckd)
+                    if (aFPController.sM_IR_InspectionRecords != null && !aFPController.sM_IR_InspectionRecords.NoSurvey && DataContainer.isNotObserved_Ckd_Unckd)
                     {
                         txt_separator_Images.Visibility = ViewStates.Visible;
                     }
