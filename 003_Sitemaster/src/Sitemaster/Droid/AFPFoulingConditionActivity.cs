@@ -104,19 +104,22 @@ namespace Sitemaster.Droid
                 // list index agree.
                 sMIRInspectionFindings.FoulingTypeCode = (long?)(lstReferenceCode[args.Position]).ReferenceCodeId;
 
-                // GetChildAt takes an index among the views currently laid out, which matches the
-                // adapter position only while the grid shows every item from the top.
-                var selecctedView = (TextView)gridview.GetChildAt((int)args.Position);
-                selecctedView.SetTextColor(Android.Graphics.Color.White);
-                selecctedView.SetBackgroundResource(Resource.Drawable.sm_background_buttons_fouling_corners);
+                // GetChildAt takes an index among the views currently laid out, so the first
+                // visible position is subtracted; an item scrolled out of view gives null.
+                var selecctedView = (TextView)gridview.GetChildAt((int)args.Position - gridview.FirstVisiblePosition);
+                if (selecctedView != null)
+                {
+                    selecctedView.SetTextColor(Android.Graphics.Color.White);
+                    selecctedView.SetBackgroundResource(Resource.Drawable.sm_background_buttons_fouling_corners);
+                }
                 
                 // With previousSelectedposition at -1 this returns null; the check below skips it,
                 // so nothing is dereferenced on the first tap.
-                var unSelecctedView = (TextView)gridview.GetChildAt((int)previousSelectedposition);
+                var unSelecctedView = (TextView)gridview.GetChildAt((int)previousSelectedposition - gridview.FirstVisiblePosition);
 
                 // Tapping the same item twice leaves it in selectedFoulingType, so it keeps its
                 // selected styling.
-                if(previousSelectedposition != -1 && !(selectedFoulingType.Contains(previousSelectedposition)))
+                if(previousSelectedposition != -1 && unSelecctedView != null && !(selectedFoulingType.Contains(previousSelectedposition)))
                 {
                     unSelecctedView.Selected = false;
                     unSelecctedView.SetTextColor(new Android.Graphics.Color(ContextCompat.GetColor(this, Resource.Color.sm_colorGrey)));
@@ -254,6 +257,7 @@ namespace Sitemaster.Droid
             FoulingTypeCode = imageAdapter.lstReferenceCode[position].ReferenceCodeId;
             FoulingCharCode = imageAdapter.lstReferenceCode[position].ReferenceCode;
             // Upper-cased before being compared with the RCDL constants.
+            i = 0;
             SetFoulingImages(FoulingCharCode.ToUpper());
         }
 
@@ -333,8 +337,7 @@ namespace Sitemaster.Droid
                     else
                         i = selectedFoulingImg.Count - 1;
 
-                    // i is not reset when the type changes, so moving from a list of 6 to one of 3
-                    // while i is 5 would index past the end.
+                    // i is reset to 0 when the type changes, so it stays within the shown list.
                     imgfouling.SetBackgroundResource(selectedFoulingImg[i]);
                 }
             };
