@@ -196,7 +196,10 @@ namespace Sitemaster.Droid
                 holder.Title.Text = "Core Docking Info Live";
             }
 
-            holder.ItemView.Click += (a, b) =>
+            holder.ItemView.Enabled = true;
+            if (holder.ClickHandler != null)
+                holder.ItemView.Click -= holder.ClickHandler;
+            holder.ClickHandler = (a, b) =>
             {
                 // The row is disabled on the first tap so that further taps while the next screen
                 // opens do nothing.
@@ -318,6 +321,7 @@ namespace Sitemaster.Droid
                     }
                 }
             };
+            holder.ItemView.Click += holder.ClickHandler;
         }
 
         /// <summary>
@@ -328,6 +332,7 @@ namespace Sitemaster.Droid
             View container;
             public TextView Title { get; set; }
             public TextView DateTime { get; set; }
+            public System.EventHandler ClickHandler { get; set; }
 
             public RecentViewHolder(View convertView) : base(convertView)
             {
