@@ -417,9 +417,7 @@ namespace Sitemaster.Droid
         {
             if (DataContainer.isComingFromIR)
             {
-                // Reset so that a list left over from an earlier capture is not used;
-                // OnActivityResult reads null here as the signal to create a new mapping
-                // collection.
+                // Reset so that a list left over from an earlier capture is not used.
                 _mListTaskMediaImages = null;
                 if (DataContainer.baseController != null && DataContainer.baseController.sM_IR_InspectionRecords != null && DataContainer.baseController.sM_IR_InspectionRecords.TaskMediaMapping != null)
                 {
@@ -627,6 +625,7 @@ namespace Sitemaster.Droid
         /// </summary>
         protected override async void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data)
         {
+            base.OnActivityResult(requestCode, resultCode, data);
             if (this.isPermissionLongPress)
             {
                 this.isPermissionLongPress = false;
@@ -674,9 +673,9 @@ namespace Sitemaster.Droid
                                 var record = DataContainer.baseController.sM_IR_InspectionRecords;
                                 sm_ml_shippartimages.FolderId = 1;
 
-                                // A null list means TakeAPicture found no mapping collection, so a
-                                // new one is created before the photo is added to it.
-                                if (_mListTaskMediaImages == null)
+                                // A new mapping collection is created only when the record has
+                                // none, before the photo is added to it.
+                                if (DataContainer.baseController.sM_IR_InspectionRecords.TaskMediaMapping == null)
                                 {
                                     DataContainer.baseController.sM_IR_InspectionRecords.TaskMediaMapping = new ObservableCollection<TaskMediaMappingBO>();
                                 }
