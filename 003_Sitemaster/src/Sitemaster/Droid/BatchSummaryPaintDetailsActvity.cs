@@ -73,10 +73,10 @@ namespace Sitemaster.Droid
 
                 foreach (var item in productColorCompHaveDistItem)
                 {
-                    // Rows are matched on CompNo as well as the grouping key, so rows sharing
-                    // colour, component and product but with another CompNo than the
-                    // representative's are left out of its group.
-                    filteredData = productColorComp.Where(x => x.CompNo == item.CompNo && x.Colour == item.Colour && x.ProductId == item.ProductId && item.ComponentName == x.ComponentName).ToList();
+                    // Rows are matched on the grouping key, so every row sharing colour,
+                    // component and product with the representative falls in its group,
+                    // whatever its CompNo.
+                    filteredData = productColorComp.Where(x => x.Colour == item.Colour && x.ProductId == item.ProductId && item.ComponentName == x.ComponentName).ToList();
                     // Where() never yields null, so this check always passes; an empty result
                     // would make filteredData[0] throw, but the representative row itself always
                     // matches.
