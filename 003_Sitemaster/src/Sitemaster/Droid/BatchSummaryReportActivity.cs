@@ -52,10 +52,11 @@ namespace Sitemaster.Droid
             batchSummary = bsrController.GetBatchSummaryProductList(DataFlowClass.ProjectId);
             // Thinner names like "THINNER NO.12" are split at the dot: ThinnerNo becomes 12 and
             // the name becomes "THINNER NO", so thinners sort numerically instead of as text
-            // ("NO.10" before "NO.2"). A name with no number after the dot makes Convert.ToInt32
-            // throw.
+            // ("NO.10" before "NO.2"). A name with no plain number after the dot keeps its full
+            // name.
             batchSummary.Where(a=>a.BrandFamilyDetail.Contains("THINNER NO.")).ToList().ForEach(a=> {
-                a.ThinnerNo= Convert.ToInt32(a.BrandFamilyDetail.Split('.')[1]);
+                if (!int.TryParse(a.BrandFamilyDetail.Split('.')[1], out int thinnerNo)) return;
+                a.ThinnerNo= thinnerNo;
                 a.BrandFamilyDetail= a.BrandFamilyDetail.Split('.')[0];
             });
             
@@ -68,7 +69,7 @@ namespace Sitemaster.Droid
 
             // Rebuilds the display name after sorting, e.g. "THINNER NO" with 12 becomes "THINNER
             // NO. 12"; the search text has no dot because the dot was stripped above.
-            batchSummary.Where(a=>a.BrandFamilyDetail.Contains("THINNER NO")).ToList().ForEach(a=> {
+            batchSummary.Where(a=>a.BrandFamilyDetail.Contains("THINNER NO") && !a.BrandFamilyDetail.Contains("THINNER NO.")).ToList().ForEach(a=> {
                 a.BrandFamilyDetail= a.BrandFamilyDetail+". "+a.ThinnerNo.ToString();
             });
 
