@@ -387,7 +387,7 @@ namespace Sitemaster.Droid
             // 2--> dispersion 
             // 3--> DefectType 
             if (_mInspectionFindingsBO.DispersionCode != null && _mInspectionFindingsBO.CoatingConditionTypeCode != null &&
-                (_mInspectionFindingsBO.ExtentCode != null || _mInspectionFindingsBO.NoFoulingExtentType != null))
+                (_mInspectionFindingsBO.ExtentCode != null || (_mInspectionFindingsBO.NoFoulingExtentType != null && _mInspectionFindingsBO.NoFoulingExtentType != 0)))
             {
                 if (extentCode.CompareTo(FullExtent) > 0)
                 {
@@ -682,7 +682,7 @@ namespace Sitemaster.Droid
         private string RoundOff(string value)
         {
             string temp = "";
-            if (value == temp)
+            if (value == temp || value == ".")
             {
                 return temp;
             }
