@@ -167,12 +167,12 @@ namespace Sitemaster.Droid
                 txt_separator_Audios.Visibility = ViewStates.Visible;
                 // No photo available, or no survey, clears the count. separator_Photo shows again
                 // only with a survey and isNotObserved_Ckd_Unckd set.
-                if (ccsController.sM_IR_InspectionRecords.NoPhotoAvailable == true || ccsController.sM_IR_InspectionRecords.NoSurvey)
+                if (ccsController.sM_IR_InspectionRecords == null || ccsController.sM_IR_InspectionRecords.NoPhotoAvailable == true || ccsController.sM_IR_InspectionRecords.NoSurvey)
                 {
                     separator_Photo.Visibility = ViewStates.Gone;
                     txt_separator_Audios.Text = "";
 
-                    if (!ccsController.sM_IR_InspectionRecords.NoSurvey && DataContainer.isNotObserved_Ckd_Unckd)
+                    if (ccsController.sM_IR_InspectionRecords != null && !ccsController.sM_IR_InspectionRecords.NoSurvey && DataContainer.isNotObserved_Ckd_Unckd)
                     {
                         separator_Photo.Visibility = ViewStates.Visible;
                     }
