@@ -46,8 +46,9 @@ namespace Sitemaster.Droid
         public static Activity _mActivity { get; set; }
         public static bool _isAdviceFromSAR { get; set; }
         /// <summary>
-        /// When another screen sets this flag, the advisory popup is raised on the next OnResume.
-        /// AdviseFromSAR clears it, so the popup shows once per request.
+        /// When another screen sets this flag, the advisory popup is raised on the next OnResume,
+        /// or once the data has loaded if it has not yet. AdviseFromSAR clears it, so the popup
+        /// shows once per request.
         /// </summary>
         public static bool _isClicked { get; set; }
         public bool isExceptionCaptured { get; set; }
@@ -76,7 +77,7 @@ namespace Sitemaster.Droid
         {
             base.OnResume();
             _mActivity = this;
-            if (_isClicked)
+            if (_isClicked && _mCDILiveBO != null)
                 AdviseFromSAR();
 
             InitializeReminderCount();
@@ -95,6 +96,8 @@ namespace Sitemaster.Droid
             // Runs back on the UI thread because the await in LoadDataAsync is not configured. The
             // ConfigureAwait(false) applies only inside PrepareDataAsync.
             PopulateData();
+            if (_isClicked)
+                AdviseFromSAR();
 
             _progressDialogViews.Dismiss();
         }
@@ -197,9 +200,8 @@ namespace Sitemaster.Droid
             new TabLayoutMediator(cdiTabLayout, cdiViewPager, new TabFullFilterConfigurationStrategy(this, tabTtiles)).Attach();
             new TabLayoutMediator(cdiTabLayout1, cdiViewPager, new TabFullFilterConfigurationStrategyForCI(this, tabTtiles)).Attach();
 
-            // Passes the static _mActivity, which is still null if this runs before the first
-            // OnResume. In that case the callback throws when the keyboard-hiding code runs.
-            OnPageChangeCallback onPageChangeCallback = new OnPageChangeCallback(cdiViewPager, _mActivity);
+            // Passes this instance, so the callback always holds the activity that owns the pager.
+            OnPageChangeCallback onPageChangeCallback = new OnPageChangeCallback(cdiViewPager, this);
             cdiViewPager.RegisterOnPageChangeCallback(onPageChangeCallback);
         }
 
