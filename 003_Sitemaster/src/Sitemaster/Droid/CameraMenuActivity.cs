@@ -232,7 +232,7 @@ namespace Sitemaster.Droid
                         {
                             // Same NoSurvey rule as on create: the tap is ignored for those record
                             // types, and Clickable stays false until the next resume.
-                            if (DataContainer.baseController.sM_IR_InspectionRecords.NoSurvey)
+                            if (DataContainer.baseController != null && DataContainer.baseController.sM_IR_InspectionRecords.NoSurvey)
                             {
                                 if (isHull || isTank || isOtherpositions || isNonSpecCCS)
                                     return;
