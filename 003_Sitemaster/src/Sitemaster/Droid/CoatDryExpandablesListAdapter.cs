@@ -150,13 +150,13 @@ namespace Sitemaster.Droid
                 txtmedialinked.Visibility = ViewStates.Visible;
                 txtImage.Visibility = ViewStates.Visible;
 
-                // First match wins: no photo or no survey, then the not-observed flag, then the
-                // media count, e.g. 1 mapping shows "(1)".
-                if (coatDryController.sM_IR_InspectionRecords.NoPhotoAvailable == true || coatDryController.sM_IR_InspectionRecords.NoSurvey)
+                // First match wins: no record, no photo or no survey, then the not-observed flag,
+                // then the media count, e.g. 1 mapping shows "(1)".
+                if (coatDryController.sM_IR_InspectionRecords == null || coatDryController.sM_IR_InspectionRecords.NoPhotoAvailable == true || coatDryController.sM_IR_InspectionRecords.NoSurvey)
                 {
                     txtmedialinked.Visibility = ViewStates.Gone;
                     txtImage.Text = "";
-                    if (!coatDryController.sM_IR_InspectionRecords.NoSurvey && DataContainer.isNotObserved_Ckd_Unckd)
+                    if (coatDryController.sM_IR_InspectionRecords != null && !coatDryController.sM_IR_InspectionRecords.NoSurvey && DataContainer.isNotObserved_Ckd_Unckd)
                     {
                         txtmedialinked.Visibility = ViewStates.Visible;
                     }
