@@ -68,14 +68,14 @@ namespace Sitemaster.Droid
                 lblDFT.Text = string.Empty;
             }
 
-            // Recycled rows keep Invisible from an earlier SC row, because the other branch sets
-            // only the text.
+            // Rows are recycled, so both branches set the visibility.
             if (_mProductData[position].CoatType == "SC")
             {
                 lblSNoMobile.Visibility = ViewStates.Invisible;
             }
             else
             {
+                lblSNoMobile.Visibility = ViewStates.Visible;
                 lblSNoMobile.Text = "#" + _mProductData[position].SNo.ToString();
             }
             return convertView;
