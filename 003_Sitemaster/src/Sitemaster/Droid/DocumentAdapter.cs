@@ -168,12 +168,17 @@ namespace Sitemaster.Droid
             }
             else
             {
-                // When next-sync is false here, neither text nor background is set, so a recycled
-                // row keeps the previous item's status.
+                // When next-sync is false here, the text is cleared and the background set to white,
+                // so a recycled row does not keep the previous item's status.
                 if (item.IsNextSync)
                 {
                     txtDocumentStatus.Text = mediaController.DOWNLOADED;
                     convertView.SetBackgroundResource(Resource.Color.ColorDownloadedGreen);
+                }
+                else
+                {
+                    txtDocumentStatus.Text = string.Empty;
+                    convertView.SetBackgroundResource(Resource.Color.colorBackgroundWhite);
                 }
             }
         }
