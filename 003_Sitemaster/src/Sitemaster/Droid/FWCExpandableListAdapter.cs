@@ -148,11 +148,11 @@ namespace Sitemaster.Droid
                 txt_separator_Audios.Visibility = ViewStates.Visible;
                 // No photo available, or no survey, clears the count. Images reappear only with a
                 // survey and isNotObserved_Ckd_Unckd set.
-                if (fwcController.sM_IR_InspectionRecords.NoPhotoAvailable == true || fwcController.sM_IR_InspectionRecords.NoSurvey)
+                if (fwcController.sM_IR_InspectionRecords == null || fwcController.sM_IR_InspectionRecords.NoPhotoAvailable == true || fwcController.sM_IR_InspectionRecords.NoSurvey)
                 {
                     txt_separator_Images.Visibility = ViewStates.Gone;
                     txt_separator_Audios.Text = "";
-                    if (!fwcController.sM_IR_InspectionRecords.NoSurvey && DataContainer.isNotObserved_Ckd_Unckd)
+                    if (fwcController.sM_IR_InspectionRecords != null && !fwcController.sM_IR_InspectionRecords.NoSurvey && DataContainer.isNotObserved_Ckd_Unckd)
                     {
                         txt_separator_Images.Visibility = ViewStates.Visible;
                     }
