@@ -197,6 +197,8 @@ namespace Sitemaster.Droid
             {
                 hashKey = tempKy.Key;
                 List<List<BELRANIXTankLLVBO>> tempVal = tempKy.Value;
+                if (!rowHeights.ContainsKey(hashKey))
+                    rowHeights.Add(hashKey, 0);
                 string canonical_index = hashKey.ToString();
                 char[] rowsInCanonical = canonical_index.ToCharArray();
                 // A key with more than one digit is a merged group. Its height is the tallest
@@ -277,8 +279,8 @@ namespace Sitemaster.Droid
             int width1 = container.Width - 20;
             double height1 = (container.Height - 20) / aspectRatio;
 
-            // Both branches set calcHeight to width1. CalculateScale divides that by the total
-            // column width.
+            // Each branch sets calcHeight to the fitted width, width1 or height1. CalculateScale
+            // divides that by the total column width.
             if (height1 > width1)
             {
                 calcWidth = width1 * aspectRatio;
@@ -287,7 +289,7 @@ namespace Sitemaster.Droid
             else
             {
                 calcWidth = height1;
-                calcHeight = width1;
+                calcHeight = height1;
             }
 
             CalculateScale();
