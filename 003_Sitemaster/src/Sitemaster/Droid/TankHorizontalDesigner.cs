@@ -499,7 +499,8 @@ namespace Sitemaster.Droid
             {
                 var matrix = new Matrix();
                 matrix.PreScale(scale, scale);
-                return Bitmap.CreateBitmap(bitmap, 0, 0, bitmap.Width, bitmap.Height, matrix, true);
+                var scaled = Bitmap.CreateBitmap(bitmap, 0, 0, bitmap.Width, bitmap.Height, matrix, true);
+                return ReferenceEquals(scaled, bitmap) ? bitmap.Copy(bitmap.GetConfig(), false) : scaled;
             }
         }
 
