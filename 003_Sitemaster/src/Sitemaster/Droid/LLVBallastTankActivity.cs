@@ -629,7 +629,7 @@ namespace Sitemaster.Droid
             DataFlowClass.TaskTypeCode = obj.taskTypeCode;
             FetchCurrentInspectionrecord();
             // At most 3 photos per record. At 3 or more, the camera and gallery are disabled.
-            if (addPhotoController.sM_IR_InspectionRecords.TaskMediaMapping.Count >= 3)
+            if ((addPhotoController.sM_IR_InspectionRecords?.TaskMediaMapping.Count ?? 3) >= 3)
             {
                 cameraButton.Enabled = false;
                 cameraButton.Alpha = 0.5f;
@@ -691,7 +691,7 @@ namespace Sitemaster.Droid
         {
             // No-picture is only possible when the record is not no-survey, is not already marked,
             // and has no photos.
-            if(addPhotoController.sM_IR_InspectionRecords.NoSurvey || addPhotoController.sM_IR_InspectionRecords.NoPhotoAvailable == true || addPhotoController.sM_IR_InspectionRecords.TaskMediaMapping.Count > 0)
+            if(addPhotoController.sM_IR_InspectionRecords == null || addPhotoController.sM_IR_InspectionRecords.NoSurvey || addPhotoController.sM_IR_InspectionRecords.NoPhotoAvailable == true || addPhotoController.sM_IR_InspectionRecords.TaskMediaMapping.Count > 0)
             {
                 layoutNPA.Enabled = false;
                 layoutNPA.Alpha = 0.5f;
@@ -708,7 +708,7 @@ namespace Sitemaster.Droid
             var data = addPhotoController.GetAddPhotosDetails(DataFlowClass.ProjectId, DataFlowClass.HullMapId.Value,
                   DataFlowClass.SystemId);
             // Picks the record whose task type matches the tapped zone. It is null if none
-            // matches, and callers read TaskMediaMapping without checking.
+            // matches, and callers then disable the photo buttons.
             addPhotoController.sM_IR_InspectionRecords = data == null ? null : data.Inspectionrecords.Where(A => A.TaskTypeCode == DataFlowClass.TaskTypeCode).FirstOrDefault();
 
         }
@@ -764,9 +764,8 @@ namespace Sitemaster.Droid
         private void EditButtonClick()
         {
             var intent = new Intent(this, typeof(AddPhotoIRActivity));
-            // This uses the first selected zone, which after a single tap is the tapped zone only
-            // if the list was empty.
-            intent.PutExtra(CreateInspectionActivity.SELECTED_ZONE, multizoneBOs[0].ZoneName);
+            // This uses the last zone in the list, which after a single tap is the tapped zone.
+            intent.PutExtra(CreateInspectionActivity.SELECTED_ZONE, multizoneBOs.Last().ZoneName);
             intent.PutExtra(BELRANIXConstants.TANK_NAME, TankName);
             intent.PutExtra(BELRANIXConstants.IS_HULL, false);
             intent.PutExtra(BELRANIXConstants.IS_TANK, true);
@@ -1105,7 +1104,7 @@ namespace Sitemaster.Droid
                 isLongPress = false;
                 // Reaching 3 photos closes the popup and clears the selection, since no more
                 // photos can be added.
-                if (addPhotoController.sM_IR_InspectionRecords.TaskMediaMapping.Count >= 3)
+                if ((addPhotoController.sM_IR_InspectionRecords?.TaskMediaMapping.Count ?? 3) >= 3)
                 {
                     RemoveLongpressOnclickOutside();
                     appEnteredBackground = false;

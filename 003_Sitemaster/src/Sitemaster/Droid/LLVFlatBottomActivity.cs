@@ -343,7 +343,7 @@ namespace Sitemaster.Droid
             multizoneBO.ZoneId = obj.SharedHullMapId;
             multizoneBO.ZoneName = Utility.GetLocalizedString(this, "zoneText") + obj.ZoneName;
             // Appended, not replacing, so a zone tapped while others are checked joins the
-            // multi-zone list. EditButtonClick always reads index 0.
+            // multi-zone list. EditButtonClick reads the last entry.
             multizoneBOs.Add(multizoneBO);
 
             DataFlowClass.HullMapId = multizoneBO.ZoneId;
@@ -358,7 +358,7 @@ namespace Sitemaster.Droid
             FetchCurrentInspectionrecord();
             // Each record allows at most three photos. At three, both the camera and the gallery
             // entry points are disabled.
-            if (addPhotoController.sM_IR_InspectionRecords.TaskMediaMapping.Count >= 3)
+            if ((addPhotoController.sM_IR_InspectionRecords?.TaskMediaMapping.Count ?? 3) >= 3)
             {
                 gallerybtn.Enabled = false;
                 gallerybtn.Alpha = 0.5f;            
@@ -428,7 +428,7 @@ namespace Sitemaster.Droid
         /// </summary>
         void EnableDisableNPAButton()
         {
-            if (addPhotoController.sM_IR_InspectionRecords.NoSurvey || (addPhotoController.sM_IR_InspectionRecords.NoPhotoAvailable.GetValueOrDefault() || addPhotoController.sM_IR_InspectionRecords.TaskMediaMapping.Count > 0))
+            if (addPhotoController.sM_IR_InspectionRecords == null || addPhotoController.sM_IR_InspectionRecords.NoSurvey || (addPhotoController.sM_IR_InspectionRecords.NoPhotoAvailable.GetValueOrDefault() || addPhotoController.sM_IR_InspectionRecords.TaskMediaMapping.Count > 0))
             {
                 layoutNPA.Enabled = false;
                 layoutNPA.Alpha = 0.5f;
@@ -489,16 +489,16 @@ namespace Sitemaster.Droid
         void EditButtonClick(long taskTypeCode)
         {
             var addPhoto = new Intent(this, typeof(AddPhotoIRActivity));
-            addPhoto.PutExtra(AddPhotoIRActivity.SELECTED_ZONE, multizoneBOs[0].ZoneName);
+            addPhoto.PutExtra(AddPhotoIRActivity.SELECTED_ZONE, multizoneBOs.Last().ZoneName);
             addPhoto.PutExtra(BELRANIXConstants.IS_HULL, true);
             addPhoto.PutExtra(BELRANIXConstants.IS_TANK, false);
             addPhoto.PutExtra(BELRANIXConstants.IS_LongPress, true);
             if (AFPController.CheckIfSplitCaseForPopup(DataFlowClass.ProjectId, IRsysPosId, taskTypeCode))
             {
                 addPhoto.PutExtra("SharedHullMapId", this.selectedSharedHullMapId);
-                long zoneId = hLVLLVHullMapBOs.FirstOrDefault(x => x.SharedHullMapId == multizoneBOs[0].ZoneId).ZoneId;
+                long zoneId = hLVLLVHullMapBOs.FirstOrDefault(x => x.SharedHullMapId == multizoneBOs.Last().ZoneId).ZoneId;
                 var keyValuePairs = AFPController.GetLSBUSBDetailForAFP(DataFlowClass.ProjectId, IRsysPosId, zoneId);
-                addPhoto.PutExtra(AddPhotoIRActivity.SELECTED_ZONE, multizoneBOs[0].ZoneName + keyValuePairs.FirstOrDefault(x => x.Value == this.selectedSharedHullMapId).Key);
+                addPhoto.PutExtra(AddPhotoIRActivity.SELECTED_ZONE, multizoneBOs.Last().ZoneName + keyValuePairs.FirstOrDefault(x => x.Value == this.selectedSharedHullMapId).Key);
             }
             StartActivity(addPhoto);
         }
@@ -970,7 +970,7 @@ namespace Sitemaster.Droid
 
                 hLVLLVHullMapBOs = hLV_LLVController.GetHullMapDetails(DataFlowClass.ProjectId, DataFlowClass.PositionId);
                 hullArrangement.systemHull = this.hLVLLVHullMapBOs;
-                if (addPhotoController.sM_IR_InspectionRecords.TaskMediaMapping.Count >= 3)
+                if ((addPhotoController.sM_IR_InspectionRecords?.TaskMediaMapping.Count ?? 3) >= 3)
                 {
                     RemoveLongpressOnclickOutside();
                     appEnteredBackground = false;

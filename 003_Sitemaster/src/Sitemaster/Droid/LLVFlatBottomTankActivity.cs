@@ -149,7 +149,7 @@ namespace Sitemaster.Droid
 				// Three photos fills the record, so the popup is closed and the selection reset.
 				// One or two photos keep the popup open but redraw the red dots, the overview
 				// bitmap and the no-photo-available button.
-				if (addPhotoController.sM_IR_InspectionRecords.TaskMediaMapping.Count >= 3)
+				if ((addPhotoController.sM_IR_InspectionRecords?.TaskMediaMapping.Count ?? 3) >= 3)
 				{
 					RemoveLongpressOnclickOutside();
 					appEnteredBackground = false;
@@ -644,7 +644,7 @@ namespace Sitemaster.Droid
 			DataFlowClass.TaskTypeCode = obj.taskTypeCode;
 			FetchCurrentInspectionrecord();
 
-			if (addPhotoController.sM_IR_InspectionRecords.TaskMediaMapping.Count >= 3)
+			if ((addPhotoController.sM_IR_InspectionRecords?.TaskMediaMapping.Count ?? 3) >= 3)
 			{
 				gallery.Enabled = false;
 				gallery.Alpha = 0.5f;
@@ -707,7 +707,7 @@ namespace Sitemaster.Droid
 		{
 			// No-photo-available can be chosen only while the record is surveyed, not already
 			// marked, and has no photos.
-			if (addPhotoController.sM_IR_InspectionRecords.NoSurvey || addPhotoController.sM_IR_InspectionRecords.NoPhotoAvailable == true || addPhotoController.sM_IR_InspectionRecords.TaskMediaMapping.Count > 0)
+			if (addPhotoController.sM_IR_InspectionRecords == null || addPhotoController.sM_IR_InspectionRecords.NoSurvey || addPhotoController.sM_IR_InspectionRecords.NoPhotoAvailable == true || addPhotoController.sM_IR_InspectionRecords.TaskMediaMapping.Count > 0)
 			{
 				layoutNPA.Enabled = false;
 				layoutNPA.Alpha = 0.5f;
@@ -722,7 +722,7 @@ namespace Sitemaster.Droid
 		{
 			var addPhotosBO = addPhotoController.GetAddPhotosDetails(DataFlowClass.ProjectId, (long)DataFlowClass.HullMapId, DataFlowClass.SystemId);
 			// The record is the first one for the current task type. If the record is null,
-			// callers that read TaskMediaMapping will fail.
+			// callers disable the photo buttons.
 			addPhotoController.sM_IR_InspectionRecords = addPhotosBO?.Inspectionrecords.Where(A => A.TaskTypeCode == DataFlowClass.TaskTypeCode).FirstOrDefault();
 
 		}
@@ -740,7 +740,7 @@ namespace Sitemaster.Droid
 		{
 			var galleryIntent = new Intent(this, typeof(AddPhotoIRActivity));
 			galleryIntent.PutExtra(BELRANIXConstants.IS_LongPress, true);
-			galleryIntent.PutExtra(CreateInspectionActivity.SELECTED_ZONE, multizoneBOs[0].ZoneName);
+			galleryIntent.PutExtra(CreateInspectionActivity.SELECTED_ZONE, multizoneBOs.Last().ZoneName);
 			galleryIntent.PutExtra(BELRANIXConstants.TANK_NAME, TankName);
 			galleryIntent.PutExtra(BELRANIXConstants.IS_HULL, false);
 			galleryIntent.PutExtra(BELRANIXConstants.IS_TANK, true);
