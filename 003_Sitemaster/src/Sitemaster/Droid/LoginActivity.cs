@@ -78,6 +78,7 @@ namespace Sitemaster.Droid
                     Finish();
                     return;
                 }
+                InitializeView();
             }
             else
             {
