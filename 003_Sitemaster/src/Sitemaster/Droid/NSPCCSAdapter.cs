@@ -80,9 +80,12 @@ namespace Sitemaster.Droid
         public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
         {
             _nSPCCSViewHolder = holder as NSPCCSViewHolder;
-            // Handlers are attached with += on every bind, so a recycled row view gains one more
-            // handler each time it is bound.
+            // Handlers are removed before being attached on every bind, so a recycled row view
+            // holds each handler only once.
+            _nSPCCSViewHolder.ItemView.Click -= Mainview_Click;
             _nSPCCSViewHolder.ItemView.Click += Mainview_Click;
+            _nSPCCSViewHolder.ItemView.LongClick -= ConvertView_LongClick;
+            _nSPCCSViewHolder.ItemView.Click -= OnSingleClick;
             _nSPCCSViewHolder.indexPageLayout.SetBackgroundResource(Resource.Color.appTextColor);
             _nSPCCSViewHolder.nspccsShipTitle1.Text = _miscCCSListBOs[position].TaskName + "/" + _nSPCCS.GetString(Resource.String.nsp_ccs_displayname);
             _nSPCCSViewHolder.nspccsShipTitle2.Text = _miscCCSListBOs[position].Position;
@@ -171,11 +174,11 @@ namespace Sitemaster.Droid
         {
 
             var selectedData = (View)sender;
-            selectedIndex = recyclerView.GetChildAdapterPosition((View)sender);
             // Only the first long click selects a row; the current selection must be cleared
             // before another row can be selected.
             if (_nSPCCS.selectedMiscIndex == -1)
             {
+                selectedIndex = recyclerView.GetChildAdapterPosition((View)sender);
                 _nSPCCS.SelectedData(selectedIndex, selectedData);
                 selectedData.SetBackgroundResource(Resource.Drawable.selection_listitems);
             }
