@@ -21,6 +21,7 @@ namespace Sitemaster.Droid
         private MiscTasksController? miscTaskController;
         private List<PDPPositionDetailsBO> pDPPositionDetailsBO = new List<PDPPositionDetailsBO>();
         private PDPHolder? pDPHolder;
+        private readonly Dictionary<View, EventHandler> clickHandlers = new Dictionary<View, EventHandler>();
         Activity _mActivity;
         #endregion
 
@@ -76,19 +77,21 @@ namespace Sitemaster.Droid
             if (pDPPositionDetailsBO == null || pDPPositionDetailsBO.Count == 0)
             {
                 pDPHolder.btnImgIcon.Enabled = false;
+                SetClickHandler(pDPHolder.blue_info, null);
             }
             else
             {
-                pDPHolder.blue_info.Click += (sender, e) =>
+                pDPHolder.btnImgIcon.Enabled = true;
+                SetClickHandler(pDPHolder.blue_info, (sender, e) =>
                 {
                     RelativeLayout imageView = (RelativeLayout)sender;
                     // Details are read again at click time so the popup shows the current data.
                     // The position used is the one captured when the row was bound.
                     pDPPositionDetailsBO = miscTaskController.GetPDPPositionDetails(DataFlowClass.ProjectId, pDPDataBOs[position].PDPMasterId.Value);
                     PopUpButtonClick(imageView, pDPPositionDetailsBO);
-                };
+                });
             }
-            pDPHolder.container.Click += (sender, e) =>
+            SetClickHandler(pDPHolder.container, (sender, e) =>
             {
                 // A null ByteContent shows the localized NoFileDownload error instead of opening a
                 // file.
@@ -104,7 +107,7 @@ namespace Sitemaster.Droid
                     DialogViews dialogViews = new DialogViews(_mActivity);
                     dialogViews.ShowError(Utility.GetLocalizedString(_mActivity, "NoFileDownload"), false);
                 }
-            };
+            });
         }
         /// <summary>
         /// Called when [create view holder].
@@ -147,6 +150,20 @@ namespace Sitemaster.Droid
             };
             // Shown as a drop-down anchored below the tapped info area.
             window.ShowAsDropDown(imageView);
+        }
+
+        private void SetClickHandler(View view, EventHandler? handler)
+        {
+            if (clickHandlers.TryGetValue(view, out EventHandler? old))
+            {
+                view.Click -= old;
+                clickHandlers.Remove(view);
+            }
+            if (handler != null)
+            {
+                view.Click += handler;
+                clickHandlers[view] = handler;
+            }
         }
     }
 }
