@@ -134,6 +134,8 @@ namespace Sitemaster.Droid
             batchHolder.edtBatchNumber.Tag = position;
             batchHolder.edtBatchNumber.SetDropDownBackgroundResource(17301683);
 
+            batchHolder.edtManufactureNation.TextChanged -= EdtManufactureNation_TextChanged;
+            batchHolder.edtBatchNumber.TextChanged -= EdtBatchNumber_TextChanged;
             // No matching SiteId gives null, which the EditText shows as empty, so the Length
             // check below holds.
             batchHolder.edtManufactureNation.Text = manufactureNationCode.Where(mfgNat => mfgNat.SiteId == batchSummaryBO[position].SiteId).Select(mfgNat => mfgNat.SiteCode).FirstOrDefault();
@@ -156,22 +158,28 @@ namespace Sitemaster.Droid
                 batchHolder.edtBatchNumber.SetTypeface(null, TypefaceStyle.Normal);
 
             }
-            // Handlers are added again on every bind, so a recycled row collects duplicate
-            // subscriptions and each edit runs the handler once per earlier bind.
+            // Handlers are removed before being added on every bind, so a recycled row keeps a
+            // single subscription per handler.
             SetAdapterForDropDown(batchHolder.edtManufactureNation);
             SetAdapterForDropDown1(batchHolder.edtBatchNumber);
+            batchHolder.edtManufactureNation.Click -= EdtManufactureNationClickListener;
             batchHolder.edtManufactureNation.Click += EdtManufactureNationClickListener;
             batchHolder.edtManufactureNation.TextChanged += EdtManufactureNation_TextChanged;
             // Copied to a local so the lambda keeps this row's holder; the batchHolder field is
             // replaced on the next bind.
             var holder = batchHolder;
-            batchHolder.imgBtnDropDownACBatchNumber.Click += delegate
+            if (!batchHolder.imgBtnDropDownACBatchNumber.HasOnClickListeners)
             {
-                holder.edtManufactureNation.ShowDropDown();
+                batchHolder.imgBtnDropDownACBatchNumber.Click += delegate
+                {
+                    holder.edtManufactureNation.ShowDropDown();
 
-            };
+                };
+            }
+            batchHolder.edtBatchNumber.Click -= EdtBatchNumberClickListener;
             batchHolder.edtBatchNumber.Click += EdtBatchNumberClickListener;
             batchHolder.edtBatchNumber.TextChanged += EdtBatchNumber_TextChanged;
+            batchHolder.btnAddDeletePopup.Click -= PerformAddDeleteOperation;
             batchHolder.btnAddDeletePopup.Click += PerformAddDeleteOperation;
         }
 
@@ -187,8 +195,7 @@ namespace Sitemaster.Droid
             if (nationCode.Text.Length == 4)
             {
                 long? mfgNationId = manufactureNationCode.Where(manufacture => manufacture.SiteCode == nationCode.Text.ToUpper()).Select(manufacture => manufacture.SiteId).FirstOrDefault();
-                // Setting Text during bind also fires this handler, so binding alone writes SiteId
-                // back and marks the record changed.
+                // Bind detaches this handler before setting Text, so only user edits reach here.
                 batchSummaryBO[(int)nationCode.Tag].SiteId = mfgNationId;
 
             }
