@@ -209,9 +209,10 @@ namespace Sitemaster.Droid
         /// </summary>
         public void OnBackBtnClick()
         {
-            // Clears the selection without resetting isSelected, so the next tap still goes into
-            // the selection branch and, with nothing selected, shows no toggle.
+            // Clears the selection and resets isSelected, so the next long press starts a new
+            // selection.
             selectedViewsIndex.Clear();
+            isSelected = false;
             if (_mChildView != null)
             {
                 foreach (var child in _mChildView)
