@@ -48,6 +48,7 @@ namespace Sitemaster.Droid
                 {
                     // Scale must be recomputed before the views are rebuilt, because every tank
                     // view and space holder is sized from it.
+                    isZoomedOut = scaleFactor == 1;
                     CalculateScale();
                     LayoutViews(columnData);
 
@@ -324,6 +325,10 @@ namespace Sitemaster.Droid
         private void LayoutViews(Dictionary<int, List<List<BELRANIXTankLLVBO>>> columnData)
         {
             tanks.Clear();
+            if (scaleFactor == 1)
+            {
+                ThumbnailObligatoryImages.Clear();
+            }
 
             List<int> keyList = widths.Keys.ToList();
             // Keys are ordered by their last digit. For a merged key, that digit is the first
@@ -350,9 +355,9 @@ namespace Sitemaster.Droid
             layoutParams.AddRule(LayoutRules.CenterVertical);
             localReference.AddView(container, layoutParams);
             // some keys are product of two or more keys. They will be sorted and laid out next to each other
-            for (int i = 0; i < columnData.Count; i++)
+            for (int i = 0; i < keyList.Count; i++)
             {
-                // This assumes widths and columnData hold the same set of keys.
+                // Only keys that have a width, and so hold tanks, are laid out.
                 var key = keyList[i];
                 var data = columnData[key];
                 var columnView = CreateColumnView();
@@ -486,8 +491,8 @@ namespace Sitemaster.Droid
             // zoomed views go into tanks, which every selection method iterates.
             if (scaleFactor == 1)
             {
-                // This list is never cleared, so DisplayRedDot relies on its order lining up with
-                // tanks.
+                // This list is rebuilt with each thumbnail layout, so DisplayRedDot relies on its
+                // order lining up with tanks.
                 ThumbnailObligatoryImages.Add(tankView.obligation);
             }
             else
