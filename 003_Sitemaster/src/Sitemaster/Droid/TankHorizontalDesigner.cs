@@ -322,9 +322,9 @@ namespace Sitemaster.Droid
             rel.AddView(tankView, relParams);
 
 
-            // This relies on widths and columnData having the same number of keys, since list[i]
-            // indexes the sorted width keys.
-            for (int i = 0; i < columnData.Count; i++)
+            // This walks the sorted width keys. Rows that hold no tank have no width key and are
+            // not laid out.
+            for (int i = 0; i < list.Count; i++)
             {
                 int key = list[i];
                 List<List<BELRANIXTankLLVBO>> tankDatas = columnData[key];
