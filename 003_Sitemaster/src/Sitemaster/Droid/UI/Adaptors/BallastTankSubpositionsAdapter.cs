@@ -50,6 +50,7 @@ namespace Sitemaster.Droid.UI.Adaptors
         /// Holds the most recently bound holder.
         /// </summary>
         BallastTankSubpositionsHolder ballastTankSubpositionsHolder;
+        private Dictionary<BallastTankSubpositionsHolder, EventHandler> clickHandlers = new Dictionary<BallastTankSubpositionsHolder, EventHandler>();
         public override int ItemCount => dataListItem.Count;
 
         public override long GetItemId(int position)
@@ -63,9 +64,13 @@ namespace Sitemaster.Droid.UI.Adaptors
 
             ballastTankSubpositionsHolder.postionText.Text = dataListItem[position].PositionalName;
             
-            // A new handler is added on every bind. A recycled row keeps its earlier handlers,
-            // which captured their own positions.
-            ballastTankSubpositionsHolder.container.Click += (sender, e) =>
+            // The handler from the row's previous bind is removed before the new one is added.
+            var boundHolder = ballastTankSubpositionsHolder;
+            if (clickHandlers.TryGetValue(boundHolder, out var previousHandler))
+            {
+                boundHolder.container.Click -= previousHandler;
+            }
+            EventHandler onClick = (sender, e) =>
             {
                 Intent p = new Intent(context, typeof(CargoHoldMPHLVActivity));
                 if (dataListItem[position].IsAPT)
@@ -86,6 +91,8 @@ namespace Sitemaster.Droid.UI.Adaptors
                 p.PutExtra("ReferenceCode", (dataListItem[position].Position == 0) ? string.Empty : dataListItem[position].ReferenceCode);
                 context.StartActivity(p);
             };
+            clickHandlers[boundHolder] = onClick;
+            boundHolder.container.Click += onClick;
         }
 
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
