@@ -81,8 +81,9 @@ namespace Sitemaster.Droid.UI.Adaptors
             dDLPosHolder.textView.Text = positionData[position].PositionName;
             dDLPosHolder.position = position;
             dDLPosHolder.container.Tag = dDLPosHolder;
-            // A handler is added on every bind, so a recycled row may run OnItemClick more than
+            // Any earlier handler is removed before adding, so a recycled row runs OnItemClick
             // once. The holder is put in Tag so the handler can read the current position.
+            dDLPosHolder.container.Click -= OnItemClick;
             dDLPosHolder.container.Click += OnItemClick;
 
         }
