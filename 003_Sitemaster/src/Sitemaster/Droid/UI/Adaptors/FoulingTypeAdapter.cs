@@ -40,8 +40,8 @@ namespace Sitemaster.Droid.UI.Adaptors
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            // A new layout is inflated on every call. When a view comes back it is returned as is,
-            // so its text stays from the row it was first made for.
+            // A new layout is inflated on every call. When a view comes back it is reused,
+            // and its text is set for the current row.
             View view = LayoutInflater.FromContext(parent.Context).Inflate(Resource.Layout.TemplateImperfections, parent, false);
             TextView txtview = view.FindViewById<TextView>(Resource.Id.txtFoulingType);
             if (convertView == null)
@@ -51,6 +51,7 @@ namespace Sitemaster.Droid.UI.Adaptors
             else
             {
                 txtview = (TextView)convertView;
+                txtview.Text = lstReferenceCode[position].Value;
             }
 
             return txtview;
