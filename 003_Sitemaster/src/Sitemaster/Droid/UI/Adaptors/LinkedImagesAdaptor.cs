@@ -84,26 +84,30 @@ namespace Sitemaster.Droid.UI.Adaptors
             viewHolder.imageView.SetImageURI(Android.Net.Uri.Parse(imagePath));
             viewHolder.imageView.SetScaleType(ImageView.ScaleType.CenterCrop);
 
-            // The representative marker is only ever made visible here, never hidden, so a
-            // recycled holder can still show it for another row.
+            // The representative marker is set on every bind so a recycled holder never shows it
+            // for another row.
             if (images[position].IsReprPhoto == true)
             {
                 viewHolder.imgLinkedRep.Visibility = ViewStates.Visible;
             }
-
-            // A new handler is added on every bind, so a reused item view collects several
-            // handlers and a tap can report an earlier row's position.
-            holder.ItemView.Click += delegate
+            else
             {
-                if (mItemClickListener != null)
-                    mItemClickListener.OnItemClick(position, this);
-            };
+                viewHolder.imgLinkedRep.Visibility = ViewStates.Invisible;
+            }
         }
 
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
         {
             View itemView = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.LinkedImageGridView, parent, false);
-            return new LinkedImagesHolder(itemView);
+            var holder = new LinkedImagesHolder(itemView);
+            // One handler per holder; the position is read at tap time from the current binding.
+            itemView.Click += delegate
+            {
+                int position = holder.AdapterPosition;
+                if (mItemClickListener != null && position != RecyclerView.NoPosition)
+                    mItemClickListener.OnItemClick(position, this);
+            };
+            return holder;
         }
 
         public void SetOnItemClickListener(LinkedImagesHolder.OnItemLinkedClickListener listener)
