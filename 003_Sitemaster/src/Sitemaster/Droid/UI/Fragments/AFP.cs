@@ -229,7 +229,7 @@ namespace Sitemaster.Droid.UI.Fragments
         {
             // Gets a fragment for the page index from the adapter; only General and Timelines tabs
             // are refreshed, other tabs are left as they are.
-            var fragment = _IRAdapter.CreateFragment(_mPreviousPage) as BaseFragment;
+            var fragment = _IRAdapter.CreateFragment(_IRViewPager.CurrentItem) as BaseFragment;
 
             if (fragment is RowGeneral)
                 (fragment as RowGeneral).SetMenuVisibility(true);
