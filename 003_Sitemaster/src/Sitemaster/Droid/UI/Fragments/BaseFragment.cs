@@ -178,7 +178,7 @@ namespace Sitemaster.Droid.UI.Fragments
                         // only built inside the branch that has already checked Audios is
                         // non-empty, so it is never dereferenced while null.
                         var audios = dataController?.sM_IR_InspectionRecords != null && dataController.sM_IR_InspectionRecords.Audios != null ? dataController.sM_IR_InspectionRecords.Audios : null;
-                            if (dataController.sM_IR_InspectionRecords.Audios != null && dataController.sM_IR_InspectionRecords.Audios.Count > 0)
+                            if (audios != null && audios.Count > 0)
                             {
                                 audioImageView.Visibility = ViewStates.Visible;
                                     audioNotesCountView.Visibility = ViewStates.Visible;
@@ -334,10 +334,10 @@ namespace Sitemaster.Droid.UI.Fragments
                         TextView imageHeader = CustomView.FindViewById<TextView>(Resource.Id.imageHeader);
                         TextView tabTitle = CustomView.FindViewById<TextView>(Resource.Id.tabTitle);
                         tabTitle.Text = tab.Text;
-                        if (dataController.sM_IR_InspectionRecords != null && dataController.sM_IR_InspectionRecords.ProductInfo != null)
+                        if (dataController.sM_IR_InspectionRecords != null && dataController.sM_IR_InspectionRecords.ProductInfo != null && dataController.sM_IR_InspectionRecords.ProductInfo.Count > 0)
                         {
-                            // Only the last product entry decides the marker. A non-null but empty
-                            // ProductInfo would make the index -1.
+                            // Only the last product entry decides the marker. An empty
+                            // ProductInfo is skipped.
                             List<BELRANIXProductsInfoBO> belranixList = dataController.sM_IR_InspectionRecords.ProductInfo.ToList();
                             // The entry counts as complete when it has loss factor, thinning,
                             // volume, and either an actual extent or an other-extent value.
@@ -463,7 +463,7 @@ namespace Sitemaster.Droid.UI.Fragments
                     {
                         // Caches the record from the stored controller. For a rework record,
                         // ExclamationStatus decides the marker; otherwise result stays false. A
-                        // null ExclamationStatus makes result.Value throw.
+                        // null ExclamationStatus hides the marker.
                         sM_IR_InspectionRecords = baseController.sM_IR_InspectionRecords;
                         var CustomView = mActivity.LayoutInflater.Inflate(Resource.Layout.IRViewPager_HeaderImage, null);
                         TextView imageHeader = CustomView.FindViewById<TextView>(Resource.Id.imageHeader);
@@ -473,7 +473,7 @@ namespace Sitemaster.Droid.UI.Fragments
                         bool? result = false;
                         if (sM_IR_InspectionRecords.rework == true)
                         { result = baseController.sM_IR_InspectionRecords.ExclamationStatus; }
-                        if (result.Value)
+                        if (result == true)
                             imageHeader.Visibility = ViewStates.Visible;
                         else
                             imageHeader.Visibility = ViewStates.Gone;
@@ -549,7 +549,7 @@ namespace Sitemaster.Droid.UI.Fragments
 
                     // Keeps every page but the current one alive off-screen. For example, 4
                     // positions give a limit of 3. The outer check already guarantees a count
-                    // above 1. This branch never assigns the adapter to currentZoneViewPager.
+                    // above 1. The adapter is assigned once every page is added.
                     if (count > 1)
                         currentZoneViewPager.OffscreenPageLimit = multiPositionList.Count - 1;
                     for (int i = 0; i < count; i++)
@@ -607,6 +607,7 @@ namespace Sitemaster.Droid.UI.Fragments
                             adapter.AddFragment(new MultiPositionPictoFragment(baseController, multiPositionList[i].PositionName, multiPositionList[i].Zonelist, this, multiPositionList[i].IrSysPosId, isTankOtherPos));
                         }
                     }
+                    currentZoneViewPager.Adapter = adapter;
                 }
                 else if (isHull && !isOtherPositions)
                 {
