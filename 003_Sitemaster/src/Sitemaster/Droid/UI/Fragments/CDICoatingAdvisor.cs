@@ -246,18 +246,19 @@ namespace Sitemaster.Droid.UI.Fragments
         /// <summary>
         /// Entries whose localized role matches the lead advisor or the project manager fill the
         /// fixed lead row, and every other entry gets its own co-advisor row. If several entries
-        /// match, each one overwrites the lead row and attaches more click handlers to the same
-        /// buttons.
+        /// match, only the first fills the lead row and the rest get co-advisor rows.
         /// </summary>
         private void SetCAData()
         {
             _mLayoutCO_CAData.RemoveAllViews();
+            bool isLeadRowSet = false;
 
             for (int iCACounter = 0; iCACounter < _mCDICAExtraTaskBO.TechServiceSpecificMobileBOList.Count; iCACounter++)
             {
-                if (Utility.GetLocalizedString(_mActivity, _mCDICAExtraTaskBO.TechServiceSpecificMobileBOList[iCACounter].CARoleName) == Utility.GetLocalizedString(_mActivity, "CDILCAVal")
-                    || Utility.GetLocalizedString(_mActivity, _mCDICAExtraTaskBO.TechServiceSpecificMobileBOList[iCACounter].CARoleName) == Utility.GetLocalizedString(_mActivity, "CDIProjectMgr"))
+                if (!isLeadRowSet && (Utility.GetLocalizedString(_mActivity, _mCDICAExtraTaskBO.TechServiceSpecificMobileBOList[iCACounter].CARoleName) == Utility.GetLocalizedString(_mActivity, "CDILCAVal")
+                    || Utility.GetLocalizedString(_mActivity, _mCDICAExtraTaskBO.TechServiceSpecificMobileBOList[iCACounter].CARoleName) == Utility.GetLocalizedString(_mActivity, "CDIProjectMgr")))
                 {
+                    isLeadRowSet = true;
                     txtLeadCARole.Text = Utility.GetLocalizedString(_mActivity, _mCDICAExtraTaskBO.TechServiceSpecificMobileBOList[iCACounter].CARoleName);
                     txtLeadCAName.Text = _mCDICAExtraTaskBO.TechServiceSpecificMobileBOList[iCACounter].UserName;
 
