@@ -57,7 +57,7 @@ namespace Sitemaster.Droid.UI.Fragments
             expListView = view.FindViewById<ExpandableListView>(Resource.Id.cdiContactsExpanderList);
             // Passing null removes the default expand and collapse arrow from the groups.
             expListView.SetGroupIndicator(null);
-            listAdapter = new CDIContactsExpandableListAdapter(_mActivity, listDataHeader, _mCDIProjectMembersDisplayBOs);
+            listAdapter = new CDIContactsExpandableListAdapter(_mActivity ?? Activity, listDataHeader, _mCDIProjectMembersDisplayBOs);
             expListView.SetAdapter(listAdapter);
 
             return view;
