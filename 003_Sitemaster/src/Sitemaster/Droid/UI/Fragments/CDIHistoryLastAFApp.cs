@@ -188,9 +188,13 @@ namespace Sitemaster.Droid.UI.Fragments
                 Value = "Select",
                 id = -1
             });
-            // The supplier list does not get a "Select" row, so every position in it is a real
-            // supplier.
+            // The supplier list also gets a "Select" row, so position 0 is not a real supplier.
             _mlstLastAfSupplier = CDIDL.GetLastAFSupplierList();
+            _mlstLastAfSupplier.Insert(0, new DropdownDetailsBO
+            {
+                Value = "Select",
+                id = -1
+            });
 
             _mLstLastFullBlast.Insert(0, new DropdownDetailsBO
             {
@@ -382,6 +386,10 @@ namespace Sitemaster.Droid.UI.Fragments
         void SpinnerLastAFSupplier_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
             ((SpinnerDropDownDetailsAdapter)spinnerLastAFSupplier.Adapter).selectedPosition = e.Position;
+            if (e.Position == 0 && _mCDIHistoryBO.LastAFSupplierType == null)
+            {
+                return;
+            }
             // The coats are cleared only when switching away from one of the two supplier codes
             // that drive the product lists, "LSMCO" or "LSMJN". Picking the same supplier again
             // keeps the coats as they are.
@@ -392,7 +400,14 @@ namespace Sitemaster.Droid.UI.Fragments
                     ResetCoatData();
                 }
             }
-            _mCDIHistoryBO.LastAFSupplierType = _mlstLastAfSupplier[e.Position].id;
+            if (e.Position != 0)
+            {
+                _mCDIHistoryBO.LastAFSupplierType = _mlstLastAfSupplier[e.Position].id;
+            }
+            else
+            {
+                _mCDIHistoryBO.LastAFSupplierType = null;
+            }
             _mCDIHistoryBO.LastAFSupplierRefCode = _mlstLastAfSupplier[e.Position].RefCode;
             _mLayoutCompetitor.Visibility = ViewStates.Gone;
             if (_mIsUnknownSelected)
@@ -490,9 +505,8 @@ namespace Sitemaster.Droid.UI.Fragments
             ((SpinnerDropDownDetailsAdapter)spinnerLastAFCompetitor.Adapter).selectedPosition = e.Position;
             // The comparison runs before the model is updated. A real change of competitor resets
             // the coat selections, while reselecting the same competitor leaves them alone. At
-            // position 0 the id is -1, which differs from a null ManufacturerId, so the coats are
-            // reset then as well.
-            if (_mCDIHistoryBO.LastAFManufacturerId != _mlstCompetitor[e.Position].id)
+            // position 0 the coats are reset only when a competitor was stored.
+            if (e.Position == 0 ? _mCDIHistoryBO.LastAFManufacturerId != null : _mCDIHistoryBO.LastAFManufacturerId != _mlstCompetitor[e.Position].id)
             {
                 ResetCoatData();
             }
