@@ -253,9 +253,9 @@ namespace Sitemaster.Droid.UI.Fragments
             //Validation for ManDays 
             if (_medtEstimatedTSManDays.Text.Length > 0 && _medtEstimatedTSManDays.Text != ".")
             {
-                // The text is parsed with the current culture. The "." checks below assume "." is
+                // The text is parsed with the invariant culture. The "." checks below assume "." is
                 // the decimal separator.
-                decimal TSManDays = System.Convert.ToDecimal(_medtEstimatedTSManDays.Text);
+                decimal TSManDays = System.Convert.ToDecimal(_medtEstimatedTSManDays.Text, System.Globalization.CultureInfo.InvariantCulture);
                 if (TSManDays < 1000)
                 {
                     if (_medtEstimatedTSManDays.Text.Contains(".") && _medtEstimatedTSManDays.Text.Substring(_medtEstimatedTSManDays.Text.IndexOf(".", System.StringComparison.CurrentCulture) + 1).Length == 1)
@@ -287,7 +287,7 @@ namespace Sitemaster.Droid.UI.Fragments
                     // A value of 1000 or more is cut back to its first three characters. For
                     // example, "1234" becomes "123".
                     _medtEstimatedTSManDays.Text = e.Text.ToString().Substring(0, 3);
-                    _medtEstimatedTSManDays.SetSelection(e.Text.ToString().Length - 1);
+                    _medtEstimatedTSManDays.SetSelection(_medtEstimatedTSManDays.Text.Length);
                 }
             }
             else
@@ -805,7 +805,7 @@ namespace Sitemaster.Droid.UI.Fragments
             SetActualDaysInDryDock();
             // A null estimate becomes empty text, which the text-changed handler stores back as
             // null.
-            _medtEstimatedTSManDays.Text = _mCDIProjectVesselScheduleBO.TSManDaysEstimated.ToString();
+            _medtEstimatedTSManDays.Text = _mCDIProjectVesselScheduleBO.TSManDaysEstimated?.ToString(System.Globalization.CultureInfo.InvariantCulture) ?? string.Empty;
             SetTsManDaysActual();
             // A null maximum shows as empty text.
             _mtxtMaxTsManDays.Text = _mCDIProjectVesselScheduleBO.MaxTSManDaysRequestedByEstimated.ToString();
