@@ -13,6 +13,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Globalization;
 using Sitemaster.Interfaces;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
@@ -323,9 +324,9 @@ namespace Sitemaster.Droid.UI.Fragments
                 // A lone "." cannot be parsed as a decimal, so the field is cleared instead.
                 if (_medtDraught.Text != ".")
                 {
-                    // decimal.Parse uses the current culture while the check below searches for
-                    // '.'. On a locale whose decimal separator is a comma, these two can disagree.
-                    decimal currentValue = decimal.Parse(_medtDraught.Text);
+                    // decimal.Parse uses the invariant culture, matching the check below that
+                    // searches for '.'.
+                    decimal currentValue = decimal.Parse(_medtDraught.Text, CultureInfo.InvariantCulture);
 
                     // A value of 100 or more, or a value that already has two decimals, is treated
                     // as one keystroke too many and trimmed. Example: "12.34" becomes "12.3" and
@@ -408,7 +409,7 @@ namespace Sitemaster.Droid.UI.Fragments
             {
                 if (_medtfwd.Text != ".")
                 {
-                    decimal currentValue = decimal.Parse(_medtfwd.Text);
+                    decimal currentValue = decimal.Parse(_medtfwd.Text, CultureInfo.InvariantCulture);
                     // This is the same rule as for draught: stay below 100 with at most one
                     // decimal place. Example: "9.99" becomes "9.9".
                     if ((currentValue >= 100) || (_medtfwd.Text.Contains(".") && (_medtfwd.Text.Substring(_medtfwd.Text.IndexOf(".", StringComparison.CurrentCulture) + 1).Length == 2)))
@@ -479,7 +480,7 @@ namespace Sitemaster.Droid.UI.Fragments
             {
                 if (_medtmid.Text != ".")
                 {
-                    decimal currentValue = decimal.Parse(_medtmid.Text);
+                    decimal currentValue = decimal.Parse(_medtmid.Text, CultureInfo.InvariantCulture);
                     // This is the same below-100, one-decimal rule as the forward air-draft
                     // height.
                     if ((currentValue >= 100) || (_medtmid.Text.Contains(".") && (_medtmid.Text.Substring(_medtmid.Text.IndexOf(".", StringComparison.CurrentCulture) + 1).Length == 2)))
@@ -550,7 +551,7 @@ namespace Sitemaster.Droid.UI.Fragments
             {
                 if (_medtAft.Text != ".")
                 {
-                    decimal currentValue = decimal.Parse(_medtAft.Text);
+                    decimal currentValue = decimal.Parse(_medtAft.Text, CultureInfo.InvariantCulture);
                     // This is the same below-100, one-decimal rule as the forward air-draft
                     // height.
                     if ((currentValue >= 100) || (_medtAft.Text.Contains(".") && (_medtAft.Text.Substring(_medtAft.Text.IndexOf(".", StringComparison.CurrentCulture) + 1).Length == 2)))
@@ -703,12 +704,12 @@ namespace Sitemaster.Droid.UI.Fragments
             var Draught = _mCDIVesselDataBO.Draught;
             if (Draught != null)
             {
-                _medtDraught.Text = _mCDIVesselDataBO.Draught.ToString();
+                _medtDraught.Text = _mCDIVesselDataBO.Draught.Value.ToString(CultureInfo.InvariantCulture);
                 // Whole-number decimals get ".0" appended so the field always shows one decimal
                 // place. Example: a stored 12 shows as "12.0".
-                if (!_mCDIVesselDataBO.Draught.ToString().Contains("."))
+                if (!_mCDIVesselDataBO.Draught.Value.ToString(CultureInfo.InvariantCulture).Contains("."))
                 {
-                    _medtDraught.Text = _mCDIVesselDataBO.Draught.ToString() + ".0";
+                    _medtDraught.Text = _mCDIVesselDataBO.Draught.Value.ToString(CultureInfo.InvariantCulture) + ".0";
                 }
                 _mtxtM3.Visibility = ViewStates.Visible;
                 SetTextViewPosition(_medtDraught, _mtxtM3);
@@ -716,10 +717,10 @@ namespace Sitemaster.Droid.UI.Fragments
             var afheightFwd = _mCDIVesselDataBO.AFHeightFwd;
             if (afheightFwd != null)
             {
-                _medtfwd.Text = _mCDIVesselDataBO.AFHeightFwd.ToString();
-                if (!_mCDIVesselDataBO.AFHeightFwd.ToString().Contains("."))
+                _medtfwd.Text = _mCDIVesselDataBO.AFHeightFwd.Value.ToString(CultureInfo.InvariantCulture);
+                if (!_mCDIVesselDataBO.AFHeightFwd.Value.ToString(CultureInfo.InvariantCulture).Contains("."))
                 {
-                    _medtfwd.Text = _mCDIVesselDataBO.AFHeightFwd.ToString() + ".0";
+                    _medtfwd.Text = _mCDIVesselDataBO.AFHeightFwd.Value.ToString(CultureInfo.InvariantCulture) + ".0";
                 }
                 _mtxtM4.Visibility = ViewStates.Visible;
                 SetTextViewPosition(_medtfwd, _mtxtM4);
@@ -727,10 +728,10 @@ namespace Sitemaster.Droid.UI.Fragments
             var afheightMid = _mCDIVesselDataBO.AFHeightMid;
             if (afheightMid != null)
             {
-                _medtmid.Text = _mCDIVesselDataBO.AFHeightMid.ToString();
-                if (!_mCDIVesselDataBO.AFHeightMid.ToString().Contains("."))
+                _medtmid.Text = _mCDIVesselDataBO.AFHeightMid.Value.ToString(CultureInfo.InvariantCulture);
+                if (!_mCDIVesselDataBO.AFHeightMid.Value.ToString(CultureInfo.InvariantCulture).Contains("."))
                 {
-                    _medtmid.Text = _mCDIVesselDataBO.AFHeightMid.ToString() + ".0";
+                    _medtmid.Text = _mCDIVesselDataBO.AFHeightMid.Value.ToString(CultureInfo.InvariantCulture) + ".0";
                 }
                 _mtxtM5.Visibility = ViewStates.Visible;
                 SetTextViewPosition(_medtmid, _mtxtM5);
@@ -738,11 +739,11 @@ namespace Sitemaster.Droid.UI.Fragments
             var aftheightAft = _mCDIVesselDataBO.AFHeightAft;
             if (aftheightAft != null)
             {
-                _medtAft.Text = _mCDIVesselDataBO.AFHeightAft.ToString();
+                _medtAft.Text = _mCDIVesselDataBO.AFHeightAft.Value.ToString(CultureInfo.InvariantCulture);
 
-                if (!_mCDIVesselDataBO.AFHeightAft.ToString().Contains("."))
+                if (!_mCDIVesselDataBO.AFHeightAft.Value.ToString(CultureInfo.InvariantCulture).Contains("."))
                 {
-                    _medtAft.Text = _mCDIVesselDataBO.AFHeightAft.ToString() + ".0";
+                    _medtAft.Text = _mCDIVesselDataBO.AFHeightAft.Value.ToString(CultureInfo.InvariantCulture) + ".0";
                 }
                 _mtxtM6.Visibility = ViewStates.Visible;
                 SetTextViewPosition(_medtAft, _mtxtM6);
