@@ -141,7 +141,7 @@ namespace Sitemaster.Droid.UI.Fragments
         {
             // Only the general, timelines and product-and-volume tabs are refreshed. Any other tab
             // type falls through with no action.
-            var fragment = (BaseFragment)_IRAdapter.CreateFragment(_mPreviousPage);
+            var fragment = (BaseFragment)_IRAdapter.CreateFragment(_IRViewPager.CurrentItem);
             switch (fragment)
             {
                 case RowGeneral rowGeneral:///Refresh General view
@@ -162,6 +162,7 @@ namespace Sitemaster.Droid.UI.Fragments
             // refresh it, so IRTabTitles is never filled twice.
             if (_IRViewPager.Adapter == null)
             {
+                IRTabTitles.Clear();
                 SetUpViewPager(_IRViewPager);  // To set pagger adapter 
                 // Keeps one page on each side of the current tab alive.
                 _IRViewPager.OffscreenPageLimit = 1;
@@ -327,9 +328,9 @@ namespace Sitemaster.Droid.UI.Fragments
             // value, so later edits on the screen leave baseInspectionRecord untouched.
             if (((BaseController)coatApplyController).sM_IR_InspectionRecords.InspectionRecordsID == 0)/// New record  
             {
-                ((BaseController)coatApplyController).baseInspectionRecord.IsCoatingDefectsExist = completedUniqueLatestRecord;
                 if (((BaseController)coatApplyController).baseInspectionRecord != null)
                 {
+                    ((BaseController)coatApplyController).baseInspectionRecord.IsCoatingDefectsExist = completedUniqueLatestRecord;
                     ((BaseController)coatApplyController).sM_IR_InspectionRecords = ((BaseController)coatApplyController).baseInspectionRecord.copyByValue();
                 }
             }
