@@ -59,10 +59,10 @@ namespace Sitemaster.Droid.UI.Fragments
 
         public CoatDry() { }
         /// <summary>
-        /// The parameterless constructor leaves the activity, record id and edit type unset, so
-        /// only this constructor yields a usable screen; the activity is also cast to
-        /// SequentialInspectionProcess, and later camera and header calls depend on that cast
-        /// having succeeded.
+        /// The type, record id and edit type are also kept in Arguments, so a fragment that the
+        /// system recreates through the parameterless constructor gets them back in OnCreate; the
+        /// activity is also cast to SequentialInspectionProcess, and later camera and header calls
+        /// depend on that cast having succeeded.
         /// </summary>
         public CoatDry(Activity activity,string? dcType,long inspectionRecordId,string EditType)
         {
@@ -71,11 +71,25 @@ namespace Sitemaster.Droid.UI.Fragments
             this.InspectionRecordId = inspectionRecordId;
             this.EditType = EditType;
             sequentialInspection = activity as SequentialInspectionProcess;
+            var args = new Bundle();
+            args.PutString("dcType", dcType);
+            args.PutLong("inspectionRecordId", inspectionRecordId);
+            args.PutString("editType", EditType);
+            Arguments = args;
         }
 
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+
+            if (_mActivity == null && Arguments != null)
+            {
+                _mActivity = Activity;
+                _mDCType = Arguments.GetString("dcType");
+                InspectionRecordId = Arguments.GetLong("inspectionRecordId");
+                EditType = Arguments.GetString("editType") ?? string.Empty;
+                sequentialInspection = Activity as SequentialInspectionProcess;
+            }
 
             // The controller is created only once, so a second OnCreate on the same instance keeps
             // the record already loaded instead of reloading it.
