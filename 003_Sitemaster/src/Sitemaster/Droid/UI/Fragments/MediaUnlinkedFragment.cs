@@ -58,6 +58,7 @@ namespace Sitemaster.Droid.UI.Fragments
             //UI GridView to RecycleView
             gridView = view.FindViewById<RecyclerView>(Resource.Id.grid_view);
 
+            activity ??= Activity;
             // spanCount also feeds the spacing decoration, so both must change together or edge
             // spacing misaligns.
             var mLayoutManager = new GridLayoutManager(activity, spanCount);
