@@ -232,15 +232,15 @@ namespace Sitemaster.Droid.UI.Fragments
             if (e.Event?.Action == MotionEventActions.Down)
             {
                 // handler is null unless the constructor received one.
-                handler.OnPictoGramPress(true);
+                handler?.OnPictoGramPress(true);
             }
             else if (e.Event?.Action == MotionEventActions.Up)
             {
-                handler.OnPictoGramPress(false);
+                handler?.OnPictoGramPress(false);
             }
             else if (e.Event?.Action == MotionEventActions.Cancel)
             {
-                handler.OnPictoGramPress(false);
+                handler?.OnPictoGramPress(false);
             }
         }
 
@@ -248,15 +248,15 @@ namespace Sitemaster.Droid.UI.Fragments
         {
             if (e.Event?.Action == MotionEventActions.Down)
             {
-                handler.OnPictoGramPress(true);
+                handler?.OnPictoGramPress(true);
             }
             else if (e.Event?.Action == MotionEventActions.Up)
             {
-                handler.OnPictoGramPress(false);
+                handler?.OnPictoGramPress(false);
             }
             else if (e.Event?.Action == MotionEventActions.Cancel)
             {
-                handler.OnPictoGramPress(false);
+                handler?.OnPictoGramPress(false);
             }
         }
     }
