@@ -31,6 +31,12 @@ namespace Sitemaster.Droid.UI.Fragments
         private RowReworkFCSSub? rowReworkFCSSub;
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
+            if (_mBaseController == null)
+            {
+                _mProductDetailView = inflater.Inflate(Resource.Layout.fragment_productdetail, container, false);
+                _mLayoutDetail = _mProductDetailView.FindViewById<LinearLayout>(Resource.Id.pdfDetailActivity);
+                return _mProductDetailView;
+            }
             // Inflating the view must not change the controller's has-changed flag, so it is saved
             // first and restored after.
             var isadded = _mBaseController.GetHasChangedFromBaseController();
@@ -50,6 +56,8 @@ namespace Sitemaster.Droid.UI.Fragments
         {
             // Clears old rows first so repeated resumes do not stack duplicate detail rows.
             _mLayoutDetail.RemoveAllViews();
+            if (_mBaseController == null)
+                return;
             rowReworkFCSSub = new RowReworkFCSSub(Activity, _mBaseController, _mBELRANIXProductsInfoBO);
             rowReworkFCSSub.UpDateView(null);
             _mLayoutDetail.AddView(rowReworkFCSSub.GetView());
