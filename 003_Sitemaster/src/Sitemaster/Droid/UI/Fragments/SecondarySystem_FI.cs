@@ -47,11 +47,29 @@ namespace Sitemaster.Droid.UI.Fragments
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            if (savedInstanceState != null)
+            {
+                inspectionRecordId = savedInstanceState.GetLong("inspectionRecordId");
+                editType = savedInstanceState.GetString("editType", string.Empty);
+                _mZoneName = savedInstanceState.GetString("zoneName");
+            }
+            if (activity == null)
+            {
+                activity = Activity;
+            }
             // Recreated here on purpose, replacing the one built in the constructor.
             secondarySystem_FI_Controller = new SecondarySystem_FI_Controller(this, inspectionRecordId, editType);
-            // null when the host is not a SequentialInspectionProcess; the camera methods below do
-            // not check for that.
+            // null when the host is not a SequentialInspectionProcess; the camera methods below
+            // skip the camera in that case.
             sequentialInspection = activity as SequentialInspectionProcess;
+        }
+
+        public override void OnSaveInstanceState(Bundle outState)
+        {
+            base.OnSaveInstanceState(outState);
+            outState.PutLong("inspectionRecordId", inspectionRecordId);
+            outState.PutString("editType", editType);
+            outState.PutString("zoneName", _mZoneName);
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -165,7 +183,7 @@ namespace Sitemaster.Droid.UI.Fragments
         /// </summary>
         private void EnableDisableCameraButton()
         {
-            if (secondarySystem_FI_Controller != null)
+            if (secondarySystem_FI_Controller != null && sequentialInspection != null)
             {
                 if (secondarySystem_FI_Controller.sM_IR_InspectionRecords.IsPublished)
                 {
