@@ -91,7 +91,7 @@ namespace Sitemaster.Droid.UI.Fragments
 
                     if (!string.IsNullOrEmpty(_mSupportTeamMemberDatas[i].SkypeName))
                     {
-                        skypeCallButton.Visibility = ViewStates.Invisible;
+                        skypeCallButton.Visibility = ViewStates.Visible;
                     }
                     else
                     {
