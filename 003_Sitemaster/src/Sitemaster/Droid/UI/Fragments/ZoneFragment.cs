@@ -50,7 +50,8 @@ namespace Sitemaster.Droid.UI.Fragments
         private int position;
         public ZoneFragment()
         {
-
+            iRCommonDL = new IRCommonDL();
+            hLVLLVDL = new HLVLLVDL();
         }
         private long _hullMapId;
         IRCommonDL iRCommonDL;
@@ -74,6 +75,27 @@ namespace Sitemaster.Droid.UI.Fragments
             tankName = _tankName;
             hLV_LLVController = _hLV_LLVController;
             systemHull = _systemHull;
+            var args = new Bundle();
+            args.PutLong("HullMapId", HullMapId);
+            args.PutBoolean("IsHull", _isHull);
+            args.PutBoolean("IsTank", _isTank);
+            args.PutBoolean("IsSystemDeleted", _IsSystemDeleted);
+            args.PutBoolean("IsSystemCancelled", _IsSystemCancelled);
+            args.PutString("TankName", _tankName);
+            Arguments = args;
+        }
+        public override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            if (savedInstanceState != null && Arguments != null)
+            {
+                _hullMapId = Arguments.GetLong("HullMapId");
+                isHull = Arguments.GetBoolean("IsHull");
+                isTank = Arguments.GetBoolean("IsTank");
+                IsSystemDeleted = Arguments.GetBoolean("IsSystemDeleted");
+                IsSystemCancelled = Arguments.GetBoolean("IsSystemCancelled");
+                tankName = Arguments.GetString("TankName");
+            }
         }
         public override void OnViewCreated(View view, Bundle savedInstanceState)
         {
@@ -297,7 +319,7 @@ namespace Sitemaster.Droid.UI.Fragments
                     // After a delete the list is reloaded, and a new adapter is built and given
                     // this fragment as its delete listener again. Without that, further deletes
                     // from the new adapter would not reach this method.
-                    sM_IR_InspectionRecords = IRCommonDL.GetLLVIRLog(iRToBeDeleted.ProjectId, _hullMapId, iRToBeDeleted.SSISystemPositionId.GetValueOrDefault(), true);
+                    sM_IR_InspectionRecords = IRCommonDL.GetLLVIRLog(iRToBeDeleted.ProjectId, _hullMapId, DataFlowClass.SystemId, true);
                     zoneDataAdapter = new ZoneFragmentAdapter(sM_IR_InspectionRecords, Context, Activity, isHull, isTank, IsSystemDeleted, IsSystemCancelled, false);
                     zoneDataAdapter.deleteIR = this;
                     zone13LV.SetAdapter(zoneDataAdapter);
