@@ -466,7 +466,8 @@ namespace Sitemaster.Droid.UI.Row
             // The active position now shares the same collection instance as
             // AdditionalOperationsInfo, so ticks made on the main screen already belong to that
             // position when the popup opens.
-            sM_IR_InspectionRecords.MultiPositionList[Index].AdditionalOperations = sM_IR_InspectionRecords.AdditionalOperationsInfo;
+            if (Index >= 0)
+                sM_IR_InspectionRecords.MultiPositionList[Index].AdditionalOperations = sM_IR_InspectionRecords.AdditionalOperationsInfo;
             for (int i = 0; i < sM_IR_InspectionRecords.MultiPositionList.Count; i++)
             {
                 if (sM_IR_InspectionRecords.MultiPositionList[i].AdditionalOperations == null)
