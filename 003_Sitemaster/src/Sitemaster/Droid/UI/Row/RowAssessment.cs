@@ -190,7 +190,7 @@ namespace Sitemaster.Droid.UI.Row
 
         /// <summary>
         /// async void: the caller does not wait for this, and exceptions from the awaits surface on
-        /// the UI thread context. Later lines rely on lists that PrepareData fills without being
+        /// the UI thread context. Later lines rely on lists that PrepareData fills, so it is
         /// awaited.
         /// </summary>
         private async void PopulateSpinners()
@@ -231,9 +231,8 @@ namespace Sitemaster.Droid.UI.Row
             DisableSpinnerData(SpinnerAssessmentActionTaken, imgDropDownActiontaken);
             DisableSpinnerData(SpinnerAssessmentClientInvolvement, imgDropDownClientInvolvement);
 
-            // PrepareData is async void and is not awaited. Lines after this may still see the
-            // lists as they were before its fetches complete.
-            PrepareData();
+            // PrepareData is awaited, so lines after this see the lists its fetches produce.
+            await PrepareData();
             if (SpinnerAssessmentCore.Adapter != null)
             {
                 SpinnerAdaptor adapter = (SpinnerAdaptor)SpinnerAssessmentCore.Adapter;
@@ -316,7 +315,7 @@ namespace Sitemaster.Droid.UI.Row
         /// the record has no answer and only one option exists, the options are chosen down the
         /// chain automatically: one core, then one action, then one client involvement.
         /// </summary>
-        private async void PrepareData()
+        private async Task PrepareData()
         {
             if (CoreAssessmentList == null)
             {
@@ -363,9 +362,9 @@ namespace Sitemaster.Droid.UI.Row
                     {
                         sM_IR_InspectionRecords.ContractorAction = ActionTakenByContractorList[1].ReferenceCodeId;
 
-                        // Indices 0 and 0 follow from the single core option and the single action
-                        // chosen above.
-                        var ClientInvolvement = await LoadClientInvolvement(0, 0);
+                        // The core index is the stored core's position less the placeholder, and
+                        // action index 0 follows from the single action chosen above.
+                        var ClientInvolvement = await LoadClientInvolvement(CoreAssessmentList.FindIndex(x => x.ReferenceCodeId == sM_IR_InspectionRecords.CoreAssessment) - 1, 0);
                         ClientInvovementList = ClientInvolvement;
                         if (ClientInvovementList == null)
                         {
@@ -410,12 +409,12 @@ namespace Sitemaster.Droid.UI.Row
             // done" with extent 40 becomes "Over 40 % done".
             if (baseController.GetType() == typeof(CoatApplyController) && sM_IR_InspectionRecords.ProductInfo != null)
             {
-                // FirstOrDefault gives null when every product is "SC", and the next line reads
-                // from it without a check.
+                // FirstOrDefault gives null when every product is "SC", so the next line checks
+                // it before reading.
                 var activeProduct = sM_IR_InspectionRecords.ProductInfo.Where(x => x.CoatType != "SC").FirstOrDefault();
 
 
-                if (activeProduct.ActualExtent != null || activeProduct.OtherExtent != null)
+                if (activeProduct != null && (activeProduct.ActualExtent != null || activeProduct.OtherExtent != null))
                 {
                     for (int i = 0; i < ActAssReferenceList.Count; i++)
                     {
@@ -716,9 +715,9 @@ namespace Sitemaster.Droid.UI.Row
             ClientInvovementSelection();
             if (isResumeCalled)
             {
-                // Positions 1 or 2 mark the end of the resume refresh, after which placeholder
-                // picks clear answers again.
-                if (e.Position == 1 || e.Position == 2)
+                // Any real position, or a list with no real options, marks the end of the resume
+                // refresh, after which placeholder picks clear answers again.
+                if (e.Position > 0 || ActionTakenByContractorList.Count == 1)
                 {
                     isResumeCalled = false;
                 }
