@@ -157,7 +157,7 @@ namespace Sitemaster.Droid.UI.Row
                 }
             };
             RowReworkFCSSub.isFromFinalInspection = false;
-            if (batchNumberAdapter == null)
+            if (batchNumberAdapter == null && productData_1 != null)
             {
                 // A missing component count is stored as "0" so the conversion below cannot fail;
                 // the adapter then gets zero components.
@@ -174,6 +174,7 @@ namespace Sitemaster.Droid.UI.Row
             new Android.OS.Handler().PostDelayed(() =>
             {
 
+                if (batchNumberAdapter == null) return;
                 outerListView.SetAdapter(batchNumberAdapter);
                 batchNumberAdapter.sM_IR_InspectionRecordBO = sM_IR_InspectionRecordBO;
                 batchNumberAdapter.NotifyDataSetChanged();
