@@ -340,7 +340,7 @@ namespace Sitemaster.Droid.UI.Row
                         dispersionValue = "N/a";
                     }
                     // An extent whose value is "NA" counts as 0, which sorts it to the bottom.
-                    if (_mBaseController.GetReferenceCodeModel((long)_mBaseController.sM_IR_InspectionRecords.InspectionFindings[i].ExtentCode).Value == "NA")
+                    if (_mBaseController.GetReferenceCodeModel((long)_mBaseController.sM_IR_InspectionRecords.InspectionFindings[i].ExtentCode).Value == "NA" || _mBaseController.GetReferenceCodeModel((long)_mBaseController.sM_IR_InspectionRecords.InspectionFindings[i].ExtentCode).Value == "N/A")
                     {
                         extentVal = 0;
                     }
@@ -451,7 +451,8 @@ namespace Sitemaster.Droid.UI.Row
             ImageView infoimage = view.FindViewById<ImageView>(Resource.Id.ivImageCoatingDefectsInfo);
 
             SM_SYS_ReferenceCodes noFoulingType = RCDL.GetReferenceCodeList(RCDL.No_Defector_Contaminant).FirstOrDefault();
-            if (_mInspectionRecordBO.InspectionFindings[index].CoatingConditionTypeCode == noFoulingType.ReferenceCodeId)
+            int findingIndex = _mSortedFoulingConditions[index].IndexValue;
+            if (findingIndex == noDefects_TypeCode || _mInspectionRecordBO.InspectionFindings[findingIndex].CoatingConditionTypeCode == noFoulingType.ReferenceCodeId)
             {
                 infoimage.Visibility = ViewStates.Invisible;
             }
@@ -481,10 +482,10 @@ namespace Sitemaster.Droid.UI.Row
                 if (isSelected && selectedFoulings.Count > 0)
                 {
                     LinearLayout llFoulingContainer = view.FindViewById<LinearLayout>(Resource.Id.llFoulingContainer);
-                    if (selectedFoulings.Contains((long?)(int)view.Tag))
+                    if (selectedFoulings.Contains((long?)(long)view.Tag))
                     {
                         llFoulingContainer.SetBackgroundResource(Resource.Color.gray_white_selector);
-                        selectedFoulings.Remove((long?)(int)view.Tag);
+                        selectedFoulings.Remove((long?)(long)view.Tag);
                         if (sequentialInspectionProcess != null)
                         {
                             // Each change reports the new selection count to the host screen.
@@ -494,7 +495,7 @@ namespace Sitemaster.Droid.UI.Row
                     else
                     {
                         llFoulingContainer.SetBackgroundResource(Resource.Drawable.lightgray_selection_background);
-                        selectedFoulings.Add((long?)(int)view.Tag);
+                        selectedFoulings.Add((long?)(long)view.Tag);
                         if (sequentialInspectionProcess != null)
                         {
                             sequentialInspectionProcess.DeletePhotoFromIR((BaseRow)this, selectedFoulings.Count);
@@ -558,7 +559,7 @@ namespace Sitemaster.Droid.UI.Row
                     isSelected = true;
                     LinearLayout llFoulingContainer = view.FindViewById<LinearLayout>(Resource.Id.llFoulingContainer);
                     llFoulingContainer.SetBackgroundResource(Resource.Drawable.lightgray_selection_background);
-                    selectedFoulings.Add((long?)(int)view.Tag);
+                    selectedFoulings.Add((long?)(long)view.Tag);
                     if (sequentialInspectionProcess != null)
                     {
                         sequentialInspectionProcess.DeletePhotoFromIR((BaseRow)this, selectedFoulings.Count);
