@@ -549,10 +549,14 @@ namespace Sitemaster.Droid.UI.Row
             }
             SpinnerOthers.ItemSelected += (sender1, e1) =>
             {
-                // This assumes the other defect is present in the list. If it is not, position is
-                // -1 and the indexer throws. The spinner can also fire on its initial selection.
+                // Nothing is stored when the other defect is not in the list. The spinner can
+                // also fire on its initial selection.
                 var currentinfo = sM_IR_InspectionRecords.CoatingDefectsInfo.Where(x => x.DefectId == OtherscodeId).FirstOrDefault();
                 int position = sM_IR_InspectionRecords.CoatingDefectsInfo.IndexOf(currentinfo);
+                if (position < 0)
+                {
+                    return;
+                }
                 if (e1.Position == 0)
                 {
                     sM_IR_InspectionRecords.CoatingDefectsInfo[position].OtherCoatingDefectId = null;
