@@ -286,7 +286,7 @@ namespace Sitemaster.Droid.UI.Row
                 {
                     foulingCode = sM_IR_InspectionRecords.InspectionFindings[index].InspectionFindingsID,
                     ExtentCode = null,
-                    ExtentValue = (double)sM_IR_InspectionRecords.InspectionFindings[index].NoFoulingExtentType,
+                    ExtentValue = (double)(sM_IR_InspectionRecords.InspectionFindings[index].NoFoulingExtentType ?? 0),
                      FoulingName = baseController.GetReferenceCodeModel((long)baseController.sM_IR_InspectionRecords.InspectionFindings[index].FoulingTypeCode).Value,
                     DispersionType = "N/a",
                     Fouling_ReferenceCode = baseController.GetReferenceCodeModel((long)baseController.sM_IR_InspectionRecords.InspectionFindings[index].FoulingTypeCode).ReferenceCode,
