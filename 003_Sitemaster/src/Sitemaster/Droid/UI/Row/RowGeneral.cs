@@ -314,14 +314,13 @@ namespace Sitemaster.Droid.UI.Row
                 lblDockingDf.Text = actualDCKInterval + " months";
 
             lblManufacturer.Text = "";
-            // Without a manufacturer id the supplier type is looked up instead; that cast throws
-            // when the supplier type is also null.
+            // Without a manufacturer id the supplier type is looked up instead, when one is set.
             if (cdiData.CDIHistoryOfLastAFApplicationBOData.LastAFManufacturerId != null)
             {
                 var compname = CDIDL.GetCompetitorName(cdiData.CDIHistoryOfLastAFApplicationBOData.LastAFManufacturerId);
                 lblManufacturer.Text = "Last AF Applied - Manufacturer: " + compname;
             }
-            else
+            else if (cdiData.CDIHistoryOfLastAFApplicationBOData.LastAFSupplierType != null)
             {
                 var suplr = RCDL.GetReferenceCodeObject((long)cdiData.CDIHistoryOfLastAFApplicationBOData.LastAFSupplierType);
                 lblManufacturer.Text = "Last AF Applied - Manufacturer: " + suplr.Value;
@@ -432,7 +431,7 @@ namespace Sitemaster.Droid.UI.Row
                     {
                         zoneArea = this.systemPositions.SysPosEstArea / this.baseController.zoneCount;
                         this.txtZoneArea.Text = zoneArea.ToString();
-                        this.sM_IR_InspectionRecords.NonSpecEstTotalArea = zoneArea;
+                        this.sM_IR_InspectionRecords.NonSpecEstTotalArea = this.systemPositions.SysPosEstArea;
                     }
                     else
                     {
@@ -453,7 +452,7 @@ namespace Sitemaster.Droid.UI.Row
             this.InititalizeSystemArea();
             
             // Below Code is Calculating Zone Area. Only if Is Non SPEC CCS System
-            if (this.baseController.sM_IR_InspectionRecords.NonSpecCCSFlag ?? false)
+            if ((this.baseController.sM_IR_InspectionRecords.NonSpecCCSFlag ?? false) && this.systemPositions != null)
             {
                 if (!BaseFragment.isOtherPositions)
                 {
@@ -719,9 +718,9 @@ namespace Sitemaster.Droid.UI.Row
                 _file.SetReadable(true);
                 Context context = Android.App.Application.Context;
                 Android.Content.Intent intent = null;
-                // Above SDK 29 the file is shared through the FileProvider with a read grant;
+                // From SDK 24 the file is shared through the FileProvider with a read grant;
                 // older levels pass a file Uri directly.
-                if ((int)Build.VERSION.SdkInt > 29)
+                if ((int)Build.VERSION.SdkInt >= 24)
                 {
                     var photoURI = FileProvider.GetUriForFile(this.activity, context.PackageName + ".my.package.name.provider", _file);
                     intent = new Android.Content.Intent(Android.Content.Intent.ActionView);
@@ -828,9 +827,9 @@ namespace Sitemaster.Droid.UI.Row
                             {
                                 // A changed progress value invalidates the recorded volume, so the
                                 // first non-"SC" product's ActualVolume is cleared before the new
-                                // progress is stored; if every product is "SC", FirstOrDefault
-                                // yields null and this assignment throws.
-                                if (decimal.Parse(Progress) != this.baseController.sM_IR_InspectionRecords.InspectionProgress && sM_IR_InspectionRecords.ProductInfo != null && sM_IR_InspectionRecords.ProductInfo.Count > 0)
+                                // progress is stored; when every product is "SC" nothing is
+                                // cleared.
+                                if (decimal.Parse(Progress) != this.baseController.sM_IR_InspectionRecords.InspectionProgress && sM_IR_InspectionRecords.ProductInfo != null && sM_IR_InspectionRecords.ProductInfo.Count > 0 && sM_IR_InspectionRecords.ProductInfo.Any(x => x.CoatType != "SC"))
                                 {
                                     this.sM_IR_InspectionRecords.ProductInfo.Where(x => x.CoatType != "SC").FirstOrDefault().ActualVolume = null;
                                     this.ClearMultiZoneActualVolume();
@@ -859,7 +858,7 @@ namespace Sitemaster.Droid.UI.Row
                     // Emptying the box clears the stored volumes only when some progress was
                     // recorded before, so an empty box on a fresh record leaves the product
                     // volumes alone.
-                    if (this.baseController.sM_IR_InspectionRecords.InspectionProgress != null && sM_IR_InspectionRecords.ProductInfo != null && sM_IR_InspectionRecords.ProductInfo.Count > 0)
+                    if (this.baseController.sM_IR_InspectionRecords.InspectionProgress != null && sM_IR_InspectionRecords.ProductInfo != null && sM_IR_InspectionRecords.ProductInfo.Count > 0 && sM_IR_InspectionRecords.ProductInfo.Any(x => x.CoatType != "SC"))
                     {
                         this.sM_IR_InspectionRecords.ProductInfo.Where(x => x.CoatType != "SC").FirstOrDefault().ActualVolume = null;
                         this.ClearMultiZoneActualVolume();
