@@ -792,7 +792,10 @@ namespace Sitemaster.Droid.UI.Row
                     _mBaseController.sM_IR_InspectionRecords.MinImmersionTemp = _mBaseController.sM_IR_InspectionRecords.MultiPositionList[index].MinImmersionTemp;
                 }
                 // Repopulating from the active position refreshes the row after saving.
-                PopulateData();
+                if (_mActualImmersionFI[0].ConditionImmersed)
+                {
+                    PopulateData();
+                }
                 DismissAlert(alert);
             });
             cancelbutton.Click += (
