@@ -14,6 +14,7 @@ using Sitemaster.Models.BusinessModel;
 using System;
 using System.Linq;
 using System.ComponentModel;
+using System.Globalization;
 
 namespace Sitemaster.Droid.UI.Row
 {
@@ -75,10 +76,10 @@ namespace Sitemaster.Droid.UI.Row
                 sM_IR_InspectionRecords.MeasurementFindingsInfo = new System.Collections.ObjectModel.ObservableCollection<MeasurementFindingsBO>();
                 sM_IR_InspectionRecords.MeasurementsInfo = new System.Collections.Generic.List<MeasurementsBO>();
             }
-            else if (sM_IR_InspectionRecords.MeasurementFindingsInfo != null)
+            if (sM_IR_InspectionRecords.MeasurementFindingsInfo != null)
             {
-                // Only an existing findings collection gets the collection-changed handler. A
-                // collection created at line 72 is not subscribed here.
+                // The findings collection, whether existing or just created above, gets the
+                // collection-changed handler.
                 sM_IR_InspectionRecords.MeasurementFindingsInfo.CollectionChanged += MeasurementFindingsInfo_CollectionChanged;
             }
 
@@ -345,7 +346,7 @@ namespace Sitemaster.Droid.UI.Row
                 // instead.
                 if (edt.Text != ".")
                 {
-                    decimal value = decimal.Parse(edt.Text);
+                    decimal value = decimal.Parse(edt.Text, CultureInfo.InvariantCulture);
                     if (cIndex >= 0)
                     {
                         // Values must stay below 100,000,000. Anything larger loses its last typed
@@ -374,11 +375,11 @@ namespace Sitemaster.Droid.UI.Row
                             {
                                 // The text is parsed again because the trimming above may have
                                 // changed it.
-                                sM_IR_InspectionRecords.MeasurementFindingsInfo[cIndex].SolubleSaltVal = decimal.Parse(edt.Text);
+                                sM_IR_InspectionRecords.MeasurementFindingsInfo[cIndex].SolubleSaltVal = decimal.Parse(edt.Text, CultureInfo.InvariantCulture);
                             }
                             else if (code == "MTST3")
                             {
-                                sM_IR_InspectionRecords.MeasurementFindingsInfo[cIndex].SurfaceProfileDeviceValFreeText = decimal.Parse(edt.Text);
+                                sM_IR_InspectionRecords.MeasurementFindingsInfo[cIndex].SurfaceProfileDeviceValFreeText = decimal.Parse(edt.Text, CultureInfo.InvariantCulture);
                             }
                         }
                         else
@@ -499,7 +500,7 @@ namespace Sitemaster.Droid.UI.Row
                 view1.Visibility = ViewStates.Visible;
                 if (sM_IR_InspectionRecords.MeasurementFindingsInfo[i].SolubleSaltVal != null)
                 {
-                    editText.Text = sM_IR_InspectionRecords.MeasurementFindingsInfo[i].SolubleSaltVal.ToString();
+                    editText.Text = sM_IR_InspectionRecords.MeasurementFindingsInfo[i].SolubleSaltVal.Value.ToString(CultureInfo.InvariantCulture);
                     if (editText.Text.Length > 0)
                     {
                         SetTextViewPosition(editText, textView);
@@ -545,7 +546,7 @@ namespace Sitemaster.Droid.UI.Row
                 }
                 if (sM_IR_InspectionRecords.MeasurementFindingsInfo[i].SurfaceProfileDeviceValFreeText != null)
                 {
-                    editText.Text = sM_IR_InspectionRecords.MeasurementFindingsInfo[i].SurfaceProfileDeviceValFreeText.ToString();
+                    editText.Text = sM_IR_InspectionRecords.MeasurementFindingsInfo[i].SurfaceProfileDeviceValFreeText.Value.ToString(CultureInfo.InvariantCulture);
                     if (editText.Text.Length > 0)
                     {
                         SetTextViewPosition(editText, textView);
