@@ -389,7 +389,7 @@ namespace Sitemaster.Droid.UI.Row
             bool isEmpty = false;
             for (int i = 0; i < autoCompleteList.Count; i++)
             {
-                if (autoCompleteList[i].Text.Length == 0)
+                if (autoCompleteList[i].Text.Length == 0 || (!SaveActualExtent(autoCompleteList[i].Text).HasValue && !decimal.TryParse(autoCompleteList[i].Text, out _)))
                 {
                     isEmpty = true;
                     DialogViews dialogViews = new DialogViews(activity);
@@ -405,7 +405,7 @@ namespace Sitemaster.Droid.UI.Row
 
                     // Text that matches a listed reference value is saved as Extent and clears
                     // OtherExtent. Anything else is parsed as a percentage into OtherExtent. Text
-                    // that is not a number makes Decimal.Parse throw here.
+                    // that is not a number is stopped by the check above.
                     long? actualExtent = SaveActualExtent(autoCompleteList[i].Text);
                     if (actualExtent.HasValue)
                     {
