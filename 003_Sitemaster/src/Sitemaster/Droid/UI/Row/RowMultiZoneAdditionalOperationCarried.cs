@@ -43,8 +43,7 @@ namespace Sitemaster.Droid.UI.Row
         private MultiZoneAdditionalOperationCarriedAdapter multiZoneAdditionalOperationCarried;
         /// <summary>
         /// Shared by every zone row: index i is zone i, and true means that zone has "other" ticked
-        /// with no text yet. It is only sized when null or empty, so a later zone list of a
-        /// different length keeps the old size.
+        /// with no text yet. It is sized again whenever its length differs from the zone list.
         /// </summary>
         public static List<bool> isOthersCheckBoxSelected;
 
@@ -97,9 +96,8 @@ namespace Sitemaster.Droid.UI.Row
 
             _relativeLayoutGroupHeader.Click += CollapseAndExpandGroup;
             othersfreetext.TextChanged += Othersfreetext_TextChanged;
-            // Only the first row built fills the list; later rows reuse it, so its length is the
-            // zone count of the first list passed in.
-            if (isOthersCheckBoxSelected == null || isOthersCheckBoxSelected.Count == 0)
+            // The first row built for a zone list of a new length fills the list; later rows reuse it.
+            if (isOthersCheckBoxSelected == null || isOthersCheckBoxSelected.Count != _multiPositionBOs.Count)
             {
                 isOthersCheckBoxSelected = new List<bool>();
                 foreach (MultiPositionBO temp in _multiPositionBOs)
@@ -171,6 +169,7 @@ namespace Sitemaster.Droid.UI.Row
             // Clears earlier views and the checkbox list so a repeat call does not add duplicates.
             AdditionalMultizoneview.RemoveAllViews();
             allOperationCheckboxes.Clear();
+            isOthersCheckBoxSelected[position] = false;
             for (int i = 0; i < AdditionalOperationsList.Count; i++)
             {
                 View view = LayoutInflater.From(activity).Inflate(Resource.Layout.layout_additional_operation_checkbox, null);
