@@ -280,6 +280,7 @@ namespace Sitemaster.Droid.UI.Row
                     edtOtherFreeText.Text = "";
                     spinnerOtherDD.SetSelection(0);
                     isOthersSelected[position] = false;
+                    isDataChanged = true;
                 }
                 else
                 {
@@ -349,7 +350,7 @@ namespace Sitemaster.Droid.UI.Row
             }
             // The placeholder, or the free-text sub-type with no text, leaves the "other" choice
             // incomplete.
-            if (otherDefectData[e.Position].ReferenceCodeId == -1 || otherDefectData[e.Position].ReferenceCodeId == _OtherFreeTextId)
+            if (layoutOthers.Visibility == ViewStates.Visible && (otherDefectData[e.Position].ReferenceCodeId == -1 || otherDefectData[e.Position].ReferenceCodeId == _OtherFreeTextId))
             {
                 if(string.IsNullOrEmpty(edtOtherFreeText.Text))
                     isOthersSelected[position] = true;
@@ -361,7 +362,7 @@ namespace Sitemaster.Droid.UI.Row
               EnableDisableSaveButton();
             // Compares against the saved "other" entry. Picking a different real sub-type counts
             // as a change, while returning to the saved one or to the placeholder does not.
-            var coatingDefects = _mListMultiPos[position].CoatingDefects.Where(x => x.DefectId == OtherscodeId)
+            var coatingDefects = _mListMultiPos[position].CoatingDefects?.Where(x => x.DefectId == OtherscodeId)
                                                                        .FirstOrDefault();
 
             if (coatingDefects != null)
