@@ -238,10 +238,10 @@ namespace Sitemaster.Droid.UI.Row
             DatePickerFragment frag = DatePickerFragment.NewInstance(delegate (DateTime time)
             {
                 _mTxtRecomendedDate.Text = time.ToString(ResourceConstants.DateFormat);
-                // The picked date is written to the text box and then parsed back, so the stored
-                // value carries no time of day. The recommended time is kept separately in
+                // Only the date part of the picked value is stored, so the stored value carries
+                // no time of day. The recommended time is kept separately in
                 // RecomImmersionTime.
-                _mMultiPositionBO[position].RecomImmersionDate = Convert.ToDateTime(_mTxtRecomendedDate.Text, CultureInfo.InvariantCulture);
+                _mMultiPositionBO[position].RecomImmersionDate = time.Date;
                 DisplayImmersionValidation();
                 EnableDisableStatusIcon();
             });
@@ -254,8 +254,7 @@ namespace Sitemaster.Droid.UI.Row
             }
             else
             {
-                // This parse uses the current culture, while the callback parses with the
-                // invariant culture. Both must read the DateFormat output the same way.
+                // This parse uses the current culture and must read the DateFormat output.
                 frag.UpdateSelectedDate(Convert.ToDateTime(_mTxtRecomendedDate.Text));
             }
 
@@ -802,7 +801,7 @@ namespace Sitemaster.Droid.UI.Row
                 _mTxtActualImmersion.Text = time.ToString(ResourceConstants.DateFormat);
                 // Only the date is saved here. The actual time comes from the hour and minute
                 // fields through SaveStartTime.
-                _mMultiPositionBO[position].ActualImmersionDate = Convert.ToDateTime(_mTxtActualImmersion.Text, CultureInfo.InvariantCulture);
+                _mMultiPositionBO[position].ActualImmersionDate = time.Date;
             });
 
             if (!string.IsNullOrWhiteSpace(_mTxtActualImmersion.Text))
