@@ -73,6 +73,7 @@ namespace Sitemaster.Droid.UI.Row
 		Sitemaster.Controllers.HLV_LLVController hLV_LLVController;
 		SystemPositionsBO systemPositions;
 		bool cbCopyToallistrue;
+		bool isCopyingToAll;
 		int position;
 		bool isResumeCalled;
 		LinearLayout layoutPopup;
@@ -1171,13 +1172,9 @@ namespace Sitemaster.Droid.UI.Row
 								// This runs after the row's controls are added to the lists,
 								// because it indexes them by j.
 								PopulateDataInMultiPosition(edtMinValue, inspectionRecordBO.MultiPositionList[i], j);
-								// The tag was built as i.ToString() + k.ToString(), so character 1
-								// is the first digit of the zone index k. For example, i = 1 and k
-								// = 3 give the tag "13" and currentRow 3. This row index is
-								// captured by the TextChanged handlers below, which pass it to
-								// SetMultipositionDaggerVisibility.
-								string returnString = ((EditText)edtMinValue).Tag.ToString().Substring(1, 1);
-								int currentRow = Convert.ToInt16(returnString);
+								// The row index j is captured by the TextChanged handlers below,
+								// which pass it to SetMultipositionDaggerVisibility.
+								int currentRow = j;
 								cbIsZoneMeasured.CheckedChange += OnClickOfMeasuredCheckBox;
 								drycoatDialogLayout.AddView(ItemRowLayout);
 								ItemRowLayout = null;
@@ -1254,11 +1251,8 @@ namespace Sitemaster.Droid.UI.Row
 							multiZoneCheckbox.Add(cbIsZoneMeasured);
 
 							PopulateDataInMultiPosition(edtMinValue, inspectionRecordBO.MultiPositionList[i], j);
-							// A sub-position row's tag is just i.ToString(), so character 0 is the
-							// first digit of the position index. For example, i = 4 gives the tag
-							// "4" and currentRow 4.
-							string returnString = ((EditText)edtMinValue).Tag.ToString().Substring(0, 1);
-							int currentRow = Convert.ToInt16(returnString);
+							// The handlers below capture the row index j of this sub-position row.
+							int currentRow = j;
 							cbIsZoneMeasured.CheckedChange += OnClickOfMeasuredCheckBox;
 							drycoatDialogLayout.AddView(ItemRowLayout);
 							ItemRowLayout = null;
@@ -1351,10 +1345,8 @@ namespace Sitemaster.Droid.UI.Row
 					PopulateDataInMultizone(cbIsZoneMeasured);
 					cbIsZoneMeasured.CheckedChange += OnClickOfMeasuredCheckBox;
 
-					// Multizone rows store the boxed int i as their tag, so this takes the first
-					// character of its text. For example, i = 2 gives "2" and currentRow 2.
-					string returnString = ((EditText)edtMinValue).Tag.ToString().Substring(0, 1);
-					int currentRow = Convert.ToInt16(returnString);
+					// The handlers below capture the row index i of this zone row.
+					int currentRow = i;
 
 					edtMinValue.TextChanged += (a, b) =>
 					{
@@ -1381,8 +1373,9 @@ namespace Sitemaster.Droid.UI.Row
 			{
 				popupSaveBtn.Enabled = true;
 				int tag = selectedCBTag;
-				if (cbCopyToall.Checked)
+				if (cbCopyToall.Checked && !isCopyingToAll)
 				{
+					isCopyingToAll = true;
 					for (int i = 0; i < edtMinDft_1.Count; i++)
 					{
 						edtMinDft_1[i].Enabled = true;
@@ -1427,6 +1420,7 @@ namespace Sitemaster.Droid.UI.Row
 						cbCopyToall.Checked = true;
 						SetMultipositionDaggerVisibility(i);
 					}
+					isCopyingToAll = false;
 				}
 			};
 			cancelBtn.Click += (a, b) =>
@@ -1489,10 +1483,10 @@ namespace Sitemaster.Droid.UI.Row
 									i1++;
 								}
 							}
-							else
+							else if (multiPos.IsSubPosition)
 							{
-								// This branch handles an active entry that is a sub-position, or
-								// one with no zones. Its single row drives both the product-level
+								// This branch handles an active entry that is a sub-position.
+								// Its single row drives both the product-level
 								// DFT values and the position's own values.
 								inspectionRecordBO.ProductInfo[position].DFTMeasured = multiZoneCheckbox[i1].Checked;
 								inspectionRecordBO.ProductInfo[position].DFTMin = SetEdtMinDft(i1);
@@ -1520,7 +1514,7 @@ namespace Sitemaster.Droid.UI.Row
 							}
 							i1++;
 						}
-						else
+						else if (multiPos.Zonelist != null)
 						{
 							for (int j = 0; j < multiPos.Zonelist.Count; j++)
 							{
@@ -1615,27 +1609,27 @@ namespace Sitemaster.Droid.UI.Row
 		}
 
 		/// <summary>
-		/// Empty text is stored as null. Any other text must parse as a decimal, or this throws.
+		/// Empty text, or text that does not parse as a decimal, is stored as null.
 		/// </summary>
 		public decimal? SetEdtMinDft(int i)
 		{
-			if (edtMinDft_1[i].Text != "")
-				return decimal.Parse(edtMinDft_1[i].Text);
+			if (edtMinDft_1[i].Text != "" && decimal.TryParse(edtMinDft_1[i].Text, out decimal value))
+				return value;
 			else
 				return null;
 		}
 
 		public decimal? SetEdtAvgDft(int i)
 		{
-			if (edtAvgDft_1[i].Text != "")
-				return decimal.Parse(edtAvgDft_1[i].Text);
+			if (edtAvgDft_1[i].Text != "" && decimal.TryParse(edtAvgDft_1[i].Text, out decimal value))
+				return value;
 			else
 				return null;
 		}
 		public decimal? SetEdtMaxDft(int i)
 		{
-			if (edtMaxDft_1[i].Text != "")
-				return decimal.Parse(edtMaxDft_1[i].Text);
+			if (edtMaxDft_1[i].Text != "" && decimal.TryParse(edtMaxDft_1[i].Text, out decimal value))
+				return value;
 			else
 				return null;
 		}
@@ -1715,10 +1709,10 @@ namespace Sitemaster.Droid.UI.Row
 			{
 				if (!Item.IsSubPosition)
 				{
-					// Recovers the zone index k from the second character of the "ik" tag set
-					// while building the row. Item.Zonelist is indexed by k, while the edit-field
-					// lists are indexed by Row.
-					int i = Convert.ToInt16(((EditText)_cbMeasured).Tag.ToString().Substring(1, 1));
+					// Recovers the zone index k from the part of the "ik" tag after the position
+					// index set while building the row. Item.Zonelist is indexed by k, while the
+					// edit-field lists are indexed by Row.
+					int i = Convert.ToInt16(((EditText)_cbMeasured).Tag.ToString().Substring(inspectionRecordBO.MultiPositionList.IndexOf(Item).ToString().Length));
 					if (Item.Zonelist[i].DFTMeasured)
 					{
 
