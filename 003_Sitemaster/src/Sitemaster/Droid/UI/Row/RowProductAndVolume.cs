@@ -537,11 +537,11 @@ namespace Sitemaster.Droid.UI.Row
                 if (isResumeCalled)
                 {
                     var productVolume = sM_IR_InspectionRecords.ProductInfo.Where(x => x.CoatType != AppConstants.SC).FirstOrDefault();
-                    if (actualLossFactor.Text.Length > 0)
+                    if (actualLossFactor.Text.Length > 0 && decimal.TryParse(actualLossFactor.Text, out decimal lossFactorValue))
                     {
-                        if (decimal.Parse(actualLossFactor.Text) <= maxValue)
+                        if (lossFactorValue <= maxValue)
                         {
-                            if (decimal.Parse(actualLossFactor.Text) != productVolume.LossFactor)
+                            if (lossFactorValue != productVolume.LossFactor)
                             {
                                 productVolume.ActualVolume = null;
                                 actualVolume.Text = string.Empty;
@@ -593,9 +593,9 @@ namespace Sitemaster.Droid.UI.Row
                     var productVolume = sM_IR_InspectionRecords.ProductInfo.Where(x => x.CoatType != AppConstants.SC).FirstOrDefault();
 
 
-                    if (actualThinning.Text.Length > 0)
+                    if (actualThinning.Text.Length > 0 && decimal.TryParse(actualThinning.Text, out decimal thinningValue))
                     {
-                        if (decimal.Parse(actualThinning.Text) <= maxValue)
+                        if (thinningValue <= maxValue)
                         {
                             productVolume.ActualThinning = Convert.ToDecimal(actualThinning.Text);
                             imgDaggerActualThinning.Visibility = ViewStates.Invisible;
@@ -626,9 +626,9 @@ namespace Sitemaster.Droid.UI.Row
                 if (isResumeCalled)
                 {
                     var productVolume = sM_IR_InspectionRecords.ProductInfo.Where(x => x.CoatType != AppConstants.SC).FirstOrDefault();
-                    if (actualVolume.Text.Length > 0)
+                    if (actualVolume.Text.Length > 0 && decimal.TryParse(actualVolume.Text, out decimal actualVolumeValue))
                     {
-                        productVolume.ActualVolume = Convert.ToDecimal(actualVolume.Text);
+                        productVolume.ActualVolume = actualVolumeValue;
                         if (sM_IR_InspectionRecords.MultizoneList != null && sM_IR_InspectionRecords.MultizoneList.Count > 1)
                         {
                             foreach (MultizoneBO multizoneBO in sM_IR_InspectionRecords.MultizoneList)
@@ -1215,7 +1215,7 @@ namespace Sitemaster.Droid.UI.Row
         private void EdtMultiZoneTotalVolume_TextChanged(object sender, Android.Text.TextChangedEventArgs e)
         {
             EditText currentView = sender as EditText;
-            if (currentView.Text.Length > 0 && currentView.HasFocus)
+            if (currentView.Text.Length > 0 && currentView.HasFocus && totalInspecProgressAllZones != decimal.Zero)
             {
                 currentView.SetTypeface(null, Android.Graphics.TypefaceStyle.Normal);
                 // Hull weights are progress percentages. Tank weights are progress times zone
@@ -1676,8 +1676,8 @@ namespace Sitemaster.Droid.UI.Row
                 {
                     var inspectionRecordsID = item.InspectionProgress;
                     // Each zone's progress is cut to a whole number before the calculation. A null
-                    // progress throws here.
-                    recommVolume = GetRecommendVolume((int)inspectionRecordsID.Value, item.Active, (int)item.ZoneId);
+                    // progress counts as 0.
+                    recommVolume = GetRecommendVolume((int)inspectionRecordsID.GetValueOrDefault(), item.Active, (int)item.ZoneId);
                     if (!string.IsNullOrEmpty(recommVolume))
                     {
                         item.RecommVolume = Convert.ToDecimal(recommVolume);
@@ -1707,10 +1707,13 @@ namespace Sitemaster.Droid.UI.Row
 
                         finalVal = surfacePrepZone - inspProgressZone;
                         string recomValue = GetRecommendVolume(finalVal, multizoneBO.Active, (int)multizoneBO.ZoneId);
-                        // An empty result from GetRecommendVolume cannot be converted here, unlike
-                        // in the saved-record branch above, which checks for it.
-                        multizoneBO.RecommVolume = Convert.ToDecimal(recomValue);
-                        sTotalRecommValue = sTotalRecommValue + Convert.ToDecimal(recomValue);
+                        // An empty result from GetRecommendVolume is skipped, as in the
+                        // saved-record branch above.
+                        if (!string.IsNullOrEmpty(recomValue))
+                        {
+                            multizoneBO.RecommVolume = Convert.ToDecimal(recomValue);
+                            sTotalRecommValue = sTotalRecommValue + Convert.ToDecimal(recomValue);
+                        }
                     }
                 }
             }
