@@ -477,6 +477,10 @@ namespace Sitemaster.Droid.UI.Row
             var _data=IRCommonDL.FetchProductDetails(_mProductDetailsFetch, DataFlowClass.ProjectId, maxProdSeqId);
             // The product is added to the record before rows are rebuilt, so the new row receives
             // the last index.
+            if (_mBaseController.sM_IR_InspectionRecords.ProductInfo == null)
+            {
+                _mBaseController.sM_IR_InspectionRecords.ProductInfo = new ObservableCollection<BELRANIXProductsInfoBO>();
+            }
             _mBaseController.sM_IR_InspectionRecords.ProductInfo.Add(_data);
             AddCoatingLayouts();
             DismissAlert();
