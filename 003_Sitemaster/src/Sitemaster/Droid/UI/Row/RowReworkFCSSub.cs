@@ -330,13 +330,14 @@ namespace Sitemaster.Droid.UI.Row
 
         /// <summary>
         /// Any non-empty text is converted with the current culture. Text that is not a number
-        /// throws from Convert.ToDecimal, since no exception is handled here.
+        /// leaves the volume empty.
         /// </summary>
         private void _mEdtVolume_TextChanged(object sender, Android.Text.TextChangedEventArgs e)
         {
             if (_mEdtVolume.Text.Trim().Length > 0)
             {
-                _mProductData.ActualVolume = System.Convert.ToDecimal(_mEdtVolume.Text.Trim());
+                decimal volume;
+                _mProductData.ActualVolume = decimal.TryParse(_mEdtVolume.Text.Trim(), out volume) ? volume : (decimal?)null;
             }
             else
             {
