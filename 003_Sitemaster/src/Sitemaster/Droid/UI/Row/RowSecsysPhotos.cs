@@ -408,7 +408,8 @@ namespace Sitemaster.Droid.UI.Row
                         {
                             relativesLayouts[i].Visibility = ViewStates.Gone;
                             bmp[i] = null;
-                            _mLstTaskMediaMappings[i].MediaLibrary.IsDeleted = true;
+                            if (_mLstTaskMediaMappings[i].MediaLibrary != null)
+                                _mLstTaskMediaMappings[i].MediaLibrary.IsDeleted = true;
                         }
                         _mLstTaskMediaMappings.Clear();
                     }
@@ -571,9 +572,13 @@ namespace Sitemaster.Droid.UI.Row
             while (selectedImages.Count > 0)
             {
                 var _taskMediaMappingBO = _mLstTaskMediaMappings.FirstOrDefault(r => r.MediaObjectId == selectedImages[0]);
-                deleteTaskMedia.Add(_taskMediaMappingBO);
-                _taskMediaMappingBO.MediaLibrary.IsDeleted = true;
-                _mLstTaskMediaMappings.Remove(_taskMediaMappingBO);
+                if (_taskMediaMappingBO != null)
+                {
+                    deleteTaskMedia.Add(_taskMediaMappingBO);
+                    if (_taskMediaMappingBO.MediaLibrary != null)
+                        _taskMediaMappingBO.MediaLibrary.IsDeleted = true;
+                    _mLstTaskMediaMappings.Remove(_taskMediaMappingBO);
+                }
                 selectedImages.RemoveAt(0);
             }
             selectedTickImages[0].Visibility = ViewStates.Gone;
