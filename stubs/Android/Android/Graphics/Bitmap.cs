@@ -14,7 +14,7 @@ namespace Android.Graphics
         {
             Width = width;
             Height = height;
-            GetConfig = config ?? Config.Argb8888;
+            this.config = config ?? Config.Argb8888;
             IsMutable = true;
         }
 
@@ -22,7 +22,23 @@ namespace Android.Graphics
 
         public int Height { get; }
 
-        public Config GetConfig { get; private set; }
+        Config config;
+
+        public Config GetConfig()
+        {
+            return config;
+        }
+
+        /// <summary>A new bitmap with the same size and pixels.</summary>
+        public Bitmap Copy(Config config, bool isMutable)
+        {
+            var result = new Bitmap(Width, Height, config) { IsMutable = isMutable };
+            if (pixels != null)
+            {
+                Array.Copy(pixels, result.Pixels, pixels.Length);
+            }
+            return result;
+        }
 
         public bool IsMutable { get; internal set; }
 
@@ -62,7 +78,7 @@ namespace Android.Graphics
             bool swap = m != null && Math.Abs(m.Rotation % 180) == 90;
             int w = (int)Math.Round((swap ? height : width) * (m?.ScaleX ?? 1));
             int h = (int)Math.Round((swap ? width : height) * (m?.ScaleY ?? 1));
-            var result = new Bitmap(Math.Max(1, Math.Abs(w)), Math.Max(1, Math.Abs(h)), source.GetConfig) { IsMutable = false };
+            var result = new Bitmap(Math.Max(1, Math.Abs(w)), Math.Max(1, Math.Abs(h)), source.config) { IsMutable = false };
             if (source.pixels != null && !swap && w == width && h == height)
             {
                 for (int row = 0; row < height; row++)
@@ -75,7 +91,7 @@ namespace Android.Graphics
 
         public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter)
         {
-            var result = new Bitmap(dstWidth, dstHeight, src.GetConfig) { IsMutable = false };
+            var result = new Bitmap(dstWidth, dstHeight, src.config) { IsMutable = false };
             if (src.pixels != null)
             {
                 for (int yy = 0; yy < dstHeight; yy++)
@@ -91,7 +107,7 @@ namespace Android.Graphics
 
         public void SetConfig(Config config)
         {
-            GetConfig = config;
+            this.config = config;
         }
 
         public bool Compress(CompressFormat format, int quality, Stream stream)

@@ -15,6 +15,7 @@ namespace Android.OS
     public enum BuildVersionCodes
     {
         M = 23,
+        N = 24,
         Q = 29,
     }
 }

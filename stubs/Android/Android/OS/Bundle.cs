@@ -72,6 +72,16 @@ namespace Android.OS
             return Get<string>(key, null);
         }
 
+        public string GetString(string key, string defaultValue)
+        {
+            return Get(key, defaultValue);
+        }
+
+        public bool GetBoolean(string key)
+        {
+            return Get(key, false);
+        }
+
         public bool GetBoolean(string key, bool defaultValue)
         {
             return Get(key, defaultValue);
@@ -80,6 +90,11 @@ namespace Android.OS
         public int GetInt(string key, int defaultValue)
         {
             return Get(key, defaultValue);
+        }
+
+        public long GetLong(string key)
+        {
+            return Get(key, 0L);
         }
 
         public long GetLong(string key, long defaultValue)

@@ -256,6 +256,11 @@ namespace Android.Views
             get { return Click != null || clickListener != null; }
         }
 
+        public bool HasOnClickListeners
+        {
+            get { return HasClickHandler; }
+        }
+
         public virtual bool PerformClick()
         {
             bool handled = false;

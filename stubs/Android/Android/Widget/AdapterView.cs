@@ -231,6 +231,12 @@ namespace Android.Widget
         protected AbsListView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
+
+        /// <summary>Every item is shown, from the first.</summary>
+        public int FirstVisiblePosition
+        {
+            get { return 0; }
+        }
     }
 
     public class ListView : AbsListView

@@ -142,6 +142,12 @@ namespace AndroidX.Fragment.App
         {
         }
 
+        public Bundle Arguments { get; set; }
+
+        public virtual void OnSaveInstanceState(Bundle outState)
+        {
+        }
+
         public virtual void OnStart()
         {
         }
