@@ -103,6 +103,17 @@ namespace Sitemaster.Tests.Screens
         }
 
         [Fact]
+        public void CdiLiveCutsEstimatedManDaysOf1000OrMoreToThreeDigits()
+        {
+            OpenFromDrawer("txtCoreInfo", "txtCDILive");
+
+            string screen = device.Run("tab tabs 1", "type edtEstimatedTSManDays 1000.5");
+
+            Assert.DoesNotContain("!!", screen);
+            Assert.Contains("#edtEstimatedTSManDays EditText \"100\"", screen);
+        }
+
+        [Fact]
         public void TheBatchSummaryListsThePaintsAndOpensAPaintsBatches()
         {
             string screen = OpenFromDrawer("txtCoreInfo", "txtBatchSummary");
