@@ -94,6 +94,20 @@ namespace Sitemaster.Tests.InspectionRecords
         }
 
         [Fact]
+        public void ARecordWithoutProgressIsNotStoredAndItsStepsGoUnderNoOtherId()
+        {
+            var prep = NewRecord("SurfacePrep");
+            prep.sM_IR_InspectionRecords.InspectionProgress = 0;
+            int before = DBHelper._connection.Table<SM_IR_InspectionRecords>().Count();
+
+            prep.ValidateAndSave();
+
+            Assert.Equal(0, prep.sM_IR_InspectionRecords.InspectionRecordsID);
+            Assert.Equal(before, DBHelper._connection.Table<SM_IR_InspectionRecords>().Count());
+            Assert.Empty(DBHelper._connection.Table<SM_IR_Steps>().ToList());
+        }
+
+        [Fact]
         public void StartBeforeThePreviousStepEndedIsRejected()
         {
             var prep = NewRecord("SurfacePrep");
