@@ -194,7 +194,7 @@ namespace Sitemaster.Droid
 
         /// <summary>
         /// Validates and saves the record on screen. A failed validation keeps the errors, shows
-        /// the first on its tab and asks whether to leave without saving.
+        /// the first on its tab and asks whether to leave without saving; a failed save asks the same.
         /// </summary>
         private void ValidateAndSaveRecord()
         {
@@ -211,6 +211,13 @@ namespace Sitemaster.Droid
                 isExceptionCaptured = true;
                 errorMessageManagement = new ErrorMessageManagement(exception.ErrorMessages);
                 ShowErrorView(errorMessageManagement.GetCurrentError()?.Text);
+                var dialogViews = new DialogViews(this);
+                dialogViews.AddButtonClick(this);
+                dialogViews.ShowAlert(Utility.GetLocalizedString(this, "UnSaved"), -1);
+            }
+            catch (Exception)
+            {
+                isExceptionCaptured = true;
                 var dialogViews = new DialogViews(this);
                 dialogViews.AddButtonClick(this);
                 dialogViews.ShowAlert(Utility.GetLocalizedString(this, "UnSaved"), -1);
