@@ -222,7 +222,7 @@ namespace Sitemaster.Controllers
 						}
 					}
 					// Save runs only when the batch update succeeds. On failure, the bare
-					// exception goes to the general catch below, which logs it and returns. The
+					// exception goes to the general catch below, which logs it and passes it on. The
 					// record is not saved and no validation error reaches the view.
 					if (bSRController.UpdataBSRDetailInIR(sM_IR_InspectionRecords.batchSummaryBOs))
 					{
@@ -241,9 +241,10 @@ namespace Sitemaster.Controllers
 			}
 			catch (Exception ex)
 			{
-				// Any exception other than a validation error is logged here and not rethrown. The
-				// caller cannot tell a failed save from a successful one.
+				// Any exception other than a validation error is logged here and passed on to the
+				// caller.
 				DBHelper.TraceErrorLog(ex, 0, "", IncompleteSyncStatus.OtherError);
+				throw;
 			}
 		}
 
