@@ -223,9 +223,9 @@ namespace Sitemaster.Controllers
             }
             catch (Exception ex)
             {
-                // Any other exception is logged and swallowed, so the caller gets no error and the
-                // record is not saved.
+                // Any other exception is logged and passed on, so the caller sees the error.
                 DBHelper.TraceErrorLog(ex, 0, "");
+                throw;
             }
         }
 
