@@ -135,13 +135,14 @@ namespace Sitemaster.Controllers
             }
             catch (IRValidationException ex)
             {
-                // Validation errors go back to the caller. Any other exception is only logged and
-                // is not passed on.
+                // Validation errors go back to the caller. Any other exception is logged and
+                // passed on.
                 throw ex;
             }
             catch (Exception ex)
             {
                 DBHelper.TraceErrorLog(ex);
+                throw;
             }
         }
 
