@@ -128,13 +128,14 @@ namespace Sitemaster.Controllers
             }
             catch (Utility.IRValidationException irValException)
             {
-                // Validation errors go back to the caller for display; any other exception is only
-                // logged below, so the caller sees no error and the record may be left unsaved.
+                // Validation errors go back to the caller for display; any other exception is
+                // logged below and passed on to the caller.
                 throw irValException;
             }
             catch (Exception ex)
             {
                 DBHelper.TraceErrorLog(ex, APIName: "", status: IncompleteSyncStatus.OtherError);
+                throw;
             }
         }
 
