@@ -151,5 +151,33 @@ namespace Sitemaster.Tests.RecordScreens
             Assert.Equal(typeof(LLVFlatBottomActivity), Device.Top.GetType());
             Assert.Empty(Records(kind));
         }
+
+        /// <summary>
+        /// A fouling type's sample photos page within that type's own list: Medium Animals paged
+        /// back to its sixth photo, then Thick Slime (three photos) paged back shows its third.
+        /// </summary>
+        [Fact]
+        public void AFoulingTypesPhotosPageWithinItsOwnList()
+        {
+            CreateRecord(Kinds.Single(x => x.Code == "AFPSR"));
+            device.Run("tab TabLayout 2", "tap btnAdd", "pick gridview 5", "tap btnChangeImageDown", "pick gridview 1");
+            string screen = device.Run("tap btnChangeImageDown");
+            Assert.DoesNotContain("!!", screen);
+            Assert.Contains("#img_Fouling ImageView [image: sm_thick3]", screen);
+        }
+
+        /// <summary>
+        /// A lone decimal point typed as a coating defect's extent: the right arrow steps from no
+        /// value to the last extent, 100.
+        /// </summary>
+        [Fact]
+        public void ALonePointTypedAsAnExtentStepsWithTheArrows()
+        {
+            CreateRecord(Kinds.Single(x => x.Code == "CCSSR"));
+            device.Run("tab tabLayout 2", "tap btnAddCoatingDefectsInPopUp", "type cbSelectExtent .");
+            string screen = device.Run("tap btnCarouselRight");
+            Assert.DoesNotContain("!!", screen);
+            Assert.Contains("#cbSelectExtent AutoCompleteTextView \"100\"", screen);
+        }
     }
 }
