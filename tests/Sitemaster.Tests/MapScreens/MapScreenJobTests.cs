@@ -44,6 +44,14 @@ namespace Sitemaster.Tests.MapScreens
         }
 
         [Fact]
+        public void AZoneMapsProgressCountsTheRecordsOfItsPosition()
+        {
+            device.OpenFlatBottomMap();
+            // The flat bottom's survey record, synced at 50%, shows in its map's progress.
+            Assert.Matches("\"CC_SURVEY\"\\n\\s*#txtworkstepprogress TextView \"50%\"", device.Run("tap btnSurveyProgress"));
+        }
+
+        [Fact]
         public void ACargoHoldOpensItsTankMap()
         {
             device.Start(typeof(HLVActivity));
