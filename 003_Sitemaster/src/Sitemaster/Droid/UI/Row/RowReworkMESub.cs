@@ -326,10 +326,9 @@ namespace Sitemaster.Droid.UI.Row
             DatePickerFragment fragment = DatePickerFragment.NewInstance(delegate (DateTime time)
             {
                 _mTxtInspectionDateTime.Text = time.ToString(ResourceConstants.DateFormat);
-                // The stored date is parsed back from the formatted text, so it carries only what
+                // Only the date part of the picked value is stored, so it carries only what
                 // ResourceConstants.DateFormat keeps.
-                _mSurfacePrepMethodBO.InspectionDate = Convert.ToDateTime(_mTxtInspectionDateTime.Text,
-                                                                        System.Globalization.CultureInfo.InvariantCulture);
+                _mSurfacePrepMethodBO.InspectionDate = time.Date;
             });
             // The picker opens on today, or on the date already shown. Future dates are not
             // allowed.
