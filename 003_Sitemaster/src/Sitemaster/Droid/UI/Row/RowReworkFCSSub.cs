@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Globalization;
 using System.Linq;
 using Android.App;
 using Android.Content;
@@ -360,17 +359,16 @@ namespace Sitemaster.Droid.UI.Row
             var dailogFragment = DatePickerFragment.NewInstance((time) =>
             {
                 _mTxtInspectionDateTime.Text = time.ToString(ResourceConstants.DateFormat);
-                // The stored value is parsed back from the formatted label, so it keeps only what
+                // Only the date part of the picked value is stored, so it keeps only what
                 // ResourceConstants.DateFormat shows. A time part that is not in the format is
                 // lost.
-                _mProductData.InspectionDate = DateTime.Parse(_mTxtInspectionDateTime.Text, CultureInfo.InvariantCulture);
+                _mProductData.InspectionDate = time.Date;
             });
 
             dailogFragment.UpdateSelectedDate(DateTime.Now);
             if (_mTxtInspectionDateTime.Text.Length > 0)
             {
-                // The label is parsed with the current culture, while the picker callback parses
-                // it with InvariantCulture.
+                // The label is parsed with the current culture, which wrote it.
                 dailogFragment.UpdateSelectedDate(System.Convert.ToDateTime(_mTxtInspectionDateTime.Text));
             }
 
