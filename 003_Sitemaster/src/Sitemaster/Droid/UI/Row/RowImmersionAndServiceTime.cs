@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using Android.App;
 using Android.OS;
@@ -303,12 +302,12 @@ namespace Sitemaster.Droid.UI.Row
 
         private void OpenRecommDateCalender(object sender, EventArgs e)
         {
-            // The picker callback formats the date and parses it back with the invariant culture,
-            // so the stored value has only the precision that DateFormat shows.
+            // The picker callback stores only the date part of the picked value, the precision
+            // that DateFormat shows.
             DatePickerFragment datePickerFragment = DatePickerFragment.NewInstance(delegate (DateTime time)
             {
                 _mTxtRecomendedDate.Text = time.ToString(ResourceConstants.DateFormat);
-                _mBaseController.sM_IR_InspectionRecords.RecomImmersionDate = Convert.ToDateTime(_mTxtRecomendedDate.Text, CultureInfo.InvariantCulture);
+                _mBaseController.sM_IR_InspectionRecords.RecomImmersionDate = time.Date;
                 DisplayImmersionValidationOnDateChange();
                 EnableDisableStatusIcon();
             });
@@ -1016,9 +1015,9 @@ namespace Sitemaster.Droid.UI.Row
             DatePickerFragment datePickerFragment = DatePickerFragment.NewInstance(delegate (DateTime time)
             {
                 _mTxtActualImmersion.Text = time.ToString(ResourceConstants.DateFormat);
-                // The actual date is stored at day precision via a round trip through DateFormat.
+                // The actual date is stored at day precision, the date part of the picked value.
                 // The time lives in ActualImmersionTime.
-                _mBaseController.sM_IR_InspectionRecords.ActualImmersionDate = Convert.ToDateTime(_mTxtActualImmersion.Text, CultureInfo.InvariantCulture);
+                _mBaseController.sM_IR_InspectionRecords.ActualImmersionDate = time.Date;
                 EnableDisableStatusIcon();
                 if (_mBaseController.sM_IR_InspectionRecords.MultiPositionList?.Count > 1)
                 {
