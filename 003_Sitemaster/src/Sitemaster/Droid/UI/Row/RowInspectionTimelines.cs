@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using System.Globalization;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -413,9 +412,9 @@ namespace Sitemaster.Droid.UI.Row
                     else
                     {
                         txtDateTime.Text = DateTime.Now.ToString(ResourceConstants.DateFormat);
-                        // The stored date is parsed back from the displayed text, so the record
-                        // holds exactly what the field shows.
-                        sM_IR_InspectionRecords.InspectionDate = Convert.ToDateTime(txtDateTime.Text, CultureInfo.InvariantCulture);
+                        // The stored date is today's date without a time, so the record holds
+                        // exactly what the field shows.
+                        sM_IR_InspectionRecords.InspectionDate = DateTime.Today;
                     }
                 }
             }
@@ -428,7 +427,7 @@ namespace Sitemaster.Droid.UI.Row
             else
             {
                 txtDateTime.Text = DateTime.Now.ToString(ResourceConstants.DateFormat);
-                sM_IR_InspectionRecords.InspectionDate = Convert.ToDateTime(txtDateTime.Text, CultureInfo.InvariantCulture);
+                sM_IR_InspectionRecords.InspectionDate = DateTime.Today;
             }
         }
 
@@ -1299,7 +1298,7 @@ namespace Sitemaster.Droid.UI.Row
             {
                 imgDaggerStartDate.Visibility = ViewStates.Gone;
                 txtDateTime.Text = time.ToString(ResourceConstants.DateFormat);
-                sM_IR_InspectionRecords.InspectionDate = Convert.ToDateTime(txtDateTime.Text, CultureInfo.InvariantCulture);
+                sM_IR_InspectionRecords.InspectionDate = time.Date;
                 openCalender.Clickable = true;
                 SetHoursSinceForAC_DC();
                 ValidateStartDateAndTime();
