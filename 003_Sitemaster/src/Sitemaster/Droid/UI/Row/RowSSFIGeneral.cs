@@ -18,7 +18,6 @@ using Sitemaster.Models.BusinessModel;
 using Sitemaster.Utility;
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using Plugin.CurrentActivity;
@@ -224,10 +223,8 @@ namespace Sitemaster.Droid.UI.Row
             {
                 txt_SSDateTime.Text = time.ToString(ResourceConstants.DateFormat);
                 _mInspectionRecord.InspectionDateDDMMYYYY = txt_SSDateTime.Text;
-                // The text written just above is parsed back with the invariant culture, so this
-                // round trip only holds if ResourceConstants.DateFormat produces text that culture
-                // can read.
-                _mInspectionRecord.InspectionDate = Convert.ToDateTime(txt_SSDateTime.Text, CultureInfo.InvariantCulture);
+                // Only the date part of the picked value is stored, as the text above shows it.
+                _mInspectionRecord.InspectionDate = time.Date;
             });
             _mDatePickerFragment.UpdateSelectedDate(DateTime.Now);
             // An existing date opens the picker on that date, otherwise on today; today is also
@@ -259,7 +256,7 @@ namespace Sitemaster.Droid.UI.Row
                 {
                     txt_SSDateTime.Text = DateTime.Now.ToString(ResourceConstants.DateFormat);
                     _mInspectionRecord.InspectionDateDDMMYYYY = txt_SSDateTime.Text;
-                    _mInspectionRecord.InspectionDate = Convert.ToDateTime(txt_SSDateTime.Text, CultureInfo.InvariantCulture);
+                    _mInspectionRecord.InspectionDate = DateTime.Today;
                 }
             }
             else
