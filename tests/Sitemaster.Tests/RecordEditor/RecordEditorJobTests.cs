@@ -3,6 +3,7 @@ using Sitemaster.DataBase;
 using Sitemaster.Droid;
 using Sitemaster.Models.DBModels;
 using StandIn;
+using System.Globalization;
 using Xunit;
 
 namespace Sitemaster.Tests.RecordEditor
@@ -197,6 +198,10 @@ namespace Sitemaster.Tests.RecordEditor
 
             device.CreateRecord("Coat 1 Application");
             device.Run(AppliedCoat);
+            // A thinning or volume begun with its decimal point holds only the point for a moment.
+            Assert.DoesNotContain("!!", device.Run("tab tabLayout 2", "type actualThinning ."));
+            Assert.DoesNotContain("!!", device.Run("type actualThinning 5", "type actualVolume ."));
+            device.Run("type actualVolume 180");
             // The server's B101-001 typed over: the number goes to a batch of its own, and the
             // server's batch stays as it was, with its server id.
             device.Run("tab tabLayout 3", "type edtAcBatchNumber B101-009", "tab tabLayout 7", "type notescontentEditText First coat on", "back", "wait 1000");
@@ -226,6 +231,30 @@ namespace Sitemaster.Tests.RecordEditor
             Assert.Equal(typeof(InspectionRecordsActivity), Device.Top.GetType());
             Assert.Equal("First coat on, even film", Assert.Single(device.Records("ACSR1")).NotificationComment);
             Assert.Equal(batches.Select(x => x.WebBatchId), DBHelper._connection.Table<SM_BSR_BatchSummary>().Where(x => x.ProjectId == 101).ToList().Select(x => x.WebBatchId));
+        }
+
+        /// <summary>
+        /// On a tablet set to German, whose date field shows today as "14-Dez.-2026", the date
+        /// picked on the calendar is stored.
+        /// </summary>
+        [Fact]
+        public void ADatePickedOnATabletSetToGermanIsStored()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                device.OpenFlatBottomMap();
+                device.CreateRecord("Surface Preparation");
+                device.Run(SurfacePreparation);
+                Assert.DoesNotContain("!!", device.Run("tab IR_TabLayout 1", "tap openCalender", "tap OK"));
+                device.Run("tab IR_TabLayout 3", "pick SpinnerAssessmentCore 1", "pick SpinnerAssessmentActionTaken 1", "tab IR_TabLayout 8", "check checkbox_noPhotos", "back", "wait 1000");
+                Assert.Equal(DateTime.Today, Assert.Single(device.Records("SRPSR")).InspectionDate?.Date);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
