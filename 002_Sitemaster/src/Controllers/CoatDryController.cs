@@ -223,9 +223,9 @@ namespace Sitemaster.Controllers
             }
             catch (Exception ex)
             {
-                // Any other exception is logged and swallowed, so the caller gets no error and the
-                // record is not saved.
+                // Any other exception is logged and passed on, so the caller sees the error.
                 DBHelper.TraceErrorLog(ex, 0, "");
+                throw;
             }
         }
 
@@ -355,7 +355,7 @@ namespace Sitemaster.Controllers
         /// </summary>
         private bool CompareTaskTypeCode(InspectionRecordBO mInspectionRecordBO)
         {
-            if (this.sM_IR_InspectionRecords.TaskTypeCode != mInspectionRecordBO.TaskTypeCode && this.sM_IR_InspectionRecords.WorkstepProgressed == false)
+            if (mInspectionRecordBO != null && this.sM_IR_InspectionRecords.TaskTypeCode != mInspectionRecordBO.TaskTypeCode && this.sM_IR_InspectionRecords.WorkstepProgressed == false)
             {
                 if (this.sM_IR_InspectionRecords.ContractorAction != baseInspectionRecord.ContractorAction)
                 {

@@ -135,13 +135,14 @@ namespace Sitemaster.Controllers
             }
             catch (IRValidationException ex)
             {
-                // Validation errors go back to the caller. Any other exception is only logged and
-                // is not passed on.
+                // Validation errors go back to the caller. Any other exception is logged and
+                // passed on.
                 throw ex;
             }
             catch (Exception ex)
             {
                 DBHelper.TraceErrorLog(ex);
+                throw;
             }
         }
 
@@ -274,7 +275,7 @@ namespace Sitemaster.Controllers
             {
                 if (sM_IR_InspectionRecords.AGValidaitonDate != null && sM_IR_InspectionRecords.RecomImmersionDate != null)
                 {
-                    TimeSpan time = sM_IR_InspectionRecords.RecomImmersionTime.Value;
+                    TimeSpan time = sM_IR_InspectionRecords.RecomImmersionTime ?? new TimeSpan();
                     DateTime dtAGDate = sM_IR_InspectionRecords.AGValidaitonDate.Value;
                     DateTime dtRecommendedDate = sM_IR_InspectionRecords.RecomImmersionDate.Value;
                     DateTime dtRecommendedDateWithoutTime = Convert.ToDateTime(dtRecommendedDate.ToString(ResourceConstants.DateFormat));

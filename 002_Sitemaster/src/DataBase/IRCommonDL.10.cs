@@ -33,13 +33,16 @@ namespace Sitemaster.DataBase
                     // Sync value is cleared.
                     var shipPartImages = _connection.Table<SM_ML_ShipPartImages>()
                         .Where(y => y.ImageId == MLList.ImageId).Select(s => s).FirstOrDefault();
-                    shipPartImages.IsLinked = false;
-                    shipPartImages.IsReprPhoto = false;
-                    shipPartImages.FolderId = 1;
-                    shipPartImages.LinkLabel = string.Empty;
-                    shipPartImages.UpdateDate = DateTime.Now;
-                    shipPartImages.Sync = 0;
-                    _connection.Update(shipPartImages);
+                    if (shipPartImages != null)
+                    {
+                        shipPartImages.IsLinked = false;
+                        shipPartImages.IsReprPhoto = false;
+                        shipPartImages.FolderId = 1;
+                        shipPartImages.LinkLabel = string.Empty;
+                        shipPartImages.UpdateDate = DateTime.Now;
+                        shipPartImages.Sync = 0;
+                        _connection.Update(shipPartImages);
+                    }
                 }
                 _connection.Update(media);
             }
@@ -72,14 +75,14 @@ namespace Sitemaster.DataBase
                            {
                                SiteSpecMainId = a.Key,
                                RevisionNo = a.Max(g => g.RevisionNo),
-                               SeqNo = a.Max(h => h.SeqNo)
+                               SeqNo = a.Where(h => h.RevisionNo == a.Max(g => g.RevisionNo)).Max(h => h.SeqNo)
                            };
 
                 foreach (var record in latestRevisions)
                 {
-                    // A row is kept only if it holds both the highest RevisionNo and the highest
-                    // SeqNo of its group, each maximum taken separately. Rows tied on both are all
-                    // kept.
+                    // A row is kept only if it holds the highest RevisionNo of its group and the
+                    // highest SeqNo among that group's rows of that revision. Rows tied on both are
+                    // all kept.
                     filteredSiteSpec.AddRange(sitespecList.Where(SS => SS.SiteSpecMainId == record.SiteSpecMainId && SS.RevisionNo == record.RevisionNo
                         && SS.SeqNo == record.SeqNo).Select(i => i.Id));
                 }
@@ -110,6 +113,8 @@ namespace Sitemaster.DataBase
             // for sequence -1.
             int CurrentIndex = taskTypeCodes.Where(T => T.ReferenceCodeId == TaskTypeCode).Select(T => T.TaskSequence).FirstOrDefault();
             SM_IR_TaskTypeCodes PreviousTask = taskTypeCodes.Where(T => T.TaskSequence == CurrentIndex - 1).FirstOrDefault();
+            if (PreviousTask == null)
+                return null;
             // With several matching records, the first one the table returns is used.
             var inspectionRecord = _connection.Table<SM_IR_InspectionRecords>()
                    .Where(IR => IR.TaskTypeCode == PreviousTask.ReferenceCodeId
@@ -140,6 +145,8 @@ namespace Sitemaster.DataBase
             var taskTypeCodes = _connection.Table<SM_IR_TaskTypeCodes>().ToList();
             int CurrentIndex = taskTypeCodes.Where(T => T.ReferenceCodeId == TaskTypeCode).Select(T => T.TaskSequence).FirstOrDefault();
             SM_IR_TaskTypeCodes PreviousTask = taskTypeCodes.Where(T => T.TaskSequence == (CurrentIndex - 1)).FirstOrDefault();
+            if (PreviousTask == null)
+                return null;
             var inspectionRecord = _connection.Table<SM_IR_InspectionRecords>()
                    .Where(IR => IR.TaskTypeCode == PreviousTask.ReferenceCodeId
                             && IR.ProjectId == ProjectId

@@ -322,9 +322,9 @@ namespace Sitemaster.Droid
             rel.AddView(tankView, relParams);
 
 
-            // This relies on widths and columnData having the same number of keys, since list[i]
-            // indexes the sorted width keys.
-            for (int i = 0; i < columnData.Count; i++)
+            // This walks the sorted width keys. Rows that hold no tank have no width key and are
+            // not laid out.
+            for (int i = 0; i < list.Count; i++)
             {
                 int key = list[i];
                 List<List<BELRANIXTankLLVBO>> tankDatas = columnData[key];
@@ -499,7 +499,8 @@ namespace Sitemaster.Droid
             {
                 var matrix = new Matrix();
                 matrix.PreScale(scale, scale);
-                return Bitmap.CreateBitmap(bitmap, 0, 0, bitmap.Width, bitmap.Height, matrix, true);
+                var scaled = Bitmap.CreateBitmap(bitmap, 0, 0, bitmap.Width, bitmap.Height, matrix, true);
+                return ReferenceEquals(scaled, bitmap) ? bitmap.Copy(bitmap.GetConfig(), false) : scaled;
             }
         }
 

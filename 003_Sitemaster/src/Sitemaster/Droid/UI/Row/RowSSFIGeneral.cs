@@ -18,7 +18,6 @@ using Sitemaster.Models.BusinessModel;
 using Sitemaster.Utility;
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using Plugin.CurrentActivity;
@@ -224,10 +223,8 @@ namespace Sitemaster.Droid.UI.Row
             {
                 txt_SSDateTime.Text = time.ToString(ResourceConstants.DateFormat);
                 _mInspectionRecord.InspectionDateDDMMYYYY = txt_SSDateTime.Text;
-                // The text written just above is parsed back with the invariant culture, so this
-                // round trip only holds if ResourceConstants.DateFormat produces text that culture
-                // can read.
-                _mInspectionRecord.InspectionDate = Convert.ToDateTime(txt_SSDateTime.Text, CultureInfo.InvariantCulture);
+                // Only the date part of the picked value is stored, as the text above shows it.
+                _mInspectionRecord.InspectionDate = time.Date;
             });
             _mDatePickerFragment.UpdateSelectedDate(DateTime.Now);
             // An existing date opens the picker on that date, otherwise on today; today is also
@@ -259,7 +256,7 @@ namespace Sitemaster.Droid.UI.Row
                 {
                     txt_SSDateTime.Text = DateTime.Now.ToString(ResourceConstants.DateFormat);
                     _mInspectionRecord.InspectionDateDDMMYYYY = txt_SSDateTime.Text;
-                    _mInspectionRecord.InspectionDate = Convert.ToDateTime(txt_SSDateTime.Text, CultureInfo.InvariantCulture);
+                    _mInspectionRecord.InspectionDate = DateTime.Today;
                 }
             }
             else
@@ -463,14 +460,13 @@ namespace Sitemaster.Droid.UI.Row
 
                 string externalPath = System.IO.Path.Combine(fileStorePath, fileName);
 
-                // If an identical file is already stored, IsFileExists opens that copy itself, and
-                // the call below then opens the same document a second time.
+                // If an identical file is already stored, IsFileExists opens that copy itself;
+                // otherwise the file is written and opened here.
                 if (!IsFileExists(pdf, application, externalPath))
                 {
                     System.IO.File.WriteAllBytes(externalPath, pdf);
+                    ReadSelectedPDFFile(externalPath, application);
                 }
-
-                ReadSelectedPDFFile(externalPath, application);
             }
             catch (Exception)
             {
@@ -529,9 +525,9 @@ namespace Sitemaster.Droid.UI.Row
                 Intent intent = null;
                 Android.Net.Uri uri;
 
-                if (Build.VERSION.SdkInt > BuildVersionCodes.Q)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.N)
                 {
-                    // Above Android 10 the viewer gets a content URI from the FileProvider; the
+                    // From Android 7 the viewer gets a content URI from the FileProvider; the
                     // authority must match the provider declared in the manifest, or GetUriForFile
                     // throws and the outer catch only logs it.
                     uri = FileProvider.GetUriForFile(_mActivity, context.PackageName + ".my.package.name.provider", file);
@@ -555,7 +551,7 @@ namespace Sitemaster.Droid.UI.Row
                 }
                 else
                 {
-                    // On Android 10 and older a plain file URI is passed; it is started from the
+                    // Before Android 7 a plain file URI is passed; it is started from the
                     // application context, so NewTask is required.
                     uri = Android.Net.Uri.FromFile(file);
 
