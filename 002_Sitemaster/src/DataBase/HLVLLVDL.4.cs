@@ -22,25 +22,7 @@ namespace Sitemaster.DataBase
         /// </summary>
         public static List<HLVLLVHullMapBO> GetCheckBoxEnabledStatus(List<HLVLLVHullMapBO> hLVLLVHullMaps, List<MultizoneBO> multizones)
         {
-            List<SM_SYS_ReferenceCodes> temp_nextInspList = new List<SM_SYS_ReferenceCodes>();
-            bool isSeeded = false;
-
-            foreach (MultizoneBO zone in multizones)
-            {
-                var selectedZone = hLVLLVHullMaps.Where(x => x.SharedHullMapId == zone.ZoneId).FirstOrDefault();
-                // The first zone with a list seeds the running set; every later zone intersects
-                // it. For example, {1,2} then {3} gives {}, and a following {3,4} keeps {}.
-                if (!isSeeded)
-                {
-                    if (selectedZone.NextInspectionList != null)
-                    {
-                        temp_nextInspList = selectedZone.NextInspectionList.ToList();
-                        isSeeded = true;
-                    }
-                }
-                else
-                    temp_nextInspList = temp_nextInspList.Intersect(selectedZone.NextInspectionList ?? Enumerable.Empty<SM_SYS_ReferenceCodes>(), new ListComparer()).ToList();
-            }
+            List<SM_SYS_ReferenceCodes> temp_nextInspList = GetNextInspectionList(hLVLLVHullMaps, multizones);
 
             foreach (var item in hLVLLVHullMaps)
             {
@@ -79,44 +61,36 @@ namespace Sitemaster.DataBase
         /// </summary>
         public static List<SM_SYS_ReferenceCodes> GetNextInspectionListTanks(List<BELRANIXTankLLVBO> _lLVTanks, List<MultizoneBO> multizoneBOs)
         {
-            List<SM_SYS_ReferenceCodes> temp_nextInspList = new List<SM_SYS_ReferenceCodes>();
-            bool isSeeded = false;
-            foreach (MultizoneBO zone in multizoneBOs)
-            {
-                var selectedZone = _lLVTanks.Where(x => x.HullMapId == zone.ZoneId).FirstOrDefault();
-                if (!isSeeded)
-                {
-                    if (selectedZone.NextInspectionList != null)
-                    {
-                        temp_nextInspList = selectedZone.NextInspectionList.ToList();
-                        isSeeded = true;
-                    }
-                }
-                else
-                    temp_nextInspList = temp_nextInspList.Intersect(selectedZone.NextInspectionList ?? Enumerable.Empty<SM_SYS_ReferenceCodes>(), new ListComparer()).ToList();
-            }
-            return temp_nextInspList;
+            return GetCommonSteps(multizoneBOs.Select(zone => _lLVTanks.Where(x => x.HullMapId == zone.ZoneId).FirstOrDefault().NextInspectionList));
         }
         /// <summary>
         /// Returns the steps common to all selected zones, or an empty list when none are selected.
         /// </summary>
         public static List<SM_SYS_ReferenceCodes> GetNextInspectionList(List<HLVLLVHullMapBO> hLVLLVHullMaps, List<MultizoneBO> multizones)
         {
+            return GetCommonSteps(multizones.Select(zone => hLVLLVHullMaps.Where(x => x.SharedHullMapId == zone.ZoneId).FirstOrDefault().NextInspectionList));
+        }
+
+        /// <summary>
+        /// The first zone with a list seeds the running set; every later zone intersects it. For
+        /// example, {1,2} then {3} gives {}, and a following {3,4} keeps {}.
+        /// </summary>
+        private static List<SM_SYS_ReferenceCodes> GetCommonSteps(IEnumerable<List<SM_SYS_ReferenceCodes>> zoneSteps)
+        {
             List<SM_SYS_ReferenceCodes> temp_nextInspList = new List<SM_SYS_ReferenceCodes>();
             bool isSeeded = false;
-            foreach (MultizoneBO zone in multizones)
+            foreach (var nextInspectionList in zoneSteps)
             {
-                var selectedZone = hLVLLVHullMaps.Where(x => x.SharedHullMapId == zone.ZoneId).FirstOrDefault();
                 if (!isSeeded)
                 {
-                    if (selectedZone.NextInspectionList != null)
+                    if (nextInspectionList != null)
                     {
-                        temp_nextInspList = selectedZone.NextInspectionList.ToList();
+                        temp_nextInspList = nextInspectionList.ToList();
                         isSeeded = true;
                     }
                 }
                 else
-                    temp_nextInspList = temp_nextInspList.Intersect(selectedZone.NextInspectionList ?? Enumerable.Empty<SM_SYS_ReferenceCodes>(), new ListComparer()).ToList();
+                    temp_nextInspList = temp_nextInspList.Intersect(nextInspectionList ?? Enumerable.Empty<SM_SYS_ReferenceCodes>(), new ListComparer()).ToList();
             }
             return temp_nextInspList;
         }

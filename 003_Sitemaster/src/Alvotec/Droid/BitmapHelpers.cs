@@ -21,6 +21,16 @@ namespace Sitemaster.Droid
     public static class BitmapHelpers
     {
         /// <summary>
+        /// The whole bitmap scaled by the matrix, always as a new bitmap: CreateBitmap hands back
+        /// the source itself when the matrix leaves it as it is, and the callers dispose the source.
+        /// </summary>
+        public static Bitmap CreateScaledCopy(Bitmap bitmap, Matrix matrix)
+        {
+            var scaled = Bitmap.CreateBitmap(bitmap, 0, 0, bitmap.Width, bitmap.Height, matrix, true);
+            return ReferenceEquals(scaled, bitmap) ? bitmap.Copy(bitmap.GetConfig(), false) : scaled;
+        }
+
+        /// <summary>
         /// Frees the pixel memory of the bitmap shown in the view. The view's drawable must be a
         /// BitmapDrawable, since any other drawable type makes the cast throw.
         /// </summary>

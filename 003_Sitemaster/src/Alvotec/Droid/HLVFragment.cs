@@ -90,22 +90,11 @@ namespace Sitemaster.Droid
                     }
                     bool isOtherPositionAvailable = hLV_LLVController.HLVOtherPosition(DataFlowClass.ProjectId, currentTab.PositionalGroup);
 
-                    //daily checks are planned under other positions, so these groups get the other positions tab
-
-                    List<string> daily_CHECKS = new List<string>() { "SPGHU", "SPGCT", "SPGCH", "SPGBT" };
+                    //daily checks are planned under other positions, so every group gets the other positions tab
 
                     if (isOtherPositionAvailable)
                     {
-                        // Groups in this list label their other positions as "Other Positions";
-                        // others get the same "Other Positions" tab.
-                        if (daily_CHECKS.Contains(currentTab.PositionalGroupCode))
-                        {
-                            positionList.Add("Other Positions");
-                        }
-                        else
-                        {
-                            positionList.Add("Other Positions");
-                        }
+                        positionList.Add("Other Positions");
                     }
 
                     // Passing 0 asks for secondary positions of the project; the tab shows only

@@ -65,8 +65,7 @@ namespace Sitemaster.Droid
                 // The one-pixel-cropped copy made here is not what the method returns; only the
                 // full-size scaled bitmap is.
                 Bitmap bitmap2 = Bitmap.CreateBitmap(bitmap, 1, 1, bitmap.Width - 2, bitmap.Height - 2);
-                var scaled = Bitmap.CreateBitmap(bitmap, 0, 0, bitmap.Width, bitmap.Height, matrix, true);
-                return ReferenceEquals(scaled, bitmap) ? bitmap.Copy(bitmap.GetConfig(), false) : scaled;
+                return BitmapHelpers.CreateScaledCopy(bitmap, matrix);
             }
         }
 

@@ -206,18 +206,14 @@ namespace Sitemaster.Droid
                 errorMessageManagement = null;
                 HideErrorLog();
             }
-            catch (IRValidationException exception)
+            catch (Exception exception)
             {
                 isExceptionCaptured = true;
-                errorMessageManagement = new ErrorMessageManagement(exception.ErrorMessages);
-                ShowErrorView(errorMessageManagement.GetCurrentError()?.Text);
-                var dialogViews = new DialogViews(this);
-                dialogViews.AddButtonClick(this);
-                dialogViews.ShowAlert(Utility.GetLocalizedString(this, "UnSaved"), -1);
-            }
-            catch (Exception)
-            {
-                isExceptionCaptured = true;
+                if (exception is IRValidationException validationException)
+                {
+                    errorMessageManagement = new ErrorMessageManagement(validationException.ErrorMessages);
+                    ShowErrorView(errorMessageManagement.GetCurrentError()?.Text);
+                }
                 var dialogViews = new DialogViews(this);
                 dialogViews.AddButtonClick(this);
                 dialogViews.ShowAlert(Utility.GetLocalizedString(this, "UnSaved"), -1);

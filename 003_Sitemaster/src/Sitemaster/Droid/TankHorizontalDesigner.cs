@@ -499,8 +499,7 @@ namespace Sitemaster.Droid
             {
                 var matrix = new Matrix();
                 matrix.PreScale(scale, scale);
-                var scaled = Bitmap.CreateBitmap(bitmap, 0, 0, bitmap.Width, bitmap.Height, matrix, true);
-                return ReferenceEquals(scaled, bitmap) ? bitmap.Copy(bitmap.GetConfig(), false) : scaled;
+                return BitmapHelpers.CreateScaledCopy(bitmap, matrix);
             }
         }
 

@@ -289,8 +289,7 @@ namespace Sitemaster.Droid.Utils
                 float ratio = cellHeight / Math.Max(bitmap.Width, bitmap.Height);
                 var matrix = new Matrix();
                 matrix.PreScale(ratio * scaleFactor, ratio * scaleFactor);
-                var scaled = Bitmap.CreateBitmap(bitmap, 0, 0, bitmap.Width, bitmap.Height, matrix, true);
-                return ReferenceEquals(scaled, bitmap) ? bitmap.Copy(bitmap.GetConfig(), false) : scaled;
+                return BitmapHelpers.CreateScaledCopy(bitmap, matrix);
             }
         }
 

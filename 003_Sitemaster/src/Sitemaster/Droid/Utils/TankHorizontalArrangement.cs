@@ -275,8 +275,7 @@ namespace Sitemaster.Droid.Utils
                         pw = ((float)contentHeight / (float)bitmap.Height);
                     }
                     matrix.PreScale(pw * scaleFactor, pw * scaleFactor);
-                    var scaled = Bitmap.CreateBitmap(bitmap, 0, 0, bitmap.Width, bitmap.Height, matrix, true);
-                    return ReferenceEquals(scaled, bitmap) ? bitmap.Copy(bitmap.GetConfig(), false) : scaled;
+                    return BitmapHelpers.CreateScaledCopy(bitmap, matrix);
                 }
                 return null;
             }
