@@ -203,6 +203,7 @@ namespace Sitemaster.Droid.UI.Row
                    SpecifiedExtent = a.SSSEO.SpecifiedExtent,
                    RefStdValues = a.SSSEO.RefStdValues,
                    Method = a.SSSEO.Method,
+                   SurfacePrepStepId = a.SSSEO.SurfacePrepStepId,
                }
                )
                );
@@ -320,7 +321,7 @@ namespace Sitemaster.Droid.UI.Row
             if (sM_IR_InspectionRecords.StepExtentInfo[position].SpecifiedExtent == null)
             {
                 string Extent = finalMEDataList[position].Extent;
-                decimal? otherExtentValue = finalMEDataList[position].OtherRecommExtent;
+                decimal? otherExtentValue = finalMEDataList[position].OtherSSExtent;
                 // "Other: Free text" means the specified extent is the numeric value, shown
                 // instead of the label. "As Needed" is displayed but not written back, so
                 // SpecifiedExtent stays null for it.
@@ -477,6 +478,8 @@ namespace Sitemaster.Droid.UI.Row
 
         private void PopupInfo(ImageButton methodandExtentInfobtn, int indexTag)
         {
+            var stepId = finalMEDataList[indexTag].SurfacePrepStepId;
+            indexTag = surfacePrepGridList.FindIndex(s => s.SurfacePrepStepId == stepId);
             methodandExtentInfobtn.Click += (sender, e) =>
             {
                 var context = this.activity;
