@@ -138,10 +138,13 @@ namespace Sitemaster.Droid.Utils
 
                     else if (obj.SharedHullMapId == item.ZoneId && item.Active == false)
                     {
-                        StrokeView rect = new StrokeView(context, bitmap1, this.pictoColor);
+                        if (bitmap1 != null)
+                        {
+                            StrokeView rect = new StrokeView(context, bitmap1, this.pictoColor);
 
-                        // Index 0 puts the hatching behind the image inside the container.
-                        _containerView.AddView(rect, 0);
+                            // Index 0 puts the hatching behind the image inside the container.
+                            _containerView.AddView(rect, 0);
+                        }
                         break;
                     }
                     else
