@@ -112,7 +112,7 @@ namespace Sitemaster.Droid.Utils
             {
                 // Widest trimmed zone name; zones with shorter names get a left margin so that
                 // labels line up.
-                maxZoneNameLength = systemHull.Where(x => x.ZoneName.Length > 0).Select(arg => arg.ZoneName.Trim().Length).ToList().Max();
+                maxZoneNameLength = systemHull.Where(x => x.ZoneName != null && x.ZoneName.Length > 0).Select(arg => arg.ZoneName.Trim().Length).DefaultIfEmpty(0).Max();
             }
             _isAddphoto = isAddPhoto;
             // The listener holds this instance only through a weak reference, so the detector does
@@ -265,8 +265,11 @@ namespace Sitemaster.Droid.Utils
                         Bitmap resizedBitmap = ResizeAndRotate(hullmap, _height);
                         // The checkbox is placed before percentages and icons, because
                         // ImagePlacement reads positions set here.
-                        ResetCheckBox(hullmap, imgCameraIcon, resizedBitmap, checkBox, txtZone, true);
-                        PercentagePlacement(resizedBitmap, txtPercentage, txtPercentage2, hullmap, false);
+                        if (resizedBitmap != null)
+                        {
+                            ResetCheckBox(hullmap, imgCameraIcon, resizedBitmap, checkBox, txtZone, true);
+                            PercentagePlacement(resizedBitmap, txtPercentage, txtPercentage2, hullmap, false);
+                        }
                         ImagePlacement(txtPercentage, txtPercentage2, txtExclamation, checkBox, imgCameraIcon, imgObligatory, hullmap, true);
                         txtZone.Visibility = ViewStates.Gone;
                         checkBox.Visibility = ViewStates.Visible;
@@ -277,7 +280,8 @@ namespace Sitemaster.Droid.Utils
                         }
                         // The colour layer is inserted at index 0, so it sits behind the hull
                         // image and the labels.
-                        ApplyMultiColourOnHullImages(container, hullmap, resizedBitmap);
+                        if (resizedBitmap != null)
+                            ApplyMultiColourOnHullImages(container, hullmap, resizedBitmap);
                         // The static height records the last cell height, which is shared by every
                         // instance.
                         height = (int)_height;
@@ -372,7 +376,8 @@ namespace Sitemaster.Droid.Utils
                                 checkBox.Visibility = ViewStates.Gone;
                                 txtPercentage.Visibility = ViewStates.Gone;
                                 txtPercentage2.Visibility = ViewStates.Gone;
-                                ResetCheckBox(hullmap, imgCameraIcon, resizedBitmap, checkBox, txtZone, false);
+                                if (resizedBitmap != null)
+                                    ResetCheckBox(hullmap, imgCameraIcon, resizedBitmap, checkBox, txtZone, false);
                                 ImagePlacement(txtPercentage, txtPercentage2, txtExclamation, checkBox, imgCameraIcon, imgObligatory, hullmap, false);
                                 if (txtZone.Text.Trim().Length < maxZoneNameLength)
                                 {
