@@ -354,7 +354,13 @@ namespace Sitemaster.Droid.Utils
                 Matrix matrix = new Matrix();
                 // The placeholder is scaled by the column tank's height, not its own. The crop
                 // uses that tank's width and height, so the placeholder image must be at least
-                // that large. A column with no tank passes a height of 0 and a width of 0 here.
+                // that large. A column with no tank passes a height of 0 and a width of 0 here,
+                // and the placeholder's own size is used instead.
+                if (bHeight == 0 || bWidth == 0)
+                {
+                    bHeight = bitmap.Height;
+                    bWidth = bitmap.Width;
+                }
                 float pw = ((float)contentHeight) / bHeight;
                 matrix.PreScale(pw * scaleFactor, pw * scaleFactor);
                 return Bitmap.CreateBitmap(bitmap, 0, 0, bWidth, bHeight, matrix, true);
