@@ -113,9 +113,11 @@ namespace SwipeMenuDemo.SwipeToMore
                 buttons.Clear();
             // Clearing the buffer means each row's buttons are built again on its next draw.
             buttonsBuffer.Clear();
-            // Before the first swipe the threshold is 0.5. With two buttons it becomes 0.5 × 2 ×
-            // 270 = 270.
-            swipeThreshold = 0.5f * buttons.Count() * BUTTON_WIDTH;
+            // Before the first swipe the threshold is 0.5. With two buttons on a 1080 px row it
+            // becomes 0.5 × 2 × 270 / 1080 = 0.25. A row with no buttons uses 0.5.
+            swipeThreshold = buttons.Count() > 0
+                ? 0.5f * buttons.Count() * BUTTON_WIDTH / viewHolder.ItemView.Width
+                : 0.5f;
 
             RecoverSwipedItem(recoverQueue, recyclerView);
         }
