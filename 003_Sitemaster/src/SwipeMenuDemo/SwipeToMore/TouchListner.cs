@@ -37,10 +37,11 @@ namespace SwipeMenuDemo.SwipeToMore
                 return false;
             Point point = new Point((int)e?.RawX, (int)e?.RawY);
 
-            View swipedItem = recyclerView.FindViewHolderForAdapterPosition(swipedPos).ItemView;
+            View swipedItem = recyclerView.FindViewHolderForAdapterPosition(swipedPos)?.ItemView;
             Rect rect = new Rect();
 
-            swipedItem.GetGlobalVisibleRect(rect);
+            // A row recycled off screen has no holder; its empty rect closes it as a touch elsewhere.
+            swipedItem?.GetGlobalVisibleRect(rect);
 
             if(e.Action == MotionEventActions.Down || e.Action == MotionEventActions.Up || e.Action == MotionEventActions.Move)
             {
