@@ -96,9 +96,12 @@ namespace Sitemaster.Tests.MapScreens
             screen = device.Run("longtap dataexportview 0", "tap btnDeleteRecord", "tap No");
             Assert.Contains("#dataexportview RecyclerView [1 items]", screen);
 
+            // The row swiped open before it is deleted: a touch on the list afterwards goes on.
+            device.Run("swipe dataexportview 0");
             screen = device.Run("tap btnDeleteRecord", "tap Yes");
             Assert.Contains("#dataexportview RecyclerView [0 items]", screen);
             Assert.Empty(device.Records("CCSSR"));
+            Assert.DoesNotContain("!!", device.Run("tap dataexportview"));
         }
 
         /// <summary>
