@@ -52,7 +52,7 @@ namespace Sitemaster.DataBase
                     SM_Mobile_ErrorLogs iObjErrorLogs = new SM_Mobile_ErrorLogs();
                     if (ex != null)
                     {
-                            var DbException = new System.Exception();
+                            Exception DbException;
                             if (ex.InnerException != null)
                             {
                         DbException = GetDBHelper().GetInnerException(ex.InnerException);
@@ -134,11 +134,11 @@ namespace Sitemaster.DataBase
                         }
                     }
                 }
-                catch (Exception ex1)
+                catch (Exception)
                 {
                 }
            }
-           catch (Exception ex2)
+           catch (Exception)
            {
            }
 
@@ -196,7 +196,7 @@ namespace Sitemaster.DataBase
                         decimal size = Math.Round(Convert.ToDecimal(obj.Size / 1024), 3);
                         if (size > 1024)
                         {
-                            size = Math.Round(Convert.ToDecimal(size / 1024), 0);
+                            size = Math.Round(size / 1024, 0);
                             if (size > 3)
                                 obj.IsNextSync = false;
                         }

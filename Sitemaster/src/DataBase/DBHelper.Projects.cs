@@ -320,8 +320,7 @@ namespace Sitemaster.DataBase
         {
 
             var result = new List<IndexProjectsBO>();
-            var result1 = new List<IndexProjectsBO>();
-            var sM_Mob_IndexProjectss = new List<SM_Mob_IndexProjects>();
+            var indexProjects = new List<SM_Mob_IndexProjects>();
             var sM_Mob_UserDetails = _connection.Table<SM_Mob_UserDetails>().FirstOrDefault();
             if (sM_Mob_UserDetails != null)
             {
@@ -334,19 +333,19 @@ namespace Sitemaster.DataBase
                 {
                     // Only these fields are copied back, so every other property of the returned
                     // entities keeps its default value.
-                    var sM_Mob_IndexProjectss1 = new SM_Mob_IndexProjects();
-                    sM_Mob_IndexProjectss1.ProjectId = res.ProjectId;
-                    sM_Mob_IndexProjectss1.ProjectName = res.ProjectName;
-                    sM_Mob_IndexProjectss1.Status = res.Status;
-                    sM_Mob_IndexProjectss1.Role = res.Role;
-                    sM_Mob_IndexProjectss1.LastSynced = res.LastSynced;
-                    sM_Mob_IndexProjectss1.TSStartActualDate = res.TSStartActualDate;
-                    sM_Mob_IndexProjectss1.IsSyncCompleted = res.IsSyncCompleted;
-                    sM_Mob_IndexProjectss1.IsFirstSyncCompleted = res.IsFirstSyncCompleted;
-                    sM_Mob_IndexProjectss.Add(sM_Mob_IndexProjectss1);
+                    var indexProject = new SM_Mob_IndexProjects();
+                    indexProject.ProjectId = res.ProjectId;
+                    indexProject.ProjectName = res.ProjectName;
+                    indexProject.Status = res.Status;
+                    indexProject.Role = res.Role;
+                    indexProject.LastSynced = res.LastSynced;
+                    indexProject.TSStartActualDate = res.TSStartActualDate;
+                    indexProject.IsSyncCompleted = res.IsSyncCompleted;
+                    indexProject.IsFirstSyncCompleted = res.IsFirstSyncCompleted;
+                    indexProjects.Add(indexProject);
                 }
             }
-            return sM_Mob_IndexProjectss;
+            return indexProjects;
         }
     }
 }

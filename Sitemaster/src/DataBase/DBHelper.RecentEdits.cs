@@ -40,7 +40,7 @@ namespace Sitemaster.DataBase
                 }
                 else
                 {
-                    List<SM_SYS_RecentEdits> duplicates = listOfRecord.Where(x => (x.ScreenName.ToUpper().ToUpper() != obj.ScreenName)).ToList();
+                    List<SM_SYS_RecentEdits> duplicates = listOfRecord.Where(x => (x.ScreenName.ToUpper() != obj.ScreenName)).ToList();
 
                     // With more than one stored row whose screen name differs, all of those rows
                     // are deleted and the new row is inserted. Otherwise the first stored row
@@ -115,23 +115,23 @@ namespace Sitemaster.DataBase
                                 if (_connection.Table<SM_SYS_RecentEdits>().Where(x => x.InspectionRecordId == IR.InspectionRecordsID && x.ScreenName.ToUpper() == row.screenName.ToUpper()
                                 && x.ProjectId == row.ProjectId).Count() == 0)
                                 {
-                                    SM_SYS_RecentEdits SM_SYS_RecentEdits = new SM_SYS_RecentEdits();
-                                    SM_SYS_RecentEdits.InspectionRecordId = IR.InspectionRecordsID;
-                                    SM_SYS_RecentEdits.ProjectId = row.ProjectId;
-                                    SM_SYS_RecentEdits.ScreenName = row.screenName;
+                                    SM_SYS_RecentEdits recentEdit = new SM_SYS_RecentEdits();
+                                    recentEdit.InspectionRecordId = IR.InspectionRecordsID;
+                                    recentEdit.ProjectId = row.ProjectId;
+                                    recentEdit.ScreenName = row.screenName;
                                     DateTime testDate;
                                     // When UpdateDate has no value, parsing fails and CreateDate
                                     // is used instead.
                                     if (DateTime.TryParse(row.UpdateDate.ToString(), out testDate))
                                     {
-                                        SM_SYS_RecentEdits.LastUpdate = testDate;
+                                        recentEdit.LastUpdate = testDate;
                                     }
                                     else
                                     {
-                                        SM_SYS_RecentEdits.LastUpdate = row.CreateDate;
+                                        recentEdit.LastUpdate = row.CreateDate;
                                     }
-                                    SM_SYS_RecentEdits.Sync = 1;
-                                    _connection.Insert(SM_SYS_RecentEdits);
+                                    recentEdit.Sync = 1;
+                                    _connection.Insert(recentEdit);
                                 }
 
                                 else
@@ -162,12 +162,12 @@ namespace Sitemaster.DataBase
                         {
                             // Rows with no inspection record are inserted without a duplicate
                             // check, keyed only by project and screen.
-                            SM_SYS_RecentEdits SM_SYS_RecentEdits = new SM_SYS_RecentEdits();
-                            SM_SYS_RecentEdits.InspectionRecordId = 0;
-                            SM_SYS_RecentEdits.ProjectId = row.ProjectId;
+                            SM_SYS_RecentEdits recentEdit = new SM_SYS_RecentEdits();
+                            recentEdit.InspectionRecordId = 0;
+                            recentEdit.ProjectId = row.ProjectId;
                             // The draft docking screen is stored under the live screen's name, so
                             // both show as one entry.
-                            SM_SYS_RecentEdits.ScreenName = (row.screenName.Equals("Draft Core Docking Info")) ? "Core Docking Info Live" : row.screenName;
+                            recentEdit.ScreenName = (row.screenName.Equals("Draft Core Docking Info")) ? "Core Docking Info Live" : row.screenName;
                             DateTime testDate;
 
                             if (DateTime.TryParse(row.UpdateDate.ToString(), out testDate))
@@ -176,27 +176,27 @@ namespace Sitemaster.DataBase
                                 // server value unchanged.
                                 if (row.screenName.Contains("Media"))
                                 {
-                                    SM_SYS_RecentEdits.LastUpdate = testDate.ToUniversalTime();
+                                    recentEdit.LastUpdate = testDate.ToUniversalTime();
                                     
                                 }
                                 else
                                 {
-                                    SM_SYS_RecentEdits.LastUpdate = row.UpdateDate.Value;
+                                    recentEdit.LastUpdate = row.UpdateDate.Value;
                                 }
                             }
                             else
                             {
                                 if (row.screenName.Contains("Media"))
                                 {
-                                    SM_SYS_RecentEdits.LastUpdate = row.CreateDate.ToUniversalTime();
+                                    recentEdit.LastUpdate = row.CreateDate.ToUniversalTime();
                                 }
                                 else
                                 {
-                                    SM_SYS_RecentEdits.LastUpdate = row.CreateDate;
+                                    recentEdit.LastUpdate = row.CreateDate;
                                 }
                             }
-                            SM_SYS_RecentEdits.Sync = 1;
-                            _connection.Insert(SM_SYS_RecentEdits);
+                            recentEdit.Sync = 1;
+                            _connection.Insert(recentEdit);
                         }
                     }
                 }
@@ -204,8 +204,8 @@ namespace Sitemaster.DataBase
                 {
                     // An empty server list counts as a sync error only when the project has no
                     // recent edits stored locally.
-                    List<SM_SYS_RecentEdits> isRecentEditPresent = _connection.Table<SM_SYS_RecentEdits>().Where(x => x.ProjectId == projId).ToList();
-                    if (isRecentEditPresent == null || isRecentEditPresent.Count == 0)
+                    List<SM_SYS_RecentEdits> storedRecentEdits = _connection.Table<SM_SYS_RecentEdits>().Where(x => x.ProjectId == projId).ToList();
+                    if (storedRecentEdits == null || storedRecentEdits.Count == 0)
                     {
                         TraceErrorLog(new Exception(string.Format(ResourceConstants.SYNC_ERROR_MESSAGE_DURING, ResourceConstants.RecentEdits)), projId, "SaveRecentEditsByProject", IncompleteSyncStatus.SyncError, null,"","");
                         return false;
@@ -320,10 +320,10 @@ namespace Sitemaster.DataBase
             {
                 // Existing sites are read once before the loop. Each incoming site is inserted
                 // when its SiteId is absent, otherwise updated by primary key.
-                var temp = _connection.Table<SM_FactorySitesMaster>().ToList();
+                var existingSites = _connection.Table<SM_FactorySitesMaster>().ToList();
                 foreach (var obj in allFactorySiteMasterData)
                 {
-                    if (temp.Where(z => z.SiteId == obj.SiteId).Count() == 0)
+                    if (existingSites.Where(z => z.SiteId == obj.SiteId).Count() == 0)
                     {
                         _connection.Insert(obj);
                     }else

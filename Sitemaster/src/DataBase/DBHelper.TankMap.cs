@@ -28,11 +28,11 @@ namespace Sitemaster.DataBase
                         _connection.Update(obj);
                     }
                 }
-                var newIds = _connection.Table<SM_IR_TankMapHLV>().Where(x => x.ProjectID == projectID).Select(x => x.TankId).ToList();
+                var localIds = _connection.Table<SM_IR_TankMapHLV>().Where(x => x.ProjectID == projectID).Select(x => x.TankId).ToList();
                 // Only incoming records carrying this projectID count as kept, so an empty list
                 // deletes every local tank map for the project.
-                var dablIds = resultTank.Where(x => x.ProjectID == projectID).Select(x => x.TankId).ToList();
-                var oldIds = newIds.Except(dablIds).ToList();
+                var incomingIds = resultTank.Where(x => x.ProjectID == projectID).Select(x => x.TankId).ToList();
+                var oldIds = localIds.Except(incomingIds).ToList();
                 List<SM_IR_TankMapHLV> matchList = _connection.Table<SM_IR_TankMapHLV>().Where(x => x.ProjectID == projectID && oldIds.Contains(x.TankId)).ToList();
                 if (matchList != null && matchList.Count > 0)
                 {

@@ -40,7 +40,6 @@ namespace Sitemaster.DataBase
                         if (syspositions != null)
                         {
                             var mainCoatingSystemid = syspositions.MainCoatingSystemId;
-                            var IrSysPosId = syspositions.IrSysPosId;
                             var sitesSpecid = syspositions.SiteSpecId;
 
 
@@ -49,11 +48,11 @@ namespace Sitemaster.DataBase
                             mainSystemCount = _connection.Table<SM_SS_MainSystemCoats>().Where(a => a.MainCoatingSystemId == mainCoatingSystemid && a.SiteSpecId == sitesSpecid && a.IsDeleted == false).ToList().Join(referenceList, msc => msc.Type, reference => reference.ReferenceCodeId, (msc, reference) => new { msc, reference }).Where(a => a.reference.ReferenceCode != "CTSC1").Select(a => a.msc).Count();
                         }
                         // Each counted coat takes two task steps.
-                        int countOfType0_11=mainSystemCount*2;
+                        int coatStepCount=mainSystemCount*2;
 
                         // Step four plus two per counted coat. For example, 3 coats give 4 + 5 + 1
                         // = 10, and 0 coats give 4.
-                        long lastDCReferenceTaskSequence = 4 + (countOfType0_11-1) + 1;
+                        long lastDCReferenceTaskSequence = 4 + (coatStepCount-1) + 1;
 
                         var withMainSystemTaskSequence = _connection.Table<SM_IR_TaskTypeCodes>().Where(a => a.TaskSequence == lastDCReferenceTaskSequence).ToList().Select(a => (long)a.ReferenceCodeId).FirstOrDefault();
                         prevTaskTypeCode = withMainSystemTaskSequence;
