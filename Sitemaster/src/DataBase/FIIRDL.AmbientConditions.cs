@@ -15,8 +15,6 @@ namespace Sitemaster.DataBase
         /// </summary>
         public static AmbientConditionsBO CalculateAmbientConditions(AmbientConditionsBO param, bool dewpointCalcFlag)
         {
-            int lfy = 1;
-            int lfz=100;
             try
             {
                 if (param.RelHumidity != null && dewpointCalcFlag != false)
@@ -38,16 +36,15 @@ namespace Sitemaster.DataBase
                         var H = F / G;
                         var J = Convert.ToDecimal(237.3);
                         var K = H * J;
-                        var L = lfy - H;
+                        var L = 1 - H;
                         var M = K / L;
 
-                        decimal? N = M; param.DewPoint = N;
+                        param.DewPoint = M;
                     }
                     // A null result, such as from a null dry-bulb, becomes 0 here. DeltaTemp uses
                     // this whole-degree value, and midpoints round to even (12.5 gives 12).
                     param.DewPoint = Convert.ToDecimal(Math.Round(Convert.ToDouble(param.DewPoint)));
-                    var P = param.SteelTemp;
-                    if (P != null)
+                    if (param.SteelTemp != null)
                     {
                         param.DeltaTemp = (param.SteelTemp - param.DewPoint);
                     }
@@ -75,7 +72,7 @@ namespace Sitemaster.DataBase
                     // gives the actual vapour pressure.
                     decimal? fws = C0 * (1 + (c2 * tw).GetValueOrDefault()) * (t - tw); decimal? ew = Convert.ToDecimal(fsm) - fws;
 
-                    var RH = (ew * Convert.ToDecimal(lfz)) / Convert.ToDecimal(fsl);
+                    var RH = (ew * 100) / Convert.ToDecimal(fsl);
                     if (RH < 0) { param.DewPoint = 0; }
                     else
                     {
@@ -86,14 +83,13 @@ namespace Sitemaster.DataBase
                         var E = D + tw; var F = A + (C / E);
                         var G = Convert.ToDecimal(17.27);
                         var H = F / G; var J = Convert.ToDecimal(237.3);
-                        var K = H * J; var L = lfy - H; var M = K / L; param.DewPoint = M;
+                        var K = H * J; var L = 1 - H; var M = K / L; param.DewPoint = M;
                     }
 
                     // Written back to one decimal even when negative.
                     param.RelHumidity = Convert.ToDecimal(Math.Round(Convert.ToDouble(RH),1));
                     param.DewPoint = Convert.ToDecimal(Math.Round(Convert.ToDouble(param.DewPoint)));
-                    var P = param.SteelTemp;
-                    if (P != null)
+                    if (param.SteelTemp != null)
                     {
                         param.DeltaTemp = (param.SteelTemp - param.DewPoint);
                     }

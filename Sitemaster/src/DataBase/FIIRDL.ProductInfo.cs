@@ -70,7 +70,7 @@ namespace Sitemaster.DataBase
                 List<SM_MD_Products> mdProductList = _connection.Table<SM_MD_Products>().Where(x => x.IsDeleted == false && (masterProductList.Contains(x.ProductId) || masterProdAddList.Contains(x.ProductId))).ToList();
 
                 #region Detail View
-                var ll = (from ss in ssProducts
+                var specCoats = (from ss in ssProducts
                           join msc in mainSystemCoats on ss.MainSystemCoatId equals msc.Id
                           join sp in sm_Sytemp on msc.MainCoatingSystemId equals sp.MainCoatingSystemId
                           join refC in ReferenceCodes on msc.Type equals refC.ReferenceCodeId
@@ -83,8 +83,6 @@ namespace Sitemaster.DataBase
                               msc.DFT,
                               ss.MasterProductId
                           }).ToList();
-                int icount;
-                icount = ll.Count() + 1;
                 #endregion
 
                 // A line survives only if its product is a non-deleted master product. It must
@@ -93,7 +91,7 @@ namespace Sitemaster.DataBase
                 // additional coat it matches.
                 var viewItems = (from prodInfo in productsInfoList
                                  join md in mdProductList on prodInfo.Productid equals md.ProductId
-                                 join ss in ll on md.ProductId equals ss.MasterProductId into _ss
+                                 join ss in specCoats on md.ProductId equals ss.MasterProductId into _ss
                                  from ss1 in _ss.DefaultIfEmpty()
                                  where ss1 == null || prodInfo.Colour == null || (ss1 != null && prodInfo.Colour != null && prodInfo.Colour.Equals(ss1.ProductOtherColor))
                                  join addCoats in additionCoats on prodInfo.productsInfoId equals addCoats.ProductsInfoId into _addCoats

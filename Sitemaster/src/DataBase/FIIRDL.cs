@@ -35,9 +35,9 @@ namespace Sitemaster.DataBase
                 // Only positions with a main coating system are kept. The ids below come from the
                 // first such row, and if there is none they stay null and the later queries find
                 // nothing.
-                var ck = _connection.Table<SM_SS_SystemPositions>().Where(a => (a.ProjectId == irv.projectId && a.IrSysPosId == irv.IRsysPosId && a.IsDeleted == false) && a.MainCoatingSystemId != null).ToList();
-                var mainCoatingSystemId = ck.Select(c => c.MainCoatingSystemId).FirstOrDefault();
-                var siteSpecId = ck.Select(c => c.SiteSpecId).FirstOrDefault();
+                var systemPositions = _connection.Table<SM_SS_SystemPositions>().Where(a => (a.ProjectId == irv.projectId && a.IrSysPosId == irv.IRsysPosId && a.IsDeleted == false) && a.MainCoatingSystemId != null).ToList();
+                var mainCoatingSystemId = systemPositions.Select(c => c.MainCoatingSystemId).FirstOrDefault();
+                var siteSpecId = systemPositions.Select(c => c.SiteSpecId).FirstOrDefault();
 
                 var mainSystemCoatssitespecList = _connection.Table<SM_SS_MainSystemCoats>().Where(a => a.MainCoatingSystemId == mainCoatingSystemId && a.SiteSpecId == siteSpecId && a.IsDeleted == false).ToList();
                 var referenceCodeList = _connection.Table<SM_SYS_ReferenceCodes>().Where(a => (a.ReferenceCategory == "CoatType" || a.ReferenceCategory == "IRExtentPercentage" || a.ReferenceCategory == "TaskType") && a.IsDeleted == false).ToList();
@@ -94,7 +94,7 @@ namespace Sitemaster.DataBase
                     prevCoatInspectionProgress = groupedData.Where(c => c.Sequence == prevTaskSequence).Select(a => a.SumProgress).FirstOrDefault();
                     currentFIInspectonProgress = groupedData.Where(c => c.TaskTypeCode == _finalReferenceCodeId).Select(a => a.SumProgress).FirstOrDefault();
                 }
-                BELRANIXList = ck.Join(mainSystemCoatssitespecList, sp => sp.MainCoatingSystemId, msc => msc.MainCoatingSystemId, (sp, msc) => new { sp, msc })
+                BELRANIXList = systemPositions.Join(mainSystemCoatssitespecList, sp => sp.MainCoatingSystemId, msc => msc.MainCoatingSystemId, (sp, msc) => new { sp, msc })
                           .Join(ssproductList, a => a.msc.Id, ss => ss.MainSystemCoatId, (a, ss) => new { a, ss })
                           .Join(mdProductsList, a => a.ss.MasterProductId, md => md.ProductId, (a, md) => new { a, md })
                           .Join(referenceCodeList, a => a.a.a.msc.Type, referen => referen.ReferenceCodeId, (a, referen) => new BELRANIXProductsInfoBO
@@ -184,16 +184,16 @@ namespace Sitemaster.DataBase
                             // Only the batch marked as the default for this project, product,
                             // component and colour is taken. If there is none, the entry carries
                             // just the component number.
-                            var mc = _connection.Table<SM_BSR_BatchSummary>().Where(a => a.ProjectId == irv.projectId && a.ProductId == productIdLatest && a.CompNo == component && a.Colour == objColor && a.DefaultChecked == true && a.IsDeleted == false).FirstOrDefault();
-                            var temp = new IRBatchSummaryDetailsBO();
+                            var defaultBatch = _connection.Table<SM_BSR_BatchSummary>().Where(a => a.ProjectId == irv.projectId && a.ProductId == productIdLatest && a.CompNo == component && a.Colour == objColor && a.DefaultChecked == true && a.IsDeleted == false).FirstOrDefault();
+                            var batchDetails = new IRBatchSummaryDetailsBO();
 
-                            temp.compNoA = Convert.ToInt32(component);
-                            if (mc != null)
+                            batchDetails.compNoA = Convert.ToInt32(component);
+                            if (defaultBatch != null)
                             {
-                                temp.SiteIdA = mc.SiteId;
-                                temp.BatchCodeA = mc.BatchCode;
+                                batchDetails.SiteIdA = defaultBatch.SiteId;
+                                batchDetails.BatchCodeA = defaultBatch.BatchCode;
                             }
-                            irBatchSummary.Add(temp);
+                            irBatchSummary.Add(batchDetails);
                         }
 
                         if (i == 2)
@@ -208,17 +208,17 @@ namespace Sitemaster.DataBase
                             {
                                 objColor = "N/A";
                             }
-                            var mc = _connection.Table<SM_BSR_BatchSummary>().Where(a => a.ProjectId == irv.projectId && a.ProductId == productIdLatest && a.CompNo == component && a.Colour == objColor && a.DefaultChecked == true && a.IsDeleted == false).FirstOrDefault();
-                            var temp = new IRBatchSummaryDetailsBO
+                            var defaultBatch = _connection.Table<SM_BSR_BatchSummary>().Where(a => a.ProjectId == irv.projectId && a.ProductId == productIdLatest && a.CompNo == component && a.Colour == objColor && a.DefaultChecked == true && a.IsDeleted == false).FirstOrDefault();
+                            var batchDetails = new IRBatchSummaryDetailsBO
                             {
                                 compNoB = Convert.ToInt32(component)
                             };
-                            if (mc != null)
+                            if (defaultBatch != null)
                             {
-                                temp.SiteIdB = mc.SiteId;
-                                temp.BatchCodeB = mc.BatchCode;
+                                batchDetails.SiteIdB = defaultBatch.SiteId;
+                                batchDetails.BatchCodeB = defaultBatch.BatchCode;
                             }
-                            irBatchSummary.Add(temp);
+                            irBatchSummary.Add(batchDetails);
                         }
                         if (i == 3)
                         {
@@ -232,17 +232,17 @@ namespace Sitemaster.DataBase
                             {
                                 objColor = imp.Colour;
                             }
-                            var mc = _connection.Table<SM_BSR_BatchSummary>().Where(a => a.ProjectId == irv.projectId && a.ProductId == productIdLatest && a.CompNo == component && a.Colour == objColor && a.DefaultChecked == true && a.IsDeleted == false).FirstOrDefault();
-                            var temp = new IRBatchSummaryDetailsBO
+                            var defaultBatch = _connection.Table<SM_BSR_BatchSummary>().Where(a => a.ProjectId == irv.projectId && a.ProductId == productIdLatest && a.CompNo == component && a.Colour == objColor && a.DefaultChecked == true && a.IsDeleted == false).FirstOrDefault();
+                            var batchDetails = new IRBatchSummaryDetailsBO
                             {
                                 compNoC = Convert.ToInt32(component)
                             };
-                            if (mc != null)
+                            if (defaultBatch != null)
                             {
-                                temp.SiteIdC = mc.SiteId;
-                                temp.BatchCodeC = mc.BatchCode;
+                                batchDetails.SiteIdC = defaultBatch.SiteId;
+                                batchDetails.BatchCodeC = defaultBatch.BatchCode;
                             }
-                            irBatchSummary.Add(temp);
+                            irBatchSummary.Add(batchDetails);
                         }
                     }
                     imp.IRBatchSummary = irBatchSummary;
