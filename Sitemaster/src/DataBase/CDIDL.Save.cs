@@ -22,8 +22,8 @@ namespace Sitemaster.DataBase
                 if (cDILiveBO.CDIVesselData.VesselDataChanged)
                 {
                     var data = AutoMapper.Mapper.Map<VesselDataBO, SM_CDI_ProjectVessel>(cDILiveBO.CDIVesselData); data.Sync = 0;
-                    var dat = _connection.Table<SM_CDI_ProjectVessel>().Where(x => x.ProjectVessselId == cDILiveBO.CDIVesselData.ProjectVessselId).FirstOrDefault();
-                    if (dat == null)
+                    var existing = _connection.Table<SM_CDI_ProjectVessel>().Where(x => x.ProjectVessselId == cDILiveBO.CDIVesselData.ProjectVessselId).FirstOrDefault();
+                    if (existing == null)
                     {
                         data.MobileUpdatedDate = DateTime.UtcNow;
                         _connection.Insert(data);
@@ -31,7 +31,7 @@ namespace Sitemaster.DataBase
                     else
                     {
                         data.MobileUpdatedDate = DateTime.UtcNow;
-                        data.ProjectVessselId = dat.ProjectVessselId; data.UpdateDate = DateTime.UtcNow;
+                        data.ProjectVessselId = existing.ProjectVessselId; data.UpdateDate = DateTime.UtcNow;
                         data.UpdateId = (int)usrId;
                         _connection.Update(data);
                     }
@@ -48,27 +48,27 @@ namespace Sitemaster.DataBase
                         // and the phase lookup then matches only a row holding that id.
                         var PhaseCDILive = _connection.Table<SM_SYS_ReferenceCodes>().Where(a => a.ReferenceCode == "PHCDL" && !a.IsDeleted).Select(referen => referen.ReferenceCodeId).FirstOrDefault();
                         var subPhaseCDI = _connection.Table<SM_SYS_ReferenceCodes>().Where(a => a.ReferenceCode == "SPTSS" && !a.IsDeleted).Select(referen => referen.ReferenceCodeId).FirstOrDefault();
-                        var v = _connection.Table<SM_ProjectPhase>().Where(a => a.PhaseID == PhaseCDILive && a.SubPhaseID == subPhaseCDI && a.ProjectID == data.ProjectId && !a.IsDeleted).FirstOrDefault();
+                        var phase = _connection.Table<SM_ProjectPhase>().Where(a => a.PhaseID == PhaseCDILive && a.SubPhaseID == subPhaseCDI && a.ProjectID == data.ProjectId && !a.IsDeleted).FirstOrDefault();
                         // A phase is only ever set to done here; clearing the date later does not
                         // reopen it.
-                        if (v != null) { v.Status = true; _connection.Update(v); }
+                        if (phase != null) { phase.Status = true; _connection.Update(phase); }
 
                         // The project index copies only the actual start date; the finish date
                         // below updates the phase alone.
-                        var b = _connection.Table<SM_Mob_IndexProjects>().Where(a => a.ProjectId == data.ProjectId).FirstOrDefault();
-                        if (b != null) { b.TSStartActualDate = data.TSStartActualDate; _connection.Update(b); }
+                        var indexProject = _connection.Table<SM_Mob_IndexProjects>().Where(a => a.ProjectId == data.ProjectId).FirstOrDefault();
+                        if (indexProject != null) { indexProject.TSStartActualDate = data.TSStartActualDate; _connection.Update(indexProject); }
                     }
                     if (data.TSFinishActualDate.HasValue && data.TSFinishActualDate != Convert.ToDateTime("0001-01-01"))
                     {
                         var PhaseCDILive = _connection.Table<SM_SYS_ReferenceCodes>().Where(a => a.ReferenceCode == "PHTIP" && !a.IsDeleted).Select(referen => referen.ReferenceCodeId).FirstOrDefault();
                         var subPhaseCDI = _connection.Table<SM_SYS_ReferenceCodes>().Where(a => a.ReferenceCode == "SPTSF" && !a.IsDeleted).Select(referen => referen.ReferenceCodeId).FirstOrDefault();
-                        var v = _connection.Table<SM_ProjectPhase>().Where(a => a.PhaseID == PhaseCDILive && a.SubPhaseID == subPhaseCDI && a.ProjectID == data.ProjectId && !a.IsDeleted).FirstOrDefault();
-                        if (v != null) { v.Status = true; _connection.Update(v); }
+                        var phase = _connection.Table<SM_ProjectPhase>().Where(a => a.PhaseID == PhaseCDILive && a.SubPhaseID == subPhaseCDI && a.ProjectID == data.ProjectId && !a.IsDeleted).FirstOrDefault();
+                        if (phase != null) { phase.Status = true; _connection.Update(phase); }
                     }
                     // Phase and index rows are updated before this schedule row is saved, so they
                     // stay changed if a later step throws.
-                    var dat = _connection.Table<SM_CDI_ProjectVesselSchedule>().Where(x => x.ProjectVesselScheduleId == cDILiveBO.CDIProjectVesselScheduleBO.ProjectVesselScheduleId).FirstOrDefault();
-                    if (dat == null)
+                    var existing = _connection.Table<SM_CDI_ProjectVesselSchedule>().Where(x => x.ProjectVesselScheduleId == cDILiveBO.CDIProjectVesselScheduleBO.ProjectVesselScheduleId).FirstOrDefault();
+                    if (existing == null)
                     {
                         // CreateDate and UpdateDate use local time here, while MobileUpdatedDate
                         // is always UTC.
@@ -78,7 +78,7 @@ namespace Sitemaster.DataBase
                     }
                     else
                     {
-                        data.ProjectVesselScheduleId = dat.ProjectVesselScheduleId; data.UpdateDate = DateTime.Now;
+                        data.ProjectVesselScheduleId = existing.ProjectVesselScheduleId; data.UpdateDate = DateTime.Now;
                         data.MobileUpdatedDate = DateTime.UtcNow;
                         data.UpdateId = (int)usrId;
                         _connection.Update(data);
@@ -93,8 +93,8 @@ namespace Sitemaster.DataBase
                     {
                         data.DateOfLastUndocking = null;
                     }
-                    var dat = _connection.Table<SM_CDI_HistoryOfLastAFApplication>().Where(x => x.HistoryofLastAFId == cDILiveBO.CDIHistoryOfLastAFApplicationBOData.HistoryofLastAFId).FirstOrDefault();
-                    if (dat == null)
+                    var existing = _connection.Table<SM_CDI_HistoryOfLastAFApplication>().Where(x => x.HistoryofLastAFId == cDILiveBO.CDIHistoryOfLastAFApplicationBOData.HistoryofLastAFId).FirstOrDefault();
+                    if (existing == null)
                     {
                         data.MobileUpdatedDate = DateTime.UtcNow;
                         _connection.Insert(data);
@@ -102,7 +102,7 @@ namespace Sitemaster.DataBase
                     else
                     {
                         data.MobileUpdatedDate = DateTime.UtcNow;
-                        data.HistoryofLastAFId = dat.HistoryofLastAFId; data.UpdateDate = DateTime.Now;
+                        data.HistoryofLastAFId = existing.HistoryofLastAFId; data.UpdateDate = DateTime.Now;
                         data.UpdateId = (int)usrId;
                         _connection.Update(data);
                     }
