@@ -53,7 +53,7 @@ namespace Sitemaster.DataBase
                             isRecordUpdated = true;
 
                             var inspectionObj = Mapper.Map<SM_IR_InspectionRecords>(inspection);
-                            _connection.Update((object)inspectionObj);
+                            _connection.Update(inspectionObj);
 
                             if (inspectionObj.NonSpecCCSFlag == true)
                             {
@@ -65,30 +65,30 @@ namespace Sitemaster.DataBase
                         {
                             var inspectionObj = Mapper.Map<SM_IR_InspectionRecords>(inspection);
 
-                            long webInspectionRecordId = 0;
+                            long localInspectionRecordId = 0;
                             // Web-origin records are matched on their web id, and app-origin
                             // records on their local id. Zero means no local row exists yet.
                             if (inspectionObj.IsWebSync)
                             {
                                 var webInspectionRecord = _connection.Table<SM_IR_InspectionRecords>().Where(ir => ir.WebInspectionRecordsID == inspectionObj.WebInspectionRecordsID).FirstOrDefault();
                                 if (webInspectionRecord != null)
-                                    webInspectionRecordId = webInspectionRecord.InspectionRecordsID;
+                                    localInspectionRecordId = webInspectionRecord.InspectionRecordsID;
                             }
                             else
                             {
                                 var inspectionRecord = _connection.Table<SM_IR_InspectionRecords>().Where(ir => ir.InspectionRecordsID == inspectionObj.InspectionRecordsID).FirstOrDefault();
                                 if (inspectionRecord != null)
-                                    webInspectionRecordId = inspectionRecord.InspectionRecordsID;
+                                    localInspectionRecordId = inspectionRecord.InspectionRecordsID;
                             }
 
                             // The record exists locally and arrives deleted with Sync 3. The local
                             // copy is deleted, a data conflict is logged and the user is told that
                             // web data overrode the app.
-                            if (webInspectionRecordId > 0 && inspectionObj.Sync == 3 && (inspectionObj.IsDeleted == true))
+                            if (localInspectionRecordId > 0 && inspectionObj.Sync == 3 && (inspectionObj.IsDeleted == true))
                             {
                                 // DeleteIR and the conflict log both need the local id, not the
                                 // incoming one.
-                                inspection.InspectionRecordsID = webInspectionRecordId;
+                                inspection.InspectionRecordsID = localInspectionRecordId;
                                 irCommonDL.DeleteIR(inspection, SyncApp.OUTBOUND);
 
                                 if (inspectionObj.NonSpecCCSFlag == true)
@@ -112,11 +112,11 @@ namespace Sitemaster.DataBase
                                 inspectionObj.CompleteStatus = true;
                             }
 
-                            if (webInspectionRecordId > 0)
+                            if (localInspectionRecordId > 0)
                             {
                                 // Reusing the local id makes the update hit the existing row
                                 // instead of the incoming id.
-                                inspectionObj.InspectionRecordsID = webInspectionRecordId;
+                                inspectionObj.InspectionRecordsID = localInspectionRecordId;
                                 if (inspectionObj.IsDeleted == true)
                                 {
                                     // An existing row that arrives deleted is stored with Sync 1.
@@ -126,10 +126,10 @@ namespace Sitemaster.DataBase
                             }
                             else
                             {
-                               _connection.Insert((object)inspectionObj);
+                               _connection.Insert(inspectionObj);
                                 // The new row's local id is read on the same connection right
                                 // after the insert. Every child row below is keyed by this id.
-                                webInspectionRecordId = _connection.ExecuteScalar<long>("SELECT last_insert_rowid()");
+                                localInspectionRecordId = _connection.ExecuteScalar<long>("SELECT last_insert_rowid()");
                             }
 
                             if (inspectionObj.NonSpecCCSFlag == true)
@@ -143,9 +143,9 @@ namespace Sitemaster.DataBase
                             {
                                 // Each child list is re-keyed to the local record id before
                                 // saving. The same pattern repeats for every detail type below.
-                                findings.InspectionRecordsID = webInspectionRecordId;
+                                findings.InspectionRecordsID = localInspectionRecordId;
                             }
-                            irCommonDL.SaveFindings(findingsObj, webInspectionRecordId);
+                            irCommonDL.SaveFindings(findingsObj, localInspectionRecordId);
 
 
                             //Save Attendees
@@ -153,72 +153,72 @@ namespace Sitemaster.DataBase
 
                             foreach (var attendee in attendeesObj)
                             {
-                                attendee.InspectionRecordsID = webInspectionRecordId;
+                                attendee.InspectionRecordsID = localInspectionRecordId;
                             }
-                            irCommonDL.SaveAttendees(attendeesObj, webInspectionRecordId);
+                            irCommonDL.SaveAttendees(attendeesObj, localInspectionRecordId);
 
                             //Save Images
                             List<SM_ML_TaskMediaMapping> imagesObj = Mapper.Map<List<SM_ML_TaskMediaMapping>>(inspection.TaskMediaMapping);
 
                             foreach (var images in imagesObj)
                             {
-                                images.TaskId = webInspectionRecordId;
+                                images.TaskId = localInspectionRecordId;
                             }
-                            irCommonDL.SaveImages(imagesObj, webInspectionRecordId, 1);
+                            irCommonDL.SaveImages(imagesObj, localInspectionRecordId, 1);
 
                             //Save calibration extent
                             List<SM_IR_Steps> calibrationExtentObj = Mapper.Map<List<SM_IR_Steps>>(inspection.StepExtentInfo);
 
                             foreach (var extent in calibrationExtentObj)
                             {
-                                extent.InspectionRecordId = webInspectionRecordId;
+                                extent.InspectionRecordId = localInspectionRecordId;
                             }
-                            irCommonDL.SaveExtent(calibrationExtentObj, webInspectionRecordId);
+                            irCommonDL.SaveExtent(calibrationExtentObj, localInspectionRecordId);
 
                             //Save Additional Operation
                             List<SM_IR_AdditionalOperations> additionalOperationObj = Mapper.Map<List<SM_IR_AdditionalOperations>>(inspection.AdditionalOperationsInfo);
 
                             foreach (var additionalOperation in additionalOperationObj)
                             {
-                                additionalOperation.InspectionRecordId = webInspectionRecordId;
+                                additionalOperation.InspectionRecordId = localInspectionRecordId;
                             }
-                            irCommonDL.SaveAdditionalOperation(additionalOperationObj, webInspectionRecordId);
+                            irCommonDL.SaveAdditionalOperation(additionalOperationObj, localInspectionRecordId);
 
                             //Save Ambient Condition
                             List<SM_IR_AC_AmbientConditions> ambientConditionObj = Mapper.Map<List<SM_IR_AC_AmbientConditions>>(inspection.AmbientCondition);
 
                             foreach (var ambientCondition in ambientConditionObj)
                             {
-                                ambientCondition.InspectionRecordId = webInspectionRecordId;
+                                ambientCondition.InspectionRecordId = localInspectionRecordId;
                             }
-                            irCommonDL.SaveAmbient(ambientConditionObj, webInspectionRecordId);
+                            irCommonDL.SaveAmbient(ambientConditionObj, localInspectionRecordId);
 
                             //Save Coating Defects info
                             List<SM_IR_CoatingDefects> coatingDefectsInfoObj = Mapper.Map<List<SM_IR_CoatingDefects>>(inspection.CoatingDefectsInfo);
 
                             foreach (var coatingDefects in coatingDefectsInfoObj)
                             {
-                                coatingDefects.InspectionRecordId = webInspectionRecordId;
+                                coatingDefects.InspectionRecordId = localInspectionRecordId;
                             }
-                            irCommonDL.SaveCoatingDefectsInfo(coatingDefectsInfoObj, webInspectionRecordId);
+                            irCommonDL.SaveCoatingDefectsInfo(coatingDefectsInfoObj, localInspectionRecordId);
 
                             //Save Measurements Info
                             List<SM_IR_Measurements> measurementsInfoObj = Mapper.Map<List<SM_IR_Measurements>>(inspection.MeasurementsInfo);
 
                             foreach (var measurement in measurementsInfoObj)
                             {
-                                measurement.InspectionRecordId = webInspectionRecordId;
+                                measurement.InspectionRecordId = localInspectionRecordId;
                             }
-                            irCommonDL.SaveMeasurements(measurementsInfoObj, webInspectionRecordId);
+                            irCommonDL.SaveMeasurements(measurementsInfoObj, localInspectionRecordId);
 
                             //Save Measurements Findings Info
                             List<SM_IR_MeasurementFindings> measurementFindingsInfoObj = Mapper.Map<List<SM_IR_MeasurementFindings>>(inspection.MeasurementFindingsInfo);
 
                             foreach (var measurementFinding in measurementFindingsInfoObj)
                             {
-                                measurementFinding.InspectionRecordId = webInspectionRecordId;
+                                measurementFinding.InspectionRecordId = localInspectionRecordId;
                             }
-                            irCommonDL.SaveMeasurementsFindings(measurementFindingsInfoObj, webInspectionRecordId);
+                            irCommonDL.SaveMeasurementsFindings(measurementFindingsInfoObj, localInspectionRecordId);
 
                             //Save For DC
                             List<SM_IR_AC_DC> applyCoatsForDCObj = Mapper.Map<List<SM_IR_AC_DC>>(inspection.ApplyCoatsForDC);
@@ -233,9 +233,9 @@ namespace Sitemaster.DataBase
                                 if (irObj != null)
                                     irAcDc.IRACID = irObj.InspectionRecordsID;
                                 #endregion
-                                irAcDc.IRDCID = webInspectionRecordId;
+                                irAcDc.IRDCID = localInspectionRecordId;
                             }
-                            irCommonDL.SaveApplyCoatForDC(applyCoatsForDCObj, webInspectionRecordId);
+                            irCommonDL.SaveApplyCoatForDC(applyCoatsForDCObj, localInspectionRecordId);
                             //Save Product Info
 
                             List<SM_IR_ProductsInfo> productsInfoObj = Mapper.Map<List<SM_IR_ProductsInfo>>(inspection.ProductInfo);
@@ -245,17 +245,17 @@ namespace Sitemaster.DataBase
                             // merged in.
                             if (RCDL.GetReferenceCodeModel(inspection.TaskTypeCode.GetValueOrDefault()).ReferenceCode == "FISNP")
                             {
-                                var productInfoList = _connection.Table<SM_IR_ProductsInfo>().Where(x => x.InspectionRecordId == webInspectionRecordId).ToList();
-                                irCommonDL.DeleteProductInfo(productInfoList, webInspectionRecordId);
+                                var productInfoList = _connection.Table<SM_IR_ProductsInfo>().Where(x => x.InspectionRecordId == localInspectionRecordId).ToList();
+                                irCommonDL.DeleteProductInfo(productInfoList, localInspectionRecordId);
                             }
                             foreach (var productsInfo in productsInfoObj)
                             {
-                                productsInfo.InspectionRecordId = webInspectionRecordId;
+                                productsInfo.InspectionRecordId = localInspectionRecordId;
                                 // The web id is copied into WebProductsInfoId so the component
                                 // lookup below can find the saved product row by its web id.
                                 productsInfo.WebProductsInfoId = productsInfo.ProductsInfoId;
                             }
-                            irCommonDL.SaveProductInfo(productsInfoObj, webInspectionRecordId);
+                            irCommonDL.SaveProductInfo(productsInfoObj, localInspectionRecordId);
 
                             //Save Component Info
                             foreach (var irProdInfo in inspection.ProductInfo)
@@ -279,10 +279,10 @@ namespace Sitemaster.DataBase
 
                             foreach (var surfacePrepMethod in surfacePrepMethodObj)
                             {
-                                surfacePrepMethod.InspectionRecordId = webInspectionRecordId;
+                                surfacePrepMethod.InspectionRecordId = localInspectionRecordId;
                             }
 
-                            irCommonDL.SaveSurfacePrepSteps(surfacePrepMethodObj, webInspectionRecordId);
+                            irCommonDL.SaveSurfacePrepSteps(surfacePrepMethodObj, localInspectionRecordId);
                         }
                     }
                     isSucess = true;

@@ -43,16 +43,16 @@ namespace Sitemaster.DataBase
                 IRList = new SyncDataDL().CheckIfProductChanged(IRList, updateScreen);
 
                 // Mapper for getting all inspection record related tables required for sync
-                foreach (var AFP in IRList)
+                foreach (var inspectionRecord in IRList)
                 {
                     try
                     {
                         //Inspection Findings
-                        var InspectionFindings = _connection.Table<SM_IR_InspectionFindings>().Where(p => p.InspectionRecordsID == AFP.InspectionRecordsID).ToList();
-                        AFP.InspectionFindings = InspectionFindings;
+                        var InspectionFindings = _connection.Table<SM_IR_InspectionFindings>().Where(p => p.InspectionRecordsID == inspectionRecord.InspectionRecordsID).ToList();
+                        inspectionRecord.InspectionFindings = InspectionFindings;
 
                         //Attendess
-                        var Attendees = _connection.Table<SM_IR_Attendees>().Where(p => p.InspectionRecordsID == AFP.InspectionRecordsID).ToList();
+                        var Attendees = _connection.Table<SM_IR_Attendees>().Where(p => p.InspectionRecordsID == inspectionRecord.InspectionRecordsID).ToList();
                         // This only runs for attendees with no ProjectTSSpecsId. They get the
                         // PersonId of the project member whose lower-cased "first last" equals the
                         // signed-in user's, and the first match wins. The change is saved with
@@ -67,80 +67,80 @@ namespace Sitemaster.DataBase
                             {
                                 // A missing name part becomes an empty string. For example, a user
                                 // with no names matches a member with no names as " ".
-                                var members = projectMemberList.Where(x => x.FirstName?.ToLower() + ' ' + x.LastName?.ToLower() == sM_Mob_UserDetails.FullName?.ToLower()).FirstOrDefault();
-                                if (members != null)
+                                var matchingMember = projectMemberList.Where(x => x.FirstName?.ToLower() + ' ' + x.LastName?.ToLower() == sM_Mob_UserDetails.FullName?.ToLower()).FirstOrDefault();
+                                if (matchingMember != null)
                                 {
                                     foreach (var attendee in attndcollection)
                                     {
-                                        attendee.ProjectTSSpecsId = members.PersonId;
+                                        attendee.ProjectTSSpecsId = matchingMember.PersonId;
                                         _connection.Update(attendee);
                                     }
                                 }
                             }
                         }
-                        AFP.Attendees = Attendees;
+                        inspectionRecord.Attendees = Attendees;
 
                         // Fetching Task Media Mapping
-                        var TaskMediaMapping = _connection.Table<Models.SM_ML_TaskMediaMapping>().Where(p => p.TaskId == AFP.InspectionRecordsID && p.isDelete == false).ToList();
-                        AFP.TaskMediaMapping = TaskMediaMapping;
+                        var TaskMediaMapping = _connection.Table<Models.SM_ML_TaskMediaMapping>().Where(p => p.TaskId == inspectionRecord.InspectionRecordsID && p.isDelete == false).ToList();
+                        inspectionRecord.TaskMediaMapping = TaskMediaMapping;
 
                         // Fetching Step Extent
-                        var StepExtentInfo = _connection.Table<Models.SM_IR_Steps>().Where(p => p.InspectionRecordId == AFP.InspectionRecordsID).ToList();
-                        AFP.StepExtentInfo = StepExtentInfo;
+                        var StepExtentInfo = _connection.Table<Models.SM_IR_Steps>().Where(p => p.InspectionRecordId == inspectionRecord.InspectionRecordsID).ToList();
+                        inspectionRecord.StepExtentInfo = StepExtentInfo;
 
                         //Additional Operations
-                        var AdditionalOperationsInfo = _connection.Table<Models.SM_IR_AdditionalOperations>().Where(p => p.InspectionRecordId == AFP.InspectionRecordsID).ToList();
+                        var AdditionalOperationsInfo = _connection.Table<Models.SM_IR_AdditionalOperations>().Where(p => p.InspectionRecordId == inspectionRecord.InspectionRecordsID).ToList();
                         var RefCodes = _connection.Table<Models.SM_SYS_ReferenceCodes>().ToList();
 
                         // The join drops operations whose OperationId has no reference code. The
                         // rest are ordered by ReferenceSortOrder.
-                        AFP.AdditionalOperationsInfo = (from codeData in RefCodes
+                        inspectionRecord.AdditionalOperationsInfo = (from codeData in RefCodes
                                                         join addData in AdditionalOperationsInfo
                                                         on codeData.ReferenceCodeId equals addData.OperationId
                                                         orderby codeData.ReferenceSortOrder
                                                         select addData).ToList();
 
                         // Fetching IR AC Ambient Conditions
-                        var AmbientConditions = _connection.Table<Models.SM_IR_AC_AmbientConditions>().Where(p => p.InspectionRecordId == AFP.InspectionRecordsID).ToList();
-                        AFP.AmbientConditions = AmbientConditions;
+                        var AmbientConditions = _connection.Table<Models.SM_IR_AC_AmbientConditions>().Where(p => p.InspectionRecordId == inspectionRecord.InspectionRecordsID).ToList();
+                        inspectionRecord.AmbientConditions = AmbientConditions;
 
                         // Fetching SM_IR_CoatingDefects
-                        var CoatingDefectsInfo = _connection.Table<Models.SM_IR_CoatingDefects>().Where(p => p.InspectionRecordId == AFP.InspectionRecordsID).ToList();
-                        AFP.CoatingDefectsInfo = CoatingDefectsInfo;
+                        var CoatingDefectsInfo = _connection.Table<Models.SM_IR_CoatingDefects>().Where(p => p.InspectionRecordId == inspectionRecord.InspectionRecordsID).ToList();
+                        inspectionRecord.CoatingDefectsInfo = CoatingDefectsInfo;
 
                         // Fetching SM_IR_Measurements
-                        var MeasurementsInfo = _connection.Table<SM_IR_Measurements>().Where(x => x.InspectionRecordId == AFP.InspectionRecordsID).ToList();
-                        AFP.MeasurementsInfo = MeasurementsInfo;
+                        var MeasurementsInfo = _connection.Table<SM_IR_Measurements>().Where(x => x.InspectionRecordId == inspectionRecord.InspectionRecordsID).ToList();
+                        inspectionRecord.MeasurementsInfo = MeasurementsInfo;
 
                         // Fetching SM_IR_MeasurementFindings
-                        var MeasurementFindingsInfo = _connection.Table<SM_IR_MeasurementFindings>().Where(x => x.InspectionRecordId == AFP.InspectionRecordsID).ToList();
-                        AFP.MeasurementFindingsInfo = MeasurementFindingsInfo;
+                        var MeasurementFindingsInfo = _connection.Table<SM_IR_MeasurementFindings>().Where(x => x.InspectionRecordId == inspectionRecord.InspectionRecordsID).ToList();
+                        inspectionRecord.MeasurementFindingsInfo = MeasurementFindingsInfo;
 
                         // Fetching Products Info
-                        var ProductsInfo = _connection.Table<SM_IR_ProductsInfo>().Where(x => x.InspectionRecordId == AFP.InspectionRecordsID && x.IsDeleted == false).ToList();
+                        var ProductsInfo = _connection.Table<SM_IR_ProductsInfo>().Where(x => x.InspectionRecordId == inspectionRecord.InspectionRecordsID && x.IsDeleted == false).ToList();
                         if (ProductsInfo != null)
                         {
                             foreach (var data in ProductsInfo)
                             {
                                 // Coats are matched on both the record and the product, so a coat
                                 // never attaches to another record's product.
-                                var AdditionalCoatsList = _connection.Table<Models.SM_IR_AdditionalCoats>().Where(p => p.InspectionRecordsID == AFP.InspectionRecordsID && p.ProductsInfoId == data.ProductsInfoId).ToList();
+                                var AdditionalCoatsList = _connection.Table<Models.SM_IR_AdditionalCoats>().Where(p => p.InspectionRecordsID == inspectionRecord.InspectionRecordsID && p.ProductsInfoId == data.ProductsInfoId).ToList();
                                 data.AdditionalCoats = AdditionalCoatsList;
                             }
                         }
-                        AFP.ProductsInfo = ProductsInfo;
+                        inspectionRecord.ProductsInfo = ProductsInfo;
 
                         // Fetching SM_IR_SurfacePreparation
-                        var SurfacePrepMethodsInfo = _connection.Table<SM_IR_SurfacePreparation>().Where(x => x.InspectionRecordId == AFP.InspectionRecordsID).ToList();
-                        AFP.SurfacePrepMethodsInfo = SurfacePrepMethodsInfo;
+                        var SurfacePrepMethodsInfo = _connection.Table<SM_IR_SurfacePreparation>().Where(x => x.InspectionRecordId == inspectionRecord.InspectionRecordsID).ToList();
+                        inspectionRecord.SurfacePrepMethodsInfo = SurfacePrepMethodsInfo;
 
                         // Fetching SM_IR_AC_DC for DC
-                        var AC_DCs = _connection.Table<SM_IR_AC_DC>().Where(x => x.IRDCID == AFP.InspectionRecordsID).ToList();
-                        AFP.AC_DCs = AC_DCs;
+                        var AC_DCs = _connection.Table<SM_IR_AC_DC>().Where(x => x.IRDCID == inspectionRecord.InspectionRecordsID).ToList();
+                        inspectionRecord.AC_DCs = AC_DCs;
 
                         // Image validation
-                        if (AFP.IRLLVImageId is 0)
-                            AFP.IRLLVImageId = null;
+                        if (inspectionRecord.IRLLVImageId is 0)
+                            inspectionRecord.IRLLVImageId = null;
 
                     }
                     catch (Exception e)
@@ -187,10 +187,10 @@ namespace Sitemaster.DataBase
                                 // matches, the local id is sent unchanged.
                                 if (component.BatchId.HasValue == true)
                                 {
-                                    var web = _connection.Table<Models.DBModels.SM_BSR_BatchSummary>().Where(x => x.BatchId == component.BatchId).FirstOrDefault();
-                                    if (web != null)
+                                    var batchSummary = _connection.Table<Models.DBModels.SM_BSR_BatchSummary>().Where(x => x.BatchId == component.BatchId).FirstOrDefault();
+                                    if (batchSummary != null)
                                     {
-                                        component.BatchId = web.WebBatchId;
+                                        component.BatchId = batchSummary.WebBatchId;
                                     }
                                 }
                             }
