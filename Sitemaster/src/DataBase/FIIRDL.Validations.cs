@@ -28,7 +28,7 @@ namespace Sitemaster.DataBase {
 					var position = sp.Position;
 					var subposition = sp.SubPosition1;
 
-					var subposition1 = sp.SubPosition1Freetext;
+					var subpositionFreetext = sp.SubPosition1Freetext;
 					var groupsid = sp.PositionalGroup;
 					if (subposition != null) {
 						// A sub-position's own ConditionImmersed takes priority. The main position
@@ -45,14 +45,14 @@ namespace Sitemaster.DataBase {
 								immersiongroup = false;
 							}
 						}
-					} else if (subposition1 != null) {
-						var ss = _connection.Table<SM_SYS_ReferenceCodes>().Where(a => a.ReferenceCodeId == groupsid && a.IsDeleted == false).ToList().Select(referen => referen)
+					} else if (subpositionFreetext != null) {
+						var groupCode = _connection.Table<SM_SYS_ReferenceCodes>().Where(a => a.ReferenceCodeId == groupsid && a.IsDeleted == false).ToList().Select(referen => referen)
 							.Select(a => a.ReferenceCode).FirstOrDefault();
 
 						if (position != null) {
 							// With free-text sub-position, only groups SPGHU and SPGCH inherit
 							// immersion from the position. Every other group is not immersed.
-							if (ss == "SPGHU" || ss == "SPGCH") {
+							if (groupCode == "SPGHU" || groupCode == "SPGCH") {
 								immersiongroup = _connection.Table<SM_SYS_SystemPositionsCodes>().Where(a => a.ReferenceCodeId == position && a.IsDeleted == false).ToList()
 									.Select(sysposcodes => sysposcodes).Select(a => a.ConditionImmersed).First();
 								if (immersiongroup == null) {
