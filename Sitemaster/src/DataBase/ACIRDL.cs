@@ -123,7 +123,7 @@ namespace Sitemaster.DataBase
                                     LossFactor = MSC.Loss,
                                     ThinnerNo = ProThin1 != null ? ProThin1.ThinnerNo : string.Empty,
                                     SSMainSystemCoatsId = MSC.IRCoatsId,
-                                    RecommVolume = (((MP.VolumeSolids * 10) / MSC.DFT) * ((1 / 1) - ((MSC.Loss) / 100))),
+                                    RecommVolume = (((MP.VolumeSolids * 10) / MSC.DFT) * (1 - ((MSC.Loss) / 100))),
                                     Note = MCS.Notes,
                                     InspectionProgress = PreviousInspectionProgress,
                                     InspectionProgressAC = ACInspectionProgress,
@@ -178,26 +178,26 @@ namespace Sitemaster.DataBase
 
                                 // Only batches marked default, not deleted and in this project are
                                 // used. Colour is compared without regard to case.
-                                var ir = DBHelper._connection.Table<SM_BSR_BatchSummary>().Where(a => a.ProductId == ProductIDLatest && (a.Colour.ToUpper()) == (objColor.ToUpper()) && a.CompNo == compNo && a.DefaultChecked == true && a.IsDeleted == false && a.ProjectId == projectID).ToList().Select(batchSummary => batchSummary).ToList();
+                                var defaultBatches = DBHelper._connection.Table<SM_BSR_BatchSummary>().Where(a => a.ProductId == ProductIDLatest && (a.Colour.ToUpper()) == (objColor.ToUpper()) && a.CompNo == compNo && a.DefaultChecked == true && a.IsDeleted == false && a.ProjectId == projectID).ToList().Select(batchSummary => batchSummary).ToList();
 
-                                if (ir.Count > 0)
+                                if (defaultBatches.Count > 0)
                                 {
                                     var refpos = coatCompTypeLst.Where(x => x.ReferenceCodeId == compNo).Select(x => x.ReferenceSortOrder).FirstOrDefault();
                                     List<BatchSummaryBO> batchsummarybo = new List<BatchSummaryBO>();
-                                    for (int i = 0; i < ir.Count; i++)
+                                    for (int i = 0; i < defaultBatches.Count; i++)
                                     {
                                         BatchSummaryBO batchsummaryboval = new BatchSummaryBO();
-                                        batchsummaryboval.ProductId = ir[i].ProductId;
-                                        batchsummaryboval.BatchId = ir[i].BatchId;
-                                        batchsummaryboval.SiteId = ir[i].SiteId;
-                                        batchsummaryboval.BatchCode = ir[i].BatchCode;
+                                        batchsummaryboval.ProductId = defaultBatches[i].ProductId;
+                                        batchsummaryboval.BatchId = defaultBatches[i].BatchId;
+                                        batchsummaryboval.SiteId = defaultBatches[i].SiteId;
+                                        batchsummaryboval.BatchCode = defaultBatches[i].BatchCode;
                                         // CompNo holds the component's reference code id, not its
                                         // position j.
                                         batchsummaryboval.CompNo = Convert.ToInt32(compNo);
-                                        batchsummaryboval.Colour = ir[i].Colour;
-                                        batchsummaryboval.ThinnerId = ir[i].ThinnerId;
-                                        batchsummaryboval.UsedInIR = ir[i].UsedInIR;
-                                        batchsummaryboval.UsedInBSR = ir[i].UsedInBSR;
+                                        batchsummaryboval.Colour = defaultBatches[i].Colour;
+                                        batchsummaryboval.ThinnerId = defaultBatches[i].ThinnerId;
+                                        batchsummaryboval.UsedInIR = defaultBatches[i].UsedInIR;
+                                        batchsummaryboval.UsedInBSR = defaultBatches[i].UsedInBSR;
                                         batchsummarybo.Add(batchsummaryboval);
                                     }
                                     // Batches from every component pass are appended to one list
@@ -301,26 +301,26 @@ namespace Sitemaster.DataBase
                 {
                     // Saved rows are matched by product id, and the first saved row per product
                     // wins.
-                    var prodInfoAlmirah = IRProdLst.Where(x => x.Productid == prod.Productid).FirstOrDefault();
-                    if (prodInfoAlmirah != null)
+                    var savedProdInfo = IRProdLst.Where(x => x.Productid == prod.Productid).FirstOrDefault();
+                    if (savedProdInfo != null)
                     {
-                        var refAtorder = RCDL.GetReferenceCodeModel(prodInfoAlmirah.ActualExtent.GetValueOrDefault());
-                        prod.ActualExtent = prodInfoAlmirah.ActualExtent;
-                        if (refAtorder != null)
+                        var actualExtentCode = RCDL.GetReferenceCodeModel(savedProdInfo.ActualExtent.GetValueOrDefault());
+                        prod.ActualExtent = savedProdInfo.ActualExtent;
+                        if (actualExtentCode != null)
                         {
-                            prod.ActualValueOfExtent = refAtorder.Value;
+                            prod.ActualValueOfExtent = actualExtentCode.Value;
                         }
-                        prod.ActualThinning = prodInfoAlmirah.ActualThinning;
+                        prod.ActualThinning = savedProdInfo.ActualThinning;
                         // Saved loss factor and recommended volume replace the computed ones.
-                        prod.LossFactor = prodInfoAlmirah.LossFactor;
-                        prod.ActualVolume = prodInfoAlmirah.ActualVolume;
-                        prod.InspectionRecordId = prodInfoAlmirah.InspectionRecordId;
-                        prod.recommVolume = prodInfoAlmirah.RecommVolume;
-                        prod.RecomExtent = prodInfoAlmirah.RecomExtent;
-                        prod.OtherRecomExtent = prodInfoAlmirah.OtherRecomExtent;
-                        prod.ProductsInfoId = prodInfoAlmirah.ProductsInfoId;
-                        prod.OtherExtent = prodInfoAlmirah.OtherActualExtent;
-                        prod.DryingAvgSurfaceTemp = prodInfoAlmirah.DryingAvgSurfaceTemp;
+                        prod.LossFactor = savedProdInfo.LossFactor;
+                        prod.ActualVolume = savedProdInfo.ActualVolume;
+                        prod.InspectionRecordId = savedProdInfo.InspectionRecordId;
+                        prod.recommVolume = savedProdInfo.RecommVolume;
+                        prod.RecomExtent = savedProdInfo.RecomExtent;
+                        prod.OtherRecomExtent = savedProdInfo.OtherRecomExtent;
+                        prod.ProductsInfoId = savedProdInfo.ProductsInfoId;
+                        prod.OtherExtent = savedProdInfo.OtherActualExtent;
+                        prod.DryingAvgSurfaceTemp = savedProdInfo.DryingAvgSurfaceTemp;
                         // Default batches are dropped for products already saved on the record.
                         prod.batchSummaryBOs = null;
                     }
