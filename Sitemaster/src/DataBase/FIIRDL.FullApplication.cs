@@ -21,7 +21,7 @@ namespace Sitemaster.DataBase
             try
             {
                 //To create the records of table have fetched for the specific project
-                List<SM_IR_InspectionRecords> Temp_SM_IR_InspectionRecords = _connection.Table<SM_IR_InspectionRecords>().Where
+                List<SM_IR_InspectionRecords> progressedRecords = _connection.Table<SM_IR_InspectionRecords>().Where
                     (a => a.ProjectId == projectid &&
                         a.IsDeleted == false &&
                         a.WorkstepProgressed == true &&
@@ -73,10 +73,10 @@ namespace Sitemaster.DataBase
                             // 11:15 on the inspection day. A record with no InspectionDate gets
                             // today's date with NAFlag set, so it never counts toward the latest
                             // date.
-                            List<InspectionDateList> InspectionDateList1 = new List<InspectionDateList>();
+                            List<InspectionDateList> mapInspectionDates = new List<InspectionDateList>();
 
                             // Linq to obj is throwing error while using the various DB fields- so we fetch the values in a temp obj
-                            InspectionDateList1 = Temp_SM_IR_InspectionRecords.Where(a => (a.HullMapId == rowMap || a.IRLLVImageId == rowMap)
+                            mapInspectionDates = progressedRecords.Where(a => (a.HullMapId == rowMap || a.IRLLVImageId == rowMap)
                                                           && a.TaskTypeCode == lastACReferenceTaskTypeCode)
                                                     .Select(ir => new InspectionDateList
                                                     {
@@ -84,12 +84,12 @@ namespace Sitemaster.DataBase
                                                         NAFlag = ir.InspectionDate == null ? true : false
                                                     }).ToList();
 
-                            InspectionDateList.AddRange(InspectionDateList1);
+                            InspectionDateList.AddRange(mapInspectionDates);
                         }
                     }
                     else
                     {
-                        InspectionDateList = Temp_SM_IR_InspectionRecords.Where(a => a.TaskTypeCode == lastACReferenceTaskTypeCode)
+                        InspectionDateList = progressedRecords.Where(a => a.TaskTypeCode == lastACReferenceTaskTypeCode)
                                                                 .Select(ir => new InspectionDateList
                                                                 {
                                                                     InspectionDate = ir.InspectionDate == null ? DateTime.Today.Date : ir.InspectionDate.Value.Date.AddHours(Convert.ToDouble((ir.StartTime == null ? 0 : ir.StartTime.Value.Hours) + (ir.Duration == null ? 0 : ir.Duration.Value.Hours))).AddMinutes(Convert.ToDouble((ir.StartTime == null ? 0 : ir.StartTime.Value.Minutes) + (ir.Duration == null ? 0 : ir.Duration.Value.Minutes))),
@@ -113,10 +113,10 @@ namespace Sitemaster.DataBase
 
                         foreach (Int64 rowMap in zoneList)
                         {
-                            List<InspectionDateList> InspectionDateList1 = new List<InspectionDateList>();
+                            List<InspectionDateList> mapInspectionDates = new List<InspectionDateList>();
 
                             // Linq to obj is throwing error while using the various DB fields- so we fetch the values in a temp obj
-                            InspectionDateList1 = Temp_SM_IR_InspectionRecords.Where(a => (a.HullMapId == rowMap || a.IRLLVImageId == rowMap)
+                            mapInspectionDates = progressedRecords.Where(a => (a.HullMapId == rowMap || a.IRLLVImageId == rowMap)
                                                     && a.TaskTypeCode == lastACReferenceTaskTypeCode
                                                     && a.CreatedDate >= createDate)
                                             .Select(ir => new InspectionDateList
@@ -125,12 +125,12 @@ namespace Sitemaster.DataBase
                                                 NAFlag = ir.InspectionDate == null ? true : false
                                             }).ToList();
 
-                            InspectionDateList.AddRange(InspectionDateList1);
+                            InspectionDateList.AddRange(mapInspectionDates);
                         }
                     }
                     else
                     {
-                        InspectionDateList = Temp_SM_IR_InspectionRecords.Where(a => a.TaskTypeCode == lastACReferenceTaskTypeCode
+                        InspectionDateList = progressedRecords.Where(a => a.TaskTypeCode == lastACReferenceTaskTypeCode
                                                                                 && a.CreatedDate >= createDate)
                                                                     .Select(ir => new InspectionDateList
                                                                     {

@@ -306,9 +306,10 @@ namespace Sitemaster.DataBase
                             }
                         }
 
-                        // emi numbers this product's ambient rows from 1 in messages. Id = emi - 1
-                        // is the row's position among them, not its index in IR.AmbientCondition.
-                        int emi = 0;
+                        // ambientRowNo numbers this product's ambient rows from 1 in messages.
+                        // Id = ambientRowNo - 1 is the row's position among them, not its index in
+                        // IR.AmbientCondition.
+                        int ambientRowNo = 0;
                         if (IR.AmbientCondition != null && IR.AmbientCondition.Count > 0)
                         {
 
@@ -316,7 +317,7 @@ namespace Sitemaster.DataBase
                             {
                                 if (objAmb.ProductId == item.productid)
                                 {
-                                    emi = emi + 1;
+                                    ambientRowNo = ambientRowNo + 1;
                                     // Humidity, steel temperature and delta temperature are
                                     // required only once both dry and wet bulb readings are
                                     // present. A row with one bulb reading skips these checks.
@@ -328,10 +329,10 @@ namespace Sitemaster.DataBase
                                             {
                                                 lstexceptions.Add(new ErrorMessage
                                                 {
-                                                    Text = string.Format("{0} {1} {2}", ResourceConstants.IRAmbientMsg, emi, ResourceConstants.IRAMbRelHumitityMsg),
+                                                    Text = string.Format("{0} {1} {2}", ResourceConstants.IRAmbientMsg, ambientRowNo, ResourceConstants.IRAMbRelHumitityMsg),
                                                     TabTypeText = AppResources.ReworkSystem,
                                                     InspectionType = "FINAL",
-                                                    Id = emi - 1,
+                                                    Id = ambientRowNo - 1,
                                                     AmbientErrorId = objAmb.AmbientConditionsid,
                                                     ModelProperty = "RelHumidity",
                                                     ParentId = productCol.IndexOf(item),
@@ -343,10 +344,10 @@ namespace Sitemaster.DataBase
                                                 {
                                                     lstexceptions.Add(new ErrorMessage
                                                     {
-                                                        Text = string.Format("{0} {1} {2}", ResourceConstants.IRAmbientMsg, emi, ResourceConstants.IRAMbvalidRelHumitityMsg),
+                                                        Text = string.Format("{0} {1} {2}", ResourceConstants.IRAmbientMsg, ambientRowNo, ResourceConstants.IRAMbvalidRelHumitityMsg),
                                                         TabTypeText = AppResources.ReworkSystem,
                                                         InspectionType = "FINAL",
-                                                        Id = emi - 1,
+                                                        Id = ambientRowNo - 1,
                                                         AmbientErrorId = objAmb.AmbientConditionsid,
                                                         ModelProperty = "RelHumidity",
                                                         ParentId = productCol.IndexOf(item),
@@ -363,10 +364,10 @@ namespace Sitemaster.DataBase
                                                 {
                                                     lstexceptions.Add(new ErrorMessage
                                                     {
-                                                        Text = string.Format("{0} {1}", ResourceConstants.IRWetBulpTempMsg, emi),
+                                                        Text = string.Format("{0} {1}", ResourceConstants.IRWetBulpTempMsg, ambientRowNo),
                                                         TabTypeText = AppResources.ReworkSystem,
                                                         InspectionType = "FINAL",
-                                                        Id = emi - 1,
+                                                        Id = ambientRowNo - 1,
                                                         AmbientErrorId = objAmb.AmbientConditionsid,
                                                         ModelProperty = "WetBulbTemp",
                                                         ParentId = productCol.IndexOf(item),
@@ -378,10 +379,10 @@ namespace Sitemaster.DataBase
                                             {
                                                 lstexceptions.Add(new ErrorMessage
                                                 {
-                                                    Text = string.Format("{0} {1} {2}", ResourceConstants.IRAmbientMsg, emi, ResourceConstants.IRAmbtempMsg),
+                                                    Text = string.Format("{0} {1} {2}", ResourceConstants.IRAmbientMsg, ambientRowNo, ResourceConstants.IRAmbtempMsg),
                                                     TabTypeText = AppResources.ReworkSystem,
                                                     InspectionType = "FINAL",
-                                                    Id = emi - 1,
+                                                    Id = ambientRowNo - 1,
                                                     AmbientErrorId = objAmb.AmbientConditionsid,
                                                     ModelProperty = "SteelTemp",
                                                     ParentId = productCol.IndexOf(item),
@@ -392,10 +393,10 @@ namespace Sitemaster.DataBase
                                             {
                                                 lstexceptions.Add(new ErrorMessage
                                                 {
-                                                    Text = string.Format("{0} {1} {2}", ResourceConstants.IRAmbientMsg, emi, ResourceConstants.IRAmbDeltaTempMsg),
+                                                    Text = string.Format("{0} {1} {2}", ResourceConstants.IRAmbientMsg, ambientRowNo, ResourceConstants.IRAmbDeltaTempMsg),
                                                     TabTypeText = AppResources.ReworkSystem,
                                                     InspectionType = "FINAL",
-                                                    Id = emi - 1,
+                                                    Id = ambientRowNo - 1,
                                                     AmbientErrorId = objAmb.AmbientConditionsid,
                                                     ModelProperty = "DeltaTemp",
                                                     ParentId = productCol.IndexOf(item),
@@ -422,10 +423,10 @@ namespace Sitemaster.DataBase
                                         {
                                             lstexceptions.Add(new ErrorMessage
                                             {
-                                                Text = string.Format("{0} {1} {2}", ResourceConstants.IRAmbientMsg, emi, ResourceConstants.IRAmbTime),
+                                                Text = string.Format("{0} {1} {2}", ResourceConstants.IRAmbientMsg, ambientRowNo, ResourceConstants.IRAmbTime),
                                                 TabTypeText = AppResources.ReworkSystem,
                                                 InspectionType = "FINAL",
-                                                Id = emi - 1,
+                                                Id = ambientRowNo - 1,
                                                 AmbientErrorId = objAmb.AmbientConditionsid,
                                                 ModelProperty = "FI_Amb_HrsMins",
                                                 ParentId = productCol.IndexOf(item),
