@@ -87,7 +87,7 @@ namespace Sitemaster.DataBase
                     // The step with the highest progress sets both flags of the box.
                     // OrderByDescending is stable, so on a tie the first step in list order wins.
                     // No steps leaves both flags false.
-                    var ObjTemp = GetWorkSteps(projectID, obj.IrSysPosId).OrderByDescending(x => x.ProgressPercentage).FirstOrDefault();
+                    var topWorkStep = GetWorkSteps(projectID, obj.IrSysPosId).OrderByDescending(x => x.ProgressPercentage).FirstOrDefault();
 
                     // These are minor-system task codes not yet progressed for this position. For
                     // 4 codes [a,b,c,d], the RemoveRange below leaves [a,c,d]; 1 code stays as is.
@@ -100,8 +100,8 @@ namespace Sitemaster.DataBase
                     // The result follows the order of the reference code table, not the order of
                     // taskTypeCodes.
                     var TopWorkSteps = _connection.Table<SM_SYS_ReferenceCodes>().Where(x => taskTypeCodes.Contains(x.ReferenceCodeId)).ToList();
-                    SWPBObj.IsExclamation = ObjTemp != null ? ObjTemp.IsExclamation : false;
-                    SWPBObj.IsRedDot = ObjTemp != null ? ObjTemp.IsRedDot : false;
+                    SWPBObj.IsExclamation = topWorkStep != null ? topWorkStep.IsExclamation : false;
+                    SWPBObj.IsRedDot = topWorkStep != null ? topWorkStep.IsRedDot : false;
 
                     foreach (SM_SYS_ReferenceCodes item in TopWorkSteps)
                     {
@@ -154,14 +154,14 @@ namespace Sitemaster.DataBase
 
                 var _taskTypes = _connection.Table<SM_IR_TaskTypeCodes_MinorSystems>().Where(x => taskTypeList.Contains(x.ReferenceCodeId)).ToList();
 
-                var _info = _connection.Table<SM_IR_InspectionRecords>().Where(x => x.ProjectId == projectId && x.IsDeleted == false && x.SSISystemPositionId == systemPositionId && x.WorkstepProgressed == true).ToList();
+                var progressedRecords = _connection.Table<SM_IR_InspectionRecords>().Where(x => x.ProjectId == projectId && x.IsDeleted == false && x.SSISystemPositionId == systemPositionId && x.WorkstepProgressed == true).ToList();
 
 
                 // This is a left join. Each task type yields exactly one step, however many
                 // progressed records share its code. A null TaskTypeName throws here and ends in
                 // the catch.
                 _WorkSteps = (from taskTypes in _taskTypes
-                              join info in _info on taskTypes.ReferenceCodeId equals info.TaskTypeCode into infos
+                              join info in progressedRecords on taskTypes.ReferenceCodeId equals info.TaskTypeCode into infos
                               from infoItem in infos.Take(1).DefaultIfEmpty()
                               select new WorkSteps()
                               {
@@ -175,15 +175,15 @@ namespace Sitemaster.DataBase
                 {
                     // When several records share a task code, only the first supplies progress and
                     // flags. Steps with no record keep progress 0 and both flags false.
-                    var _temp = _info.Where(x => x.TaskTypeCode == obj.TaskTypeCode).FirstOrDefault();
+                    var record = progressedRecords.Where(x => x.TaskTypeCode == obj.TaskTypeCode).FirstOrDefault();
 
-                    if (_temp != null)
+                    if (record != null)
                     {
                         // A boxed null converts to 0 or false. Text that is not a number or
                         // boolean throws and empties the whole result.
-                        obj.ProgressPercentage = Convert.ToDecimal(_temp.InspectionProgress);
-                        obj.IsExclamation = Convert.ToBoolean(_temp.ExclamationStatus);
-                        obj.IsRedDot = Convert.ToBoolean(_temp.PhotoObligatoryStatusMobile);
+                        obj.ProgressPercentage = Convert.ToDecimal(record.InspectionProgress);
+                        obj.IsExclamation = Convert.ToBoolean(record.ExclamationStatus);
+                        obj.IsRedDot = Convert.ToBoolean(record.PhotoObligatoryStatusMobile);
 
                     }
 
@@ -225,8 +225,8 @@ namespace Sitemaster.DataBase
                 var _taskTypes = _connection.Table<SM_IR_TaskTypeCodes_MinorSystems>().Where(x => taskTypeList.Contains(x.ReferenceCodeId)).Select(x => Convert.ToInt32(x.ReferenceCodeId)).ToList();
 
 
-                var _info = _connection.Table<SM_IR_InspectionRecords>().Where(x => x.ProjectId == projectID && x.IsDeleted == false && x.SSISystemPositionId == SystemId && x.WorkstepProgressed == true).ToList();
-                data = _info.Where(a => _taskTypes.Contains(Convert.ToInt32(a.TaskTypeCode))).Select(a => a.InspectionRecordsID).ToList();
+                var progressedRecords = _connection.Table<SM_IR_InspectionRecords>().Where(x => x.ProjectId == projectID && x.IsDeleted == false && x.SSISystemPositionId == SystemId && x.WorkstepProgressed == true).ToList();
+                data = progressedRecords.Where(a => _taskTypes.Contains(Convert.ToInt32(a.TaskTypeCode))).Select(a => a.InspectionRecordsID).ToList();
 
                 var items = _connection.Table<SM_IR_InspectionRecords>().Where(x => x.ProjectId == projectID && data.Contains(x.InspectionRecordsID)).ToList();
 
