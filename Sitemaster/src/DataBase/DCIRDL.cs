@@ -22,7 +22,7 @@ namespace Sitemaster.DataBase
                 long hullmapOrImageId = inspectionData.HullMapId != null && inspectionData.HullMapId != 0 ? inspectionData.HullMapId ?? 0 : inspectionData.IRLLVImageId != null && inspectionData.IRLLVImageId != 0 ? inspectionData.IRLLVImageId ?? 0 : 0;
                 // A missing record, or a null SSISystemPositionId, throws here and ends in the
                 // catch below.
-                List<BELRANIXProductsInfoBO> siteSpecDatatemp = GetSiteSpecDataForDryCoat(inspectionData.ProjectId, inspectionData.SSISystemPositionId.Value, hullmapOrImageId, Convert.ToInt32(inspectionData.TaskTypeCode), inspectionRecordId);
+                List<BELRANIXProductsInfoBO> siteSpecData = GetSiteSpecDataForDryCoat(inspectionData.ProjectId, inspectionData.SSISystemPositionId.Value, hullmapOrImageId, Convert.ToInt32(inspectionData.TaskTypeCode), inspectionRecordId);
 
                 var productsInfo = (from x in _connection.Table<SM_IR_ProductsInfo>()
                                     where x.InspectionRecordId == inspectionRecordId && x.IsDeleted == false
@@ -30,7 +30,7 @@ namespace Sitemaster.DataBase
 
                 // The site spec list is what gets returned. "SC" items pass through unchanged, and
                 // products with no saved row keep their spec values.
-                foreach (BELRANIXProductsInfoBO prodInfo in siteSpecDatatemp.Where(x => x.CoatType != "SC"))
+                foreach (BELRANIXProductsInfoBO prodInfo in siteSpecData.Where(x => x.CoatType != "SC"))
                 {
                     // Only the first non-deleted saved row per product is used.
                     var data = (from x in productsInfo
@@ -54,7 +54,7 @@ namespace Sitemaster.DataBase
                     }
                 }
 
-                return siteSpecDatatemp;
+                return siteSpecData;
             }
             catch (Exception e)
             {
