@@ -17,11 +17,10 @@ namespace Sitemaster.DataBase
         private static List<Models.HLVLLVHullMapBO> GetNextInspectionList(List<Models.HLVLLVHullMapBO> hLVLLVHullMaps, long PositionID, long projectid)
         {
             var IrSysPosId = 0L;
-            var OpGuideRefId = 21;
+            var opGuideSequence = 21;
             List<Models.SM_SYS_ReferenceCodes> NextInspectionList = new List<SM_SYS_ReferenceCodes>();
-            // This holds a task sequence, not a reference id. It is 21 when a task type with that
-            // sequence exists, else 0, and is later looked up as a sequence.
-            var OpGuideRefID = DBHelper._connection.Table<SM_IR_TaskTypeCodes>().Where(a => a.TaskSequence == OpGuideRefId).Select(a => a.TaskSequence).ToList().FirstOrDefault();
+            // 21 when a task type with that sequence exists, else 0.
+            var OpGuideTaskSequence = DBHelper._connection.Table<SM_IR_TaskTypeCodes>().Where(a => a.TaskSequence == opGuideSequence).Select(a => a.TaskSequence).ToList().FirstOrDefault();
 
             long lastTaskSequence = 0;
             bool isAFPReq = false;
@@ -167,7 +166,7 @@ namespace Sitemaster.DataBase
                             if (zoneTaskRefCode != 0)
                             {
                                 // At the last coating step, the next step is the one at sequence
-                                // OpGuideRefID rather than sequence + 1.
+                                // OpGuideTaskSequence rather than sequence + 1.
                                 if (zoneTaskSeq != lastTaskSequence)
                                 {
                                     if (!DBHelper._connection.Table<SM_SYS_ReferenceCodes>().Where(x => x.ReferenceCodeId == zoneTaskRefCode).FirstOrDefault().ReferenceCode.Equals("FISNP"))
@@ -178,7 +177,7 @@ namespace Sitemaster.DataBase
                                 }
                                 else
                                 {
-                                    var nextTaskSeq = GetTaskTypeRefCode(OpGuideRefID);
+                                    var nextTaskSeq = GetTaskTypeRefCode(OpGuideTaskSequence);
                                     NextInspectionList.Add(RCDL.GetReferenceCodeModel(nextTaskSeq.ReferenceCodeId));
                                 }
                             }

@@ -165,7 +165,7 @@ namespace Sitemaster.DataBase
         /// </summary>
         public static List<BELRANIXTankLLVBO> GetCheckBoxEnabledStatusForTanks(List<BELRANIXTankLLVBO> lLVTankMaps, List<MultizoneBO> multizones)
         {
-            List<SM_SYS_ReferenceCodes> temp_nextInspList = GetNextInspectionListTanks(lLVTankMaps, multizones);
+            List<SM_SYS_ReferenceCodes> commonSteps = GetNextInspectionListTanks(lLVTankMaps, multizones);
             foreach (var item in lLVTankMaps)
             {
                 if (multizones.Count == 0)
@@ -174,7 +174,7 @@ namespace Sitemaster.DataBase
                 }
                 else
                 {
-                    item.IsEnabled = item.NextInspectionList != null && temp_nextInspList.Any(step => item.NextInspectionList.Any(x => x.ReferenceCodeId == step.ReferenceCodeId));
+                    item.IsEnabled = item.NextInspectionList != null && commonSteps.Any(step => item.NextInspectionList.Any(x => x.ReferenceCodeId == step.ReferenceCodeId));
                 }
             }
             return lLVTankMaps;

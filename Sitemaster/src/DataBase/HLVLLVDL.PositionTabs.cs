@@ -67,7 +67,7 @@ namespace Sitemaster.DataBase
             GetMainPositionMessageBO match = new GetMainPositionMessageBO();
             match.projectId = projectId;
             List<SM_SS_SystemPositions> data;
-            List<SM_SS_SystemPositions> data1 = new List<SM_SS_SystemPositions>();
+            List<SM_SS_SystemPositions> tabData = new List<SM_SS_SystemPositions>();
             data = HLVMainPosition(match.projectId, positionGroup);
 
 
@@ -76,29 +76,29 @@ namespace Sitemaster.DataBase
 
             var irdata = _connection.Table<SM_IR_InspectionRecords>().Where(x => x.ProjectId == match.projectId).ToList();
 
-            var data11 = data.Where(x => x.IsDeleted == false).ToList();
+            var liveData = data.Where(x => x.IsDeleted == false).ToList();
 
             if (deletedData.Count() > 0)
             {
                 // When any such rows exist, data becomes only the ones with qualifying inspection
-                // records, and the live rows from HLVMainPosition come from data11.
+                // records, and the live rows from HLVMainPosition come from liveData.
                 data = GetSystemIRPositions(deletedData.Where(x => x.IsDeleted).ToList(), match.projectId);
             }
 
-            if (data11.Count() > 0)
+            if (liveData.Count() > 0)
             {
-                data1 = data11;
+                tabData = liveData;
             }
 
 
             foreach (var position in data)
             {
-                data1.Add(position);
+                tabData.Add(position);
             }
 
             // One tab per position id, keeping the first row's values. A null Position becomes tab
             // 0.
-            var positionTabs = data1.Select(c => new PositionalTabsBO
+            var positionTabs = tabData.Select(c => new PositionalTabsBO
             {
                 Position = Convert.ToInt32(c.Position),
             }).GroupBy(t => t.Position).Select(g => g.First()).OrderBy(y => y.SortOrder).ToList();
@@ -116,30 +116,30 @@ namespace Sitemaster.DataBase
         public List<PositionalTabsBO> GetOtherPositionHLV(long projectId, long positionGroup)
         {
             List<SM_SS_SystemPositions> data;
-            List<SM_SS_SystemPositions> data1 = new List<SM_SS_SystemPositions>();
+            List<SM_SS_SystemPositions> tabData = new List<SM_SS_SystemPositions>();
             data = HLVOtherPosition(projectId, positionGroup);
 
             // Same selection as in GetMainPositionHLV: deleted and cancelled rows only.
             var deletedData = data.Where(x => x.IsDeleted && x.IsCancelled == true).ToList();
 
-            var data11 = data.Where(x => x.IsDeleted == false).ToList();
+            var liveData = data.Where(x => x.IsDeleted == false).ToList();
 
             if (deletedData.Count() > 0)
             {
                 data = GetSystemIRPositions(deletedData.Where(x => x.IsDeleted).ToList(), projectId);
             }
 
-            if (data11.Count() > 0)
+            if (liveData.Count() > 0)
             {
-                data1 = data11;
+                tabData = liveData;
             }
 
             foreach (var position in data)
             {
-                data1.Add(position);
+                tabData.Add(position);
             }
 
-            var positionTabs = data1.Select(c => new PositionalTabsBO
+            var positionTabs = tabData.Select(c => new PositionalTabsBO
             {
                 Position = Convert.ToInt32(c.Position),
             }).GroupBy(t => t.Position).Select(g => g.First()).OrderBy(y => y.SortOrder).ToList();

@@ -122,7 +122,7 @@ namespace Sitemaster.DataBase
 
                     var IRSysPosId = item.SystemPositionsId;
 
-                    int noOfCoats = 0;
+                    int lastCoatTaskSequence = 0;
                     List<BELRANIXTankIRlist> irList;
                     // One entry per inspection record of this tank's system position. A record
                     // whose LLV image has ExcludeTankTop set to true is left out; a null value
@@ -208,25 +208,25 @@ namespace Sitemaster.DataBase
                                                   InspectionProgress = a.Sum(y => y.InspectionProgress),
                                               }).Where(y => y.InspectionProgress == 100).ToList();
                         // The highest complete task, or null when no task reached exactly 100.
-                        var PrevLatestList2 = PrevLatestList.Where(a => a.TaskSequence == PrevLatestList.Max(y => y.TaskSequence)).FirstOrDefault();
+                        var PrevLatestData = PrevLatestList.Where(a => a.TaskSequence == PrevLatestList.Max(y => y.TaskSequence)).FirstOrDefault();
 
-                        if (PrevLatestList2 != null)
+                        if (PrevLatestData != null)
                         {
-                            item.PrevTaskColor = PrevLatestList2.CssClassCode;
+                            item.PrevTaskColor = PrevLatestData.CssClassCode;
                         }
 
                         // Coat count of the first system position for this tank, or of Id 0 when
                         // none matches.
-                        int BELRANIXTankStepCount = getNoOfCoats(iRSysPos.Where(a => a.IrSysPosId == item.SystemPositionsId).ToList().Select(a => a.Id).FirstOrDefault());                       
-                        // Sequence number of the last coat step. Example: 3 steps give 4 + 2 * 3 =
+                        int BELRANIXTankCoatCount = getNoOfCoats(iRSysPos.Where(a => a.IrSysPosId == item.SystemPositionsId).ToList().Select(a => a.Id).FirstOrDefault());                       
+                        // Sequence number of the last coat step. Example: 3 coats give 4 + 2 * 3 =
                         // 10.
-                        noOfCoats = 4 + (2 * BELRANIXTankStepCount);
-                        if (PrevLatestList2 != null)
+                        lastCoatTaskSequence = 4 + (2 * BELRANIXTankCoatCount);
+                        if (PrevLatestData != null)
                         {
                             // Final inspection is in the latest task and the last coat step is
                             // complete. PrevProgress then shows what is left of the earliest
                             // incomplete task.
-                            if (MaxIrList.Where(c => c.IsFinalInspStatus == true).Count() > 0 && PrevLatestList2.TaskSequence == noOfCoats)
+                            if (MaxIrList.Where(c => c.IsFinalInspStatus == true).Count() > 0 && PrevLatestData.TaskSequence == lastCoatTaskSequence)
                             {
                                 var minLatestList = (from list in irList.ToList()
                                                      group list by new
@@ -240,18 +240,18 @@ namespace Sitemaster.DataBase
                                                          CssClassCode = a.Key.CssClassCode,
                                                          InspectionProgress = a.Sum(y => y.InspectionProgress),
                                                      }).Where(y => y.InspectionProgress != 100).ToList();
-                                var minLatestList2 = minLatestList.Where(a => a.TaskSequence == minLatestList.Min(y => y.TaskSequence)).FirstOrDefault();
+                                var minLatestData = minLatestList.Where(a => a.TaskSequence == minLatestList.Min(y => y.TaskSequence)).FirstOrDefault();
 
-                                if (minLatestList2 != null)
+                                if (minLatestData != null)
                                 {
                                     // Remaining share of that task. Example: a weighted progress
                                     // of 35 gives 65.
-                                    item.PrevProgress = Convert.ToDecimal(100 - minLatestList2.InspectionProgress);
+                                    item.PrevProgress = Convert.ToDecimal(100 - minLatestData.InspectionProgress);
                                 }
 
                             }
 
-                            else if (PrevLatestList2.TaskSequence != MaxIrList.Select(a => a.TaskSequence).FirstOrDefault())
+                            else if (PrevLatestData.TaskSequence != MaxIrList.Select(a => a.TaskSequence).FirstOrDefault())
                             {
                                 var minLatestList = (from list in irList.ToList()
                                                      group list by new
@@ -265,11 +265,11 @@ namespace Sitemaster.DataBase
                                                          CssClassCode = a.Key.CssClassCode,
                                                          InspectionProgress = a.Sum(y => y.InspectionProgress),
                                                      }).Where(y => y.InspectionProgress != 100).ToList();
-                                var minLatestList2 = minLatestList.Where(a => a.TaskSequence == minLatestList.Min(y => y.TaskSequence)).FirstOrDefault();
+                                var minLatestData = minLatestList.Where(a => a.TaskSequence == minLatestList.Min(y => y.TaskSequence)).FirstOrDefault();
 
-                                if (minLatestList2 != null)
+                                if (minLatestData != null)
                                 {
-                                    item.PrevProgress = Convert.ToDecimal(100 - minLatestList2.InspectionProgress);
+                                    item.PrevProgress = Convert.ToDecimal(100 - minLatestData.InspectionProgress);
                                 }
                             }
 
@@ -290,11 +290,11 @@ namespace Sitemaster.DataBase
                                                      CssClassCode = a.Key.CssClassCode,
                                                      InspectionProgress = a.Sum(y => y.InspectionProgress),
                                                  }).Where(y => y.InspectionProgress != 100).ToList();
-                            var minLatestList2 = minLatestList.Where(a => a.TaskSequence == minLatestList.Min(y => y.TaskSequence)).FirstOrDefault();
+                            var minLatestData = minLatestList.Where(a => a.TaskSequence == minLatestList.Min(y => y.TaskSequence)).FirstOrDefault();
 
-                            if (minLatestList2 != null)
+                            if (minLatestData != null)
                             {
-                                item.PrevProgress = Convert.ToDecimal(100 - minLatestList2.InspectionProgress);
+                                item.PrevProgress = Convert.ToDecimal(100 - minLatestData.InspectionProgress);
                             }
                             else
                             {

@@ -51,11 +51,11 @@ namespace Sitemaster.DataBase
                             lstReqRecNotes = _connection.Table<SM_SYS_ReqRecNotes>().Where(a => a.IsFWC == true && _Scheme.SchemeId == a.CascadingSchemeId).ToList();
                             if (lstReqRecNotes != null && lstReqRecNotes.Count > 0)
                             {
-                                int prevCount1 = lstInspRecords.Where(x => x.TaskTypeCode == RCDL.GetReferenceCodeByCode("FWCSR").ReferenceCodeId).Count();
+                                int fwcRecordCount = lstInspRecords.Where(x => x.TaskTypeCode == RCDL.GetReferenceCodeByCode("FWCSR").ReferenceCodeId).Count();
                                 // Drop the step only when the position is deleted or cancelled and
                                 // has no inspection record of this task type; steps that already
                                 // have records stay visible.
-                                if (!((sys.IsDeleted && prevCount1 == 0) || (sys.IsCancelled == true && prevCount1 == 0)))
+                                if (!((sys.IsDeleted && fwcRecordCount == 0) || (sys.IsCancelled == true && fwcRecordCount == 0)))
                                 {
                                     // This runs once per qualifying surface prep step, so several
                                     // qualifying steps add step 2 more than once.
@@ -67,8 +67,8 @@ namespace Sitemaster.DataBase
                 }
                 // Step 3 does not depend on site spec details and is added for every position that
                 // is not deleted or cancelled without records.
-                int prevCount2 = lstInspRecords.Where(x => x.TaskTypeCode == RCDL.GetReferenceCodeByCode("CCSSR").ReferenceCodeId).Count();
-                if (!((sys.IsDeleted && prevCount2 == 0) || (sys.IsCancelled == true && prevCount2 == 0)))
+                int ccsRecordCount = lstInspRecords.Where(x => x.TaskTypeCode == RCDL.GetReferenceCodeByCode("CCSSR").ReferenceCodeId).Count();
+                if (!((sys.IsDeleted && ccsRecordCount == 0) || (sys.IsCancelled == true && ccsRecordCount == 0)))
                 {
                     systemWorksteps.WorkSteps.Add(AddWorkstep(3, sys.ProjectId, sys.IrSysPosId));
                 }

@@ -22,7 +22,7 @@ namespace Sitemaster.DataBase
         /// </summary>
         public static List<HLVLLVHullMapBO> GetCheckBoxEnabledStatus(List<HLVLLVHullMapBO> hLVLLVHullMaps, List<MultizoneBO> multizones)
         {
-            List<SM_SYS_ReferenceCodes> temp_nextInspList = GetNextInspectionList(hLVLLVHullMaps, multizones);
+            List<SM_SYS_ReferenceCodes> commonSteps = GetNextInspectionList(hLVLLVHullMaps, multizones);
 
             foreach (var item in hLVLLVHullMaps)
             {
@@ -37,7 +37,7 @@ namespace Sitemaster.DataBase
                     // Starts disabled. If no step is common to the whole selection, no zone gets
                     // enabled.
                     item.IsEnabled = false;
-                    foreach (var nextstep in temp_nextInspList)
+                    foreach (var nextstep in commonSteps)
                     {
                         if (item.NextInspectionList != null)
                         {
@@ -77,7 +77,7 @@ namespace Sitemaster.DataBase
         /// </summary>
         private static List<SM_SYS_ReferenceCodes> GetCommonSteps(IEnumerable<List<SM_SYS_ReferenceCodes>> zoneSteps)
         {
-            List<SM_SYS_ReferenceCodes> temp_nextInspList = new List<SM_SYS_ReferenceCodes>();
+            List<SM_SYS_ReferenceCodes> commonSteps = new List<SM_SYS_ReferenceCodes>();
             bool isSeeded = false;
             foreach (var nextInspectionList in zoneSteps)
             {
@@ -85,14 +85,14 @@ namespace Sitemaster.DataBase
                 {
                     if (nextInspectionList != null)
                     {
-                        temp_nextInspList = nextInspectionList.ToList();
+                        commonSteps = nextInspectionList.ToList();
                         isSeeded = true;
                     }
                 }
                 else
-                    temp_nextInspList = temp_nextInspList.Intersect(nextInspectionList ?? Enumerable.Empty<SM_SYS_ReferenceCodes>(), new ListComparer()).ToList();
+                    commonSteps = commonSteps.Intersect(nextInspectionList ?? Enumerable.Empty<SM_SYS_ReferenceCodes>(), new ListComparer()).ToList();
             }
-            return temp_nextInspList;
+            return commonSteps;
         }
 
         /// <summary>
@@ -127,7 +127,7 @@ namespace Sitemaster.DataBase
 
         public static SM_IR_TaskTypeCodes GetTaskTypeRefCode(long TaskSequence)
         {
-            return _connection.Table<SM_IR_TaskTypeCodes>().Where(x => (long)x.TaskSequence == TaskSequence).FirstOrDefault();
+            return _connection.Table<SM_IR_TaskTypeCodes>().Where(x => x.TaskSequence == TaskSequence).FirstOrDefault();
         }
 
         public static SM_IR_TaskTypeCodes GetTaskTypeDetails(long TaskTypeCode)
