@@ -20,7 +20,6 @@ namespace Sitemaster.DataBase
             var positionIds = data.Where(x => x.IsAPT).Select(x => x.Position).ToList();
             var aprIds = data.Where(x => x.IsAPT).Select(x => x.Position).ToList();
             var fPositionIds = data.Where(x => x.IsFPT).Select(x => x.Position).ToList();
-            var posIds = aprIds.Concat(fPositionIds).ToList();
             List<PositionalTabsBO> Mergeddata = data.Where(x => !positionIds.Contains(x.Position)).OrderBy(x => x.Position).ToList();
             // Zero when no entries remain; the else branch then runs and MinPosition is not used.
             long MinPosition = Mergeddata.Count > 0 ? Mergeddata.Min(x => x.Position) : 0;
@@ -92,7 +91,6 @@ namespace Sitemaster.DataBase
 
         public List<long> GetBallastTankAftForePeakData(long projectId, bool isAPT, bool isFPT)
         {
-            string result = string.Empty;
             var data = GetAftPeak_ForePeak(projectId);
             List<long> positionIds = new List<long>();
             if (isAPT)

@@ -451,7 +451,7 @@ namespace Sitemaster.DataBase
                     // Recorded steps as a share of required steps. For example, 2.5 recorded out
                     // of 8 required is 31.25 at this point and 31 after the whole-number rounding
                     // below.
-                    progressBo.InspectionProgress = Math.Round((decimal)progressBo.InspectionProgress / (decimal)progressBo.noOfSteps * 100, 2, MidpointRounding.AwayFromZero);
+                    progressBo.InspectionProgress = Math.Round(progressBo.InspectionProgress / (decimal)progressBo.noOfSteps * 100, 2, MidpointRounding.AwayFromZero);
 
                     // Above 99 the value is floored rather than rounded, so 99.6 shows 99 and only
                     // a full 100 is reported as complete.
@@ -461,7 +461,7 @@ namespace Sitemaster.DataBase
                     }
                     else
                     {
-                        progressBo.InspectionProgress = Math.Round((decimal)progressBo.InspectionProgress, 0, MidpointRounding.AwayFromZero);
+                        progressBo.InspectionProgress = Math.Round(progressBo.InspectionProgress, 0, MidpointRounding.AwayFromZero);
                     }
                 }
                 return progressBo;

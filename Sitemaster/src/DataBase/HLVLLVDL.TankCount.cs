@@ -41,7 +41,7 @@ namespace Sitemaster.DataBase
                         {
                             // A deleted or cancelled position that failed the first FWC check gets
                             // a second, project-scoped check.
-                            systemPosLocalList[index].IsFwcFlag = isFWCIRExists((long)systemPosLocalList[index].IrSysPOsId, projectId);
+                            systemPosLocalList[index].IsFwcFlag = isFWCIRExists(systemPosLocalList[index].IrSysPOsId, projectId);
                         }
                     }
 
@@ -134,7 +134,7 @@ namespace Sitemaster.DataBase
                         // Grouping keeps each (LLVImageId, ZoneArea) pair once. Repeated records
                         // for the same zone do not add twice, and the summed areas are read as
                         // percentages.
-                        systemPosLocalList[index].TankCount = irecords.Where(ir => ir.IRSysPosId == systemPosLocalList[index].IrSysPOsId).Join(tankllvList, ir => new { x1 = ir.SSISystemPositionId ?? 0, x2 = ir.IRLLVImageId ?? 0 }, tankllv => new { x1 = tankllv.irsysposid ?? 0, x2 = (long)tankllv.LLVImageId }, (ir, tankllv) => new { ir, tankllv })
+                        systemPosLocalList[index].TankCount = irecords.Where(ir => ir.IRSysPosId == systemPosLocalList[index].IrSysPOsId).Join(tankllvList, ir => new { x1 = ir.SSISystemPositionId ?? 0, x2 = ir.IRLLVImageId ?? 0 }, tankllv => new { x1 = tankllv.irsysposid ?? 0, x2 = tankllv.LLVImageId }, (ir, tankllv) => new { ir, tankllv })
                        .Join(taskTypeCode, a => a.ir.TaskTypeCode, tasktYpe => tasktYpe.ReferenceCodeId, (a, tasktYpe) => a.tankllv)
                        .ToList().GroupBy(c => new { c.LLVImageId, c.ZoneArea }).Sum(a => a.Key.ZoneArea);
                         if(systemPosLocalList[index].TankCount > 0)
@@ -149,7 +149,7 @@ namespace Sitemaster.DataBase
                         if (!systemPosLocalList[index].SubPosFlag)
                         {
                             var tankllv1 = _connection.Table<SM_TankData_LLV>().Where(a => a.irsysposid == systemPosLocalList[index].IrSysPOsId).ToList();
-                        systemPosLocalList[index].TankCount = irecords.Where(ir => ir.IRSysPosId == systemPosLocalList[index].IrSysPOsId).Join(tankllv1, ir => new { x1 = ir.SSISystemPositionId ?? 0, x2 = ir.IRLLVImageId ?? 0 }, tankllv => new { x1 = tankllv.irsysposid ?? 0, x2 = (long)tankllv.LLVImageId }, (ir, tankllv) => new { ir, tankllv })
+                        systemPosLocalList[index].TankCount = irecords.Where(ir => ir.IRSysPosId == systemPosLocalList[index].IrSysPOsId).Join(tankllv1, ir => new { x1 = ir.SSISystemPositionId ?? 0, x2 = ir.IRLLVImageId ?? 0 }, tankllv => new { x1 = tankllv.irsysposid ?? 0, x2 = tankllv.LLVImageId }, (ir, tankllv) => new { ir, tankllv })
                        .Join(taskTypeCode, a => a.ir.TaskTypeCode, tasktYpe => tasktYpe.ReferenceCodeId, (a, tasktYpe) => a.tankllv)
                        .ToList().GroupBy(c => new { c.LLVImageId, c.ZoneArea }).Sum(a => a.Key.ZoneArea);
                             if (systemPosLocalList[index].TankCount > 0)

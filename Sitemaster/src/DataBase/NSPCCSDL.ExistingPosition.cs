@@ -134,8 +134,6 @@ namespace Sitemaster.DataBase
 
 
                                          });
-            var all = finalRecordsNonspecCCSAll;
-            var all2 = recordsAllNonSpecCCSPositionMain;
             var AfP = SSReferenceCodes.FirstOrDefault(x => x.ReferenceCode == "SPAfP");
             var FPK = SSReferenceCodes.FirstOrDefault(x => x.ReferenceCode == "SPFPK");
 
@@ -218,7 +216,7 @@ namespace Sitemaster.DataBase
                         }
                     }
 
-                    CCSSpecAllRecord = all2.Where(a => a.SubPosition1 == systemPositionObj.SubPosition1).Distinct().ToList();
+                    CCSSpecAllRecord = recordsAllNonSpecCCSPositionMain.Where(a => a.SubPosition1 == systemPositionObj.SubPosition1).Distinct().ToList();
                     countsp = CCSSpecAllRecord.Count();
                     for (int j = 0; j < countsp; j++)
                     {
@@ -251,7 +249,7 @@ namespace Sitemaster.DataBase
                     }
 
 
-                    masterspecAllRecord = all.Where(a => a.SubPosition1 == systemPositionObj.SubPosition1).ToList();
+                    masterspecAllRecord = finalRecordsNonspecCCSAll.Where(a => a.SubPosition1 == systemPositionObj.SubPosition1).ToList();
                     countsp = masterspecAllRecord.Count();
                     for (int j = 0; j < countsp; j++)
                     {
@@ -288,8 +286,8 @@ namespace Sitemaster.DataBase
                     // With neither sub-position given, only candidates whose two sub-position ids
                     // are both null count.
                     specAllRecord = finalRecordsNonspecCCS.Where(a => a.SubPosition1 == null && a.SubPosition1Freetext == null).ToList();
-                    CCSSpecAllRecord = all2.Where(a => a.SubPosition1 == null && a.SubPosition1Freetext == null).ToList();
-                    masterspecAllRecord = all.Where(a => a.SubPosition1 == null && a.SubPosition1Freetext == null).ToList();
+                    CCSSpecAllRecord = recordsAllNonSpecCCSPositionMain.Where(a => a.SubPosition1 == null && a.SubPosition1Freetext == null).ToList();
+                    masterspecAllRecord = finalRecordsNonspecCCSAll.Where(a => a.SubPosition1 == null && a.SubPosition1Freetext == null).ToList();
 
                 }
 
@@ -315,8 +313,8 @@ namespace Sitemaster.DataBase
                     IsSystemPositionPresent = true;
                 }
                 // A match among inspected spec positions sets the flag but leaves SitespecId 0 and
-                // SitespecPositionId null. Positions from all2 supply those ids only when that
-                // list is empty.
+                // SitespecPositionId null. Positions from recordsAllNonSpecCCSPositionMain supply those
+                // ids only when that list is empty.
                 if (countspecAllRecord != 0)
                 {
                     IsSystemPositionPresent = true;

@@ -84,7 +84,7 @@ namespace Sitemaster.DataBase
             {
                 // The HullMapId match runs in memory after ToList. Gives null when no zone
                 // matches.
-                return _connection.Table<SM_IR_HullMapImages>().Where(x => x.IsDelete == false && x.HullDivisionNo == HullDivNums).ToList().Where(x => (long)x.HullMapId == ZoneId).Select(IRHullMap =>
+                return _connection.Table<SM_IR_HullMapImages>().Where(x => x.IsDelete == false && x.HullDivisionNo == HullDivNums).ToList().Where(x => x.HullMapId == ZoneId).Select(IRHullMap =>
              new ZoneBO()
              {
                  ZoneName = IRHullMap.ZoneName,
