@@ -1426,7 +1426,7 @@ namespace Sitemaster.Controllers
                 // Any other result lets the login count as a success.
                 if (ex.Message.ToUpper().Contains("Version mismatch update the app with ".ToUpper()))
                 {
-                    if (CheckLastLogin() == 50001)
+                    if (CheckLastLogin() == StatusCodes.Success)
                     {
                         updateScreen.ShowError(ex.Message);
                     }
@@ -1703,7 +1703,7 @@ namespace Sitemaster.Controllers
                     return 50002;
                 }
                 else
-                    return 50001;
+                    return StatusCodes.Success;
             }
             else
             {              
@@ -1711,12 +1711,12 @@ namespace Sitemaster.Controllers
                 if (userDetails != null && userDetails.LastLoginDate != null)
                 {
                     if (userDetails.LastLoginDate > System.DateTime.Now)
-                        return 50003;
+                        return StatusCodes.SessionTimeOut;
                     else
-                        return 50001;
+                        return StatusCodes.Success;
                 }
                 else
-                    return 50004;
+                    return StatusCodes.WipedOut;
             }
         }
     }

@@ -213,7 +213,7 @@ namespace Sitemaster.Controllers
 						// The single-pack flag is read for the first product whose CoatType is not
 						// "SC". When it is set, every batch row is marked single-pack before the
 						// batch update.
-						if (Sitemaster.DataBase.BSRDL.FetchIsSinglePackFlagforProduct(sM_IR_InspectionRecords.ProductInfo.ToList().Where(a => a.CoatType.ToUpper() != "SC").Select(a => a.productid).FirstOrDefault()) && sM_IR_InspectionRecords.batchSummaryBOs != null && sM_IR_InspectionRecords.batchSummaryBOs.Count > 0)
+						if (Sitemaster.DataBase.BSRDL.FetchIsSinglePackFlagforProduct(sM_IR_InspectionRecords.ProductInfo.ToList().Where(a => a.CoatType.ToUpper() != AppConstants.SC).Select(a => a.productid).FirstOrDefault()) && sM_IR_InspectionRecords.batchSummaryBOs != null && sM_IR_InspectionRecords.batchSummaryBOs.Count > 0)
 						{
 							foreach (var item in sM_IR_InspectionRecords.batchSummaryBOs)
 							{
@@ -681,7 +681,7 @@ namespace Sitemaster.Controllers
 			{
 				
                 // Only the first product whose CoatType is not "SC" is checked.
-                var productDetail = sM_IR_InspectionRecords.ProductInfo.Where(x => x.CoatType != "SC").FirstOrDefault();
+                var productDetail = sM_IR_InspectionRecords.ProductInfo.Where(x => x.CoatType != AppConstants.SC).FirstOrDefault();
                 // Either a recommended extent or an "other" recommended extent is enough.
                 if (productDetail.RecomExtent == null && productDetail.OtherRecomExtent == null)
 				{
