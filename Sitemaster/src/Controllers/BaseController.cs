@@ -1369,7 +1369,7 @@ namespace Sitemaster.Controllers
                     throw ex;
                 else if (ex.Message.ToUpper().Contains("Version mismatch update the app with ".ToUpper()))
                     throw ex;
-                else if (ex.Message.ToUpper().Contains("SYNC_CANCEL_MESSAGE".ToUpper()))
+                else if (ex.Message.ToUpper().Contains(SyncConstants.SYNC_CANCEL_MESSAGE.ToUpper()))
                     throw ex;
                 DBHelper.TraceErrorLog(ex, projectId, "SMMobile/BELRANIXMobile/SyncIndexDetails_Mobile_Appversion", IncompleteSyncStatus.SyncError);
                 throw new Exception(String.Format(ResourceConstants.SYNC_ERROR_MESSAGE_DURING, ResourceConstants.Index));

@@ -81,7 +81,7 @@ namespace Sitemaster.Controllers
                     incompleteSyncLog.ErrorType = ResourceConstants.SYNC_ERROR;
                     incompleteSyncLog.ErrorText = syncError.ErrorRefId.ToString();
                 }
-                else if (syncError.Error_Message != null && syncError.Error_Message.Contains("SYNC_CANCEL_MESSAGE"))
+                else if (syncError.Error_Message != null && syncError.Error_Message.Contains(SyncConstants.SYNC_CANCEL_MESSAGE))
                 {
                     incompleteSyncLog.ErrorType = ResourceConstants.SYNC_STOPPED;
                 }

@@ -98,7 +98,7 @@ namespace Sitemaster.Controllers
                     }
                     if (!DataFlowClass.IsSyncProgress)
                     {
-                        throw (new Exception("SYNC_CANCEL_MESSAGE"));
+                        throw (new Exception(SyncConstants.SYNC_CANCEL_MESSAGE));
                     }
                     if (isGoogleHostAvailable || isBaiduHostAvailable)
                     {
@@ -190,7 +190,7 @@ namespace Sitemaster.Controllers
                     syncPopup.FirstBlackMessage = e.Message;
                     DBHelper.TraceErrorLog(e, 0, "", IncompleteSyncStatus.OtherError);
                 }
-                else if (e.Message.Contains("SYNC_CANCEL_MESSAGE"))
+                else if (e.Message.Contains(SyncConstants.SYNC_CANCEL_MESSAGE))
                 {
                     syncPopup.ThirdBlackMessage = ResourceConstants.SYNC_STOPPED;
                 }

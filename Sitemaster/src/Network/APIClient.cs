@@ -79,7 +79,7 @@ namespace Sitemaster.Network
                 // checks.
                 if (!DataFlowClass.IsSyncProgress)
                 {
-                    throw new Exception("SYNC_CANCEL_MESSAGE");
+                    throw new Exception(SyncConstants.SYNC_CANCEL_MESSAGE);
                 }
 
                 var connectivityCheckCount = 1;
@@ -90,7 +90,7 @@ namespace Sitemaster.Network
                 {
                     if (!DataFlowClass.IsSyncProgress)
                     {
-                        throw new Exception("SYNC_CANCEL_MESSAGE");
+                        throw new Exception(SyncConstants.SYNC_CANCEL_MESSAGE);
                     }
 
                     if (updateScreen != null)
@@ -303,7 +303,7 @@ namespace Sitemaster.Network
                         {
                             if (!DataFlowClass.IsSyncProgress)
                             {
-                                throw new Exception("SYNC_CANCEL_MESSAGE");
+                                throw new Exception(SyncConstants.SYNC_CANCEL_MESSAGE);
                             }
 
                             if (updateScreen != null)
@@ -338,7 +338,7 @@ namespace Sitemaster.Network
                             DBHelper.TraceErrorLog(new Exception("Connection Loss detected, Retrying"), projectId, apiUrl, IncompleteSyncStatus.OtherError);
                             if (!DataFlowClass.IsSyncProgress)
                             {
-                                throw new Exception("SYNC_CANCEL_MESSAGE");
+                                throw new Exception(SyncConstants.SYNC_CANCEL_MESSAGE);
                             }
 
                             if (updateScreen != null)
@@ -358,7 +358,7 @@ namespace Sitemaster.Network
                 // rather than a sync or connection error.
                 if (!DataFlowClass.IsSyncProgress)
                 {
-                    throw new Exception("SYNC_CANCEL_MESSAGE");
+                    throw new Exception(SyncConstants.SYNC_CANCEL_MESSAGE);
                 }
 
 
@@ -511,7 +511,7 @@ namespace Sitemaster.Network
                 {
                     if (!DataFlowClass.IsSyncProgress)
                     {
-                        throw new Exception("SYNC_CANCEL_MESSAGE");
+                        throw new Exception(SyncConstants.SYNC_CANCEL_MESSAGE);
                     }
 
                     if (updateScreen != null)

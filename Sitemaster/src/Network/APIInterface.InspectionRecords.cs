@@ -186,7 +186,7 @@ namespace Sitemaster.Network
                 {
                     throw e;
                 }
-                if (e.Message.ToUpper().Contains("SYNC_CANCEL_MESSAGE".ToUpper()))
+                if (e.Message.ToUpper().Contains(SyncConstants.SYNC_CANCEL_MESSAGE.ToUpper()))
                 {
                     throw e;
                 }
@@ -232,7 +232,7 @@ namespace Sitemaster.Network
                 {
                     throw new Exception(string.Format(ResourceConstants.SYNC_ERROR_MESSAGE_DURING, ResourceConstants.InspectionRecord));
                 }
-                if (e.Message.ToUpper().Contains("SYNC_CANCEL_MESSAGE".ToUpper()))
+                if (e.Message.ToUpper().Contains(SyncConstants.SYNC_CANCEL_MESSAGE.ToUpper()))
                 {
                     throw e;
                 }

@@ -290,7 +290,7 @@ namespace Sitemaster.Network
 				{
 					throw new Exception(string.Format(ResourceConstants.SYNC_ERROR_MESSAGE_DURING, ResourceConstants.Media));
 				}
-				else if(ex.Message.ToUpper().Contains("SYNC_CANCEL_MESSAGE".ToUpper()))
+				else if(ex.Message.ToUpper().Contains(SyncConstants.SYNC_CANCEL_MESSAGE.ToUpper()))
 				{
 					// A cancel message is rethrown unchanged so the caller sees the cancellation
 					// as it is.
@@ -369,7 +369,7 @@ namespace Sitemaster.Network
 
 
                 }
-				else if (syncException.Message.ToUpper().Contains("SYNC_CANCEL_MESSAGE".ToUpper()))
+				else if (syncException.Message.ToUpper().Contains(SyncConstants.SYNC_CANCEL_MESSAGE.ToUpper()))
 				{
 					throw syncException;
 				}

@@ -156,7 +156,7 @@ namespace Sitemaster.Network
                 else
                 {
                     // A cancellation is rethrown rather than logged as an error.
-                    if (ex.Message.ToUpper().Contains("SYNC_CANCEL_MESSAGE".ToUpper()))
+                    if (ex.Message.ToUpper().Contains(SyncConstants.SYNC_CANCEL_MESSAGE.ToUpper()))
                     {
                         throw ex;
                     }

@@ -121,7 +121,7 @@ namespace Sitemaster.Network
             }
             catch (Exception ex)
             {
-                if (ex.Message.ToUpper().Contains(ResourceConstants.CONNECTION_LOST.ToUpper()) || ex.Message.ToUpper().Contains("SYNC_CANCEL_MESSAGE"))
+                if (ex.Message.ToUpper().Contains(ResourceConstants.CONNECTION_LOST.ToUpper()) || ex.Message.ToUpper().Contains(SyncConstants.SYNC_CANCEL_MESSAGE))
                 {
                     throw;
                 }
