@@ -322,7 +322,7 @@ namespace Sitemaster.Controllers
                         }
                     }
 
-                    long g = RCDL.GetReferenceCodeList(RCDL.NA_TYPE).FirstOrDefault().ReferenceCodeId;
+                    long naReferenceCodeId = RCDL.GetReferenceCodeList(RCDL.NA_TYPE).FirstOrDefault().ReferenceCodeId;
 
                     InspectionFindingsBO inspectionFindingsBO = new InspectionFindingsBO();
 
@@ -334,7 +334,7 @@ namespace Sitemaster.Controllers
                     else
                         inspectionFindingsBO.NoFoulingExtentType = 100 - totalPercent;
                     inspectionFindingsBO.IsDelete = false;
-                    inspectionFindingsBO.DispersionCode = g;
+                    inspectionFindingsBO.DispersionCode = naReferenceCodeId;
 
                     if (collection == null) sM_IR_InspectionRecords.InspectionFindings = new ObservableCollection<InspectionFindingsBO>();
 
@@ -344,11 +344,11 @@ namespace Sitemaster.Controllers
             else
             {
                 InspectionFindingsBO inspectionFindingsBO = new InspectionFindingsBO();
-                long g = RCDL.GetReferenceCodeList(RCDL.NA_TYPE)[0].ReferenceCodeId;
+                long naReferenceCodeId = RCDL.GetReferenceCodeList(RCDL.NA_TYPE)[0].ReferenceCodeId;
 
-                inspectionFindingsBO.DispersionCode = g;
-                inspectionFindingsBO.ExtentCode = g;
-                inspectionFindingsBO.CoatingConditionTypeCode = g;
+                inspectionFindingsBO.DispersionCode = naReferenceCodeId;
+                inspectionFindingsBO.ExtentCode = naReferenceCodeId;
+                inspectionFindingsBO.CoatingConditionTypeCode = naReferenceCodeId;
                 inspectionFindingsBO.IsDelete = false;
 
                 this.sM_IR_InspectionRecords.InspectionFindings = new ObservableCollection<InspectionFindingsBO>();

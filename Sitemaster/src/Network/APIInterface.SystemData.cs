@@ -123,13 +123,13 @@ namespace Sitemaster.Network
                         DBHelper.GetDBHelper().Save_ProductMinImmersionTemperature(lstImmersionTemp);
 
                         //Save Date Time keeper
-                        SM_Mob_SyncDateTimeKeeper t3 = new SM_Mob_SyncDateTimeKeeper()
+                        SM_Mob_SyncDateTimeKeeper syncDateTimeKeeper = new SM_Mob_SyncDateTimeKeeper()
                         {
                             TableName = apiPath,
                             LastSyncDateTime = Convert.ToDateTime(result.LastSyncDate),
                             ProjectId = projectID
                         };
-                        DBHelper.GetDBHelper().SaveKeeperSyncDateTime(t3);
+                        DBHelper.GetDBHelper().SaveKeeperSyncDateTime(syncDateTimeKeeper);
                         await SizeApiController.SetProgress(ApiRoutePathConstant.GetAllSiteSpecProductImmersionTemperature, projectID, DateTime.Now - startTime, true);
                     }
                     else
@@ -321,13 +321,13 @@ namespace Sitemaster.Network
                         // Written only after every CDI part is saved. If an exception interrupts
                         // the saves, the old time stays, and the next run requests the same window
                         // again.
-                        SM_Mob_SyncDateTimeKeeper t3 = new SM_Mob_SyncDateTimeKeeper()
+                        SM_Mob_SyncDateTimeKeeper syncDateTimeKeeper = new SM_Mob_SyncDateTimeKeeper()
                         {
                             TableName = lastKey,
                             LastSyncDateTime = Convert.ToDateTime(cdiresult.LastSyncDate),
                             ProjectId = projectID
                         };
-                        DBHelper.GetDBHelper().SaveKeeperSyncDateTime(t3);
+                        DBHelper.GetDBHelper().SaveKeeperSyncDateTime(syncDateTimeKeeper);
                     }
 
                     else
@@ -375,24 +375,24 @@ namespace Sitemaster.Network
 
                     if (cdiSyncweb != null)
                     {
-                        var tmp = await SyncCDIDetailsByProject(apiPath, projectID, cdiSyncweb, cancellationToken, _client);
+                        var cdiSyncResult = await SyncCDIDetailsByProject(apiPath, projectID, cdiSyncweb, cancellationToken, _client);
 
-                        if (tmp != null)
+                        if (cdiSyncResult != null)
                         {
-                            if (cdiSyncweb.CDIVesselData != null && (tmp.CDIData.CDIVesselData != null))
+                            if (cdiSyncweb.CDIVesselData != null && (cdiSyncResult.CDIData.CDIVesselData != null))
                             { //saving CDI Vessel Data
                                 // Only when the server returns a different LengthOverALL or
                                 // Draught than the one uploaded are the server values written over
                                 // the local vessel. Conflicts are then rechecked, the override is
                                 // logged as DataConflict, and the conflict dialog is shown.
-                                if (cdiSyncweb.CDIVesselData.LengthOverALL != tmp.CDIData.CDIVesselData.LengthOverALL || cdiSyncweb.CDIVesselData.Draught != tmp.CDIData.CDIVesselData.Draught)
+                                if (cdiSyncweb.CDIVesselData.LengthOverALL != cdiSyncResult.CDIData.CDIVesselData.LengthOverALL || cdiSyncweb.CDIVesselData.Draught != cdiSyncResult.CDIData.CDIVesselData.Draught)
                                 {
                                     // This reads the upload stage's keeper (SyncCDIDetails), not
                                     // the live-info one. GetKeeperSyncDateTime must return a row
                                     // here, because its time is read without a null check.
                                     SM_Mob_SyncDateTimeKeeper t = DBHelper.GetDBHelper().GetKeeperSyncDateTime(projectID, apiPath);
                                     SM_CDI_ProjectVessel vessel = null;
-                                    vessel = Mapper.Map<SM_CDI_ProjectVessel>(tmp.CDIData.CDIVesselData);
+                                    vessel = Mapper.Map<SM_CDI_ProjectVessel>(cdiSyncResult.CDIData.CDIVesselData);
                                     DBHelper.GetDBHelper().SaveVesselData(vessel, projectID, updateScreen, t.LastSyncDateTime);
                                     new HLVLLVDL().CheckConflictsIR(projectID);
                                     DBHelper.TraceErrorLog(new Exception("Save Vessel Data - Length Overall and Draught Value overridden from web " + projectID.ToString()), projectID, string.Empty, IncompleteSyncStatus.DataConflict, new List<long> { projectID }, "", "");
@@ -406,19 +406,19 @@ namespace Sitemaster.Network
                             // were overridden.
                             DBHelper.GetDBHelper().SetSyncRecordsAfterCDISave(projectID);
 
-                            SM_Mob_SyncDateTimeKeeper t3 = new SM_Mob_SyncDateTimeKeeper()
+                            SM_Mob_SyncDateTimeKeeper syncDateTimeKeeper = new SM_Mob_SyncDateTimeKeeper()
                             {
                                 TableName = apiPath,
-                                LastSyncDateTime = Convert.ToDateTime(tmp.LastSyncDate),
+                                LastSyncDateTime = Convert.ToDateTime(cdiSyncResult.LastSyncDate),
                                 ProjectId = projectID
                             };
-                            DBHelper.GetDBHelper().SaveKeeperSyncDateTime(t3);
+                            DBHelper.GetDBHelper().SaveKeeperSyncDateTime(syncDateTimeKeeper);
 
                             //LiveData refresh after successfull UploadData
                             SM_Mob_SyncDateTimeKeeper t4 = new SM_Mob_SyncDateTimeKeeper()
                             {
                                 TableName = ApiRoutePathConstant.GetCDIDetailsByProjectID,
-                                LastSyncDateTime = Convert.ToDateTime(tmp.LastSyncDate),
+                                LastSyncDateTime = Convert.ToDateTime(cdiSyncResult.LastSyncDate),
                                 ProjectId = projectID
                             };
                             DBHelper.GetDBHelper().SaveKeeperSyncDateTime(t4);
@@ -718,23 +718,23 @@ namespace Sitemaster.Network
                         }
                         if (result != null)
                         {
-                            var t3 = new SM_Mob_SyncDateTimeKeeper()
+                            var syncDateTimeKeeper = new SM_Mob_SyncDateTimeKeeper()
                             {
                                 TableName = apiPath,
                                 LastSyncDateTime = result.LastSyncDateTime,
                                 ProjectId = projectID
                             };
-                            DBHelper.GetDBHelper().SaveKeeperSyncDateTime(t3);
+                            DBHelper.GetDBHelper().SaveKeeperSyncDateTime(syncDateTimeKeeper);
 
                             // The site-spec details key gets the same server time so both keepers
                             // stay in step.
-                            t3 = new SM_Mob_SyncDateTimeKeeper()
+                            syncDateTimeKeeper = new SM_Mob_SyncDateTimeKeeper()
                             {
                                 TableName = "SMMobile/SiteSpecMobile/GetSiteSpecDetailsByProjectID/",
                                 LastSyncDateTime = result.LastSyncDateTime,
                                 ProjectId = projectID
                             };
-                            DBHelper.GetDBHelper().SaveKeeperSyncDateTime(t3);
+                            DBHelper.GetDBHelper().SaveKeeperSyncDateTime(syncDateTimeKeeper);
                         }
                     }
                     else
@@ -956,13 +956,13 @@ namespace Sitemaster.Network
                                 // true; {1, 1} gives false, and so does an empty list.
                                 bool isHullDivisionAvailable = lstHullMap.Select(x => x.HullDivisionNo).Distinct().Count() > 1 ? true : false;
 
-                                var t3 = new SM_Mob_SyncDateTimeKeeper()
+                                var syncDateTimeKeeper = new SM_Mob_SyncDateTimeKeeper()
                                 {
                                     TableName = apiPath,
                                     isHullDivisionAvailable = isHullDivisionAvailable,
                                     ProjectId = projectID
                                 };
-                                DBHelper.GetDBHelper().SaveKeeperSyncDateTime(t3);
+                                DBHelper.GetDBHelper().SaveKeeperSyncDateTime(syncDateTimeKeeper);
                             }
                         }
                         else
@@ -1050,13 +1050,13 @@ namespace Sitemaster.Network
                             DBHelper.GetDBHelper().SaveHLVTankMap(belranixTankData.TankHLVData, projectID);
 
                             //Save Date Time keeper
-                            SM_Mob_SyncDateTimeKeeper t3 = new SM_Mob_SyncDateTimeKeeper()
+                            SM_Mob_SyncDateTimeKeeper syncDateTimeKeeper = new SM_Mob_SyncDateTimeKeeper()
                             {
                                 TableName = apiPath,
                                 LastSyncDateTime = belranixTankData.LastSyncDate,
                                 ProjectId = projectID
                             };
-                            DBHelper.GetDBHelper().SaveKeeperSyncDateTime(t3);
+                            DBHelper.GetDBHelper().SaveKeeperSyncDateTime(syncDateTimeKeeper);
                         }
                         else
                         {
@@ -1089,13 +1089,13 @@ namespace Sitemaster.Network
 
                     //Save Date Time keeper for PDF as AF Date Time
                     SM_Mob_SyncDateTimeKeeper tempDTHolder = DBHelper.GetDBHelper().GetKeeperSyncDateTime(projectID, ApiRoutePathConstant.GetAllSiteSpec_QualityVerification_RecoatTimeDetails);
-                    SM_Mob_SyncDateTimeKeeper t3 = new SM_Mob_SyncDateTimeKeeper()
+                    SM_Mob_SyncDateTimeKeeper syncDateTimeKeeper = new SM_Mob_SyncDateTimeKeeper()
                     {
                         TableName = ApiRoutePathConstant.GetSSPDFSize,
                         LastSyncDateTime = tempDTHolder.LastSyncDateTime,
                         ProjectId = projectID
                     };
-                    DBHelper.GetDBHelper().SaveKeeperSyncDateTime(t3);
+                    DBHelper.GetDBHelper().SaveKeeperSyncDateTime(syncDateTimeKeeper);
 
                     //CDI-LIVEINFO ProjectName refresh
                     CDIDL.UpdateProjectName(projectID);
@@ -1162,13 +1162,13 @@ namespace Sitemaster.Network
                                 DBHelper.GetDBHelper().saveLLVTankDataImages(lstTankDataImages, projectID);
                             }
 
-                            SM_Mob_SyncDateTimeKeeper t3 = new SM_Mob_SyncDateTimeKeeper()
+                            SM_Mob_SyncDateTimeKeeper syncDateTimeKeeper = new SM_Mob_SyncDateTimeKeeper()
                             {
                                 TableName = apiPath,
                                 LastSyncDateTime = belranixTanksResult.LastSyncDate,
                                 ProjectId = projectID
                             };
-                            DBHelper.GetDBHelper().SaveKeeperSyncDateTime(t3);
+                            DBHelper.GetDBHelper().SaveKeeperSyncDateTime(syncDateTimeKeeper);
                         }
                         await SizeApiController.SetProgress(apiPath, projectID, DateTime.Now - startTime, true);
 
