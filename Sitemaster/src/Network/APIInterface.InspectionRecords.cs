@@ -32,8 +32,8 @@ namespace Sitemaster.Network
             {
                 // Sync runs only when a local or a server size entry for either inspection-record
                 // API reports a size above zero.
-                if (SizeApiController.sizeBOslocal.Exists((SizeBO x) => x.ApiName == "SMMobile/BELRANIXMobile/SyncIndexDetails_ByProject" && x.Size.Size > 0)
-                    || SizeApiController.sizeBOsServer.SizeApiWebs.Exists((SizeApiWeb x) => x.ApiName == "SMMobile/BELRANIXMobile/GetIRWebDetails_Sync" && x.Size.Size > 0))
+                if (SizeApiController.sizeBOslocal.Exists(x => x.ApiName == "SMMobile/BELRANIXMobile/SyncIndexDetails_ByProject" && x.Size.Size > 0)
+                    || SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == "SMMobile/BELRANIXMobile/GetIRWebDetails_Sync" && x.Size.Size > 0))
                 {
                     errorLocation = "SyncInspectionRecords:Inside If, Data Present fr Sync; ";
                     APIInterface.recenEdit = true;
@@ -81,7 +81,7 @@ namespace Sitemaster.Network
                             // and records already deleted on the server are dropped.
                             if (lastSyncDateTime.Year == 1)
                             {
-                                foreach (InspectionRecordBO current in inspectionRecords.Where((InspectionRecordBO x) => x != null && !x.IsDeleted.GetValueOrDefault()))
+                                foreach (InspectionRecordBO current in inspectionRecords.Where(x => x != null && !x.IsDeleted.GetValueOrDefault()))
                                 {
                                     irListForSync.Add(current);
                                 }
@@ -96,17 +96,17 @@ namespace Sitemaster.Network
                                 // Server records are grouped as deletions (highest TaskSequence
                                 // first), updates to known web records (oldest UpdatedDate first),
                                 // then inserts with no web id (oldest CreatedDate first).
-                                foreach (InspectionRecordBO item in inspectionRecords.Where((InspectionRecordBO x) => x != null && x.IsDeleted.GetValueOrDefault()).OrderByDescending((InspectionRecordBO x) => x.TaskSequence).ToList())
+                                foreach (InspectionRecordBO deletedRecord in inspectionRecords.Where(x => x != null && x.IsDeleted.GetValueOrDefault()).OrderByDescending(x => x.TaskSequence).ToList())
                                 {
-                                    inspectionRecordBOList.Add(item);
+                                    inspectionRecordBOList.Add(deletedRecord);
                                 }
-                                foreach (InspectionRecordBO item2 in inspectionRecords.Where((InspectionRecordBO x) => x != null && x.WebInspectionRecordsID != 0L && !x.IsDeleted.GetValueOrDefault()).OrderBy((InspectionRecordBO x) => x.UpdatedDate).ToList())
+                                foreach (InspectionRecordBO updatedRecord in inspectionRecords.Where(x => x != null && x.WebInspectionRecordsID != 0 && !x.IsDeleted.GetValueOrDefault()).OrderBy(x => x.UpdatedDate).ToList())
                                 {
-                                    inspectionRecordBOList.Add(item2);
+                                    inspectionRecordBOList.Add(updatedRecord);
                                 }
-                                foreach (InspectionRecordBO item3 in inspectionRecords.Where((InspectionRecordBO x) => x != null && x.WebInspectionRecordsID == 0L && !x.IsDeleted.GetValueOrDefault()).OrderBy((InspectionRecordBO x) => x.CreatedDate).ToList())
+                                foreach (InspectionRecordBO insertedRecord in inspectionRecords.Where(x => x != null && x.WebInspectionRecordsID == 0 && !x.IsDeleted.GetValueOrDefault()).OrderBy(x => x.CreatedDate).ToList())
                                 {
-                                    inspectionRecordBOList.Add(item3);
+                                    inspectionRecordBOList.Add(insertedRecord);
                                 }
                                 errorLocation = "SyncInspectionRecords:Before GetIRListForSync;";
                                 irListForSync = syncDataDL.GetIRListForSync(inspectionRecordBOList, mobileInspectionRecords, updateScreen);
@@ -118,7 +118,7 @@ namespace Sitemaster.Network
                             // unsent records with web id 0 are never treated as the same record.
                             foreach (InspectionRecordBO record in mobileInspectionRecords)
                             {
-                                if (!irListForSync.Any((InspectionRecordBO x) => x.InspectionRecordsID == record.InspectionRecordsID || (x.WebInspectionRecordsID != 0L && x.WebInspectionRecordsID == record.WebInspectionRecordsID)))
+                                if (!irListForSync.Any(x => x.InspectionRecordsID == record.InspectionRecordsID || (x.WebInspectionRecordsID != 0 && x.WebInspectionRecordsID == record.WebInspectionRecordsID)))
                                 {
                                     irListForSync.Add(record);
                                 }
@@ -128,19 +128,19 @@ namespace Sitemaster.Network
                             // Final push order is deletions, updates, then inserts. Deletions here
                             // are sorted by newest CreatedDate, not by TaskSequence as in the
                             // server list above.
-                            foreach (InspectionRecordBO item4 in irListForSync.Where((InspectionRecordBO x) => x.IsDeleted.GetValueOrDefault()).OrderByDescending((InspectionRecordBO x) => x.CreatedDate).ToList())
+                            foreach (InspectionRecordBO deletedRecord in irListForSync.Where(x => x.IsDeleted.GetValueOrDefault()).OrderByDescending(x => x.CreatedDate).ToList())
                             {
-                                finalIRsForSync.Add(item4);
+                                finalIRsForSync.Add(deletedRecord);
                             }
                             errorLocation = "SyncInspectionRecords:Before ordering Update IRs in finalIRsForSync;";
-                            foreach (InspectionRecordBO item5 in irListForSync.Where((InspectionRecordBO x) => x.WebInspectionRecordsID != 0L && !x.IsDeleted.GetValueOrDefault()).OrderBy((InspectionRecordBO x) => x.UpdatedDate).ToList())
+                            foreach (InspectionRecordBO updatedRecord in irListForSync.Where(x => x.WebInspectionRecordsID != 0 && !x.IsDeleted.GetValueOrDefault()).OrderBy(x => x.UpdatedDate).ToList())
                             {
-                                finalIRsForSync.Add(item5);
+                                finalIRsForSync.Add(updatedRecord);
                             }
                             errorLocation = "SyncInspectionRecords:Before ordering Insert IRs in finalIRsForSync;";
-                            foreach (InspectionRecordBO item6 in irListForSync.Where((InspectionRecordBO x) => x.WebInspectionRecordsID == 0L && !x.IsDeleted.GetValueOrDefault()).OrderBy((InspectionRecordBO x) => x.CreatedDate).ToList())
+                            foreach (InspectionRecordBO insertedRecord in irListForSync.Where(x => x.WebInspectionRecordsID == 0 && !x.IsDeleted.GetValueOrDefault()).OrderBy(x => x.CreatedDate).ToList())
                             {
-                                finalIRsForSync.Add(item6);
+                                finalIRsForSync.Add(insertedRecord);
                             }
                         }
                     }

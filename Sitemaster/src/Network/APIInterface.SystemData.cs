@@ -237,7 +237,7 @@ namespace Sitemaster.Network
                     // Read before any CDI part is saved; its time is handed to each save as the
                     // previous sync time. GetKeeperSyncDateTime must return a row even on a first
                     // sync, since LastSyncDateTime is read directly.
-                    SM_Mob_SyncDateTimeKeeper t2 = DBHelper.GetDBHelper().GetKeeperSyncDateTime(projectID, apiPath);
+                    SM_Mob_SyncDateTimeKeeper previousSyncKeeper = DBHelper.GetDBHelper().GetKeeperSyncDateTime(projectID, apiPath);
                     if (cdiresult != null)
                     {
                         if (cdiresult.ProjectData != null)
@@ -248,7 +248,7 @@ namespace Sitemaster.Network
                             SM_CDI_ProjectVesselSchedule ProjectScheduleList = Mapper.Map<SM_CDI_ProjectVesselSchedule>(cdiresult.CDIProjectVesselScheduleBO);
                             // The save returns the locally kept row; only a non-null result is
                             // copied into cdiSync.
-                            SM_CDI_ProjectVesselSchedule vSchedDetails = DBHelper.GetDBHelper().SaveProjectVesselDetails(ProjectScheduleList, projectID, updateScreen, t2.LastSyncDateTime);
+                            SM_CDI_ProjectVesselSchedule vSchedDetails = DBHelper.GetDBHelper().SaveProjectVesselDetails(ProjectScheduleList, projectID, updateScreen, previousSyncKeeper.LastSyncDateTime);
                             if (vSchedDetails != null)
                                 cdiSync.CDIProjectVesselScheduleBO = Mapper.Map<CDIProjectVesselScheduleBO>(vSchedDetails);
                         }
@@ -262,7 +262,7 @@ namespace Sitemaster.Network
                             if (cdiresult.CDICAExtraTaskBOData.TechServiceSpecificMobileBOList != null)
                             {
                                 List<SM_CDI_ProjectTSSpecs> ProjectTSList = Mapper.Map<List<SM_CDI_ProjectTSSpecs>>(cdiresult.CDICAExtraTaskBOData.TechServiceSpecificMobileBOList);
-                                var tsspecsNewList = DBHelper.GetDBHelper().SaveProjectTSSpecs(ProjectTSList, projectID, updateScreen, t2.LastSyncDateTime, isDayLightSaving);
+                                var tsspecsNewList = DBHelper.GetDBHelper().SaveProjectTSSpecs(ProjectTSList, projectID, updateScreen, previousSyncKeeper.LastSyncDateTime, isDayLightSaving);
                                 // Only a non-empty result from SaveProjectTSSpecs is kept in
                                 // cdiSync.
                                 if (tsspecsNewList != null && tsspecsNewList.Count() > 0)
@@ -285,7 +285,7 @@ namespace Sitemaster.Network
                         {
                             SM_CDI_HistoryOfLastAFApplication HistoryLastAF = Mapper.Map<SM_CDI_HistoryOfLastAFApplication>(cdiresult.CDIHistoryOfLastAFApplicationBOData);
 
-                            SM_CDI_HistoryOfLastAFApplication LastAFdetails = DBHelper.GetDBHelper().SaveHistoryOfLastAF(HistoryLastAF, projectID, updateScreen, t2.LastSyncDateTime);
+                            SM_CDI_HistoryOfLastAFApplication LastAFdetails = DBHelper.GetDBHelper().SaveHistoryOfLastAF(HistoryLastAF, projectID, updateScreen, previousSyncKeeper.LastSyncDateTime);
                             if (LastAFdetails != null)
                                 cdiSync.CDIHistoryOfLastAFApplicationBOData = Mapper.Map<CDIHistoryOfLastAFApplicatioBO>(LastAFdetails);
 
@@ -311,7 +311,7 @@ namespace Sitemaster.Network
                         {
                             SM_CDI_ProjectVessel vesselResult = Mapper.Map<SM_CDI_ProjectVessel>(cdiresult.CDIVesselData);
 
-                            SM_CDI_ProjectVessel versselResultMobile = DBHelper.GetDBHelper().SaveVesselData(vesselResult, projectID, updateScreen, t2.LastSyncDateTime);
+                            SM_CDI_ProjectVessel versselResultMobile = DBHelper.GetDBHelper().SaveVesselData(vesselResult, projectID, updateScreen, previousSyncKeeper.LastSyncDateTime);
                             if (versselResultMobile != null)
                             {
                                 cdiSync.CDIVesselData = Mapper.Map<VesselDataBO>(versselResultMobile);
@@ -415,13 +415,13 @@ namespace Sitemaster.Network
                             DBHelper.GetDBHelper().SaveKeeperSyncDateTime(syncDateTimeKeeper);
 
                             //LiveData refresh after successfull UploadData
-                            SM_Mob_SyncDateTimeKeeper t4 = new SM_Mob_SyncDateTimeKeeper()
+                            SM_Mob_SyncDateTimeKeeper liveDataKeeper = new SM_Mob_SyncDateTimeKeeper()
                             {
                                 TableName = ApiRoutePathConstant.GetCDIDetailsByProjectID,
                                 LastSyncDateTime = Convert.ToDateTime(cdiSyncResult.LastSyncDate),
                                 ProjectId = projectID
                             };
-                            DBHelper.GetDBHelper().SaveKeeperSyncDateTime(t4);
+                            DBHelper.GetDBHelper().SaveKeeperSyncDateTime(liveDataKeeper);
 
                         }
                         else
