@@ -40,10 +40,10 @@ namespace Sitemaster.Network
 				{
 					// The phase runs only if a local entry for the media API, upload or download,
 					// or a server entry for the media API, has a positive size.
-					if (SizeApiController.sizeBOslocal != null && (SizeApiController.sizeBOslocal.Exists((SizeBO x) => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails" && x.Size.Size > 0) ||
-						SizeApiController.sizeBOslocal.Exists((SizeBO x) => x.ApiName == ApiNames.AzureUpload && x.Size.Size > 0)
-						|| SizeApiController.sizeBOslocal.Exists((SizeBO x) => x.ApiName == ApiNames.AzureDownload && x.Size.Size > 0)
-						|| (SizeApiController.sizeBOsServer != null && SizeApiController.sizeBOsServer.SizeApiWebs != null && SizeApiController.sizeBOsServer.SizeApiWebs.Exists((SizeApiWeb x) => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails" && x.Size.Size > 0))))
+					if (SizeApiController.sizeBOslocal != null && (SizeApiController.sizeBOslocal.Exists(x => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails" && x.Size.Size > 0) ||
+						SizeApiController.sizeBOslocal.Exists(x => x.ApiName == ApiNames.AzureUpload && x.Size.Size > 0)
+						|| SizeApiController.sizeBOslocal.Exists(x => x.ApiName == ApiNames.AzureDownload && x.Size.Size > 0)
+						|| (SizeApiController.sizeBOsServer != null && SizeApiController.sizeBOsServer.SizeApiWebs != null && SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails" && x.Size.Size > 0))))
 					{
 						if (updateScreen != null)
 						{
@@ -52,7 +52,7 @@ namespace Sitemaster.Network
 
 						DateTime start = DateTime.Now;
 						var isSuccess = false;
-						if (SizeApiController.sizeBOslocal.Exists((SizeBO x) => x.ApiName == ApiNames.AzureUpload && x.Size.Size > 0))
+						if (SizeApiController.sizeBOslocal.Exists(x => x.ApiName == ApiNames.AzureUpload && x.Size.Size > 0))
 						{
 							// When NETWORKCONSTANT contains "Quabetec", both the upload and the
 							// download are skipped.
@@ -86,8 +86,8 @@ namespace Sitemaster.Network
 
 						if (DataFlowClass.IsSyncProgress)
 						{
-							if (SizeApiController.sizeBOslocal.Exists((SizeBO x) => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails" && x.Size.Size > 0)
-								|| (SizeApiController.sizeBOsServer != null && SizeApiController.sizeBOsServer.SizeApiWebs != null && SizeApiController.sizeBOsServer.SizeApiWebs.Exists((SizeApiWeb x) => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails" && x.Size.Size > 0)))
+							if (SizeApiController.sizeBOslocal.Exists(x => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails" && x.Size.Size > 0)
+								|| (SizeApiController.sizeBOsServer != null && SizeApiController.sizeBOsServer.SizeApiWebs != null && SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails" && x.Size.Size > 0)))
 							{
 
 								APIInterface.recenEdit = true;
@@ -201,8 +201,8 @@ namespace Sitemaster.Network
 									// media API, then removes the local entry so progress counts
 									// it once. Example: server size 100 and count 2, plus local 40
 									// and count 1, gives 140 and 3.
-									var item = SizeApiController.sizeBOslocal.Where((SizeBO x) => x.ApiName == ApiNames.AzureDownload).FirstOrDefault();
-									var region = SizeApiController.sizeBOsServer?.SizeApiWebs?.Where((SizeApiWeb x) => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails").FirstOrDefault();
+									var item = SizeApiController.sizeBOslocal.Where(x => x.ApiName == ApiNames.AzureDownload).FirstOrDefault();
+									var region = SizeApiController.sizeBOsServer?.SizeApiWebs?.Where(x => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails").FirstOrDefault();
 									if ((region != null) && (item != null))
 									{
 										region.Size.Size = region.Size.Size + item.Size.Size;
@@ -211,7 +211,7 @@ namespace Sitemaster.Network
 
 									if (region != null)
 									{
-										SizeApiController.sizeBOsServer.SizeApiWebs.Where((SizeApiWeb x) => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails").FirstOrDefault().Size = region.Size;
+										SizeApiController.sizeBOsServer.SizeApiWebs.Where(x => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails").FirstOrDefault().Size = region.Size;
 									}
 									SizeApiController.sizeBOslocal.Remove(item);
 
@@ -326,7 +326,7 @@ namespace Sitemaster.Network
 
 				if (DataFlowClass.IsSyncProgress)
 				{
-					if (SizeApiController.sizeBOsServer != null && SizeApiController.sizeBOsServer.SizeApiWebs != null && SizeApiController.sizeBOsServer.SizeApiWebs.Exists((SizeApiWeb x) => x.ApiName == "SMMobile/MasterData/GetSupportTeamMembersData/" && x.Size.Size > 0))
+					if (SizeApiController.sizeBOsServer != null && SizeApiController.sizeBOsServer.SizeApiWebs != null && SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == "SMMobile/MasterData/GetSupportTeamMembersData/" && x.Size.Size > 0))
 					{
 						if (updateScreen != null)
 						{
