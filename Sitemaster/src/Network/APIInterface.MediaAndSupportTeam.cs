@@ -82,7 +82,7 @@ namespace Sitemaster.Network
 						}
 
 
-						string ResultAsBase64EncodedString = string.Empty;
+						string mediaResponse = string.Empty;
 
 						if (DataFlowClass.IsSyncProgress)
 						{
@@ -105,12 +105,12 @@ namespace Sitemaster.Network
 								var jsonMedia = JsonConvert.SerializeObject(new { projectId = projectID, imageDetails = allDataFromFolderSync, lastSyncDateTIme = sk.LastSyncDateTime });
 								if (DataFlowClass.IsSyncProgress)
 								{
-									ResultAsBase64EncodedString = await APIClient.GetResponseResult(APIClient.POST, Url, jsonMedia, cancellationToken, projectID, 1, _client);
+									mediaResponse = await APIClient.GetResponseResult(APIClient.POST, Url, jsonMedia, cancellationToken, projectID, 1, _client);
 									// "null" is the JSON text of an empty reply and is treated the
 									// same as a missing result.
-									if (ResultAsBase64EncodedString != null && ResultAsBase64EncodedString != "null")
+									if (mediaResponse != null && mediaResponse != "null")
 									{
-										var masterData = JsonConvert.DeserializeObject<MasterDataBO>(ResultAsBase64EncodedString);
+										var masterData = JsonConvert.DeserializeObject<MasterDataBO>(mediaResponse);
 										if (masterData != null)
 										{
 											var folderSyncImages = masterData.FolderstructureAndImageDetails;
