@@ -13,7 +13,7 @@ namespace AutoMapper
         #region Local Models To BO
 
         /// <summary>
-        /// Maps BO with local DB Class "SM_SS_SiteSpec" local DB "Site Spec" Req_- 336
+        /// Maps BO with local DB Class "SM_SS_SiteSpec" local DB "Site Spec"
         /// </summary>
         public static SM_SS_SiteSpec MapLocalSiteSpecToBO(SiteSpecIssuedBO data)
         {

@@ -6,18 +6,18 @@ using Sitemaster.Services;
 using Sitemaster.Services.Constants;
 using Sitemaster.Wrappers;
 using SQLiteNetExtensions.Extensions;
-using/**/ System;
-using/**/ System.Collections.Generic;
-using/**/ System.Linq;
-using/**/ System.Text;
-using/**/ System.Threading.Tasks;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Threading.Tasks;
 
-namespace/**/ Sitemaster.DataBase {
+namespace Sitemaster.DataBase {
 
     public partial class HLVLLVDL: DBHelper {
-        public HLVLLVDL()/**/:/**/base() { }
+        public HLVLLVDL() : base() { }
 
-        public static List<PositionsLLVBO> GetExistingData(string flag, string posGrpRef)/**/{
+        public static List<PositionsLLVBO> GetExistingData(string flag, string posGrpRef) {
             var mainPosGrpsTanksForOtherFlag = Globals.MainPosGrpsTanksForOtherFlag;
             var mainPosGrpsForOtherFlag = Globals.MainPosGrpsForOtherFlag;
             var isCheckPortPosGrpsDesc = Globals.IsCheckPortPosGrpsDesc;
