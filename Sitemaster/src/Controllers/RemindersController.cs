@@ -37,8 +37,6 @@ namespace Sitemaster.Controllers
 
         public List<RemindersBO> GetRemindersList()
         {
-            List<RemindersBO> reminderList = new List<RemindersBO>();
-            RemindersBO remindersBO = new RemindersBO();
             DataBase.ReminderDL remindersDL = new DataBase.ReminderDL();
             // On a database failure this is an empty list, not null.
             return remindersDL.FetchReminderDetails();
