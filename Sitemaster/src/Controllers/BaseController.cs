@@ -1369,7 +1369,7 @@ namespace Sitemaster.Controllers
                     throw ex;
                 else if (ex.Message.ToUpper().Contains("Version mismatch update the app with ".ToUpper()))
                     throw ex;
-                else if (ex.Message.ToUpper().Contains("SYNC_CANCEL_MESSAGE".ToUpper()))
+                else if (ex.Message.ToUpper().Contains(SyncConstants.SYNC_CANCEL_MESSAGE.ToUpper()))
                     throw ex;
                 DBHelper.TraceErrorLog(ex, projectId, "SMMobile/BELRANIXMobile/SyncIndexDetails_Mobile_Appversion", IncompleteSyncStatus.SyncError);
                 throw new Exception(String.Format(ResourceConstants.SYNC_ERROR_MESSAGE_DURING, ResourceConstants.Index));
@@ -1426,7 +1426,7 @@ namespace Sitemaster.Controllers
                 // Any other result lets the login count as a success.
                 if (ex.Message.ToUpper().Contains("Version mismatch update the app with ".ToUpper()))
                 {
-                    if (CheckLastLogin() == 50001)
+                    if (CheckLastLogin() == StatusCodes.Success)
                     {
                         updateScreen.ShowError(ex.Message);
                     }
@@ -1703,7 +1703,7 @@ namespace Sitemaster.Controllers
                     return 50002;
                 }
                 else
-                    return 50001;
+                    return StatusCodes.Success;
             }
             else
             {              
@@ -1711,12 +1711,12 @@ namespace Sitemaster.Controllers
                 if (userDetails != null && userDetails.LastLoginDate != null)
                 {
                     if (userDetails.LastLoginDate > System.DateTime.Now)
-                        return 50003;
+                        return StatusCodes.SessionTimeOut;
                     else
-                        return 50001;
+                        return StatusCodes.Success;
                 }
                 else
-                    return 50004;
+                    return StatusCodes.WipedOut;
             }
         }
     }

@@ -40,10 +40,10 @@ namespace Sitemaster.Network
 				{
 					// The phase runs only if a local entry for the media API, upload or download,
 					// or a server entry for the media API, has a positive size.
-					if (SizeApiController.sizeBOslocal != null && (SizeApiController.sizeBOslocal.Exists((SizeBO x) => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails" && x.Size.Size > 0) ||
-						SizeApiController.sizeBOslocal.Exists((SizeBO x) => x.ApiName == ApiNames.AzureUpload && x.Size.Size > 0)
-						|| SizeApiController.sizeBOslocal.Exists((SizeBO x) => x.ApiName == ApiNames.AzureDownload && x.Size.Size > 0)
-						|| (SizeApiController.sizeBOsServer != null && SizeApiController.sizeBOsServer.SizeApiWebs != null && SizeApiController.sizeBOsServer.SizeApiWebs.Exists((SizeApiWeb x) => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails" && x.Size.Size > 0))))
+					if (SizeApiController.sizeBOslocal != null && (SizeApiController.sizeBOslocal.Exists(x => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails" && x.Size.Size > 0) ||
+						SizeApiController.sizeBOslocal.Exists(x => x.ApiName == ApiNames.AzureUpload && x.Size.Size > 0)
+						|| SizeApiController.sizeBOslocal.Exists(x => x.ApiName == ApiNames.AzureDownload && x.Size.Size > 0)
+						|| (SizeApiController.sizeBOsServer != null && SizeApiController.sizeBOsServer.SizeApiWebs != null && SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails" && x.Size.Size > 0))))
 					{
 						if (updateScreen != null)
 						{
@@ -52,7 +52,7 @@ namespace Sitemaster.Network
 
 						DateTime start = DateTime.Now;
 						var isSuccess = false;
-						if (SizeApiController.sizeBOslocal.Exists((SizeBO x) => x.ApiName == ApiNames.AzureUpload && x.Size.Size > 0))
+						if (SizeApiController.sizeBOslocal.Exists(x => x.ApiName == ApiNames.AzureUpload && x.Size.Size > 0))
 						{
 							// When NETWORKCONSTANT contains "Quabetec", both the upload and the
 							// download are skipped.
@@ -82,12 +82,12 @@ namespace Sitemaster.Network
 						}
 
 
-						string ResultAsBase64EncodedString = string.Empty;
+						string mediaResponse = string.Empty;
 
 						if (DataFlowClass.IsSyncProgress)
 						{
-							if (SizeApiController.sizeBOslocal.Exists((SizeBO x) => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails" && x.Size.Size > 0)
-								|| (SizeApiController.sizeBOsServer != null && SizeApiController.sizeBOsServer.SizeApiWebs != null && SizeApiController.sizeBOsServer.SizeApiWebs.Exists((SizeApiWeb x) => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails" && x.Size.Size > 0)))
+							if (SizeApiController.sizeBOslocal.Exists(x => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails" && x.Size.Size > 0)
+								|| (SizeApiController.sizeBOsServer != null && SizeApiController.sizeBOsServer.SizeApiWebs != null && SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails" && x.Size.Size > 0)))
 							{
 
 								APIInterface.recenEdit = true;
@@ -105,12 +105,12 @@ namespace Sitemaster.Network
 								var jsonMedia = JsonConvert.SerializeObject(new { projectId = projectID, imageDetails = allDataFromFolderSync, lastSyncDateTIme = sk.LastSyncDateTime });
 								if (DataFlowClass.IsSyncProgress)
 								{
-									ResultAsBase64EncodedString = await APIClient.GetResponseResult(APIClient.POST, Url, jsonMedia, cancellationToken, projectID, 1, _client);
+									mediaResponse = await APIClient.GetResponseResult(APIClient.POST, Url, jsonMedia, cancellationToken, projectID, 1, _client);
 									// "null" is the JSON text of an empty reply and is treated the
 									// same as a missing result.
-									if (ResultAsBase64EncodedString != null && ResultAsBase64EncodedString != "null")
+									if (mediaResponse != null && mediaResponse != "null")
 									{
-										var masterData = JsonConvert.DeserializeObject<MasterDataBO>(ResultAsBase64EncodedString);
+										var masterData = JsonConvert.DeserializeObject<MasterDataBO>(mediaResponse);
 										if (masterData != null)
 										{
 											var folderSyncImages = masterData.FolderstructureAndImageDetails;
@@ -201,8 +201,8 @@ namespace Sitemaster.Network
 									// media API, then removes the local entry so progress counts
 									// it once. Example: server size 100 and count 2, plus local 40
 									// and count 1, gives 140 and 3.
-									var item = SizeApiController.sizeBOslocal.Where((SizeBO x) => x.ApiName == ApiNames.AzureDownload).FirstOrDefault();
-									var region = SizeApiController.sizeBOsServer?.SizeApiWebs?.Where((SizeApiWeb x) => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails").FirstOrDefault();
+									var item = SizeApiController.sizeBOslocal.Where(x => x.ApiName == ApiNames.AzureDownload).FirstOrDefault();
+									var region = SizeApiController.sizeBOsServer?.SizeApiWebs?.Where(x => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails").FirstOrDefault();
 									if ((region != null) && (item != null))
 									{
 										region.Size.Size = region.Size.Size + item.Size.Size;
@@ -211,7 +211,7 @@ namespace Sitemaster.Network
 
 									if (region != null)
 									{
-										SizeApiController.sizeBOsServer.SizeApiWebs.Where((SizeApiWeb x) => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails").FirstOrDefault().Size = region.Size;
+										SizeApiController.sizeBOsServer.SizeApiWebs.Where(x => x.ApiName == "SMMobile/MediaMobile/SyncFolderStructureAndImageDetails").FirstOrDefault().Size = region.Size;
 									}
 									SizeApiController.sizeBOslocal.Remove(item);
 
@@ -290,7 +290,7 @@ namespace Sitemaster.Network
 				{
 					throw new Exception(string.Format(ResourceConstants.SYNC_ERROR_MESSAGE_DURING, ResourceConstants.Media));
 				}
-				else if(ex.Message.ToUpper().Contains("SYNC_CANCEL_MESSAGE".ToUpper()))
+				else if(ex.Message.ToUpper().Contains(SyncConstants.SYNC_CANCEL_MESSAGE.ToUpper()))
 				{
 					// A cancel message is rethrown unchanged so the caller sees the cancellation
 					// as it is.
@@ -326,7 +326,7 @@ namespace Sitemaster.Network
 
 				if (DataFlowClass.IsSyncProgress)
 				{
-					if (SizeApiController.sizeBOsServer != null && SizeApiController.sizeBOsServer.SizeApiWebs != null && SizeApiController.sizeBOsServer.SizeApiWebs.Exists((SizeApiWeb x) => x.ApiName == "SMMobile/MasterData/GetSupportTeamMembersData/" && x.Size.Size > 0))
+					if (SizeApiController.sizeBOsServer != null && SizeApiController.sizeBOsServer.SizeApiWebs != null && SizeApiController.sizeBOsServer.SizeApiWebs.Exists(x => x.ApiName == "SMMobile/MasterData/GetSupportTeamMembersData/" && x.Size.Size > 0))
 					{
 						if (updateScreen != null)
 						{
@@ -369,7 +369,7 @@ namespace Sitemaster.Network
 
 
                 }
-				else if (syncException.Message.ToUpper().Contains("SYNC_CANCEL_MESSAGE".ToUpper()))
+				else if (syncException.Message.ToUpper().Contains(SyncConstants.SYNC_CANCEL_MESSAGE.ToUpper()))
 				{
 					throw syncException;
 				}
