@@ -40,7 +40,7 @@ namespace Sitemaster.Network
                     updateScreen?.ShowDialog(Controllers.IncompleteSyncLogController.SetSyncPopupDetails(ResourceConstants.SYNC_SUBPHASESDATA + "", "", "", true));
                     url = "SMMobile/MasterData/GetPhasesAndSubPhasesByProjectId/";
                     var projectphases = DashBoardDL.GetProjectPhaseDataForSync(projectID);
-                    var requestObj = new hq<long, string, List<SM_ProjectPhase>>(projectID, "EN", projectphases);
+                    var requestObj = new Tuple<long, string, List<SM_ProjectPhase>>(projectID, "EN", projectphases);
                     requestModal = Newtonsoft.Json.JsonConvert.SerializeObject(requestObj);
                     var response = await APIClient.GetResponseResult(APIClient.POST, $"{webAPIServer}{webAPIServerPath}{url}",
                         requestModal, cancellationToken, projectID, _client: _client);
