@@ -48,7 +48,7 @@ namespace Server
                 return new JArray(store.Master("FreeTexts").Where(f => ids.Contains((long)f["Id"])));
             });
 
-            // Site spec (APIInterface.5 GetSiteSpecProjectData, .2 IssueSiteSpecSync, GetSiteSpecPDFForSync).
+            // Site spec (APIInterface.Queries GetSiteSpecProjectData, IssueSiteSpecSync, GetSiteSpecPDFForSync).
             foreach (var api in new[] { "GetAllSiteSpecMain_MainCoatingSystemDetails", "GetAllSiteSpec_MinorCoat_ProductDetails", "GetAllSiteSpec_QualityVerification_RecoatTimeDetails",
                 "GetAllSurfacePrep_SystemPositionDetails", "GetSiteSpecDetailsByProjectID" })
             {
@@ -71,7 +71,7 @@ namespace Server
                 return menu == null ? JValue.CreateNull() : downloads.SiteSpecPdf((JObject)menu);
             });
 
-            // Hull map, tanks and positions (APIInterface.5 SyncSystemData).
+            // Hull map, tanks and positions (APIInterface.SystemData SyncSystemData).
             Post("/SMMobile/BELRANIXMobile/GetHullMapImagesMobSync", (c, u, b) => catalogue["SMMobile/BELRANIXMobile/GetHullMapImagesMobSync/"](u, Id(c, b), Http.Since(b, "syncDateTime")));
             Get("/SMMobile/BELRANIXMobile/GetTankDataForMobileHLV/{id:long}", (c, u, b) => Full("SMMobile/BELRANIXMobile/GetTankDataForMobileHLV/", u, Id(c)));
             Post("/SMMobile/BELRANIXMobile/GetLLVTanksMobSync", (c, u, b) => downloads.TanksLLV(u, Id(c, b), Http.Since(b, "lstllvTank")));
@@ -127,7 +127,7 @@ namespace Server
             Get("/SMMobile/MiscTasksMobile/GetProjectData{id:long}", projectData);
             Get("/SMMobile/ClientToggleMobile/Get/{id:long}", (c, u, b) => new JObject { ["ProjectId"] = Id(c), ["ProjectSwitchSelected"] = store.Project(u, Id(c))?["ClientToggle"] ?? false });
 
-            // Error logs (APIInterface.2 SyncErrorLogs).
+            // Error logs (APIInterface.Queries SyncErrorLogs).
             Post("/SMMobile/MiscTasksMobile/SaveErrorLog", (c, u, b) => uploads.ErrorLogs(u, b as JArray ?? new JArray()));
 
             // Media (APIInterface.6 SyncMedia; documents by MediaDL.2).
@@ -139,7 +139,7 @@ namespace Server
             });
             Post("/SMMobile/MediaMobile/GetDocumentDetailsByProjectId_Sync", (c, u, b) => downloads.Media(u, Id(c, b), Http.Since(b, "lastSyncDateTIme", "LastSyncDate"), false));
 
-            // Inspection records (APIInterface.cs, Alvotec/Network/APIInterface.cs; retries resend SyncInspectionBO).
+            // Inspection records (APIInterface.cs, APIInterface.InspectionRecords.cs; retries resend SyncInspectionBO).
             Post("/SMMobile/BELRANIXMobile/GetIRWebDetails_Sync", (c, u, b) => downloads.InspectionRecords(u, new[] { Id(c, b) }, Http.Since(b, "lastSyncDate")));
             Handler syncIndex = (c, u, b) =>
             {
