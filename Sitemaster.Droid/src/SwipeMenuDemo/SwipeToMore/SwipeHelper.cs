@@ -40,7 +40,7 @@ namespace SwipeMenuDemo.SwipeToMore
             }
         }
 
-        private GestureDetector1 simpleOnGestureLiustener = null;
+        private UnderlayButtonGestureListener simpleOnGestureLiustener = null;
 
         private GestureDetector gestureDetector;
         /// <summary>
@@ -71,7 +71,7 @@ namespace SwipeMenuDemo.SwipeToMore
             mycontext = context as Sitemaster.Droid.SpecView;
             // The listener gets this same list instance, so Clear on buttons also empties the
             // listener's list until the setter replaces it.
-            simpleOnGestureLiustener = new GestureDetector1(buttons);
+            simpleOnGestureLiustener = new UnderlayButtonGestureListener(buttons);
             gestureDetector = new GestureDetector(context, simpleOnGestureLiustener);
             buttonsBuffer = new Dictionary<int, List<UnderlayButton>>();
             recoverQueue = new MyLinkedList<int>();
@@ -235,10 +235,10 @@ namespace SwipeMenuDemo.SwipeToMore
         /// This nested listener is the one this helper uses. Its list is replaced through the
         /// buttons setter.
         /// </summary>
-        private class GestureDetector1 : GestureDetector.SimpleOnGestureListener
+        private class UnderlayButtonGestureListener : GestureDetector.SimpleOnGestureListener
         {
             public List<UnderlayButton> buttons { get; set; } = new List<UnderlayButton>();
-            public GestureDetector1(List<UnderlayButton> buttons)
+            public UnderlayButtonGestureListener(List<UnderlayButton> buttons)
             {
                 this.buttons = buttons;
             }

@@ -11,10 +11,10 @@ namespace SwipeMenuDemo.SwipeToMore
     /// <summary>
     /// Handles confirmed single taps by passing them to underlay buttons.
     /// </summary>
-    public class GestureDetector1 : GestureDetector.SimpleOnGestureListener
+    public class UnderlayButtonGestureListener : GestureDetector.SimpleOnGestureListener
     {
         private List<SwipeHelper.UnderlayButton> buttons;
-        public GestureDetector1(List<SwipeHelper.UnderlayButton>  buttons)
+        public UnderlayButtonGestureListener(List<SwipeHelper.UnderlayButton>  buttons)
         {
             this.buttons = buttons;
         }
