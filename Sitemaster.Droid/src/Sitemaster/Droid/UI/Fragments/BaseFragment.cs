@@ -522,7 +522,7 @@ namespace Sitemaster.Droid.UI.Fragments
             try
             {
                 hLV_LLVController = new HLV_LLVController(this);
-                var adapter = new AdapterClass1(ChildFragmentManager, ViewLifecycleOwner.Lifecycle);
+                var adapter = new MultiPositionPagerAdapter(ChildFragmentManager, ViewLifecycleOwner.Lifecycle);
                 List<MultiPositionBO> multiPositionList = new List<MultiPositionBO>();
                 var _mTaskType = hLV_LLVController.GetReferenceCodesId(baseController.sM_IR_InspectionRecords.TaskTypeCode);
                 var _mIsAmarshallRust = false;

@@ -8,11 +8,11 @@ namespace Sitemaster.Droid.UI.Fragments
     /// <summary>
     /// Pages of the position pictogram pager, one fragment per position in the order added.
     /// </summary>
-    public class AdapterClass1 : FragmentStateAdapter
+    public class MultiPositionPagerAdapter : FragmentStateAdapter
     {
         private readonly List<Fragment> fragments = new List<Fragment>();
 
-        public AdapterClass1(FragmentManager fragmentManager, Lifecycle lifecycle) : base(fragmentManager, lifecycle)
+        public MultiPositionPagerAdapter(FragmentManager fragmentManager, Lifecycle lifecycle) : base(fragmentManager, lifecycle)
         {
         }
 
