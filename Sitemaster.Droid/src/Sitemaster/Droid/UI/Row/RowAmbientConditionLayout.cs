@@ -82,7 +82,7 @@ namespace Sitemaster.Droid.UI.Row
                 AddAmbient.SetTextColor(ContextCompat.GetColorStateList(Context, Resource.Color.colorPrimary));
 
                 //Setting Event click
-                AddAmbientLayout!.Click += (a, b) => AddAmbientView1();
+                AddAmbientLayout!.Click += (a, b) => AddNewAmbientReading();
             }
         }
 
@@ -99,7 +99,7 @@ namespace Sitemaster.Droid.UI.Row
             if (sM_IR_InspectionRecords.AmbientCondition == null)
             {
                 sM_IR_InspectionRecords.AmbientCondition = new ObservableCollection<AmbientConditionsBO>();
-                AddAmbientView1();
+                AddNewAmbientReading();
             }
             if (sM_IR_InspectionRecords.AmbientCondition != null)
             {
@@ -147,7 +147,7 @@ namespace Sitemaster.Droid.UI.Row
         /// <summary>
         /// Adding ambient data in pojo and adding a layout in viewgroup
         /// </summary>
-        private void AddAmbientView1()
+        private void AddNewAmbientReading()
         {
             //Add Ambient Data in Pojo
             long randomAmbientID = new System.Random().Next();
