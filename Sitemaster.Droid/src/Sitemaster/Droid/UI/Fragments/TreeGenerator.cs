@@ -198,14 +198,14 @@ namespace Sitemaster.Droid.UI.Fragments
         {
             if (dict is Dictionary<string, object>)
             {
-                Dictionary<string, object> dict1 = (Dictionary<string, object>)dict;
-                bool[] hasChild = new bool[dict1.Count];
+                Dictionary<string, object> folderTree = (Dictionary<string, object>)dict;
+                bool[] hasChild = new bool[folderTree.Count];
                 int counter = 0;
-                foreach (var key in dict1.Keys)
+                foreach (var key in folderTree.Keys)
                 {
-                    if (dict1[key] is Dictionary<string, object>)
+                    if (folderTree[key] is Dictionary<string, object>)
                     {
-                        if (((Dictionary<string, object>)dict1[key]).Keys.Count > 0)
+                        if (((Dictionary<string, object>)folderTree[key]).Keys.Count > 0)
                         {
                             hasChild[counter] = true;
                         }
@@ -216,7 +216,7 @@ namespace Sitemaster.Droid.UI.Fragments
                     }
                     else
                     {
-                        hasChild[counter] = dict1[key] != null ? true: false;
+                        hasChild[counter] = folderTree[key] != null ? true: false;
                     }
                     counter++;
                 }

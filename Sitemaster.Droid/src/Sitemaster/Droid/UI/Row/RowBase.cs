@@ -27,9 +27,8 @@ namespace Sitemaster.Droid.UI.Row
         {
             // Escaped so the dot matches literally; only the first dot becomes an underscore, e.g.
             // "2.5" gives "2_5" and "1.2.3" gives "1_2.3".
-            Regex rx2 = new Regex(Regex.Escape("."));
-            var result2 = rx2.Replace(a, "_", 1);
-            return result2;
+            Regex rx = new Regex(Regex.Escape("."));
+            return rx.Replace(a, "_", 1);
 
 
 

@@ -33,7 +33,7 @@ namespace Sitemaster.Droid.UI.Row
         ImageView imgSelected1, imgSelected2, imgSelected3;
 		public List<long?> selectedImages;
 
-        public string[] bmp1 = new string[3] { string.Empty, string.Empty, string.Empty };
+        public string[] photoPaths = new string[3] { string.Empty, string.Empty, string.Empty };
         RelativeLayout[] relativesLayouts = new RelativeLayout[3];
         ImageView[] images = new ImageView[3];
         ImageView[] selectedTickImages = new ImageView[3];
@@ -46,11 +46,11 @@ namespace Sitemaster.Droid.UI.Row
 		public RowPhotos()
         {
 		}
-        public RowPhotos(Activity _activity, BaseController baseController1, BaseFragment parentFragment = null)
+        public RowPhotos(Activity _activity, BaseController _baseController, BaseFragment parentFragment = null)
         {
 			this.parentFragment = parentFragment;
             activity = _activity;
-            baseController = baseController1;
+            baseController = _baseController;
             _mLstTaskMediaMappings = new ObservableCollection<TaskMediaMappingBO>();
             sM_IR_InspectionRecords = baseController?.sM_IR_InspectionRecords;
             if (activity != null)
@@ -397,34 +397,34 @@ namespace Sitemaster.Droid.UI.Row
             {
 			// Both branches compute the same value, so the path is always recomputed whatever the
 			// slot held before.
-			if (bmp1[index] == null)
+			if (photoPaths[index] == null)
 			{
                     var ShipPartImages = _mLstTaskMediaMappings[index].MediaLibrary.ShipPartImage;
-                    var fileName1 = System.IO.Path.GetFileName(ShipPartImages.ImageLocalPath);
-					var fileName1Local = System.IO.Path.GetDirectoryName(ShipPartImages.ImageLocalPath) + "/" + "Thumbnails/" + fileName1;
+                    var fileName = System.IO.Path.GetFileName(ShipPartImages.ImageLocalPath);
+					var thumbnailPath = System.IO.Path.GetDirectoryName(ShipPartImages.ImageLocalPath) + "/" + "Thumbnails/" + fileName;
 
-					if (!System.IO.File.Exists(fileName1Local))
+					if (!System.IO.File.Exists(thumbnailPath))
 					{
 						BitmapHelpers.createthumbnails(ShipPartImages.ImageLocalPath);
-						fileName1Local = ShipPartImages.ImageLocalPath;
+						thumbnailPath = ShipPartImages.ImageLocalPath;
 					}
 
-					bmp1[index] = fileName1Local;
+					photoPaths[index] = thumbnailPath;
 
                 }
 			else
 			{
                     var ShipPartImages = _mLstTaskMediaMappings[index].MediaLibrary.ShipPartImage;
-					var fileName1 = System.IO.Path.GetFileName(ShipPartImages.ImageLocalPath);
-					var fileName1Local = System.IO.Path.GetDirectoryName(ShipPartImages.ImageLocalPath) + "/" + "Thumbnails/" + fileName1;
+					var fileName = System.IO.Path.GetFileName(ShipPartImages.ImageLocalPath);
+					var thumbnailPath = System.IO.Path.GetDirectoryName(ShipPartImages.ImageLocalPath) + "/" + "Thumbnails/" + fileName;
 
-					if (!System.IO.File.Exists(fileName1Local))
+					if (!System.IO.File.Exists(thumbnailPath))
 					{
 						BitmapHelpers.createthumbnails(ShipPartImages.ImageLocalPath);
-						fileName1Local = ShipPartImages.ImageLocalPath;
+						thumbnailPath = ShipPartImages.ImageLocalPath;
 					}
 
-					bmp1[index] = fileName1Local;
+					photoPaths[index] = thumbnailPath;
 				}
             } 
 
@@ -547,7 +547,7 @@ namespace Sitemaster.Droid.UI.Row
                     for (int i = 0; i < _mLstTaskMediaMappings.Count; i++)
                     {
                         relativesLayouts[i].Visibility = ViewStates.Gone;
-                        bmp1[i] = string.Empty;
+                        photoPaths[i] = string.Empty;
                             _mLstTaskMediaMappings[i].MediaLibrary.IsDeleted = true;
                     }
                     // For final inspection the shown list is a filtered copy, so the photos are
@@ -648,7 +648,7 @@ namespace Sitemaster.Droid.UI.Row
                     }
                 }
                 // Tag is reassigned on every load, so it always matches the current list order.
-                images[i].SetImageURI(Android.Net.Uri.Parse(bmp1[i]));
+                images[i].SetImageURI(Android.Net.Uri.Parse(photoPaths[i]));
                 images[i].Tag = i;
                 relativesLayouts[i].Visibility = ViewStates.Visible;
                 images[i].SetScaleType(ImageView.ScaleType.CenterCrop);
@@ -754,9 +754,9 @@ namespace Sitemaster.Droid.UI.Row
             try
             {
                 // Slot paths are cleared so the reload recomputes them for the new order.
-                bmp1[0] = string.Empty;
-                bmp1[1] = string.Empty;
-                bmp1[2] = string.Empty;
+                photoPaths[0] = string.Empty;
+                photoPaths[1] = string.Empty;
+                photoPaths[2] = string.Empty;
                 if (RowSecsysPhotos.deleteTaskMedia == null)
                     RowSecsysPhotos.deleteTaskMedia = new List<TaskMediaMappingBO>();
 

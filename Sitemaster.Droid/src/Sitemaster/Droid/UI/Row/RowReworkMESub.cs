@@ -123,25 +123,25 @@ namespace Sitemaster.Droid.UI.Row
             // such entry exists, which is also the id of the "Select" placeholder.
             _OtherFreeReferenceCodeId = _mSurfacePrepFinalBOs.Where(surfacePrepBo => surfacePrepBo.Value == "Other: free-text").Select(surfacePrepBo => surfacePrepBo.ReferencecodeId).FirstOrDefault();
             // Each entry is copied into the spinner list after a "Select" entry at index 0.
-            List<SM_SYS_ReferenceCodes> Extent2 = new List<SM_SYS_ReferenceCodes>();
+            List<SM_SYS_ReferenceCodes> reworkMethods = new List<SM_SYS_ReferenceCodes>();
             SM_SYS_ReferenceCodes temp = new SM_SYS_ReferenceCodes();
             temp.ReferenceCodeId = 0;
             temp.Value = "Select";
-            Extent2.Add(temp);
+            reworkMethods.Add(temp);
             foreach (var item in _mSurfacePrepFinalBOs)
             {
                 temp = new SM_SYS_ReferenceCodes();
                 temp.ReferenceCodeId = item.ReferencecodeId;
                 temp.Value = item.Value;
-                Extent2.Add(temp);
+                reworkMethods.Add(temp);
             }
-            SurfacePrepFinalBO temp2 = new SurfacePrepFinalBO();
-            temp2.ReferencecodeId = 0;
-            temp2.Value = "Select";
+            SurfacePrepFinalBO selectPlaceholder = new SurfacePrepFinalBO();
+            selectPlaceholder.ReferencecodeId = 0;
+            selectPlaceholder.Value = "Select";
             // The same placeholder is inserted into the source list, so spinner positions index
             // _mSurfacePrepFinalBOs directly.
-            _mSurfacePrepFinalBOs.Insert(0, temp2);
-            _mScaleAdapterMethod = new SpinnerAdaptor(Extent2, _mActivity);
+            _mSurfacePrepFinalBOs.Insert(0, selectPlaceholder);
+            _mScaleAdapterMethod = new SpinnerAdaptor(reworkMethods, _mActivity);
             _mSpnRework.Adapter = _mScaleAdapterMethod;
             _mSpnRework.ItemSelected += _mSpnRework_ItemSelected;
             if (_mSpnRework.ChildCount > 0)

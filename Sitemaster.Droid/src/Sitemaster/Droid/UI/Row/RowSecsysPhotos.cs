@@ -64,10 +64,10 @@ namespace Sitemaster.Droid.UI.Row
 
         public RowSecsysPhotos()
         { }
-        public RowSecsysPhotos(Activity _activity, BaseController baseController1)
+        public RowSecsysPhotos(Activity _activity, BaseController _baseController)
         {
             activity = _activity;
-            baseController = baseController1;
+            baseController = _baseController;
             _mLstTaskMediaMappings = new ObservableCollection<TaskMediaMappingBO>();
             sequentialInspection = activity as SequentialInspectionProcess;
             sM_IR_InspectionRecords = baseController.sM_IR_InspectionRecords;
