@@ -243,7 +243,7 @@ namespace Sitemaster.Droid.UI.Fragments
             {
                 if (_medtLOA.Text.Length > 0)
                 {
-                    //Condition added for 4.8 SWAT Defect#3
+                    // A zero value is cleared and its unit label hidden.
                     if (_medtLOA.Text.All(c => c == '0'))
                     {
                         _medtLOA.Text = "";
@@ -300,7 +300,7 @@ namespace Sitemaster.Droid.UI.Fragments
             {
                 if (_medtBreadth.Text.Length > 0)
                 {
-                    //Condition added for 4.8 SWAT Defect#3
+                    // A zero value is cleared and its unit label hidden.
                     if (_medtBreadth.Text.All(c => c == '0'))
                     {
                         _medtBreadth.Text = "";
@@ -387,7 +387,7 @@ namespace Sitemaster.Droid.UI.Fragments
             {
                 if (_medtDraught.Text.Length > 0)
                 {
-                    //Condition added for 4.8 SWAT Defect#3
+                    // A zero value is cleared and its unit label hidden.
                     if (_medtDraught.Text == "0" || _medtDraught.Text == "00" || _medtDraught.Text == "00.0" || _medtDraught.Text == "0.0")
                     {
                         _medtDraught.Text = "";
@@ -458,7 +458,7 @@ namespace Sitemaster.Droid.UI.Fragments
             {
                 if (_medtfwd.Text.Length > 0)
                 {
-                    //Condition added for 4.8 SWAT Defect#3
+                    // A zero value is cleared and its unit label hidden.
                     if (_medtfwd.Text == "0" || _medtfwd.Text == "0.0" || _medtfwd.Text == "00" || _medtfwd.Text == "00.0")
                     {
                         _medtfwd.Text = "";
@@ -529,7 +529,7 @@ namespace Sitemaster.Droid.UI.Fragments
             {
                 if (_medtmid.Text.Length > 0)
                 {
-                    //Condition added for 4.8 SWAT Defect#3
+                    // A zero value is cleared and its unit label hidden.
                     if (_medtmid.Text == "0" || _medtmid.Text == "00" || _medtmid.Text == "0.0" || _medtmid.Text == "00.0")
                     {
                         _medtmid.Text = "";
@@ -601,7 +601,7 @@ namespace Sitemaster.Droid.UI.Fragments
             {
                 if (_medtAft.Text.Length > 0)
                 {
-                    //Condition added for 4.8 SWAT Defect#3
+                    // A zero value is cleared and its unit label hidden.
                     if (_medtAft.Text == "0" || _medtAft.Text == "00" || _medtAft.Text == "00.0" || _medtAft.Text == "0.0")
                     {
                         _medtAft.Text = "";
