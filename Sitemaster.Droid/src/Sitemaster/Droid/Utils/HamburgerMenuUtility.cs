@@ -596,7 +596,7 @@ namespace Sitemaster.Droid.Utils
         /// </summary>
         private void InitializeCoflictCount()
         {
-            IncompleteSyncLogController incompleteSyncLogController = new IncompleteSyncLogController((IUpdateScreen)_mActivity);
+            IncompleteSyncLogController incompleteSyncLogController = new IncompleteSyncLogController(_mActivity);
             TextView totalIncompeleteSync = _mActivity.FindViewById<TextView>(Resource.Id.totalincompletesync);
             int totalcount = incompleteSyncLogController.GetIncompleteSyncLogs().Count;
             totalIncompeleteSync.Text = totalcount.ToString();

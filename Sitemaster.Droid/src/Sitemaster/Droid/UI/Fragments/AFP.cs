@@ -150,7 +150,7 @@ namespace Sitemaster.Droid.UI.Fragments
             string vesselPositionNameValue = "";
 
             vesselPositionName = afpView.FindViewById<TextView>(Resource.Id.vessel_position_name);
-            multiPositionViewPager = (ViewPager2)afpView.FindViewById<ViewPager2>(Resource.Id.MultiPullDown_ViewPager);
+            multiPositionViewPager = afpView.FindViewById<ViewPager2>(Resource.Id.MultiPullDown_ViewPager);
 
             // For non-hull positions the name is position code, tank name and optional notes in
             // brackets; other positions return early and leave the pager hidden.

@@ -672,7 +672,7 @@ namespace Sitemaster.Droid.UI.Fragments
                         // carries over to later records until something else clears it.
                         if (string.IsNullOrEmpty(SequentialInspectionProcess.TankName))
                         {
-                            SequentialInspectionProcess.TankName = IRCommonDL.GetTankName((long)baseController.sM_IR_InspectionRecords.ProjectId, baseController.sM_IR_InspectionRecords.SSISystemPositionId.GetValueOrDefault());
+                            SequentialInspectionProcess.TankName = IRCommonDL.GetTankName(baseController.sM_IR_InspectionRecords.ProjectId, baseController.sM_IR_InspectionRecords.SSISystemPositionId.GetValueOrDefault());
                         }
                         lLVTankBO = hLV_LLVController.GetTankImagesForNonSpecCCS(baseController.sM_IR_InspectionRecords.ProjectId, SequentialInspectionProcess.systemPositions.IrSysPosId, SequentialInspectionProcess.TankName);
                         adapter.AddFragment(new MultiPositionPictoFragment(baseController, lLVTankBO,
@@ -868,7 +868,7 @@ namespace Sitemaster.Droid.UI.Fragments
                                 // the label lookups are done inside that child.
                                 if (UiControl.ViewCellId > 0 && index > -1)
                                 {
-                                    view = ((LinearLayout)view).GetChildAt((int)index);
+                                    view = ((LinearLayout)view).GetChildAt(index);
                                     if (UiControl.LabelId > 0)
                                     {
                                         SetLableColor(view.FindViewById(UiControl.LabelId), isPrevious);

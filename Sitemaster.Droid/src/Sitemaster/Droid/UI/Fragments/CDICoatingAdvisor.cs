@@ -226,15 +226,15 @@ namespace Sitemaster.Droid.UI.Fragments
                 {
                     if (Convert.ToDateTime(_mcDIProjectVesselScheduleBO.TSStartActualDate.GetValueOrDefault()).Year != 1)
                     {
-                        _mMaxManDaysLogged = (int)((TimeSpan)(DateTime.Now - _mcDIProjectVesselScheduleBO.TSStartActualDate.GetValueOrDefault())).TotalDays + 1;
+                        _mMaxManDaysLogged = (int)(DateTime.Now - _mcDIProjectVesselScheduleBO.TSStartActualDate.GetValueOrDefault()).TotalDays + 1;
                     }
                 }
                 else if (Convert.ToDateTime(_mcDIProjectVesselScheduleBO.TSFinishActualDate.GetValueOrDefault()).Year != 1)
                 {
                     if (Convert.ToDateTime(_mcDIProjectVesselScheduleBO.TSStartActualDate.GetValueOrDefault()).Year != 1)
                     {
-                        _mMaxManDaysLogged = (int)((TimeSpan)(_mcDIProjectVesselScheduleBO.TSFinishActualDate.GetValueOrDefault() -
-                                                              _mcDIProjectVesselScheduleBO.TSStartActualDate.GetValueOrDefault())).TotalDays + 1;
+                        _mMaxManDaysLogged = (int)(_mcDIProjectVesselScheduleBO.TSFinishActualDate.GetValueOrDefault() -
+                                                              _mcDIProjectVesselScheduleBO.TSStartActualDate.GetValueOrDefault()).TotalDays + 1;
                     }
                 }
             }

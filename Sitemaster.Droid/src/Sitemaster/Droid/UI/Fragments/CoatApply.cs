@@ -270,9 +270,9 @@ namespace Sitemaster.Droid.UI.Fragments
             // visible.
             DataContainer.baseController = coatApplyController;
             //TaskType Code will be always fetched from DB irrespective of anything
-            if (!(((BaseController)coatApplyController).sM_IR_InspectionRecords).Equals(0))
+            if (!(coatApplyController.sM_IR_InspectionRecords).Equals(0))
             {
-                ((BaseController)coatApplyController).sM_IR_InspectionRecords.TaskTypeCode =
+                coatApplyController.sM_IR_InspectionRecords.TaskTypeCode =
                     coatApplyController.iRCommonDL.GetTaskTypeCodesForInpsections(
                         coatApplyController.GetApplyCoatType(_mACType));
             }
@@ -285,13 +285,13 @@ namespace Sitemaster.Droid.UI.Fragments
             // A published record always disables the camera. Otherwise the camera is enabled only
             // when NoPhotoAvailable is not true and the count check passes. A null
             // NoPhotoAvailable therefore allows the camera.
-            if (((BaseController)coatApplyController).sM_IR_InspectionRecords.IsPublished)
+            if (coatApplyController.sM_IR_InspectionRecords.IsPublished)
             {
                 sequentialInspection.DisableCamera();
             }
-            else if (((BaseController)coatApplyController).sM_IR_InspectionRecords.NoPhotoAvailable != true &&
+            else if (coatApplyController.sM_IR_InspectionRecords.NoPhotoAvailable != true &&
                        sequentialInspection.EnableOrDisableCamerasBasedOnCount(
-                         ((BaseController)coatApplyController).sM_IR_InspectionRecords, coatApplyController))
+                         coatApplyController.sM_IR_InspectionRecords, coatApplyController))
             {
                 sequentialInspection.EnableCamera();
             }
@@ -309,8 +309,8 @@ namespace Sitemaster.Droid.UI.Fragments
                 return;
             }
 
-            ((BaseController)coatApplyController).sM_IR_InspectionRecords.TaskTypeCode = coatApplyController.iRCommonDL.GetTaskTypeCodesForInpsections(coatApplyController.GetApplyCoatType(_mACType));
-            ((BaseController)coatApplyController).ValidateAndSave();
+            coatApplyController.sM_IR_InspectionRecords.TaskTypeCode = coatApplyController.iRCommonDL.GetTaskTypeCodesForInpsections(coatApplyController.GetApplyCoatType(_mACType));
+            coatApplyController.ValidateAndSave();
 
         }
 
@@ -321,17 +321,17 @@ namespace Sitemaster.Droid.UI.Fragments
         public void UpdateInspectionRecordsOnClickOfDiscardButton()
         {
             // Saves the defects flag before the record is reset, so the reset record keeps it.
-            var completedUniqueLatestRecord = ((BaseController)coatApplyController).sM_IR_InspectionRecords.IsCoatingDefectsExist;
+            var completedUniqueLatestRecord = coatApplyController.sM_IR_InspectionRecords.IsCoatingDefectsExist;
 
 
             // An ID of 0 means the record has not been stored. It is reset from the baseline by
             // value, so later edits on the screen leave baseInspectionRecord untouched.
-            if (((BaseController)coatApplyController).sM_IR_InspectionRecords.InspectionRecordsID == 0)/// New record  
+            if (coatApplyController.sM_IR_InspectionRecords.InspectionRecordsID == 0)/// New record  
             {
-                if (((BaseController)coatApplyController).baseInspectionRecord != null)
+                if (coatApplyController.baseInspectionRecord != null)
                 {
-                    ((BaseController)coatApplyController).baseInspectionRecord.IsCoatingDefectsExist = completedUniqueLatestRecord;
-                    ((BaseController)coatApplyController).sM_IR_InspectionRecords = ((BaseController)coatApplyController).baseInspectionRecord.copyByValue();
+                    coatApplyController.baseInspectionRecord.IsCoatingDefectsExist = completedUniqueLatestRecord;
+                    coatApplyController.sM_IR_InspectionRecords = coatApplyController.baseInspectionRecord.copyByValue();
                 }
             }
             else///Edit record  - >  Get the records from SM_IR_InspectionRecords using InspectionRecord ID.
@@ -340,11 +340,11 @@ namespace Sitemaster.Droid.UI.Fragments
                 // the database by ID.
                 if (EditType == string.Empty)
                 {
-                    EditType = SetEditType(((BaseController)coatApplyController).sM_IR_InspectionRecords);
+                    EditType = SetEditType(coatApplyController.sM_IR_InspectionRecords);
                 }
-                coatApplyController.GetRecordDetail(((BaseController)coatApplyController).sM_IR_InspectionRecords.InspectionRecordsID,
+                coatApplyController.GetRecordDetail(coatApplyController.sM_IR_InspectionRecords.InspectionRecordsID,
                 EditType);
-                ((BaseController)coatApplyController).sM_IR_InspectionRecords.IsCoatingDefectsExist = completedUniqueLatestRecord;
+                coatApplyController.sM_IR_InspectionRecords.IsCoatingDefectsExist = completedUniqueLatestRecord;
             }
         }
 

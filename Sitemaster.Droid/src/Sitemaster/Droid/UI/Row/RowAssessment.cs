@@ -521,7 +521,7 @@ namespace Sitemaster.Droid.UI.Row
             // The selected item view exists only after layout, so the recolour is posted. With no
             // child yet the colour is simply skipped.
             Action action = () => {
-                View view = (View)spinner.GetChildAt(0);
+                View view = spinner.GetChildAt(0);
                 if (view != null)
                 {
                     var itemtext = view.FindViewById<TextView>(Resource.Id.assessmentspinnertext);
@@ -541,7 +541,7 @@ namespace Sitemaster.Droid.UI.Row
             imgDropDown.Enabled = false;
 
             Action action = () => {
-                View view = (View)spinner.GetChildAt(0);
+                View view = spinner.GetChildAt(0);
                 if (view != null)
                 {
                     var itemtext = view.FindViewById<TextView>(Resource.Id.assessmentspinnertext);

@@ -203,7 +203,7 @@ namespace Sitemaster.Droid.UI.Row
                 Task.Delay(200).Wait(); // Delay for 200 milliseconds
 
 
-                ((Activity)this.Activity).RunOnUiThread(() =>
+                this.Activity.RunOnUiThread(() =>
                 {
                     try
                     {
@@ -233,7 +233,7 @@ namespace Sitemaster.Droid.UI.Row
                         // component.
                         var _indexAfterRemove = sM_IR_InspectionRecordBO.batchSummaryBOs.Where(x => x.CompNo == exceptionItem.CompNo).ToList().IndexOf(exceptionItem);
                         AutoCompleteTextView childEditText;
-                        var childview = ((ViewGroup)Compview).GetChildAt(_indexAfterRemove);
+                        var childview = Compview.GetChildAt(_indexAfterRemove);
                         rowBatchLayout.RequestChildFocus(childview, childview);
                         // Only "BatchCode" targets the batch code field; every other property
                         // blinks the colour field.

@@ -109,7 +109,7 @@ namespace Sitemaster.Droid.UI.Row
             if (sequentialInspectionProcess != null)
             {
                 // A count of 0 tells the host screen that nothing is selected.
-                sequentialInspectionProcess.DeletePhotoFromIR((BaseRow)this, 0);
+                sequentialInspectionProcess.DeletePhotoFromIR(this, 0);
             }
             _mBaseController.UpdateHasChanged(isValueChanged);
 
@@ -482,23 +482,23 @@ namespace Sitemaster.Droid.UI.Row
                 if (isSelected && selectedFoulings.Count > 0)
                 {
                     LinearLayout llFoulingContainer = view.FindViewById<LinearLayout>(Resource.Id.llFoulingContainer);
-                    if (selectedFoulings.Contains((long?)(long)view.Tag))
+                    if (selectedFoulings.Contains((long)view.Tag))
                     {
                         llFoulingContainer.SetBackgroundResource(Resource.Color.gray_white_selector);
-                        selectedFoulings.Remove((long?)(long)view.Tag);
+                        selectedFoulings.Remove((long)view.Tag);
                         if (sequentialInspectionProcess != null)
                         {
                             // Each change reports the new selection count to the host screen.
-                            sequentialInspectionProcess.DeletePhotoFromIR((BaseRow)this, selectedFoulings.Count);
+                            sequentialInspectionProcess.DeletePhotoFromIR(this, selectedFoulings.Count);
                         }
                     }
                     else
                     {
                         llFoulingContainer.SetBackgroundResource(Resource.Drawable.lightgray_selection_background);
-                        selectedFoulings.Add((long?)(long)view.Tag);
+                        selectedFoulings.Add((long)view.Tag);
                         if (sequentialInspectionProcess != null)
                         {
-                            sequentialInspectionProcess.DeletePhotoFromIR((BaseRow)this, selectedFoulings.Count);
+                            sequentialInspectionProcess.DeletePhotoFromIR(this, selectedFoulings.Count);
                         }
                     }
                 }
@@ -559,10 +559,10 @@ namespace Sitemaster.Droid.UI.Row
                     isSelected = true;
                     LinearLayout llFoulingContainer = view.FindViewById<LinearLayout>(Resource.Id.llFoulingContainer);
                     llFoulingContainer.SetBackgroundResource(Resource.Drawable.lightgray_selection_background);
-                    selectedFoulings.Add((long?)(long)view.Tag);
+                    selectedFoulings.Add((long)view.Tag);
                     if (sequentialInspectionProcess != null)
                     {
-                        sequentialInspectionProcess.DeletePhotoFromIR((BaseRow)this, selectedFoulings.Count);
+                        sequentialInspectionProcess.DeletePhotoFromIR(this, selectedFoulings.Count);
                     }
                 }
             };

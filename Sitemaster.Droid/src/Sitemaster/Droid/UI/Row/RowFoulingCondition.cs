@@ -367,10 +367,10 @@ namespace Sitemaster.Droid.UI.Row
                 {
                     // The tag is unboxed to int and then widened to long so it matches the long?
                     // entries in selectedFoulings.
-                    if (selectedFoulings.Contains((long)(int)v.Tag))
+                    if (selectedFoulings.Contains((int)v.Tag))
                     {
                         v.SetBackgroundResource(Resource.Color.rowBGLGRAYLIGHT);
-                        selectedFoulings.Remove((long)(int)v.Tag);
+                        selectedFoulings.Remove((int)v.Tag);
                         // The selection count is passed on every change so the activity can update
                         // its delete control.
                         sequentialInspection.DeletePhotoFromIR(this, selectedFoulings.Count);
@@ -381,7 +381,7 @@ namespace Sitemaster.Droid.UI.Row
                         if (sortedFoulingConditions[foulingView.Id].Fouling_ReferenceCode != noFoulingextenttype.ReferenceCode)
                         {
                             v.SetBackgroundResource(Resource.Drawable.rowBGLGRAY);
-                            selectedFoulings.Add((long)(int)v.Tag);
+                            selectedFoulings.Add((int)v.Tag);
                             sequentialInspection.DeletePhotoFromIR(this, selectedFoulings.Count);
                         }
                         else
@@ -431,7 +431,7 @@ namespace Sitemaster.Droid.UI.Row
                 {
                     isSelected = true;
                     foulingView.SetBackgroundResource(Resource.Drawable.rowBGLGRAY);
-                    selectedFoulings.Add((long)(int)v.Tag);
+                    selectedFoulings.Add((int)v.Tag);
                     sequentialInspection.DeletePhotoFromIR(this, selectedFoulings.Count);
                 }
             };

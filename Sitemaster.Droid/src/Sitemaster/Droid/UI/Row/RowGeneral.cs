@@ -300,14 +300,14 @@ namespace Sitemaster.Droid.UI.Row
             else
                 lblTittle.Text = "Last SM DD Info: " + lastDDApp;
 
-            var specifiedAFLife = (int?)cdiData.CDIHistoryOfLastAFApplicationBOData.SpecifiedAFLife;
+            var specifiedAFLife = cdiData.CDIHistoryOfLastAFApplicationBOData.SpecifiedAFLife;
             if (specifiedAFLife == null)
                 lblAFLife.Text = "NA";
             else
                 lblAFLife.Text = specifiedAFLife + " months";
 
 
-            var actualDCKInterval = (int?)cdiData.CDIHistoryOfLastAFApplicationBOData.ActualDockingInterval;
+            var actualDCKInterval = cdiData.CDIHistoryOfLastAFApplicationBOData.ActualDockingInterval;
             if (actualDCKInterval == null)
                 lblDockingDf.Text = "NA";
             else
@@ -624,7 +624,7 @@ namespace Sitemaster.Droid.UI.Row
                     this.sequentialInspection.SetRowGeneralReference(this);
                     if ((int)Build.VERSION.SdkInt >= 23)
                     {
-                        if ((int)ContextCompat.CheckSelfPermission(this.activity, Android.Manifest.Permission.WriteExternalStorage) == (int)Permission.Granted)
+                        if (ContextCompat.CheckSelfPermission(this.activity, Android.Manifest.Permission.WriteExternalStorage) == Permission.Granted)
                         {
                             this.DownloadIRPDF();
                         }

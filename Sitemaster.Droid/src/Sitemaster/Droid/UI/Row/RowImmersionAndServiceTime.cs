@@ -713,12 +713,12 @@ namespace Sitemaster.Droid.UI.Row
                 // Matches the stored temperature to the From or To value to restore the spinner
                 // position. Any other value, including null, selects position 0 and disables the
                 // recommended fields.
-                if ((bool)_mActualImmersionFI[0].recoatTimeDetails[0].MinImmersionTimeFrom.Equals(_mBaseController.sM_IR_InspectionRecords.MinImmersionTemp))
+                if (_mActualImmersionFI[0].recoatTimeDetails[0].MinImmersionTimeFrom.Equals(_mBaseController.sM_IR_InspectionRecords.MinImmersionTemp))
                 {
                     _mSpinnerTempreture.SetSelection(1);
                     EnableRecommendedFields(true, 1);
                 }
-                else if ((bool)_mActualImmersionFI[0].recoatTimeDetails[0].MinImmersionTimeTo.Equals(_mBaseController.sM_IR_InspectionRecords.MinImmersionTemp))
+                else if (_mActualImmersionFI[0].recoatTimeDetails[0].MinImmersionTimeTo.Equals(_mBaseController.sM_IR_InspectionRecords.MinImmersionTemp))
                 {
                     _mSpinnerTempreture.SetSelection(2);
                     EnableRecommendedFields(true, 1);

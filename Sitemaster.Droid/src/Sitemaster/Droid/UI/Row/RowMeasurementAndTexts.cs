@@ -322,7 +322,7 @@ namespace Sitemaster.Droid.UI.Row
             }
             // The spinner's first child is the view showing the current selection. It is given the
             // rounded border again after each pick.
-            View view = ((ViewGroup)spinner).GetChildAt(0);
+            View view = spinner.GetChildAt(0);
             if (view != null)
             {
                 view.SetBackgroundResource(Resource.Drawable.rounded_border_bg);

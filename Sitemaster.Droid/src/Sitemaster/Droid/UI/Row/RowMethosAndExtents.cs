@@ -180,7 +180,7 @@ namespace Sitemaster.Droid.UI.Row
 
 
             multizoneedit = view.FindViewById<ImageButton>(Resource.Id.multizoneedit);
-            AutoSelectExtent = (AutoCompleteTextView)view.FindViewById<AutoCompleteTextView>(Resource.Id.txtActualExtent);
+            AutoSelectExtent = view.FindViewById<AutoCompleteTextView>(Resource.Id.txtActualExtent);
             _mImgBtnDropDownExt = view.FindViewById<ImageButton>(Resource.Id.imgbtnDropDownExt);
             infoimage = view.FindViewById<ImageView>(Resource.Id.infoimage);
             txtCalculatedArea = view.FindViewById<TextView>(Resource.Id.txtCalculatedArea);

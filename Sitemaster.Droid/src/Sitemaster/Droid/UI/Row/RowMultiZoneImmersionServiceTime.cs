@@ -434,7 +434,7 @@ namespace Sitemaster.Droid.UI.Row
            // A missing recommended date falls back to DateTime.MinValue, and a missing time falls
            // back to zero.
            DateTime recomImmersionDate = (DateTime) ( _mMultiPositionBO[position].RecomImmersionDate != default ? _mMultiPositionBO[position].RecomImmersionDate : DateTime.MinValue);
-           TimeSpan recomImmersionTime = (TimeSpan)(_mMultiPositionBO[position].RecomImmersionTime ?? (new TimeSpan ()));
+           TimeSpan recomImmersionTime = _mMultiPositionBO[position].RecomImmersionTime ?? (new TimeSpan ());
 
             if (_MinImmersionTime != null)
             {

@@ -532,7 +532,7 @@ namespace Sitemaster.Droid.UI.Row
 					Handler h = new Handler();
 					Action myAction = () =>
 					{
-						View ij = ((ViewGroup)spinnerAvgTemp).GetChildAt(0);
+						View ij = spinnerAvgTemp.GetChildAt(0);
 						if (ij != null)
 						{
 							ij.SetBackgroundResource(Resource.Color.app_color_white);
@@ -1712,7 +1712,7 @@ namespace Sitemaster.Droid.UI.Row
 					// Recovers the zone index k from the part of the "ik" tag after the position
 					// index set while building the row. Item.Zonelist is indexed by k, while the
 					// edit-field lists are indexed by Row.
-					int i = Convert.ToInt16(((EditText)_cbMeasured).Tag.ToString().Substring(inspectionRecordBO.MultiPositionList.IndexOf(Item).ToString().Length));
+					int i = Convert.ToInt16(_cbMeasured.Tag.ToString().Substring(inspectionRecordBO.MultiPositionList.IndexOf(Item).ToString().Length));
 					if (Item.Zonelist[i].DFTMeasured)
 					{
 

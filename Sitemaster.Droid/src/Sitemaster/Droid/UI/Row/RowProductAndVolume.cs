@@ -328,8 +328,8 @@ namespace Sitemaster.Droid.UI.Row
                 // The hull map id is used when present, otherwise the tank id. A null value
                 // converts to 0.
                 long HullID = Convert.ToInt32(sM_IR_InspectionRecords.HullMapId != null ? sM_IR_InspectionRecords.HullMapId : sM_IR_InspectionRecords.TankID);
-                productData = CoatApplyController.GetSiteSpecDataForAppyCoat((long)sM_IR_InspectionRecords.ProjectId,
-                    (long)sM_IR_InspectionRecords.SSISystemPositionId.Value, HullID, Convert.ToInt32(baseController.sM_IR_InspectionRecords.TaskTypeCode));
+                productData = CoatApplyController.GetSiteSpecDataForAppyCoat(sM_IR_InspectionRecords.ProjectId,
+                    sM_IR_InspectionRecords.SSISystemPositionId.Value, HullID, Convert.ToInt32(baseController.sM_IR_InspectionRecords.TaskTypeCode));
                 sM_IR_InspectionRecords = IRCommonDL.MappingProductInfo(sM_IR_InspectionRecords, productData);
             }
             else

@@ -93,7 +93,7 @@ namespace Sitemaster.Droid.UI.Row
                 {
                     View _mSubView = base.LayoutInflater.Inflate(Resource.Layout.coatingsystemrow, null);
                     TextView tvProdCountlabel = _mSubView.FindViewById<TextView>(Resource.Id.prodcountlbl);
-                    TextView tvCoatTypeMsg = (TextView)_mSubView.FindViewById<TextView>(Resource.Id.CoatTypeMsgLbl);
+                    TextView tvCoatTypeMsg = _mSubView.FindViewById<TextView>(Resource.Id.CoatTypeMsgLbl);
                     TextView tvFamilyMsg = _mSubView.FindViewById<TextView>(Resource.Id.familytypemsgLbl);
                     // Row numbering skips "SC" coats: each SC row hides its label and bumps
                     // PrimeCount, so later rows count only non-SC products. Example: types [SC, X,
@@ -256,7 +256,7 @@ namespace Sitemaster.Droid.UI.Row
                 {
                     // Picks HullMapId first, then TankID, and 0 when neither is set.
                     var taskId = Convert.ToInt32(_mBaseController.sM_IR_InspectionRecords.HullMapId != null ? _mBaseController.sM_IR_InspectionRecords.HullMapId : _mBaseController.sM_IR_InspectionRecords.TankID != null ? _mBaseController.sM_IR_InspectionRecords.TankID : 0);
-                    productData = FinalInspectionController.GetSiteSpecDataForFI(_mBaseController.sM_IR_InspectionRecords.ProjectId, _mBaseController.sM_IR_InspectionRecords.SSISystemPositionId.GetValueOrDefault(), (long)taskId, Convert.ToInt32(_mBaseController.sM_IR_InspectionRecords.TaskTypeCode));
+                    productData = FinalInspectionController.GetSiteSpecDataForFI(_mBaseController.sM_IR_InspectionRecords.ProjectId, _mBaseController.sM_IR_InspectionRecords.SSISystemPositionId.GetValueOrDefault(), taskId, Convert.ToInt32(_mBaseController.sM_IR_InspectionRecords.TaskTypeCode));
                     _mBaseController.sM_IR_InspectionRecords.ProductInfo = productData;
                 }
             }
@@ -572,7 +572,7 @@ namespace Sitemaster.Droid.UI.Row
                 var _mCurrentspinnerView = currentSpinner.GetChildAt(0);
                 if (_mCurrentspinnerView != null)
                 {
-                    ((TextView)_mCurrentspinnerView.FindViewById<TextView>(Resource.Id.currentspinnertextview)).SetTextColor(ContextCompat.GetColorStateList(_mActivity, Resource.Color.greyabout));
+                    _mCurrentspinnerView.FindViewById<TextView>(Resource.Id.currentspinnertextview).SetTextColor(ContextCompat.GetColorStateList(_mActivity, Resource.Color.greyabout));
                 }
             };
             handler.PostDelayed(action, 20);

@@ -209,7 +209,7 @@ namespace Sitemaster.Droid.UI.Row
                 }
                 else
                 {
-                    _mInspectionRecord.CoreAssessment = (long?)coreAssessment[e.Position].ReferenceCodeId;
+                    _mInspectionRecord.CoreAssessment = coreAssessment[e.Position].ReferenceCodeId;
                 }
             }
         }
