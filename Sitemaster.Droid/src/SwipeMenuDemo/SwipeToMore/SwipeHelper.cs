@@ -269,7 +269,6 @@ namespace SwipeMenuDemo.SwipeToMore
       }
         public override int GetSwipeDirs(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder)
         {
-            var type = viewHolder.GetType();
             // Spec data rows can be swiped only when data2 is "Customer Review". This path depends
             // on the context being a SpecView, since mycontext is null otherwise.
             if (viewHolder is Sitemaster.Droid.SpecViewAdapter.ViewHolderSpecData)

@@ -110,12 +110,6 @@ namespace Sitemaster.Droid.Utils
         {
             if (CheckStoragePermission())
             {
-                string folderPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile), "");
-
-
-
-                Android.OS.Environment.MediaMounted.Equals(Android.OS.Environment.ExternalStorageState);
-
                 var mimetype = string.Empty;
 
                 try
@@ -164,12 +158,6 @@ namespace Sitemaster.Droid.Utils
         /// </summary>
         public void OpenPrivacyPDF(byte[] bytes,string fileName)
         {
-            string folderPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile), "");
-
-
-
-            Android.OS.Environment.MediaMounted.Equals(Android.OS.Environment.ExternalStorageState);
-
             var mimetype = string.Empty;
 
             try

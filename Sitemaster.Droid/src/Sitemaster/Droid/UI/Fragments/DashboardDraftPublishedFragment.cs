@@ -75,7 +75,6 @@ namespace Sitemaster.Droid.UI.Fragments
                     }
 
                     SetBackgroundColor();
-                    int count = mainLinearLayout.ChildCount;
                     mainLinearLayout.AddView(filePhaseCellView);
                 }
             }

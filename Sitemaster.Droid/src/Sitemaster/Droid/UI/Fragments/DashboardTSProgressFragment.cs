@@ -98,7 +98,6 @@ namespace Sitemaster.Droid.UI.Fragments
                 }
 
 
-                int count = mainLinearLayout.ChildCount;
                 // Measuring with unspecified specs (0, 0) gives the row's natural height before
                 // layout; the last row's height is used as the height of every row.
                 fileChildView.Measure(0, 0);

@@ -655,7 +655,6 @@ namespace Sitemaster.Droid.UI.Row
             string internalPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile), fileName);
             System.IO.File.WriteAllBytes(internalPath, bytesPDF);
             byte[] bytes = System.IO.File.ReadAllBytes(internalPath);
-            String state = Android.OS.Environment.ExternalStorageState;
 
             string applicationType = string.Empty;
             string fileExtension = System.IO.Path.GetExtension(internalPath);

@@ -431,7 +431,6 @@ namespace Sitemaster.Droid.UI.Row
             System.IO.File.WriteAllBytes(fileToSaveInDocumentsfolder, bytesPDF);
 
             var pdf = System.IO.File.ReadAllBytes(fileToSaveInDocumentsfolder);
-            var state = Android.OS.Environment.ExternalStorageState;
 
             string application = string.Empty;
             string pdfExtn = System.IO.Path.GetExtension(fileToSaveInDocumentsfolder);

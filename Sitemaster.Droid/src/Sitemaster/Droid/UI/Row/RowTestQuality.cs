@@ -80,8 +80,6 @@ namespace Sitemaster.Droid.UI.Row
                 {
                     View view = LayoutInflater.From(_mActivity).Inflate(Resource.Layout.listitem_l3_keytoscreening_tests, null);
 
-                    var linearLayout1 = view.FindViewById<LinearLayout>(Resource.Id.test_layout);
-
                     var leftText = view.FindViewById<TextView>(Resource.Id.left_text);
 
                     var rightText = view.FindViewById<TextView>(Resource.Id.right_text);
