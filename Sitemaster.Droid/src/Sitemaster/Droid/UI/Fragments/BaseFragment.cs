@@ -496,7 +496,7 @@ namespace Sitemaster.Droid.UI.Fragments
             HullHorizontalArrangement hullArrangement = new HullHorizontalArrangement(context, _hLVLLVHullMapBOs);
             if (baseController.sM_IR_InspectionRecords.TaskTypeCode != null && hLV_LLVController.GetTaskType(baseController.sM_IR_InspectionRecords.TaskTypeCode) != null)
                 hullArrangement.pictoColor = hLV_LLVController.GetTaskType(baseController.sM_IR_InspectionRecords.TaskTypeCode).CssClassCode;
-            hullArrangement.scaleFactor = 0.5f;
+            hullArrangement.scaleFactor = ConstantScaleFactor.hullScaleFactor;
             hullArrangement.SetupHull(normalImageLayout, hullArrangement.pictoColor, baseController.sM_IR_InspectionRecords.MultizoneList, EditType, false);
         }
         /// <summary>
@@ -508,7 +508,7 @@ namespace Sitemaster.Droid.UI.Fragments
             TankHorizontalArrangement tankArrangement = new TankHorizontalArrangement(context, _lLVTankBO);
             if (baseController.sM_IR_InspectionRecords.TaskTypeCode != null && hLV_LLVController.GetTaskType(baseController.sM_IR_InspectionRecords.TaskTypeCode) != null)
                 tankArrangement.pictoColor = hLV_LLVController.GetTaskType(baseController.sM_IR_InspectionRecords.TaskTypeCode).CssClassCode;
-            tankArrangement.scaleFactor = 0.4f;
+            tankArrangement.scaleFactor = ConstantScaleFactor.tankScaleFactor;
             tankArrangement.SetupHull(normalImageLayout, tankArrangement.pictoColor, baseController.sM_IR_InspectionRecords.MultizoneList, false);
         }
         /// <summary>

@@ -175,7 +175,7 @@ namespace Sitemaster.Droid.UI.Fragments
             {
                 hullHorizontalArrangement.pictoColor = hLV_LLVController.GetTaskType(baseController.sM_IR_InspectionRecords.TaskTypeCode).CssClassCode;
             }
-            hullHorizontalArrangement.scaleFactor = 0.5f;
+            hullHorizontalArrangement.scaleFactor = ConstantScaleFactor.hullScaleFactor;
             hullHorizontalArrangement.SetupHull(_currentHullMapLayout, hullHorizontalArrangement.pictoColor, zoneList, " ", false);
         }
 
