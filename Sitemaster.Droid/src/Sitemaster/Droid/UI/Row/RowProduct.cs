@@ -532,10 +532,10 @@ namespace Sitemaster.Droid.UI.Row
 					Handler h = new Handler();
 					Action myAction = () =>
 					{
-						View ij = spinnerAvgTemp.GetChildAt(0);
-						if (ij != null)
+						View shownView = spinnerAvgTemp.GetChildAt(0);
+						if (shownView != null)
 						{
-							ij.SetBackgroundResource(Resource.Color.app_color_white);
+							shownView.SetBackgroundResource(Resource.Color.app_color_white);
 						}
 					};
 					h.PostDelayed(myAction, 50);

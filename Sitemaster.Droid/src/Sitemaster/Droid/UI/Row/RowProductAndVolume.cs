@@ -1263,9 +1263,9 @@ namespace Sitemaster.Droid.UI.Row
                         }
                         else
                         {
-                            decimal ss = IRCommonDL.GetTankZoneAreValue(sM_IR_InspectionRecords.SSISystemPositionId.GetValueOrDefault(), sM_IR_InspectionRecords.MultizoneList[i].ZoneId);
+                            decimal zoneSharePercent = IRCommonDL.GetTankZoneAreValue(sM_IR_InspectionRecords.SSISystemPositionId.GetValueOrDefault(), sM_IR_InspectionRecords.MultizoneList[i].ZoneId);
                             decimal otherInspArea = IRCommonDL.GetAreaByOtherPosition(sM_IR_InspectionRecords.SSISystemPositionId.GetValueOrDefault());
-                            decimal ARea = System.Math.Round(ss / 100 * otherInspArea, 0, MidpointRounding.AwayFromZero);
+                            decimal ARea = System.Math.Round(zoneSharePercent / 100 * otherInspArea, 0, MidpointRounding.AwayFromZero);
                             if (sM_IR_InspectionRecords.MultizoneList[i].InspectionRecordId == 0)
                             {
                                 iRBusinessObject.HullMapId = sM_IR_InspectionRecords.MultizoneList[i].ZoneId;
@@ -1526,9 +1526,9 @@ namespace Sitemaster.Droid.UI.Row
                 {
                     if (!multizoneBO.Active)
                     {
-                        decimal ss = IRCommonDL.GetTankZoneAreValue(sM_IR_InspectionRecords.SSISystemPositionId.GetValueOrDefault(), multizoneBO.ZoneId);
+                        decimal zoneSharePercent = IRCommonDL.GetTankZoneAreValue(sM_IR_InspectionRecords.SSISystemPositionId.GetValueOrDefault(), multizoneBO.ZoneId);
                         decimal otherInspArea = IRCommonDL.GetAreaByOtherPosition(sM_IR_InspectionRecords.SSISystemPositionId.GetValueOrDefault());
-                        decimal ARea = System.Math.Round(ss / 100 * otherInspArea, 0, MidpointRounding.AwayFromZero);
+                        decimal ARea = System.Math.Round(zoneSharePercent / 100 * otherInspArea, 0, MidpointRounding.AwayFromZero);
                         if (multizoneBO.InspectionRecordId == 0)
                         {
                             iRBusinessObject.HullMapId = multizoneBO.ZoneId;
