@@ -300,14 +300,14 @@ namespace Sitemaster.Droid.UI.Row
             else
                 lblTittle.Text = "Last SM DD Info: " + lastDDApp;
 
-            var specifiedAFLife = (int?)cdiData.CDIHistoryOfLastAFApplicationBOData.SpecifiedAFLife;
+            var specifiedAFLife = cdiData.CDIHistoryOfLastAFApplicationBOData.SpecifiedAFLife;
             if (specifiedAFLife == null)
                 lblAFLife.Text = "NA";
             else
                 lblAFLife.Text = specifiedAFLife + " months";
 
 
-            var actualDCKInterval = (int?)cdiData.CDIHistoryOfLastAFApplicationBOData.ActualDockingInterval;
+            var actualDCKInterval = cdiData.CDIHistoryOfLastAFApplicationBOData.ActualDockingInterval;
             if (actualDCKInterval == null)
                 lblDockingDf.Text = "NA";
             else
@@ -624,7 +624,7 @@ namespace Sitemaster.Droid.UI.Row
                     this.sequentialInspection.SetRowGeneralReference(this);
                     if ((int)Build.VERSION.SdkInt >= 23)
                     {
-                        if ((int)ContextCompat.CheckSelfPermission(this.activity, Android.Manifest.Permission.WriteExternalStorage) == (int)Permission.Granted)
+                        if (ContextCompat.CheckSelfPermission(this.activity, Android.Manifest.Permission.WriteExternalStorage) == Permission.Granted)
                         {
                             this.DownloadIRPDF();
                         }
@@ -655,7 +655,6 @@ namespace Sitemaster.Droid.UI.Row
             string internalPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile), fileName);
             System.IO.File.WriteAllBytes(internalPath, bytesPDF);
             byte[] bytes = System.IO.File.ReadAllBytes(internalPath);
-            String state = Android.OS.Environment.ExternalStorageState;
 
             string applicationType = string.Empty;
             string fileExtension = System.IO.Path.GetExtension(internalPath);

@@ -328,8 +328,8 @@ namespace Sitemaster.Droid.UI.Row
                 // The hull map id is used when present, otherwise the tank id. A null value
                 // converts to 0.
                 long HullID = Convert.ToInt32(sM_IR_InspectionRecords.HullMapId != null ? sM_IR_InspectionRecords.HullMapId : sM_IR_InspectionRecords.TankID);
-                productData = CoatApplyController.GetSiteSpecDataForAppyCoat((long)sM_IR_InspectionRecords.ProjectId,
-                    (long)sM_IR_InspectionRecords.SSISystemPositionId.Value, HullID, Convert.ToInt32(baseController.sM_IR_InspectionRecords.TaskTypeCode));
+                productData = CoatApplyController.GetSiteSpecDataForAppyCoat(sM_IR_InspectionRecords.ProjectId,
+                    sM_IR_InspectionRecords.SSISystemPositionId.Value, HullID, Convert.ToInt32(baseController.sM_IR_InspectionRecords.TaskTypeCode));
                 sM_IR_InspectionRecords = IRCommonDL.MappingProductInfo(sM_IR_InspectionRecords, productData);
             }
             else
@@ -1263,9 +1263,9 @@ namespace Sitemaster.Droid.UI.Row
                         }
                         else
                         {
-                            decimal ss = IRCommonDL.GetTankZoneAreValue(sM_IR_InspectionRecords.SSISystemPositionId.GetValueOrDefault(), sM_IR_InspectionRecords.MultizoneList[i].ZoneId);
+                            decimal zoneSharePercent = IRCommonDL.GetTankZoneAreValue(sM_IR_InspectionRecords.SSISystemPositionId.GetValueOrDefault(), sM_IR_InspectionRecords.MultizoneList[i].ZoneId);
                             decimal otherInspArea = IRCommonDL.GetAreaByOtherPosition(sM_IR_InspectionRecords.SSISystemPositionId.GetValueOrDefault());
-                            decimal ARea = System.Math.Round(ss / 100 * otherInspArea, 0, MidpointRounding.AwayFromZero);
+                            decimal ARea = System.Math.Round(zoneSharePercent / 100 * otherInspArea, 0, MidpointRounding.AwayFromZero);
                             if (sM_IR_InspectionRecords.MultizoneList[i].InspectionRecordId == 0)
                             {
                                 iRBusinessObject.HullMapId = sM_IR_InspectionRecords.MultizoneList[i].ZoneId;
@@ -1526,9 +1526,9 @@ namespace Sitemaster.Droid.UI.Row
                 {
                     if (!multizoneBO.Active)
                     {
-                        decimal ss = IRCommonDL.GetTankZoneAreValue(sM_IR_InspectionRecords.SSISystemPositionId.GetValueOrDefault(), multizoneBO.ZoneId);
+                        decimal zoneSharePercent = IRCommonDL.GetTankZoneAreValue(sM_IR_InspectionRecords.SSISystemPositionId.GetValueOrDefault(), multizoneBO.ZoneId);
                         decimal otherInspArea = IRCommonDL.GetAreaByOtherPosition(sM_IR_InspectionRecords.SSISystemPositionId.GetValueOrDefault());
-                        decimal ARea = System.Math.Round(ss / 100 * otherInspArea, 0, MidpointRounding.AwayFromZero);
+                        decimal ARea = System.Math.Round(zoneSharePercent / 100 * otherInspArea, 0, MidpointRounding.AwayFromZero);
                         if (multizoneBO.InspectionRecordId == 0)
                         {
                             iRBusinessObject.HullMapId = multizoneBO.ZoneId;
