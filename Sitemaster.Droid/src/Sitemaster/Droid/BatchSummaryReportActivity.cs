@@ -16,7 +16,7 @@ using static AndroidX.RecyclerView.Widget.RecyclerView;
 namespace Sitemaster.Droid
 {
     [Activity(Theme = "@style/Theme.DesignDemo", ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
-    public class BatchSummaryReportActivity : BaseActivity, RecycleViewHolder1.OnBatchSummaryItemClickListener
+    public class BatchSummaryReportActivity : BaseActivity, BatchSummaryReportHolder.OnBatchSummaryItemClickListener
     {
         private Google.Android.Material.Navigation.NavigationView navigationView;
         RecyclerView lvBatchSummaryReport;

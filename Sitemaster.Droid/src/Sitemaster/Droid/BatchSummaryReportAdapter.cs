@@ -14,7 +14,7 @@ namespace Sitemaster.Droid
     {
         private List<BatchSummaryBO> batchSummary;
         private Context context;
-        private RecycleViewHolder1.OnBatchSummaryItemClickListener itemClickListener;
+        private BatchSummaryReportHolder.OnBatchSummaryItemClickListener itemClickListener;
 
         public BatchSummaryReportAdapter(List<BatchSummaryBO> batchSummary, Context context)
         {
@@ -22,7 +22,7 @@ namespace Sitemaster.Droid
             this.context = context;
         }
 
-        public void SetOnItemClickListener(RecycleViewHolder1.OnBatchSummaryItemClickListener listener)
+        public void SetOnItemClickListener(BatchSummaryReportHolder.OnBatchSummaryItemClickListener listener)
         {
             itemClickListener = listener;
         }
@@ -46,13 +46,13 @@ namespace Sitemaster.Droid
 
         public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
         {
-            var viewHolder = holder as RecycleViewHolder1;
+            var viewHolder = holder as BatchSummaryReportHolder;
             viewHolder.txtPaintName.Text = batchSummary[position].BrandFamilyDetail;
         }
 
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
         {
-            var holder = new RecycleViewHolder1(LayoutInflater.From(context).Inflate(Resource.Layout.batchsummary_report_row, parent, false));
+            var holder = new BatchSummaryReportHolder(LayoutInflater.From(context).Inflate(Resource.Layout.batchsummary_report_row, parent, false));
             // The holder reports the position it is bound to when it is tapped.
             holder.ItemView.Click += (sender, e) =>
             {

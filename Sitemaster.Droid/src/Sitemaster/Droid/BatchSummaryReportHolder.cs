@@ -7,11 +7,11 @@ namespace Sitemaster.Droid
     /// <summary>
     /// Row of the batch summary report: one paint product.
     /// </summary>
-    public class RecycleViewHolder1 : RecyclerView.ViewHolder
+    public class BatchSummaryReportHolder : RecyclerView.ViewHolder
     {
         public TextView txtPaintName { get; set; }
 
-        public RecycleViewHolder1(View itemView) : base(itemView)
+        public BatchSummaryReportHolder(View itemView) : base(itemView)
         {
             txtPaintName = itemView.FindViewById<TextView>(Resource.Id.txtPaintName);
         }
