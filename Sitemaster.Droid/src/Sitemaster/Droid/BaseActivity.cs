@@ -1355,8 +1355,7 @@ namespace Sitemaster.Droid
 
             // Only the first dot becomes an underscore, because resource names cannot contain
             // dots; "1.5" becomes "1_5", while "1.5.2" becomes "1_5.2" and finds no drawable.
-            var extenttemp = regex.Replace(extent, "_", 1);
-            extent1 = extenttemp;
+            extent1 = regex.Replace(extent, "_", 1);
             checkexdisp(imgCurrentFoulingCondition);
         }
 
@@ -1364,16 +1363,16 @@ namespace Sitemaster.Droid
         /// A null extent clears the stored extent, which forces the placeholder icon whatever
         /// dispersion is set.
         /// </summary>
-        public void CheckExtent(string abc, ImageView imgCurrentFoulingCondition)
+        public void CheckExtent(string extent, ImageView imgCurrentFoulingCondition)
         {
-            if (abc == null)
+            if (extent == null)
             {
                 extent1 = null;
                 checkexdisp(imgCurrentFoulingCondition);
             }
             else
             {
-                extdisp(abc, imgCurrentFoulingCondition);
+                extdisp(extent, imgCurrentFoulingCondition);
             }
         }
 
@@ -1381,25 +1380,25 @@ namespace Sitemaster.Droid
         /// An unrecognised value leaves disp unchanged from the previous call, so the icon may
         /// still combine the new extent with an older dispersion.
         /// </summary>
-        public void extdisp1(string ac, ImageView imgCurrentFoulingCondition)
+        public void extdisp1(string dispersion, ImageView imgCurrentFoulingCondition)
         {
-            if (ac == "General")
+            if (dispersion == "General")
             {
                 disp = "GEN";
             }
-            else if (ac == "General-Scattered")
+            else if (dispersion == "General-Scattered")
             {
                 disp = "GENS";
             }
-            else if (ac == "Scattered")
+            else if (dispersion == "Scattered")
             {
                 disp = "SCA";
             }
-            else if (ac == "Spot")
+            else if (dispersion == "Spot")
             {
                 disp = "SPO";
             }
-            else if (ac == "Spot-General")
+            else if (dispersion == "Spot-General")
             {
                 disp = "SPOG";
             }
@@ -1436,25 +1435,25 @@ namespace Sitemaster.Droid
         /// Unlike extdisp1, an unknown or null dispersion clears disp, so a stale dispersion from
         /// an earlier call does not keep an icon visible.
         /// </summary>
-        public void CheckDispersion(string ac, ImageView imgCurrentFoulingCondition)
+        public void CheckDispersion(string dispersion, ImageView imgCurrentFoulingCondition)
         {
-            if (ac == "General")
+            if (dispersion == "General")
             {
                 disp = "GEN";
             }
-            else if (ac == "General-Scattered")
+            else if (dispersion == "General-Scattered")
             {
                 disp = "GENS";
             }
-            else if (ac == "Scattered")
+            else if (dispersion == "Scattered")
             {
                 disp = "SCA";
             }
-            else if (ac == "Spot")
+            else if (dispersion == "Spot")
             {
                 disp = "SPO";
             }
-            else if (ac == "Spot-General")
+            else if (dispersion == "Spot-General")
             {
                 disp = "SPOG";
             }

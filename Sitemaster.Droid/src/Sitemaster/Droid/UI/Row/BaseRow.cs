@@ -22,35 +22,35 @@ namespace Sitemaster.Droid.UI.Row
         /// <summary>
         /// Only the first '.' is replaced, e.g. "2.5.1" becomes "2_5.1".
         /// </summary>
-        public string extdisp(string a)
+        public string extdisp(string extentValue)
         {
             Regex regex = new Regex(Regex.Escape("."));
-            return regex.Replace(a, "_", 1);
+            return regex.Replace(extentValue, "_", 1);
         }
 
         /// <summary>
         /// Input that matches no label returns the previously stored code, which is null before any
         /// match.
         /// </summary>
-        public string extdisp1(string ac)
+        public string extdisp1(string dispersion)
         {
-            if (ac == "General")
+            if (dispersion == "General")
             {
                 disp = "GEN";
             }
-            else if (ac == "General-Scattered")
+            else if (dispersion == "General-Scattered")
             {
                 disp = "GENS";
             }
-            else if (ac == "Scattered")
+            else if (dispersion == "Scattered")
             {
                 disp = "SCA";
             }
-            else if (ac == "Spot")
+            else if (dispersion == "Spot")
             {
                 disp = "SPO";
             }
-            else if (ac == "Spot-General")
+            else if (dispersion == "Spot-General")
             {
                 disp = "SPOG";
             }
