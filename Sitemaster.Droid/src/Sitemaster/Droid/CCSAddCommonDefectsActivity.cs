@@ -429,8 +429,7 @@ namespace Sitemaster.Droid
             _mInspectionFindingsBO.InspectionFindingsID = GenerateTempInspectionFindingId();
             _mInspectionFindingsBO.CommonDefectType = true;
 
-            // NoEdit is -1, so this is Add mode.
-            if (_mIsEdit == -1) // Add
+            if (_mIsEdit == NoEdit) // Add
             {
                 _mInspectionRecordBO.InspectionFindings.Add(_mInspectionFindingsBO);
                 _mBaseController.UpdateHasChanged(true);
