@@ -133,8 +133,8 @@ namespace Sitemaster.Droid
             }
 
             ImageView imgview = (ImageView)convertView.FindViewById(Resource.Id.imgChecked);
-            TextView txtAudioCount = (TextView)convertView.FindViewById<TextView>(Resource.Id.txtAudioCount);
-            TextView txtImage = (TextView)convertView.FindViewById<TextView>(Resource.Id.txtImageCount);
+            TextView txtAudioCount = convertView.FindViewById<TextView>(Resource.Id.txtAudioCount);
+            TextView txtImage = convertView.FindViewById<TextView>(Resource.Id.txtImageCount);
             TextView txtmedialinked = convertView.FindViewById<TextView>(Resource.Id.txtMediaLinked);
 
             // Exact header text selects the indicators, so the header list must use "Notes" and

@@ -314,7 +314,7 @@ namespace Sitemaster.Droid
 
 				mMenuDrawer.OpenDrawer((int)GravityFlags.End, false);
 			};
-            Button closeBtn = (Button)hamburgernav_view.FindViewById<Button>(Resource.Id.drawer_close_sp);
+            Button closeBtn = hamburgernav_view.FindViewById<Button>(Resource.Id.drawer_close_sp);
 			closeBtn.Click += (a, b) =>
 			{
 				ismMMenuDrawerOpened = false;

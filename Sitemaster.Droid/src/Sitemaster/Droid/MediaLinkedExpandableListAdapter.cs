@@ -112,8 +112,8 @@ namespace Sitemaster.Droid
             }
 
             ImageView imgview = (ImageView)convertView.FindViewById(Resource.Id.imgChecked);
-            TextView txtAudioCount = (TextView)convertView.FindViewById<TextView>(Resource.Id.txtAudioCount);
-            TextView txtImage = (TextView)convertView.FindViewById<TextView>(Resource.Id.txtImageCount);
+            TextView txtAudioCount = convertView.FindViewById<TextView>(Resource.Id.txtAudioCount);
+            TextView txtImage = convertView.FindViewById<TextView>(Resource.Id.txtImageCount);
             TextView txtmedialinked = convertView.FindViewById<TextView>(Resource.Id.txtMediaLinked);
 
             // All header indicators are hidden on every call, including on recycled views.

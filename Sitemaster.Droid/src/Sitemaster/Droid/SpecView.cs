@@ -705,7 +705,7 @@ namespace Sitemaster.Droid
         }
         private void btnDurationTime_Click(object sender, EventArgs e)
         {
-            var o = (View)(Button)sender;
+            var o = (Button)sender;
             var time = edtHours.Text.ToString().Trim();
             if (o.Id == Resource.Id.btnTimeMinAdd)
             {

@@ -132,8 +132,8 @@ namespace Sitemaster.Droid
             }
 
             ImageView imgview = (ImageView)convertView.FindViewById(Resource.Id.imgChecked);
-            TextView txtAudioCount = (TextView)convertView.FindViewById<TextView>(Resource.Id.txtAudioCount);
-            TextView txtImage = (TextView)convertView.FindViewById<TextView>(Resource.Id.txtImageCount);
+            TextView txtAudioCount = convertView.FindViewById<TextView>(Resource.Id.txtAudioCount);
+            TextView txtImage = convertView.FindViewById<TextView>(Resource.Id.txtImageCount);
             TextView txtmedialinked = convertView.FindViewById<TextView>(Resource.Id.txtMediaLinked);
 
             // Matching is on exact header text, so renaming "Notes" or "Photos" in the header list
