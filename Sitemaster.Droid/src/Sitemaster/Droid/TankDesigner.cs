@@ -280,11 +280,11 @@ namespace Sitemaster.Droid
             }
 
             // Computing the aspect ratio of tank roll
-            var cHeight1 = heights.Sum();
+            var totalHeight = heights.Sum();
             // Worked example: heights summing to 300 and widths summing to 600 give an aspect
             // ratio of 0.5.
             var cWidth = widths.Values.Sum();
-            aspectRatio = cHeight1 / cWidth;
+            aspectRatio = totalHeight / cWidth;
 
             var containerWidth = container.Width - 20;                 // adjusting 20 dp which is for adjusting padding
             var containerHeight = container.Height - 20;                 // adjusting 20 dp which is for adjustiing padding
@@ -310,7 +310,7 @@ namespace Sitemaster.Droid
 
         void CalculateScale()
         {
-            var totalHeight = heights.Sum() + 0;
+            var totalHeight = heights.Sum();
             // The fitted height is spread over the summed column heights, then multiplied by the
             // zoom. Continuing the example, 380 / 300 is about 1.27, and at ScaleFactor 2 that
             // becomes about 2.53.

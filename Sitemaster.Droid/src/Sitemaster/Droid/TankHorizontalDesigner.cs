@@ -264,13 +264,13 @@ namespace Sitemaster.Droid
             var tWidth = container.Width - 20;
             var tHeight = container.Height - 20;
 
-            var iWidth2 = tWidth * aspectRatio;
+            var heightAtFullWidth = tWidth * aspectRatio;
 
 
             // The grid is fit into the container. For example, with heights summing to 600 and
             // widths to 1200, the ratio is 0.5. A 1020x420 container gives 1000x400, and 1000*0.5
             // = 500 is more than 400. So the grid becomes 800x400, limited by height.
-            if (iWidth2 > tHeight)
+            if (heightAtFullWidth > tHeight)
             {
                 calcWidth = tHeight / aspectRatio;
                 calcHeight = tHeight;
@@ -278,7 +278,7 @@ namespace Sitemaster.Droid
             else
             {
                 calcWidth = tWidth;
-                calcHeight = iWidth2;
+                calcHeight = heightAtFullWidth;
             }
 
             CalculateScale();
@@ -288,10 +288,10 @@ namespace Sitemaster.Droid
 
         private void CalculateScale()
         {
-            var kH = heights.Sum();
+            var totalHeight = heights.Sum();
             // This converts source pixels to screen pixels and applies the zoom. For example, 400
             // / 600 * 0.3 = 0.2.
-            scale = (float)(calcHeight / kH) * (float)this.ScaleFactor;
+            scale = (float)(calcHeight / totalHeight) * this.ScaleFactor;
         }
 
         public void LayoutViews()
