@@ -789,7 +789,6 @@ namespace Sitemaster.Droid
         {
             if (!isZoomed)
             {
-                TextView test = new TextView(BaseContext);
                 SetHullIndicatorImage();
                 indicatorLayout.Visibility = ViewStates.Visible;
                 normalImage.Visibility = ViewStates.Invisible;

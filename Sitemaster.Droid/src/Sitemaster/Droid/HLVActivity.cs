@@ -130,7 +130,6 @@ namespace Sitemaster.Droid
                     }
                 }
             }
-            var t = hlvAdapter.ItemCount;
             // Tab titles come from tabTtiles by position, so it must stay in the same order and
             // have the same length as the fragments added to hlvAdapter.
             new TabLayoutMediator(hlvTabLayout, hlvViewPager, new TabFullFilterConfigurationStrategy(this, tabTtiles)).Attach();
