@@ -193,14 +193,14 @@ namespace Sitemaster.Droid.UI.Row
         }
         private void DeleteEmptyBatches()
         {
-            int batchsds = 0;
+            int batchCount = 0;
             if (productData_1 != null && productData_1.batchSummaryBOs != null)
             {
-                batchsds = productData_1.batchSummaryBOs.Count;
+                batchCount = productData_1.batchSummaryBOs.Count;
             }
             // Walks backwards so that RemoveAt(k) does not shift the entries still to be visited.
-            // When the list is null or empty, batchsds stays 0 and the loop does not run.
-            for (int k = batchsds - 1; k >= 0; k--)
+            // When the list is null or empty, batchCount stays 0 and the loop does not run.
+            for (int k = batchCount - 1; k >= 0; k--)
             {
                 if (productData_1.batchSummaryBOs[k] == null)
                 {
