@@ -160,8 +160,8 @@ namespace Sitemaster.Droid
             }
             // Handlers are removed before being added on every bind, so a recycled row keeps a
             // single subscription per handler.
-            SetAdapterForDropDown(batchHolder.edtManufactureNation);
-            SetAdapterForDropDown1(batchHolder.edtBatchNumber);
+            SetAdapterForNationDropDown(batchHolder.edtManufactureNation);
+            SetAdapterForBatchNumberDropDown(batchHolder.edtBatchNumber);
             batchHolder.edtManufactureNation.Click -= EdtManufactureNationClickListener;
             batchHolder.edtManufactureNation.Click += EdtManufactureNationClickListener;
             batchHolder.edtManufactureNation.TextChanged += EdtManufactureNation_TextChanged;
@@ -234,13 +234,13 @@ namespace Sitemaster.Droid
 
 
         }
-        private void SetAdapterForDropDown(AutoCompleteTextView autoCompleteText)
+        private void SetAdapterForNationDropDown(AutoCompleteTextView autoCompleteText)
         {
 
 
             autoCompleteText.Adapter = _manufactureNationAdapter;
         }
-        private void SetAdapterForDropDown1(AutoCompleteTextView autoCompleteText)
+        private void SetAdapterForBatchNumberDropDown(AutoCompleteTextView autoCompleteText)
         {
 
 
@@ -254,30 +254,30 @@ namespace Sitemaster.Droid
         /// </summary>
         private void EdtBatchNumber_TextChanged(object sender, Android.Text.TextChangedEventArgs e)
         {
-            var nationCode = sender as AutoCompleteTextView;
+            var batchNumber = sender as AutoCompleteTextView;
 
-            if (nationCode.Text.Length > 0)
+            if (batchNumber.Text.Length > 0)
             {
-                batchSummaryBO[(int)nationCode.Tag].BatchCode = nationCode.Text;
-                nationCode.SetTypeface(null, TypefaceStyle.Normal);
+                batchSummaryBO[(int)batchNumber.Tag].BatchCode = batchNumber.Text;
+                batchNumber.SetTypeface(null, TypefaceStyle.Normal);
 
             }
             else
             {
-                batchSummaryBO[(int)nationCode.Tag].BatchCode = null;
-                nationCode.SetTypeface(null, TypefaceStyle.Italic);
+                batchSummaryBO[(int)batchNumber.Tag].BatchCode = null;
+                batchNumber.SetTypeface(null, TypefaceStyle.Italic);
 
 
             }
-            nationCode.ShowDropDown();
+            batchNumber.ShowDropDown();
             baseController.UpdateHasChanged(true);
         }
         private void EdtBatchNumberClickListener(object sender, System.EventArgs e)
         {
 
-            var nationCode = sender as AutoCompleteTextView;
+            var batchNumber = sender as AutoCompleteTextView;
 
-            nationCode.ShowDropDown();
+            batchNumber.ShowDropDown();
 
 
         }
