@@ -68,7 +68,7 @@ namespace Sitemaster.Droid
         public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
         {
             pDPHolder = holder as PDPHolder;
-            pDPHolder.pdptitle1.Text = _mActivity.Resources.GetString((Resource.String.nsp_ccs_drawing)) + " " + pDPDataBOs[position].PDPNumber;
+            pDPHolder.pdptitle.Text = _mActivity.Resources.GetString((Resource.String.nsp_ccs_drawing)) + " " + pDPDataBOs[position].PDPNumber;
             // Queries the controller on every bind, so the lookup repeats for each row that
             // scrolls into view.
             pDPPositionDetailsBO = miscTaskController.GetPDPPositionDetails(DataFlowClass.ProjectId, pDPDataBOs[position].PDPMasterId.Value);

@@ -13,13 +13,13 @@ namespace Sitemaster.Droid
     public class PDPHolder : RecyclerView.ViewHolder
     {
         public View container { get; set; }
-        public TextView pdptitle1 { get; set; }
+        public TextView pdptitle { get; set; }
         public RelativeLayout blue_info { get; set; }
         public ImageButton btnImgIcon { get; set; }
         public PDPHolder(View convertView) : base(convertView)
         {
             this.container = convertView;
-            this.pdptitle1 = convertView?.FindViewById<TextView>(Resource.Id.lblFileName);
+            this.pdptitle = convertView?.FindViewById<TextView>(Resource.Id.lblFileName);
             this.blue_info = convertView?.FindViewById<RelativeLayout>(Resource.Id.blue_info);
             this.btnImgIcon = convertView?.FindViewById<ImageButton>(Resource.Id.btn_ImgIcon);
         }
