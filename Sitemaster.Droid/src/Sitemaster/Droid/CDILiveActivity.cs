@@ -404,7 +404,7 @@ namespace Sitemaster.Droid
             {
                 ExceptionControl exceptionControl = ErrorMessageMapping.GetUIControl(errorMessage.ModelProperty);
                 View currentView = null;
-                View currentView1 = null;
+                View secondView = null;
                 // The tab position comes from the error's tab type. The view is searched only when
                 // the position is within the adapter's range.
                 int position = cdiAdapter.GetPosition(exceptionControl.TabType);
@@ -416,7 +416,7 @@ namespace Sitemaster.Droid
                     currentView = viewPagerFragment?.CurrentView.FindViewById(exceptionControl.ViewID);
                     if (exceptionControl.SecondViewId != null)
                     {
-                        currentView1 = viewPagerFragment?.CurrentView.FindViewById(exceptionControl.SecondViewId.Value);
+                        secondView = viewPagerFragment?.CurrentView.FindViewById(exceptionControl.SecondViewId.Value);
                     }
 
                     // Labels of cell-indexed rows are coloured later, per cell, in the History
@@ -443,12 +443,12 @@ namespace Sitemaster.Droid
                             if (exceptionControl.ViewCellId == Resource.Id.HullExtend2)
                             {
                                 currentView = ((LinearLayout)currentView).GetChildAt(exceptionControl.ViewCellIndex.Value);
-                                if (currentView1 != null)
+                                if (secondView != null)
                                 {
                                     if (true == (exceptionControl.SecondViewId == Resource.Id.hlvFairing))
                                     {
-                                        currentView1 = currentView1.FindViewById(exceptionControl.ViewCellId);
-                                        ChangeBackground(currentView1, exceptionControl.ControlType, isPrevious);
+                                        secondView = secondView.FindViewById(exceptionControl.ViewCellId);
+                                        ChangeBackground(secondView, exceptionControl.ControlType, isPrevious);
                                     }
 
                                 }

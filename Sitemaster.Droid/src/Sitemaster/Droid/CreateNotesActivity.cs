@@ -21,7 +21,7 @@ namespace Sitemaster.Droid
         Button Save;
         Button Close;
         Button RecordAudio;
-        View view1;
+        View notesView;
        
 
         protected override void OnCreate(Bundle savedInstanceState)
@@ -52,16 +52,16 @@ namespace Sitemaster.Droid
         private void InitialiseView()
         {
             var inflater = LayoutInflater.From(this);
-            view1 = LayoutInflater.Inflate(Resource.Layout.activity_inspection_notes, null);
+            notesView = LayoutInflater.Inflate(Resource.Layout.activity_inspection_notes, null);
 
             var alert = new Android.Support.V7.App.AlertDialog.Builder(this);
             
-            AddAudioView = view1.FindViewById<LinearLayout>(Resource.Id.AddAudioView);
-            Save = view1.FindViewById<Button>(Resource.Id.btnSave);
-            Close = view1.FindViewById<Button>(Resource.Id.btnClose);
-            RecordAudio = view1.FindViewById<Button>(Resource.Id.btnRecordAudio);
+            AddAudioView = notesView.FindViewById<LinearLayout>(Resource.Id.AddAudioView);
+            Save = notesView.FindViewById<Button>(Resource.Id.btnSave);
+            Close = notesView.FindViewById<Button>(Resource.Id.btnClose);
+            RecordAudio = notesView.FindViewById<Button>(Resource.Id.btnRecordAudio);
 
-            alert.SetView(view1);
+            alert.SetView(notesView);
             var dialog = alert.Create();
             // The transparent window background lets the layout's own background shape show
             // instead of the default dialog frame.

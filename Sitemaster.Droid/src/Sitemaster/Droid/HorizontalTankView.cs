@@ -43,15 +43,15 @@ namespace Sitemaster.Droid
         {
             hullImageView.SetAdjustViewBounds(true);
             hullImageView.SetScaleType(ImageView.ScaleType.FitXy);
-            Bitmap bitmap1 = ResizeAndRotate(obj);
+            Bitmap tankBitmap = ResizeAndRotate(obj);
             // Tanks typed "S", in any letter case, are mirrored so that picture faces the other
             // side of the hull.
             if (obj.LLVImageType.ToUpper().Equals("S"))
             {
-                bitmap1 = FlipImage(bitmap1);
+                tankBitmap = FlipImage(tankBitmap);
             }
-            hullImageView.SetImageBitmap(bitmap1);            
-            ApplyMultiColor(obj, this, MultiZoneId, bitmap1);
+            hullImageView.SetImageBitmap(tankBitmap);            
+            ApplyMultiColor(obj, this, MultiZoneId, tankBitmap);
         }
 
         private Bitmap ResizeAndRotate(BELRANIXTankLLVBO data)
@@ -85,7 +85,7 @@ namespace Sitemaster.Droid
             }
         }
 
-        private void ApplyMultiColor(BELRANIXTankLLVBO obj, RelativeLayout containerView, List<MultizoneBO> multiZoneBOs, Bitmap bitmap1)
+        private void ApplyMultiColor(BELRANIXTankLLVBO obj, RelativeLayout containerView, List<MultizoneBO> multiZoneBOs, Bitmap tankBitmap)
         {
 
             // Light grey is the default, so an empty or null zone list, or no matching zone,
@@ -108,7 +108,7 @@ namespace Sitemaster.Droid
                     }
                     else if (obj.HullMapId == zone.ZoneId && !zone.Active)
                     {
-                        StrokeView MultiSurveyBoM = new StrokeView(context, bitmap1,pictoColor);
+                        StrokeView MultiSurveyBoM = new StrokeView(context, tankBitmap,pictoColor);
                         // Index 0 puts the outline beneath the views already in the tile.
                         containerView.AddView(MultiSurveyBoM, 0);
                         break;

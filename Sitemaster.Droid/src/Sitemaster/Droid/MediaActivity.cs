@@ -132,7 +132,7 @@ namespace Sitemaster.Droid
         }
 
         public RelativeLayout toolBar, toolBarSelected;
-        public View view1;
+        public View unlinkedMediaCellView;
         public Button btnDelete;
         int _mPreviousPage;
         Button btnGoBack;
@@ -171,7 +171,7 @@ namespace Sitemaster.Droid
             mediaTabLayout = FindViewById<TabLayout>(Resource.Id.mediaTabs);
             // Inflated with no parent and handed to the unlinked fragment; it is not attached to
             // this layout.
-            view1 = LayoutInflater.Inflate(Resource.Layout.unlinkedmediacell, null);
+            unlinkedMediaCellView = LayoutInflater.Inflate(Resource.Layout.unlinkedmediacell, null);
 
             previousButton = FindViewById<Button>(Resource.Id.previousButton);
             nextButton = FindViewById<Button>(Resource.Id.nextButton);
@@ -247,7 +247,7 @@ namespace Sitemaster.Droid
 
             mediaAdapter = new AdapterClass(SupportFragmentManager, Lifecycle);
 
-            mediaAdapter.AddFragment(new MediaUnlinkedFragment(activity,view1), "Unlinked");
+            mediaAdapter.AddFragment(new MediaUnlinkedFragment(activity,unlinkedMediaCellView), "Unlinked");
             mediaAdapter.AddFragment(new MediaLinkedFragment(activity), "Linked to IR");
             viewpager.Adapter = mediaAdapter;
             mediaViewPager.Adapter.NotifyDataSetChanged();

@@ -366,8 +366,8 @@ namespace Sitemaster.Droid
                     }
                     catch (Exception)
                     {
-                        var viewDialog1 = new DialogViews(this);
-                        viewDialog1.ShowError(Utility.GetLocalizedString(this, "SomethingWrong"), false);
+                        var viewDialog = new DialogViews(this);
+                        viewDialog.ShowError(Utility.GetLocalizedString(this, "SomethingWrong"), false);
                     }
                 }
                 else
@@ -384,8 +384,8 @@ namespace Sitemaster.Droid
                     }
                     catch (Exception)
                     {
-                        var viewDialog1 = new DialogViews(this);
-                        viewDialog1.ShowError(Utility.GetLocalizedString(this, "SomethingWrong"), false);
+                        var viewDialog = new DialogViews(this);
+                        viewDialog.ShowError(Utility.GetLocalizedString(this, "SomethingWrong"), false);
                     }
                 }
             }
@@ -589,16 +589,16 @@ namespace Sitemaster.Droid
             };
         }
 
-        private void SetSiteSpecIssueTime(View view1)
+        private void SetSiteSpecIssueTime(View dialogView)
         {
-            Button btnOpenCalandar = view1.FindViewById<Button>(Resource.Id.btnOpenCalandar);
-            Button btnTimeMinAdd = view1.FindViewById<Button>(Resource.Id.btnTimeMinAdd);
-            Button btnTimeHourMinus = view1.FindViewById<Button>(Resource.Id.btnTimeHourMinus);
-            Button btnTimeHoursAdd = view1.FindViewById<Button>(Resource.Id.btnTimeHoursAdd);
-            Button btnTimeMinutesMinus = view1.FindViewById<Button>(Resource.Id.btnTimeMinutesMinus);
-            edtHours = view1.FindViewById<EditText>(Resource.Id.edit_hours);
-            edtMinutes = view1.FindViewById<EditText>(Resource.Id.edit_minutes);
-            txtDateTime = view1.FindViewById<TextView>(Resource.Id.txt_date);
+            Button btnOpenCalandar = dialogView.FindViewById<Button>(Resource.Id.btnOpenCalandar);
+            Button btnTimeMinAdd = dialogView.FindViewById<Button>(Resource.Id.btnTimeMinAdd);
+            Button btnTimeHourMinus = dialogView.FindViewById<Button>(Resource.Id.btnTimeHourMinus);
+            Button btnTimeHoursAdd = dialogView.FindViewById<Button>(Resource.Id.btnTimeHoursAdd);
+            Button btnTimeMinutesMinus = dialogView.FindViewById<Button>(Resource.Id.btnTimeMinutesMinus);
+            edtHours = dialogView.FindViewById<EditText>(Resource.Id.edit_hours);
+            edtMinutes = dialogView.FindViewById<EditText>(Resource.Id.edit_minutes);
+            txtDateTime = dialogView.FindViewById<TextView>(Resource.Id.txt_date);
             SetDefaultStartTime();
             btnOpenCalandar.Click += OpenCalandar;
             // The button names are crossed. btnTimeMinAdd and btnTimeHourMinus step the hours

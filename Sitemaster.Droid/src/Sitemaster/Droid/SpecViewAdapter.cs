@@ -23,10 +23,10 @@ namespace Sitemaster.Droid
         SpecView context;
         RecyclerView recyclerView;
         bool isJotSpec;
-        public SpecViewAdapter(List<SpecView> list1, SpecView.ItemClickListenerSiteSpec itemClickListenerSiteSpec,
+        public SpecViewAdapter(List<SpecView> specList, SpecView.ItemClickListenerSiteSpec itemClickListenerSiteSpec,
             RecyclerView recyclerView,SpecView context,bool isJotSpec)
         {
-            this.dataListItem = list1;
+            this.dataListItem = specList;
             this.itemClickListenerSiteSpec = itemClickListenerSiteSpec;
             this.recyclerView = recyclerView;
             this.context = context;
