@@ -45,7 +45,7 @@ namespace Sitemaster.Droid
 {
     /// <summary>
     /// Activity that lists a project's site specs and jot specs. It also serves as the row type for
-    /// both lists: each row is a SpecView holding data1 (name), data2 (status) and sSiteSpecID.
+    /// both lists: each row is a SpecView holding SpecName, Status and sSiteSpecID.
     /// </summary>
     [Activity(Label = "SpecViewActivity", Theme = "@style/AppThemeStyle", ScreenOrientation = ScreenOrientation.Portrait)]
     public class SpecView :BaseActivity, SwipeHelper.UnderlayButtonClickListener , SpecView.ItemClickListenerSiteSpec
@@ -76,8 +76,8 @@ namespace Sitemaster.Droid
         private long CustomerId = 0;
         private long siteSpecId = 0;
         private bool sCompany = false;
-        public string data1 { get; set; }
-        public string data2 { get; set; }
+        public string SpecName { get; set; }
+        public string Status { get; set; }
         public long sSiteSpecID { get; set; }
         private byte[] pdfDataCommon;
         private int position = 0;
@@ -125,12 +125,12 @@ namespace Sitemaster.Droid
                 }
                 // Every menu entry adds exactly one spec row, which keeps specData indexes aligned
                 // with siteSpecMenu indexes.
-                specData.Add(new SpecView() { data1 = itemMenu.SiteSpecFullName, data2 = itemMenu.ReviewStatus, sSiteSpecID = itemMenu.SiteSpecId });
+                specData.Add(new SpecView() { SpecName = itemMenu.SiteSpecFullName, Status = itemMenu.ReviewStatus, sSiteSpecID = itemMenu.SiteSpecId });
                 if (!string.IsNullOrEmpty(itemMenu.JotSpecFullName))
                 {
                     // Jot rows exist only for entries with a jot spec name. They always show the
                     // issued status string, never the entry's review status.
-                    jotSpecData.Add(new SpecView() { data1 = itemMenu.JotSpecFullName, data2 = GetString(Resource.String.issued_status), sSiteSpecID = itemMenu.SiteSpecId });
+                    jotSpecData.Add(new SpecView() { SpecName = itemMenu.JotSpecFullName, Status = GetString(Resource.String.issued_status), sSiteSpecID = itemMenu.SiteSpecId });
                 }
 
             }
@@ -808,7 +808,7 @@ namespace Sitemaster.Droid
                 // Only rows whose status text is exactly "Customer Review" get the ISSUE button.
                 // Rows relabelled "Pending Issuance" in LoadSiteSpecMenu therefore cannot be
                 // swiped to issue again.
-                if (specdata[pos].data2.Trim() == "Customer Review".Trim())
+                if (specdata[pos].Status.Trim() == "Customer Review".Trim())
                 {
                     underlayButtons.Add(new UnderlayButton("ISSUE", Resource.Drawable.ic_delete_icon, (int)GC.White, ContextCompat.GetColor(Application.Context, Resource.Color.alvotec_pink), underlayButtonClickListener,0, true));
                 }

@@ -54,8 +54,8 @@ namespace Sitemaster.Droid
             ViewHolderSpecData viewHolderSpecData = holder as ViewHolderSpecData;
             viewHolderSpecData.ItemView.Click -= Mainview_Click;
             viewHolderSpecData.ItemView.Click += Mainview_Click;
-            viewHolderSpecData.ShipName.Text = dataListItem[position].data1;
-            viewHolderSpecData.Status.Text = dataListItem[position].data2;
+            viewHolderSpecData.ShipName.Text = dataListItem[position].SpecName;
+            viewHolderSpecData.Status.Text = dataListItem[position].Status;
         }
         // Create new views (invoked by the layout manager)
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)

@@ -269,12 +269,12 @@ namespace SwipeMenuDemo.SwipeToMore
       }
         public override int GetSwipeDirs(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder)
         {
-            // Spec data rows can be swiped only when data2 is "Customer Review". This path depends
+            // Spec data rows can be swiped only when Status is "Customer Review". This path depends
             // on the context being a SpecView, since mycontext is null otherwise.
             if (viewHolder is Sitemaster.Droid.SpecViewAdapter.ViewHolderSpecData)
             {
                 var pos = viewHolder.Position;
-                if (mycontext.specData[pos].data2.Trim() == "Customer Review".Trim())
+                if (mycontext.specData[pos].Status.Trim() == "Customer Review".Trim())
                 {
                     return base.GetSwipeDirs(recyclerView, viewHolder);
                 }
