@@ -33,7 +33,7 @@ namespace Sitemaster.DataBase
                 List<long?> PMList;
 
 
-                SM_SS_SystemPositions ss_internal = _connection.Table<SM_SS_SystemPositions>().Where(x => x.IrSysPosId == resultIR.SSISystemPositionId).FirstOrDefault();
+                SM_SS_SystemPositions systemPosition = _connection.Table<SM_SS_SystemPositions>().Where(x => x.IrSysPosId == resultIR.SSISystemPositionId).FirstOrDefault();
                 var systemPositionName = GetSystemPositionName(resultIR.SSISystemPositionId);
 
                 if (systemPositionName.Equals("Tank"))
@@ -50,7 +50,7 @@ namespace Sitemaster.DataBase
                 }
                 else if (systemPositionName.Equals("Hull"))
                 {
-                    resultIR.PositionId = ss_internal.Position;
+                    resultIR.PositionId = systemPosition.Position;
                 }
 
 
@@ -143,24 +143,24 @@ namespace Sitemaster.DataBase
 
                     var summaries = _connection.Table<SM_BSR_BatchSummary>().Where(x => x.ProjectId == projectId).ToList();
 
-                    List<SM_BSR_BatchSummary> res = new List<SM_BSR_BatchSummary>();
+                    List<SM_BSR_BatchSummary> recordBatchSummaries = new List<SM_BSR_BatchSummary>();
                     if (batchNumberComponent != null)
                     {
                         for (int i = 0; i < batchNumberComponent.Count; i++)
                         {
                             // At most one summary is kept per batch for this tank. It is the first
                             // one found in the project's summaries.
-                            if (res.Where(x => x.TankID.GetValueOrDefault() == resultIR.TankID.GetValueOrDefault() && x.BatchId == batchNumberComponent[i].BatchId).Count() == 0)
+                            if (recordBatchSummaries.Where(x => x.TankID.GetValueOrDefault() == resultIR.TankID.GetValueOrDefault() && x.BatchId == batchNumberComponent[i].BatchId).Count() == 0)
                             {
                                 var batchSummaries = summaries.Where(x => x.TankID.GetValueOrDefault() == resultIR.TankID.GetValueOrDefault() && x.BatchId == batchNumberComponent[i].BatchId).FirstOrDefault();
                                 if (batchSummaries != null)
                                 {
-                                    res.Add(batchSummaries);
+                                    recordBatchSummaries.Add(batchSummaries);
                                 }
                             }
                         }
                     }
-                    res = res.Where(x => x != null).ToList();
+                    recordBatchSummaries = recordBatchSummaries.Where(x => x != null).ToList();
 
                     // For FISNP task types the summaries are split per product row. Rows without a
                     // selected product get an empty list. Every other task type gets the whole
@@ -174,19 +174,19 @@ namespace Sitemaster.DataBase
 
                             List<long?> batchCompForProduct = (from comp in batchNumberComponent.Where(x => x.ProductInfoId == products.ProductsInfoId).ToList() select comp.BatchId).ToList();
 
-                            List<SM_BSR_BatchSummary> filteredRes = res.Where(x => batchCompForProduct.Contains(x.BatchId)).ToList();
+                            List<SM_BSR_BatchSummary> productBatchSummaries = recordBatchSummaries.Where(x => batchCompForProduct.Contains(x.BatchId)).ToList();
 
-                            if (!filteredRes.Any())
+                            if (!productBatchSummaries.Any())
                             {
-                                filteredRes = res.Where(x => batchCompForProduct.Contains(x.BatchId)).ToList();
+                                productBatchSummaries = recordBatchSummaries.Where(x => batchCompForProduct.Contains(x.BatchId)).ToList();
                             }
 
-                            products.bSR_BatchSummaries = filteredRes;
+                            products.bSR_BatchSummaries = productBatchSummaries;
                         }
                     }
                     else
                     {
-                        resultIR.bSR_BatchSummaries = res;
+                        resultIR.bSR_BatchSummaries = recordBatchSummaries;
                     }
                 }
 
@@ -224,7 +224,7 @@ namespace Sitemaster.DataBase
                 }
 
                 if (resultIRBO.NonSpecCCSFlag == true)
-                    ss_internal.SysPosEstArea = resultIRBO.NonSpecEstTotalArea;
+                    systemPosition.SysPosEstArea = resultIRBO.NonSpecEstTotalArea;
 
                 // Here the task type must equal FISNP exactly, whereas the checks above only test
                 // whether the code contains it.

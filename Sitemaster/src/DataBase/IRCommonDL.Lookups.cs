@@ -31,7 +31,7 @@ namespace Sitemaster.DataBase
         {
             bool? isPosition = false;
             List<long?> systemPositionList = new List<long?>();
-            SM_SYS_SystemPositionsCodes position_subposition2 = new SM_SYS_SystemPositionsCodes();
+            SM_SYS_SystemPositionsCodes positionCode = new SM_SYS_SystemPositionsCodes();
 
             foreach (var item in SystemPositionIds)
             {
@@ -48,13 +48,13 @@ namespace Sitemaster.DataBase
                     isPosition = false;
                 }
                 else if (positionData.SubPosition1 != null && positionData.SubPosition1 != 0)
-                    position_subposition2 = _connection.Table<SM_SYS_SystemPositionsCodes>().Where(x => x.ReferenceCodeId == positionData.SubPosition1).FirstOrDefault();
+                    positionCode = _connection.Table<SM_SYS_SystemPositionsCodes>().Where(x => x.ReferenceCodeId == positionData.SubPosition1).FirstOrDefault();
                 else if (positionData.Position != null && positionData.Position != 0)
-                    position_subposition2 = _connection.Table<SM_SYS_SystemPositionsCodes>().Where(x => x.ReferenceCodeId == positionData.Position).FirstOrDefault();
+                    positionCode = _connection.Table<SM_SYS_SystemPositionsCodes>().Where(x => x.ReferenceCodeId == positionData.Position).FirstOrDefault();
 
-                if (position_subposition2 != null)
+                if (positionCode != null)
                 {
-                    if (position_subposition2.AFPSurveyFlag.GetValueOrDefault())
+                    if (positionCode.AFPSurveyFlag.GetValueOrDefault())
                         systemPositionList.Add(item);
                 }
             }
@@ -82,18 +82,18 @@ namespace Sitemaster.DataBase
         {
             try
             {
-                List<SM_ML_TaskMediaMapping> rData = _connection.Table<SM_ML_TaskMediaMapping>().Where(x => x.TaskId == InspectionRecordsId && x.isDelete == false).ToList();
-                if (rData == null || rData.Count == 0)
+                List<SM_ML_TaskMediaMapping> taskMedia = _connection.Table<SM_ML_TaskMediaMapping>().Where(x => x.TaskId == InspectionRecordsId && x.isDelete == false).ToList();
+                if (taskMedia == null || taskMedia.Count == 0)
                 {
 
-                    SM_IR_InspectionRecords ret = _connection.Table<SM_IR_InspectionRecords>().Where(x => x.InspectionRecordsID == InspectionRecordsId).FirstOrDefault();
+                    SM_IR_InspectionRecords inspectionRecord = _connection.Table<SM_IR_InspectionRecords>().Where(x => x.InspectionRecordsID == InspectionRecordsId).FirstOrDefault();
 
-                    if (ret != null)
+                    if (inspectionRecord != null)
                     {
-                        ret.NoPhotoAvailable = false;
-                        ret.PhotoObligatoryStatusMobile = true;
-                        ret.CompleteStatus = false;
-                        _connection.Update(ret);
+                        inspectionRecord.NoPhotoAvailable = false;
+                        inspectionRecord.PhotoObligatoryStatusMobile = true;
+                        inspectionRecord.CompleteStatus = false;
+                        _connection.Update(inspectionRecord);
                     }
                 }
             }

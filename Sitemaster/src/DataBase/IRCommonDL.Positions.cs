@@ -42,10 +42,10 @@ namespace Sitemaster.DataBase
             try
             {
                 // Several tank rows may match. The first is returned, and null when none match.
-                var a = (from x in _connection.Table<SM_TankData_LLV>()
+                var tankNames = (from x in _connection.Table<SM_TankData_LLV>()
                          where x.irsysposid == IRSysPosId && x.No == tankId
                          select x.TankName).ToList();
-                return a.FirstOrDefault();
+                return tankNames.FirstOrDefault();
 
             }
             catch (Exception ex)

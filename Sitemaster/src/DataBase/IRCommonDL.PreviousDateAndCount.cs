@@ -33,13 +33,13 @@ namespace Sitemaster.DataBase
 
         public long GetCoatingCount(long projectid, long siteSpecid, long hullMapID, long positionID, long positionGroupID, long systemid)
         {
-            var systemPositionrade = _connection.Table<SM_SS_SystemPositions>().Where(x => x.ProjectId == projectid && x.PositionalGroup == positionGroupID).ToList();
-            var systemPositions = _connection.Table<SM_SS_MainCoatingSystems>().Where(x => x.SiteSpecId == siteSpecid && x.IsDeleted == false).ToList();
-            var systemPositionsss = _connection.Table<SM_SS_MainSystemCoats>().Where(x => x.SiteSpecId == siteSpecid && x.IsDeleted == false).ToList();
+            var groupPositions = _connection.Table<SM_SS_SystemPositions>().Where(x => x.ProjectId == projectid && x.PositionalGroup == positionGroupID).ToList();
+            var mainCoatingSystems = _connection.Table<SM_SS_MainCoatingSystems>().Where(x => x.SiteSpecId == siteSpecid && x.IsDeleted == false).ToList();
+            var mainSystemCoats = _connection.Table<SM_SS_MainSystemCoats>().Where(x => x.SiteSpecId == siteSpecid && x.IsDeleted == false).ToList();
 
             var referenceCodes = _connection.Table<SM_SYS_ReferenceCodes>().Where(x => x.IsDeleted == false);
-            var newQ = systemPositionrade.Join(systemPositions, sp => sp.MainCoatingSystemId, mcs => mcs.Id, (sp, mcs) => new { sp, mcs })
-                             .Join(systemPositionsss, a => a.mcs.Id, msc => msc.MainCoatingSystemId, (a, msc) => new { a, msc })
+            var unspecifiedCoatPositions = groupPositions.Join(mainCoatingSystems, sp => sp.MainCoatingSystemId, mcs => mcs.Id, (sp, mcs) => new { sp, mcs })
+                             .Join(mainSystemCoats, a => a.mcs.Id, msc => msc.MainCoatingSystemId, (a, msc) => new { a, msc })
                              .Join(referenceCodes, a => a.msc.Type, rf => rf.ReferenceCodeId, (a, rf) => new { a, rf }).Where(b => b.rf.Description == "UNSPECIFIED TYPE OF SYSTEM COAT").Select(a => a.a.a.sp).ToList();
 
 

@@ -21,8 +21,8 @@ namespace Sitemaster.DataBase
 
             // The inspection record must exist, since its task type code is read straight away and
             // decides every branch below.
-            var srNumber = _connection.Table<SM_IR_InspectionRecords>().Where(a => a.InspectionRecordsID == InspectionRecordID).FirstOrDefault();
-            taskType = srNumber.TaskTypeCode;
+            var inspectionRecord = _connection.Table<SM_IR_InspectionRecords>().Where(a => a.InspectionRecordsID == InspectionRecordID).FirstOrDefault();
+            taskType = inspectionRecord.TaskTypeCode;
             // This lookup ignores IsDeleted, so the FISNP check still applies when the reference
             // code is deleted. The next lookup only sees non-deleted codes and drives the
             // coat-type skip.
@@ -34,7 +34,7 @@ namespace Sitemaster.DataBase
 
 
             // delete the products in that task (because....hmmm  this will make any products disappear)
-            if (activityCode == "FISNP" && (srNumber.Rework == false || srNumber.Rework == null))
+            if (activityCode == "FISNP" && (inspectionRecord.Rework == false || inspectionRecord.Rework == null))
             {
                 // For FISNP inspections that are not rework (a null Rework counts as not rework),
                 // every product of the inspection is soft-deleted, including ones already deleted.
@@ -112,7 +112,7 @@ namespace Sitemaster.DataBase
                         // that row even when it matched on web id.
                         productInfo.ProductsInfoId = dbProductInfo.ProductsInfoId;
                         productInfo.InspectionRecordId = InspectionRecordID;
-                        var istask = _connection.Table<SM_MD_Products>().Where(a => a.ProductId == dbProductInfo.Productid).Select(a => a.IsSinglePackProduct).ToList().FirstOrDefault();
+                        var isSinglePackProduct = _connection.Table<SM_MD_Products>().Where(a => a.ProductId == dbProductInfo.Productid).Select(a => a.IsSinglePackProduct).ToList().FirstOrDefault();
                         productInfo.UpdatedBy = CurrentUserId;
                         productInfo.UpdatedDate = DateTime.Now;
 
@@ -158,7 +158,7 @@ namespace Sitemaster.DataBase
                                 SM_IR_AC_Component comp = new SM_IR_AC_Component();
                                 comp.ProductInfoId = dbProductInfo.ProductsInfoId;
                                 batchSummaries.ProductId = dbProductInfo.Productid;
-                                batchSummaries.IsSinglePackProduct = istask;
+                                batchSummaries.IsSinglePackProduct = isSinglePackProduct;
                                 comp.CreatedBy = CurrentUserId;
                                 comp.CreatedDate = DateTime.Now;
                                 comp.UpdatedBy = CurrentUserId;
@@ -183,7 +183,7 @@ namespace Sitemaster.DataBase
                         productInfo.UpdatedBy = CurrentUserId;
                         productInfo.UpdatedDate = DateTime.Now;
 
-                        var istask = _connection.Table<SM_MD_Products>().Where(a => a.ProductId == productInfo.Productid).Select(a => a.IsSinglePackProduct).ToList().FirstOrDefault();
+                        var isSinglePackProduct = _connection.Table<SM_MD_Products>().Where(a => a.ProductId == productInfo.Productid).Select(a => a.IsSinglePackProduct).ToList().FirstOrDefault();
 
                         //if no value saved in local db, then saved local db observe by valdalor as default false
                         if (productInfo.ObservedByValdalor == null)
@@ -226,7 +226,7 @@ namespace Sitemaster.DataBase
                             {
                                 SM_IR_AC_Component comp = new SM_IR_AC_Component();
                                 comp.ProductInfoId = productInfoId;
-                                batchSummaries.IsSinglePackProduct = istask;
+                                batchSummaries.IsSinglePackProduct = isSinglePackProduct;
                                 comp.BatchId = this.SaveBatchSummaryDetails(batchSummaries);
                                 comp.CreatedBy = CurrentUserId;
                                 comp.CreatedDate = DateTime.Now;

@@ -20,21 +20,21 @@ namespace Sitemaster.DataBase
             var latestSSId = HLVLLVDL.GetLatesttSiteSpecs(systemPosition.FirstOrDefault().ProjectId);
             // Keeps only records at or below the latest file id for the newest site specification
             // upload, then takes the last of those in table order.
-            var specletemplate = (from a in systemPosition where a.LVUploadId <= HLVLLVDL.GetLocalHighestLowestValuesLastestFileId(a.ProjectId, DateTime.MinValue, latestSSId) select a).LastOrDefault();
-            if (specletemplate != null)
+            var latestPosition = (from a in systemPosition where a.LVUploadId <= HLVLLVDL.GetLocalHighestLowestValuesLastestFileId(a.ProjectId, DateTime.MinValue, latestSSId) select a).LastOrDefault();
+            if (latestPosition != null)
             {
-                var positionName1 = RCDL.GetReferenceCodeObject(specletemplate.PositionalGroup);
+                var positionalGroup = RCDL.GetReferenceCodeObject(latestPosition.PositionalGroup);
                 // This check runs first, so a record with No set and no sub-positions counts as a
                 // tank even when its group is SPGHU.
-                if (specletemplate.No != null && specletemplate.SubPosition1 == null && specletemplate.SubPosition2 == null && (specletemplate.SubPosition1Freetext == null || specletemplate.SubPosition1Freetext == 0))
+                if (latestPosition.No != null && latestPosition.SubPosition1 == null && latestPosition.SubPosition2 == null && (latestPosition.SubPosition1Freetext == null || latestPosition.SubPosition1Freetext == 0))
                 {
                     positionName = "Tank";
                 }
-                else if (positionName1.ReferenceCode == "SPGBT" && specletemplate.SubPosition1 == null && specletemplate.SubPosition2 == null && (specletemplate.SubPosition1Freetext == null || specletemplate.SubPosition1Freetext == 0))
+                else if (positionalGroup.ReferenceCode == "SPGBT" && latestPosition.SubPosition1 == null && latestPosition.SubPosition2 == null && (latestPosition.SubPosition1Freetext == null || latestPosition.SubPosition1Freetext == 0))
                 {
                     positionName = "Tank";
                 }
-                else if (positionName1.ReferenceCode == "SPGHU" && specletemplate.SubPosition1 == null && specletemplate.SubPosition2 == null && (specletemplate.SubPosition1Freetext == null || specletemplate.SubPosition1Freetext == 0))
+                else if (positionalGroup.ReferenceCode == "SPGHU" && latestPosition.SubPosition1 == null && latestPosition.SubPosition2 == null && (latestPosition.SubPosition1Freetext == null || latestPosition.SubPosition1Freetext == 0))
                 {
                     positionName = "Hull";
                 }
