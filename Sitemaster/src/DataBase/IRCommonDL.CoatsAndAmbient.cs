@@ -17,16 +17,15 @@ namespace Sitemaster.DataBase
         public void SaveSurfacePrepSteps(List<SM_IR_SurfacePreparation> surfacePrepStepBO, long InspectionRecordID)
         {
             //Delete all steps before adding new ones.
-            if (surfacePrepStepBO != null && surfacePrepStepBO != null)
+            if (surfacePrepStepBO != null)
             {
                 // The inspection record must already exist, since FirstOrDefault returns null and
                 // reading TaskTypeCode would then throw.
                 var taskType = _connection.Table<SM_IR_InspectionRecords>().Where(a => a.InspectionRecordsID == InspectionRecordID).FirstOrDefault().TaskTypeCode;
-                var taskTypeValue = false;
                 var taskTypeCode = _connection.Table<SM_SYS_ReferenceCodes>().Where(a => a.ReferenceCodeId == taskType).Select(a => a.ReferenceCode).ToList().FirstOrDefault();
                 // For "FISNP" task types whose Rework is false or null, the steps are only cleared
                 // and the passed list is ignored; only Rework == true stores them.
-                if (taskTypeCode == "FISNP" && (_connection.Table<SM_IR_InspectionRecords>().Where(a => a.InspectionRecordsID == InspectionRecordID).FirstOrDefault().Rework == taskTypeValue || _connection.Table<SM_IR_InspectionRecords>().Where(a => a.InspectionRecordsID == InspectionRecordID).FirstOrDefault().Rework == null))
+                if (taskTypeCode == "FISNP" && (_connection.Table<SM_IR_InspectionRecords>().Where(a => a.InspectionRecordsID == InspectionRecordID).FirstOrDefault().Rework == false || _connection.Table<SM_IR_InspectionRecords>().Where(a => a.InspectionRecordsID == InspectionRecordID).FirstOrDefault().Rework == null))
                 {
                     _connection.Table<SM_IR_SurfacePreparation>().Delete(x => x.InspectionRecordId == InspectionRecordID);
                     return;
@@ -88,11 +87,10 @@ namespace Sitemaster.DataBase
             {
 
                 var taskType = _connection.Table<SM_IR_InspectionRecords>().Where(a => a.InspectionRecordsID == inspectionRecordID).FirstOrDefault().TaskTypeCode;
-                var taskTypeValue = false;
                 var taskTypeCode = _connection.Table<SM_SYS_ReferenceCodes>().Where(a => a.ReferenceCodeId == taskType).Select(a => a.ReferenceCode).ToList().FirstOrDefault();
                 // Same rule as for surface steps: for "FISNP" without rework, the conditions are
                 // cleared and nothing is inserted.
-                if (taskTypeCode == "FISNP" && (_connection.Table<SM_IR_InspectionRecords>().Where(a => a.InspectionRecordsID == inspectionRecordID).FirstOrDefault().Rework == taskTypeValue || _connection.Table<SM_IR_InspectionRecords>().Where(a => a.InspectionRecordsID == inspectionRecordID).FirstOrDefault().Rework == null))
+                if (taskTypeCode == "FISNP" && (_connection.Table<SM_IR_InspectionRecords>().Where(a => a.InspectionRecordsID == inspectionRecordID).FirstOrDefault().Rework == false || _connection.Table<SM_IR_InspectionRecords>().Where(a => a.InspectionRecordsID == inspectionRecordID).FirstOrDefault().Rework == null))
                 {
                     _connection.Table<SM_IR_AC_AmbientConditions>().Delete(x => x.InspectionRecordId == inspectionRecordID);
                     return;

@@ -125,7 +125,7 @@ namespace Sitemaster.DataBase
         /// </summary>
         public static List<MultizoneBO> GetMultiZoneData(long inspectionRecordId, bool isHull)
         { 
-            var templist = new List<MultizoneBO>();
+            var zones = new List<MultizoneBO>();
             
                 var record = _connection.Table<SM_IR_InspectionRecords>().Where(w => w.InspectionRecordsID == inspectionRecordId && w.IsDeleted != true).FirstOrDefault();
 
@@ -137,15 +137,15 @@ namespace Sitemaster.DataBase
                 {
                     // The result includes the given record itself along with every other record
                     // sharing its GroupingID.
-                    templist = _connection.Table<SM_IR_InspectionRecords>().ToList().Where(x => x.GroupingID == groupingID && x.IsDeleted != true).ToList()
+                    zones = _connection.Table<SM_IR_InspectionRecords>().ToList().Where(x => x.GroupingID == groupingID && x.IsDeleted != true).ToList()
                      .Select(r => new MultizoneBO
                      {
-                         InspectionRecordId = (long)r.InspectionRecordsID,
+                         InspectionRecordId = r.InspectionRecordsID,
                          ZoneId = isHull ? r.HullMapId.GetValueOrDefault() : r.IRLLVImageId.GetValueOrDefault(),
                          InspectionProgress = r.InspectionProgress
                      }).ToList();
                 }
-            return templist;
+            return zones;
         } 
         #endregion
 

@@ -27,12 +27,12 @@ namespace Sitemaster.DataBase
             {
                 // The name is upper-cased before the switch, so stored case does not matter; for
                 // example "coat_3_dry" still selects the DC screen.
-                string tt = DBHelper.GetDBHelper().GetTaskType(TaskType).TaskTypeName.ToUpper();
+                string taskTypeName = DBHelper.GetDBHelper().GetTaskType(TaskType).TaskTypeName.ToUpper();
                 // The flag is tested here, after the task type was already looked up, so a
                 // positive TaskType is always looked up, even when the flag makes the name unused.
                 if (IsInsert == true && sNonSpecCCS == false)
                 {
-                    switch (tt)
+                    switch (taskTypeName)
                     {
                         case "AFP_SURVEY":
                             screenName = "CreateNew-AFP";
@@ -94,7 +94,7 @@ namespace Sitemaster.DataBase
                 }
                 else
                 {
-                    switch (tt)
+                    switch (taskTypeName)
                     {
                         case "AFP_SURVEY":
                             screenName = "Edit-AFP";
@@ -161,21 +161,19 @@ namespace Sitemaster.DataBase
 
         public void SaveAttendees(List<SM_IR_Attendees> attendees, long InspectionRecordId)
         {
-            long irId = InspectionRecordId;
-
             // A null list leaves the stored rows untouched. An empty list deletes every attendee
             // of the record and inserts nothing.
             if (attendees != null)
             {
                 // Attendees and findings are matched on InspectionRecordsID, while the other
                 // tables use InspectionRecordId.
-                _connection.Table<SM_IR_Attendees>().Delete(x => x.InspectionRecordsID == irId);
+                _connection.Table<SM_IR_Attendees>().Delete(x => x.InspectionRecordsID == InspectionRecordId);
 
                 foreach (var item in attendees)
                 {
                     // This overwrites the id on the caller's objects, so items carrying another
                     // record's id are moved onto this record.
-                    item.InspectionRecordsID = irId;
+                    item.InspectionRecordsID = InspectionRecordId;
                     _connection.Insert(item);
                 }
 
@@ -184,14 +182,12 @@ namespace Sitemaster.DataBase
 
         public void SaveAudio(List<SM_IR_Audio> AudioFiles, long InspectionRecordId)
         {
-            long irId = InspectionRecordId;
-
             if (AudioFiles != null)
             {
-                _connection.Table<SM_IR_Audio>().Delete(x => x.InspectionRecordId == irId);
+                _connection.Table<SM_IR_Audio>().Delete(x => x.InspectionRecordId == InspectionRecordId);
                 for (int i = 0; i < AudioFiles.Count; i++)
                 {
-                    AudioFiles[i].InspectionRecordId = irId;
+                    AudioFiles[i].InspectionRecordId = InspectionRecordId;
                     // Audio, attendees and findings keep whatever CreatedDate the caller set. The
                     // other savers restamp it.
                     _connection.Insert(AudioFiles[i]);
@@ -200,13 +196,12 @@ namespace Sitemaster.DataBase
         }
         public void SaveExtent(List<SM_IR_Steps> MethodExtent, long InspectionRecordId)
         {
-            long irId = InspectionRecordId;
             if (MethodExtent != null)
             {
-                _connection.Table<SM_IR_Steps>().Delete(x => x.InspectionRecordId == irId);
+                _connection.Table<SM_IR_Steps>().Delete(x => x.InspectionRecordId == InspectionRecordId);
                 for (int i = 0; i < MethodExtent.Count; i++)
                 {
-                    MethodExtent[i].InspectionRecordId = irId;
+                    MethodExtent[i].InspectionRecordId = InspectionRecordId;
 
                     // Every incoming step is stored as not deleted, even if it arrived flagged as
                     // deleted.
@@ -221,13 +216,12 @@ namespace Sitemaster.DataBase
 
         public void SaveFindings(List<SM_IR_InspectionFindings> findings, long InspectionRecordId)
         {
-            long irId = InspectionRecordId;
             if ((findings != null))
             {
-                _connection.Table<SM_IR_InspectionFindings>().Delete(x => x.InspectionRecordsID == irId);
+                _connection.Table<SM_IR_InspectionFindings>().Delete(x => x.InspectionRecordsID == InspectionRecordId);
                 for (int i = 0; i < findings.Count; i++)
                 {
-                    findings[i].InspectionRecordsID = irId;
+                    findings[i].InspectionRecordsID = InspectionRecordId;
                     _connection.Insert(findings[i]);
                 }
             }
@@ -235,13 +229,12 @@ namespace Sitemaster.DataBase
 
         public void SaveAdditionalOperation(List<SM_IR_AdditionalOperations> additionalOperation, long InspectionRecordId)
         {
-            long irId = InspectionRecordId;
             if (additionalOperation != null)
             {
-                _connection.Table<SM_IR_AdditionalOperations>().Delete(x => x.InspectionRecordId == irId);
+                _connection.Table<SM_IR_AdditionalOperations>().Delete(x => x.InspectionRecordId == InspectionRecordId);
                 for (int i = 0; i < additionalOperation.Count; i++)
                 {
-                    additionalOperation[i].InspectionRecordId = irId;
+                    additionalOperation[i].InspectionRecordId = InspectionRecordId;
                     additionalOperation[i].CreatedDate = DateTime.Now;
                     _connection.Insert(additionalOperation[i]);
                 }
@@ -250,13 +243,12 @@ namespace Sitemaster.DataBase
 
         public void SaveCoatingDefectsInfo(List<SM_IR_CoatingDefects> coatingDefects, long InspectionRecordId)
         {
-            long irId = InspectionRecordId;
             if (coatingDefects != null)
             {
-                _connection.Table<SM_IR_CoatingDefects>().Delete(x => x.InspectionRecordId == irId);
+                _connection.Table<SM_IR_CoatingDefects>().Delete(x => x.InspectionRecordId == InspectionRecordId);
                 for (int i = 0; i < coatingDefects.Count; i++)
                 {
-                    coatingDefects[i].InspectionRecordId = irId;
+                    coatingDefects[i].InspectionRecordId = InspectionRecordId;
                     coatingDefects[i].CreatedDate = DateTime.Now;
                     _connection.Insert(coatingDefects[i]);
                 }
@@ -265,13 +257,12 @@ namespace Sitemaster.DataBase
 
         public void SaveMeasurements(List<SM_IR_Measurements> measurements, long inspectionRecordID)
         {
-            long irId = inspectionRecordID;
             if (measurements != null)
             {
-                _connection.Table<SM_IR_Measurements>().Delete(x => x.InspectionRecordId == irId);
+                _connection.Table<SM_IR_Measurements>().Delete(x => x.InspectionRecordId == inspectionRecordID);
                 for (int i = 0; i < measurements.Count; i++)
                 {
-                    measurements[i].InspectionRecordId = irId;
+                    measurements[i].InspectionRecordId = inspectionRecordID;
                     measurements[i].CreatedDate = DateTime.Now;
                     _connection.Insert(measurements[i]);
                 }
@@ -284,13 +275,12 @@ namespace Sitemaster.DataBase
         /// </summary>
         public void SaveMeasurementsFindings(List<SM_IR_MeasurementFindings> measurementFindings, long inspectionRecordID)
         {
-            long irId = inspectionRecordID;
             if (measurementFindings != null)
             {
-                _connection.Table<SM_IR_MeasurementFindings>().Delete(x => x.InspectionRecordId == irId);
+                _connection.Table<SM_IR_MeasurementFindings>().Delete(x => x.InspectionRecordId == inspectionRecordID);
                 for (int i = 0; i < measurementFindings.Count; i++)
                 {
-                    measurementFindings[i].InspectionRecordId = irId;
+                    measurementFindings[i].InspectionRecordId = inspectionRecordID;
                     measurementFindings[i].CreatedDate = DateTime.Now;
                     _connection.Insert(measurementFindings[i]);
                 }
@@ -300,15 +290,14 @@ namespace Sitemaster.DataBase
 
         public void SaveApplyCoatForDC(List<SM_IR_AC_DC> irAcDcList, long inspectionRecordID)
         {
-            long irId = inspectionRecordID;
             if (irAcDcList != null)
             {
                 // Links are matched on IRDCID, so only links in which this record is the IRDCID
                 // are removed and re-inserted.
-                _connection.Table<SM_IR_AC_DC>().Delete(x => x.IRDCID == irId);
+                _connection.Table<SM_IR_AC_DC>().Delete(x => x.IRDCID == inspectionRecordID);
                 for (int i = 0; i < irAcDcList.Count; i++)
                 {
-                    irAcDcList[i].IRDCID = irId;
+                    irAcDcList[i].IRDCID = inspectionRecordID;
                     irAcDcList[i].CreatedDate = DateTime.Now;
                     _connection.Insert(irAcDcList[i]);
                 }

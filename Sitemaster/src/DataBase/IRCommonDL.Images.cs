@@ -17,18 +17,17 @@ namespace Sitemaster.DataBase
                 try
                 {
                     //Sync code start//
-                    var inspectionRecords = DBHelper._connection.Table<SM_IR_InspectionRecords>().Where(x => x.InspectionRecordsID == InspectionRecordId).FirstOrDefault();
 
                     // To get old media associated againt taskID, We need to empty this List for each TaskID.
                     List<SM_ML_TaskMediaMapping> existingMedias = DBHelper._connection.Table<SM_ML_TaskMediaMapping>().Where(x => x.TaskId == InspectionRecordId && x.isDelete == false).ToList();
                     if (existingMedias.Any())
                     {
                         // Mark the images of the old media as unlinked
-                        var mediaLibrary = existingMedias.Select(x => x.MediaObjectId).ToList();
+                        var mediaObjectIds = existingMedias.Select(x => x.MediaObjectId).ToList();
 
                         // Maps the old mappings' media objects to their image rows so those photos
                         // can be reset before the mappings are removed.
-                        var shipPartImageIds = DBHelper._connection.Table<SM_ML_MediaLibrary>().Where(x => mediaLibrary.Contains(x.MediaObjectId)).Select(x => x.ImageId).ToList();
+                        var shipPartImageIds = DBHelper._connection.Table<SM_ML_MediaLibrary>().Where(x => mediaObjectIds.Contains(x.MediaObjectId)).Select(x => x.ImageId).ToList();
                         foreach (var image in DBHelper._connection.Table<SM_ML_ShipPartImages>().Where(x => shipPartImageIds.Contains(x.ImageId)).ToList())
                         {
                             image.IsLinked = false;
@@ -73,23 +72,23 @@ namespace Sitemaster.DataBase
                     {
                         // The inspection record must exist, since its fields are read without a
                         // null check.
-                        var insRecords = DBHelper._connection.Table<SM_IR_InspectionRecords>().Where(x => x.InspectionRecordsID == InspectionRecordId).FirstOrDefault();
+                        var inspectionRecord = DBHelper._connection.Table<SM_IR_InspectionRecords>().Where(x => x.InspectionRecordsID == InspectionRecordId).FirstOrDefault();
                         for (int i = 0; i < mediaFilesCount; i++)
                         {
                             // Photos already linked keep their folder and label.
                             if (MediaFiles[i].MLs.SM_ML_ShipPartImages.IsLinked == false)
                             {
                                 MediaFiles[i].MLs.SM_ML_ShipPartImages.IsLinked = true;
-                                MediaFiles[i].MLs.SM_ML_ShipPartImages.FolderId = MediaDL.GetMediaFolderId(insRecords.SSISystemPositionId.GetValueOrDefault(), insRecords.TaskTypeCode.GetValueOrDefault());
+                                MediaFiles[i].MLs.SM_ML_ShipPartImages.FolderId = MediaDL.GetMediaFolderId(inspectionRecord.SSISystemPositionId.GetValueOrDefault(), inspectionRecord.TaskTypeCode.GetValueOrDefault());
                                 // A HullMapId that is null or 0 falls back to IRLLVImageId.
-                                string heirarchyLevelName = GetSystemPositionZoneName(insRecords.SSISystemPositionId, (insRecords.HullMapId == null || insRecords.HullMapId == 0) ? insRecords.IRLLVImageId : insRecords.HullMapId);
+                                string heirarchyLevelName = GetSystemPositionZoneName(inspectionRecord.SSISystemPositionId, (inspectionRecord.HullMapId == null || inspectionRecord.HullMapId == 0) ? inspectionRecord.IRLLVImageId : inspectionRecord.HullMapId);
 
-                                if (insRecords.NonSpecCCSFlag == false || insRecords.NonSpecCCSFlag == null)
+                                if (inspectionRecord.NonSpecCCSFlag == false || inspectionRecord.NonSpecCCSFlag == null)
                                 {
                                     // The suffix is built from the position in the whole list, so
                                     // gaps appear when some photos were already linked. For
                                     // example, index 0 gives "…/001" and index 9 gives "…/0010".
-                                    MediaFiles[i].MLs.SM_ML_ShipPartImages.LinkLabel = heirarchyLevelName + "/" + HLVLLVDL.GetTaskTypeDetails(insRecords.TaskTypeCode.GetValueOrDefault()).TaskTypeName + "/00" + (i + 1);
+                                    MediaFiles[i].MLs.SM_ML_ShipPartImages.LinkLabel = heirarchyLevelName + "/" + HLVLLVDL.GetTaskTypeDetails(inspectionRecord.TaskTypeCode.GetValueOrDefault()).TaskTypeName + "/00" + (i + 1);
                                 }
                                 else
                                 {
@@ -120,9 +119,9 @@ namespace Sitemaster.DataBase
                                 DBHelper._connection.Insert(media.MLs.SM_ML_ShipPartImages);
                                 // This must run right after the image insert, before the library
                                 // insert replaces the last row id.
-                                var lastuuid = DBHelper._connection.ExecuteScalar<long>("SELECT last_insert_rowid()");
+                                var imageId = DBHelper._connection.ExecuteScalar<long>("SELECT last_insert_rowid()");
                                 var mediaLib = media.MLs;
-                                mediaLib.ImageId = (long)lastuuid;
+                                mediaLib.ImageId = imageId;
                                 mediaLib.IsDeleted = false;
                                 mediaLib.MediaType = "Photos";
                                 DBHelper._connection.Insert(mediaLib);
@@ -140,13 +139,13 @@ namespace Sitemaster.DataBase
                                 media.MLs.SM_ML_ShipPartImages.Sync = syncStatus;
                                 DBHelper._connection.Update(media.MLs.SM_ML_ShipPartImages);
                                 // If no library row references the image, MediaObjectId stays 0.
-                                var media_ = DBHelper._connection.Table<SM_ML_MediaLibrary>().FirstOrDefault(x => x.ImageId == media.MLs.SM_ML_ShipPartImages.ImageId);
-                                if (media_ != null)
+                                var libraryEntry = DBHelper._connection.Table<SM_ML_MediaLibrary>().FirstOrDefault(x => x.ImageId == media.MLs.SM_ML_ShipPartImages.ImageId);
+                                if (libraryEntry != null)
                                 {
-                                    media.MLs.MediaObjectId = media_.MediaObjectId;
+                                    media.MLs.MediaObjectId = libraryEntry.MediaObjectId;
                                     media.MLs.ImageId = media.MLs.SM_ML_ShipPartImages.ImageId;
                                     DBHelper._connection.Update(media.MLs);
-                                    MediaObjectId = media_.MediaObjectId;
+                                    MediaObjectId = libraryEntry.MediaObjectId;
                                 }
                             }
                         }
@@ -154,10 +153,10 @@ namespace Sitemaster.DataBase
                         {
                             // Without a local media object, the mapping's MediaObjectId is treated
                             // as a web id. If no row matches, 0 is stored.
-                            var media_ = DBHelper._connection.Table<SM_ML_MediaLibrary>().FirstOrDefault(x => x.WebMediaObjectId == media.MediaObjectId);
-                            if (media_ != null)
+                            var libraryEntry = DBHelper._connection.Table<SM_ML_MediaLibrary>().FirstOrDefault(x => x.WebMediaObjectId == media.MediaObjectId);
+                            if (libraryEntry != null)
                             {
-                                MediaObjectId = media_.MediaObjectId;
+                                MediaObjectId = libraryEntry.MediaObjectId;
                             }
                         }
                         media.isDelete = false;

@@ -37,11 +37,11 @@ namespace Sitemaster.DataBase
                 List<SM_IR_AdditionalOperations> additionalList = _connection.Table<SM_IR_AdditionalOperations>().Where(p => p.InspectionRecordId == objIR.InspectionRecordsID && p.IsDeleted == false).ToList();
                 objIR.AdditionalOperationsInfo = Mapper.Map<ObservableCollection<AdditionalOperationsBO>>(additionalList);
 
-                List<SM_IR_CoatingDefects> TempIRCoatingDefects = _connection.Table<SM_IR_CoatingDefects>().Where(p => p.InspectionRecordId == objIR.InspectionRecordsID && p.IsDeleted == false).ToList();
-                objIR.CoatingDefectsInfo = Mapper.Map<ObservableCollection<CoatingDefectsBO>>(TempIRCoatingDefects);
+                List<SM_IR_CoatingDefects> coatingDefects = _connection.Table<SM_IR_CoatingDefects>().Where(p => p.InspectionRecordId == objIR.InspectionRecordsID && p.IsDeleted == false).ToList();
+                objIR.CoatingDefectsInfo = Mapper.Map<ObservableCollection<CoatingDefectsBO>>(coatingDefects);
 
-                List<SM_IR_Audio> TempIRSM_IR_Audio = _connection.Table<SM_IR_Audio>().Where(x => x.InspectionRecordId == objIR.InspectionRecordsID).ToList();
-                objIR.Audios = Mapper.Map<ObservableCollection<InspectionAudioBO>>(TempIRSM_IR_Audio);
+                List<SM_IR_Audio> audios = _connection.Table<SM_IR_Audio>().Where(x => x.InspectionRecordId == objIR.InspectionRecordsID).ToList();
+                objIR.Audios = Mapper.Map<ObservableCollection<InspectionAudioBO>>(audios);
                 // Only the first step row is read. Without one, the extent fields keep their
                 // mapped values.
                 SM_IR_Steps objStep = _connection.Table<SM_IR_Steps>().Where(x => x.InspectionRecordId == objIR.InspectionRecordsID).FirstOrDefault();
@@ -98,7 +98,7 @@ namespace Sitemaster.DataBase
                                 objZone.ZoneName = _connection.Table<SM_TankData_LLVImages>().Where(a => a.LLVImageId == irllvImageId).Select(a => a.ZoneName).ToList().FirstOrDefault();
                                 // Active marks the zone of the opened record, which must match
                                 // both its position and its image.
-                                objZone.Active = Pos.IrSysPosId == CurrentRecord.SSISystemPositionId && irllvImageId == CurrentRecord.IRLLVImageId ? true : false;
+                                objZone.Active = Pos.IrSysPosId == CurrentRecord.SSISystemPositionId && irllvImageId == CurrentRecord.IRLLVImageId;
 
                                 // IRID is the first record flagged IsMultiPositionEdit, so every
                                 // zone in this list gets the same record id and product values.
@@ -150,7 +150,7 @@ namespace Sitemaster.DataBase
                                     objZone.ZoneName = _connection.Table<SM_IR_HullMapImages>().Where(a => a.SharedHullMapId == item.SharedHullMapId && a.SplitCase == false && a.IsDelete == false && a.HullDivisionNo == HullDivNos).ToList().Select(a => a.ZoneName).FirstOrDefault();
                                     objZone.PositionName = Pos.PositionName;
                                     // Only the hull map id is compared, not the position.
-                                    objZone.Active = item.SharedHullMapId == CurrentRecord.HullMapId ? true : false;
+                                    objZone.Active = item.SharedHullMapId == CurrentRecord.HullMapId;
                                     var IRID = irList.Where(x => x.IsMultiPositionEdit == true).Select(x => x.InspectionRecordsID).FirstOrDefault();
 
                                     var objProduct = _connection.Table<SM_IR_ProductsInfo>().Where(x => x.InspectionRecordId == IRID && x.IsDeleted == false).FirstOrDefault();

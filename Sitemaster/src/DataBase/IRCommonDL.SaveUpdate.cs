@@ -79,7 +79,7 @@ namespace Sitemaster.DataBase
                     if (media != null && media.Any())
                     {
                         DeleteImages(media, irData.InspectionRecordsID);
-                    };
+                    }
                 }
 
                 var validateCompleteStatusMultizoneDC = false;
@@ -88,9 +88,9 @@ namespace Sitemaster.DataBase
                     // A record counts as complete only when both the general check and the
                     // multizone check pass. On success the incoming CompleteStatus is kept as it
                     // is, unlike on insert, where it is set to true.
-                    var temCompleteStatus = CompleteStatusGeneral(ToInspectionRecordBO(irData));
+                    var completeStatusGeneral = CompleteStatusGeneral(ToInspectionRecordBO(irData));
                     validateCompleteStatusMultizoneDC = ValidateCompleteStatusDCForMultiZone(ToInspectionRecordBO(irData));
-                    if (!temCompleteStatus || !validateCompleteStatusMultizoneDC)
+                    if (!completeStatusGeneral || !validateCompleteStatusMultizoneDC)
                     {
                         irData.CompleteStatus = false;
                         irData.ExclamationStatus = true;
@@ -104,9 +104,9 @@ namespace Sitemaster.DataBase
                 }
                 if (referenceCode.StartsWith("ACSR", StringComparison.CurrentCultureIgnoreCase))
                 {
-                    var temCompleteStatus = CompleteStatusGeneral(ToInspectionRecordBO(irData));
+                    var completeStatusGeneral = CompleteStatusGeneral(ToInspectionRecordBO(irData));
                     var validateCompleteStatusMultizoneAC = ValidateCompleteStatusACForMultiZone(ToInspectionRecordBO(irData));
-                    if (!temCompleteStatus || !validateCompleteStatusMultizoneAC)
+                    if (!completeStatusGeneral || !validateCompleteStatusMultizoneAC)
                     {
                         irData.CompleteStatus = false;
                         irData.ExclamationStatus = true;
@@ -206,7 +206,7 @@ namespace Sitemaster.DataBase
                     }
                     // A photo is required when no-photo is not set and no undeleted media rows
                     // remain. This is counted after any images were removed above.
-                    irObjectDB.PhotoObligatoryStatusMobile = irObjectDB.NoPhotoAvailable != true && _connection.Table<SM_ML_TaskMediaMapping>().Where(a => a.TaskId == irData.InspectionRecordsID && a.isDelete == false).ToList().Count == 0 ? true : false;
+                    irObjectDB.PhotoObligatoryStatusMobile = irObjectDB.NoPhotoAvailable != true && _connection.Table<SM_ML_TaskMediaMapping>().Where(a => a.TaskId == irData.InspectionRecordsID && a.isDelete == false).ToList().Count == 0;
                     // The && binds before ||, so this reads as (incomplete and no photo required)
                     // or an incoming warning.
                     if (irObjectDB.CompleteStatus == false && !irObjectDB.PhotoObligatoryStatusMobile || irData.ExclamationStatus == true)
@@ -275,16 +275,16 @@ namespace Sitemaster.DataBase
                 _connection.Update(irData);
                 inspectionRecordsID = irData.InspectionRecordsID;
                 //Save recent Vessels Records if record is updated
-                RecentEdit(irData, false, (DateTime)irData.UpdatedDate.GetValueOrDefault().ToUniversalTime());
+                RecentEdit(irData, false, irData.UpdatedDate.GetValueOrDefault().ToUniversalTime());
             }
             else
             {
 
                 if (referenceCode.StartsWith("DCSR", StringComparison.CurrentCultureIgnoreCase))
                 {
-                    var temCompleteStatus = CompleteStatusGeneral(ToInspectionRecordBO(irData));
+                    var completeStatusGeneral = CompleteStatusGeneral(ToInspectionRecordBO(irData));
                     var validateCompleteStatusMultizoneDC = ValidateCompleteStatusDCForMultiZone(ToInspectionRecordBO(irData));
-                    if (!temCompleteStatus || !validateCompleteStatusMultizoneDC)
+                    if (!completeStatusGeneral || !validateCompleteStatusMultizoneDC)
                     {
                         irData.CompleteStatus = false;
                         irData.ExclamationStatus = true;
@@ -297,9 +297,9 @@ namespace Sitemaster.DataBase
                 }
                 if (referenceCode.StartsWith("ACSR", StringComparison.CurrentCultureIgnoreCase))
                 {
-                    var temCompleteStatus = CompleteStatusGeneral(ToInspectionRecordBO(irData));
+                    var completeStatusGeneral = CompleteStatusGeneral(ToInspectionRecordBO(irData));
                     var validateCompleteStatusMultizoneAC = ValidateCompleteStatusACForMultiZone(ToInspectionRecordBO(irData));
-                    if (!temCompleteStatus || !validateCompleteStatusMultizoneAC)
+                    if (!completeStatusGeneral || !validateCompleteStatusMultizoneAC)
                     {
                         irData.CompleteStatus = false;
                         irData.ExclamationStatus = true;
@@ -431,7 +431,7 @@ namespace Sitemaster.DataBase
                     inspectionRecordsID = _connection.ExecuteScalar<int>("SELECT last_insert_rowid()");
                     irData.InspectionRecordsID = inspectionRecordsID;
                     //Save recent Vessels Records if new record is created
-                    RecentEdit(irData, true, (DateTime)irData.CreatedDate.GetValueOrDefault().ToUniversalTime());
+                    RecentEdit(irData, true, irData.CreatedDate.GetValueOrDefault().ToUniversalTime());
                 }
             }
 
