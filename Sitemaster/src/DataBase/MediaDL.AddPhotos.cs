@@ -31,18 +31,18 @@ namespace Sitemaster.DataBase
             var syncObj = new AddPhotosBO();
             try
             {
-                var loadTaskMedia1 = IRCommonDL.GetLLVIRLog(projectID, mapId, systemId, true);
+                var irLogs = IRCommonDL.GetLLVIRLog(projectID, mapId, systemId, true);
                 var taskTypeCodes = DBHelper._connection.Table<SM_IR_TaskTypeCodes>().ToList();
-                var rrefCodes = loadTaskMedia1.Select(x => x.TaskTypeCode).ToList();
-                var refcodes = DBHelper._connection.Table<SM_SYS_ReferenceCodes>().Where(p => rrefCodes.Contains(p.ReferenceCodeId)).ToList();
+                var taskTypeIds = irLogs.Select(x => x.TaskTypeCode).ToList();
+                var refcodes = DBHelper._connection.Table<SM_SYS_ReferenceCodes>().Where(p => taskTypeIds.Contains(p.ReferenceCodeId)).ToList();
 
                 // Inner joins drop records without a matching task type code or reference code;
                 // only progressed work steps count, highest TaskSequence first.
-                var resultloadTaskMedia = (from sIRS in loadTaskMedia1 join codes in taskTypeCodes on sIRS.TaskTypeCode equals codes.ReferenceCodeId join refCode in refcodes on codes.ReferenceCodeId equals refCode.ReferenceCodeId where sIRS.WorkstepProgressed select new { codes.ReferenceCodeId, codes.TaskSequence, refCode.ReferenceSubCategory, refCode.ReferenceCode }).OrderByDescending(z => z.TaskSequence);
+                var progressedTaskTypes = (from sIRS in irLogs join codes in taskTypeCodes on sIRS.TaskTypeCode equals codes.ReferenceCodeId join refCode in refcodes on codes.ReferenceCodeId equals refCode.ReferenceCodeId where sIRS.WorkstepProgressed select new { codes.ReferenceCodeId, codes.TaskSequence, refCode.ReferenceSubCategory, refCode.ReferenceCode }).OrderByDescending(z => z.TaskSequence);
 
                 // The first row is the latest progressed step, and its ReferenceCode decides which
                 // task types are collected below.
-                var data = resultloadTaskMedia.FirstOrDefault();
+                var data = progressedTaskTypes.FirstOrDefault();
                 List<long> taskTypeCodeList;
                 if (data == null)
                 {
@@ -60,35 +60,35 @@ namespace Sitemaster.DataBase
                 }
 
                 // Records with no task type code are dropped before filtering.
-                loadTaskMedia1 = loadTaskMedia1.Where(us => us.TaskTypeCode.HasValue && taskTypeCodeList.Contains(us.TaskTypeCode.Value)).ToList();
-                var refCodesFinal = loadTaskMedia1.Select(x => x.TaskTypeCode).ToList();
+                irLogs = irLogs.Where(us => us.TaskTypeCode.HasValue && taskTypeCodeList.Contains(us.TaskTypeCode.Value)).ToList();
+                var refCodesFinal = irLogs.Select(x => x.TaskTypeCode).ToList();
                 var taskType = DBHelper._connection.Table<SM_SYS_ReferenceCodes>().Where(p => refCodesFinal.Contains(p.ReferenceCodeId)).ToList();
                 syncObj.TaskType = taskType;
-                foreach (var loadr in loadTaskMedia1)
+                foreach (var loadr in irLogs)
                 {
                     var loadReportMedia = DBHelper._connection.Table<SM_ML_TaskMediaMapping>().Where(x => x.TaskId == loadr.InspectionRecordsID && x.isDelete == false).ToList();
 
-                    foreach (var data1 in loadReportMedia)
+                    foreach (var media in loadReportMedia)
                     {
-                        data1.MLs = DBHelper._connection.Table<SM_ML_MediaLibrary>().Where(x => x.MediaObjectId == data1.MediaObjectId).FirstOrDefault();
-                        if (data1.MLs != null)
+                        media.MLs = DBHelper._connection.Table<SM_ML_MediaLibrary>().Where(x => x.MediaObjectId == media.MediaObjectId).FirstOrDefault();
+                        if (media.MLs != null)
                         {
-                            data1.MLs.SM_ML_ShipPartImages = DBHelper._connection.Table<SM_ML_ShipPartImages>().Where(x => x.ImageId == data1.MLs.ImageId).FirstOrDefault();
+                            media.MLs.SM_ML_ShipPartImages = DBHelper._connection.Table<SM_ML_ShipPartImages>().Where(x => x.ImageId == media.MLs.ImageId).FirstOrDefault();
                             // Image bytes are cleared only on this loaded object, so the result
                             // carries metadata without the picture data; nothing here writes it
                             // back.
-                            if (data1.MLs.SM_ML_ShipPartImages != null)
+                            if (media.MLs.SM_ML_ShipPartImages != null)
                             {
-                                data1.MLs.SM_ML_ShipPartImages.ImageData = null;
+                                media.MLs.SM_ML_ShipPartImages.ImageData = null;
                             }
                         }
                     }
 
-                    var loadMet = AutoMapper.Mapper.Map<List<SM_ML_TaskMediaMapping>, ObservableCollection<TaskMediaMappingBO>>(loadReportMedia);
-                    loadr.TaskMediaMapping = loadMet;
+                    var taskMedia = AutoMapper.Mapper.Map<List<SM_ML_TaskMediaMapping>, ObservableCollection<TaskMediaMappingBO>>(loadReportMedia);
+                    loadr.TaskMediaMapping = taskMedia;
                 }
 
-                syncObj.Inspectionrecords = loadTaskMedia1;
+                syncObj.Inspectionrecords = irLogs;
 
                 syncObj.SystemID = systemId;
                 syncObj.ProjectId = projectID;

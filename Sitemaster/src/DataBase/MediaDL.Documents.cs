@@ -45,14 +45,14 @@ namespace Sitemaster.DataBase
         public List<DocumentsBO> GetPDPProjectDocuments(long projectId)
         {
             string documents = StringEnum.GetStringValue(Constants.MediaType.Documents);
-            var List = _connection.Table<SM_ML_MediaLibrary>().Where(p => p.ProjectId == projectId && p.IsDeleted == false &&
+            var documentMedia = _connection.Table<SM_ML_MediaLibrary>().Where(p => p.ProjectId == projectId && p.IsDeleted == false &&
             (p.MediaType == documents)).ToList();
 
             var DocumentList = _connection.Table<SM_ML_Documents>().Where(p => p.DocumentPath != null && p.DocumentPath != string.Empty).ToList();
 
             // The in-memory join yields one entry per matching library row, so a document linked
             // twice appears twice. Project filtering happens here, not in the document query.
-            return Mapper.Map<List<DocumentsBO>>((from M in List
+            return Mapper.Map<List<DocumentsBO>>((from M in documentMedia
                                                  join S in DocumentList on M.DocumentId equals S.DocumentId
                                                  select S).ToList());
 

@@ -109,10 +109,10 @@ namespace Sitemaster.DataBase
                                                                SubPosition1FreeText = x.sp.SubPosition1Freetext,
                                                                SystemNo = x.ssMain != null ? (int)x.ssMain.SystemNo : (x.ssMinor != null ? (int)x.ssMinor.SystemNo : 0),
                                                                CellId = (x.tankMap != null ? x.tankMap.CellId : 0),
-                                                               NonSpecCCS = x.sp.NonSpecCcsPosition > 0 ? true : false,
+                                                               NonSpecCCS = x.sp.NonSpecCcsPosition > 0,
                                                                SiteSpecMainId = x.ss.SiteSpecMainId,
                                                                isOtherPos = (x.sp.SubPosition1 == null && x.sp.SubPosition1Freetext == null) ? 0 : 1,
-                                                               isSubPosition1Freetext = (x.sp.SubPosition1Freetext == null) ? false : true
+                                                               isSubPosition1Freetext = x.sp.SubPosition1Freetext != null
                                                            }).ToList();
 
                 // SubSort comes from the sort order of the SubPosition1 code, else the free-text
