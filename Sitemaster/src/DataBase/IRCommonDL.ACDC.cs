@@ -17,7 +17,7 @@ namespace Sitemaster.DataBase
             if (data != null)
             {
                 // The table is read once, before the loop, so the matching happens in memory.
-                var EmployeeData = DBHelper._connection.Table<SM_IR_AC_DC>().ToList();
+                var storedLinks = DBHelper._connection.Table<SM_IR_AC_DC>().ToList();
                 // Stamps use the EmployeeId of the first user-details row; ElementAt(0) throws if
                 // that table is empty.
                 var AssignedBy = _connection.Table<SM_Mob_UserDetails>().ToList().ElementAt(0).EmployeeId;
@@ -25,9 +25,9 @@ namespace Sitemaster.DataBase
                 {
                     // A row counts as existing only when both IRACID and the record ID held in
                     // IRDCID match; existing rows are updated, others inserted.
-                    var EmpData = EmployeeData.Where(z => z.IRACID == item.IRACID && z.IRDCID == sInspectionRecordID).FirstOrDefault();
+                    var storedLink = storedLinks.Where(z => z.IRACID == item.IRACID && z.IRDCID == sInspectionRecordID).FirstOrDefault();
                     item.IRDCID = sInspectionRecordID;
-                    if (EmpData == null)
+                    if (storedLink == null)
                     {
                         item.CreatedBy = AssignedBy;
                         item.CreatedDate = DateTime.Now;

@@ -83,11 +83,11 @@ namespace Sitemaster.DataBase
                     }
                     else
                     {
-                        var textTask = RCDL.GetReferenceCodeObject(inspectionRecord.TaskTypeCode.GetValueOrDefault());
+                        var taskReferenceCode = RCDL.GetReferenceCodeObject(inspectionRecord.TaskTypeCode.GetValueOrDefault());
 
-                        if (textTask != null)
+                        if (taskReferenceCode != null)
                         {
-                            task = textTask.ReferenceCode;
+                            task = taskReferenceCode.ReferenceCode;
                         }
                     }
             

@@ -16,8 +16,6 @@ namespace Sitemaster.DataBase
     {
         public void RecentEdit(SM_IR_InspectionRecords irData, bool sInsert, DateTime sREDate)
         {
-            bool insert = sInsert;
-
             string screenName = _connection.Table<SM_SYS_ReferenceCodes>().Where(a => a.ReferenceCodeId == irData.TaskTypeCode && a.IsDeleted == false).Select(a => a.ReferenceCode).FirstOrDefault();
             // A null position id is checked as 0. TaskTypeCode must have a value, because .Value
             // below throws otherwise.
@@ -26,11 +24,11 @@ namespace Sitemaster.DataBase
 
             if (isSS == true)
             {
-                screenName = GetSecondarySystemScreenName(irData.TaskTypeCode.Value, insert);
+                screenName = GetSecondarySystemScreenName(irData.TaskTypeCode.Value, sInsert);
             }
             else
             {
-                screenName = GetScreenName(irData.TaskTypeCode.Value, insert, irData.NonSpecCCSFlag.GetValueOrDefault());
+                screenName = GetScreenName(irData.TaskTypeCode.Value, sInsert, irData.NonSpecCCSFlag.GetValueOrDefault());
             }
 
             SM_SYS_RecentEdits redit = new SM_SYS_RecentEdits();
