@@ -290,7 +290,7 @@ namespace Sitemaster.DataBase
         /// <returns></returns>
         private async static Task<byte[]> DownloadDocument(string DocumentPath, long ProjectId, int retryCount, IUpdateScreen updateScreen)
         {
-            Models.ConnectionIssueType isConnLoss = ConnectionIssueType.NoIssue;
+            Models.ConnectionIssueType connectionIssue = ConnectionIssueType.NoIssue;
             bool isFileNotDownloaded = false;
             try
             {
@@ -312,7 +312,7 @@ namespace Sitemaster.DataBase
             }
             catch (Exception ex)
             {
-                Network.APIClient.LogException(ex, ProjectId, DocumentPath, ref isConnLoss, null);
+                Network.APIClient.LogException(ex, ProjectId, DocumentPath, ref connectionIssue, null);
 
                 // A recursive call happens inside this catch, so anything it throws goes straight
                 // to the caller and is not caught again here.
@@ -326,7 +326,7 @@ namespace Sitemaster.DataBase
                         throw new Exception("SYNC_CANCEL_MESSAGE");
                     }
 
-                    if (isConnLoss == ConnectionIssueType.ConnectionLost || isConnLoss == ConnectionIssueType.NetworkIssue)
+                    if (connectionIssue == ConnectionIssueType.ConnectionLost || connectionIssue == ConnectionIssueType.NetworkIssue)
                     {
                         updateScreen.ShowDialog(IncompleteSyncLogController.SetSyncPopupDetails(ResourceConstants.RetrySync, "", "", true, false, false, false, false, null, false));
                         // Waits 3 seconds before retrying, but only on connectivity problems.
@@ -345,11 +345,11 @@ namespace Sitemaster.DataBase
                     // On the last attempt, connectivity problems become CONNECTION_LOST. An empty
                     // download returns null, and anything else becomes SYNC_ERROR.
                     // isFileNotDownloaded reflects only this last attempt.
-                    if (isConnLoss == ConnectionIssueType.ConnectionLost)
+                    if (connectionIssue == ConnectionIssueType.ConnectionLost)
                     {
                         throw new Exception(ResourceConstants.CONNECTION_LOST);
                     }
-                    else if (isConnLoss == ConnectionIssueType.NetworkIssue)
+                    else if (connectionIssue == ConnectionIssueType.NetworkIssue)
                     {
                         throw new Exception(ResourceConstants.CONNECTION_LOST);
                     }

@@ -155,21 +155,21 @@ namespace Sitemaster.DataBase
                 }                
 
                 //Capture NSPCCS Position to send them to sub folder, and remove prior to building NSPCCS folders
-                var mPositions = listMainPositions.OrderBy(x => x.SubSort).OrderBy(x => x.PositionName).OrderBy(x => x.CellId).OrderBy(x => x.SystemNo).OrderBy(x => x.IsDeleted).OrderBy(x => x.isOtherPos).OrderBy(x => x.isSubPosition1Freetext).OrderBy(x => x.SiteSpecMainId).OrderBy(x => x.ReferenceSortOrder).Where(x => x.MainOrMinor == true && x.NonSpecCCS == false).ToList();
+                var mainPositions = listMainPositions.OrderBy(x => x.SubSort).OrderBy(x => x.PositionName).OrderBy(x => x.CellId).OrderBy(x => x.SystemNo).OrderBy(x => x.IsDeleted).OrderBy(x => x.isOtherPos).OrderBy(x => x.isSubPosition1Freetext).OrderBy(x => x.SiteSpecMainId).OrderBy(x => x.ReferenceSortOrder).Where(x => x.MainOrMinor == true && x.NonSpecCCS == false).ToList();
                 // There is no PositionName or IsDeleted key here, so ties after SystemNo, CellId
                 // and SubSort keep the order of listMainPositions.
                 var listNSPCCS = listMainPositions.OrderBy(x => x.SubSort).OrderBy(x => x.CellId).OrderBy(x => x.SystemNo).OrderBy(x => x.isOtherPos).OrderBy(x => x.isSubPosition1Freetext).OrderBy(x => x.SiteSpecMainId).OrderBy(x => x.ReferenceSortOrder).Where(x => x.NonSpecCCS == true).ToList();
-                // Same reverse-chain rule as mPositions, but IsDeleted ranks above isOtherPos
-                // here, the opposite of mPositions. Minor positions are taken whatever their
+                // Same reverse-chain rule as mainPositions, but IsDeleted ranks above isOtherPos
+                // here, the opposite of mainPositions. Minor positions are taken whatever their
                 // NonSpecCCS value.
-                var rPosition = listMainPositions.OrderBy(x => x.SubSort).OrderBy(x => x.PositionName).OrderBy(x => x.CellId).OrderBy(x => x.SystemNo).OrderBy(x => x.isOtherPos).OrderBy(x => x.IsDeleted).OrderBy(x => x.isSubPosition1Freetext).OrderBy(x => x.SiteSpecMainId).OrderBy(x => x.ReferenceSortOrder).Where(x => x.MainOrMinor == false).ToList();
+                var minorPositions = listMainPositions.OrderBy(x => x.SubSort).OrderBy(x => x.PositionName).OrderBy(x => x.CellId).OrderBy(x => x.SystemNo).OrderBy(x => x.isOtherPos).OrderBy(x => x.IsDeleted).OrderBy(x => x.isSubPosition1Freetext).OrderBy(x => x.SiteSpecMainId).OrderBy(x => x.ReferenceSortOrder).Where(x => x.MainOrMinor == false).ToList();
 
-                if (mPositions.Any())
+                if (mainPositions.Any())
                 {
-                    // Loop over a copy, because removing from mPositions while enumerating it
+                    // Loop over a copy, because removing from mainPositions while enumerating it
                     // directly would throw InvalidOperationException. Every entry already has
                     // NonSpecCCS false, so the Where filters nothing.
-                    foreach (var position in mPositions.Where(x => x.NonSpecCCS == false).ToList())
+                    foreach (var position in mainPositions.Where(x => x.NonSpecCCS == false).ToList())
                     {
                         // This runs one query per main position. A main position is kept only if
                         // it has at least one undeleted inspection record in this project whose
@@ -178,7 +178,7 @@ namespace Sitemaster.DataBase
                                             && (x.NonSpecCCSFlag == null || x.NonSpecCCSFlag == false)).ToList();
                         if (positionNSPCCS.Count() == 0)
                         {
-                            mPositions.Remove(position);
+                            mainPositions.Remove(position);
                         }
                         else
                         {
@@ -191,10 +191,10 @@ namespace Sitemaster.DataBase
                 }
 
                 //Add NSPCCS safely to main list
-                listMainPositions = mPositions.Union(listNSPCCS).OrderBy(x => x.NonSpecCCS).OrderBy(x => x.SiteSpecMainId).OrderBy(x => x.ReferenceSortOrder).ToList();
+                listMainPositions = mainPositions.Union(listNSPCCS).OrderBy(x => x.NonSpecCCS).OrderBy(x => x.SiteSpecMainId).OrderBy(x => x.ReferenceSortOrder).ToList();
 
                 //Add folderId and positionName in Union List
-                var PosFolders = listMainPositions.Union(rPosition).OrderByDescending(x => x.MainOrMinor).OrderBy(x => x.ReferenceSortOrder).Select(m => new { m.FolderId, m.PositionName, m.IsCancelled, m.IrSysPosId}).Distinct().Select((a, index) =>
+                var PosFolders = listMainPositions.Union(minorPositions).OrderByDescending(x => x.MainOrMinor).OrderBy(x => x.ReferenceSortOrder).Select(m => new { m.FolderId, m.PositionName, m.IsCancelled, m.IrSysPosId}).Distinct().Select((a, index) =>
                 new
                 {
                     a.FolderId,
