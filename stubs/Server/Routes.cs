@@ -130,7 +130,7 @@ namespace Server
             // Error logs (APIInterface.Queries SyncErrorLogs).
             Post("/SMMobile/MiscTasksMobile/SaveErrorLog", (c, u, b) => uploads.ErrorLogs(u, b as JArray ?? new JArray()));
 
-            // Media (APIInterface.6 SyncMedia; documents by MediaDL.2).
+            // Media (APIInterface.MediaAndSupportTeam SyncMedia; documents by MediaDL.Downloads).
             Post("/SMMobile/MediaMobile/SyncFolderStructureAndImageDetails", (c, u, b) =>
             {
                 long projectId = Id(c, b);
