@@ -496,7 +496,7 @@ namespace Sitemaster.Droid.UI.Fragments
             HullHorizontalArrangement hullArrangement = new HullHorizontalArrangement(context, _hLVLLVHullMapBOs);
             if (baseController.sM_IR_InspectionRecords.TaskTypeCode != null && hLV_LLVController.GetTaskType(baseController.sM_IR_InspectionRecords.TaskTypeCode) != null)
                 hullArrangement.pictoColor = hLV_LLVController.GetTaskType(baseController.sM_IR_InspectionRecords.TaskTypeCode).CssClassCode;
-            hullArrangement.scaleFactor = 0.5f;
+            hullArrangement.scaleFactor = ConstantScaleFactor.hullScaleFactor;
             hullArrangement.SetupHull(normalImageLayout, hullArrangement.pictoColor, baseController.sM_IR_InspectionRecords.MultizoneList, EditType, false);
         }
         /// <summary>
@@ -508,7 +508,7 @@ namespace Sitemaster.Droid.UI.Fragments
             TankHorizontalArrangement tankArrangement = new TankHorizontalArrangement(context, _lLVTankBO);
             if (baseController.sM_IR_InspectionRecords.TaskTypeCode != null && hLV_LLVController.GetTaskType(baseController.sM_IR_InspectionRecords.TaskTypeCode) != null)
                 tankArrangement.pictoColor = hLV_LLVController.GetTaskType(baseController.sM_IR_InspectionRecords.TaskTypeCode).CssClassCode;
-            tankArrangement.scaleFactor = 0.4f;
+            tankArrangement.scaleFactor = ConstantScaleFactor.tankScaleFactor;
             tankArrangement.SetupHull(normalImageLayout, tankArrangement.pictoColor, baseController.sM_IR_InspectionRecords.MultizoneList, false);
         }
         /// <summary>
@@ -522,7 +522,7 @@ namespace Sitemaster.Droid.UI.Fragments
             try
             {
                 hLV_LLVController = new HLV_LLVController(this);
-                var adapter = new AdapterClass1(ChildFragmentManager, ViewLifecycleOwner.Lifecycle);
+                var adapter = new MultiPositionPagerAdapter(ChildFragmentManager, ViewLifecycleOwner.Lifecycle);
                 List<MultiPositionBO> multiPositionList = new List<MultiPositionBO>();
                 var _mTaskType = hLV_LLVController.GetReferenceCodesId(baseController.sM_IR_InspectionRecords.TaskTypeCode);
                 var _mIsAmarshallRust = false;
@@ -672,7 +672,7 @@ namespace Sitemaster.Droid.UI.Fragments
                         // carries over to later records until something else clears it.
                         if (string.IsNullOrEmpty(SequentialInspectionProcess.TankName))
                         {
-                            SequentialInspectionProcess.TankName = IRCommonDL.GetTankName((long)baseController.sM_IR_InspectionRecords.ProjectId, baseController.sM_IR_InspectionRecords.SSISystemPositionId.GetValueOrDefault());
+                            SequentialInspectionProcess.TankName = IRCommonDL.GetTankName(baseController.sM_IR_InspectionRecords.ProjectId, baseController.sM_IR_InspectionRecords.SSISystemPositionId.GetValueOrDefault());
                         }
                         lLVTankBO = hLV_LLVController.GetTankImagesForNonSpecCCS(baseController.sM_IR_InspectionRecords.ProjectId, SequentialInspectionProcess.systemPositions.IrSysPosId, SequentialInspectionProcess.TankName);
                         adapter.AddFragment(new MultiPositionPictoFragment(baseController, lLVTankBO,
@@ -868,7 +868,7 @@ namespace Sitemaster.Droid.UI.Fragments
                                 // the label lookups are done inside that child.
                                 if (UiControl.ViewCellId > 0 && index > -1)
                                 {
-                                    view = ((LinearLayout)view).GetChildAt((int)index);
+                                    view = ((LinearLayout)view).GetChildAt(index);
                                     if (UiControl.LabelId > 0)
                                     {
                                         SetLableColor(view.FindViewById(UiControl.LabelId), isPrevious);
