@@ -46,8 +46,8 @@ namespace Sitemaster.DataBase
         }
 
         /// <summary>
-        /// True when the project has a boot-top position for the SPBTP category; false when it has
-        /// none.
+        /// True when the project has a boot-top position for the SPBTP category, or only a deleted
+        /// one with a progressed record; false otherwise.
         /// </summary>
         public bool CheckIfBoottopPresent(long projectId)
         {
@@ -56,23 +56,24 @@ namespace Sitemaster.DataBase
             var lstLatestSiteSpecIds = GetLatestSiteSpecIdsByProjectId(projectId);
 
             // Get list of System Positions for the selected project.
-            List<SM_SS_SystemPositions> lstSystemPosition = _connection.Table<SM_SS_SystemPositions>().Where(x => x.ProjectId == projectId && x.IsDeleted == false).ToList();
+            List<SM_SS_SystemPositions> lstSystemPosition = _connection.Table<SM_SS_SystemPositions>().Where(x => x.ProjectId == projectId).ToList();
 
 
             // If no active "SPBTP" reference code exists, FirstOrDefault yields 0, so only
             // positions whose Position is 0 will match.
             long refCodeBootTop = _connection.Table<SM_SYS_ReferenceCodes>().Where(c => c.IsDeleted == false && c.ReferenceCode == "SPBTP").Select(Refcodes => Refcodes.ReferenceCodeId).FirstOrDefault();
 
-            List<SM_SS_SystemPositions> lstSPBootTop = lstSystemPosition.Where(x => x.Position == refCodeBootTop).ToList();
-            // Only the first boot-top position in the list decides the result.
+            List<SM_SS_SystemPositions> lstSPBootTop = lstSystemPosition.Where(x => x.Position == refCodeBootTop).OrderBy(x => x.IsDeleted).ToList();
+            // Only the first boot-top position in the list decides the result: a live one when
+            // there is one, else a deleted one, which counts only through its progressed records.
             if (lstSPBootTop.Count > 0)
             {
                 if (lstSPBootTop[0].IsDeleted == true)
                 {
                     long irSysPosId = lstSPBootTop[0].IrSysPosId;
-                    // NonSpecCCSFlag != true lets null flags through, so records without the flag
-                    // count as standard.
-                    var IR = _connection.Table<SM_IR_InspectionRecords>().Where(ir => ir.SSISystemPositionId == irSysPosId && ir.IsDeleted == false && ir.WorkstepProgressed == true && ir.NonSpecCCSFlag != true)
+                    // Records without the flag (null) count as standard; the query runs as SQL,
+                    // where "!= 1" would drop them.
+                    var IR = _connection.Table<SM_IR_InspectionRecords>().Where(ir => ir.SSISystemPositionId == irSysPosId && ir.IsDeleted == false && ir.WorkstepProgressed == true && (ir.NonSpecCCSFlag == null || ir.NonSpecCCSFlag == false))
                         .Select(ir => ir);
                     if (IR.Count() > 0)
                     {
