@@ -54,16 +54,15 @@ namespace Sitemaster.DataBase
             var SSSpec = _connection.Table<SM_SS_SiteSpecMain>().Where(a => a.ProjectId == projectId && a.IsDeleted == false).ToList();
             var CCSSpec = _connection.Table<SM_SS_SiteSpec>().Where(a => a.ProjectId == projectId && a.IsDeleted == false).ToList();
 
-            // Every SelectMany here is a cross product, not a key join. Each position is paired
-            // with every inspection record, task type code, reference code and free-text row, and
-            // only InspectionPassedOn filters the pairs. The result is empty if any of those lists
-            // is empty or no inspection has passed.
+            // Each position is paired with its own inspection records whose task type has
+            // TaskSequence 3, and left-joined on both sub-position ids as below; only records with
+            // InspectionPassedOn set are kept.
             var finalRecordsNonspecCCS = SPRecords
                                          .Where(a => (a.NonSpecCcsPosition != 1 && (a.NonSpecAfpPosition == false || a.NonSpecAfpPosition == null)))
-                                         .SelectMany(SP => InspecRecords, (SP, IR) => new { SP, IR })
-                                         .SelectMany(a => TaskTypeCode, (a, TTC) => new { a, TTC })
-                                         .SelectMany(a => SSReferenceCodes, (a, SSR) => new { a, SSR })
-                                         .SelectMany(a => SSSubPosFreeText, (a, SSFT) => new { a, SSFT })
+                                         .SelectMany(SP => InspecRecords.Where(IR => IR.SSISystemPositionId == SP.IrSysPosId), (SP, IR) => new { SP, IR })
+                                         .SelectMany(a => TaskTypeCode.Where(TTC => a.IR.TaskTypeCode == TTC.ReferenceCodeId), (a, TTC) => new { a, TTC })
+                                         .SelectMany(a => SSReferenceCodes.Where(SSR => a.a.SP.SubPosition1 == SSR.ReferenceCodeId).DefaultIfEmpty(), (a, SSR) => new { a, SSR })
+                                         .SelectMany(a => SSSubPosFreeText.Where(SSFT => a.a.a.SP.SubPosition1Freetext == SSFT.ReferenceCodeId).DefaultIfEmpty(), (a, SSFT) => new { a, SSFT })
                                          .Where(a => a.a.a.a.IR.InspectionPassedOn != null)
                                          .Select(a => new SystemPositionsBO
                                          {
