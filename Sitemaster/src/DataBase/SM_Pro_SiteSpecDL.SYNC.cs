@@ -105,12 +105,12 @@ namespace Sitemaster.DataBase
                         {
                             _connection.DeleteAll(SSMainSystemCoatsTable);
                         }
+                    }
 
 
-                        if (SSMinorSystemCoatsTable.ToList().Count() > 0)
-                        {
-                            _connection.DeleteAll(SSMinorSystemCoatsTable);
-                        }
+                    if (SSMinorSystemCoatsTable.ToList().Count() > 0)
+                    {
+                        _connection.DeleteAll(SSMinorSystemCoatsTable);
                     }
 
                     //SM_SS_MainCoatingSystems
