@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using SQLite;
 using SQLiteNetExtensions.Attributes;
 
@@ -38,6 +39,6 @@ namespace Sitemaster.Models
         public string CustomFolderName { get; set; }
 
         [OneToMany]
-        public SM_ML_ShipPartImages ShipPartImages { get; set; }
+        public List<SM_ML_ShipPartImages> ShipPartImages { get; set; }
     }
 }
