@@ -218,8 +218,8 @@ namespace Sitemaster.DataBase
         /// <summary>
         /// Returns AppConstants.True only when the project has no undeleted tablet client report
         /// and at least one undeleted proc group execution row. Otherwise it returns
-        /// AppConstants.False. It can also soft-delete the tablet client reports, so it is not a
-        /// read-only check.
+        /// AppConstants.False. It can also soft-delete the tablet client reports made before the
+        /// app's install date, so it is not a read-only check.
         /// </summary>
         public string IsMiscCCSExists(long projectId)
         {
@@ -243,7 +243,7 @@ namespace Sitemaster.DataBase
             {
                 DeleteAppDataInsallAppDate = DeleteAppDataInsallAppDate.Value.Date;
 
-                var inspectionRecords = connection.Table<SM_IR_InspectionRecords>().Where(x => x.ProjectId == projectId && x.IsDeleted == false && x.CreatedDevice == AppConstants.TabletDevice && x.RecordName == AppConstants.ClientReport).ToList<SM_IR_InspectionRecords>();
+                var inspectionRecords = connection.Table<SM_IR_InspectionRecords>().Where(x => x.ProjectId == projectId && x.IsDeleted == false && x.CreatedDevice == AppConstants.TabletDevice && x.RecordName == AppConstants.ClientReport && x.CreatedDate < DeleteAppDataInsallAppDate).ToList<SM_IR_InspectionRecords>();
 
                 // Grouping by InspectionRecordsID makes each record get one update. Of these built
                 // records, only the ID and the three Modified fields are used.
@@ -289,8 +289,8 @@ namespace Sitemaster.DataBase
             try
             {
                 // This count runs after the deletion block in the same transaction, so it already
-                // sees those deletions. After a reinstall it is 0, and the answer then depends
-                // only on IRCount.
+                // sees those deletions. After a reinstall it counts only the reports made since
+                // the install date.
                 MiscCCSCount = connection.ExecuteScalar<long>(@"Select Count(*) from " + DDI.DBTableName.SM_IR_InspectionRecords + " where IsDeleted = 0 and ProjectId = ? and CreatedDevice = ? and RecordName = ?",
                     projectId,
                     AppConstants.TabletDevice,
