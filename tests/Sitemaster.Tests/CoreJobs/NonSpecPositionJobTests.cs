@@ -34,5 +34,56 @@ namespace Sitemaster.Tests.CoreJobs
                 fixture.Connection.Table<SM_SS_SystemPositions>().Delete(x => x.NonSpecCcsPosition == 1 && x.IrSysPosId == HullPosition);
             }
         }
+
+        /// <summary>
+        /// An inspection passed on another position does not make this one count as surveyed.
+        /// </summary>
+        [Fact]
+        public void AnInspectionPassedElsewhereLeavesThePositionMapped()
+        {
+            var c = fixture.Connection;
+            c.Insert(new SM_IR_TaskTypeCodes { TaskTypeCodesId = 1, ReferenceCodeId = 30, TaskSequence = 3 });
+            c.Insert(new SM_SYS_FreeTextCntrl { ReferenceCodeId = 31, Value = "Bow" });
+            var passed = new SM_IR_InspectionRecords { ProjectId = ProjectId, SSISystemPositionId = 501, TaskTypeCode = 30, InspectionPassedOn = DateTime.Now, IsDeleted = false };
+            c.Insert(passed);
+            var position = new SystemPositionsBO { ProjectId = ProjectId, PositionalGroup = HullGroup, Position = FlatBottom, Zones = new List<long> { EmptyZone } };
+            try
+            {
+                Assert.Empty(controller.SavePositionData(position, ProjectId, false));
+                Assert.Equal(HullPosition, position.IrSysPosId);
+            }
+            finally
+            {
+                c.Delete(passed);
+                c.DeleteAll<SM_IR_TaskTypeCodes>();
+                c.DeleteAll<SM_SYS_FreeTextCntrl>();
+                c.Table<SM_SS_SystemPositions>().Delete(x => x.NonSpecCcsPosition == 1 && x.IrSysPosId == HullPosition);
+            }
+        }
+
+        /// <summary>
+        /// A deleted boot-top position still counts while it has a progressed record.
+        /// </summary>
+        [Fact]
+        public void ADeletedBootTopWithProgressedRecordsStaysOffered()
+        {
+            var c = fixture.Connection;
+            var bootTop = new SM_SYS_ReferenceCodes { ReferenceCodeId = 12, ReferenceCategory = "Position", ReferenceCode = "SPBTP", Value = "Boot top", ParentId = HullGroup, IsDeleted = false };
+            var position = new SM_SS_SystemPositions { ProjectId = ProjectId, SiteSpecId = SiteSpecId, IrSysPosId = 502, PositionalGroup = HullGroup, Position = 12, IsDeleted = true };
+            var progressed = new SM_IR_InspectionRecords { ProjectId = ProjectId, SSISystemPositionId = 502, WorkstepProgressed = true, IsDeleted = false };
+            c.Insert(bootTop);
+            c.Insert(position);
+            c.Insert(progressed);
+            try
+            {
+                Assert.True(controller.NSPCCSDL.CheckIfBoottopPresent(ProjectId));
+            }
+            finally
+            {
+                c.Delete(progressed);
+                c.Delete(position);
+                c.Delete(bootTop);
+            }
+        }
     }
 }

@@ -1,4 +1,6 @@
 using Sitemaster.Controllers;
+using Sitemaster.DataBase;
+using Sitemaster.Models;
 using Xunit;
 using static Sitemaster.Tests.CoreJobs.SyncedProjectFixture;
 
@@ -21,6 +23,22 @@ namespace Sitemaster.Tests.CoreJobs
         public void IssuingIsRefusedUntilTechnicalServiceHasStarted()
         {
             Assert.True(controller.ValidateIssueSiteSpecTSDateDetails(ProjectId));
+        }
+
+        /// <summary>
+        /// Clearing a project's site spec tables before a resync takes its minor system coats
+        /// even when it has no main system coats (another project, so the fixture's stays).
+        /// </summary>
+        [Fact]
+        public void ClearingTheSiteSpecTakesMinorCoatsWithoutMainCoats()
+        {
+            var c = DBHelper._connection;
+            c.Insert(new SM_SS_SiteSpecMenu { SiteSpecId = 200, ProjectId = ProjectId + 1, IsDeleted = false });
+            c.Insert(new SM_SS_MinorSystemCoats { Id = 1, SiteSpecId = 200 });
+
+            controller.SSPECDL.DeleteExistingSiteSpecTablesDatas(ProjectId + 1);
+
+            Assert.Equal(0, c.Table<SM_SS_MinorSystemCoats>().Count(x => x.SiteSpecId == 200));
         }
     }
 }
