@@ -46,8 +46,8 @@ namespace Sitemaster.DataBase
         }
 
         /// <summary>
-        /// True when the project has a boot-top position for the SPBTP category, or only a deleted
-        /// one with a progressed record; false otherwise.
+        /// True when the project has a live boot-top position for the SPBTP category or, lacking
+        /// one, a deleted one with a progressed record; false otherwise.
         /// </summary>
         public bool CheckIfBoottopPresent(long projectId)
         {
