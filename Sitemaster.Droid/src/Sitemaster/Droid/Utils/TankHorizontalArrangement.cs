@@ -51,9 +51,8 @@ namespace Sitemaster.Droid.Utils
         {
 
             // Row height is the screen height, less status and action bars, divided by
-            // GetNumberOfRows, which counts the highest column sequence. With 2000 px, 200 px of
-            // bars and a highest column of 6, each cell is 300 px tall. A highest column of 0
-            // makes this a division by zero.
+            // GetNumberOfRows, the rows the loop below draws. With 2000 px, 200 px of bars and a
+            // highest row sequence of 5, each cell is 300 px tall.
             float cHeight = (context.Resources.DisplayMetrics.HeightPixels - getStatusBarHeight()) / GetNumberOfRows();
             // Must run before the loop, because AddEmptyView sizes placeholders from the
             // per-column bitmaps collected here.
@@ -288,12 +287,13 @@ namespace Sitemaster.Droid.Utils
             int[] intArray = new int[tank.Count];
             foreach (BELRANIXTankLLVBO obj in tank)
             {
-                intArray[i++] = obj.ZoneColumnSequence;
+                intArray[i++] = obj.ZoneRowSequence;
             }
-            // The Distinct call does not change the result. With no tanks this returns 0.
+            // Row sequences start at zero, so the highest plus one. The Distinct call does not
+            // change the result. With no tanks this returns 0.
             if (intArray.Distinct().ToArray().Count() > 0)
             {
-                return intArray.Distinct().ToArray().Max();
+                return intArray.Distinct().ToArray().Max() + 1;
             }
             else
             {
