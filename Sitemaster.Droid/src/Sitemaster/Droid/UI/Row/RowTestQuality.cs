@@ -40,19 +40,30 @@ namespace Sitemaster.Droid.UI.Row
 
         /// <summary>
         /// The record is read from the controller once here, so a record replaced on the controller
-        /// later is not seen by this row.
+        /// later is not seen by this row. Its project and position ids are also kept in Arguments,
+        /// so a row that the system recreates through the parameterless constructor gets them back
+        /// in OnCreate.
         /// </summary>
         public RowTestQuality(Activity activity, BaseController baseController)
         {
             this._mActivity = activity;
             this._mBaseController = baseController;
             this.sM_IR_InspectionRecords = this._mBaseController.sM_IR_InspectionRecords;
+            var args = new Bundle();
+            args.PutLong("projectId", sM_IR_InspectionRecords.ProjectId);
+            args.PutLong("positionId", sM_IR_InspectionRecords.SSISystemPositionId.GetValueOrDefault());
+            Arguments = args;
         }
 
         #region Overridden Methods
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            if (_mActivity == null && Arguments != null)
+            {
+                _mActivity = Activity;
+                sM_IR_InspectionRecords = new InspectionRecordBO { ProjectId = Arguments.GetLong("projectId"), SSISystemPositionId = Arguments.GetLong("positionId") };
+            }
         }
 
         public override View OnCreateView(Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Android.OS.Bundle savedInstanceState)
