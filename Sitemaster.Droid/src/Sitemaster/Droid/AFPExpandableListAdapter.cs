@@ -21,8 +21,8 @@ using Android.Support.V4.App;
 namespace Sitemaster.Droid
 {
     /// <summary>
-    /// Expandable list for the AFP sections: four group headers, each with exactly one child row
-    /// taken from childView.
+    /// Expandable list for the AFP sections: four group headers, each with the one child row that
+    /// childView holds for it, or none.
     /// </summary>
     public class AFPExpandableListAdapter : BasExpandableAdapter
     {
@@ -67,7 +67,7 @@ namespace Sitemaster.Droid
 
         public override int GetChildrenCount(int groupPosition)
         {
-            return 1;
+            return childView.ContainsKey(groupPosition) ? 1 : 0;
         }
 
         public override Java.Lang.Object GetGroup(int groupPosition)

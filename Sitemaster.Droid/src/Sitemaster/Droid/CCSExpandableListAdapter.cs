@@ -19,8 +19,8 @@ using Android.Text;
 namespace Sitemaster.Droid
 {
     /// <summary>
-    /// Expandable list for the CCS sections: four group headers, each with exactly one child row
-    /// from childView.
+    /// Expandable list for the CCS sections: four group headers, each with the one child row that
+    /// childView holds for it, or none.
     /// </summary>
     public class CCSExpandableListAdapter : BasExpandableAdapter
     {
@@ -79,7 +79,7 @@ namespace Sitemaster.Droid
 
         public override int GetChildrenCount(int groupPosition)
         {
-            return 1;
+            return childView.ContainsKey(groupPosition) ? 1 : 0;
         }
 
         public override Java.Lang.Object GetGroup(int groupPosition)

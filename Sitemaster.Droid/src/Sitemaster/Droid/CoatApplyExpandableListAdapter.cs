@@ -56,8 +56,9 @@ namespace Sitemaster.Droid
 
         public override int GetChildrenCount(int groupPosition)
         {
-            // One child per group, so childPosition is always 0 and is ignored by GetChild.
-            return 1;
+            // At most one child per group, the row childView holds for it, so childPosition is
+            // always 0 and is ignored by GetChild.
+            return childView.ContainsKey(groupPosition) ? 1 : 0;
         }
 
         public override Java.Lang.Object GetGroup(int groupPosition)

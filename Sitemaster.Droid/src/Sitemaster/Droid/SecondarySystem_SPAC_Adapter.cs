@@ -48,7 +48,7 @@ namespace Sitemaster.Droid
 
         public override int GetChildrenCount(int groupPosition)
         {
-            return 1;
+            return childView.ContainsKey(groupPosition) ? 1 : 0;
         }
 
         public override Java.Lang.Object GetGroup(int groupPosition)
