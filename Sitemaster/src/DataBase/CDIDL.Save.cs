@@ -13,8 +13,10 @@ namespace Sitemaster.DataBase
         /// </summary>
         public void SaveCDI(CDILiveBO cDILiveBO)
         {
+            isErrorMessage = false;
             try
             {
+                _connection.BeginTransaction();
                 // Takes the first stored user as the editor; with no user row, ElementAt(0)
                 // throws, the catch below ends the save, and nothing is written.
                 var usrId = _connection.Table<SM_Mob_UserDetails>().ToList().ElementAt(0).EmployeeId;
@@ -65,8 +67,8 @@ namespace Sitemaster.DataBase
                         var phase = _connection.Table<SM_ProjectPhase>().Where(a => a.PhaseID == PhaseCDILive && a.SubPhaseID == subPhaseCDI && a.ProjectID == data.ProjectId && !a.IsDeleted).FirstOrDefault();
                         if (phase != null) { phase.Status = true; _connection.Update(phase); }
                     }
-                    // Phase and index rows are updated before this schedule row is saved, so they
-                    // stay changed if a later step throws.
+                    // Phase and index rows are updated before this schedule row is saved; if a
+                    // later step throws, the catch below rolls them back with the rest.
                     var existing = _connection.Table<SM_CDI_ProjectVesselSchedule>().Where(x => x.ProjectVesselScheduleId == cDILiveBO.CDIProjectVesselScheduleBO.ProjectVesselScheduleId).FirstOrDefault();
                     if (existing == null)
                     {
@@ -109,8 +111,9 @@ namespace Sitemaster.DataBase
                     // Runs only when the coating history changed, and after its row is saved.
                     UpdateHistoryProduct(cDILiveBO);
                 }
+                _connection.Commit();
             }
-            catch (Exception) { }
+            catch (Exception) { _connection.Rollback(); isErrorMessage = true; }
         }
     }
 }
