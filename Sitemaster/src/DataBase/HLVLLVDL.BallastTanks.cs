@@ -25,7 +25,7 @@ namespace Sitemaster.DataBase
             long MinPosition = Mergeddata.Count > 0 ? Mergeddata.Min(x => x.Position) : 0;
             if (Mergeddata.Count > 0)
             {
-                var cds = data.Where(x => !positionIds.Contains(x.Position)).ToList();
+                var cds = data.Where(x => positionIds.Contains(x.Position)).ToList();
                 foreach (var cd in cds)
                 {
                     result = result + string.Format(", {0}", GetDBHelper().GetReferenceCodesId(cd.Position).Value);
@@ -36,7 +36,7 @@ namespace Sitemaster.DataBase
                     if (item.Position == MinPosition)
                     {
                         // The lowest remaining position becomes the combined tab: its own code
-                        // followed by ", code" for every non-APT position, itself included.
+                        // followed by ", code" for every APT position.
                         item.PositionalName = string.Format("{0}{1}", GetDBHelper().GetReferenceCodesId(item.Position).Value, result);
                         if (aprIds.Count() > 0)
                         {
@@ -151,7 +151,7 @@ namespace Sitemaster.DataBase
             // Reloads every row at the selected positions, deleted ones included, and keeps one
             // tab per Position. Convert.ToInt32 throws OverflowException for values beyond int
             // range.
-            var result = _connection.Table<SM_SS_SystemPositions>().Where(x => x.ProjectId == projectId && positionIds.Contains(x.Position)).Select(c => new PositionalTabsBO { Position = Convert.ToInt32(c.Position) }).GroupBy(t => t.Position).Select(g => g.First()).OrderBy(y => y.SortOrder).ToList();
+            var result = _connection.Table<SM_SS_SystemPositions>().Where(x => x.ProjectId == projectId && positionIds.Contains(x.Position)).Select(c => new PositionalTabsBO { Position = Convert.ToInt32(c.Position), IsAPT = GetIsAPT(c.IrSysPosId), IsFPT = GetIsFPT(c.IrSysPosId) }).GroupBy(t => t.Position).Select(g => g.First()).OrderBy(y => y.SortOrder).ToList();
             return result;
         }
 
