@@ -30,7 +30,7 @@ namespace Sitemaster.DataBase
                         var B = Convert.ToDecimal(17.27);
                         var C = B * DB;
                         var D = Convert.ToDecimal(237.3);
-                        var E = D + WB;
+                        var E = D + DB;
                         var F = A + (C / E);
                         var G = Convert.ToDecimal(17.27);
                         var H = F / G;
@@ -80,7 +80,7 @@ namespace Sitemaster.DataBase
                         var B = Convert.ToDecimal(17.27);
                         var C = B * t;
                         var D = Convert.ToDecimal(237.3);
-                        var E = D + tw; var F = A + (C / E);
+                        var E = D + t; var F = A + (C / E);
                         var G = Convert.ToDecimal(17.27);
                         var H = F / G; var J = Convert.ToDecimal(237.3);
                         var K = H * J; var L = 1 - H; var M = K / L; param.DewPoint = M;

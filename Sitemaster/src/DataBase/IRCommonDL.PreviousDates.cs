@@ -13,9 +13,10 @@ namespace Sitemaster.DataBase
             var lstTaskTypes = DBHelper._connection.Table<SM_IR_TaskTypeCodes>().ToList();
             // An unmatched TaskTypeCode gives 0 here, so the search below looks for sequence -1.
             int CurrentIndex = lstTaskTypes.Where(T => T.ReferenceCodeId == TaskTypeCode).Select(T => T.TaskSequence).FirstOrDefault();
-            // The query below reads prevTask.ReferenceCodeId, so a task type one sequence step
-            // earlier must exist.
+            // With no task type one sequence step earlier there is no previous date.
             var prevTask = lstTaskTypes.Where(T => T.TaskSequence == CurrentIndex - 1).FirstOrDefault();
+            if (prevTask == null)
+                return null;
 
             // hullmapId of null or 0 drops the hull-map filter. Otherwise it may match either
             // HullMapId or IRLLVImageId. LINQ ordering is stable, so the descending-ID order
@@ -72,6 +73,8 @@ namespace Sitemaster.DataBase
                 var lstTaskTypes = DBHelper._connection.Table<SM_IR_TaskTypeCodes>().ToList();
                 int CurrentIndex = lstTaskTypes.Where(T => T.ReferenceCodeId == TaskTypeCode).Select(T => T.TaskSequence).FirstOrDefault();
                 var prevTask = lstTaskTypes.Where(T => T.TaskSequence == CurrentIndex - 1).FirstOrDefault();
+                if (prevTask == null)
+                    return null;
 
                 // Unlike the method above, only progressed, non-deleted records count.
                 var IRList = (from IR in DBHelper._connection.Table<SM_IR_InspectionRecords>()
@@ -80,7 +83,7 @@ namespace Sitemaster.DataBase
 
 
 
-                if (IRList != null)
+                if (IRList.Any(x => x.InspectionDate != null))
                 {
                     foreach (var output in IRList)
                     {
@@ -110,7 +113,7 @@ namespace Sitemaster.DataBase
                         }
                     }
                     // The result holds the earliest and latest times, or a single time for one
-                    // record. At least one record needs a date, or .Value throws.
+                    // record. With no dated record the result is null.
                     if (IRList.Count > 1)
                     {
                         result.Add(IRList.OrderBy(x => x.InspectionDate).Select(y => y.InspectionDate).Min().Value);

@@ -17,6 +17,8 @@ namespace Sitemaster.DataBase
             // Returned unchanged when no record qualifies.
             string positionName = string.Empty;
             var systemPosition = _connection.Table<SM_SS_SystemPositions>().Where(a => a.IrSysPosId == systemPositionId).ToList();
+            if (systemPosition.Count == 0)
+                return positionName;
             var latestSSId = HLVLLVDL.GetLatesttSiteSpecs(systemPosition.FirstOrDefault().ProjectId);
             // Keeps only records at or below the latest file id for the newest site specification
             // upload, then takes the last of those in table order.

@@ -123,5 +123,34 @@ namespace Sitemaster.Tests.InspectionRecords
 
             Assert.Contains(error.ErrorMessages, x => x.Text == Sitemaster.Constants.ResourceConstants.IRStartTimeBeforePrevious && x.ModelProperty == "StartTime");
         }
+
+        [Fact]
+        public void TheFirstStepOrAStepWhosePreviousStepHasNoRecordHasNoPreviousDate()
+        {
+            Assert.Null(IRCommonDL.GetPreviousInspectionsDateFinal(IRFixture.Code("FWCSR"), IRFixture.ProjectId, null, IRFixture.MainPosition));
+            Assert.Null(IRCommonDL.GetPreviousACInspectionDate(IRFixture.Code("FWCSR"), IRFixture.ProjectId, null, IRFixture.MainPosition));
+            Assert.Null(IRCommonDL.GetPreviousACInspectionDate(IRFixture.Code("AFPSR"), IRFixture.ProjectId, null, IRFixture.MainPosition));
+        }
+
+        [Fact]
+        public void ARecordWithoutAStoredPositionHasAnEmptyPositionName()
+        {
+            Assert.Equal(string.Empty, IRCommonDL.GetSystemPositionName(null));
+        }
+
+        /// <summary>
+        /// Dew point by the Magnus formula over the dry-bulb temperature, from a given humidity
+        /// and from wet- and dry-bulb readings.
+        /// </summary>
+        [Fact]
+        public void DewPointAndDeltaTemperatureFollowTheDryBulbTemperature()
+        {
+            var given = FIIRDL.CalculateAmbientConditions(new AmbientConditionsBO { RelHumidity = 50, DryBulbTemp = 20, WetBulbTemp = 15, SteelTemp = 15 }, true);
+            var measured = FIIRDL.CalculateAmbientConditions(new AmbientConditionsBO { DryBulbTemp = 25, WetBulbTemp = 15, SteelTemp = 15 }, true);
+
+            Assert.Equal(9, given.DewPoint);
+            Assert.Equal(6, given.DeltaTemp);
+            Assert.Equal(7, measured.DewPoint);
+        }
     }
 }
