@@ -224,6 +224,15 @@ namespace Sitemaster.Droid
                 if (_mCDILiveBO != null && _mCDILiveBO.HasChanged != null && _mCDILiveBO.HasChanged.Value)
                 {
                     _mCDIDL.SaveCDI(_mCDILiveBO);
+                    // A failed save stored nothing: the user is asked whether to leave unsaved.
+                    if (_mCDIDL.isErrorMessage)
+                    {
+                        isExceptionCaptured = true;
+                        _mDialogViews = new DialogViews(this);
+                        _mDialogViews.AddButtonClick(this);
+                        _mDialogViews.ShowAlert(Utility.GetLocalizedString(this.BaseContext, "UnSaved"), -1);
+                        return;
+                    }
                     // A LOA or draught edit raises an extra alert after a successful save. The
                     // static flags are cleared so the alert appears once per change.
                     if (CDIVesselDataTabSection.isLoaChanged || CDIVesselDataTabSection.isDraughtChanged)
@@ -266,6 +275,13 @@ namespace Sitemaster.Droid
                 if (_mCDILiveBO != null && _mCDILiveBO.HasChanged != null && _mCDILiveBO.HasChanged.Value)
                 {
                     _mCDIDL.SaveCDI(_mCDILiveBO);
+                    if (_mCDIDL.isErrorMessage)
+                    {
+                        _mDialogViews = new DialogViews(this);
+                        _mDialogViews.AddButtonClick(this);
+                        _mDialogViews.ShowAlert(Utility.GetLocalizedString(this.BaseContext, "UnSaved"), -1);
+                        return;
+                    }
                     if (CDIVesselDataTabSection.isLoaChanged || CDIVesselDataTabSection.isDraughtChanged)
                     {
                         if (!_mCDIDL.isErrorMessage)
