@@ -127,6 +127,26 @@ namespace Sitemaster.Tests.Screens
             Assert.Contains("#linkedFolderImages RecyclerView [0 items]", device.Run("tap CC_SURVEY"));
         }
 
+        /// <summary>
+        /// A record the office marked not observed that still holds a photo: opened in the record
+        /// editor, its photos tab shows the photo with "no photos" ticked.
+        /// </summary>
+        [Fact]
+        public void ThePhotoOfARecordMarkedNotObservedStaysInItsEditor()
+        {
+            OpenZonePhotos();
+            device.Run("tap btnAddPhotos", "tap unlinkedImages 0", "tap ok", "back");
+            long id = DBHelper._connection.Table<SM_ML_TaskMediaMapping>().First().TaskId;
+            DBHelper._connection.Execute("update SM_IR_InspectionRecords set NoSurvey = 1 where InspectionRecordsID = ?", id);
+
+            device.OpenFlatBottomMap();
+            device.OpenRecordList();
+            device.EditRecord(id);
+            string screen = device.Run("tab tabLayout 4");
+            Assert.Contains("#checkbox_noPhotos CheckBox \"No photos\" [disabled] [checked]", screen);
+            Assert.Contains("#relativeLayout1 RelativeLayout", screen);
+        }
+
         [Fact]
         public void TheNextSyncUploadsTheNewImagesAndTheServerListsThemOnce()
         {

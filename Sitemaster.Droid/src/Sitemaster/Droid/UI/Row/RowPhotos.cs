@@ -130,9 +130,6 @@ namespace Sitemaster.Droid.UI.Row
 		public override void OnResume()
         {
 			base.OnResume();
-			// Set first so that checkbox changes made further down count as live events in
-			// CheckChangedEvent.
-			isResumeCalled = true;
 			var valueHasChanged = baseController.GetHasChangedFromBaseController();
             var valueMediaHasChanged = baseController.hasMediaChanged;
 
@@ -152,7 +149,9 @@ namespace Sitemaster.Droid.UI.Row
             }
             baseController.UpdateHasChanged(valueHasChanged);
             baseController.hasMediaChanged = valueMediaHasChanged;
-
+            // Set last, so that the checkbox changes made above from the record's flags are not
+            // taken by CheckChangedEvent as the user's.
+            isResumeCalled = true;
         }
         /// <summary>
         /// Sets the shared header markers. Either a "(n)" photo count is shown, or the
@@ -726,7 +725,7 @@ namespace Sitemaster.Droid.UI.Row
         }
         /// <summary>
         /// Syncs the checkbox with the no-photo flag for the current mode. This fires
-        /// CheckedChange; by the time OnResume calls this, isResumeCalled is already true.
+        /// CheckedChange, which OnResume's call ignores, as isResumeCalled is not yet true.
         /// </summary>
         void EditModeCheckBoxMethod()
         {
