@@ -147,9 +147,6 @@ namespace Sitemaster.Droid.UI.Row
         public override void OnResume()
         {
             base.OnResume();
-            // This must be set before EditModeCheckBoxMethod. Otherwise the checkbox's
-            // programmatic update would be ignored by CheckChangedEvent.
-            isResumeCalled = true;
             var currentState = baseController.GetHasChangedFromBaseController();
             bool photoDaggerClickedState = baseController.hasMediaChanged;
             EditModeCheckBoxMethod();
@@ -184,7 +181,9 @@ namespace Sitemaster.Droid.UI.Row
             UpdatePhotosHeader();
             baseController.UpdateHasChanged(currentState);
             baseController.hasMediaChanged = photoDaggerClickedState;
-
+            // Set last, so that CheckChangedEvent ignores the checkbox updates made above from the
+            // record's flags.
+            isResumeCalled = true;
         }
 
         /// <summary>
