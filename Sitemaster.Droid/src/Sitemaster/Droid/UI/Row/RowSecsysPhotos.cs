@@ -28,7 +28,7 @@ namespace Sitemaster.Droid.UI.Row
     {
         private Activity activity;
         private View view;
-        public static BaseController baseController;
+        public BaseController baseController;
         private CheckBox? checkboxNoPhotosAFP;
         private Button? addphotos;
 
@@ -47,11 +47,7 @@ namespace Sitemaster.Droid.UI.Row
         public List<long?> selectedImages;
         private ObservableCollection<TaskMediaMappingBO> _mLstTaskMediaMappings;
 
-        /// <summary>
-        /// These fields are static, so every instance of this row shares the last record and
-        /// controller assigned to them.
-        /// </summary>
-        public static InspectionRecordBO sM_IR_InspectionRecords;
+        public InspectionRecordBO sM_IR_InspectionRecords;
         private bool _mIsRework = false;
         private ImageView representationalPhoto1;
         private bool isResumeCalled = false;
