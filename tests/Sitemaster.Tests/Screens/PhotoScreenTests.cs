@@ -129,7 +129,7 @@ namespace Sitemaster.Tests.Screens
 
         /// <summary>
         /// A record the office marked not observed that still holds a photo: opened in the record
-        /// editor, its photos tab shows the photo with "no photos" ticked.
+        /// editor, its photos tab shows the photo with "no photos" ticked and adding locked.
         /// </summary>
         [Fact]
         public void ThePhotoOfARecordMarkedNotObservedStaysInItsEditor()
@@ -143,6 +143,7 @@ namespace Sitemaster.Tests.Screens
             device.OpenRecordList();
             device.EditRecord(id);
             string screen = device.Run("tab tabLayout 4");
+            Assert.Contains("#addphotos_secsys Button \"Add Photos\" [disabled]", screen);
             Assert.Contains("#checkbox_noPhotos CheckBox \"No photos\" [disabled] [checked]", screen);
             Assert.Contains("#relativeLayout1 RelativeLayout", screen);
         }

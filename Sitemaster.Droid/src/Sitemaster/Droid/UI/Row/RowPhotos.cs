@@ -364,8 +364,9 @@ namespace Sitemaster.Droid.UI.Row
             catch (Exception e) { System.Console.WriteLine(e.Message + e.StackTrace); }
         }
         /// <summary>
-        /// NoSurvey forces "no photos" on and locks the checkbox, but only outside rework. Rework
-        /// always follows its own flag and leaves the box editable.
+        /// NoSurvey forces "no photos" on, in the record too, and locks the checkbox and adding, but
+        /// only outside rework; photos the record already holds stay. Rework always follows its
+        /// own flag and leaves the box editable.
         /// </summary>
         void IsIRNoSurvey()
         {
@@ -373,6 +374,8 @@ namespace Sitemaster.Droid.UI.Row
             {
                 checkboxNoPhotosAFP.Checked = true;
                 checkboxNoPhotosAFP.Enabled = false;
+                addphotos.Enabled = false;
+                sM_IR_InspectionRecords.NoPhotoAvailable = true;
             }
             else
             {
