@@ -1060,10 +1060,13 @@ namespace Sitemaster.Droid.UI.Row
                                 break;
                             }
                         }
+                        // The zone handlers leave the box as it is while the copy fills the zones.
+                        cbCopyToallistrue = true;
                         for (int i = 0; i < multiZoneEditTexts.Count; i++)
                         {
                             multiZoneEditTexts[i].Text = copyVlaue;
                         }
+                        cbCopyToallistrue = false;
                         SetTotalVolumeCalculated();
                         cbCopyToall.Checked = true;
                         cbCopyToall.Enabled = false;
@@ -1184,7 +1187,8 @@ namespace Sitemaster.Droid.UI.Row
                         SetTotalVolumeCalculated();
                     }
                 }
-                SetCheckBoxStatus();
+                if (!cbCopyToallistrue)
+                    SetCheckBoxStatus();
             }
         }
 
