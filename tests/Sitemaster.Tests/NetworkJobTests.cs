@@ -1,7 +1,12 @@
+using System.Net;
+using System.Net.Sockets;
 using Sitemaster.Constants;
 using Sitemaster.DataBase;
 using Sitemaster.Models;
 using Sitemaster.Models.DBModels;
+using Sitemaster.Network;
+using Sitemaster.Utility;
+using SQLite;
 using Xunit;
 
 namespace Sitemaster.Tests
@@ -43,6 +48,53 @@ namespace Sitemaster.Tests
             Assert.Contains("#SPACedtInspectionProgress EditText \"50\"", record);
             // The server's batch keeps its server id, so the later sync sent it up as no new batch.
             Assert.Equal(10321, Assert.Single(DBHelper._connection.Table<SM_BSR_BatchSummary>().Where(x => x.ProjectId == ProjectId).ToList()).WebBatchId);
+        }
+
+        [Fact]
+        public void APostAnsweredWithTheServersMarkerBodyIsRetriedOrEmptiedNotReturnedAsData()
+        {
+            DBHelper.Initialse(new SQLiteConnection(Path.Combine(Environment.GetEnvironmentVariable("HOME"), "SitemasterDB.db"), storeDateTimeAsTicks: true));
+            // A server at the app's address that answers every request with the body below.
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string webApi = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/sitemasterwebapi/";
+            probe.Stop();
+            Environment.SetEnvironmentVariable("SITEMASTER_WEBAPI", webApi);
+            APIInterface.webAPIServer = webApi;
+            string body = "Request Errored out";
+            using var server = new HttpListener();
+            server.Prefixes.Add(webApi);
+            server.Start();
+            _ = Task.Run(async () =>
+            {
+                while (server.IsListening)
+                {
+                    var context = await server.GetContextAsync();
+                    byte[] bytes = System.Text.Encoding.UTF8.GetBytes(body);
+                    context.Response.ContentLength64 = bytes.Length;
+                    await context.Response.OutputStream.WriteAsync(bytes);
+                    context.Response.Close();
+                }
+            });
+            string url = webApi + "SMMobile/CDIMobile/SyncCDIDetails";
+            DataFlowClass.IsSyncProgress = true;
+            try
+            {
+                // Off the device's UI thread, which only runs while a command runs.
+                Task.Run(async () =>
+                {
+                    // "Errored out" empties the result; "being processed" is sent again and, still so after the last try, fails the sync.
+                    Assert.Equal(string.Empty, await APIClient.GetResponseResult(APIClient.POST, url, "{}", CancellationToken.None, ProjectId));
+                    Assert.Equal(string.Empty, await APIClient.GetResponseWithTimeout(APIClient.POST, url, "{}", CancellationToken.None, ProjectId));
+                    body = "Request Being Processed";
+                    var failure = await Assert.ThrowsAsync<Exception>(() => APIClient.GetResponseResult(APIClient.POST, url, "{}", CancellationToken.None, ProjectId));
+                    Assert.Equal(ResourceConstants.SYNC_ERROR, failure.Message);
+                }).GetAwaiter().GetResult();
+            }
+            finally
+            {
+                DataFlowClass.IsSyncProgress = false;
+            }
         }
     }
 }

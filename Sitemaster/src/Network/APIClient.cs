@@ -196,11 +196,11 @@ namespace Sitemaster.Network
                             { "Connection Bandwidth", string.Join("," ,CrossConnectivity.Current.Bandwidths)}
                         });
                         timer.Stop();
-                        if (response != null && response.Equals("Request Being Processed"))
+                        if (response != null && response.Content.ReadAsStringAsync().Result.Equals("Request Being Processed"))
                         {
                             throw new Exception("Request to Retry");
                         }
-                        else if (response != null && response.Equals("Request Errored out"))
+                        else if (response != null && response.Content.ReadAsStringAsync().Result.Equals("Request Errored out"))
                         {
                             return String.Empty;
                         }
@@ -592,11 +592,11 @@ namespace Sitemaster.Network
                                 { "Connection Bandwidth", string.Join("," ,CrossConnectivity.Current.Bandwidths)}
                             });
                             stopwatch.Stop();
-                            if (response != null && response.Equals("Request Being Processed"))
+                            if (response != null && response.Content.ReadAsStringAsync().Result.Equals("Request Being Processed"))
                             {
                                 throw new Exception("Request to Retry");
                             }
-                            else if (response != null && response.Equals("Request Errored out"))
+                            else if (response != null && response.Content.ReadAsStringAsync().Result.Equals("Request Errored out"))
                             {
                                 return String.Empty;
                             }
