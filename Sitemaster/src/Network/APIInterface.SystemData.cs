@@ -370,11 +370,11 @@ namespace Sitemaster.Network
                     // The upload payload is the local CDI data plus the ids of web inspection
                     // records deleted on the device.
                     cdiSyncweb = CDIDL.GetMobileDataForSync(projectID);
-                    cdiSyncweb.projectId = projectID;
-                    cdiSyncweb.DeletedWebInspectionRecordId = new HLVLLVDL().FetchDeletedWebInspectionRecords(projectID);
 
                     if (cdiSyncweb != null)
                     {
+                        cdiSyncweb.projectId = projectID;
+                        cdiSyncweb.DeletedWebInspectionRecordId = new HLVLLVDL().FetchDeletedWebInspectionRecords(projectID);
                         var cdiSyncResult = await SyncCDIDetailsByProject(apiPath, projectID, cdiSyncweb, cancellationToken, _client);
 
                         if (cdiSyncResult != null)
