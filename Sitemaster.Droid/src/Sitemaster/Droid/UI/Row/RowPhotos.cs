@@ -130,9 +130,6 @@ namespace Sitemaster.Droid.UI.Row
 		public override void OnResume()
         {
 			base.OnResume();
-			// Set first so that checkbox changes made further down count as live events in
-			// CheckChangedEvent.
-			isResumeCalled = true;
 			var valueHasChanged = baseController.GetHasChangedFromBaseController();
             var valueMediaHasChanged = baseController.hasMediaChanged;
 
@@ -152,7 +149,9 @@ namespace Sitemaster.Droid.UI.Row
             }
             baseController.UpdateHasChanged(valueHasChanged);
             baseController.hasMediaChanged = valueMediaHasChanged;
-
+            // Set last, so that the checkbox changes made above from the record's flags are not
+            // taken by CheckChangedEvent as the user's.
+            isResumeCalled = true;
         }
         /// <summary>
         /// Sets the shared header markers. Either a "(n)" photo count is shown, or the
@@ -365,8 +364,9 @@ namespace Sitemaster.Droid.UI.Row
             catch (Exception e) { System.Console.WriteLine(e.Message + e.StackTrace); }
         }
         /// <summary>
-        /// NoSurvey forces "no photos" on and locks the checkbox, but only outside rework. Rework
-        /// always follows its own flag and leaves the box editable.
+        /// NoSurvey forces "no photos" on, in the record too, and locks the checkbox and adding, but
+        /// only outside rework; photos the record already holds stay. Rework always follows its
+        /// own flag and leaves the box editable.
         /// </summary>
         void IsIRNoSurvey()
         {
@@ -374,6 +374,8 @@ namespace Sitemaster.Droid.UI.Row
             {
                 checkboxNoPhotosAFP.Checked = true;
                 checkboxNoPhotosAFP.Enabled = false;
+                addphotos.Enabled = false;
+                sM_IR_InspectionRecords.NoPhotoAvailable = true;
             }
             else
             {
@@ -726,7 +728,7 @@ namespace Sitemaster.Droid.UI.Row
         }
         /// <summary>
         /// Syncs the checkbox with the no-photo flag for the current mode. This fires
-        /// CheckedChange; by the time OnResume calls this, isResumeCalled is already true.
+        /// CheckedChange, which OnResume's call ignores, as isResumeCalled is not yet true.
         /// </summary>
         void EditModeCheckBoxMethod()
         {

@@ -28,7 +28,7 @@ namespace Sitemaster.Droid.UI.Row
     {
         private Activity activity;
         private View view;
-        public static BaseController baseController;
+        public BaseController baseController;
         private CheckBox? checkboxNoPhotosAFP;
         private Button? addphotos;
 
@@ -47,11 +47,7 @@ namespace Sitemaster.Droid.UI.Row
         public List<long?> selectedImages;
         private ObservableCollection<TaskMediaMappingBO> _mLstTaskMediaMappings;
 
-        /// <summary>
-        /// These fields are static, so every instance of this row shares the last record and
-        /// controller assigned to them.
-        /// </summary>
-        public static InspectionRecordBO sM_IR_InspectionRecords;
+        public InspectionRecordBO sM_IR_InspectionRecords;
         private bool _mIsRework = false;
         private ImageView representationalPhoto1;
         private bool isResumeCalled = false;
@@ -147,9 +143,6 @@ namespace Sitemaster.Droid.UI.Row
         public override void OnResume()
         {
             base.OnResume();
-            // This must be set before EditModeCheckBoxMethod. Otherwise the checkbox's
-            // programmatic update would be ignored by CheckChangedEvent.
-            isResumeCalled = true;
             var currentState = baseController.GetHasChangedFromBaseController();
             bool photoDaggerClickedState = baseController.hasMediaChanged;
             EditModeCheckBoxMethod();
@@ -184,7 +177,9 @@ namespace Sitemaster.Droid.UI.Row
             UpdatePhotosHeader();
             baseController.UpdateHasChanged(currentState);
             baseController.hasMediaChanged = photoDaggerClickedState;
-
+            // Set last, so that CheckChangedEvent ignores the checkbox updates made above from the
+            // record's flags.
+            isResumeCalled = true;
         }
 
         /// <summary>
