@@ -237,15 +237,12 @@ namespace Sitemaster.Droid
                     // static flags are cleared so the alert appears once per change.
                     if (CDIVesselDataTabSection.isLoaChanged || CDIVesselDataTabSection.isDraughtChanged)
                     {
-                        if (!_mCDIDL.isErrorMessage)
-                        {
-                            isExceptionCaptured = true;
-                            _mDialogViews = new DialogViews(this);
-                            _mDialogViews.AddButtonClick(this);
-                            _mDialogViews.ShowLoaDraughtAlert(DataFlowClass.ProjectId);
-                            CDIVesselDataTabSection.isLoaChanged = false;
-                            CDIVesselDataTabSection.isDraughtChanged = false;
-                        }
+                        isExceptionCaptured = true;
+                        _mDialogViews = new DialogViews(this);
+                        _mDialogViews.AddButtonClick(this);
+                        _mDialogViews.ShowLoaDraughtAlert(DataFlowClass.ProjectId);
+                        CDIVesselDataTabSection.isLoaChanged = false;
+                        CDIVesselDataTabSection.isDraughtChanged = false;
                     }
                 }
             }
@@ -284,17 +281,14 @@ namespace Sitemaster.Droid
                     }
                     if (CDIVesselDataTabSection.isLoaChanged || CDIVesselDataTabSection.isDraughtChanged)
                     {
-                        if (!_mCDIDL.isErrorMessage)
-                        {
-                            _mDialogViews = new DialogViews(this);
-                            _mDialogViews.AddButtonClick(this);
-                            _mDialogViews.ShowLoaDraughtAlert(DataFlowClass.ProjectId);
-                            CDIVesselDataTabSection.isLoaChanged = false;
-                            CDIVesselDataTabSection.isDraughtChanged = false;
-                            // Returning keeps the screen open so the LOA or draught alert can be
-                            // answered. Closing then happens through OnButtonClicked.
-                            return;
-                        }
+                        _mDialogViews = new DialogViews(this);
+                        _mDialogViews.AddButtonClick(this);
+                        _mDialogViews.ShowLoaDraughtAlert(DataFlowClass.ProjectId);
+                        CDIVesselDataTabSection.isLoaChanged = false;
+                        CDIVesselDataTabSection.isDraughtChanged = false;
+                        // Returning keeps the screen open so the LOA or draught alert can be
+                        // answered. Closing then happens through OnButtonClicked.
+                        return;
                     }
 
                     Finish();
