@@ -51,7 +51,7 @@ namespace Sitemaster.Tests
         }
 
         [Fact]
-        public void APostAnsweredWithTheServersMarkerBodyIsRetriedOrEmptiedNotReturnedAsData()
+        public void APostAnsweredWithTheServersMarkerBodyOrAnErrorStatusIsRetriedOrEmptiedNotReturnedAsData()
         {
             DBHelper.Initialse(new SQLiteConnection(Path.Combine(Environment.GetEnvironmentVariable("HOME"), "SitemasterDB.db"), storeDateTimeAsTicks: true));
             // A server at the app's address that answers every request with the body below.
@@ -62,6 +62,7 @@ namespace Sitemaster.Tests
             Environment.SetEnvironmentVariable("SITEMASTER_WEBAPI", webApi);
             APIInterface.webAPIServer = webApi;
             string body = "Request Errored out";
+            int status = 200;
             using var server = new HttpListener();
             server.Prefixes.Add(webApi);
             server.Start();
@@ -71,6 +72,7 @@ namespace Sitemaster.Tests
                 {
                     var context = await server.GetContextAsync();
                     byte[] bytes = System.Text.Encoding.UTF8.GetBytes(body);
+                    context.Response.StatusCode = status;
                     context.Response.ContentLength64 = bytes.Length;
                     await context.Response.OutputStream.WriteAsync(bytes);
                     context.Response.Close();
@@ -89,6 +91,10 @@ namespace Sitemaster.Tests
                     body = "Request Being Processed";
                     var failure = await Assert.ThrowsAsync<Exception>(() => APIClient.GetResponseResult(APIClient.POST, url, "{}", CancellationToken.None, ProjectId));
                     Assert.Equal(ResourceConstants.SYNC_ERROR, failure.Message);
+                    // A server error's body is no data either: every try fails, and so does the sync.
+                    (body, status) = ("Internal server error", 500);
+                    Assert.Equal(ResourceConstants.SYNC_ERROR, (await Assert.ThrowsAsync<Exception>(() => APIClient.GetResponseResult(APIClient.GET, url, "{}", CancellationToken.None, ProjectId))).Message);
+                    await Assert.ThrowsAsync<Exception>(() => APIClient.GetResponseWithTimeout(APIClient.POST, url, "{}", CancellationToken.None, ProjectId));
                 }).GetAwaiter().GetResult();
             }
             finally

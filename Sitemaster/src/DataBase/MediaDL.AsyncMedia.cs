@@ -18,7 +18,7 @@ using Microsoft.AppCenter.Analytics;
 
 namespace Sitemaster.DataBase
 {
-	public class MediaDL : DBHelper
+	public partial class MediaDL : DBHelper
 	{
 		public async Task<List<MediaPositionBO>> GetPosition()
 		{

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace Sitemaster.DataBase
 {
-    public class MediaDL : DBHelper
+    public partial class MediaDL : DBHelper
     {
         /// <summary>
         /// Returns unsynced media joined to part images whose ImagePath is null, so media with no

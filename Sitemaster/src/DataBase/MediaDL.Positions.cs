@@ -11,7 +11,7 @@ namespace Sitemaster.DataBase
     /// sub-position sort key. A change to one method's projection usually has to be made in all of
     /// them to keep the rows alike.
     /// </summary>
-    public class MediaDL : DBHelper
+    public partial class MediaDL : DBHelper
     {
         /// <summary>
         /// Gets the media positions.
@@ -456,7 +456,7 @@ namespace Sitemaster.DataBase
         /// <param name="siteSpecMainId">SiteSpecMainId</param>
         /// <param name="folderID">FolderID</param>
         /// <returns></returns>
-        public List<MediaPositionBO> GetUniqueNonSpecCCSPositions(long siteSpecMainId, long folderID)
+        public List<NewNonSpecCCSBO> GetUniqueNonSpecCCSPositions(long siteSpecMainId, long folderID)
         {
             // Builds one entry per folder sync row, across all folders. Both folder reference
             // lookups and the task type lookup are left joins on the folder's reference code ids.

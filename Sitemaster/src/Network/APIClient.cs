@@ -134,7 +134,7 @@ namespace Sitemaster.Network
 
                 string api = apiUrl.Substring(secondLastIndexOfSlash + 1);
 
-                // Redirects are not followed, so a 3xx response comes back as the result. Gzip
+                // Redirects are not followed, so a 3xx response counts as a failed attempt. Gzip
                 // bodies are decompressed by the handler.
                 var timeoutHandler = new TimeoutHandler
                 {
@@ -204,10 +204,11 @@ namespace Sitemaster.Network
                         {
                             return String.Empty;
                         }
-                        else if (response == null || response.ToString() == "null" || ((apiUrl.Contains("SMMobile/SizeMobile/GetSizebyApi") && response.Content.ReadAsStringAsync().Result.Contains("Error occured."))))
+                        else if (response == null || response.ToString() == "null" || !response.IsSuccessStatusCode || ((apiUrl.Contains("SMMobile/SizeMobile/GetSizebyApi") && response.Content.ReadAsStringAsync().Result.Contains("Error occured."))))
                         {
-                            // For the size endpoint, a body containing "Error occured." counts as
-                            // a failure and goes through the retry path.
+                            // An error or redirect status, and for the size endpoint a body
+                            // containing "Error occured.", count as a failure and go through the
+                            // retry path.
                             throw new Exception("Failed, retrying " + apiUrl);
                         }
                         return response.Content.ReadAsStringAsync().Result;
@@ -234,7 +235,7 @@ namespace Sitemaster.Network
                         });
                         timer.Stop();
 
-                        if (response == null || response.ToString() == "null")
+                        if (response == null || response.ToString() == "null" || !response.IsSuccessStatusCode)
                         {
                             throw new Exception("Failed, retrying " + apiUrl);
                         }
@@ -600,7 +601,7 @@ namespace Sitemaster.Network
                             {
                                 return String.Empty;
                             }
-                            else if (response == null || response.ToString() == "null" || (apiUrl.Contains("SMMobile/SizeMobile/GetSizebyApi") && response.Content.ReadAsStringAsync().Result.Contains("Error occured.")))
+                            else if (response == null || response.ToString() == "null" || !response.IsSuccessStatusCode || (apiUrl.Contains("SMMobile/SizeMobile/GetSizebyApi") && response.Content.ReadAsStringAsync().Result.Contains("Error occured.")))
                             {
                                 throw new Exception("Failed, retrying " + apiUrl);
                             }
