@@ -220,7 +220,7 @@ namespace Sitemaster.DataBase
             long positionIdForAfterPeak = GetReferenceCodeIDByCodeName("SPAfP");
 
             // A null positionData returns an empty list.
-            if (positionData != null && (positionData.ReferenceCodeId == positionalGroupIdForHull || (positionData.ReferenceCodeId == positionalGroupIdForShipBoundaryTank && (positionData.ReferenceCodeId == positionIdForFlatPlateKeel || positionData.ReferenceCodeId == positionIdForAfterPeak))))
+            if (positionData != null && (positionalGroupId == positionalGroupIdForHull || (positionalGroupId == positionalGroupIdForShipBoundaryTank && (positionData.ReferenceCodeId == positionIdForFlatPlateKeel || positionData.ReferenceCodeId == positionIdForAfterPeak))))
             {
                 var zoneResult = GetZoneNamesByProjectId(projectId, positionalGroupId);
 

@@ -36,6 +36,16 @@ namespace Sitemaster.Tests.CoreJobs
         }
 
         /// <summary>
+        /// A hull position's zones are those on its map.
+        /// </summary>
+        [Fact]
+        public void AHullPositionsZonesAreOffered()
+        {
+            var zone = Assert.Single(controller.UpdateZoneListForHull(FlatBottom, ProjectId, HullGroup));
+            Assert.Equal("FB2", zone.ZoneName);
+        }
+
+        /// <summary>
         /// An inspection passed on another position does not make this one count as surveyed.
         /// </summary>
         [Fact]
