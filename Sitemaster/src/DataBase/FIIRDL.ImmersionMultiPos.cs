@@ -54,8 +54,7 @@ namespace Sitemaster.DataBase
                                      }).ToList();
                 foreach (var item in actualImmersionFI)
                 {
-                    // This depends only on the project, so every position gets the same value.
-                    item.ConditionImmersed = GetImmersionPosition(projectId);
+                    item.ConditionImmersed = GetImmersionPosition(item.IRSysPosId);
 
                     if (item.ConditionImmersed)
                     {
