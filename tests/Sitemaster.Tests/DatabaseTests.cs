@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Sitemaster.Controllers;
@@ -53,6 +54,18 @@ namespace Sitemaster.Tests
 
             // The user's open projects only: LCA before TSM; within a role, never-synced first, then the latest sync first.
             Assert.Equal(new long[] { 3, 4, 2, 1 }, projects.Select(p => p.ProjectId));
+        }
+
+        /// <summary>
+        /// A sync bringing a new scheme after the schemes table has rows stores it.
+        /// </summary>
+        [Fact]
+        public void ANewSchemeFromALaterSyncIsStored()
+        {
+            DBHelper.GetDBHelper().SaveCascadingData(new List<SM_SYS_SDMScheme> { new SM_SYS_SDMScheme { SchemeId = 1, SchemeData = "a" } });
+            DBHelper.GetDBHelper().SaveCascadingData(new List<SM_SYS_SDMScheme> { new SM_SYS_SDMScheme { SchemeId = 1, SchemeData = "b" }, new SM_SYS_SDMScheme { SchemeId = 2, SchemeData = "c" } });
+
+            Assert.Equal(new[] { "b", "c" }, connection.Table<SM_SYS_SDMScheme>().OrderBy(x => x.SchemeId).Select(x => x.SchemeData));
         }
     }
 }

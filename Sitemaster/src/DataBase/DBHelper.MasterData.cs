@@ -232,9 +232,10 @@ namespace Sitemaster.DataBase
             }
             else
             {
-                // Once the table holds rows, only existing rows are updated; new schemes are not
-                // inserted.
+                // Stored schemes are updated; schemes not yet stored are then inserted, and those
+                // already stored are skipped.
                 _connection.UpdateAll(obj, runInTransaction: true);
+                _connection.InsertAll(obj, "OR IGNORE", runInTransaction: true);
             }
         }
 
