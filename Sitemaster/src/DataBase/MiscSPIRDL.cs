@@ -607,11 +607,11 @@ namespace Sitemaster.DataBase
                 #region Mapping Data into InspectionsBO
 
 
-                // This is an inner join on CoreAssessment. A record whose CoreAssessment is null,
-                // or is not an active SP-MISC-CoreAssessment code, produces no row. The assignment
-                // below then throws, and the method returns null.
+                // This is a left join on CoreAssessment, so a record whose CoreAssessment is null,
+                // or is not an active SP-MISC-CoreAssessment code, still produces its row.
                 var objMiscSPDetailsView = (from ir in objetInspectionRecordList
-                                            join referen in objReferenceCodeList on ir.CoreAssessment equals referen.ReferenceCodeId
+                                            join referen in objReferenceCodeList on ir.CoreAssessment equals referen.ReferenceCodeId into referens
+                                            from referen in referens.DefaultIfEmpty()
                                             select new InspectionRecordBO
                                             {
                                                 InspectionRecordsID = ir.InspectionRecordsID,

@@ -132,6 +132,38 @@ namespace Sitemaster.Tests.InspectionRecords
             Assert.Null(IRCommonDL.GetPreviousACInspectionDate(IRFixture.Code("AFPSR"), IRFixture.ProjectId, null, IRFixture.MainPosition));
         }
 
+        /// <summary>
+        /// A secondary system record stored without a core assessment (as one comes from the web)
+        /// still opens for edit.
+        /// </summary>
+        [Fact]
+        public void ASecondarySystemRecordWithoutCoreAssessmentOpensForEdit()
+        {
+            IRFixture.Select(IRFixture.MainPosition, "SRPSR");
+            var record = new SM_IR_InspectionRecords { ProjectId = IRFixture.ProjectId, SSISystemPositionId = IRFixture.MainPosition, TaskTypeCode = IRFixture.Code("SRPSR"), InspectionProgress = 100, WorkstepProgressed = true, IsDeleted = false };
+            DBHelper._connection.Insert(record);
+
+            var controller = new SecondarySystem_SP_AController(screen, record.InspectionRecordsID, "Edit");
+
+            Assert.Equal(record.InspectionRecordsID, controller.sM_IR_InspectionRecords.InspectionRecordsID);
+        }
+
+        /// <summary>
+        /// A multi-position final inspection opened for edit reads each position's immersion from
+        /// the position's own code.
+        /// </summary>
+        [Fact]
+        public void AMultiPositionFinalInspectionReadsItsPositionsImmersion()
+        {
+            DBHelper._connection.Insert(new SM_SYS_SystemPositionsCodes { Id = 1, ReferenceCodeId = 1, ConditionImmersed = true, IsDeleted = false });
+            var record = new SM_IR_InspectionRecords { ProjectId = IRFixture.ProjectId, SSISystemPositionId = IRFixture.MainPosition, TaskTypeCode = IRFixture.Code("FISNP"), MultiPosGroupingID = 1, InspectionProgress = 100, IsDeleted = false };
+            DBHelper._connection.Insert(record);
+
+            var immersion = Assert.Single(FIIRDL.RetrieveDataForActualImmersionMultiPosEdit(IRFixture.ProjectId, record.InspectionRecordsID));
+
+            Assert.True(immersion.ConditionImmersed);
+        }
+
         [Fact]
         public void ARecordWithoutAStoredPositionHasAnEmptyPositionName()
         {
