@@ -21,13 +21,12 @@ namespace Sitemaster.DataBase
             try
             {
                 List<long> latestSiteSpecs = new List<long>();
-                // A row is kept only if it holds both the highest revision and the highest
-                // sequence of its group. These two maxima are taken separately. For example, rows
-                // (rev 1, seq 5) and (rev 2, seq 3) give maxima rev 2 and seq 5, so neither row
-                // matches and that main spec adds no id.
+                // A row is kept only if it holds the highest revision of its group and the highest
+                // sequence among that group's rows of that revision. For example, rows
+                // (rev 1, seq 5) and (rev 2, seq 3) keep the (rev 2, seq 3) row.
                 var list = _connection.Table<SM_SS_SiteSpecMenu>().Where((a) => a.ProjectId == projectId)
                      .GroupBy((x) => x.SiteSpecMainId)
-                     .Select((a) => new { SiteSpecMainId = a.Key, RevisionNumber = a.Max((c) => c.RevisionNumber), SequenceNumber = a.Max((c) => c.SequenceNumber) }).ToList();
+                     .Select((a) => new { SiteSpecMainId = a.Key, RevisionNumber = a.Max((c) => c.RevisionNumber), SequenceNumber = a.Where((c) => c.RevisionNumber == a.Max((x) => x.RevisionNumber)).Max((c) => c.SequenceNumber) }).ToList();
 
                 // Every row of the project is tested against the grouped maxima. If two rows share
                 // both maxima, both SiteSpecIds are added.

@@ -44,5 +44,28 @@ namespace Sitemaster.Tests.CoreJobs
                 c.Table<SM_SYS_ReferenceCodes>().Delete(x => x.ReferenceCodeId == BallastGroup || x.ReferenceCodeId == BallastTank);
             }
         }
+
+        /// <summary>
+        /// A site spec revised to revision 2 with a lower sequence than revision 1's: the tabs come
+        /// from the revision 2 row's positions.
+        /// </summary>
+        [Fact]
+        public void ARevisionWithALowerSequenceGivesTheTabs()
+        {
+            var c = fixture.Connection;
+            c.Insert(new SM_SYS_ReferenceCodes { ReferenceCodeId = BallastGroup, ReferenceCategory = "PositionalGroup", ReferenceCode = "SPGBT", Value = "Ballast tanks", ReferenceSortOrder = 2, IsDeleted = false });
+            c.Insert(new SM_SS_SiteSpecMenu { SiteSpecId = 101, ProjectId = ProjectId, SiteSpecMainId = 1, RevisionNumber = 2, SequenceNumber = 0, ReviewStatus = "Issued" });
+            c.Insert(new SM_SS_SystemPositions { ProjectId = ProjectId, SiteSpecId = 101, IrSysPosId = 503, MainCoatingSystemId = MainSystemId, PositionalGroup = BallastGroup, Position = BallastTank });
+            try
+            {
+                Assert.Equal(BallastGroup, Assert.Single(controller.GetPosGroupTabNames(ProjectId)).PositionalGroup);
+            }
+            finally
+            {
+                c.Table<SM_SS_SystemPositions>().Delete(x => x.SiteSpecId == 101);
+                c.Table<SM_SS_SiteSpecMenu>().Delete(x => x.SiteSpecId == 101);
+                c.Table<SM_SYS_ReferenceCodes>().Delete(x => x.ReferenceCodeId == BallastGroup);
+            }
+        }
     }
 }
