@@ -428,8 +428,9 @@ GROUP BY S.SiteSpecMainId,s.RevisionNumber";
                         }
 
                         // Both ? placeholders take the same default type, so it is passed twice
-                        // below. Rows can match either the 'RIC' feedback with the first group of
-                        // statuses, or the second group of conditions after the top-level OR.
+                        // below. Besides the deletion filters, rows match either the 'RIC' feedback
+                        // with the first group of statuses, or feedback 'R', 'RIC' or 'C' with the
+                        // second group of statuses, both of that type.
                         string sqlForProgRIC = @"SELECT 
 		                        SUM(ir.irProcess) ProgressTotal,  
 		                        SUM(CASE WHEN docpack.IRSysPosID is not NULL THEN ir.irProcess ELSE 0 END)ProgressDone
@@ -455,7 +456,7 @@ GROUP BY S.SiteSpecMainId,s.RevisionNumber";
 		 (p.IsDeleted IS NULL OR p.IsDeleted!=1)
 		AND m.IRNo NOT IN (SELECT IRNo from SM_IRDocPack WHERE IsDeleted=1)
 		AND p.DocPackNo NOT IN (SELECT DocPackNo from SM_DocPack WHERE IsDeleted=1)
-		AND ((m.Type = 'PreShippingIR' OR m.Type=?) AND (m.irFeedBack = 'RIC') 
+		AND (((m.Type = 'PreShippingIR' OR m.Type=?) AND (m.irFeedBack = 'RIC') 
 		 AND (p.StatusID = '10001'
 		 OR p.StatusID = '10002'
 		 OR p.StatusID = '10004'
@@ -463,7 +464,7 @@ GROUP BY S.SiteSpecMainId,s.RevisionNumber";
 		 OR p.StatusID = '10010'
 		 OR p.StatusID = '10013'
 		 OR p.StatusID = '10016')) OR ((m.Type = 'PreShippingIR' OR m.Type=?) AND (m.irFeedBack = 'R' OR m.irFeedBack='RIC' OR m.irFeedBack = 'C')
-		OR p.StatusID in ('10006','10007','10011','10014','10017'))) docpack  ON docpack.IRSysPosID = ir.IRSysPosID
+		AND p.StatusID in ('10006','10007','10011','10014','10017')))) docpack  ON docpack.IRSysPosID = ir.IRSysPosID
 	                               WHERE
                                      (ir.SM_PositionActualID = {1}) AND
                                      (ir.SM_irSysPosGategoryID = {0}) AND 
