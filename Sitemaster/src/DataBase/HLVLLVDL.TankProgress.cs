@@ -246,7 +246,7 @@ GROUP BY S.SiteSpecMainId,s.RevisionNumber";
 		                        SM_IRsysPositionMenu ir
                             INNER JOIN  
                                 SM_position ON SM_position.SM_PositionActualID =  ir.SM_positionActualID
-                            LEFT JOIN  (SELECT
+                            LEFT JOIN  (SELECT DISTINCT
 		                         m.IRSysPosID
 	                              FROM 
 		                        SM_IR m  LEFT JOIN 
@@ -320,8 +320,7 @@ GROUP BY S.SiteSpecMainId,s.RevisionNumber";
                                 SM_position ON SM_position.SM_PositionActualID =  ir.SM_positionActualID
                             LEFT JOIN 
                         (SELECT DISTINCT 
-		m.IRSysPosID,
-		p.StatusID
+		m.IRSysPosID
 	FROM SM_IR m
 		LEFT JOIN SM_IRDocPack pack
 		ON
@@ -386,8 +385,7 @@ GROUP BY S.SiteSpecMainId,s.RevisionNumber";
                                 SM_position ON SM_position.SM_PositionActualID =  ir.SM_positionActualID
                             LEFT JOIN 
                                         (SELECT DISTINCT 
-		m.IRSysPosID,
-		p.StatusID
+		m.IRSysPosID
 	FROM SM_IR m
 		LEFT JOIN SM_IRDocPack pack
 		ON
@@ -439,7 +437,7 @@ GROUP BY S.SiteSpecMainId,s.RevisionNumber";
                                 INNER JOIN  
                                     SM_position ON SM_position.SM_PositionActualID =  ir.SM_positionActualID
                                 LEFT JOIN 
-                                (SELECT 
+                                (SELECT DISTINCT 
 		m.IRSysPosID
 	FROM SM_IR m
 		LEFT JOIN SM_IRDocPack pack
