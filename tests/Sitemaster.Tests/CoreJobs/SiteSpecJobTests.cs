@@ -40,5 +40,29 @@ namespace Sitemaster.Tests.CoreJobs
 
             Assert.Equal(0, c.Table<SM_SS_MinorSystemCoats>().Count(x => x.SiteSpecId == 200));
         }
+
+        /// <summary>
+        /// The sync's list of deleted hull records to remove on the server takes them from the
+        /// latest site spec's positions: revision 2, though revision 1 has a higher sequence.
+        /// </summary>
+        [Fact]
+        public void TheSyncSendsDeletedHullRecordsOfARevisionWithALowerSequence()
+        {
+            var c = DBHelper._connection;
+            c.Insert(new SM_SS_SiteSpec { Id = 102, ProjectId = ProjectId, SiteSpecMainId = 1, RevisionNo = 1, SeqNo = 3 });
+            c.Insert(new SM_SS_SiteSpec { Id = 103, ProjectId = ProjectId, SiteSpecMainId = 1, RevisionNo = 2, SeqNo = 1 });
+            c.Insert(new SM_SS_SystemPositions { ProjectId = ProjectId, SiteSpecId = 103, IrSysPosId = 504, MainCoatingSystemId = MainSystemId, PositionalGroup = HullGroup, Position = FlatBottom });
+            c.Insert(new SM_IR_InspectionRecords { ProjectId = ProjectId, SSISystemPositionId = 504, HullMapId = EmptyZone, WebInspectionRecordsID = 77, IsDeleted = true, Sync = 0 });
+            try
+            {
+                Assert.Equal(77, Assert.Single(new HLVLLVDL().FetchDeletedWebInspectionRecords(ProjectId)));
+            }
+            finally
+            {
+                c.Table<SM_IR_InspectionRecords>().Delete(x => x.SSISystemPositionId == 504);
+                c.Table<SM_SS_SystemPositions>().Delete(x => x.SiteSpecId == 103);
+                c.Table<SM_SS_SiteSpec>().Delete(x => x.Id == 102 || x.Id == 103);
+            }
+        }
     }
 }
