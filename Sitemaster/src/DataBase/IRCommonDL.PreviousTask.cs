@@ -122,10 +122,11 @@ namespace Sitemaster.DataBase
                             && (IR.HullMapId == hullmapId || IR.IRLLVImageId == hullmapId || hullmapId == null || hullmapId == 0)
                             && IR.SSISystemPositionId == PositionId)
                    .FirstOrDefault();
-            // Null when no record matches, or when the record lacks InspectionDate or StartTime.
+            // Null when no record matches, when the record lacks InspectionDate or StartTime, or
+            // when it has no Duration.
             if (inspectionRecord != null)
                 if (inspectionRecord.InspectionDate.HasValue && inspectionRecord.StartTime.HasValue)
-                    return inspectionRecord.Duration.Value;
+                    return inspectionRecord.Duration;
             return null;
 
         }

@@ -133,6 +133,13 @@ namespace Sitemaster.Tests.InspectionRecords
         }
 
         [Fact]
+        public void APreviousStepWithADateAndStartButNoDurationHasNoPreviousDuration()
+        {
+            DBHelper._connection.Insert(new SM_IR_InspectionRecords { ProjectId = IRFixture.ProjectId, SSISystemPositionId = IRFixture.MainPosition, TaskTypeCode = IRFixture.Code("SRPSR"), InspectionDate = DateTime.Today, StartTime = new TimeSpan(9, 0, 0) });
+            Assert.Null(IRCommonDL.GetPreviousInspectionDuration(IRFixture.Code("ACSR1"), IRFixture.ProjectId, null, IRFixture.MainPosition));
+        }
+
+        [Fact]
         public void ARecordWithoutAStoredPositionHasAnEmptyPositionName()
         {
             Assert.Equal(string.Empty, IRCommonDL.GetSystemPositionName(null));
