@@ -148,6 +148,27 @@ namespace Sitemaster.Tests.Screens
             Assert.Contains("#relativeLayout1 RelativeLayout", screen);
         }
 
+        /// <summary>
+        /// A photo picked for deleting in the record editor, then "no photos" ticked, which takes
+        /// the photos off the tab: the delete still ends and drops the selection.
+        /// </summary>
+        [Fact]
+        public void DeletingAPickedPhotoAfterTickingNoPhotosEnds()
+        {
+            OpenZonePhotos();
+            device.Run("tap btnAddPhotos", "tap unlinkedImages 0", "tap ok", "back");
+            long id = DBHelper._connection.Table<SM_ML_TaskMediaMapping>().First().TaskId;
+            device.OpenFlatBottomMap();
+            device.OpenRecordList();
+            device.EditRecord(id);
+            device.Run("tab tabLayout 4", "longtap img_1", "check checkbox_noPhotos");
+
+            // Off the test's thread, so that a delete that never ends fails the test, not the run.
+            var delete = Task.Run(() => device.Run("tap btnDeleteSelected"));
+            Assert.True(delete.Wait(30000), "the delete did not end");
+            Assert.DoesNotContain("#deleteHeader", delete.Result);
+        }
+
         [Fact]
         public void TheNextSyncUploadsTheNewImagesAndTheServerListsThemOnce()
         {

@@ -765,8 +765,8 @@ namespace Sitemaster.Droid.UI.Row
                 while (selectedImages?.Count > 0)
                 {
 
-                    // Always handles the head of selectedImages; it is removed only after its
-                    // mapping is found and processed.
+                    // Always handles the head of selectedImages; it is removed whether or not its
+                    // mapping is still shown (ticking "no photos" clears the shown list).
                     var ImageToDelete = _mLstTaskMediaMappings.FirstOrDefault(r => r?.MediaObjectId == selectedImages[0]);
                     if (ImageToDelete != null)
                     {
@@ -778,8 +778,8 @@ namespace Sitemaster.Droid.UI.Row
                             }
                             _mLstTaskMediaMappings.Remove(ImageToDelete);
                         RowSecsysPhotos.deleteTaskMedia.Add(ImageToDelete);
-                        selectedImages.RemoveAt(0);
                     }
+                    selectedImages.RemoveAt(0);
                 }
 
                 // Below three photos, adding becomes possible again.
