@@ -365,28 +365,9 @@ namespace Sitemaster.Droid.UI.Row
                 // bytes and name once the user answers the permission prompt.
                 pdfData = bytesPDF;
                 file = fileName;
-                // This check may already save and open the file; the block below repeats the same
-                // check, so with permission granted DownloadPDF runs twice per tap.
+                // Saves and opens the file once, or asks once through this fragment, whose
+                // OnRequestPermissionsResult saves it after the answer.
                 CheckStoragePermission(bytesPDF, fileName);
-
-                if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
-                {
-                    if (ContextCompat.CheckSelfPermission(_mActivity, Android.Manifest.Permission.WriteExternalStorage) == Permission.Granted)
-                    {
-                        DownloadPDF(bytesPDF, fileName);
-                    }
-                    else
-                    {
-                        // This request goes through the activity, while CheckStoragePermission
-                        // asks through the fragment; only the fragment's request is delivered to
-                        // OnRequestPermissionsResult here.
-                        _mActivity.RequestPermissions(new string[] { Android.Manifest.Permission.WriteExternalStorage }, StoragePermissionRequestCode);
-                    }
-                }
-                else
-                {
-                    DownloadPDF(bytesPDF, fileName);
-                }
             }
             else
             {
