@@ -1,9 +1,11 @@
 using Sitemaster.Controllers;
 using Sitemaster.DataBase;
 using Sitemaster.Droid;
+using Sitemaster.Models;
 using Sitemaster.Models.DBModels;
 using StandIn;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Sitemaster.Tests.RecordEditor
@@ -111,6 +113,30 @@ namespace Sitemaster.Tests.RecordEditor
             device.Sync();
             Assert.Equal("Blasting done, dust removed", Assert.Single(device.Records("SRPSR")).NotificationComment);
             Assert.Empty(new IncompleteSyncLogController(null).GetIncompleteSyncLogs());
+        }
+
+        /// <summary>
+        /// A step the site spec gains after a surface preparation was saved: reopened, the record's
+        /// method tab shows the new step with no standard picked and the saved step with its own.
+        /// </summary>
+        [Fact]
+        public void AStepAddedToTheSiteSpecAfterASurfacePreparationShowsBesideTheSavedStep()
+        {
+            device.OpenFlatBottomMap();
+            PrepareTheSurface();
+            var step = DBHelper._connection.Table<SM_SS_SurfacePrepSteps>().Where(x => x.IsFWC == false).First();
+            step.Id += 100;
+            step.IRSurfacePrepId = RCDL.GetReferenceCodeId("SPMTH3");
+            step.MainSeqNo++;
+            DBHelper._connection.Insert(step);
+
+            device.OpenRecordList();
+            device.EditRecord(Assert.Single(device.Records("SRPSR")).InspectionRecordsID);
+            string screen = device.Run("tab IR_TabLayout 2");
+            var methods = Regex.Matches(screen, "#txtSMEMethodForSPMethodExtent TextView \"([^\"]*)\"").Select(m => m.Groups[1].Value);
+            var standards = Regex.Matches(screen, "#mActualStandardQualityForSPMethodExtent Spinner \\[selected: ([^\\]]*)\\]").Select(m => m.Groups[1].Value);
+            Assert.Equal(new[] { "Other: free-text", "Blasting" }, methods);
+            Assert.Equal(new[] { "Select", "Sa 2½" }, standards);
         }
 
         /// <summary>

@@ -207,9 +207,9 @@ namespace Sitemaster.Droid.UI.Row
                }
                )
                );
-                    // Sorting by StepId puts unsaved steps (StepId 0) first. Each rendered row at
-                    // position i is paired with StepExtentInfo[i], so both lists must keep the
-                    // same order and length.
+                    // Sorting by StepId puts unsaved steps (StepId 0) first. Each rendered row
+                    // reads and writes the StepExtentInfo entry of the step it shows, wherever
+                    // that entry stands in the list.
                     this.finalMEDataList = System.Linq.Enumerable.ToList(System.Linq.Enumerable.OrderBy(finalMEDataList, a => a.StepId));
               
                 }
@@ -248,8 +248,8 @@ namespace Sitemaster.Droid.UI.Row
                 var layoutActualStdQuality = layout.FindViewById<LinearLayout>(Resource.Id.layoutActualStandardQualityForSPMethodExtent);
                 var txtNoteLabel = layout.FindViewById<TextView>(Resource.Id.txtNoteLabelForSPMethodExtent);
 
-                // Each view carries its row index, which handlers use to reach the matching entry
-                // in StepExtentInfo.
+                // Each view carries its row index, which handlers use to reach the StepExtentInfo
+                // entry of the row's step.
                 edtActualQuality.Tag = pos;
                 txtInspectedAreaForSP.Tag = pos;
                 txtActualMethodExtent.Tag = pos;
@@ -261,14 +261,13 @@ namespace Sitemaster.Droid.UI.Row
                 ActualQualityAdapterData(mspinnerActualStdQuality, items, (int)mspinnerActualStdQuality.Tag, (int)edtActualQuality.Tag);
                 mspinnerActualStdQuality.SetOnTouchListener(new MyTouchListener());
                 OnActualQualitySpinnerClick(edtActualQuality, layoutActualStdQuality, mspinnerActualStdQuality, items, (int)mspinnerActualStdQuality.Tag, (int)edtActualQuality.Tag);
+                // Runs before the row's entry is first read, so the row's step has one.
+                AddMEDataToIR((int)edtActualQuality.Tag);
                 // The cast to long throws if ReferenceCode is null, so every StepExtentInfo entry
                 // reaching here must already carry a reference code.
                 PopulateActualQualityData(mspinnerActualStdQuality, layoutActualStdQuality, edtActualQuality,
-                    (long)sM_IR_InspectionRecords.StepExtentInfo[pos].ReferenceCode, items, (int)mspinnerActualStdQuality.Tag, sM_IR_InspectionRecords.StepExtentInfo[pos].ActualStandartQuality);
+                    (long)StepExtentOf(pos).ReferenceCode, items, (int)mspinnerActualStdQuality.Tag, StepExtentOf(pos).ActualStandartQuality);
                 SaveActualReferenceQuality(edtActualQuality, pos);
-                // This runs after StepExtentInfo[pos] has already been read above, so the append
-                // only happens when an earlier row made the count equal pos.
-                AddMEDataToIR((int)edtActualQuality.Tag);
                 PopupInfo(methodandExtentInfobtn, (int)edtActualQuality.Tag);
 
                 txtSMENumbers.Text = "#" + (pos + 1).ToString();
@@ -284,16 +283,17 @@ namespace Sitemaster.Droid.UI.Row
                 // Handlers are added on every resume. Each StepExtentInfo item picks up another
                 // subscription each time, but each one only sets hasChanged to true, so repeats
                 // have the same effect.
-                sM_IR_InspectionRecords.StepExtentInfo[pos].PropertyChanged += Handle_PropertyChanged;
-                // The actual and recommended extent screens receive the row index as a string and
-                // get the controller through the static DataContainer, which the new activity
-                // reads. Only the actual-extent launch passes the FROMACTUAL flag.
+                StepExtentOf(pos).PropertyChanged += Handle_PropertyChanged;
+                // The actual and recommended extent screens receive the index of the row's step's
+                // entry in StepExtentInfo as a string and get the controller through the static
+                // DataContainer, which the new activity reads. Only the actual-extent launch passes
+                // the FROMACTUAL flag.
                 txtActualMethodExtent.Click += (a, b) =>
                 {
                     DataContainer.baseController = baseController;
                     Intent intent = new Intent(activity, typeof(SurfacePrepMethodExtentActivity));
                     intent.PutExtra(SurfacePrepMethodExtentActivity.EXTENTVALUE, txtActualMethodExtent.Text);
-                    intent.PutExtra(SurfacePrepMethodExtentActivity.INDEXVALUE, edtActualQuality.Tag.ToString());
+                    intent.PutExtra(SurfacePrepMethodExtentActivity.INDEXVALUE, sM_IR_InspectionRecords.StepExtentInfo.IndexOf(StepExtentOf(pos)).ToString());
                     intent.PutExtra("FROMACTUAL", fromActualExtent);
                     activity.StartActivity(intent);
                 };
@@ -302,7 +302,7 @@ namespace Sitemaster.Droid.UI.Row
                     DataContainer.baseController = baseController;
                     Intent intent = new Intent(activity, typeof(SurfacePrepMethodExtentActivity));
                     intent.PutExtra(SurfacePrepMethodExtentActivity.EXTENTVALUE, txtRecommExtent.Text);
-                    intent.PutExtra(SurfacePrepMethodExtentActivity.INDEXVALUE, edtActualQuality.Tag.ToString());
+                    intent.PutExtra(SurfacePrepMethodExtentActivity.INDEXVALUE, sM_IR_InspectionRecords.StepExtentInfo.IndexOf(StepExtentOf(pos)).ToString());
                     activity.StartActivity(intent);
                 };
 
@@ -318,7 +318,7 @@ namespace Sitemaster.Droid.UI.Row
         }
         private void WhenExtentValuesAreNull(TextView txtStandardExtent, TextView txtRecommExtent, int position)
         {
-            if (sM_IR_InspectionRecords.StepExtentInfo[position].SpecifiedExtent == null)
+            if (StepExtentOf(position).SpecifiedExtent == null)
             {
                 string Extent = finalMEDataList[position].Extent;
                 decimal? otherExtentValue = finalMEDataList[position].OtherSSExtent;
@@ -331,14 +331,14 @@ namespace Sitemaster.Droid.UI.Row
                     if (Extent != "As Needed")
                     {
                         
-                            sM_IR_InspectionRecords.StepExtentInfo[position].SpecifiedExtent = Extent;
+                            StepExtentOf(position).SpecifiedExtent = Extent;
                     }
                     
                 }
                 else
                 {
                     txtStandardExtent.Text = otherExtentValue.ToString();
-                    sM_IR_InspectionRecords.StepExtentInfo[position].SpecifiedExtent = otherExtentValue.ToString();
+                    StepExtentOf(position).SpecifiedExtent = otherExtentValue.ToString();
                 }
 
 
@@ -370,8 +370,8 @@ namespace Sitemaster.Droid.UI.Row
                         txtRecommExtent.Text = lstextent[i].Value;
                         // The recommended extent is held either as a reference code or as a free
                         // decimal, never both. Matching one clears the other.
-                        sM_IR_InspectionRecords.StepExtentInfo[position].RecommExtent = lstextent[i].ReferenceCodeId;
-                        sM_IR_InspectionRecords.StepExtentInfo[position].OtherRecommExtent = null;
+                        StepExtentOf(position).RecommExtent = lstextent[i].ReferenceCodeId;
+                        StepExtentOf(position).OtherRecommExtent = null;
                         break;
                     }
                 }
@@ -382,8 +382,8 @@ namespace Sitemaster.Droid.UI.Row
             if (finalMEDataList[position].OtherRecommExtent != null)
             {
                 txtRecommExtent.Text = finalMEDataList[position].OtherRecommExtent.ToString();
-                sM_IR_InspectionRecords.StepExtentInfo[position].RecommExtent = null;
-                sM_IR_InspectionRecords.StepExtentInfo[position].OtherRecommExtent = finalMEDataList[position].OtherRecommExtent;
+                StepExtentOf(position).RecommExtent = null;
+                StepExtentOf(position).OtherRecommExtent = finalMEDataList[position].OtherRecommExtent;
             }
         }
 
@@ -441,7 +441,7 @@ namespace Sitemaster.Droid.UI.Row
                  We need to the determine if the user is updating control and not just values changed event*/
                 if (edtActualQuality.HasFocus)
                 {
-                    if (edtActualQuality.Text != sM_IR_InspectionRecords.StepExtentInfo[index].ActualStandartQuality)
+                    if (edtActualQuality.Text != StepExtentOf(index).ActualStandartQuality)
                     {
                         if (baseController != null)
                         {
@@ -455,25 +455,34 @@ namespace Sitemaster.Droid.UI.Row
                             }
                         }
                     }
-                    sM_IR_InspectionRecords.StepExtentInfo[index].ActualStandartQuality = edtActualQuality.Text;
+                    StepExtentOf(index).ActualStandartQuality = edtActualQuality.Text;
                 }
 
             };
         }
         private void AddMEDataToIR(int index)
         {
-            // Appends an empty extent for this step only when StepExtentInfo is exactly one short
-            // of this row. This keeps the index alignment between rows and stored extents.
-            if (sM_IR_InspectionRecords.StepExtentInfo.Count == index)
+            // Appends an empty extent, with the list's "Select" entry (code 0), for this row's step
+            // when StepExtentInfo has none for it yet.
+            if (!sM_IR_InspectionRecords.StepExtentInfo.Any(s => s.SurfacePrepStepId == finalMEDataList[index].SurfacePrepStepId))
             {
                 StepExtentBO stepExtentInfo = new StepExtentBO
                 {
-                    SurfacePrepStepId = surfacePrepGridList[index].SurfacePrepStepId,
+                    SurfacePrepStepId = finalMEDataList[index].SurfacePrepStepId,
+                    ReferenceCode = 0,
                     IsDeleted = false
                 };
                 sM_IR_InspectionRecords.StepExtentInfo.Add(stepExtentInfo);
 
             }
+        }
+
+        /// <summary>
+        /// The StepExtentInfo entry of the step that row pos shows.
+        /// </summary>
+        private StepExtentBO StepExtentOf(int pos)
+        {
+            return sM_IR_InspectionRecords.StepExtentInfo.First(s => s.SurfacePrepStepId == finalMEDataList[pos].SurfacePrepStepId);
         }
 
         private void PopupInfo(ImageButton methodandExtentInfobtn, int indexTag)
@@ -574,11 +583,11 @@ namespace Sitemaster.Droid.UI.Row
             // The actual extent is either a reference code, shown as its list label, or a free
             // decimal. The reference code is checked first, and empty is shown when neither is
             // set.
-            if (sM_IR_InspectionRecords.StepExtentInfo[pos].ActualExtent != null)
+            if (StepExtentOf(pos).ActualExtent != null)
             {
                 for (int i = 0; i < lstextent.Count; i++)
                 {
-                    if (lstextent[i].ReferenceCodeId == sM_IR_InspectionRecords.StepExtentInfo[pos].ActualExtent)
+                    if (lstextent[i].ReferenceCodeId == StepExtentOf(pos).ActualExtent)
                     {
                         txtActualMethodExtent.Text = lstextent[i].Value;
                         break;
@@ -586,9 +595,9 @@ namespace Sitemaster.Droid.UI.Row
                 }
 
             }
-            else if (sM_IR_InspectionRecords.StepExtentInfo[pos].OtherExtent != null)
+            else if (StepExtentOf(pos).OtherExtent != null)
             {
-                txtActualMethodExtent.Text = sM_IR_InspectionRecords.StepExtentInfo[pos].OtherExtent.ToString();
+                txtActualMethodExtent.Text = StepExtentOf(pos).OtherExtent.ToString();
             }
             else
             {
@@ -599,20 +608,20 @@ namespace Sitemaster.Droid.UI.Row
 
         private void UpdateRecommExtent(TextView txtRecommExtent, int pos)
         {
-            if (sM_IR_InspectionRecords.StepExtentInfo[pos].RecommExtent != null)
+            if (StepExtentOf(pos).RecommExtent != null)
             {
                 for (int i = 0; i < lstextent.Count; i++)
                 {
-                    if (lstextent[i].ReferenceCodeId == sM_IR_InspectionRecords.StepExtentInfo[pos].RecommExtent)
+                    if (lstextent[i].ReferenceCodeId == StepExtentOf(pos).RecommExtent)
                     {
                         txtRecommExtent.Text = lstextent[i].Value;
                         break;
                     }
                 }
             }
-            else if (sM_IR_InspectionRecords.StepExtentInfo[pos].OtherRecommExtent != null)
+            else if (StepExtentOf(pos).OtherRecommExtent != null)
             {
-                txtRecommExtent.Text = sM_IR_InspectionRecords.StepExtentInfo[pos].OtherRecommExtent.ToString();
+                txtRecommExtent.Text = StepExtentOf(pos).OtherRecommExtent.ToString();
             }
             else
             {
@@ -626,7 +635,7 @@ namespace Sitemaster.Droid.UI.Row
             {
                 // Compares the displayed text with the stored reference code id rather than its
                 // label, so choosing a listed value also marks the record changed.
-                if (txtRecommExtent.Text != sM_IR_InspectionRecords.StepExtentInfo[(int)txtRecommExtent.Tag].RecommExtent.ToString())
+                if (txtRecommExtent.Text != StepExtentOf((int)txtRecommExtent.Tag).RecommExtent.ToString())
                 {
                     if (baseController != null)
                     {
@@ -651,22 +660,22 @@ namespace Sitemaster.Droid.UI.Row
                         if (lstextent[i].Value == txtRecommExtent.Text.Trim())
                         {
                             isRefIdPresent = true;
-                            sM_IR_InspectionRecords.StepExtentInfo[(int)txtRecommExtent.Tag].RecommExtent = (lstextent[i].ReferenceCodeId);
-                            sM_IR_InspectionRecords.StepExtentInfo[(int)txtRecommExtent.Tag].OtherRecommExtent = null;
+                            StepExtentOf((int)txtRecommExtent.Tag).RecommExtent = (lstextent[i].ReferenceCodeId);
+                            StepExtentOf((int)txtRecommExtent.Tag).OtherRecommExtent = null;
                             break;
                         }
                     }
                     if (!isRefIdPresent)
                     {
-                        sM_IR_InspectionRecords.StepExtentInfo[(int)txtRecommExtent.Tag].RecommExtent = null;
-                        sM_IR_InspectionRecords.StepExtentInfo[(int)txtRecommExtent.Tag].OtherRecommExtent = System.Convert.ToDecimal(txtRecommExtent.Text);
+                        StepExtentOf((int)txtRecommExtent.Tag).RecommExtent = null;
+                        StepExtentOf((int)txtRecommExtent.Tag).OtherRecommExtent = System.Convert.ToDecimal(txtRecommExtent.Text);
                     }
                 }
                 else
                 {
                     // Cleared text removes both forms of the recommended extent.
-                    sM_IR_InspectionRecords.StepExtentInfo[(int)txtRecommExtent.Tag].RecommExtent = null;
-                    sM_IR_InspectionRecords.StepExtentInfo[(int)txtRecommExtent.Tag].OtherRecommExtent = null;
+                    StepExtentOf((int)txtRecommExtent.Tag).RecommExtent = null;
+                    StepExtentOf((int)txtRecommExtent.Tag).OtherRecommExtent = null;
                 }
 
             };
@@ -690,8 +699,8 @@ namespace Sitemaster.Droid.UI.Row
                 // Choosing a non-free-text option stores its value and code, hides the free-text
                 // box and clears it. The box is unfocused at that point, so clearing it does not
                 // write back.
-                sM_IR_InspectionRecords.StepExtentInfo[index].ActualStandartQuality = items[e.Position].RefValue;
-                sM_IR_InspectionRecords.StepExtentInfo[index].ReferenceCode = items[e.Position].ReferenceCodeID;
+                StepExtentOf(index).ActualStandartQuality = items[e.Position].RefValue;
+                StepExtentOf(index).ReferenceCode = items[e.Position].ReferenceCodeID;
                 layoutActualStdQuality.Visibility = ViewStates.Gone;
                 edtActualQuality.Text = string.Empty;
             }
@@ -700,16 +709,16 @@ namespace Sitemaster.Droid.UI.Row
                 layoutActualStdQuality.Visibility = ViewStates.Visible;
                 // Reselecting free text when it was already stored keeps the earlier text.
                 // Switching to it from another option starts the text empty.
-                if (sM_IR_InspectionRecords.StepExtentInfo[index].ReferenceCode == freeText)
+                if (StepExtentOf(index).ReferenceCode == freeText)
                 {
-                    edtActualQuality.Text = sM_IR_InspectionRecords.StepExtentInfo[index].ActualStandartQuality;
+                    edtActualQuality.Text = StepExtentOf(index).ActualStandartQuality;
                 }
                 else
                 {
                     edtActualQuality.Text = string.Empty;
-                    sM_IR_InspectionRecords.StepExtentInfo[index].ActualStandartQuality = string.Empty;
+                    StepExtentOf(index).ActualStandartQuality = string.Empty;
                 }
-                sM_IR_InspectionRecords.StepExtentInfo[index].ReferenceCode = items[e.Position].ReferenceCodeID;
+                StepExtentOf(index).ReferenceCode = items[e.Position].ReferenceCodeID;
             }
             hasUpdated = true;
             if (isResumeCalled)
@@ -737,7 +746,7 @@ namespace Sitemaster.Droid.UI.Row
             if (referenceCode == 100000019)
             {
                 linearLayoutEditActualQualityList[index].Visibility = ViewStates.Visible;
-                txtActualStandardQuality[index].Text = sM_IR_InspectionRecords.StepExtentInfo[index].ActualStandartQuality;
+                txtActualStandardQuality[index].Text = StepExtentOf(index).ActualStandartQuality;
             }
         }
         public override View GetView()
