@@ -874,10 +874,11 @@ namespace Sitemaster.Controllers
         /// <returns></returns>
         internal static TimeSpan GetRequiredTime(long data, double speed)
         {
-            // Anything less than one second's worth of data is reported as 1 second, so a positive
-            // speed never shows zero time left. Otherwise seconds are truncated: 1,250,000 at
+            // Up to one second's worth of data is reported as 1 second, so a positive speed never
+            // shows zero time left, nor does nothing left at a speed of 0 (a sizing that found
+            // nothing), which would divide 0 by 0. Otherwise seconds are truncated: 1,250,000 at
             // 500,000 per second gives 2.5, shown as 2 s.
-            if (data < speed)
+            if (data <= speed)
             {
                 return TimeSpan.FromSeconds(1);
             }
