@@ -8,6 +8,7 @@ using Sitemaster.DataBase;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Utility;
+using SQLite;
 using Xunit;
 
 namespace Sitemaster.Tests.InspectionRecords
@@ -50,6 +51,16 @@ namespace Sitemaster.Tests.InspectionRecords
                     ac.sM_IR_InspectionRecords.CoreAssessment = IRFixture.Code("ACA01", "CoreAssessment");
                     ac.sM_IR_InspectionRecords.ContractorAction = IRFixture.Code("ACT01", "ContractorAction");
                     return ac;
+                case "CoatDry":
+                    // The coat dries after it was applied, the day before.
+                    var applied = NewRecord("CoatApply");
+                    applied.sM_IR_InspectionRecords.InspectionDate = DateTime.Today.AddDays(-1);
+                    Save(applied);
+                    IRFixture.Select(IRFixture.MainPosition, "DCSR1");
+                    var dc = new CoatDryController(screen, 0);
+                    dc.sM_IR_InspectionRecords.CoreAssessment = IRFixture.Code("DCA01", "CoreAssessment");
+                    dc.sM_IR_InspectionRecords.ContractorAction = IRFixture.Code("DCT01", "ContractorAction");
+                    return dc;
                 case "FinalInspection":
                     IRFixture.Select(IRFixture.MainPosition, "FISNP");
                     var fi = new FinalInspectionController(screen, 0);
@@ -122,6 +133,27 @@ namespace Sitemaster.Tests.InspectionRecords
             var error = Assert.Throws<IRValidationException>(() => apply.ValidateAndSave());
 
             Assert.Contains(error.ErrorMessages, x => x.Text == Sitemaster.Constants.ResourceConstants.IRStartTimeBeforePrevious && x.ModelProperty == "StartTime");
+        }
+
+        /// <summary>
+        /// A save that fails at the database (another connection holds its write lock) reaches
+        /// the record screen as an error, which asks whether to leave without saving, instead of
+        /// returning as saved.
+        /// </summary>
+        [Fact]
+        public void ASaveThatFailsAtTheDatabaseReachesTheScreen()
+        {
+            foreach (var kind in new[] { "FinalInspection", "CoatApply", "CoatDry" })
+            {
+                var controller = NewRecord(kind);
+                using (var other = new SQLiteConnection(DBHelper._connection.DatabasePath))
+                {
+                    other.Execute("BEGIN IMMEDIATE");
+                    Assert.ThrowsAny<SQLiteException>(() => controller.ValidateAndSave());
+                    other.Execute("ROLLBACK");
+                }
+                Assert.Equal(0, controller.sM_IR_InspectionRecords.InspectionRecordsID);
+            }
         }
 
         [Fact]
