@@ -21,13 +21,12 @@ namespace Sitemaster.DataBase
             try
             {
                 List<long> latestSiteSpecs = new List<long>();
-                // A row is kept only if it holds both the highest revision and the highest
-                // sequence of its group. These two maxima are taken separately. For example, rows
-                // (rev 1, seq 5) and (rev 2, seq 3) give maxima rev 2 and seq 5, so neither row
-                // matches and that main spec adds no id.
+                // A row is kept only if it holds the highest revision of its group and the highest
+                // sequence among that group's rows of that revision. For example, rows
+                // (rev 1, seq 5) and (rev 2, seq 3) keep the (rev 2, seq 3) row.
                 var list = _connection.Table<SM_SS_SiteSpecMenu>().Where((a) => a.ProjectId == projectId)
                      .GroupBy((x) => x.SiteSpecMainId)
-                     .Select((a) => new { SiteSpecMainId = a.Key, RevisionNumber = a.Max((c) => c.RevisionNumber), SequenceNumber = a.Max((c) => c.SequenceNumber) }).ToList();
+                     .Select((a) => new { SiteSpecMainId = a.Key, RevisionNumber = a.Max((c) => c.RevisionNumber), SequenceNumber = a.Where((c) => c.RevisionNumber == a.Max((x) => x.RevisionNumber)).Max((c) => c.SequenceNumber) }).ToList();
 
                 // Every row of the project is tested against the grouped maxima. If two rows share
                 // both maxima, both SiteSpecIds are added.
@@ -247,7 +246,7 @@ GROUP BY S.SiteSpecMainId,s.RevisionNumber";
 		                        SM_IRsysPositionMenu ir
                             INNER JOIN  
                                 SM_position ON SM_position.SM_PositionActualID =  ir.SM_positionActualID
-                            LEFT JOIN  (SELECT
+                            LEFT JOIN  (SELECT DISTINCT
 		                         m.IRSysPosID
 	                              FROM 
 		                        SM_IR m  LEFT JOIN 
@@ -321,8 +320,7 @@ GROUP BY S.SiteSpecMainId,s.RevisionNumber";
                                 SM_position ON SM_position.SM_PositionActualID =  ir.SM_positionActualID
                             LEFT JOIN 
                         (SELECT DISTINCT 
-		m.IRSysPosID,
-		p.StatusID
+		m.IRSysPosID
 	FROM SM_IR m
 		LEFT JOIN SM_IRDocPack pack
 		ON
@@ -387,8 +385,7 @@ GROUP BY S.SiteSpecMainId,s.RevisionNumber";
                                 SM_position ON SM_position.SM_PositionActualID =  ir.SM_positionActualID
                             LEFT JOIN 
                                         (SELECT DISTINCT 
-		m.IRSysPosID,
-		p.StatusID
+		m.IRSysPosID
 	FROM SM_IR m
 		LEFT JOIN SM_IRDocPack pack
 		ON
@@ -429,8 +426,9 @@ GROUP BY S.SiteSpecMainId,s.RevisionNumber";
                         }
 
                         // Both ? placeholders take the same default type, so it is passed twice
-                        // below. Rows can match either the 'RIC' feedback with the first group of
-                        // statuses, or the second group of conditions after the top-level OR.
+                        // below. Besides the deletion filters, rows match either the 'RIC' feedback
+                        // with the first group of statuses, or feedback 'R', 'RIC' or 'C' with the
+                        // second group of statuses, both of that type.
                         string sqlForProgRIC = @"SELECT 
 		                        SUM(ir.irProcess) ProgressTotal,  
 		                        SUM(CASE WHEN docpack.IRSysPosID is not NULL THEN ir.irProcess ELSE 0 END)ProgressDone
@@ -439,7 +437,7 @@ GROUP BY S.SiteSpecMainId,s.RevisionNumber";
                                 INNER JOIN  
                                     SM_position ON SM_position.SM_PositionActualID =  ir.SM_positionActualID
                                 LEFT JOIN 
-                                (SELECT 
+                                (SELECT DISTINCT 
 		m.IRSysPosID
 	FROM SM_IR m
 		LEFT JOIN SM_IRDocPack pack
@@ -456,7 +454,7 @@ GROUP BY S.SiteSpecMainId,s.RevisionNumber";
 		 (p.IsDeleted IS NULL OR p.IsDeleted!=1)
 		AND m.IRNo NOT IN (SELECT IRNo from SM_IRDocPack WHERE IsDeleted=1)
 		AND p.DocPackNo NOT IN (SELECT DocPackNo from SM_DocPack WHERE IsDeleted=1)
-		AND ((m.Type = 'PreShippingIR' OR m.Type=?) AND (m.irFeedBack = 'RIC') 
+		AND (((m.Type = 'PreShippingIR' OR m.Type=?) AND (m.irFeedBack = 'RIC') 
 		 AND (p.StatusID = '10001'
 		 OR p.StatusID = '10002'
 		 OR p.StatusID = '10004'
@@ -464,7 +462,7 @@ GROUP BY S.SiteSpecMainId,s.RevisionNumber";
 		 OR p.StatusID = '10010'
 		 OR p.StatusID = '10013'
 		 OR p.StatusID = '10016')) OR ((m.Type = 'PreShippingIR' OR m.Type=?) AND (m.irFeedBack = 'R' OR m.irFeedBack='RIC' OR m.irFeedBack = 'C')
-		OR p.StatusID in ('10006','10007','10011','10014','10017'))) docpack  ON docpack.IRSysPosID = ir.IRSysPosID
+		AND p.StatusID in ('10006','10007','10011','10014','10017')))) docpack  ON docpack.IRSysPosID = ir.IRSysPosID
 	                               WHERE
                                      (ir.SM_PositionActualID = {1}) AND
                                      (ir.SM_irSysPosGategoryID = {0}) AND 

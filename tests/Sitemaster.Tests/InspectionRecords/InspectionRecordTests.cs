@@ -8,6 +8,7 @@ using Sitemaster.DataBase;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
 using Sitemaster.Utility;
+using SQLite;
 using Xunit;
 
 namespace Sitemaster.Tests.InspectionRecords
@@ -50,6 +51,16 @@ namespace Sitemaster.Tests.InspectionRecords
                     ac.sM_IR_InspectionRecords.CoreAssessment = IRFixture.Code("ACA01", "CoreAssessment");
                     ac.sM_IR_InspectionRecords.ContractorAction = IRFixture.Code("ACT01", "ContractorAction");
                     return ac;
+                case "CoatDry":
+                    // The coat dries after it was applied, the day before.
+                    var applied = NewRecord("CoatApply");
+                    applied.sM_IR_InspectionRecords.InspectionDate = DateTime.Today.AddDays(-1);
+                    Save(applied);
+                    IRFixture.Select(IRFixture.MainPosition, "DCSR1");
+                    var dc = new CoatDryController(screen, 0);
+                    dc.sM_IR_InspectionRecords.CoreAssessment = IRFixture.Code("DCA01", "CoreAssessment");
+                    dc.sM_IR_InspectionRecords.ContractorAction = IRFixture.Code("DCT01", "ContractorAction");
+                    return dc;
                 case "FinalInspection":
                     IRFixture.Select(IRFixture.MainPosition, "FISNP");
                     var fi = new FinalInspectionController(screen, 0);
@@ -124,12 +135,72 @@ namespace Sitemaster.Tests.InspectionRecords
             Assert.Contains(error.ErrorMessages, x => x.Text == Sitemaster.Constants.ResourceConstants.IRStartTimeBeforePrevious && x.ModelProperty == "StartTime");
         }
 
+        /// <summary>
+        /// A save that fails at the database (another connection holds its write lock) reaches
+        /// the record screen as an error, which asks whether to leave without saving, instead of
+        /// returning as saved.
+        /// </summary>
+        [Fact]
+        public void ASaveThatFailsAtTheDatabaseReachesTheScreen()
+        {
+            foreach (var kind in new[] { "FinalInspection", "CoatApply", "CoatDry" })
+            {
+                var controller = NewRecord(kind);
+                using (var other = new SQLiteConnection(DBHelper._connection.DatabasePath))
+                {
+                    other.Execute("BEGIN IMMEDIATE");
+                    Assert.ThrowsAny<SQLiteException>(() => controller.ValidateAndSave());
+                    other.Execute("ROLLBACK");
+                }
+                Assert.Equal(0, controller.sM_IR_InspectionRecords.InspectionRecordsID);
+            }
+        }
+
         [Fact]
         public void TheFirstStepOrAStepWhosePreviousStepHasNoRecordHasNoPreviousDate()
         {
             Assert.Null(IRCommonDL.GetPreviousInspectionsDateFinal(IRFixture.Code("FWCSR"), IRFixture.ProjectId, null, IRFixture.MainPosition));
             Assert.Null(IRCommonDL.GetPreviousACInspectionDate(IRFixture.Code("FWCSR"), IRFixture.ProjectId, null, IRFixture.MainPosition));
             Assert.Null(IRCommonDL.GetPreviousACInspectionDate(IRFixture.Code("AFPSR"), IRFixture.ProjectId, null, IRFixture.MainPosition));
+        }
+
+        /// <summary>
+        /// A secondary system record stored without a core assessment (as one comes from the web)
+        /// still opens for edit.
+        /// </summary>
+        [Fact]
+        public void ASecondarySystemRecordWithoutCoreAssessmentOpensForEdit()
+        {
+            IRFixture.Select(IRFixture.MainPosition, "SRPSR");
+            var record = new SM_IR_InspectionRecords { ProjectId = IRFixture.ProjectId, SSISystemPositionId = IRFixture.MainPosition, TaskTypeCode = IRFixture.Code("SRPSR"), InspectionProgress = 100, WorkstepProgressed = true, IsDeleted = false };
+            DBHelper._connection.Insert(record);
+
+            var controller = new SecondarySystem_SP_AController(screen, record.InspectionRecordsID, "Edit");
+
+            Assert.Equal(record.InspectionRecordsID, controller.sM_IR_InspectionRecords.InspectionRecordsID);
+        }
+
+        /// <summary>
+        /// A multi-position final inspection opened for edit reads each position's immersion from
+        /// the position's own code.
+        /// </summary>
+        [Fact]
+        public void AMultiPositionFinalInspectionReadsItsPositionsImmersion()
+        {
+            DBHelper._connection.Insert(new SM_SYS_SystemPositionsCodes { Id = 1, ReferenceCodeId = 1, ConditionImmersed = true, IsDeleted = false });
+            var record = new SM_IR_InspectionRecords { ProjectId = IRFixture.ProjectId, SSISystemPositionId = IRFixture.MainPosition, TaskTypeCode = IRFixture.Code("FISNP"), MultiPosGroupingID = 1, InspectionProgress = 100, IsDeleted = false };
+            DBHelper._connection.Insert(record);
+
+            var immersion = Assert.Single(FIIRDL.RetrieveDataForActualImmersionMultiPosEdit(IRFixture.ProjectId, record.InspectionRecordsID));
+
+            Assert.True(immersion.ConditionImmersed);
+        }
+
+        [Fact]
+        public void APreviousStepWithADateAndStartButNoDurationHasNoPreviousDuration()
+        {
+            DBHelper._connection.Insert(new SM_IR_InspectionRecords { ProjectId = IRFixture.ProjectId, SSISystemPositionId = IRFixture.MainPosition, TaskTypeCode = IRFixture.Code("SRPSR"), InspectionDate = DateTime.Today, StartTime = new TimeSpan(9, 0, 0) });
+            Assert.Null(IRCommonDL.GetPreviousInspectionDuration(IRFixture.Code("ACSR1"), IRFixture.ProjectId, null, IRFixture.MainPosition));
         }
 
         [Fact]
