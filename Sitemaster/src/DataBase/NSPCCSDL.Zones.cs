@@ -19,7 +19,7 @@ namespace Sitemaster.DataBase
             long aftReferenceCodeId = GetReferenceCodeIDByCodeName("SPAfP");
             long fptReferenceCodeId = GetReferenceCodeIDByCodeName("SPFPK");
             var zones = new List<ZoneBO>();
-            List<SM_SS_SystemPositions> positions = _connection.Table<SM_SS_SystemPositions>().Where(x => x.ProjectId == projectId && x.IrSysPosId == referenceCodeId).ToList();
+            List<SM_SS_SystemPositions> positions = _connection.Table<SM_SS_SystemPositions>().Where(x => x.ProjectId == projectId && x.Position == referenceCodeId).ToList();
             List<SM_TankData_LLVImages> tankImages = _connection.Table<SM_TankData_LLVImages>().ToList();
             List<SM_TankData_LLV> tankDatas = _connection.Table<SM_TankData_LLV>().Where(a => a.ProjectId == projectId && a.IsPMTMDeleted == false).ToList();
             if (isZonesOtherThanAftAndForePeak)
@@ -34,7 +34,7 @@ namespace Sitemaster.DataBase
             {
                 // Since positions already match referenceCodeId, only tanks whose PositionId
                 // equals it are kept; for code 12, only tanks at position 12.
-                zones = (from tankDataLLV in tankDatas.Where(a => a.ProjectId == projectId && positions.Any(x => x.ProjectId == projectId && x.IrSysPosId == referenceCodeId && x.IrSysPosId == a.PositionId)).ToList()
+                zones = (from tankDataLLV in tankDatas.Where(a => a.ProjectId == projectId && positions.Any(x => x.ProjectId == projectId && x.Position == referenceCodeId && x.Position == a.PositionId)).ToList()
                          join TankImage in tankImages on tankDataLLV.LLVImageId equals TankImage.LLVImageId
                          select new ZoneBO { ZoneName = TankImage.ZoneName, SharedHullMapID = TankImage.LLVImageId, PositionId = tankDataLLV.PositionId > 0 ? tankDataLLV.PositionId : 0, PositionalGroupID = tankDataLLV.PositionGroupId, TankId = tankDataLLV.No.GetValueOrDefault() }).Distinct().ToList();
             }

@@ -1,6 +1,7 @@
 using Sitemaster.Controllers;
 using Sitemaster.Models;
 using Sitemaster.Models.BusinessModel;
+using Sitemaster.Models.DBModels;
 using Xunit;
 using static Sitemaster.Tests.CoreJobs.SyncedProjectFixture;
 
@@ -43,6 +44,35 @@ namespace Sitemaster.Tests.CoreJobs
         {
             var zone = Assert.Single(controller.UpdateZoneListForHull(FlatBottom, ProjectId, HullGroup));
             Assert.Equal("FB2", zone.ZoneName);
+        }
+
+        /// <summary>
+        /// A fore peak position under the ship boundary tanks gets the zones of its peak tank.
+        /// </summary>
+        [Fact]
+        public void AForePeakPositionsTankZonesAreOffered()
+        {
+            const long ShipBoundaryTanks = 12, PeakImage = 77;
+            var c = fixture.Connection;
+            var rows = new object[]
+            {
+                new SM_SYS_ReferenceCodes { ReferenceCodeId = ShipBoundaryTanks, ReferenceCategory = "PositionalGroup", ReferenceCode = "SPGBT", Value = "Ship boundary tanks", IsDeleted = false },
+                new SM_SS_SystemPositions { ProjectId = ProjectId, SiteSpecId = SiteSpecId, IrSysPosId = 502, MainCoatingSystemId = MainSystemId, PositionalGroup = ShipBoundaryTanks, Position = ForePeak },
+                new SM_TankData_LLV { Id = 1, ProjectId = ProjectId, PositionId = ForePeak, PositionGroupId = ShipBoundaryTanks, LLVImageId = PeakImage, No = 1, IsPMTMDeleted = false },
+                new SM_TankData_LLVImages { LLVImageId = PeakImage, ZoneName = "FPT" },
+            };
+            c.InsertAll(rows);
+            try
+            {
+                Assert.Equal("FPT", Assert.Single(controller.UpdateZoneListForHull(ForePeak, ProjectId, ShipBoundaryTanks)).ZoneName);
+            }
+            finally
+            {
+                foreach (var row in rows)
+                {
+                    c.Delete(row);
+                }
+            }
         }
 
         /// <summary>
